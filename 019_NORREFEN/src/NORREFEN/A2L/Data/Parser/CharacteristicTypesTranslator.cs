@@ -1,0 +1,33 @@
+namespace NORREFEN.A2L.Data.Parser
+{
+    /// <summary>
+    /// convert characteristic type
+    /// </summary>
+    class CharacteristicTypesTranslator : EnumTranslator
+    {
+        /// <summary>
+        /// Characteristic kinds, from a single value up to a three-dimensional cuboid, plus value
+        /// blocks and ASCII strings.
+        /// </summary>
+        private CharacteristicTypesTranslator()
+        {
+            Add("VALUE", CharacteristicTypes.VALUE);
+            Add("CURVE", CharacteristicTypes.CURVE);
+            Add("MAP", CharacteristicTypes.MAP);
+            Add("CUBOID", CharacteristicTypes.CUBOID);
+            Add("VAL_BLK", CharacteristicTypes.VAL_BLK);
+            Add("ASCII", CharacteristicTypes.ASCII);
+        }
+        /// <summary>
+        /// Shared single instance, built when the class is first used.
+        /// </summary>
+        static CharacteristicTypesTranslator mDefault = new CharacteristicTypesTranslator();
+        public static CharacteristicTypesTranslator Default
+        {
+            get
+            {
+                return mDefault;
+            }
+        }
+    }
+}

@@ -1,0 +1,227 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+using System.Windows.Forms;
+using Forms = System.Windows.Forms;
+
+namespace GardeVik
+{
+    public class ComboBoxImage : ComboBox
+    {
+        /// <summary>
+        /// Shared by every draw: a single line, vertically centred, with ellipsis trimming and
+        /// '&amp;' prefixes hidden rather than underlined.
+        /// </summary>
+        static StringFormat mSf = new StringFormat(StringFormatFlags.NoWrap) { LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter, HotkeyPrefix = HotkeyPrefix.Hide };
+
+        private static System.Drawing.Brush GetBackBrsuh(bool enabled, bool selected)
+        {
+            if (!selected)
+            {
+                if (!enabled)
+                {
+                    return SystemBrushes.Control;
+                }
+                else
+                {
+                    return SystemBrushes.Window;
+                }
+            }
+            else
+            {
+                return System.Drawing.Brushes.LightSkyBlue;
+            }
+        }
+
+        private static System.Drawing.Brush GetForeBrsuh(bool enabled)
+        {
+            if (!enabled)
+            {
+                return SystemBrushes.GrayText;
+            }
+            else
+            {
+                return SystemBrushes.ControlText;
+            }
+        }
+
+        /// <summary>
+        /// Draws the icons left to right, each followed by a 2-pixel gap, then the text. Returns
+        /// the width left for the text, or 0 for a null item or empty text. A 200-pixel row with
+        /// two 16-pixel icons returns 164.
+        /// </summary>
+        public static int drawSingleItem(object item, bool selected, Font font, Rectangle bounds, Graphics graphics, Brush fore, Brush back)
+        {
+            int w = 0;
+            if (item == null)
+            {
+                return w;
+            }
+            Rectangle rect2 = bounds;
+            System.Drawing.SolidBrush foreColor = null;
+            System.Drawing.SolidBrush backColor = null;
+            try
+            {
+                String d = item.ToString();
+                Image[] arr = null;
+                // Items with empty text get only the background, with no icons or colours.
+                if (!String.IsNullOrEmpty(d))
+                {
+                    if (item is IImageListObject obj)
+                    {
+                        Image img1 = obj.SourceSmallImage;
+                        Image img2 = obj.SmallImage;
+                        if (img1 != null)
+                        {
+                            // The source image is drawn first, then the small image.
+                            arr = new Image[] { img1, img2 };
+                        }
+                        else if (img2 != null)
+                        {
+                            arr = new Image[] { img2 };
+                        }
+                        // Protected takes precedence over hidden: grey text rather than red.
+                        if (obj.IsProtected)
+                        {
+                            fore = SystemBrushes.GrayText;
+                        }
+                        else if (!obj.IsVisible)
+                        {
+                            fore = System.Drawing.Brushes.Red;
+                        }
+                    }
+                    else if (item is IImageItem item2)
+                    {
+                        if (item2.Images.Length != 0)
+                        {
+                            arr = item2.Images;
+                        }
+                        if (Color.Empty != item2.BackColor)
+                        {
+                            // Selected rows darken the item's own background colour.
+                            System.Drawing.SolidBrush brush4 = new System.Drawing.SolidBrush(selected ? Forms.ControlPaint.Dark(item2.BackColor) : item2.BackColor);
+                            backColor = brush4;
+                            back = brush4;
+                        }
+                        if (Color.Empty != item2.ForeColor)
+                        {
+                            System.Drawing.SolidBrush brush5 = new System.Drawing.SolidBrush(item2.ForeColor);
+                            foreColor = brush5;
+                            fore = brush5;
+                        }
+                    }
+                }
+                graphics.FillRectangle(back, rect2);
+                if (arr != null && arr.Length > 0)
+                {
+                    foreach (Image image in arr)
+                    {
+                        // Drawn at native pixel size and centred vertically; a 16-pixel icon in a
+                        // 20-pixel row sits 2 pixels down.
+                        graphics.DrawImage(image, new Rectangle(rect2.X, rect2.Y + ((rect2.Height - image.Height) >> 1), image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+                        rect2.X += image.Width + 2;
+                        rect2.Width -= image.Width + 2;
+                    }
+                }
+                if (!string.IsNullOrEmpty(d))
+                {
+                    graphics.DrawString(d, font, fore, rect2, mSf);
+                    w = rect2.Width;
+                }
+            }
+            finally
+            {
+                // Only brushes created here are disposed. The system brushes passed in are left
+                // alone.
+                foreColor?.Dispose();
+                backColor?.Dispose();
+            }
+            return w;
+        }
+
+        internal static int drawItem(Boolean enabled, Font font, DrawItemEventArgs e, IList items)
+        {
+            if(e.Index < 0 || e.Index >= items.Count)
+            {
+                return 0;
+            }
+            // Focused rows use the selected colours too.
+            bool selected = ((e.State & DrawItemState.Selected) > DrawItemState.None) || ((e.State & DrawItemState.Focus) > DrawItemState.None);
+            return drawSingleItem(items[e.Index], selected, font, e.Bounds, e.Graphics, GetForeBrsuh(enabled), GetBackBrsuh(enabled, selected));
+        }
+
+        internal static int drawListViewItem(Boolean enabled, Font font, DrawListViewItemEventArgs e, Forms.ListView.ListViewItemCollection items)
+        {
+            if(e.ItemIndex < 0 || e.ItemIndex >= items.Count || e.Item == null)
+            {
+                return 0;
+            }
+            ListViewItem item = e.Item;
+            bool selected = item.Selected || item.Focused;
+            return drawSingleItem(item.Tag, selected, font, e.Bounds, e.Graphics, GetForeBrsuh(enabled), GetBackBrsuh(enabled, selected));
+        }
+
+        private readonly System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
+
+        public ComboBoxImage()
+        {
+            // Owner draw is required for OnDrawItem to run.
+            DrawMode = DrawMode.OwnerDrawFixed;
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            int offset = drawItem(Enabled, Font, e, Items);
+            HandleToolTip(e, offset);
+        }
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            toolTip.Hide(this);
+        }
+
+        [DefaultValue(System.Windows.Forms.DrawMode.OwnerDrawFixed)]
+        public new System.Windows.Forms.DrawMode DrawMode
+        {
+            get
+            {
+                return base.DrawMode;
+            }
+            set
+            {
+                base.DrawMode = value;
+            }
+        }
+
+        /// <summary>
+        /// Shows the full text only for the selected row while the list is open, and only when the
+        /// text is wider than the width drawn for it.
+        /// </summary>
+        private void HandleToolTip(System.Windows.Forms.DrawItemEventArgs e, int widthOnWhichTheTextWasDrawn)
+        {
+            if (e.Index < 0 || e.Index >= Items.Count || 0 == (e.State & Forms.DrawItemState.Selected))
+            {
+                return;
+            }
+            String ct = Items[e.Index].ToString();
+            if (e.Graphics.MeasureString(ct, Font).Width > widthOnWhichTheTextWasDrawn && DroppedDown)
+            {
+                toolTip.Show(ct, this, e.Bounds.Right, e.Bounds.Bottom);
+            }
+            else
+            {
+                toolTip.Hide(this);
+            }
+        }
+
+        protected override void Dispose(System.Boolean disposing)
+        {
+            toolTip.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
+using Microsoft.Practices.ObjectBuilder2;
+using RaceCon.Common;
+using DraroTorRaceCon.DDUXEditor.DLL.Model;
+using DraroTorRaceCon.DDUXEditor.DLL.Views;
+using DraroTorRaceCon.DDUXEditor.Forms.EditorTabs;
+using DraroTorRaceCon.DDUXEditor.Interfaces;
+using DraroTorRaceCon.DDUXEditor.RX_Enums;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace DraroTorRaceCon.DDUXEditor.Interfaces
+{
+    /// <summary>
+    /// Refreshes the properties for a device.
+    /// </summary>
+    interface IClient
+    {
+         void UpdateProperties(IList<PropertyDictionary> currentDisplayElementProperties, IDeviceGappSource device);
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+
+namespace RaceCon.FunctionLayer.BoxModel.Utils
+{
+    public static class TypeConversion
+    {
+        public static DisplayDataType ToDisplayDataType(A2L.DataTypes dataType)
+        {
+            switch (dataType)
+            {
+                case A2L.DataTypes.INT8: return DisplayDataType.SINT8;
+                case A2L.DataTypes.UINT8: return DisplayDataType.UINT8;
+                case A2L.DataTypes.INT16: return DisplayDataType.SINT16;
+                case A2L.DataTypes.UINT16: return DisplayDataType.UINT16;
+                case A2L.DataTypes.INT32: return DisplayDataType.SINT32;
+                case A2L.DataTypes.UINT32: return DisplayDataType.UINT32;
+                case A2L.DataTypes.FLOAT: return DisplayDataType.FLOAT;
+                default: throw new NotSupportedException(dataType.ToString());
+            }
+        }
+        public static DisplayDataType ToDisplayDataType(Type type)
+        {
+            if (typeToDisplayDataType.ContainsKey(type))
+            {
+                return typeToDisplayDataType[type];
+            }
+
+            throw new NotSupportedException(type.ToString());
+        }
+
+        private static readonly Dictionary<Type, DisplayDataType> typeToDisplayDataType = new Dictionary<Type, DisplayDataType>()
+        { { typeof(bool), DisplayDataType.UINT8 },
+          { typeof(sbyte), DisplayDataType.SINT8 },
+          { typeof(byte), DisplayDataType.UINT8 },
+          { typeof(short), DisplayDataType.SINT16 },
+          { typeof(ushort), DisplayDataType.UINT16 },
+          { typeof(int), DisplayDataType.SINT32 },
+          { typeof(uint), DisplayDataType.UINT32 },
+          { typeof(float), DisplayDataType.FLOAT },
+          { typeof(string), DisplayDataType.STRING }};
+    }
+}

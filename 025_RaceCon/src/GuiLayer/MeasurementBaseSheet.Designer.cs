@@ -1,0 +1,17 @@
+namespace RaceCon.GuiLayer
+{
+    partial class MeasurementBaseSheet
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // MeasurementBaseSheet
+            // 
+            this.Name = "MeasurementBaseSheet";
+            this.ResumeLayout(false);
+        }
+    }
+}

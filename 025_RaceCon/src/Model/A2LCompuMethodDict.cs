@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace RaceCon.Model
+{
+    /// <summary>
+    /// Keyed by conversion method name.
+    /// </summary>
+    public sealed class A2LCompuMethodDict : Dictionary<string, A2LCompuMethod>
+    {
+    }
+}

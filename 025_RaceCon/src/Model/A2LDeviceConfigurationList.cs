@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace RaceCon.Model
+{
+    /// <summary>
+    /// Holds the device configurations in insertion order.
+    /// </summary>
+    public sealed class A2LDeviceConfigurationList : List<DeviceConfiguration>
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using RaceCon.Common;
+
+namespace RaceCon.Model
+{
+}

@@ -1,0 +1,17 @@
+using RaceCon.FunctionLayer.BoxModel;
+using RaceCon.Common;
+using dpa2ldata;
+using RaceCon.GuiLayer.Common.UserControls;
+using System;
+
+namespace RaceCon.Model.Devices
+{
+    /// <summary>
+    /// Device that can build a data version and download it, on top of page syncing.
+    /// </summary>
+    public interface IConfigDownloadSupport : IDeviceSyncSupport
+    {
+        [CoverageExclude]
+        void onCreateAndDownloadDataVersion(object sender, EventArgs e);
+    }
+}

@@ -1,0 +1,15 @@
+using RaceCon.Common;
+using dpa2ldata;
+using RaceCon.GuiLayer.Common.UserControls;
+using System;
+
+namespace RaceCon.Model.Devices
+{
+    /// <summary>
+    /// Adds a configuration upload on top of download support.
+    /// </summary>
+    public interface IConfigUploadSupport: IConfigDownloadSupport
+    {
+        void onUploadConfiguration(object sender, EventArgs e);
+    }
+}

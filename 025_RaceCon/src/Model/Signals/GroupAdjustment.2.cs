@@ -1,0 +1,13 @@
+using RaceCon.A2L;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Common;
+using RaceCon.GuiLayer.ObjectSetter;
+using RaceCon.GuiLayer.ObjectSetter.Properties;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals.Transformations;
+using System.Xml.Serialization;
+
+namespace RaceCon.Model.Signals
+{
+}

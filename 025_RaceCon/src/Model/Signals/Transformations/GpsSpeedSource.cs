@@ -1,0 +1,45 @@
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+namespace RaceCon.Model.Signals.Transformations
+{
+    /// <summary>
+    /// Names the channel that supplies the GPS speed.
+    /// </summary>
+    public sealed class GpsSpeedSource : ChannelRef
+    {
+        public GpsSpeedSource()
+        {
+        }
+
+        public GpsSpeedSource(Channel inputChannel)
+            : base(inputChannel)
+        {
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public override string Name
+        {
+            get
+            {
+                return "GPS speed source";
+            }
+        }
+
+        /// <summary>
+        /// Excluded from XML here; the base class handles persisting the channel.
+        /// </summary>
+        [Print, XmlIgnore]
+        public override Channel Channel
+        {
+            get
+            {
+                return base.Channel;
+            }
+            set
+            {
+                base.Channel = value;
+            }
+        }
+    }
+}

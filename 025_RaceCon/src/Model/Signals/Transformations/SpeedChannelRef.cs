@@ -1,0 +1,20 @@
+using RaceCon.Common;
+using LogChartData = RaceCon.Model.DataManagement.LogChartData;
+using System.Xml.Serialization;
+
+
+namespace RaceCon.Model.Signals.Transformations
+{
+    /// <summary>
+    /// Common base for the four wheel speed input references; it adds nothing beyond ChannelRef.
+    /// </summary>
+    public class SpeedChannelRef : ChannelRef
+    {
+        public SpeedChannelRef() { }
+
+        public SpeedChannelRef(Channel channel)
+            : base(channel)
+        {
+        }
+    }
+}

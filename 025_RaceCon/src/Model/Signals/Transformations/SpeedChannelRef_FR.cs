@@ -1,0 +1,37 @@
+using RaceCon.Common;
+using System.ComponentModel;
+using System.Xml.Serialization;
+
+namespace RaceCon.Model.Signals.Transformations
+{
+    /// <summary>
+    /// Reference to the front right wheel speed channel.
+    /// </summary>
+    public sealed class SpeedChannelRef_FR : SpeedChannelRef
+    {
+        public SpeedChannelRef_FR() { }
+
+        public SpeedChannelRef_FR(Channel channel)
+            : base(channel)
+        {
+        }
+
+        [XmlIgnore]
+        [Browsable(false)]
+        public override string Name
+        {
+            get { return "Speed input front right"; }
+        }
+
+        /// <summary>
+        /// Overridden only to give the printout its label; the value is the base channel unchanged.
+        /// </summary>
+        [XmlIgnore]
+        [Print("Speed input front right")]
+        public override Channel Channel
+        {
+            get { return base.Channel; }
+            set { base.Channel = value; }
+        }
+    }
+}

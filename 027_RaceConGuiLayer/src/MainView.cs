@@ -1,0 +1,88 @@
+using DevExpress.Utils;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using GardeVik.Dialogs;
+using RaceCon;
+using RaceCon.Api;
+using RaceCon.GuiLayer.DisplayPage;
+using RaceCon.GuiLayer.PropertyPage;
+using RaceCon.Infrastructure;
+using RaceCon.Management;
+using RaceCon.Management.Exchange;
+using RaceCon.Management.PreEexecution;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Properties;
+using RaceCon.Properties.Dialogs;
+using RaceCon.ProtocolInterface;
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Timers;
+
+namespace RaceCon.GuiLayer {
+  internal sealed partial class MainView : ApplicationForm, IToolBoxObserver, IPropertyGrid, IExportAsSDF, IToolboxControlSwitch, IBoxElementObserver, GardeVik.Dialogs.TaskDialog.ITaskDialogOwner, INotificationHandler {
+    #region Users->UI
+    /// <summary>
+    /// Rebuilds the fault-memory status menu with a clear and an open entry per control unit, then
+    /// lights the fault indicator and shows the given text.
+    /// </summary>
+    private void CreateFaultStateMenu(IList<Ecu> ecus, string text) {
+      // While the status item's Tag holds true, the menu is left exactly as it is.
+      if ((bool)bsiFaultMemoryStatus.Tag) {
+        return;
+      }
+      // An empty list returns before the old entries are disposed, so the previous menu and
+      // caption stay visible.
+      if (ecus != null && ecus.Count == 0) {
+        return;
+      }
+      // Old entries are removed first so repeated calls do not stack duplicate items.
+      DisposeFaultStateItems();
+
+      IList<BarButtonItem> list = new List<BarButtonItem>();
+      IList<BarButtonItem> list2 = new List<BarButtonItem>();
+      foreach (Ecu ecu in ecus) {
+        var barButtonItem = new BarButtonItem {
+          Caption = $"{ecu} - {App.Properties.Resources.strClearFaultMem}",
+          Glyph = ecu.getImageSmall2D(),
+          Tag = ecu
+        };
+        barButtonItem.ItemClick += OnClearFaultMemory;
+        list.Add(barButtonItem);
+        var barButtonItem2 = new BarButtonItem {
+          Caption = $"{ecu} - {App.Properties.Resources.strOpenFaultMem}",
+          Glyph = ecu.getImageSmall2D(),
+          Tag = ecu
+        };
+        barButtonItem2.ItemClick += OnOpenFaultMemorySheet;
+        list2.Add(barButtonItem2);
+      }
+      // With several units the entries are grouped into two submenus. For example, three units
+      // give two submenus of three entries each, plus one clear-all entry.
+      if (ecus.Count > 1) {
+        var barSubItem = new BarSubItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strClearFaultMem);
+        barSubItem.AddItems(list.ToArray());
+        bsiFaultMemoryStatus.ItemLinks.Add(barSubItem);
+        barSubItem = new BarSubItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strOpenFaultMem);
+        barSubItem.AddItems(list2.ToArray());
+        bsiFaultMemoryStatus.ItemLinks.Add(barSubItem);
+
+        // This entry shares the clear handler but sets no Tag, unlike the per-unit entries, which
+        // carry their unit.
+        var barButtonItem3 = new BarButtonItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strClearAllFaults);
+        barButtonItem3.ItemClick += OnClearFaultMemory;
+        bsiFaultMemoryStatus.ItemLinks.Add(barButtonItem3, true);
+      } else {
+        // A single unit gets its clear entry before its open entry, directly in the menu.
+        bsiFaultMemoryStatus.ItemLinks.AddRange(list);
+        bsiFaultMemoryStatus.ItemLinks.AddRange(list2);
+      }
+      bsiFaultMemoryStatus.Enabled = true;
+      bsiFaultMemoryStatus.Caption = text;
+      bsiFaultMemoryStatus.Glyph = App.Properties.Resources.mil_on;
+    }
+    #endregion
+  }
+}

@@ -1,0 +1,36 @@
+namespace RaceCon.GuiLayer.Measurement
+{
+    using System.Collections.Generic;
+    using System.Drawing;
+    using System.Windows.Forms;
+
+    using NORREFEN.Bosch.Controls;
+    using NORREFEN.Bosch.Designer;
+    using NORREFEN.Bosch.Designer.Common;
+    using NORREFEN.Bosch.Designer.XL;
+
+    using DevExpress.XtraBars;
+
+    using RaceCon.Common;
+    using RaceCon.Common.Primitives;
+    using RaceCon.Core;
+    using RaceCon.GuiLayer.Context;
+    using RaceCon.GuiLayer.Controls;
+    using RaceCon.GuiLayer.Controls.CharacteristicEditor;
+    using RaceCon.GuiLayer.Measurement.ContentProvider;
+    using RaceCon.Licensing;
+    using RaceCon.Model.Devices;
+    using RaceCon.Model.ECUCCP.SharedMemory;
+    using RaceCon.Model.Signals;
+
+    using RollingText = RaceCon.GuiLayer.Controls.RollingText;
+
+    internal interface IACXCharacteristic
+    {
+        /// <summary>
+        /// With points left null, the whole characteristic is meant to return to its reference
+        /// values.
+        /// </summary>
+        void resetToReferenceValue(IList<Point> points = null);
+    }
+}
