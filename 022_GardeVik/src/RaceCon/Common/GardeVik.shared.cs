@@ -209,6 +209,7 @@ namespace RaceCon.Common
     }
     #endregion
 
+#if OTHER_COPY_BUILT // other copy built: 012_RaceCon/src/RaceCon/Common/ApplicationPaths.cs, 012_RaceCon/src/RaceCon/Common/WeakDataObject.cs
     #region ApplicationPaths
     public class ApplicationPaths : GuiLayer.ApplicationPaths
     {
@@ -504,8 +505,10 @@ namespace RaceCon.Common
         }
     }
     #endregion
+#endif
 }
 
+#if OTHER_COPY_BUILT // other copy built: 012_RaceCon/src/RaceCon/GuiLayer/DefineConstantDlg.cs
 namespace RaceCon.GuiLayer
 {
     public sealed class DefineConstantDlg : GardeVik.DialogForm
@@ -677,6 +680,7 @@ namespace RaceCon.GuiLayer
         }
     }
 }
+#endif
 namespace RaceCon.GuiLayer.Ribbon
 {
     /// <summary>
