@@ -69,7 +69,7 @@ namespace RaceCon.Licensing
         A2L = 1073741824UL,
         [Description("All unencrypted program files")]
         ProgramArchiveUnencrypted = 68451041280UL,
-        [Description("Encrypted program archive files (*.prg)")]
+        [Description("Encrypted program archive files (*.psv)")]
         PSV = 68719476736UL,
         [Description("Encrypted program archive files (*.prv)")]
         PRV = 137438953472UL,

@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using RaceCon.Common.Licensing;
+using RaceCon.Licensing;
+using Xunit;
+
+namespace RaceCon.Tests.Common
+{
+    public class LicenseVerifierTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "rc-lic-" + Guid.NewGuid().ToString("N"));
+
+        public LicenseVerifierTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        private string Write(string name, string content)
+        {
+            string path = Path.Combine(dir, name);
+            File.WriteAllText(path, content);
+            return path;
+        }
+
+        [Fact]
+        public void MissingOrUnreadableLicenceFilesAreRefused()
+        {
+            Assert.Null(LicenseVerifier.GetAndCheckLicense(Path.Combine(dir, "none.lic")));
+            Assert.Null(LicenseVerifier.GetAndCheckLicense(Write("text.lic", "not a licence")));
+        }
+
+        [Fact]
+        public void UnsignedAndForgedLicencesAreRefused()
+        {
+            var granting = new LicenseProperties { LicenseName = "Team", IsMasterLicense = true, AllowedFileExtensions = FileExtensions.All };
+            Assert.Null(LicenseVerifier.GetAndCheckLicense(Write("unsigned.lic", granting.serialize())));
+
+            granting.Signature = Convert.ToBase64String(new byte[128]);
+            Assert.Null(LicenseVerifier.GetAndCheckLicense(Write("forged.lic", granting.serialize())));
+
+            // the file's content itself stays readable (the bug report lists the licence names)
+            Assert.Equal("Team", LicenseProperties.deserialize(File.ReadAllText(Path.Combine(dir, "forged.lic"))).LicenseName);
+        }
+
+        [Fact]
+        public void TheStandardLicenceGrantsNothing()
+        {
+            int changes = 0;
+            EventHandler onChange = (s, e) => changes++;
+            LicenseVerifier.LicenseChanged += onChange;
+            try
+            {
+                Assert.Equal(RaceCon.Licensing.LicensingState.StandardLicenseInUse, LicenseVerifier.LoadStandardLicense());
+            }
+            finally
+            {
+                LicenseVerifier.LicenseChanged -= onChange;
+            }
+            Assert.Equal(1, changes);
+            Assert.Null(LicenseVerifier.ActiveLicenseFileName);
+
+            var license = LicenseVerifier.LicenseProperties;
+            Assert.False(license.IsMasterLicense);
+            Assert.False(license.BypassProtection);
+            Assert.False(license.FlashDevice);
+            Assert.False(license.LicenseDDU9);
+            Assert.Equal(FileExtensions.NULL, LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.All));
+            Assert.Equal(string.Empty, LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.All, out int count));
+            Assert.Equal(0, count);
+            Assert.False(LicenseVerifier.isAllowedDataFile("data.hex"));
+            Assert.False(LicenseVerifier.isAllowedDataFile("old.vhx"));
+        }
+    }
+}
