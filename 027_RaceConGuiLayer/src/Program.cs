@@ -69,7 +69,7 @@ namespace RaceCon.GuiLayer
             // back on.
             LogConfiguration.Shutdown();
 
-            string memDmpFile = MiniDump.CreateMemoryDumpFile();
+            string memDmpFile = QFAgent.CreateMemoryDumpFile();
             // A null exception makes the crash information file describe feedback rather than a
             // crash.
             string zipFile = StoreDump(QFAgent.saveCrashInformationsFile(null, feedbackProject), memDmpFile, feedbackProject);
@@ -309,7 +309,7 @@ namespace RaceCon.GuiLayer
 
          string emergencysProject = ApplicationPaths.GetEmergencyProjectPath();
          string file = QFAgent.saveCrashInformationsFile(ex, emergencysProject);
-         string memDmpFile = MiniDump.CreateMemoryDumpFile();
+         string memDmpFile = QFAgent.CreateMemoryDumpFile();
          string zipFile = StoreDump(file, memDmpFile, emergencysProject);
 
          if (!string.IsNullOrEmpty(file) && !string.IsNullOrEmpty(zipFile))
@@ -367,7 +367,7 @@ namespace RaceCon.GuiLayer
             LogConfiguration.ShutdownRepository();
 
             string file = QFAgent.saveCrashInformationsFile(ex, emergencysProject);
-            string memDmpFile = MiniDump.CreateMemoryDumpFile();
+            string memDmpFile = QFAgent.CreateMemoryDumpFile();
             string zipFile = StoreDump(file, memDmpFile, emergencysProject);
 
             if (!string.IsNullOrEmpty(file) && !string.IsNullOrEmpty(zipFile))

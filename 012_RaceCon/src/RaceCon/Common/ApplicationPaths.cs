@@ -1,4 +1,3 @@
-using App.Diagnostics;
 using Common;
 using Common.Properties;
 using log4net;

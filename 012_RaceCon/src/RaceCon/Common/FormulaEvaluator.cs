@@ -389,9 +389,8 @@ namespace RaceCon.Common
             compilerParameters.GenerateInMemory = true;
             compilerParameters.WarningLevel = 0;
 
-            compilerParameters.ReferencedAssemblies.Add("system.dll");
-            compilerParameters.ReferencedAssemblies.Add(IOOperation.GetDirectoryName(Assembly.GetExecutingAssembly().Location) +
-                                                        "\\Common.dll");
+            compilerParameters.ReferencedAssemblies.Add("System.dll");
+            compilerParameters.ReferencedAssemblies.Add(typeof(FormulaEvaluator).Assembly.Location);
             var source = new StringBuilder();
             source.Append("using System;");
             source.Append("using RaceCon.Common;");
@@ -625,9 +624,8 @@ namespace RaceCon.Common
                 compilerParameters.IncludeDebugInformation = false;
                 compilerParameters.CompilerOptions = "/optimize";
                 compilerParameters.GenerateInMemory = true;
-                compilerParameters.ReferencedAssemblies.Add( "system.dll" );
-                compilerParameters.ReferencedAssemblies.Add(IOOperation.GetDirectoryName(Assembly.GetExecutingAssembly().Location) +
-                                                            "\\Common.dll");
+                compilerParameters.ReferencedAssemblies.Add("System.dll");
+                compilerParameters.ReferencedAssemblies.Add(typeof(FormulaEvaluator).Assembly.Location);
                 var source = new StringBuilder();
                 source.Append( "using System;" );
                 source.Append( "using RaceCon.Common;" );

@@ -9,16 +9,35 @@ namespace RaceCon.Common
         /// </summary>
         public static Settings Default => Settings.Default;
 
-        public static void Save()
+        public static SettingsResultType Save()
         {
             try
             {
                 Default.Save();
+                return SettingsResultType.Success;
             }
             catch (System.Exception ex)
             {
-                // A save failure is only logged and never reaches the caller.
+                // A save failure is logged and reported, never thrown.
                 RcLogger.Error(typeof(RcSettings), "An error occurred while saving the user settings.", ex);
+                return new SettingsResultType(false, ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Takes over the settings of the previous version.
+        /// </summary>
+        public static SettingsResultType Upgrade()
+        {
+            try
+            {
+                Default.Upgrade();
+                return SettingsResultType.Success;
+            }
+            catch (System.Exception ex)
+            {
+                RcLogger.Error(typeof(RcSettings), "An error occurred while upgrading the user settings.", ex);
+                return new SettingsResultType(false, ex.Message);
             }
         }
 

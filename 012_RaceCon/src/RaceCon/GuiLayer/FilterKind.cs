@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DevExpress.Utils;
-using ECCFiles.Templates;
 using GardeVik;
 using RaceCon.Common;
 

@@ -1,6 +1,5 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using Resources;
 using System;
 using System.Collections.Generic;
 using System.Text;

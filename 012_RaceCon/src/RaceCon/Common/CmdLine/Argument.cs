@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive;
 
 namespace RaceCon.Common.CmdLine {
     /// <summary>

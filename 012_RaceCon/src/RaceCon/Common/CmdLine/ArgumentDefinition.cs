@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reactive;
 using System.Reflection;
 
 namespace RaceCon.Common.CmdLine;

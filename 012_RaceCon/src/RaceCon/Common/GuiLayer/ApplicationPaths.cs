@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
-using RaceCon.Common.DataStructures;
-using RaceCon.Common.Logging;
 using Common.Logging;
 
 namespace RaceCon.Common.GuiLayer
