@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using NORREFEN.Common.Utils;
 using NORREFEN.Common.Utils.Structures;
 using NORREFEN.Common.Utils.FileDialog;

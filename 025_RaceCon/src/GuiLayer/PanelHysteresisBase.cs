@@ -5,7 +5,7 @@ using NORREFEN.Common.Utils.Structures;
 using NORREFEN.Common.Gui.Controls.CustomControls;
 using NORREFEN.A2L.Design.PlatformCore.DynWizard.UI;
 using ZedGraph;
-using Microsoft.Practices.Unity;
+using Unity;
 using RaceCon.Chl;
 using RaceCon.Chl.ExceptionHandling;
 using RaceCon.Chl.MeasureBlockPanel;

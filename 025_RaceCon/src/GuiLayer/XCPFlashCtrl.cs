@@ -1,5 +1,5 @@
 using DevExpress.Utils.Extensions;
-using Microsoft.Practices.Unity;
+using Unity;
 using GardeVik;
 using RaceCon.A2L;
 using RaceCon.A2L.XCP;

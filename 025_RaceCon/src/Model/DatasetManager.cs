@@ -3,7 +3,7 @@ using NORREFEN.A2L.ASAP2;
 using NORREFEN.A2L.Design;
 using App.Properties;
 using log4net;
-using Microsoft.Practices.Unity.Utility;
+using Unity;
 using RaceCon.A2L;
 using RaceCon.Api.Interfaces;
 using RaceCon.Common;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.ObjectBuilder2;
+using Unity.Builder;
 using RaceCon.Common;
 using RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;

@@ -1,6 +1,6 @@
 using NORREFEN.A2L;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 using RaceCon.Common;
 using RaceCon.ConfigurationPostProcessing;

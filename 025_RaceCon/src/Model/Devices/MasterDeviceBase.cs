@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using GardeVik.Dialogs;
 using RaceCon.A2L;
 using RaceCon.Common;

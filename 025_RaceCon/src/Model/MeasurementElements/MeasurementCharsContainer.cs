@@ -1,5 +1,5 @@
 using NORREFEN.Bosch.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using RaceCon.A2L;
 using RaceCon.Api.Model;
 using RaceCon.Common;

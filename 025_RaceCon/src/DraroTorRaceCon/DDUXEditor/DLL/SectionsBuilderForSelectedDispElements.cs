@@ -8,7 +8,7 @@ using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag.MxaEntryEditType;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.SectionTag;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using DraroTorRaceCon.DDUXEditor.DLL.Utilities;
 using DraroTorRaceCon.DDUXEditor.DLL.Views;
 using DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic;

@@ -1,5 +1,5 @@
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
-using Microsoft.Practices.ObjectBuilder2;
+using Unity.Builder;
 using RaceCon.Common;
 using DraroTorRaceCon.DDUXEditor.DLL.Model;
 using DraroTorRaceCon.DDUXEditor.DLL.Views;

@@ -7,7 +7,7 @@ using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 namespace DraroTorRaceCon.DDUXEditor.Views {
     using DLL.Views.Dynamic;
     using Interfaces;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Model;
     using RaceCon.Common;
     using RaceCon.GuiLayer;

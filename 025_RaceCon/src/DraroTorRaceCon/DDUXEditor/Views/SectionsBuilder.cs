@@ -9,7 +9,7 @@ namespace DraroTorRaceCon.DDUXEditor.Views
     using DevExpress.XtraLayout;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
     using Interfaces;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Model;
     using Model.Types;
     using System.Linq;

@@ -1,0 +1,13 @@
+namespace Infragistics.Shared { internal class _N {} }
+namespace Infragistics.Win { internal class _N {} }
+namespace Infragistics.Win.Misc { internal class _N {} }
+namespace Infragistics.Win.UltraWinDock { internal class _N {} }
+namespace Infragistics.Win.UltraWinEditors { internal class _N {} }
+namespace Infragistics.Win.UltraWinForm { internal class _N {} }
+namespace Infragistics.Win.UltraWinGrid { internal class _N {} }
+namespace Infragistics.Win.UltraWinListView { internal class _N {} }
+namespace Infragistics.Win.UltraWinTabControl { internal class _N {} }
+namespace Infragistics.Win.UltraWinTabs { internal class _N {} }
+namespace Infragistics.Win.UltraWinToolTip { internal class _N {} }
+namespace Infragistics.Win.UltraWinToolbars { internal class _N {} }
+namespace Infragistics.Win.UltraWinTree { internal class _N {} }
