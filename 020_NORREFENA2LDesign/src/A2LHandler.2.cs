@@ -499,7 +499,7 @@ namespace NORREFEN.A2L.Design
         /// <param name="lv">ListView control</param>
         void ResizeListViewColumns(ListView lv)
         {
-            foreach (ColumnHeader column in lv.Columns)
+            foreach (System.Windows.Forms.ColumnHeader column in lv.Columns)
                 column.Width = -2;
         }
 
