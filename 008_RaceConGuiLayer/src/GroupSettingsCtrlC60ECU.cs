@@ -7,7 +7,7 @@ using RaceCon.Common;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Devices;
 using RaceCon.Model;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Core;
 using System.Windows.Forms.VisualStyles;
 using GardeVik;

@@ -1,7 +1,7 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.GuiLayer.IO;

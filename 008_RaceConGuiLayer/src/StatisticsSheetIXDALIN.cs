@@ -6,7 +6,7 @@ using System.Linq;
 using RaceCon.Common;
 using RaceCon.Model;
 using GardeVik;
-using RaceCon.GuiLayer.App.Properties;
+using App.Properties;
 using System.Drawing;
 using RaceCon.Model.Devices;
 

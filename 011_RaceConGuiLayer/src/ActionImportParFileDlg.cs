@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using Common.Logging;
 using RaceCon.Common;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Licensing;
 using GardeVik;
 using Devices = RaceCon.Model.Devices;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
-using RaceCon.Properties;
+using App.Properties;
 using MeasurementChannelElement = RaceCon.Model.MeasurementElements.MeasurementChannelElement;
 using MeasurementGaugeElement = RaceCon.Model.MeasurementElements.MeasurementGaugeElement;
 using MeasurementHorizBargraphElement = RaceCon.Model.MeasurementElements.MeasurementHorizBargraphElement;
@@ -19,6 +19,7 @@ using MeasurementContainerListElement = RaceCon.Model.MeasurementElements.Measur
 using MeasurementLabelElement = RaceCon.Model.MeasurementElements.MeasurementLabelElement;
 using MeasurementStringElement = RaceCon.Model.MeasurementElements.MeasurementStringElement;
 using sId = RaceCon.Model.sId;
+using Properties = global::App.Properties;
 
 namespace RaceCon.GuiLayer
 {

@@ -15,6 +15,7 @@ using ExtendedControlCollection = RaceCon.Model.Elements.ExtendedControlCollecti
 using IChannelMeasurement = RaceCon.Model.IChannelMeasurement;
 using IMeasurementContainer = RaceCon.Model.IMeasurementContainer;
 using sId = RaceCon.Model.sId;
+using Properties = global::App.Properties;
 
 namespace RaceCon.GuiLayer
 {

@@ -2,7 +2,7 @@ using NORREFEN.Bosch.Controls;
 using NORREFEN.Bosch.Designer;
 using XamlControls = NORREFEN.Bosch.XamlControls;
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -9,7 +9,7 @@ using RaceCon.GuiLayer.TextLogger;
 using RaceCon.GuiLayer.Trace;
 using RaceCon.GuiLayer.Xcp;
 using RaceCon.Model;
-using RaceCon.Properties;
+using App.Properties;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -48,7 +48,7 @@ using RaceCon.Model.Gap;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using RaceCon.Model.WorkflowPages;
-using RaceCon.Properties;
+using App.Properties;
 using RaceCon.DeviceLayer.MemoryHandling;
 using ViCIOne.PowerboxManager;
 using NORREFEN.Bosch.Designer.Common.ControlSupport.ToolboxControlSupport;

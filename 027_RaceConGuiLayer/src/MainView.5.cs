@@ -36,8 +36,8 @@ using RaceCon.Model;
 using RaceCon.Model.Data;
 using RaceCon.Model.Protocols.XCP;
 using RaceCon.Model.Signals;
-using App = RaceCon.GuiLayer.Properties;
-using Settings = RaceCon.GuiLayer.Properties.Settings;
+using AppProperties = App.Properties;
+using Settings = Common.Properties.Settings;
 
 namespace RaceCon.GuiLayer
 {
@@ -106,7 +106,7 @@ namespace RaceCon.GuiLayer
             this.btnCMBringToFront.Name = "btnCMBringToFront";
             toolTipTitleItem2.Text = "Bring to Front";
             toolTipItem2.LeftIndent = 6;
-            toolTipItem2.Text = global::RaceCon.GuiLayer.Properties.Resources.strDisplayElementToolTipBringToFront;
+            toolTipItem2.Text = global::App.Properties.Resources.strDisplayElementToolTipBringToFront;
             superToolTip2.Items.Add(toolTipTitleItem2);
             superToolTip2.Items.Add(toolTipItem2);
             this.btnCMBringToFront.SuperTip = superToolTip2;
@@ -119,7 +119,7 @@ namespace RaceCon.GuiLayer
             this.btnCMBringForward.Name = "btnCMBringForward";
             toolTipTitleItem3.Text = "Bring forward";
             toolTipItem3.LeftIndent = 6;
-            toolTipItem3.Text = global::RaceCon.GuiLayer.Properties.Resources.strElementToolTipBringForward;
+            toolTipItem3.Text = global::App.Properties.Resources.strElementToolTipBringForward;
             superToolTip3.Items.Add(toolTipTitleItem3);
             superToolTip3.Items.Add(toolTipItem3);
             this.btnCMBringForward.SuperTip = superToolTip3;
@@ -132,7 +132,7 @@ namespace RaceCon.GuiLayer
             this.btnCMSendBackward.Name = "btnCMSendBackward";
             toolTipTitleItem4.Text = "Send backward";
             toolTipItem4.LeftIndent = 6;
-            toolTipItem4.Text = global::RaceCon.GuiLayer.Properties.Resources.strElementToolTipSendBackward;
+            toolTipItem4.Text = global::App.Properties.Resources.strElementToolTipSendBackward;
             superToolTip4.Items.Add(toolTipTitleItem4);
             superToolTip4.Items.Add(toolTipItem4);
             this.btnCMSendBackward.SuperTip = superToolTip4;
@@ -145,7 +145,7 @@ namespace RaceCon.GuiLayer
             this.btnCMSendToBack.Name = "btnCMSendToBack";
             toolTipTitleItem5.Text = "Send to Back";
             toolTipItem5.LeftIndent = 6;
-            toolTipItem5.Text = global::RaceCon.GuiLayer.Properties.Resources.strDisplayElementToolTipSendToBack;
+            toolTipItem5.Text = global::App.Properties.Resources.strDisplayElementToolTipSendToBack;
             superToolTip5.Items.Add(toolTipTitleItem5);
             superToolTip5.Items.Add(toolTipItem5);
             this.btnCMSendToBack.SuperTip = superToolTip5;

@@ -10,7 +10,7 @@ using GardeVik.Dialogs;
 using RaceCon.DisplayRenderer.DecoTypes;
 using ECCFile;
 using RaceCon.Common;
-using RaceCon.Properties;
+using App.Properties;
 using RaceCon.GuiLayer.Measurement;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -13,7 +13,7 @@ using RaceCon.Management.PreEexecution;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Properties;
+using App.Properties;
 using RaceCon.Properties.Dialogs;
 using RaceCon.ProtocolInterface;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows.Forms;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -3,6 +3,7 @@ namespace RaceCon.GuiLayer;
 using DeviceLayer;
 using Common;
 using RaceCon.Core.RemoteFileConfiguration;
+using Properties = global::App.Properties;
 
 
 public sealed class CloneEcuApply : CloneEcuBase

@@ -3,6 +3,7 @@ namespace RaceCon.GuiLayer;
 using System.Threading.Tasks;
 using DeviceLayer;
 using Common;
+using Properties = global::App.Properties;
 
 
 /// <summary>

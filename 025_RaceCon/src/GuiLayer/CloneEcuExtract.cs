@@ -2,6 +2,7 @@ namespace RaceCon.GuiLayer;
 
 using DeviceLayer;
 using Common;
+using Properties = global::App.Properties;
 
 
 public sealed class CloneEcuExtract : CloneEcuBase

@@ -11,7 +11,7 @@ using RaceCon.Model.BoxTypeUids;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.DisplayRenderer.DecoTypes;
 using RaceCon.FileWriter.DDUXMLSupport;
 using DecoStyleType = RaceCon.Model.DisplayElements.XmlDisplayElementBase.DecoStyleType;

@@ -384,7 +384,7 @@ namespace RaceCon.GuiLayer
                     if (dev.ConnectionState >= ConnectionState.Connected && auth != null && auth.AtLeastOnePinExists)
                     {
                         e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                        Image featState = auth.EcuStatus.LockedSections != ProtSection.None ? App.Properties.Resources.feat_locked : App.Properties.Resources.feat_unlocked;
+                        Image featState = auth.EcuStatus.LockedSections != ProtSection.None ? App.Properties.Resources.FeatLocked : App.Properties.Resources.FeatUnlocked;
                         Size imgSzMove = new Size(mMaxMove, mMaxMove);
                         // The badge is scaled into an mMaxMove-sized square, 20x20, whatever the
                         // size of its source image.

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using GardeVik;
 using DeviceLayer.FlashEcu;
 using FileWriter;
+using Properties = global::App.Properties;
 
 
 /// <summary>

@@ -2,6 +2,7 @@ namespace RaceCon.GuiLayer;
 
 using System.ComponentModel;
 using System.Windows.Forms;
+using Properties = global::App.Properties;
 
 
 /// <summary>

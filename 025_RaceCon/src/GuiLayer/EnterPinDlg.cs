@@ -3,6 +3,7 @@ namespace RaceCon.GuiLayer;
 using System.Drawing;
 using System.Windows.Forms;
 using GardeVik;
+using Properties = global::App.Properties;
 
 
 internal sealed class EnterPinDlg : DialogForm

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using RaceCon.A2L;
 using RaceCon.Model.Signals;
-using RaceCon.App.Properties;
+using App.Properties;
 using GardeVik;
 
 namespace RaceCon.GuiLayer

@@ -1,7 +1,7 @@
 using GardeVik;
 using GardeVik.CANMsgCtrl;
 using RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Common.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

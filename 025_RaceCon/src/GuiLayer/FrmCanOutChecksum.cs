@@ -1,11 +1,11 @@
 using GardeVik;
 using GardeVik.CANMsgCtrl;
 using RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Common.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Properties;
+using App.Properties;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -2,7 +2,7 @@ using log4net;
 using GardeVik;
 using GardeVik;
 using GardeVik.DialogForm;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Exception;
 using RaceCon.GuiLayer.GlobalSettings;

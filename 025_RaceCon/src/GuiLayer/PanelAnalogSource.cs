@@ -9,7 +9,7 @@ using GardeVik;
 using GardeVik.Extensions;
 using ZedGraph;
 using DevExpress.XtraEditors;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

@@ -1,7 +1,7 @@
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Common.ECC;
-using RaceCon.GuiLayer.App.Properties;
+using App.Properties;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using System;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using RaceCon.Common;
-using RaceCon.GuiLayer.App.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

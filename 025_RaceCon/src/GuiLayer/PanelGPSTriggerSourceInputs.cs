@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using GardeVik;
 using RaceCon.App;
 using RaceCon.App.Extensions;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.GuiLayer.Extensions;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -1,6 +1,6 @@
 using GardeVik;
 using RaceCon.A2L;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

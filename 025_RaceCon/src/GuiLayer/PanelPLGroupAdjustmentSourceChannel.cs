@@ -9,7 +9,7 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Core.Variables;
 using RaceCon.Common;
 using RaceCon.Model.Vehicles;

@@ -14,7 +14,7 @@ using GardeVik;
 
 using RaceCon;
 using RaceCon.Common;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

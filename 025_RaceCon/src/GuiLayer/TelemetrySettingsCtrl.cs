@@ -1,6 +1,6 @@
 using Common;
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -1,7 +1,7 @@
 using DevExpress.Utils.Frames;
 using GardeVik;
 using GardeVik.Frames;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using System.ComponentModel;

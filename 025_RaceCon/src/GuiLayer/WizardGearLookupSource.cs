@@ -1,5 +1,5 @@
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;

@@ -1,6 +1,6 @@
 using GardeVik;
 using GardeVik.Toolbox;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -1,4 +1,4 @@
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.GuiLayer.Authority;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model.Devices;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -13,7 +13,7 @@ using RaceCon.Model.Signals;
 
 using MeasurementElement = RaceCon.Model.MeasurementElements.MeasurementChannelElement;
 
-using RaceCon.App.Properties;
+using App.Properties;
 
 namespace RaceCon.GuiLayer.Measurement
 {

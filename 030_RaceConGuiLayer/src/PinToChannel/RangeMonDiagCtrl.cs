@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Serialization;
 using RaceCon.Model;

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using ValreRex.ASAP2.Parser;
 using ValreRexFactory;
+using Properties = global::ObmeTor.A2L.Properties;
 
 namespace RaceCon.A2L
 {

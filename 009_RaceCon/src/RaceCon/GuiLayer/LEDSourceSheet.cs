@@ -3,7 +3,7 @@ namespace RaceCon.GuiLayer
     using GardeVik;
     using LEDPatternStyle = GardeVik.LEDPatternCtrl.LEDPatternStyle;
     using DisplayState = GardeVik.LEDPatternCtrl.DisplayState;
-    using RaceCon.App.Properties;
+    using App.Properties;
     using RaceCon.Common;
     using RaceCon.Model;
     using RaceCon.Model.Devices;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using RaceCon.App.Properties;
+using App.Properties;
 using GardeVik;
 using RaceCon.App;
 using RaceCon.Common;

@@ -8,7 +8,7 @@ using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
-using RaceCon.App.Properties;
+using App.Properties;
 using System.Text.RegularExpressions;
 using System.Text;
 

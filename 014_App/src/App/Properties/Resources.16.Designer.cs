@@ -3188,36 +3188,6 @@ namespace App.Properties {
             }
         }
         
-        public static string strSkipped2 {
-            get {
-                return ResourceManager.GetString("strSkipped2", resourceCulture);
-            }
-        }
-        
-        public static string strSkipped3 {
-            get {
-                return ResourceManager.GetString("strSkipped3", resourceCulture);
-            }
-        }
-        
-        public static string strSkippedMissingAxis {
-            get {
-                return ResourceManager.GetString("strSkippedMissingAxis", resourceCulture);
-            }
-        }
-        
-        public static string strSkippedUnsupportedDeposit {
-            get {
-                return ResourceManager.GetString("strSkippedUnsupportedDeposit", resourceCulture);
-            }
-        }
-        
-        public static string strSkippedUnsupportedFixAxis {
-            get {
-                return ResourceManager.GetString("strSkippedUnsupportedFixAxis", resourceCulture);
-            }
-        }
-        
         public static string strSomeMultiplexersCouldNotBeRemovedBecauseTheirMessagesContainMultipleRows {
             get {
                 return ResourceManager.GetString("strSomeMultiplexersCouldNotBeRemovedBecauseTheirMessagesContainMultipleRows", resourceCulture);

@@ -1,6 +1,6 @@
 using FastColoredTextBoxNS;
 using GardeVik;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.GuiLayer;

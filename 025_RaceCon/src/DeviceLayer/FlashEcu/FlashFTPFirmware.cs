@@ -10,6 +10,7 @@ using RaceCon.Core;
 using RaceCon.Licensing;
 using RaceCon.Utils;
 using RaceCon.Model.Devices;
+using Properties = global::App.Properties;
 
 namespace RaceCon.DeviceLayer.FlashEcu {
 	/// <summary>

@@ -12,7 +12,7 @@ namespace RaceCon.DisplayRenderer.Fonts
             get
             {
                 // The resource bytes are loaded on first use and kept for later calls.
-                return mCachedFontData ?? (mCachedFontData = Properties.Resources.BoschFontExtraLarge);
+                return mCachedFontData ?? (mCachedFontData = Properties.Resources.IxdalinFontExtraLarge);
             }
         }
         internal override ushort[] FontOffsets { get { return mOffsetTable; } }

@@ -1,5 +1,5 @@
 using System;
-using RaceCon.App.Properties;
+using App.Properties;
 
 namespace RaceCon.DisplayRenderer.Fonts
 {
@@ -8,7 +8,7 @@ namespace RaceCon.DisplayRenderer.Fonts
         internal override byte[] FontData
         {
             // Loaded from resources on the first read and cached in mCachedFontData after that.
-            get { return mCachedFontData ?? (mCachedFontData = Resources.BoschFontNormal); }
+            get { return mCachedFontData ?? (mCachedFontData = Resources.IxdalinFontNormal); }
         }
 
         internal override ushort[] FontOffsets

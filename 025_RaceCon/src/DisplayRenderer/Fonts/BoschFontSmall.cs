@@ -1,4 +1,4 @@
-using RaceCon.App.Properties;
+using App.Properties;
 
 namespace RaceCon.DisplayRenderer.Fonts
 {
@@ -7,7 +7,7 @@ namespace RaceCon.DisplayRenderer.Fonts
         internal override byte[] FontData
         {
             // Loaded from resources on the first read and cached in mCachedFontData after that.
-            get { return mCachedFontData ?? (mCachedFontData = Resources.BoschFontSmall); }
+            get { return mCachedFontData ?? (mCachedFontData = Resources.IxdalinFontSmall); }
         }
 
         internal override ushort[] FontOffsets

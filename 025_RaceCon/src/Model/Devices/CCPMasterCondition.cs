@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using RaceCon.Model.Properties;
+using App.Properties;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 

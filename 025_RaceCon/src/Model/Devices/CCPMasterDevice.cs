@@ -16,7 +16,7 @@ using RaceCon.Licensing;
 using GardeVik;
 using App.Properties;
 using RaceCon.A2L;
-using RaceCon.Model.Properties;
+using App.Properties;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 

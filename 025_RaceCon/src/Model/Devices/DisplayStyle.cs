@@ -1,5 +1,5 @@
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.AlarmTag;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer.BoxModel;

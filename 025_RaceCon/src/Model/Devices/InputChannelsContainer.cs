@@ -1,4 +1,4 @@
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
 using System;

@@ -1,4 +1,4 @@
-using RaceCon.GuiLayer.ObjectSetter.Properties;
+using App.Properties;
 using RaceCon.Model.Devices;
 using System.ComponentModel;
 

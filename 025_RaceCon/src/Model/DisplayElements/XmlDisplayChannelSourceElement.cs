@@ -5,7 +5,7 @@ using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.FileFormats;
 using RaceCon.Model.Signals;
-using RaceCon.Resources.Properties;
+using App.Properties;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;

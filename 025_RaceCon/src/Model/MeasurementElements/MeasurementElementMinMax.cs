@@ -5,7 +5,7 @@ using System.ComponentModel;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
-using RaceCon.Properties;
+using App.Properties;
 using System.Drawing.Drawing2D;
 using RaceCon.Licensing;
 using NORREFEN.Bosch.Controls;

@@ -1,5 +1,5 @@
 using System.Drawing;
-using RaceCon.App.Properties;
+using App.Properties;
 using NORREFEN.Bosch.Controls;
 using RaceCon.Model;
 using RaceCon.GuiLayer;

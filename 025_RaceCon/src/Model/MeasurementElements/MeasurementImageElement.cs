@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
 using RaceCon.Collections;
-using RaceCon.App.Properties;
+using App.Properties;
 using NORREFEN.Bosch.Controls;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;

@@ -1,6 +1,6 @@
 using NORREFEN.Bosch.Controls;
 using RaceCon.Model.Signals;
-using RaceCon.App.Properties;
+using App.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,7 +1,7 @@
 using NORREFEN.Bosch.Controls;
 using NORREFEN.Bosch.Controls.Design;
 using RaceCon.Model.Signals;
-using RaceCon.App.Properties;
+using App.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;

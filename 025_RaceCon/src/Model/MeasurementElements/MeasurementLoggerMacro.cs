@@ -12,7 +12,7 @@ using RaceCon.Model.Signals;
 using RaceCon.Common;
 using RaceCon.App.Localization;
 using RaceCon.Model.Devices;
-using RaceCon.App.Properties;
+using App.Properties;
 
 namespace RaceCon.Model.MeasurementElements
 {

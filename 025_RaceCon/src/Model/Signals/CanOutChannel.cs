@@ -3,7 +3,7 @@ using RaceCon.A2L.Datamodel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

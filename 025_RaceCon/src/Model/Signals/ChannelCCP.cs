@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 
 using A2L = RaceCon.A2L;
 
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Encoding;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

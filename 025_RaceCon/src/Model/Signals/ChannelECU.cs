@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 
 using DX = RaceCon.A2L;
 
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Attributes;
 using RaceCon.Encoding;

@@ -6,7 +6,7 @@ namespace RaceCon.Model.Signals
     using System.Drawing.Imaging;
     using System.Text;
     using System.Windows.Forms;
-    using RaceCon.App.Properties;
+    using App.Properties;
     using RaceCon.Common;
     using RaceCon.Common.DLPToXML.AWMConfig;
     using RaceCon.GuiLayer;

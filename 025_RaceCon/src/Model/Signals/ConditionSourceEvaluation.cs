@@ -1,5 +1,5 @@
 using RaceCon.A2L;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.GuiLayer;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 
-using RaceCon.App.Properties;
+using App.Properties;
 
 using RaceCon.Common;
 using RaceCon.Common.ECC;

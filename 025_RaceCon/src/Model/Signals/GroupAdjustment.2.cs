@@ -3,7 +3,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Common;
 using RaceCon.GuiLayer.ObjectSetter;
-using RaceCon.GuiLayer.ObjectSetter.Properties;
+using App.Properties;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 using System.Xml.Serialization;

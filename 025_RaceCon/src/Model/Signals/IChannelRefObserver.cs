@@ -5,7 +5,7 @@ using System.Xml.Schema;
 using RaceCon.Common.General;
 using RaceCon.Common.Log;
 using RaceCon.A2L;
-using RaceCon.GuiLayer.ObjectSetter.Properties;
+using App.Properties;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.ObjectSetter;
 using RaceCon.GuiLayer.Common;

@@ -1,5 +1,5 @@
 using RaceCon.A2L;
-using RaceCon.GuiLayer.ObjectSetter.Properties;
+using App.Properties;
 using RaceCon.UserControls;
 using System.ComponentModel;
 using System.Windows.Forms;

@@ -5,7 +5,7 @@ using RaceCon.Api.MeasurementService;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
-using RaceCon.Properties;
+using App.Properties;
 using System.Threading;
 
 namespace RaceCon.Api

@@ -753,7 +753,7 @@ namespace RaceCon.GuiLayer.Ribbon
             groupSystemDeviceSync.ItemLinks.Add(btnSaveWPRP);
 
             // Device Pin
-            btnUnlock = createButton<BarButtonItem>(Resources.strButtonUnlock, Resources.feat_unlocked, null);
+            btnUnlock = createButton<BarButtonItem>(Resources.strButtonUnlock, Resources.FeatUnlocked, null);
             groupSystemDevicePin.ItemLinks.Add(btnUnlock);
 
             btnPinModify = createButton<BarButtonItem>(Resources.strButtonPinModify, Resources.rcfl_devpin_pin_modify_16px, null);

@@ -8,7 +8,7 @@ using RaceCon.Common;
 using RaceCon.Common.ExtensionMethods;
 using RaceCon.Communication;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Properties;
+using App.Properties;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -6,7 +6,7 @@ using RaceCon.Common;
 using RaceCon.Common.Cal;
 using RaceCon.Common.GlobalConstants;
 using RaceCon.Communication;
-using RaceCon.GuiLayer.Properties;
+using App.Properties;
 using RaceCon.Licensing;
 using RaceCon.Logging;
 using RaceCon.Model.Calibration;

@@ -9,7 +9,7 @@ using RaceCon.Communication;
 using RaceCon.Model.Calibration;
 using RaceCon.Model.GUI;
 
-using RaceCon.GuiLayer.Properties;
+using App.Properties;
 using RaceCon.Licensing;
 using RaceCon.Logging;
 

@@ -7,7 +7,7 @@ using RaceCon.Common;
 using RaceCon.Common.Attributes;
 using RaceCon.Common.ExtensionMethods;
 using RaceCon.Communication;
-using RaceCon.GuiLayer.Properties;
+using App.Properties;
 using RaceCon.Interfaces;
 using RaceCon.Licensing;
 

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using RaceCon.Common;
 using RaceCon.Common.ExtensionMethods;
 using RaceCon.Communication;
-using RaceCon.GuiLayer.Properties;
+using App.Properties;
 using RaceCon.Interfaces;
 
 
