@@ -7,7 +7,7 @@
 // with the /str option, or rebuild your VS project.
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-internal class ResourceStrings
+internal partial class ResourceStrings
 {
     
     private static global::System.Resources.ResourceManager resourceMan;

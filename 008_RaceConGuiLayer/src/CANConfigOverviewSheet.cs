@@ -811,7 +811,7 @@ namespace RaceCon.GuiLayer
                         Resources.Export_32,
                         canChannel.menuHandlerExport),
                     new ToolStripMenuItem(Resources.strMenuDelete,
-                        Resources.Delete_16x,
+                        Resources.Delete,
                         TsbDeleteClick)
                 });
                 cmsCan.ResumeLayout();
@@ -827,7 +827,7 @@ namespace RaceCon.GuiLayer
                         Resources.Edit,
                         TsbEditClick),
                     new ToolStripMenuItem(Resources.strMenuDelete,
-                        Resources.Delete_16x,
+                        Resources.Delete,
                         TsbDeleteClick)
                 });
             }

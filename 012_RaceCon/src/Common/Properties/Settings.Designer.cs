@@ -1353,18 +1353,6 @@ namespace Common.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string LastOpenFilePath {
-            get {
-                return ((string)(this["LastOpenFilePath"]));
-            }
-            set {
-                this["LastOpenFilePath"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string LastOption {
             get {
                 return ((string)(this["LastOption"]));
@@ -2159,18 +2147,6 @@ namespace Common.Properties {
             }
             set {
                 this["RecordingSecondsToKeepBuffered"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
-        public bool RestartApp {
-            get {
-                return ((bool)(this["RestartApp"]));
-            }
-            set {
-                this["RestartApp"] = value;
             }
         }
         
@@ -3028,30 +3004,6 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string UserCompany {
-            get {
-                return ((string)(this["UserCompany"]));
-            }
-            set {
-                this["UserCompany"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string UserEmail {
-            get {
-                return ((string)(this["UserEmail"]));
-            }
-            set {
-                this["UserEmail"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool UserInterfaceExpert {
             get {
@@ -3059,18 +3011,6 @@ namespace Common.Properties {
             }
             set {
                 this["UserInterfaceExpert"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
-        public string UserName {
-            get {
-                return ((string)(this["UserName"]));
-            }
-            set {
-                this["UserName"] = value;
             }
         }
         

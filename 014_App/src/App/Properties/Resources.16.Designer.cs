@@ -14,27 +14,6 @@ namespace App.Properties {
             }
         }
         
-        public static global::System.Drawing.Bitmap Delete_16x {
-            get {
-                object obj = ResourceManager.GetObject("Delete_16x", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        public static global::System.Drawing.Bitmap MenuItem_16x {
-            get {
-                object obj = ResourceManager.GetObject("MenuItem_16x", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        public static global::System.Drawing.Bitmap MenuPage_16x {
-            get {
-                object obj = ResourceManager.GetObject("MenuPage_16x", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         public static global::System.Drawing.Bitmap OverlayDataInvisible_620x360 {
             get {
                 object obj = ResourceManager.GetObject("OverlayDataInvisible_620x360", resourceCulture);
@@ -168,20 +147,6 @@ namespace App.Properties {
             }
         }
         
-        public static global::System.Drawing.Bitmap menuItem {
-            get {
-                object obj = ResourceManager.GetObject("menuItem", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        public static global::System.Drawing.Bitmap menuPage {
-            get {
-                object obj = ResourceManager.GetObject("menuPage", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
         public static global::System.Drawing.Bitmap messkanalChecksum {
             get {
                 object obj = ResourceManager.GetObject("messkanalChecksum", resourceCulture);
@@ -199,13 +164,6 @@ namespace App.Properties {
         public static global::System.Drawing.Bitmap messkanalCounter {
             get {
                 object obj = ResourceManager.GetObject("messkanalCounter", resourceCulture);
-                return ((global::System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        public static global::System.Drawing.Bitmap pbx_16px {
-            get {
-                object obj = ResourceManager.GetObject("pbx_16px", resourceCulture);
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }

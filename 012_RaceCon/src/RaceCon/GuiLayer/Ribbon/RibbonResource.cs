@@ -828,7 +828,7 @@ namespace RaceCon.GuiLayer.Ribbon
 
             btnUploadSyslog = createButton<BarButtonItem>(Resources.strButtonUploadSyslog, Resources.rcfl_tools_extras_upload_syslog_16px, Resources.rcfl_tools_extras_upload_syslog_32px);
 
-            btnPbxManager = createButton<BarButtonItem>(Resources.strPbxManagerName, Resources.pbx_16px, Resources.pbx_32px);
+            btnPbxManager = createButton<BarButtonItem>(Resources.strPbxManagerName, Resources.pbx, Resources.pbx_32px);
 
             btnFormatUSBStick = createButton<BarButtonItem>(Resources.strButtonFormatUSBStick, Resources.rcfl_tools_extras_usbstick_16px, Resources.rcfl_tools_extras_usbstick_32px);
             btnCreate_Edit_Sensors = createButton<BarButtonItem>(Resources.strButtonCreate_Edit_Sensors, Resources.rcfl_tools_extras_sensors_16px, Resources.rcfl_tools_extras_sensors_32px);

@@ -175,7 +175,7 @@ namespace TorleTo.Display.Menu
         /// <returns>Returns the type specific image</returns>
         public override Image getImageSmall2D()
         {
-            return Resources.MenuItem_16x;
+            return Resources.menuItem_16x;
         }
 
         /// <summary>

@@ -118,12 +118,12 @@ namespace TorleTo.Display.Menu
 
         public override Image getImageSmall2D()
         {
-            return App.Properties.Resources.MenuItem_16x;
+            return App.Properties.Resources.menuItem_16x;
         }
 
         public override Image getImageRibbonLarge()
         {
-            return App.Properties.Resources.menuItem;
+            return App.Properties.Resources.menuItem_16x;
         }
 
         /// <summary>

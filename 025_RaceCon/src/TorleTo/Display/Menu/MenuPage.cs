@@ -97,12 +97,12 @@ namespace TorleTo.Display.Menu
 
         public override Image getImageSmall2D()
         {
-            return App.Properties.Resources.MenuPage_16x;
+            return App.Properties.Resources.menuPage_16x;
         }
 
         public override Image getImageRibbonLarge()
         {
-            return App.Properties.Resources.menuPage;
+            return App.Properties.Resources.menuPage_16x;
         }
 
         /// <summary>

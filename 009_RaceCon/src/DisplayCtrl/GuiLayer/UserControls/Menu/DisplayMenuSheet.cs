@@ -103,8 +103,8 @@ namespace DisplayCtrl.GuiLayer.UserControls.Menu
             imlMenuItems.Images.Add(Properties.Resources.ddu10_32x32);
             // Adding order fixes the image indices: 0 for the root, 1 for pages, 2 for items. The
             // root node and DisplayMenuCtrlTreeViewImage rely on this order.
-            imlMenuItems.Images.Add(Properties.Resources.menuPage);
-            imlMenuItems.Images.Add(Properties.Resources.menuItem);
+            imlMenuItems.Images.Add(Properties.Resources.menuPage_16x);
+            imlMenuItems.Images.Add(Properties.Resources.menuItem_16x);
 
             //
             // tif tool strip

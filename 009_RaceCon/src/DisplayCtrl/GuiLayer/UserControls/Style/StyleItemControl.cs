@@ -37,7 +37,7 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
 		private StyleItemControl()
 		{
 			InitializeComponent();
-			buttDelete.Image = Resources.Delete_16x;
+			buttDelete.Image = Resources.Delete;
 			buttEdit.Image = Resources.Edit;
 		}
 		
