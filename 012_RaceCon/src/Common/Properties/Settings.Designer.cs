@@ -1495,7 +1495,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("MathConstants.xml")]
+        [global::System.Configuration.DefaultSettingValueAttribute("RCMathConstants.xml")]
         public string MathConstantsFilename {
             get {
                 return ((string)(this["MathConstantsFilename"]));
