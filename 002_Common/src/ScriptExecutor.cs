@@ -7,10 +7,10 @@ internal sealed class ScriptExecutor : ScriptRunnerBase
 {
     static readonly char[] envNL = Environment.NewLine.ToCharArray();
 
-    internal override string RunScript(string scriptName, string scriptCode)
+    internal override string RunShellScriptAndGetResult(string scriptName, string scriptCode)
     {
         //locate its file name
-        string tempFilePath = GetScriptFilePath(scriptName, ".bat");
+        string tempFilePath = GetScriptPath(scriptName, ".bat");
 
         // An existing file is reused as is, so changed script code for the same name is not
         // rewritten.

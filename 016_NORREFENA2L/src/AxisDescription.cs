@@ -1021,7 +1021,7 @@ namespace NORREFEN.A2L
 				throw new ArgumentNullException("destinationValue");
 			}
 
-			if ((copyMode != CopyModes.ExactPhys) && (copyMode != CopyModes.Tolerant) && (copyMode != CopyModes.Calculated))
+			if ((copyMode != CopyModes.Exact) && (copyMode != CopyModes.Tolerant) && (copyMode != CopyModes.Calculated))
 			{
 				throw new NotSupportedException("The copy mode '" + copyMode.ToString() + "' is not supported.");
 			}

@@ -754,7 +754,7 @@ namespace NORREFEN.A2L
             // The direction follows the limits. For example, physical limits of 0 and 100 require
             // strictly increasing points, while limits of 100 and 0 (a falling conversion) require
             // strictly decreasing points.
-            Monotonies monotony = (lowerLimit < upperLimit) ? Monotonies.StrictlyIncreasing : Monotonies.StrictlyDecreasing;
+            Monotonies monotony = (lowerLimit < upperLimit) ? Monotonies.StrictIncrease : Monotonies.StrictDecrease;
 
             return CheckMonotony(value, GetConversion(), depositRecordLayout.AxisPointsX.DataType, monotony);
         }
@@ -925,7 +925,7 @@ namespace NORREFEN.A2L
             }
 
             // Check the copy mode.
-            if ((copyMode != CopyModes.Skip) && (copyMode != CopyModes.Tolerant) &&
+            if ((copyMode != CopyModes.Exact) && (copyMode != CopyModes.Tolerant) &&
                 (copyMode != CopyModes.Calculated))
             {
                 // Only Skip, Tolerant and Calculated are accepted. Any other mode is rejected
@@ -1056,7 +1056,7 @@ namespace NORREFEN.A2L
             }
 
             // Check the copy mode.
-            if ((copyMode != CopyModes.Skip) && (copyMode != CopyModes.Tolerant) &&
+            if ((copyMode != CopyModes.Exact) && (copyMode != CopyModes.Tolerant) &&
                 (copyMode != CopyModes.Calculated))
             {
                 throw new System.NotSupportedException("The copy mode '" + copyMode.ToString() + "' is not supported.");

@@ -1567,7 +1567,7 @@ namespace NORREFEN.A2L
       // Check the copy mode.
       switch (copyMode)
       {
-        case CopyModes.Strict:
+        case CopyModes.Exact:
         case CopyModes.Tolerant:
         case CopyModes.Calculated:
           break;
@@ -1592,7 +1592,7 @@ namespace NORREFEN.A2L
       // Check the unit
       if (String.CompareOrdinal(characteristic.GetUnit(), GetUnit()) != 0)
       {
-        if (copyMode == CopyModes.Strict)
+        if (copyMode == CopyModes.Exact)
         {
           message.Merge("The characteristics have different units.", CopyMessageTypes.Error);
           return false;
@@ -1725,7 +1725,7 @@ namespace NORREFEN.A2L
         if (doubleValue < lower || doubleValue > upper)
         {
           hardLimitsViolated = true;
-          if (copyMode == CopyModes.Strict)
+          if (copyMode == CopyModes.Exact)
           {
             message.Merge(String.Concat("The physical value '", ((Double) value).ToString(CultureInfo.InvariantCulture), "' violates the hard limits '", lower.ToString(CultureInfo.InvariantCulture), "' and '", upper.ToString(CultureInfo.InvariantCulture), "'."), CopyMessageTypes.Error);
             return null;
@@ -2021,7 +2021,7 @@ namespace NORREFEN.A2L
       }
       if (String.CompareOrdinal(destinationAxisDescription.GetUnit(), sourceAxisDescription.GetUnit()) != 0)
       {
-        if (copyMode == CopyModes.Strict)
+        if (copyMode == CopyModes.Exact)
         {
           message.Merge(String.Concat("The ", axisName, "axis descriptions have different units."), CopyMessageTypes.Error);
           return null;
@@ -2031,7 +2031,7 @@ namespace NORREFEN.A2L
           message.Merge(String.Concat("The ", axisName, "axis descriptions have different units."), CopyMessageTypes.Warning);
         }
       }
-      if (copyAxis && destinationAxisDescription.Attribute == AxisDescriptionTypes.GroupAxis || destinationAxisDescription.Attribute == AxisDescriptionTypes.Std)
+      if (copyAxis && destinationAxisDescription.Attribute == AxisDescriptionTypes.GroupAxis || destinationAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
       {
         if (destinationAxisDescription.ReadOnly)
         {
@@ -2043,7 +2043,7 @@ namespace NORREFEN.A2L
       object value = null;
 
       // Here we go..
-      if (destinationAxisDescription.Attribute == AxisDescriptionTypes.Std || destinationAxisDescription.Attribute == AxisDescriptionTypes.FixedAxis)
+      if (destinationAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis || destinationAxisDescription.Attribute == AxisDescriptionTypes.FixedAxis)
       {
         if (sourceAxisDescription.Value == null)
         {
@@ -2122,7 +2122,7 @@ namespace NORREFEN.A2L
           }
         }
 
-        if (destinationAxisDescription.Attribute == AxisDescriptionTypes.Std)
+        if (destinationAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
         {
           // Check the record layout contains if an axis points layout
           AxisPointsLayout destinationAxisPointsLayout = destinationRecordLayout.AxisPointsX;
@@ -2261,7 +2261,7 @@ namespace NORREFEN.A2L
             else if (destinationAxisDescription.Value.Length > sourceAxisDescription.Value.Length)
             {
               // Add additional base values
-              if (copyMode == CopyModes.Strict)
+              if (copyMode == CopyModes.Exact)
               {
                 // Error because the destination can't be expanded.
                 message.Merge(String.Concat("The destination characteristic has a greater quantity of ", axisName, "axis values than the source characteristic."), CopyMessageTypes.Error);
@@ -2458,7 +2458,7 @@ namespace NORREFEN.A2L
             return null;
           }
 
-          if (copyMode == CopyModes.Strict)
+          if (copyMode == CopyModes.Exact)
           {
             message.Merge(String.Concat("A fixed ", axisName, "axis can't be copied."), CopyMessageTypes.Error);
             return null;
@@ -2601,7 +2601,7 @@ namespace NORREFEN.A2L
         bool equalAxis = ArrayEquals(destinationAxisPoints.Value, sourceAxisPoints.Value);
         if (!copyAxis && !equalAxis)
         {
-          if (copyMode == CopyModes.Strict)
+          if (copyMode == CopyModes.Exact)
           {
             message.Merge(String.Concat("The values can't be copied without the group ", axisName, "axis."), CopyMessageTypes.Error);
             return null;
@@ -2623,7 +2623,7 @@ namespace NORREFEN.A2L
             return null;
           }
         }
-        if (copyAxis || copyMode == CopyModes.Strict || copyMode == CopyModes.Tolerant)
+        if (copyAxis || copyMode == CopyModes.Exact || copyMode == CopyModes.Tolerant)
         {
           value = CopyArrayValue(destinationCharacteristic, destinationDataType, destinationCompuMethod, sourceCompuMethod, sourceArrayValue, sourceIsFloat, copyMode, message);
         }
@@ -3095,7 +3095,7 @@ namespace NORREFEN.A2L
       // Check the copy mode.
       switch (copyMode)
       {
-        case CopyModes.Strict:
+        case CopyModes.Exact:
         case CopyModes.Tolerant:
         case CopyModes.Calculated:
           break;
@@ -3205,7 +3205,7 @@ namespace NORREFEN.A2L
       // Check the copy mode.
       switch (copyMode)
       {
-        case CopyModes.Strict:
+        case CopyModes.Exact:
         case CopyModes.Tolerant:
         case CopyModes.Calculated:
           break;

@@ -75,7 +75,7 @@ namespace NORREFEN.Common.IO
             // 260 characters is the classic Windows MAX_PATH; a longer short path does not fit the
             // buffer.
             System.Text.StringBuilder shortFilename = new System.Text.StringBuilder(260);
-            int result = ShortPathInterop.GetShortPathName(fullPath, shortFilename, shortFilename.Capacity);
+            int result = InteropOperations.GetShortPathName(fullPath, shortFilename, shortFilename.Capacity);
             // GetShortPathName returns 0 on failure, in which case this method returns null
             // instead of throwing.
             bool isSuccess = result != 0;

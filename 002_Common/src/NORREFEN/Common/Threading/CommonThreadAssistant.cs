@@ -5,7 +5,7 @@ namespace NORREFEN.Common.Threading
 {
     public static class CommonThreadAssistant
     {
-        public static void WaitForStatus(Thread thread,
+        public static void WaitForStatus(this Thread thread,
                                          ThreadState state)
         {
             if (thread != null)

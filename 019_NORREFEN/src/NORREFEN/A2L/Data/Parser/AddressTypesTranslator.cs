@@ -6,15 +6,15 @@ namespace NORREFEN.A2L.Data.Parser
     class AddressTypesTranslator : EnumTranslator
     {
         /// <summary>
-        /// The three pointer widths plus direct addressing are mapped, each to its same-named
+        /// The three pointer widths plus direct addressing are mapped, each to its own
         /// member.
         /// </summary>
         private AddressTypesTranslator()
         {
-            Add("PBYTE", AddressTypes.PBYTE);
-            Add("PWORD", AddressTypes.PWORD);
-            Add("PLONG", AddressTypes.PLONG);
-            Add("DIRECT", AddressTypes.DIRECT);
+            Add("PBYTE", AddressTypes.PByte);
+            Add("PWORD", AddressTypes.PWord);
+            Add("PLONG", AddressTypes.PLong);
+            Add("DIRECT", AddressTypes.Direct);
         }
 
         /// <summary>

@@ -7,12 +7,12 @@ namespace NORREFEN.A2L.Data.Parser
     {
         private AxisDescriptionTypesTranslator()
         {
-            // Each axis keyword maps to the enum member with the identical name.
-            Add("STD_AXIS", AxisDescriptionTypes.STD_AXIS);
-            Add("FIX_AXIS", AxisDescriptionTypes.FIX_AXIS);
-            Add("COM_AXIS", AxisDescriptionTypes.COM_AXIS);
-            Add("RES_AXIS", AxisDescriptionTypes.RES_AXIS);
-            Add("CURVE_AXIS", AxisDescriptionTypes.CURVE_AXIS);
+            // Each axis keyword maps to its enum member.
+            Add("STD_AXIS", AxisDescriptionTypes.StandardAxis);
+            Add("FIX_AXIS", AxisDescriptionTypes.FixedAxis);
+            Add("COM_AXIS", AxisDescriptionTypes.GroupAxis);
+            Add("RES_AXIS", AxisDescriptionTypes.RescaleAxis);
+            Add("CURVE_AXIS", AxisDescriptionTypes.CurveAxis);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

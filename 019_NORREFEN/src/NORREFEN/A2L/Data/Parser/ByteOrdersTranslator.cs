@@ -7,12 +7,12 @@ namespace NORREFEN.A2L.Data.Parser
     {
         private ByteOrdersTranslator()
         {
-            Add("LITTLE_ENDIAN", ByteOrders.LITTLE_ENDIAN);
-            Add("BIG_ENDIAN", ByteOrders.BIG_ENDIAN);
-            // Both spellings are accepted: MSB_LAST maps to LITTLE_ENDIAN and MSB_FIRST maps to
-            // BIG_ENDIAN, so the enum has only two members.
-            Add("MSB_LAST", ByteOrders.LITTLE_ENDIAN);
-            Add("MSB_FIRST", ByteOrders.BIG_ENDIAN);
+            Add("LITTLE_ENDIAN", ByteOrders.LittleEndian);
+            Add("BIG_ENDIAN", ByteOrders.BigEndian);
+            // Both spellings are accepted: MSB_LAST maps to LittleEndian and MSB_FIRST maps to
+            // BigEndian, so the enum has only two members.
+            Add("MSB_LAST", ByteOrders.LittleEndian);
+            Add("MSB_FIRST", ByteOrders.BigEndian);
         }
 
         /// <summary>

@@ -6,14 +6,14 @@ namespace NORREFEN.A2L.Data.Parser
     class CalibrationAccessesTranslator : EnumTranslator
     {
         /// <summary>
-        /// Each access keyword maps to the enum member with the identical name.
+        /// Each access keyword maps to its enum member.
         /// </summary>
         private CalibrationAccessesTranslator()
         {
-            Add("CALIBRATION", CalibrationAccesses.CALIBRATION);
-            Add("NO_CALIBRATION", CalibrationAccesses.NO_CALIBRATION);
-            Add("NOT_IN_MCD_SYSTEM", CalibrationAccesses.NOT_IN_MCD_SYSTEM);
-            Add("OFFLINE_CALIBRATION", CalibrationAccesses.OFFLINE_CALIBRATION);
+            Add("CALIBRATION", CalibrationAccesses.Calibration);
+            Add("NO_CALIBRATION", CalibrationAccesses.NoCalibration);
+            Add("NOT_IN_MCD_SYSTEM", CalibrationAccesses.NotInMcdSystem);
+            Add("OFFLINE_CALIBRATION", CalibrationAccesses.OfflineCalibration);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -11,11 +11,11 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private CharacteristicTypesTranslator()
         {
-            Add("VALUE", CharacteristicTypes.VALUE);
-            Add("CURVE", CharacteristicTypes.CURVE);
-            Add("MAP", CharacteristicTypes.MAP);
-            Add("CUBOID", CharacteristicTypes.CUBOID);
-            Add("VAL_BLK", CharacteristicTypes.VAL_BLK);
+            Add("VALUE", CharacteristicTypes.Value);
+            Add("CURVE", CharacteristicTypes.Curve);
+            Add("MAP", CharacteristicTypes.Map);
+            Add("CUBOID", CharacteristicTypes.Cuboid);
+            Add("VAL_BLK", CharacteristicTypes.ValueBlock);
             Add("ASCII", CharacteristicTypes.ASCII);
         }
         /// <summary>

@@ -9,11 +9,11 @@ namespace NORREFEN.A2L.Data.Parser
         {
             // Table conversions with and without interpolation, verbal tables, rational functions
             // and formulas are mapped here.
-            Add("TAB_INTP", ConversionTypes.TAB_INTP);
-            Add("TAB_NOINTP", ConversionTypes.TAB_NOINTP);
-            Add("TAB_VERB", ConversionTypes.TAB_VERB);
-            Add("RAT_FUNC", ConversionTypes.RAT_FUNC);
-            Add("FORM", ConversionTypes.FORM);
+            Add("TAB_INTP", ConversionTypes.TableInterpolation);
+            Add("TAB_NOINTP", ConversionTypes.TableNoInterpolation);
+            Add("TAB_VERB", ConversionTypes.TableVerbal);
+            Add("RAT_FUNC", ConversionTypes.RationalFunction);
+            Add("FORM", ConversionTypes.Formula);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -10,9 +10,9 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private DataSizesTranslator()
         {
-            Add("BYTE", DataSizes.BYTE);
-            Add("WORD", DataSizes.WORD);
-            Add("LONG", DataSizes.LONG);
+            Add("BYTE", DataSizes.Byte);
+            Add("WORD", DataSizes.Word);
+            Add("LONG", DataSizes.Long);
         }
         /// <summary>
         /// Shared single instance, built when the class is first used.

@@ -9,14 +9,14 @@ namespace NORREFEN.A2L.Data.Parser
         {
             // Signed and unsigned integers come in 8, 16 and 32 bits. The two floats are IEEE
             // single and double precision.
-            Add("UBYTE", DataTypes.UBYTE);
-            Add("SBYTE", DataTypes.SBYTE);
-            Add("UWORD", DataTypes.UWORD);
-            Add("SWORD", DataTypes.SWORD);
-            Add("ULONG", DataTypes.ULONG);
-            Add("SLONG", DataTypes.SLONG);
-            Add("FLOAT32_IEEE", DataTypes.FLOAT32_IEEE);
-            Add("FLOAT64_IEEE", DataTypes.FLOAT64_IEEE);
+            Add("UBYTE", DataTypes.UByte);
+            Add("SBYTE", DataTypes.SByte);
+            Add("UWORD", DataTypes.UWord);
+            Add("SWORD", DataTypes.SWord);
+            Add("ULONG", DataTypes.ULong);
+            Add("SLONG", DataTypes.SLong);
+            Add("FLOAT32_IEEE", DataTypes.Float32);
+            Add("FLOAT64_IEEE", DataTypes.Float64);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -10,8 +10,8 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private DepositTypesTranslator()
         {
-            Add("ABSOLUTE", DepositTypes.ABSOLUTE);
-            Add("DIFFERENCE", DepositTypes.DIFFERENCE);
+            Add("ABSOLUTE", DepositTypes.Absolute);
+            Add("DIFFERENCE", DepositTypes.Difference);
         }
         /// <summary>
         /// Shared single instance, built when the class is first used.

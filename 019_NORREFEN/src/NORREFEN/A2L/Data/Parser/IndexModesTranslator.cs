@@ -11,11 +11,11 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private IndexModesTranslator()
         {
-            Add("COLUMN_DIR", IndexModes.COLUMN_DIR);
-            Add("ROW_DIR", IndexModes.ROW_DIR);
-            Add("ALTERNATE_WITH_X", IndexModes.ALTERNATE_WITH_X);
-            Add("ALTERNATE_WITH_Y", IndexModes.ALTERNATE_WITH_Y);
-            Add("ALTERNATE_CURVES", IndexModes.ALTERNATE_CURVES);
+            Add("COLUMN_DIR", IndexModes.ColumnDirection);
+            Add("ROW_DIR", IndexModes.RowDirection);
+            Add("ALTERNATE_WITH_X", IndexModes.AlternateWithX);
+            Add("ALTERNATE_WITH_Y", IndexModes.AlternateWithY);
+            Add("ALTERNATE_CURVES", IndexModes.AlternateCurves);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -10,8 +10,8 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private IndexOrdersTranslator()
         {
-            Add("INDEX_INCR", IndexOrders.INDEX_INCR);
-            Add("INDEX_DECR", IndexOrders.INDEX_DECR);
+            Add("INDEX_INCR", IndexOrders.IndexIncrease);
+            Add("INDEX_DECR", IndexOrders.IndexDecrease);
         }
         /// <summary>
         /// Shared single instance, built when the class is first used.

@@ -6,14 +6,14 @@ namespace NORREFEN.A2L.Data.Parser
     class MemoryLayoutProgramTypesTranslator : EnumTranslator
     {
         /// <summary>
-        /// The keyword strings must match the file's spelling exactly; each one maps to the enum
-        /// member of the same name.
+        /// The keyword strings must match the file's spelling exactly; each one maps to its enum
+        /// member.
         /// </summary>
         private MemoryLayoutProgramTypesTranslator()
         {
-            Add("PRG_CODE", MemoryLayoutProgramTypes.PRG_CODE);
-            Add("PRG_DATA", MemoryLayoutProgramTypes.PRG_DATA);
-            Add("PRG_RESERVED", MemoryLayoutProgramTypes.PRG_RESERVED);
+            Add("PRG_CODE", MemoryLayoutProgramTypes.Code);
+            Add("PRG_DATA", MemoryLayoutProgramTypes.Data);
+            Add("PRG_RESERVED", MemoryLayoutProgramTypes.Reserved);
         }
 
         /// <summary>

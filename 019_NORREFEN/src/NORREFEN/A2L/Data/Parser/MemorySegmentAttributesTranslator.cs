@@ -10,8 +10,8 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private MemorySegmentAttributesTranslator()
         {
-            Add("INTERN", MemorySegmentAttributes.INTERN);
-            Add("EXTERN", MemorySegmentAttributes.EXTERN);
+            Add("INTERN", MemorySegmentAttributes.Intern);
+            Add("EXTERN", MemorySegmentAttributes.Extern);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -11,14 +11,14 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private MemorySegmentProgramTypesTranslator()
         {
-            Add("CODE", MemorySegmentProgramTypes.CODE);
-            Add("DATA", MemorySegmentProgramTypes.DATA);
-            Add("OFFLINE_DATA", MemorySegmentProgramTypes.OFFLINE_DATA);
-            Add("VARIABLES", MemorySegmentProgramTypes.VARIABLES);
-            Add("SERAM", MemorySegmentProgramTypes.SERAM);
-            Add("RESERVED", MemorySegmentProgramTypes.RESERVED);
-            Add("CALIBRATION_VARIABLES", MemorySegmentProgramTypes.CALIBRATION_VARIABLES);
-            Add("EXCLUDE_FROM_FLASH", MemorySegmentProgramTypes.EXCLUDE_FROM_FLASH);
+            Add("CODE", MemorySegmentProgramTypes.Code);
+            Add("DATA", MemorySegmentProgramTypes.Data);
+            Add("OFFLINE_DATA", MemorySegmentProgramTypes.OfflineData);
+            Add("VARIABLES", MemorySegmentProgramTypes.Variables);
+            Add("SERAM", MemorySegmentProgramTypes.Seram);
+            Add("RESERVED", MemorySegmentProgramTypes.Reserved);
+            Add("CALIBRATION_VARIABLES", MemorySegmentProgramTypes.CalibrationVariables);
+            Add("EXCLUDE_FROM_FLASH", MemorySegmentProgramTypes.ExcludeFromFlash);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

@@ -14,8 +14,8 @@ namespace NORREFEN.A2L.Data.Parser
             Add("EEPROM", MemoryTypes.EEPROM);
             Add("EPROM", MemoryTypes.EPROM);
             Add("ROM", MemoryTypes.ROM);
-            Add("REGISTER", MemoryTypes.REGISTER);
-            Add("FLASH", MemoryTypes.FLASH);
+            Add("REGISTER", MemoryTypes.Register);
+            Add("FLASH", MemoryTypes.Flash);
         }
         /// <summary>
         /// Shared single instance, built when the class is first used.

@@ -9,10 +9,10 @@ namespace NORREFEN.A2L.Data.Parser
         {
             // Monotonic and strictly monotonic variants are mapped, each in both increasing and
             // decreasing directions.
-            Add("MON_INCREASE", Monotonies.MON_INCREASE);
-            Add("MON_DECREASE", Monotonies.MON_DECREASE);
-            Add("STRICT_INCREASE", Monotonies.STRICT_INCREASE);
-            Add("STRICT_DECREASE", Monotonies.STRICT_DECREASE);
+            Add("MON_INCREASE", Monotonies.MonotonyIncrease);
+            Add("MON_DECREASE", Monotonies.MonotonyDescrease);
+            Add("STRICT_INCREASE", Monotonies.StrictIncrease);
+            Add("STRICT_DECREASE", Monotonies.StrictDecrease);
 
         }
         /// <summary>

@@ -9,8 +9,8 @@ namespace NORREFEN.A2L.Data.Parser
         /// Only these two unit-type keywords are mapped here.
         /// </summary>
         private UnitTypesTranslator() {
-            Add("EXTENDED_SI", UnitTypes.EXTENDED_SI);
-            Add("DERIVED", UnitTypes.DERIVED);
+            Add("EXTENDED_SI", UnitTypes.ExtendedSI);
+            Add("DERIVED", UnitTypes.Derived);
         }
         /// <summary>
         /// Shared single instance, built when the class is first used.

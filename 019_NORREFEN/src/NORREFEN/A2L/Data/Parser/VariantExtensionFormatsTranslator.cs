@@ -10,8 +10,8 @@ namespace NORREFEN.A2L.Data.Parser
         /// </summary>
         private VariantExtensionFormatsTranslator()
         {
-            Add("NUMERIC", VariantExtensionFormats.NUMERIC);
-            Add("ALPHA", VariantExtensionFormats.ALPHA);
+            Add("NUMERIC", VariantExtensionFormats.Numeric);
+            Add("ALPHA", VariantExtensionFormats.Alpha);
         }
         /// <summary>
         /// One shared instance. The constructor is private, so this is the only way to get a

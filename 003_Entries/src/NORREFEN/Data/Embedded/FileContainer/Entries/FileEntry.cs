@@ -59,7 +59,7 @@ using System.IO;
       UInt16 lastWriteDate = 0;
 
       // Converts to the packed 16-bit FAT time and date pair stored in the entry.
-      DateTimeOperations.GetFATDateTimeFromDateTime(fi.LastWriteTime, ref lastWriteTime, ref lastWriteDate);
+      DateTimeOperations.GetFATDateTimeFromDateTime(fi.LastWriteTime, out lastWriteTime, out lastWriteDate);
 
       indexEntry.Name = NORREFEN.Common.IO.PathOperations.GetEightPointThreeFileName(fileName);
 
