@@ -38,11 +38,11 @@ namespace NORREFEN.Data.VCCCommunication
 
             int offset = 0;
 
-            // Entries are copied into the buffer sized above, so each entry's GetData must return
+            // Entries are copied into the buffer sized above, so each entry's ToBytes must return
             // exactly 4 + DataLength bytes or the copy overruns or leaves a gap.
             foreach (ConnectorEntry connectorEntry in ConnectorEntries.OrderBy(x => x.ConnectorId))
             {
-                byte[] entry = connectorEntry.GetData(protocolVersion);
+                byte[] entry = connectorEntry.ToBytes(protocolVersion);
                 Buffer.BlockCopy(entry, 0, frameData, offset, entry.Length);
                 offset += entry.Length;
             }
@@ -78,7 +78,7 @@ namespace NORREFEN.Data.VCCCommunication
             // bytes is not parsed; zero-length input yields a frame with no entries.
             while (offset + 4 < data.Length)
             {
-                connectorEntry = ConnectorEntry.Parse(data, offset, protocolVersion);
+                connectorEntry = ConnectorEntry.FromBytes(data, offset, protocolVersion);
 
                 // One malformed entry discards the whole frame rather than returning a partial
                 // list.

@@ -16,7 +16,7 @@ namespace NORREFEN.Data.VCCCommunication
     /// </summary>
     /// <param name="protocolVersion">Version of the protocol to evaluate</param>
     /// <returns>Byte array</returns>
-    internal abstract byte[] ToArray(byte protocolVersion);
+    internal abstract byte[] GetData(byte protocolVersion);
 
     #endregion Abstract Methods
 
@@ -56,7 +56,7 @@ namespace NORREFEN.Data.VCCCommunication
                 {
                     if (command == Commands.HeartbeatOrIdentify)
                     {
-                        frame = HeartbeatFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = HeartbeatFrame.Parse(data, offset, header.ProtocolVersion);
                     }
                     else if (command == Commands.SynchronizationOrSetEngineState)
                     {
@@ -65,14 +65,14 @@ namespace NORREFEN.Data.VCCCommunication
                     }
                     else if (command == Commands.DataTransferOrGetConfigs)
                     {
-                        frame = SynchronizedDataTransferFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = SynchronizedDataTransferFrame.Parse(data, offset, header.ProtocolVersion);
                     }
                 }
                 else if (isManagement && header.Direction == Directions.Reply)
                 {
                     if (command == Commands.SynchronizationOrSetEngineState)
                     {
-                        frame = SetEngineStateFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = SetEngineStateFrame.FromBytes(data, offset, header.ProtocolVersion);
                     }
                     else if (command == Commands.HeartbeatOrIdentify)
                     {
@@ -80,19 +80,19 @@ namespace NORREFEN.Data.VCCCommunication
                     }
                     else if (command == Commands.CommandMessageOrReadMILState)
                     {
-                        frame = MILStateReplyFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = MILStateReplyFrame.Parse(data, offset, header.ProtocolVersion);
                     }
                     else if (command == Commands.LostMessageOrReadErrorLog)
                     {
-                        frame = ReadErrorLogReplyFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = ReadErrorLogReplyFrame.Deserialize(data, offset, header.ProtocolVersion);
                     }
                     else if (command == Commands.DataRequestOrClearErrorLog)
                     {
-                        frame = ClearErrorLogFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = ClearErrorLogFrame.Deserialize(data, offset, header.ProtocolVersion);
                     }
                     else if (command == Commands.DataTransferOrGetConfigs)
                     {
-                        frame = GetConfigsReplyFrame.ParseFrame(data, offset, header.ProtocolVersion);
+                        frame = GetConfigsReplyFrame.FromFrameData(data, offset, header.ProtocolVersion);
                     }
                 }
             }

@@ -9,7 +9,7 @@ namespace NORREFEN.Data.VCCCommunication
         /// The frame is a single status byte, 1 for success, 0 otherwise; the protocol version is
         /// not consulted.
         /// </summary>
-        internal override Byte[] Serialize(Byte protocolVersion) { return new Byte[] { (Byte) (Success ? 1 : 0) }; }
+        internal override Byte[] GetData(Byte protocolVersion) { return new Byte[] { (Byte) (Success ? 1 : 0) }; }
         internal static ClearErrorLogFrame Deserialize(Byte[] data, Byte Version) { return ClearErrorLogFrame.Deserialize(data, 0, Version); }
         internal static ClearErrorLogFrame Deserialize(Byte[] data, Int32 offset, Byte Version)
         {

@@ -12,7 +12,7 @@ namespace NORREFEN.Data.VCCCommunication
         public Byte Version { get; set; }
         public List<ErrorLogEntry> ErrorLogEntries { get; internal set; }
         public ReadErrorLogReplyFrame() { ErrorLogEntries = new List<ErrorLogEntry>(); }
-        internal override Byte[] Serialize(Byte protocolVersion)
+        internal override Byte[] GetData(Byte protocolVersion)
         {
             Boolean isProtocolV0 = protocolVersion == 0;
             if (isProtocolV0)

@@ -21,7 +21,7 @@ namespace NORREFEN.Data.VCCCommunication
             ConfigEntries = new List<ConfigEntry>();
         }
 
-        internal override byte[] ToFrameData(byte protocolVersion)
+        internal override byte[] GetData(byte protocolVersion)
         {
             var entriesDataLength = ConfigEntries.Sum(e => e.EntryDataLength);
             var buffer = new byte[FrameHeaderLength + entriesDataLength];

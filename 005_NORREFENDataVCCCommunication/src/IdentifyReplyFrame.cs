@@ -56,12 +56,12 @@ namespace NORREFEN.Data.VCCCommunication
     /// Convert object to byte array.
     /// </summary>
     /// <returns>Byte Array</returns>
-    internal override byte[] ToArray(byte protocolVersion)
+    internal override byte[] GetData(byte protocolVersion)
     {
       if (protocolVersion == 0)
         throw new NotImplementedException("Encoding of Protocol Version 0 is not implemented.");
 
-      var baseArray = base.ToArray(protocolVersion);
+      var baseArray = base.GetData(protocolVersion);
 
       // The new array is zero-filled, so text shorter than its slot is padded with NUL bytes,
       // which parsing trims off again.
@@ -128,7 +128,7 @@ namespace NORREFEN.Data.VCCCommunication
 
         // If the engine-state part parses to null, the whole result is null. Otherwise its fields
         // are copied onto the identify frame.
-        SetEngineStateFrame baseFrame = SetEngineStateFrame.ParseFrame(data, offset, protocolVersion);
+        SetEngineStateFrame baseFrame = SetEngineStateFrame.FromBytes(data, offset, protocolVersion);
         if (baseFrame != null)
         {
           identifyFrame.ConfigurationName = baseFrame.ConfigurationName;

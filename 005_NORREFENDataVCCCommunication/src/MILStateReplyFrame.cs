@@ -9,7 +9,7 @@ namespace NORREFEN.Data.VCCCommunication
     
     public MILStates MILState { get; set; }
     
-    internal override byte[] Serialize(byte protocolVersion)
+    internal override byte[] GetData(byte protocolVersion)
     {
       return new byte[] { (byte)this.MILState };
     }

@@ -42,7 +42,7 @@ namespace NORREFEN.Data.VCCCommunication
 		/// </summary>
 		/// <param name="protocolVersion">Version of the DCI protocol to use.</param>
 		/// <returns>Raw server configuration data.</returns>
-		internal override byte[] ToBytes(byte protocolVersion)
+		internal override byte[] GetData(byte protocolVersion)
 		{
 			// Version 0 is not supported. Every other version uses the same layout.
 			switch (protocolVersion)

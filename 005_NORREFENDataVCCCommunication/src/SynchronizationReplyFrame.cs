@@ -49,9 +49,9 @@ namespace NORREFEN.Data.VCCCommunication
     /// Convert object to byte array.
     /// </summary>
     /// <returns>Byte Array</returns>
-    internal override byte[] ToArray(byte protocolVersion)
+    internal override byte[] GetData(byte protocolVersion)
     {
-      byte[] baseFrame = base.ToArray(protocolVersion);
+      byte[] baseFrame = base.GetData(protocolVersion);
       // The result is two bytes longer than the base frame. The base's leading 2-byte sequence
       // number stays in front, the synchronization number is inserted after it, and the rest
       // shifts by 2. Example: a 10-byte base gives 12 bytes, with base bytes 2–9 landing at 4–11.
@@ -95,7 +95,7 @@ namespace NORREFEN.Data.VCCCommunication
         {
             // The body is parsed first, so the header fields are read only when the body is valid.
             // A null body makes the result null.
-            DataTransferFrame datatransfer = DataTransferFrame.ParseFrame(data, offset + FrameHeaderLength, protocolVersion);
+            DataTransferFrame datatransfer = DataTransferFrame.Parse(data, offset + FrameHeaderLength, protocolVersion);
             if (datatransfer != null)
             {
                 SynchronizationReplyFrame replyFrame = new SynchronizationReplyFrame();

@@ -64,8 +64,8 @@ namespace NORREFEN.Data.VCCCommunication
 
                 // A failed header parse discards the telegram; a header that parses but whose
                 // frame fails leaves Frame null on a non-null telegram.
-                if (telegram.Header.Parse(data, 0, senderAddress))
-                    telegram.Frame = Frame.Parse(telegram.Header, data, 12);
+                if (telegram.Header.InitFromBytes(data, 0, senderAddress))
+                    telegram.Frame = Frame.ParseFrame(telegram.Header, data, 12);
                 else
                     telegram = null;
             }
