@@ -1,4 +1,4 @@
-namespace ObmeTor.Common.DLPToXML
+namespace RaceCon.Common.DLPToXML
 {
     using System;
     using System.Linq;

@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace ObmeTor.Common.DLPToXML
+namespace RaceCon.Common.DLPToXML
 {
     public sealed record Can: ConfigBase
     {
