@@ -24,9 +24,9 @@ namespace RaceCon.Common
             if (mProfet == null)
             {
                 // Resolved relative to the executing assembly rather than the base directory used
-                // for DLS.ecc. The backslash separator assumes Windows.
-                mProfet = PROFET.deserialize(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)
-                        + @"\DeviceDescriptions\PROFET.xml");
+                // for DLS.ecc.
+                mProfet = PROFET.deserialize(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location),
+                        "DeviceDescriptions", "PROFET.xml"));
             }
         }
     }
