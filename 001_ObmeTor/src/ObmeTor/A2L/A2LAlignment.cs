@@ -1,4 +1,4 @@
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Representation of A2l information from the L section

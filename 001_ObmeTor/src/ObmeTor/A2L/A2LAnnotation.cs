@@ -1,4 +1,4 @@
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   public sealed class A2LAnnotation
   {

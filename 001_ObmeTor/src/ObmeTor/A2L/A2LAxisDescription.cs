@@ -1,7 +1,8 @@
 using System;
+using RaceCon.Model;
 
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Describes one axis of a characteristic: limits, conversion, and either a referenced axis

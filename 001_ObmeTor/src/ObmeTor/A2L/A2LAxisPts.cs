@@ -1,4 +1,6 @@
-namespace ObmeTor.A2L
+using RaceCon.Model;
+
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Axis points object stored in device memory; Ref members are resolved from the names after

@@ -1,4 +1,4 @@
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   public struct A2LAxisPtsRecordLayout
   {

@@ -1,8 +1,9 @@
 using System;
-using ObmeTor.A2L.Properties;
+using RaceCon.A2L.Properties;
+using RaceCon.Model;
 
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Calibration parameter read from the file; the Ref members are resolved from CompuMethodName

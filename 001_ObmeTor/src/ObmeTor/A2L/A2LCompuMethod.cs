@@ -1,4 +1,4 @@
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Base for conversions between raw ECU values and physical values; isFloat tells ToRaw whether

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
 	/// <summary>
 	/// MEASUREMENT. DATA_SIZE does not exist on MEASUREMENTS, since the data size depends on the DATA_SIZE and RESOLUTION of the linked 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
 	/// <summary>
 	/// Internal exception of ValreRexFactory

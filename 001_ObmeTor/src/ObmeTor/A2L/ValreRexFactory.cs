@@ -6,9 +6,8 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using ValreRex.ASAP2.Parser;
-using ValreRex.ASAP2.Parser.Interfaces;
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
 	/// <summary>
 	/// Helper class to deal with ValreRex's Asap2Parser framework.
@@ -402,7 +401,7 @@ namespace ObmeTor.A2L
 			}
 			catch (Exception e)
 			{
-				throw new A2LException(String.Format(ObmeTor.A2L.Properties.Resources.strParserException, fileName, requiredIfTypes), e);
+				throw new A2LException(String.Format(Properties.Resources.strParserException, fileName, requiredIfTypes), e);
 			}
 		}
 		/// <summary>

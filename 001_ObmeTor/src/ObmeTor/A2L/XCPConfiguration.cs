@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObmeTor.A2L.Properties;
+using RaceCon.A2L.Properties;
 
 
-namespace ObmeTor.A2L
+namespace RaceCon.A2L
 {
   /// <summary>
   /// Device configuration for a measurement and calibration protocol over UDP or CAN, holding

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using ValreRex.ASAP2.Parser;
-using ValreRexFactory;
+using static RaceCon.A2L.ValreRexFactory;
 
 namespace RaceCon.A2L
 {

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ValreRex.Asap2Parser.SyntacticLayer.StyledBlocks;
-using ValreRex.Asap2Parser.SyntacticLayer.StyledBlocks.Enums;
-using ValreRex.Asap2Parser.SyntacticLayer.StyledBlocks.SubBlocks;
 
 namespace RaceCon.A2L {
     /// <summary>

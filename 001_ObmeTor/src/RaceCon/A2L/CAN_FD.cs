@@ -1,4 +1,3 @@
-using ValreRex.Asap2Parser.SyntacticLayer.StyledBlocks.Enums;
 
 namespace RaceCon.A2L {
 

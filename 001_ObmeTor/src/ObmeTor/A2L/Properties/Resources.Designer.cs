@@ -1,4 +1,4 @@
-namespace ObmeTor.A2L.Properties {
+namespace RaceCon.A2L.Properties {
     using System;
     
     
