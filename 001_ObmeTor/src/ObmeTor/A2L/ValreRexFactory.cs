@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using RaceCon.Model;
 using ValreRex.ASAP2.Parser;
 
 namespace RaceCon.A2L

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using RaceCon.Model;
 using ValreRex.ASAP2.Parser;
 using static RaceCon.A2L.ValreRexFactory;
 
