@@ -29,6 +29,18 @@ namespace RaceCon.Tests.Descriptions
         }
 
         [Fact]
+        public void CanInputFileListsItsChannels()
+        {
+            var cif = CIFFile.Deserialize(DataFile("Inputs.cif"));
+
+            Assert.Equal(new[] { "nmot", "tmot" }, cif.CANInput.Select(x => x.ToString()));
+            Assert.Equal(256u, cif.CANInput[0].CanID);
+            Assert.Equal(0.25, cif.CANInput[0].Quantity);
+            Assert.Equal(ECC.BoolType.True, cif.CANInput[0].UseBigSizeCanID);
+            Assert.Equal(ECC.BoolType.False, cif.CANInput[1].UseBigSizeCanID);
+        }
+
+        [Fact]
         public void EccFileBuildsItsLookupTables()
         {
             var ecc = ECC.deserialize(DataFile("Test.ecc"));
@@ -154,6 +166,31 @@ namespace RaceCon.Tests.Descriptions
             Assert.Null(inputs[1].Attribute("pid"));
             Assert.Equal("0102FF", (string)xml.Element("upn").Attribute("upn"));
             Assert.Equal("3", (string)xml.Element("upn").Attribute("num"));
+        }
+
+        [Fact]
+        public void CanOutputSignalsAreWrittenByAddressOrByName()
+        {
+            var canOut = new Can.CANOUT();
+            canOut.Signals.Add(new Can.CANOUT.CanSignal(0x8000_1000u, 2, 0xFFFFul, ConfigBase.DataType.U16, false, false));
+            canOut.Signals.Add(new Can.CANOUT.CanSignal("MS6", "nmot", true, false, 6) { fact = 0.5f });
+            canOut.Signals.Add(new Can.CANOUT.CanConstant { value = ConfigBase.ToHexString(7) });
+            var can = new Can { CanOut = canOut };
+
+            var signals = XDocument.Load(can.Serialize()).Root.Element("CanOut").Elements().ToList();
+
+            Assert.Equal(new[] { "CanSignal", "CanSignal", "CanConstant" }, signals.Select(x => x.Name.LocalName));
+            Assert.Equal("meas_by_address", (string)signals[0].Attribute("adrType"));
+            Assert.Equal("0x80001000", (string)signals[0].Attribute("adr"));
+            Assert.Equal("0xFFFF", (string)signals[0].Attribute("mask"));
+            Assert.Equal("U16", (string)signals[0].Attribute("data_type"));
+            Assert.Null(signals[0].Attribute("fact"));
+            Assert.Equal("meas_by_name", (string)signals[1].Attribute("adrType"));
+            Assert.Null(signals[1].Attribute("data_type"));
+            Assert.Null(signals[1].Attribute("pid"));
+            Assert.Equal("0.5", (string)signals[1].Attribute("fact"));
+            Assert.Equal("true", (string)signals[1].Attribute("signed"));
+            Assert.Equal("0x7", (string)signals[2].Attribute("value"));
         }
     }
 }
