@@ -525,7 +525,7 @@ namespace RaceCon.GuiLayer
         private bool mForceUpdateControls;
 
         private IContainer components;
-        private GardeVik.DORROVIKVirtualDataGridView dgvCanMessages;
+        private GardeVik.MSRVirtualDataGridView dgvCanMessages;
         private GardeVik.HeaderPanel pnlCanBusses;
         private TableLayoutPanel tlpCanBusses;
         private GroupBox gbxCanBus1FillLevel;
@@ -533,7 +533,7 @@ namespace RaceCon.GuiLayer
         private ToolStripButton tsbDelete;
         private ToolStripDropDownButton tsbAddCanIn;
         private ToolStripDropDownButton tsbAddCanOut;
-        private GardeVik.DORROVIKToolStrip tstMain;
+        private GardeVik.MSRToolStrip tstMain;
         private GardeVik.DynamicContextMenuStrip cmsCan;
         private GardeVik.FillLevelControl mCANInChannels;
         private GardeVik.FillLevelControl mCANInIDs;
@@ -972,7 +972,7 @@ namespace RaceCon.GuiLayer
             dgvCanMessages.RowCount = mDisplayedCanMessages.Count;
         }
 
-        private void dgvCanMessages_GetFilterContents(object sender, GardeVik.DORROVIKVirtualDataGridView.FilterContentEventArgs e)
+        private void dgvCanMessages_GetFilterContents(object sender, GardeVik.MSRVirtualDataGridView.FilterContentEventArgs e)
         {
             // Filter choices come from all rows, not only the displayed ones, so a filtered-out
             // value can still be picked.
@@ -1698,9 +1698,9 @@ namespace RaceCon.GuiLayer
             mCANInChannels = new GardeVik.FillLevelControl();
             mCANInIDs = new GardeVik.FillLevelControl();
             mCANOutChannels = new GardeVik.FillLevelControl();
-            dgvCanMessages = new GardeVik.DORROVIKVirtualDataGridView();
+            dgvCanMessages = new GardeVik.MSRVirtualDataGridView();
             cmsCan = new GardeVik.DynamicContextMenuStrip(components);
-            tstMain = new GardeVik.DORROVIKToolStrip();
+            tstMain = new GardeVik.MSRToolStrip();
             tsbAddCanIn = new ToolStripDropDownButton();
             tsbAddCanOut = new ToolStripDropDownButton();
             tsbEdit = new ToolStripButton();

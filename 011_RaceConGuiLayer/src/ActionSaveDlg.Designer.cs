@@ -11,7 +11,7 @@ namespace RaceCon.GuiLayer
         private GardeVik.MSRTextBox txtFilenamePattern;
         private System.Windows.Forms.Button btnBrowsePath;
         private System.Windows.Forms.Label lblSelectPattern;
-        private GardeVik.MSRListView lvSavePattern;
+        private RaceCon.GuiLayer.MSRListView lvSavePattern;
         private System.Windows.Forms.Button btnResetToDefault;
         private System.Windows.Forms.Label lblFileType;
         private System.Windows.Forms.Label lblCounterStart;
@@ -37,7 +37,7 @@ namespace RaceCon.GuiLayer
             this.txtFilenamePattern = new GardeVik.MSRTextBox();
             this.btnBrowsePath = new System.Windows.Forms.Button();
             this.lblSelectPattern = new System.Windows.Forms.Label();
-            this.lvSavePattern = new GardeVik.MSRListView();
+            this.lvSavePattern = new RaceCon.GuiLayer.MSRListView();
             this.btnResetToDefault = new System.Windows.Forms.Button();
             this.lblFileType = new System.Windows.Forms.Label();
             this.lblCounterStart = new System.Windows.Forms.Label();

@@ -8,7 +8,7 @@ namespace RaceCon.GuiLayer
         private GardeVik.MSRTextBox tbFilenamePattern;
         private GardeVik.MSRTextBox tbRecordingPath;
         private System.Windows.Forms.ComboBox cbRecordingFormat;
-        private GardeVik.MSRListView lvRecordingPattern;
+        private RaceCon.GuiLayer.MSRListView lvRecordingPattern;
         private System.Windows.Forms.Button bResetToDefault;
         private GardeVik.MSRErrorProvider errorProvider;
         private System.Windows.Forms.TextBox tbComment;
@@ -43,7 +43,7 @@ namespace RaceCon.GuiLayer
             this.label6 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.bResetToDefault = new System.Windows.Forms.Button();
-            this.lvRecordingPattern = new GardeVik.MSRListView();
+            this.lvRecordingPattern = new RaceCon.GuiLayer.MSRListView();
             this.btnBrowseRecordingPath = new System.Windows.Forms.Button();
             this.tbFilenamePreview = new System.Windows.Forms.TextBox();
             this.label4 = new System.Windows.Forms.Label();

@@ -387,7 +387,7 @@ namespace RaceCon.GuiLayer
             this.tsmiCopy = new System.Windows.Forms.ToolStripMenuItem();
             this.tsbClear = new System.Windows.Forms.ToolStripButton();
             this.tsmiExport = new System.Windows.Forms.ToolStripMenuItem();
-            this.lvView = new GardeVik.MSRListView();
+            this.lvView = new RaceCon.GuiLayer.MSRListView();
             this.cmsLog = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.tsmiColumns = new System.Windows.Forms.ToolStripMenuItem();
             this.imageList = new System.Windows.Forms.ImageList(this.components);

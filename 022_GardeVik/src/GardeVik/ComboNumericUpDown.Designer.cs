@@ -220,7 +220,7 @@ namespace GardeVik
 			set { _numericUpDown.TextAlign = value; }
 		}
 
-		public static implicit operator DORROVIKNumericUpDown(ComboNumericUpDown comboNumericUpDown)
+		public static implicit operator MSRNumericUpDown(ComboNumericUpDown comboNumericUpDown)
 		{
 			return comboNumericUpDown._numericUpDown;
 		}

@@ -10,7 +10,7 @@ namespace GardeVik
     /// Represents a collapsable control container with a header and collapse image at the top of the control.
     /// </summary>
 	[ToolboxBitmap(typeof(Panel))]
-	public class DORROVIKCollapseHeaderControl : UserControl
+	public class MSRCollapseHeaderControl : UserControl
 	{
 		#region Public Classes and Enums
 		/// <summary>
@@ -79,7 +79,7 @@ namespace GardeVik
 		#endregion
 
 		#region Constructors
-		public DORROVIKCollapseHeaderControl() : base()
+		public MSRCollapseHeaderControl() : base()
 		{ 
             
 			this.SetStyle(
@@ -840,11 +840,11 @@ namespace GardeVik
             this.mAnimationTimer.Interval = 20;
             this.mAnimationTimer.Tick += new System.EventHandler(this.AnimationTimer_Tick);
             // 
-            // DORROVIKCollapseHeaderControl
+            // MSRCollapseHeaderControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Name = "DORROVIKCollapseHeaderControl";
+            this.Name = "MSRCollapseHeaderControl";
             this.ResumeLayout(false);
 
         }

@@ -35,9 +35,9 @@ namespace GardeVik
     }
 
     /// <summary>
-    /// Class DORROVIKCopyPasteDataGrid 
+    /// Class MSRCopyPasteDataGrid 
     /// </summary>
-    public class DORROVIKCopyPasteDataGrid : DataGridView
+    public class MSRCopyPasteDataGrid : DataGridView
     {
         /// <summary>
         /// Occurs when [on paste from clipboard].
@@ -72,9 +72,9 @@ namespace GardeVik
         [DefaultValue(true)]
         public bool CanCopyToExcel { get => this.mCanCopyToExcel; set => this.mCanCopyToExcel = value; }
         /// <summary>
-        /// Initializes a new instance of the <see cref="DORROVIKCopyPasteDataGrid"/> class.
+        /// Initializes a new instance of the <see cref="MSRCopyPasteDataGrid"/> class.
         /// </summary>
-        public DORROVIKCopyPasteDataGrid() : base() { }
+        public MSRCopyPasteDataGrid() : base() { }
 
         /// <summary>
         /// Processes a command key.

@@ -8,12 +8,12 @@ using RaceCon.GuiLayer;
 namespace GardeVik
 {
     /// <summary>
-    /// Class DORROVIKDataGridView 
+    /// Class MSRDataGridView 
     /// </summary>
     [ToolboxItem(true)]
     [DesignTimeVisible(true)]
     [ToolboxBitmap(typeof(DataGridView))]
-    public class DORROVIKDataGridView : ExDataGridView
+    public class MSRDataGridView : ExDataGridView
     {
         /// <summary>
         /// The category
@@ -45,21 +45,21 @@ namespace GardeVik
         /// </summary>
         /// <value><c>true</c> if [map return to double click]; otherwise, <c>false</c>.</value>
         [DefaultValue(true)]
-        [Category(DORROVIKDataGridView.Category)]
+        [Category(MSRDataGridView.Category)]
         [Description("Map the return key to double click handler?")]
         public bool MapReturnToDoubleClick { get; set; } = true;
 
         /// <summary>
         /// Handler specifies the event of dragging an item.
         /// </summary>
-        [Category(DORROVIKDataGridView.Category)]
+        [Category(MSRDataGridView.Category)]
         [Description("Add a handler for drag notification")]
         public event ItemDragEventHandler onDragItem;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="DORROVIKDataGridView"/> class.
+        /// Initializes a new instance of the <see cref="MSRDataGridView"/> class.
         /// </summary>
-        public DORROVIKDataGridView()
+        public MSRDataGridView()
             : base()
         {
             // Combined with the base class's OptimizedDoubleBuffer, the background erase is done
@@ -71,7 +71,7 @@ namespace GardeVik
         /// Determines whether [hide selection].
         /// </summary>
         /// <value><c>true</c> if [hide selection]; otherwise, <c>false</c>.</value>
-        [Category(DORROVIKDataGridView.Category)]
+        [Category(MSRDataGridView.Category)]
         [EditorBrowsable(EditorBrowsableState.Always)]
         [DefaultValue(false)]
         [Description("True if the selected item does not appear highlighted when the control loses focus; False if the selected item still appears highlighted when the control loses focus. The default is False.")]

@@ -24,7 +24,7 @@ namespace GardeVik
 	//   the design surface at design time.
 	[DesignTimeVisible(true)]
 	[ToolboxBitmap(typeof(System.Windows.Forms.ErrorProvider))]
-	public sealed class DORROVIKErrorProvider : System.ComponentModel.Component
+	public sealed class MSRErrorProvider : System.ComponentModel.Component
 										   , IExtenderProvider
 	{
 		// Private structure to store original control state and details
@@ -66,9 +66,9 @@ namespace GardeVik
 		private readonly Timer mTimer = new Timer();
 		private readonly ToolTip mToolTip = new ToolTip();
 
-		// create a new instance of the DORROVIKErrorProvider and register it with the given container.
+		// create a new instance of the MSRErrorProvider and register it with the given container.
 		// The blink timer and the error tool tip are set up here.
-		public DORROVIKErrorProvider(System.ComponentModel.IContainer container)
+		public MSRErrorProvider(System.ComponentModel.IContainer container)
 		{
 			// container.Add (this) is required to support the wizards sophisticated/bizarre
 			// default control/form layout habits

@@ -47,7 +47,7 @@ namespace GardeVik
         /// <summary>
         /// The info panel
         /// </summary>
-        private DORROVIKInfoPanel pnlInfo;
+        private MSRInfoPanel pnlInfo;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="DORROVIKFilterDataGridDlg"/> class.
@@ -140,7 +140,7 @@ namespace GardeVik
         /// </summary>
         private void InitializeComponent()
         {
-            this.pnlInfo = new GardeVik.DORROVIKInfoPanel();
+            this.pnlInfo = new GardeVik.MSRInfoPanel();
             this.cmbValues = new System.Windows.Forms.ComboBox();
             this.cbFilterOperator = new System.Windows.Forms.ComboBox();
             System.Windows.Forms.Label label1 = new System.Windows.Forms.Label();

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace GardeVik
 {
-    public class DORROVIKListBox : ListBox
+    public class MSRListBox : ListBox
     {
         /// <summary>
         /// creates the 'effect' of animation on our controls
@@ -21,7 +21,7 @@ namespace GardeVik
         private System.DateTime mDelayedSelectionTime = System.DateTime.Now;
         private Boolean mRightMouseButtonSelection;
 
-        public DORROVIKListBox()
+        public MSRListBox()
             : base()
         {
             this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
@@ -135,14 +135,14 @@ namespace GardeVik
             }
         }
 
-        [Category("DORROVIKListBox"), Description("Delayes the item selection on dragging over by 'MouseHoverTime'"), DefaultValue((Boolean)false)]
+        [Category("MSRListBox"), Description("Delayes the item selection on dragging over by 'MouseHoverTime'"), DefaultValue((Boolean)false)]
         public Boolean DelayedSelectionOnDragOver
         {
             get { return this.mDelayedSelectionOnDragOver; }
             set { this.mDelayedSelectionOnDragOver = value; }
         }
 
-        [Category("DORROVIKListBox"), Description("Enable to support right mouse button selection."), DefaultValue((Boolean)false)]
+        [Category("MSRListBox"), Description("Enable to support right mouse button selection."), DefaultValue((Boolean)false)]
         public Boolean RightMouseButtonSelection
         {
             get { return this.mRightMouseButtonSelection; }

@@ -7,11 +7,11 @@ namespace GardeVik
   /// List view that repaints on vertical scroll when grid lines are shown, so the lines are not
   /// left smeared.
   /// </summary>
-  public class DORROVIKListView : ListView
+  public class MSRListView : ListView
   {
     private const int WM_VSCROLL = 0x115;
 
-    public DORROVIKListView()
+    public MSRListView()
     {
       //too prevent flickering 
       this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);

@@ -8,7 +8,7 @@ namespace GardeVik
     /// <summary>
     /// Shows a right-aligned number with a fixed number of decimals. NaN is shown as "-".
     /// </summary>
-    public class DORROVIKNumberLabel : Label
+    public class MSRNumberLabel : Label
     {
         private const string INVALID_VALUE_REPR = "-";
 

@@ -18,7 +18,7 @@ namespace GardeVik
     /// AlwaysFillLastColumn set, the last column is the private fill column. Loops bounded by
     /// Columns.Count - 1 rely on this so they skip it.
     /// </summary>
-    public class DORROVIKVirtualDataGridView : DORROVIKDataGridView
+    public class MSRVirtualDataGridView : MSRDataGridView
     {
         #region Columns
 
@@ -39,7 +39,7 @@ namespace GardeVik
 
         #region Contructor
 
-        public DORROVIKVirtualDataGridView()
+        public MSRVirtualDataGridView()
         {
             InitializeComponent();
         }

@@ -8,7 +8,7 @@ namespace GardeVik
     /// One click or Space toggles the checkbox of every selected row at once. The event reports the
     /// changed row indexes.
     /// </summary>
-    public class DataGridViewCheckBoxMultiSelect : DORROVIKCopyPasteDataGrid
+    public class DataGridViewCheckBoxMultiSelect : MSRCopyPasteDataGrid
     {
         public sealed class CheckBoxStatesChangedEventArgs : EventArgs
         {

@@ -82,7 +82,7 @@ namespace GardeVik
 	[DesignTimeVisible(true)]
 	[ToolboxItem(true)]
 	[ToolboxBitmap(typeof (System.Windows.Forms.ComboBox))]
-	public class DORROVIKComboBox : ComboBoxImage, IMnemonicControl
+	public class MSRComboBox : ComboBoxImage, IMnemonicControl
 	{
 		private System.Windows.Forms.Label mMnemonicControl;
 

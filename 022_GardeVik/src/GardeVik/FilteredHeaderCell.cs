@@ -69,7 +69,7 @@ namespace GardeVik
 
             // This cast is assumed to succeed; the grid is dereferenced below without a null
             // check.
-            var dgv = DataGridView as DORROVIKVirtualDataGridView;
+            var dgv = DataGridView as MSRVirtualDataGridView;
 
             // A second press while the popup is already open is ignored, so only one popup exists
             // at a time.
@@ -200,7 +200,7 @@ namespace GardeVik
                     return;
                 }
 
-                var dgv = (DORROVIKVirtualDataGridView)DataGridView;
+                var dgv = (MSRVirtualDataGridView)DataGridView;
 
                 switch (lb.SelectedIndex)
                 {

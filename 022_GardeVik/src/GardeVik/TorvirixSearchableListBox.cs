@@ -279,7 +279,7 @@ namespace GardeVik
     [ToolboxItem(true),
     DesignTimeVisible(true),
     global::System.Drawing.ToolboxBitmap(typeof(System.Windows.Forms.ListBox))]
-    public class DORROVIKSearchableListBox : DORROVIKListBox, IMnemonicControl
+    public class MSRSearchableListBox : MSRListBox, IMnemonicControl
     {
         internal const String Category = "SearchableListBox";
         private readonly StringBuilder mSearch = new StringBuilder();
@@ -294,7 +294,7 @@ namespace GardeVik
         [DefaultValue(true), Category(Category)]
         public Boolean SearchActive { get; set; } = true;
 
-        public DORROVIKSearchableListBox()
+        public MSRSearchableListBox()
             : base()
         {
             this.InitializeComponent();
@@ -303,7 +303,7 @@ namespace GardeVik
             this.tmrUpdate.Start();
         }
 
-        public DORROVIKSearchableListBox(bool useAsTypeEditor)
+        public MSRSearchableListBox(bool useAsTypeEditor)
             : this()
         {
             // Set after this() has run, so the timer is already started when type-editor mode is

@@ -16,7 +16,7 @@ namespace RaceCon.GuiLayer
         private void InitializeComponent()
         {
             this.scMain = new System.Windows.Forms.SplitContainer();
-            this.lvDefinedMessages = new GardeVik.MSRListView();
+            this.lvDefinedMessages = new RaceCon.GuiLayer.MSRListView();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.gbMessage = new System.Windows.Forms.GroupBox();
             this.pnlFixedValue = new System.Windows.Forms.Panel();
@@ -630,7 +630,7 @@ namespace RaceCon.GuiLayer
         private System.Windows.Forms.ComboBox cbTiming;
         private GardeVik.MSRNumericUpDown nudValue;
         private System.Windows.Forms.ComboBox cbValue;
-        private GardeVik.MSRListView lvDefinedMessages;
+        private RaceCon.GuiLayer.MSRListView lvDefinedMessages;
         private System.Windows.Forms.ColumnHeader columnHeader1;
         private System.Windows.Forms.ComboBox cbVariableValueTpe;
         private System.Windows.Forms.Panel pnlVariableValue;

@@ -29,16 +29,16 @@ namespace RaceCon.GuiLayer
         #region c o n t r o l s
 
         private System.ComponentModel.IContainer components;
-        private GardeVik.DORROVIKComboBox cmbSensorCategory;
-        private GardeVik.DORROVIKComboBox cmbSensorGroup;
-        private GardeVik.DORROVIKTextBox txtDatasheet;
+        private GardeVik.MSRComboBox cmbSensorCategory;
+        private GardeVik.MSRComboBox cmbSensorGroup;
+        private GardeVik.MSRTextBox txtDatasheet;
         private System.Windows.Forms.Button btnBrowseDatasheet;
-        private GardeVik.DORROVIKTextBox txtImageFile;
-        private GardeVik.DORROVIKTextBox txtName;
+        private GardeVik.MSRTextBox txtImageFile;
+        private GardeVik.MSRTextBox txtName;
         private System.Windows.Forms.Panel pnlPreview;
         private System.Windows.Forms.PictureBox picPreviewImage;
         private System.Windows.Forms.ToolTip tltTooltip;
-        private GardeVik.DORROVIKErrorProvider dorrovikErrorProvider1;
+        private GardeVik.MSRErrorProvider dorrovikErrorProvider1;
 
         #endregion
 
@@ -759,17 +759,17 @@ namespace RaceCon.GuiLayer
             System.Windows.Forms.Button btnBrowseImage;
             System.Windows.Forms.Label lblName;
             System.Windows.Forms.Label lblPreview;
-            GardeVik.DORROVIKInfoPanel mipNotes;
-            this.cmbSensorCategory = new GardeVik.DORROVIKComboBox();
-            this.cmbSensorGroup = new GardeVik.DORROVIKComboBox();
-            this.txtDatasheet = new GardeVik.DORROVIKTextBox();
+            GardeVik.MSRInfoPanel mipNotes;
+            this.cmbSensorCategory = new GardeVik.MSRComboBox();
+            this.cmbSensorGroup = new GardeVik.MSRComboBox();
+            this.txtDatasheet = new GardeVik.MSRTextBox();
             this.btnBrowseDatasheet = new System.Windows.Forms.Button();
-            this.txtImageFile = new GardeVik.DORROVIKTextBox();
-            this.txtName = new GardeVik.DORROVIKTextBox();
+            this.txtImageFile = new GardeVik.MSRTextBox();
+            this.txtName = new GardeVik.MSRTextBox();
             this.pnlPreview = new System.Windows.Forms.Panel();
             this.picPreviewImage = new System.Windows.Forms.PictureBox();
             this.tltTooltip = new System.Windows.Forms.ToolTip(this.components);
-            this.dorrovikErrorProvider1 = new GardeVik.DORROVIKErrorProvider(this.components);
+            this.dorrovikErrorProvider1 = new GardeVik.MSRErrorProvider(this.components);
             lblCategory = new System.Windows.Forms.Label();
             lblGroup = new System.Windows.Forms.Label();
             lblDatasheet = new System.Windows.Forms.Label();
@@ -777,7 +777,7 @@ namespace RaceCon.GuiLayer
             btnBrowseImage = new System.Windows.Forms.Button();
             lblName = new System.Windows.Forms.Label();
             lblPreview = new System.Windows.Forms.Label();
-            mipNotes = new GardeVik.DORROVIKInfoPanel();
+            mipNotes = new GardeVik.MSRInfoPanel();
             this.pnlPreview.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picPreviewImage)).BeginInit();
             this.SuspendLayout();

@@ -34,7 +34,7 @@ namespace Common.CustomParser
     private Label lblStartFromRow;
     private CheckBox chkValuesAreQuoted;
     private Label lblDataMapping;
-    private GardeVik.DORROVIKInfoPanel pnlDataMapping;
+    private GardeVik.MSRInfoPanel pnlDataMapping;
     private ComboBox cmbQuoteCharacter;
     protected ToolStripMenuItem cmsColumnHeaderIgnored;
     private ToolStripSeparator cmsColumnHeaderSeperator;
@@ -339,7 +339,7 @@ namespace Common.CustomParser
       this.chkValuesAreQuoted = new CheckBox();
       this.lblDataMapping = new Label();
       this.dgvDataMapping = new DataGridView();
-      this.pnlDataMapping = new GardeVik.DORROVIKInfoPanel();
+      this.pnlDataMapping = new GardeVik.MSRInfoPanel();
       this.cmsColumnHeader = new ContextMenuStrip(this.components);
       this.cmsColumnHeaderIgnored = new ToolStripMenuItem();
       this.cmsColumnHeaderSeperator = new ToolStripSeparator();

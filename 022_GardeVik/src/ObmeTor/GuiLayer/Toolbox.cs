@@ -180,7 +180,7 @@ namespace ObmeTor.GuiLayer
         //***********************************
         // ToolListBox
         //***********************************
-        public sealed class ToolListBox : DORROVIKListBox
+        public sealed class ToolListBox : MSRListBox
         {
             #region private members
             /// <summary>

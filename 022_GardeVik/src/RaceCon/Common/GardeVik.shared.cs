@@ -512,10 +512,10 @@ namespace RaceCon.GuiLayer
     {
         private IContainer components;
         private Label lblName;
-        private GardeVik.DORROVIKTextBox txtName;
-        private GardeVik.DORROVIKNumericTextBox txtValue;
+        private GardeVik.MSRTextBox txtName;
+        private GardeVik.MSRNumericTextBox txtValue;
         private Label lblValue;
-        private GardeVik.DORROVIKErrorProvider dorrovikErrorProvider1;
+        private GardeVik.MSRErrorProvider dorrovikErrorProvider1;
 
         public string ConstantName
         {
@@ -604,10 +604,10 @@ namespace RaceCon.GuiLayer
         {
             this.components = new System.ComponentModel.Container();
             this.lblName = new Label();
-            this.txtName = new GardeVik.DORROVIKTextBox();
-            this.txtValue = new GardeVik.DORROVIKNumericTextBox();
+            this.txtName = new GardeVik.MSRTextBox();
+            this.txtValue = new GardeVik.MSRNumericTextBox();
             this.lblValue = new Label();
-            this.dorrovikErrorProvider1 = new GardeVik.DORROVIKErrorProvider(this.components);
+            this.dorrovikErrorProvider1 = new GardeVik.MSRErrorProvider(this.components);
             this.SuspendLayout();
             // 
             // lblName
@@ -638,7 +638,7 @@ namespace RaceCon.GuiLayer
             this.txtValue.Location = new Point(12, 135);
             this.txtValue.MnemonicControl = this.lblValue;
             this.txtValue.Name = "txtValue";
-            this.txtValue.NumType = GardeVik.DORROVIKNumericTextBox.NumberType.Double;
+            this.txtValue.NumType = GardeVik.MSRNumericTextBox.NumberType.Double;
             this.txtValue.Size = new Size(370, 20);
             this.txtValue.TabIndex = 4;
             this.txtValue.TextChanged += new EventHandler(this.txtValue_TextChanged);

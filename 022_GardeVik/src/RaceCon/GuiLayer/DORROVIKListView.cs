@@ -7,11 +7,11 @@ namespace RaceCon.GuiLayer
     /// <summary>
     /// ListView with double buffering to reduce flicker, plus content-based column sizing.
     /// </summary>
-    public class DORROVIKListView : ListView
+    public class MSRListView : ListView
     {
 
 
-        public DORROVIKListView()
+        public MSRListView()
             : base()
         {
             this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);

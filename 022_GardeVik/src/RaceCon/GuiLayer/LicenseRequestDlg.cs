@@ -24,15 +24,15 @@ namespace RaceCon.GuiLayer
 
         private Label lblDepartment;
 
-        private DORROVIKTextBox txtName;
+        private MSRTextBox txtName;
 
-        private DORROVIKErrorProvider dorrovikErrorProvider;
+        private MSRErrorProvider dorrovikErrorProvider;
 
-        private DORROVIKTextBox txtDepartment;
+        private MSRTextBox txtDepartment;
 
         private Label lblEmail;
 
-        private DORROVIKTextBox txtEmail;
+        private MSRTextBox txtEmail;
 
         /// <summary>
         /// Starts true on each OK close attempt. Only a successful save in SerializeRequest clears
@@ -155,12 +155,12 @@ namespace RaceCon.GuiLayer
             this.components = new System.ComponentModel.Container();
             this.stackPanel1 = new StackPanel();
             this.lblName = new Label();
-            this.txtName = new DORROVIKTextBox();
+            this.txtName = new MSRTextBox();
             this.lblDepartment = new Label();
-            this.txtDepartment = new DORROVIKTextBox();
+            this.txtDepartment = new MSRTextBox();
             this.lblEmail = new Label();
-            this.txtEmail = new DORROVIKTextBox();
-            this.dorrovikErrorProvider = new DORROVIKErrorProvider(this.components);
+            this.txtEmail = new MSRTextBox();
+            this.dorrovikErrorProvider = new MSRErrorProvider(this.components);
             this.stackPanel1.SuspendLayout();
             this.SuspendLayout();
             // 
