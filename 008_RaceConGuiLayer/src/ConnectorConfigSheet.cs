@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using App.Properties;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

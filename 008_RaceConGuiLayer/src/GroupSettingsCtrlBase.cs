@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

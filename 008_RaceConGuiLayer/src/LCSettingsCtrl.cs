@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -5,7 +5,7 @@ using System.Net;
 using System.Windows.Forms;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 

@@ -7,7 +7,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
-using RaceCon.FileWriter.CharFile;
+using static RaceCon.FileWriter.CharFile;
 using RaceCon.Structures.Data;
 using RaceCon.Structures.Manager;
 using System;

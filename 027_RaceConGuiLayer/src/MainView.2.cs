@@ -23,7 +23,7 @@ using RaceCon.GuiLayer.DocView;
 using RaceCon.GuiLayer.TabbedDocuments;
 using DevExpress.XtraEditors;
 using RaceCon.Model.Signals;
-using GardeVik.Extensions;
+using static GardeVik.Extensions;
 using RaceCon.Model.Common;
 using RaceCon.Common.Logging;
 

@@ -29,7 +29,7 @@ using RaceCon.Core.ProjectFile.DataProviderWriter;
 using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.ControlVisitor;
 using RaceCon.DeviceLayer.FlashEcu;
-using RaceCon.DeviceLayer.FlashEcu.KWPFwFlash;
+using static RaceCon.DeviceLayer.FlashEcu.KWPFwFlash;
 using RaceCon.DeviceLayer.NVMemory;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;

@@ -83,7 +83,7 @@ using RaceCon.Model.Transport;
 using static RaceCon.Dialogs.DetectedEcusDialog;
 using TaskDialog = GardeVik.Dialogs.TaskDialog;
 using ProgressDlg = GardeVik.Dialogs.ProgressDlg;
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using DevExpress.TestControlArea;
 using A2LDataProvider.Abstract;
 using static RaceCon.Login.LoginRaceCon;

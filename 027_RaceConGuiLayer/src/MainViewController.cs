@@ -20,8 +20,8 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Devices.Events;
 using RaceCon.Model.LicenseRoles;
 using RaceCon.Model.MeasurementElements;
-using RaceCon.Model.MeasurementElements.MeasurementCharsContainer;
-using RaceCon.Model.MeasurementElements.MeasurementZGChartElement;
+using static RaceCon.Model.MeasurementElements.MeasurementCharsContainer;
+using static RaceCon.Model.MeasurementElements.MeasurementZGChartElement;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 

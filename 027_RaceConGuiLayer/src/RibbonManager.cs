@@ -30,7 +30,7 @@ using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using RaceCon.Model.GraphChart;
 using RaceCon.GuiLayer.TabbedDocuments;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.Model.LicenseRoles;
 using NORREFEN.Bosch.Controls;
 using NORREFEN.Bosch.Designer.Common;

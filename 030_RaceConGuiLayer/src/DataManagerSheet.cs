@@ -16,7 +16,7 @@ namespace RaceCon.GuiLayer
 
 	using Licensing;
 
-	using LoadDatasetDlg;
+	using static LoadDatasetDlg;
 
 	using FunctionLayer.BoxModel;
 	using Model;

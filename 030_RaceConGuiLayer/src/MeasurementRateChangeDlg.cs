@@ -1,7 +1,7 @@
 #region Using directives
 
 using GardeVik;
-using RaceCon.DeviceLayer.MeasuringDeviceController;
+using static RaceCon.DeviceLayer.MeasuringDeviceController;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using System.Collections.Generic;

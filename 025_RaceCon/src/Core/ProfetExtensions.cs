@@ -1,4 +1,4 @@
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.DeviceLayer;
 

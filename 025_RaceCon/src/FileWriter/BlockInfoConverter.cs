@@ -6,12 +6,12 @@ using System.Runtime.InteropServices;
 using RaceCon.A2L;
 using RaceCon.Arrays;
 using RaceCon.Common.DLPToXML.ConfigBase;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Logging;
 using RaceCon.Model;
 using RaceCon.Model.Configs;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Extensions;
+using static RaceCon.Model.Extensions;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.FileWriter {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using App.Properties;
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

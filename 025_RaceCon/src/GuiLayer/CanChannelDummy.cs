@@ -4,7 +4,7 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Signals.CanBus;
+using static RaceCon.Model.Signals.CanBus;
 
 namespace RaceCon.GuiLayer
 {

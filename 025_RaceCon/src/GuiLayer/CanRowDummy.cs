@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Signals.CanBus;
+using static RaceCon.Model.Signals.CanBus;
 
 namespace RaceCon.GuiLayer
 {

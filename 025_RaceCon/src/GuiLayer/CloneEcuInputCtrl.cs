@@ -1,7 +1,7 @@
 using App.Properties;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.DeviceLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

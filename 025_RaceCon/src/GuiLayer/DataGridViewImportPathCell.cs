@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using GardeVik;
 using RaceCon.Model;
-using RaceCon.Model.ImportManager;
+using static RaceCon.Model.ImportManager;
 
 namespace RaceCon.GuiLayer
 {

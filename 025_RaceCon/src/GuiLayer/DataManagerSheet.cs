@@ -9,7 +9,7 @@ using RaceCon.App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Licensing;
 using RaceCon.Licensing;
-using RaceCon.FileWriter.CharFile;
+using static RaceCon.FileWriter.CharFile;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.FunctionLayer.BoxModel;

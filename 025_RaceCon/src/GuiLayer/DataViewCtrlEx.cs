@@ -11,7 +11,7 @@ using RaceCon.Common;
 using RaceCon.Core.DataPanel;
 using RaceCon.GuiLayer.DataView;
 using RaceCon.Model;
-using RaceCon.Model.Reflection;
+using static RaceCon.Model.Reflection;
 using static RaceCon.Model.ChannelFilterUIHelper;
 
 namespace RaceCon.GuiLayer

@@ -11,7 +11,7 @@ namespace RaceCon.GuiLayer
   using App.Properties;
   using RaceCon.Common;
   using RaceCon.A2L;
-  using RaceCon.FileWriter.CharFile;
+  using static RaceCon.FileWriter.CharFile;
   using RaceCon.Model;
   using RaceCon.Model.Devices;
   using RaceCon.Model.Signals;

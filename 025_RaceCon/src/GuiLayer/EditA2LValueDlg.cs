@@ -2,7 +2,7 @@ using App.Properties;
 using GardeVik;
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -9,7 +9,7 @@ using App.Properties;
 using GardeVik;
 
 using RaceCon.Common;
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.Core;
 using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.FlashEcu;

@@ -1,6 +1,6 @@
 using GardeVik;
-using GardeVik.CANMsgCtrl;
-using RaceCon.Common.MS6DeviceDescription;
+using static GardeVik.CANMsgCtrl;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Common.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

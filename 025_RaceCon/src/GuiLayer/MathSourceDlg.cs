@@ -1,7 +1,7 @@
 using log4net;
 using GardeVik;
 using GardeVik;
-using GardeVik.DialogForm;
+using static GardeVik.DialogForm;
 using RaceCon.App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Exception;

@@ -1,6 +1,6 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.Core;
 using RaceCon.DeviceLayer;
 using System;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using GardeVik;
-using GardeVik.Extensions;
+using static GardeVik.Extensions;
 using ZedGraph;
 using DevExpress.XtraEditors;
 using RaceCon.App.Properties;

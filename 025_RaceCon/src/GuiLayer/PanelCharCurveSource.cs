@@ -1,6 +1,6 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer.App.Properties;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using RaceCon;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

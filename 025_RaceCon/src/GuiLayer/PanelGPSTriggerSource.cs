@@ -6,7 +6,7 @@ using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Signals.Transformations.GpsTriggerMain;
+using static RaceCon.Model.Signals.Transformations.GpsTriggerMain;
 using RaceCon.Model.Vehicles;
 
 namespace RaceCon.GuiLayer

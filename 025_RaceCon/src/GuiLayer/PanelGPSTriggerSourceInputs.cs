@@ -8,10 +8,10 @@ using GardeVik;
 using RaceCon.App;
 using RaceCon.App.Extensions;
 using RaceCon.App.Properties;
-using RaceCon.GuiLayer.Extensions;
+using static RaceCon.GuiLayer.Extensions;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Extensions;
+using static RaceCon.Model.Extensions;
 using RaceCon.Model.Signals;
 
 #endregion

@@ -9,7 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 
 namespace RaceCon.GuiLayer
 {

@@ -2,7 +2,7 @@ using App;
 
 using GardeVik;
 
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.GuiLayer.Wizard.Utils;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

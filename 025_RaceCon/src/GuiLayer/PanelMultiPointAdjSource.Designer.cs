@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Signals;
 using GardeVik;
 

@@ -7,7 +7,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Signals;
 using TaskDialog = RaceCon.GuiLayer.TaskDialog;
 

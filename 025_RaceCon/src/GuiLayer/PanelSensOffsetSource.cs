@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

@@ -1,6 +1,6 @@
-using RaceCon.FileWriter.CharFile;
+using static RaceCon.FileWriter.CharFile;
 using RaceCon.Model;
-using RaceCon.Model.ElementFilter;
+using static RaceCon.Model.ElementFilter;
 using System;
 using System.Collections.Generic;
 using System.Linq;

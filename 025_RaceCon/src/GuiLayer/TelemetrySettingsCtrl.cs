@@ -15,7 +15,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using Ecu = RaceCon.Model.Devices.Ecu;
 using Vehicles = RaceCon.Model.Vehicles;
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using GardeVik;
 
 using RaceCon.Common;
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.Core;
 using RaceCon.DeviceLayer;
 using static RaceCon.DeviceLayer.UploadSyslog;

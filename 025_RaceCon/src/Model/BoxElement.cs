@@ -30,33 +30,6 @@ using System.Xml.Serialization;
 
 namespace RaceCon.Model
 {
-    public enum State
-    {
-        valid,
-        expired,
-        corrupt
-    };
-
-    public enum LinkType
-    {
-        Source,
-        Target,
-        None
-    }
-
-    public enum LinkAction
-    {
-        Added,
-        Removed
-    }
-
-    public enum FilterElementType
-    {
-        Unfiltered,
-        Value,
-        PropertyCategory
-    }
-
     public abstract class BoxElement : ICloneable, IComparable, IExportPartialConfig,
         ICustomTypeDescriptor, IImageProvider, IImageListObject, IToolTipProvider, IProjectTreeNode,
         IVisualDrag, MathSourceChannelModel

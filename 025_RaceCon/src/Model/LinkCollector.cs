@@ -5,7 +5,7 @@ using System.Linq;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Devices.Events;
-using RaceCon.Model.Devices.TelemetryFM40;
+using static RaceCon.Model.Devices.TelemetryFM40;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;

@@ -9,6 +9,7 @@ namespace RaceCon.Model
         Added = 1,
         Changed = 2,
         Pasted = 3,
+        Removed = 4,
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 using System.Text;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
 

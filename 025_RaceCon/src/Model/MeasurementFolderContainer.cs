@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model.Devices;

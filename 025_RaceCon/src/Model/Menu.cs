@@ -1,6 +1,6 @@
 using Microsoft.Practices.ObjectBuilder2;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter.DDUXMLSupport;
 using RaceCon.GuiLayer;

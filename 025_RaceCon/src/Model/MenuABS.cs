@@ -1,5 +1,5 @@
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 using RaceCon.Common;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
 

@@ -10,7 +10,7 @@ using RaceCon.Model;
 using RaceCon.Model.A2L.DeviceConfigurations;
 using RaceCon.Model.GuiHelpers;
 using RaceCon.Model.MeasurementElements;
-using RaceCon.Model.MessageModel;
+using static RaceCon.Model.MessageModel;
 using RaceCon.Model.RamSearch;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.JSignals;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.Common.Controls;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.GuiLayer.TabbedDocuments;
 using RaceCon.Model;

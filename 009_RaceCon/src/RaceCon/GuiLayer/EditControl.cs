@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 
 namespace RaceCon.GuiLayer

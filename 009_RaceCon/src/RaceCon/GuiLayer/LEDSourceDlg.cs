@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using GardeVik;
-using GardeVik.LEDPatternCtrl;
+using static GardeVik.LEDPatternCtrl;
 using RaceCon.Common;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

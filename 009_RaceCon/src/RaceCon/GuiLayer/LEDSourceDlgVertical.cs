@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using App.Properties;
 using GardeVik;
-using GardeVik.LEDPatternCtrl;
+using static GardeVik.LEDPatternCtrl;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

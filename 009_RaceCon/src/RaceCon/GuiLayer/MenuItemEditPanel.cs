@@ -8,7 +8,7 @@ using RaceCon.App.Properties;
 using GardeVik;
 using RaceCon.App;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 
 namespace RaceCon.Common
 {
-    using ECC;
+    using static ECC;
 
     /// <summary>
     /// This is the serialization class for storing device features.

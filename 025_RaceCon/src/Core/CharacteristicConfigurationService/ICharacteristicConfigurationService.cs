@@ -1,4 +1,4 @@
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
 
 namespace RaceCon.Core.CharacteristicConfigurationService

@@ -1,9 +1,9 @@
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
-using RaceCon.Model.ElementFilter;
+using static RaceCon.Model.ElementFilter;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

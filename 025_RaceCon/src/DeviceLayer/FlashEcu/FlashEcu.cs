@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Common.Log4Net;
 using RaceCon.Common.SerialCommunication;
 using RaceCon.Core;

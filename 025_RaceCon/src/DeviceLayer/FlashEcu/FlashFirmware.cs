@@ -1,5 +1,5 @@
 using RaceCon.Common;
-using RaceCon.Common.PROFET;
+using static RaceCon.Common.PROFET;
 using RaceCon.ConfigurationPostProcessing;
 using RaceCon.Core;
 using RaceCon.Core.RemoteFileConfiguration;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using RaceCon.Common;
 using App.Properties;
 using RaceCon.Model;
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 

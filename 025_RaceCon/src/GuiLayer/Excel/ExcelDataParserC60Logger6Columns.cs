@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using App.Properties;
 using RaceCon.Model;
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
 
 namespace RaceCon.GuiLayer.Excel

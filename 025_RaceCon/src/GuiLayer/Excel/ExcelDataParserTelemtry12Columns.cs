@@ -6,9 +6,9 @@ using RaceCon.Common;
 using RaceCon.GuiLayer.Converter;
 using App.Properties;
 using RaceCon.Model;
-using RaceCon.Model.BoxElement;
+using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.TelemetryChannel;
+using static RaceCon.Model.Devices.TelemetryChannel;
 
 namespace RaceCon.GuiLayer.Excel
 {

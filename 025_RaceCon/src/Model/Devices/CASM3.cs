@@ -4,7 +4,7 @@ using System.IO;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.LicenseVerifier;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 

@@ -4,7 +4,7 @@ using App.Properties;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 using RaceCon.Api.RcCore;
 using RaceCon.Core.CharacteristicConfigurationService;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Common;
 using RaceCon.Common.LicenseVerifier;
 using RaceCon.Core.Device;

@@ -2,7 +2,7 @@ using Ionic.Zip;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.Core.FirmwareUpdate;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.FlashEcu;
 using RaceCon.FunctionLayer.BoxModel;

@@ -1,5 +1,5 @@
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Common.Setup;
 using RaceCon.Core;
 using RaceCon.Core.FirmwareUpdate;

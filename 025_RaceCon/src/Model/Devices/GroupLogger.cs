@@ -1,6 +1,6 @@
 using NORREFEN.Ixdalin.Controls.Properties.BaseControls;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
 using System;

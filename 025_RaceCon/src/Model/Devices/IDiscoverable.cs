@@ -1,4 +1,4 @@
-using RaceCon.DeviceLayer.DiscoverProtocol;
+using static RaceCon.DeviceLayer.DiscoverProtocol;
 
 namespace RaceCon.Model.Devices
 {

@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Core.ProjectFileUpdates;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.ProgramArchive.Import;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;

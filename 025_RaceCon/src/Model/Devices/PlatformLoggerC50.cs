@@ -8,7 +8,7 @@ namespace RaceCon.Model.Devices {
     using RaceCon.Api;
     using RaceCon.Api.Grpc;
     using RaceCon.Common;
-    using RaceCon.Core.ProgramArchive.Validation;
+    using static RaceCon.Core.ProgramArchive.Validation;
 
     using static RaceCon.Api.Grpc.Constants.LinkTypes;
 

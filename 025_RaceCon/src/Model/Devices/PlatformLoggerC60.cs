@@ -2,10 +2,10 @@ using System;
 using System.Drawing;
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.ProgramArchive;
 using RaceCon.Core.ProgramArchive.Import;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Licensing;
 using RaceCon.Model.Vehicles;
 

@@ -11,7 +11,7 @@ namespace RaceCon.Model.Devices {
     using RaceCon.Api.Grpc;
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
-    using RaceCon.Core.ProgramArchive.Validation;
+    using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
     using static RaceCon.Api.Grpc.Constants.LinkTypes;

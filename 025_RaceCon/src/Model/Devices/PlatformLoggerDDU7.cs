@@ -6,7 +6,7 @@ namespace RaceCon.Model.Devices {
 
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
-    using RaceCon.Core.ProgramArchive.Validation;
+    using static RaceCon.Core.ProgramArchive.Validation;
 
     using static RaceCon.Api.Grpc.Constants.LinkTypes;
 

@@ -14,7 +14,7 @@ namespace RaceCon.Model.Devices {
     using RaceCon.Common.LicenseVerifier;
     using RaceCon.Common.Utils.Structure;
     using RaceCon.Common.Utils.Wrapper;
-    using RaceCon.Core.ProgramArchive.Validation;
+    using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
     using static RaceCon.Api.Grpc.Constants.LinkTypes;

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Common.VDataProcessing;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Core.ProjectFileUpdates;
 using RaceCon.Core.View;
 using RaceCon.GuiLayer;

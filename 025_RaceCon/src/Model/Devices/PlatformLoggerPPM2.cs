@@ -1,7 +1,7 @@
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.ECC;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.CharacteristicConfigurationService;
 using RaceCon.Core.CriticalSectionProtection.Classes;
 using RaceCon.Core.CriticalSectionProtection.Enums;

@@ -1,7 +1,7 @@
 using RaceCon.Common;
 using RaceCon.Common.Accelerator;
 using RaceCon.Common.DLPToXML.CodeGenerator;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
 using RaceCon.Logging.Session;
 using RaceCon.Model.Signals;

@@ -1,6 +1,6 @@
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model.Signals;
 using RaceCon.Common.DLPToXML.ConfigBase;
 using System;

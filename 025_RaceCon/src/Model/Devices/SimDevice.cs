@@ -1,7 +1,7 @@
 using RaceCon.A2L;
 using RaceCon.Core.FirmwareUpdate;
 using RaceCon.Core.ProgramArchive;
-using RaceCon.Core.ProgramArchive.Validation;
+using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices.Description;

@@ -24,7 +24,7 @@ namespace RaceCon.Model.DisplayElements
     using XmlWriter=System.Xml.XmlWriter;
     using Model.DataViewerStyle;
     using System.Data;
-    using RaceCon.Common.MS6DeviceDescription;
+    using static RaceCon.Common.MS6DeviceDescription;
 
     public class DDUXElement : SingleChannelReference, IDisplayXmlWriter, IImportElement
     {

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core;
 using RaceCon.Core.MathSourceModule;
 using RaceCon.Model.Devices;

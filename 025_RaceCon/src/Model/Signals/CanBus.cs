@@ -1,8 +1,8 @@
 using NORREFEN.A2LAccess;
 using RaceCon.Api.Definitions;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.ECC;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Controls;
 using RaceCon.GuiLayer.Forms;

@@ -1,5 +1,5 @@
 using RaceCon.A2L;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
 using RaceCon.Protocol.CanSsP;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model.Devices;
 using System;
 using System.Collections.Generic;

@@ -9,7 +9,7 @@ using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
 using RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Common.DLPToXML.ConfigBase;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;

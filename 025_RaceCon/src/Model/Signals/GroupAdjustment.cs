@@ -10,7 +10,7 @@ using System.Xml.Serialization;
 
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;

@@ -12,7 +12,7 @@ using RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Model.Signals.Transformations;
 
 using RaceCon.GuiLayer;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Devices;
 using RaceCon.Licensing;
 

@@ -12,7 +12,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Evaluation;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.Model.Tools;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using App.Properties;
 using RaceCon.Common.DLPToXML;
 using System.Drawing.Imaging;

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.DeviceLayer.BmsCsv;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Widgets;
-using RaceCon.Common.FormulaEvaluator;
+using static RaceCon.Common.FormulaEvaluator;
 using System.Windows.Forms;
 using RaceCon.A2L;
 

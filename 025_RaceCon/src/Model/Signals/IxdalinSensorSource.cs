@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Devices;
 using RaceCon.GuiLayer;
 using App.Properties;

@@ -6,7 +6,7 @@ using System.Linq;
 using RaceCon.App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;

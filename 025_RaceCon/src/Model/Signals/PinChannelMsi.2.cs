@@ -1,4 +1,4 @@
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Devices;
 using System.ComponentModel;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals

@@ -9,7 +9,7 @@ using System.Drawing;
 using GardeVik;
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

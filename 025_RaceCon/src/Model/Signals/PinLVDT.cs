@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Common.RPJob;
 using RaceCon.Model.Signals.Transformations;
 

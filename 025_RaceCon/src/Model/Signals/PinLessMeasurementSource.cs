@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core.MathSourceModule;
 using RaceCon.GuiLayer;
 using RaceCon.Model;

@@ -9,7 +9,7 @@ using RaceCon.App;
 using RaceCon.Common;
 using RaceCon.Common.CommandElements;
 using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;

@@ -8,7 +8,7 @@ using RaceCon.App;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
 using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

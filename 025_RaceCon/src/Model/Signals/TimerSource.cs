@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 //---------------------------------------------------------------------------
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Common.DLPToXML;
 using RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Core.Variables;

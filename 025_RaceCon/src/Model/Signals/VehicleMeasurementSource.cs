@@ -1,6 +1,6 @@
 using RaceCon.A2L;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;

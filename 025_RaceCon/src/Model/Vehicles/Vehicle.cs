@@ -4,7 +4,7 @@ using RaceCon.Api;
 using RaceCon.Common;
 using RaceCon.Common.AbstractLicensing;
 using RaceCon.Common.LicenseVerifier;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -14,7 +14,7 @@ using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.DBCFile;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Model.Signals.Structures;
 using Properties = App.Properties;
 

@@ -11,7 +11,7 @@ using System.ComponentModel;
 using Common.Logging;
 using Ionic.Zip;
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.FunctionLayer;
 using RaceCon.GuiLayer;

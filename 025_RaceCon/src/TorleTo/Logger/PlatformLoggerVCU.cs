@@ -23,7 +23,7 @@ using eu.torvirix.TorleTo.FileWriter;
 using TorleTo.ECUs;
 using RaceCon.Licensing;
 using RaceCon.Model;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 
 namespace TorleTo.Logger {
     /// <summary>

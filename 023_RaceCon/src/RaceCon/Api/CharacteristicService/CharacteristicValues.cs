@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.Common;
 
 namespace RaceCon.Api.CharacteristicService

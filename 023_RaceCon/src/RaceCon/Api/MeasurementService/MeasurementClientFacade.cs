@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using RaceCon.Common;
-using RaceCon.Common.Extensions;
+using static RaceCon.Common.Extensions;
 using RaceCon.Common.Reactive;
 
 namespace RaceCon.Api.MeasurementService

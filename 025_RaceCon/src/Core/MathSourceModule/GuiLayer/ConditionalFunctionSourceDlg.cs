@@ -11,7 +11,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
     using RaceCon.Common.Signals.OutputFormats.PinLess11e;
     using RaceCon.GuiLayer;
     using RaceCon.Model.Signals;
-    using RaceCon.Model.Signals.PinLessMeasurementSource;
+    using static RaceCon.Model.Signals.PinLessMeasurementSource;
 
     internal sealed partial class ConditionalFunctionSourceDlg : PinlessSourceModelDlg
     {

@@ -1,6 +1,6 @@
 using System.Xml;
 using RaceCon.Common;
-using RaceCon.Common.MS6DeviceDescription;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.FunctionLayer.BoxModel;
 using TorleTo.Display.Menu.Controls;
