@@ -6,10 +6,10 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using GardeVik;
-using GardeVik.Extensions;
+using static GardeVik.Extensions;
 using ZedGraph;
 using DevExpress.XtraEditors;
-using RaceCon.App.Properties;
+using App.Properties;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using RaceCon.Model;
 using ValreRex.ASAP2.Parser;
-using ValreRexFactory;
+using static RaceCon.A2L.ValreRexFactory;
 
 namespace RaceCon.A2L
 {
