@@ -8,7 +8,6 @@ using log4net.Layout;
 using log4net.Appender;
 using log4net.Util;
 using RaceCon.Common;
-using RaceCon.Common.GuiLayer;
 
 namespace Common.Logging
 {

@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using GardeVik;
+using RaceCon.GuiLayer;
 
 namespace ObmeTor.GuiLayer
 {

@@ -1,5 +1,6 @@
 using Common;
 using Common.Properties;
+using RaceCon.Common.Licensing;
 using log4net;
 using System;
 using System.Diagnostics;

@@ -15,7 +15,7 @@ namespace RaceCon.Common
         /// </summary>
         private const int RetryDelay = 100;
 
-        public static string GetDirectoryName(string path)
+        public static string GetDirectoryName(this string path)
         {
             return string.IsNullOrEmpty(path) ? path : Path.GetDirectoryName(path);
         }
@@ -32,7 +32,7 @@ namespace RaceCon.Common
             File.Delete(probe);
         }
 
-        public static IOOperationResult SaveFileDelete(string path, int retries = 1)
+        public static IOOperationResult SaveFileDelete(this string path, int retries = 1)
         {
             return Try(retries, () =>
             {
@@ -63,7 +63,7 @@ namespace RaceCon.Common
             });
         }
 
-        public static IOOperationResult SaveDirectoryDelete(string path, int retries = 1)
+        public static IOOperationResult SaveDirectoryDelete(this string path, int retries = 1)
         {
             return Try(retries, () =>
             {

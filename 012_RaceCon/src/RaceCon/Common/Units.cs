@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ECC;
+using static RaceCon.Common.ECC;
 
 namespace RaceCon.Common
 {

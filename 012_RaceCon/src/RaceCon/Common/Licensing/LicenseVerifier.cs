@@ -13,16 +13,17 @@ namespace RaceCon.Common.Licensing
 {
     /// <summary>
     /// Holds the licence in use and checks licence files: a licence counts only when it is signed
-    /// with the key in the embedded resource Common.PubKey.xml and, if bound to a machine, when
-    /// that machine is this one. Without a valid licence the standard licence is in use, which
-    /// grants nothing.
+    /// with the licence maker's key (the public half embedded as LicenseKeyResource) and, if bound
+    /// to a machine, when that machine is this one. Without a valid licence the standard licence
+    /// is in use, which grants nothing.
     /// </summary>
     public partial class LicenseVerifier
     {
         /// <summary>
-        /// The embedded public key of the licence maker; EncryptDecryptFile reads the same one.
+        /// The embedded public key of the licence maker. These sources do not hold it, so no
+        /// licence file verifies and the standard licence stays in use.
         /// </summary>
-        private const string PublicKeyResource = "Common.PubKey.xml";
+        private const string LicenseKeyResource = "RaceCon.Licensing.LicenseKey.xml";
 
         /// <summary>
         /// Extensions of data files that earlier versions wrote encrypted (see DataFileBase).
@@ -127,7 +128,7 @@ namespace RaceCon.Common.Licensing
 
         private static string ReadPublicKey()
         {
-            using (Stream stream = typeof(LicenseVerifier).Assembly.GetManifestResourceStream(PublicKeyResource))
+            using (Stream stream = typeof(LicenseVerifier).Assembly.GetManifestResourceStream(LicenseKeyResource))
             {
                 if (stream == null)
                 {

@@ -2,13 +2,11 @@
 
 using System;
 using System.Drawing;
-using App.GuiLayer.Inputs.ToolStripEditor;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using RaceCon.GuiLayer.Ribbon.Controls;
 using App.Properties;
 using DevExpress.Utils;
 using System.Windows.Forms;
