@@ -136,6 +136,30 @@ namespace RaceCon.Common
         }
 
         /// <summary>
+        /// On dispose, every command added since this call is pulled off the stack and re-added as
+        /// one CmdActionList, so it undoes in a single step.
+        /// </summary>
+        public static IDisposable StartCommandGroup(string groupDescription)
+        {
+            int initialStackPointer = mStackPointer;
+
+            return new DelegateDisposable(() =>
+            {
+                // If the stack pointer is unchanged, nothing has been executed since the call.
+                if (initialStackPointer == mStackPointer)
+                {
+                    return;
+                }
+
+                List<ICmd> newCommands = mCommands.Skip(initialStackPointer + 1).ToList();
+                mCommands.RemoveRange(initialStackPointer + 1, newCommands.Count);
+                mStackPointer = initialStackPointer;
+
+                add(new CmdActionList(newCommands, groupDescription));
+            });
+        }
+
+        /// <summary>
         /// Adds an <see cref="ICmd"/> to the command stack and executes the command if flag
         /// <paramref name="execute"/> is true.
         /// </summary>
@@ -161,7 +185,7 @@ namespace RaceCon.Common
                 {
                     // The first merge wraps the existing command and the new one in a
                     // CmdActionList. Later merges append to it.
-                    mCommands[mStackPointer] = new CmdActionList(new[] { mCommands[mStackPointer], command }, command.Description)
+                    mCommands[mStackPointer] = new CmdActionList(new List<ICmd> { mCommands[mStackPointer], command }, command.Description)
                     {
                         Group = command.Group,
                     };
