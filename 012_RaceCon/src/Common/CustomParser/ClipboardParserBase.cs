@@ -51,7 +51,7 @@ namespace Common.CustomParser {
                     vals[columnCount-1] += Environment.NewLine + lines[i=i+1];
                 }
                 }
-                vals[columnCount-1] = RaceCon.Common.Extensions.NormalizeQuotesAndNewLines(vals[columnCount-1]);
+                vals[columnCount-1] = RaceCon.Common.GardeVikExtensions.NormalizeQuotesAndNewLines(vals[columnCount-1]);
 
                 for (Int32 j = 0; j < columnCount; j++) {
                     results[i-goAheadBy, j] = vals[j].Trim(new Char[] {'"'});

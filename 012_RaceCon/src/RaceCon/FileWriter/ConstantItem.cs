@@ -1,4 +1,5 @@
 using Common.Logging;
+using RcLogger = RaceCon.Common.RcLogger;
 using System.Globalization;
 using System.Xml;
 using RaceCon.Common;

@@ -73,7 +73,7 @@ namespace RaceCon.GuiLayer
             // The clicked button's Tag holds its ButtonsType. Only OK triggers validation.
             DialogForm.ButtonsType clickedButtonType = (DialogForm.ButtonsType)(sender as System.Windows.Forms.Button).Tag;
 
-            if (clickedButtonType == DialogForm.ButtonsType.OK)
+            if (clickedButtonType == DialogForm.ButtonsType.Ok)
             {
                 // DialogResult.None keeps the dialog open so the input can be corrected.
                 this.DialogResult = (checkForValidInput() ? DialogResult.OK : DialogResult.None);
