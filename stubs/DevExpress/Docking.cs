@@ -1,0 +1,317 @@
+// Stand-in for the outside DevExpress WinForms suite (not the suite's code): only what RaceCon calls.
+// A dock panel is a panel with a caption bar and a close button that docks at an edge of the form of
+// its dock manager and holds its controls in a ControlContainer. The manager saves and restores the
+// panels' dock, size and visibility as XML.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraBars.Docking.Helpers;
+
+namespace DevExpress.XtraBars.Docking
+{
+    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+
+    public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
+    public delegate void DockPanelCancelEventHandler(object sender, DockPanelCancelEventArgs e);
+
+    public class DockPanelEventArgs : EventArgs
+    {
+        public DockPanelEventArgs(DockPanel panel) { Panel = panel; }
+        public DockPanel Panel { get; }
+    }
+
+    public class DockPanelCancelEventArgs : CancelEventArgs
+    {
+        public DockPanelCancelEventArgs(DockPanel panel) { Panel = panel; }
+        public DockPanel Panel { get; }
+    }
+
+    /// <summary>The options of a dock panel; those of the manager are the defaults.</summary>
+    public class DockPanelOptions
+    {
+        public bool ShowCloseButton { get; set; } = true;
+        public bool ShowMaximizeButton { get; set; } = true;
+        public bool ShowAutoHideButton { get; set; } = true;
+        public bool AllowFloating { get; set; } = true;
+        public bool AllowDockAsTabbedDocument { get; set; } = true;
+        public bool FloatOnDblClick { get; set; } = true;
+        public bool ShowCaptionImage { get; set; }
+    }
+
+    public class DockPanelCollection : CollectionBase
+    {
+        private readonly Action<DockPanel> added;
+        internal DockPanelCollection(Action<DockPanel> added) { this.added = added; }
+        public DockPanel this[int index] => (DockPanel)List[index];
+        public DockPanel this[Guid id] => List.Cast<DockPanel>().FirstOrDefault(p => p.ID == id);
+        public int Add(DockPanel panel) { if (List.Contains(panel)) return List.IndexOf(panel); var i = List.Add(panel); added?.Invoke(panel); return i; }
+        public void AddRange(DockPanel[] panels) { foreach (var p in panels) Add(p); }
+        public void Remove(DockPanel panel) => List.Remove(panel);
+        public bool Contains(DockPanel panel) => List.Contains(panel);
+        internal IEnumerable<DockPanel> Items => List.Cast<DockPanel>();
+    }
+
+    /// <summary>Docks panels at the edges of its form.</summary>
+    public class DockManager : Component, ISupportInitialize
+    {
+        private ContainerControl form;
+        private int updateCount;
+
+        public DockManager()
+        {
+            Panels = new DockPanelCollection(null);
+            RootPanels = new DockPanelCollection(p => { Attach(p); Panels.Add(p); });
+            HiddenPanels = new DockPanelCollection(p => { Attach(p); Panels.Add(p); p.Visibility = DockVisibility.Hidden; });
+        }
+
+        public DockManager(IContainer container) : this() { container?.Add(this); }
+
+        public DockPanelCollection Panels { get; }
+        public DockPanelCollection RootPanels { get; }
+        public DockPanelCollection HiddenPanels { get; }
+        public DockPanelOptions DockingOptions { get; } = new DockPanelOptions();
+        public List<string> TopZIndexControls { get; } = new List<string>();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+        public BarAndDockingController Controller { get; set; }
+        public DockPanel ActivePanel { get; set; }
+
+        public ContainerControl Form
+        {
+            get => form;
+            set { form = value; foreach (var p in RootPanels.Items.Concat(HiddenPanels.Items)) Attach(p); }
+        }
+
+        public event DockPanelEventHandler ClosedPanel;
+        public event DockPanelCancelEventHandler ClosingPanel;
+        public event DockPanelCancelEventHandler StartDocking;
+        public event DockPanelEventHandler VisibilityChanged;
+        public event DockPanelEventHandler ActivePanelChanged;
+
+        internal void OnClosing(DockPanelCancelEventArgs e) => ClosingPanel?.Invoke(this, e);
+        internal void OnClosed(DockPanel panel) => ClosedPanel?.Invoke(this, new DockPanelEventArgs(panel));
+        internal void OnVisibilityChanged(DockPanel panel) => VisibilityChanged?.Invoke(this, new DockPanelEventArgs(panel));
+
+        /// <summary>Asks before a panel is dragged to another place.</summary>
+        internal bool OnStartDocking(DockPanel panel)
+        {
+            var e = new DockPanelCancelEventArgs(panel);
+            StartDocking?.Invoke(this, e);
+            return !e.Cancel;
+        }
+
+        internal void ActivatePanel(DockPanel panel)
+        {
+            if (ReferenceEquals(ActivePanel, panel)) return;
+            ActivePanel = panel;
+            ActivePanelChanged?.Invoke(this, new DockPanelEventArgs(panel));
+        }
+
+        private void Attach(DockPanel panel)
+        {
+            panel.DockManager = this;
+            if (form != null && panel.Parent == null)
+            {
+                form.Controls.Add(panel);
+                panel.BringToFront();
+            }
+        }
+
+        /// <summary>Adds a new panel docked at the given edge.</summary>
+        public DockPanel AddPanel(DockingStyle dock)
+        {
+            var panel = new DockPanel { Dock = dock };
+            RootPanels.Add(panel);
+            return panel;
+        }
+
+        /// <summary>Writes each panel's ID, dock, size and visibility as XML.</summary>
+        public void SaveLayoutToStream(Stream stream)
+        {
+            var doc = new XElement("DockLayout",
+                Panels.Items.Select(p => new XElement("Panel",
+                    new XAttribute("ID", p.ID), new XAttribute("Name", p.Name ?? string.Empty), new XAttribute("Dock", p.Dock),
+                    new XAttribute("Width", p.Width), new XAttribute("Height", p.Height), new XAttribute("Visibility", p.Visibility))));
+            doc.Save(stream);
+        }
+
+        /// <summary>Gives the panels the layout SaveLayoutToStream wrote.</summary>
+        public void RestoreLayoutFromStream(Stream stream)
+        {
+            var doc = XElement.Load(stream);
+            BeginUpdate();
+            try
+            {
+                foreach (var e in doc.Elements("Panel"))
+                {
+                    var id = Guid.Parse((string)e.Attribute("ID"));
+                    var panel = Panels[id] ?? Panels.Items.FirstOrDefault(p => p.Name == (string)e.Attribute("Name") && !string.IsNullOrEmpty(p.Name));
+                    if (panel == null) continue;
+                    panel.Dock = (DockingStyle)Enum.Parse(typeof(DockingStyle), (string)e.Attribute("Dock"));
+                    panel.Size = new Size((int)e.Attribute("Width"), (int)e.Attribute("Height"));
+                    panel.Visibility = (DockVisibility)Enum.Parse(typeof(DockVisibility), (string)e.Attribute("Visibility"));
+                }
+            }
+            finally { EndUpdate(); }
+        }
+
+        public void BeginUpdate() { if (updateCount++ == 0) form?.SuspendLayout(); }
+        public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) form?.ResumeLayout(true); }
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>The panel that holds the controls of a dock panel.</summary>
+    [ToolboxItem(false)]
+    public class ControlContainer : Panel
+    {
+        public ControlContainer() { Dock = DockStyle.Fill; }
+        public DockPanel Panel => Parent as DockPanel;
+    }
+
+    /// <summary>A panel docked at an edge of a form, with a caption bar and a close button.</summary>
+    [ToolboxItem(false)]
+    public class DockPanel : Panel
+    {
+        private readonly Panel captionBar = new Panel { Dock = DockStyle.Top, Height = 20 };
+        private readonly Label caption = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true };
+        private readonly Button closeButton = new Button { Dock = DockStyle.Right, Width = 20, Text = "\u2715", FlatStyle = FlatStyle.Flat, TabStop = false };
+        private DockingStyle dock = DockingStyle.Float;
+        private DockVisibility visibility = DockVisibility.Visible;
+        private string tabText;
+
+        public DockPanel() : this(true, DockingStyle.Float, null) { }
+
+        public DockPanel(bool createControlContainer, DockingStyle dock, DockManager dockManager)
+        {
+            closeButton.FlatAppearance.BorderSize = 0;
+            closeButton.Click += (s, e) => Close();
+            captionBar.Controls.Add(caption);
+            captionBar.Controls.Add(closeButton);
+            base.Controls.Add(captionBar);
+            if (createControlContainer) base.Controls.Add(new ControlContainer());
+            DockLayout = new DockLayout(dock, this);
+            Dock = dock;
+            DockManager = dockManager;
+            dockManager?.RootPanels.Add(this);
+            Enter += (s, e) => DockManager?.ActivatePanel(this);
+        }
+
+        public DockManager DockManager { get; internal set; }
+        public Guid ID { get; set; } = Guid.NewGuid();
+        public Size OriginalSize { get; set; }
+        public bool FloatVertical { get; set; }
+        public DockPanelOptions Options { get; } = new DockPanelOptions();
+        public Control SavedParent { get; set; }
+        public int SavedIndex { get; set; }
+        public DockingStyle SavedDock { get; set; }
+        public Image Image { get; set; }
+        public string Hint { get; set; }
+
+        /// <summary>How the panel lays itself out when it is resized.</summary>
+        public DockLayout DockLayout { get; set; }
+
+        public ControlContainer ControlContainer => base.Controls.OfType<ControlContainer>().FirstOrDefault();
+
+        public override string Text
+        {
+            get => base.Text;
+            set { base.Text = value; if (caption != null) caption.Text = value; }
+        }
+
+        public string TabText { get => tabText ?? Text; set => tabText = value; }
+
+        public new DockingStyle Dock
+        {
+            get => dock;
+            set
+            {
+                dock = value;
+                base.Dock = value == DockingStyle.Top ? DockStyle.Top : value == DockingStyle.Bottom ? DockStyle.Bottom
+                    : value == DockingStyle.Left ? DockStyle.Left : value == DockingStyle.Right ? DockStyle.Right
+                    : value == DockingStyle.Fill ? DockStyle.Fill : DockStyle.None;
+            }
+        }
+
+        public DockVisibility Visibility
+        {
+            get => visibility;
+            set
+            {
+                if (visibility == value) return;
+                visibility = value;
+                Visible = value != DockVisibility.Hidden;
+                DockManager?.OnVisibilityChanged(this);
+                VisibilityChanged?.Invoke(this, new DockPanelEventArgs(this));
+            }
+        }
+
+        public event DockPanelEventHandler ClosedPanel;
+        public event DockPanelCancelEventHandler ClosingPanel;
+        public event DockPanelEventHandler VisibilityChanged;
+
+        /// <summary>Hides the panel, as its close button does.</summary>
+        public void Close()
+        {
+            var e = new DockPanelCancelEventArgs(this);
+            ClosingPanel?.Invoke(this, e);
+            DockManager?.OnClosing(e);
+            if (e.Cancel) return;
+            Visibility = DockVisibility.Hidden;
+            ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
+            DockManager?.OnClosed(this);
+        }
+
+        public void Show() => Visibility = DockVisibility.Visible;
+        public void Restore() => Visibility = DockVisibility.Visible;
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            if (captionBar != null) closeButton.Visible = Options.ShowCloseButton && (DockManager?.DockingOptions.ShowCloseButton ?? true);
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            DockLayout?.OnPanelResized();
+        }
+
+        /// <summary>Controls added to the panel go into its control container, as the designer expects of Controls.Add.</summary>
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is ControlContainer) e.Control.BringToFront();
+        }
+    }
+}
+
+namespace DevExpress.XtraBars.Docking.Helpers
+{
+    /// <summary>How a dock panel lays itself out at its dock and size.</summary>
+    public class DockLayout
+    {
+        public DockLayout(DockingStyle dock, DevExpress.XtraBars.Docking.DockPanel panel) : this(dock, panel?.Size ?? Size.Empty, panel) { }
+        public DockLayout(DockingStyle dock, Size size, DevExpress.XtraBars.Docking.DockPanel panel) { Dock = dock; Size = size; Panel = panel; }
+
+        public DockingStyle Dock { get; }
+        public Size Size { get; private set; }
+        public DevExpress.XtraBars.Docking.DockPanel Panel { get; }
+
+        internal void OnPanelResized() => UpdateLayoutOnResize();
+
+        /// <summary>Keeps the size the panel has been given.</summary>
+        protected virtual void UpdateLayoutOnResize()
+        {
+            if (Panel == null) return;
+            Size = Panel.Size;
+            if (Panel.Visibility != DockVisibility.Hidden) Panel.OriginalSize = Panel.Size;
+        }
+    }
+}
