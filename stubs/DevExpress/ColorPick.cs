@@ -10,6 +10,9 @@ namespace DevExpress.XtraEditors.ColorPick.Picker
 {
     public enum ShowTabs { All, RGBModel, HSBModel }
 
+    /// <summary>The page of the colour picker that edits the red, green and blue parts.</summary>
+    public class RGBModelUserControl : UserControl { }
+
     /// <summary>A dialog that picks a colour: SelectedColor holds it.</summary>
     public class FrmColorPicker : XtraForm
     {
@@ -23,7 +26,7 @@ namespace DevExpress.XtraEditors.ColorPick.Picker
             Text = "Color";
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MinimizeBox = MaximizeBox = false;
-            ClientSize = new Size(240, 140);
+            ClientSize = new Size(260, 190);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 34 };
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
@@ -44,8 +47,17 @@ namespace DevExpress.XtraEditors.ColorPick.Picker
                     preview.BackColor = Color.FromArgb(255, selectedColor);
                 }
             };
-            Controls.Add(preview);
-            Controls.Add(txtHexadecimal);
+            // tab "RGB" > RGB model control > panel > hexadecimal field and preview
+            var basis = new Panel { Dock = DockStyle.Fill };
+            basis.Controls.Add(preview);
+            basis.Controls.Add(txtHexadecimal);
+            var model = new RGBModelUserControl { Dock = DockStyle.Fill };
+            model.Controls.Add(basis);
+            var page = new XtraTab.XtraTabPage { Text = "RGB" };
+            page.Controls.Add(model);
+            var tabs = new XtraTab.XtraTabControl { Dock = DockStyle.Fill };
+            tabs.TabPages.Add(page);
+            Controls.Add(tabs);
             Controls.Add(buttons);
         }
 

@@ -124,8 +124,13 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public bool AllowActivate { get; set; } = true;
     }
 
+    public interface IBaseDocumentDefaultProperties
+    {
+        DevExpress.Utils.DefaultBoolean AllowClose { get; set; }
+    }
+
     /// <summary>The settings of one document; Default takes those of the view.</summary>
-    public class BaseDocumentProperties
+    public class BaseDocumentProperties : IBaseDocumentDefaultProperties
     {
         public DevExpress.Utils.DefaultBoolean AllowClose { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public DevExpress.Utils.DefaultBoolean AllowFloat { get; set; } = DevExpress.Utils.DefaultBoolean.Default;

@@ -13,7 +13,6 @@ namespace DevExpress.XtraReports.UI { internal static class NamespaceMarker { } 
 namespace DevExpress.XtraReports.Native { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraPrinting { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.ViewInfo { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraEditors.Popup { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.Initializer { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.Drawing { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraEditors.DXErrorProvider { internal static class NamespaceMarker { } }

@@ -103,6 +103,12 @@ namespace DevExpress.LookAndFeel
 {
     public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, Skin }
 
+    /// <summary>A control with look settings of its own.</summary>
+    public interface ISupportLookAndFeel
+    {
+        UserLookAndFeel LookAndFeel { get; }
+    }
+
     /// <summary>The look settings of a control: the skin it uses.</summary>
     public class UserLookAndFeel
     {

@@ -167,7 +167,7 @@ namespace DevExpress.XtraTreeList
     }
 
     /// <summary>A tree of nodes with a value per column.</summary>
-    public class TreeList : UserControl, ISupportInitialize
+    public class TreeList : UserControl, ISupportInitialize, DevExpress.LookAndFeel.ISupportLookAndFeel
     {
         private readonly TreeView view = new TreeView
         {

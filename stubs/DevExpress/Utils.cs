@@ -18,6 +18,7 @@ namespace DevExpress.Utils
     public enum DefaultBoolean { True, False, Default }
     public enum HKeyPrefix { Default, None, Show, Hide }
     public enum ToolTipType { Default, Standard, SuperTip, Flyout }
+    public enum EditorShowMode { Default, MouseDown, MouseUp, Click, MouseDownFocused }
     public enum ToolTipLocation { Default, BottomLeft, BottomCenter, BottomRight, TopLeft, TopCenter, TopRight, LeftTop, LeftCenter, LeftBottom, RightTop, RightCenter, RightBottom }
 
     /// <summary>Text layout settings of an appearance.</summary>

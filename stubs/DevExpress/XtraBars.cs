@@ -22,7 +22,6 @@ namespace DevExpress.XtraBars
     public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
     public enum BarItemLinkAlignment { Default, Left, Right }
     public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-    public enum BarEditItemEditorShowMode { Default, MouseDown, MouseUp, Click, DoubleClick }
 
     public class ItemClickEventArgs : EventArgs
     {
@@ -316,6 +315,9 @@ namespace DevExpress.XtraBars
 
         public event ItemClickEventHandler CheckedChanged;
 
+        internal protected override BarItemLink CreateLinkCore(BarItemLinkReadOnlyCollection links, object linkedObject)
+            => new BarCheckItemLink(links, this, linkedObject);
+
         internal protected override void OnClick(BarItemLink link)
         {
             if (Enabled) Checked = GroupIndex == 0 ? !Checked : true;
@@ -331,6 +333,12 @@ namespace DevExpress.XtraBars
     }
 
     public enum CheckBoxVisibility { None, BeforeText, AfterText }
+
+    public class BarCheckItemLink : BarItemLink
+    {
+        public BarCheckItemLink(BarItemLinkReadOnlyCollection links, BarItem item, object linkedObject) : base(links, item, linkedObject) { }
+        public new BarCheckItem Item => (BarCheckItem)base.Item;
+    }
 
     /// <summary>A menu: shows its links as a drop-down.</summary>
     public class BarSubItem : BarItem
@@ -390,7 +398,7 @@ namespace DevExpress.XtraBars
         public int Width { get; set; } = 100;
         public int EditWidth { get => Width; set => Width = value; }
         public int EditHeight { get; set; }
-        public BarEditItemEditorShowMode EditorShowMode { get; set; }
+        public EditorShowMode EditorShowMode { get; set; }
         public bool CausesValidation { get; set; }
 
         public object EditValue
@@ -640,8 +648,11 @@ namespace DevExpress.XtraBars
 
     /// <summary>A panel shown as a popup beside a bar item.</summary>
     [ToolboxItem(false)]
-    public class PopupControlContainer : Panel
+    public class PopupControlContainer : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         private ToolStripDropDown dropDown;
         public PopupControlContainer() { Visible = false; }
         public PopupControlContainer(IContainer container) : this() { container?.Add(this); }

@@ -21,7 +21,7 @@ namespace DevExpress.XtraEditors
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
 
     /// <summary>A form of the suite.</summary>
-    public class XtraForm : Form
+    public class XtraForm : Form, ISupportLookAndFeel
     {
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -77,7 +77,7 @@ namespace DevExpress.XtraEditors
     public enum LineOrientation { Default, Horizontal, Vertical }
 
     /// <summary>A panel with the suite's appearance settings.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportLookAndFeel
     {
         public PanelControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -91,12 +91,13 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A button.</summary>
-    public class SimpleButton : Button
+    public class SimpleButton : Button, ISupportLookAndFeel
     {
         public SimpleButton() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
+        public SuperToolTip SuperTip { get; set; }
         public bool AllowFocus { get; set; } = true;
 
         /// <summary>Whether the button may animate its states.</summary>
@@ -110,8 +111,12 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list box.</summary>
+    public enum HighlightStyle { Default, Standard, Skinned }
+
     public class ListBoxControl : ListBox
     {
+        public HighlightStyle HighlightedItemStyle { get; set; }
+        public void UnSelectAll() => ClearSelected();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool HotTrackItems { get; set; }
     }
@@ -373,7 +378,7 @@ namespace DevExpress.XtraEditors
     /// <summary>An editor whose popup holds a PopupContainerControl.</summary>
     public class PopupContainerEdit : PopupBaseEdit
     {
-        private ToolStripDropDown dropDown;
+        private DevExpress.XtraEditors.Popup.PopupContainerForm popupForm;
         internal override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupContainerEdit();
         public new RepositoryItemPopupContainerEdit Properties => (RepositoryItemPopupContainerEdit)base.Properties;
 
@@ -386,21 +391,17 @@ namespace DevExpress.XtraEditors
             var control = Properties.PopupControl;
             if (control == null) return;
             control.SetOwner(this);
-            control.Visible = true;
-            if (dropDown == null)
-            {
-                dropDown = new ToolStripDropDown { Padding = Padding.Empty };
-                dropDown.Closed += (s, e) => ClosePopup(e.CloseReason == ToolStripDropDownCloseReason.ItemClicked ? PopupCloseMode.Normal : PopupCloseMode.Immediate);
-            }
-            dropDown.Items.Clear();
-            var size = new Size(Math.Max(control.Width, Properties.PopupFormMinSize.Width), Math.Max(control.Height, Properties.PopupFormMinSize.Height));
-            dropDown.Items.Add(new ToolStripControlHost(control) { AutoSize = false, Size = size, Margin = Padding.Empty, Padding = Padding.Empty });
-            dropDown.Show(this, new Point(0, Height));
+            popupForm?.Dispose();
+            popupForm = new DevExpress.XtraEditors.Popup.PopupContainerForm(this, control, Properties.PopupFormMinSize);
+            popupForm.Show(FindForm());
+            popupForm.Location = PointToScreen(new Point(0, Height));
         }
 
         internal override void ClosePopupCore(PopupCloseMode mode)
         {
-            if (dropDown != null && dropDown.Visible) dropDown.Close();
+            var form = popupForm;
+            popupForm = null;
+            form?.Release();
             if (mode == PopupCloseMode.Cancel) return;
             var e = new QueryResultValueEventArgs(EditValue);
             QueryResultValue?.Invoke(this, e);
@@ -566,4 +567,52 @@ namespace DevExpress.XtraEditors
     public enum PictureSizeMode { Clip, Stretch, Zoom, Squeeze, StretchHorizontal, StretchVertical }
     public enum ShowDropDown { SingleClick, DoubleClick, Never }
     public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
+}
+
+namespace DevExpress.XtraEditors.Popup
+{
+    /// <summary>The borderless form that shows the popup control of a PopupContainerEdit.</summary>
+    public class PopupContainerForm : Form
+    {
+        private readonly PopupContainerEdit owner;
+        private readonly PopupContainerControl control;
+        private bool closing;
+
+        public PopupContainerForm(PopupContainerEdit owner, PopupContainerControl control, Size minSize)
+        {
+            this.owner = owner;
+            this.control = control;
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.Manual;
+            ClientSize = new Size(Math.Max(control.Width, minSize.Width), Math.Max(control.Height, minSize.Height));
+            control.Dock = DockStyle.Fill;
+            control.Visible = true;
+            Controls.Add(control);
+            KeyPreview = true;
+            KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) { owner.CancelPopup(); e.Handled = true; } };
+        }
+
+        public PopupContainerEdit OwnerEdit => owner;
+
+        /// <summary>Closes the popup; the editor takes the result value.</summary>
+        public void ClosePopup() => owner.ClosePopup();
+
+        /// <summary>Gives the popup control back and closes the form.</summary>
+        internal void Release()
+        {
+            if (closing) return;
+            closing = true;
+            Controls.Remove(control);
+            control.Visible = false;
+            Close();
+            Dispose();
+        }
+
+        protected override void OnDeactivate(EventArgs e)
+        {
+            base.OnDeactivate(e);
+            if (!closing) BeginInvoke((Action)(() => { if (!closing) owner.ClosePopup(PopupCloseMode.Immediate); }));
+        }
+    }
 }

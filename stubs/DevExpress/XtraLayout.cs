@@ -180,7 +180,7 @@ namespace DevExpress.XtraLayout
     internal sealed class ShellLabel : Label { }
 
     /// <summary>A control that lays out the items of its root group.</summary>
-    public class LayoutControl : Panel, ISupportInitialize
+    public class LayoutControl : Panel, ISupportInitialize, ISupportLookAndFeel
     {
         private int updateCount;
         public LayoutControl()

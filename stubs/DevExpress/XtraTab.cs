@@ -27,6 +27,13 @@ namespace DevExpress.XtraTab
         public XtraTabPage Page { get; }
     }
 
+    /// <summary>A click on the close button of a page.</summary>
+    public class ClosePageButtonEventArgs : EventArgs
+    {
+        public ClosePageButtonEventArgs(IXtraTabPage page) { Page = page; }
+        public IXtraTabPage Page { get; }
+    }
+
     public class TabPageChangingEventArgs : CancelEventArgs
     {
         public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
@@ -82,7 +89,7 @@ namespace DevExpress.XtraTab
     }
 
     /// <summary>A tab control whose pages are XtraTabPages.</summary>
-    public class XtraTabControl : TabControl, IXtraTab
+    public class XtraTabControl : TabControl, IXtraTab, DevExpress.LookAndFeel.ISupportLookAndFeel
     {
         private readonly ImageList headerImages = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
         private XtraTabPage lastPage;
@@ -190,7 +197,7 @@ namespace DevExpress.XtraTab
             base.OnMouseUp(e);
             var hit = CalcHitInfo(e.Location);
             if (e.Button == MouseButtons.Middle && hit.Page != null && hit.Page.ShowCloseButton != DefaultBoolean.False && ClosePageButtonShowMode != ClosePageButtonShowMode.Default)
-                OnCloseButtonClick(hit.Page, EventArgs.Empty);
+                OnCloseButtonClick(this, new ClosePageButtonEventArgs(hit.Page));
         }
 
         /// <summary>Tells what lies at a point of the control.</summary>
@@ -210,7 +217,9 @@ namespace DevExpress.XtraTab
             return hit;
         }
 
-        BaseTabControlViewInfo IXtraTab.ViewInfo => new BaseTabControlViewInfo(this);
+        /// <summary>How the headers are laid out now.</summary>
+        public BaseTabControlViewInfo ViewInfo => new BaseTabControlViewInfo(this);
+        BaseTabControlViewInfo IXtraTab.ViewInfo => ViewInfo;
 
         internal int ImageIndexOf(Image image)
         {
@@ -246,6 +255,8 @@ namespace DevExpress.XtraTab
         private bool pageVisible = true;
 
         public XtraTabPage() { UseVisualStyleBackColor = true; }
+
+        public bool AlwaysScrollActiveControlIntoView { get; set; } = true;
 
         public XtraTabControl TabControl => Parent as XtraTabControl;
         public PageAppearance Appearance { get; } = new PageAppearance();
@@ -294,6 +305,7 @@ namespace DevExpress.XtraTab.ViewInfo
         internal BaseTabPageViewInfo(XtraTabPage page, Rectangle bounds, bool active) { Page = page; Bounds = bounds; IsActiveState = active; }
         public XtraTabPage Page { get; }
         public Rectangle Bounds { get; }
+        public Rectangle Text => Bounds;
         public bool IsActiveState { get; }
     }
 
