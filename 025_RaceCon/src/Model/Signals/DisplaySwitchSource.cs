@@ -4,10 +4,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 
-using RaceCon.App.Properties;
+using App.Properties;
 
 using RaceCon.Common;
-using RaceCon.Common.ECC;
+using static RaceCon.Common.ECC;
 using RaceCon.Common.DLPToXML;
 using RaceCon.Common.DLPToXML.ConfigBase;
 using RaceCon.Common.DLPToXML.ConfigBase.Attributes;
