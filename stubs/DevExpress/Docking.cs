@@ -214,6 +214,16 @@ namespace DevExpress.XtraBars.Docking
         public Image Image { get; set; }
         public string Hint { get; set; }
 
+        /// <summary>Whether the child panels show as tabs; ActiveChild is the one in front.</summary>
+        public bool Tabbed { get; set; }
+
+        public DockPanel ActiveChild
+        {
+            get => activeChild;
+            set { activeChild = value; if (value != null && Tabbed) value.BringToFront(); }
+        }
+        private DockPanel activeChild;
+
         /// <summary>How the panel lays itself out when it is resized.</summary>
         public DockLayout DockLayout { get; set; }
 

@@ -382,6 +382,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public Control Control { get; set; }
         public object Tag { get; set; }
         public bool IsActive => isActive;
+        public bool IsDisposing { get; private set; }
         public bool IsVisible => Page != null;
         public bool IsDockPanel => false;
         public bool IsFloating => false;
@@ -431,6 +432,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
             if (disposing && !disposed)
             {
                 disposed = true;
+                IsDisposing = true;
                 View?.Documents.Remove(this);
                 OnDispose();
             }

@@ -356,6 +356,14 @@ namespace DevExpress.XtraBars.Ribbon
         }
     }
 
+    /// <summary>What lies at a point of a ribbon or status bar.</summary>
+    public class RibbonHitInfo
+    {
+        public BarItemLink Item { get; internal set; }
+        public bool InItem => Item != null;
+        public Point HitPoint { get; internal set; }
+    }
+
     /// <summary>The status bar under a ribbon form.</summary>
     public class RibbonStatusBar : Control
     {
@@ -372,6 +380,14 @@ namespace DevExpress.XtraBars.Ribbon
         public BarItemLinkCollection ItemLinks { get; }
         public RibbonControl Ribbon { get; set; }
         public bool ShowSizeGrip { get; set; }
+
+        /// <summary>Tells which link lies at a point of the status bar.</summary>
+        public RibbonHitInfo CalcHitInfo(Point point)
+        {
+            var ti = strip.GetItemAt(strip.PointToClient(PointToScreen(point)));
+            var link = ti == null ? null : ItemLinks.FirstOrDefault(l => l.Shows(ti));
+            return new RibbonHitInfo { Item = link, HitPoint = point };
+        }
 
         private void Rebuild()
         {

@@ -55,10 +55,21 @@ namespace DevExpress.XtraBars
         private Image image, largeImage;
         public Image Image { get => image; set { image = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Image LargeImage { get => largeImage; set { largeImage = value; Changed?.Invoke(this, EventArgs.Empty); } }
+        public Image DisabledImage { get; set; }
+        public Image DisabledLargeImage { get; set; }
         public int ImageIndex { get; set; } = -1;
         public int LargeImageIndex { get; set; } = -1;
         public object Images { get; set; }
         public object LargeImages { get; set; }
+    }
+
+    /// <summary>The appearance of an item in each of its states.</summary>
+    public class BarItemAppearances
+    {
+        public AppearanceObject Normal { get; } = new AppearanceObject();
+        public AppearanceObject Hovered { get; } = new AppearanceObject();
+        public AppearanceObject Pressed { get; } = new AppearanceObject();
+        public AppearanceObject Disabled { get; } = new AppearanceObject();
     }
 
     /// <summary>Collection of the bar items a manager owns.</summary>
@@ -87,6 +98,7 @@ namespace DevExpress.XtraBars
 
         public BarItems Items { get; }
         public Control Form { get; set; }
+        public bool AllowItemAnimatedHighlighting { get; set; }
         public int MaxItemId { get; set; }
         public ImageList Images { get; set; }
         public ImageList LargeImages { get; set; }
@@ -150,7 +162,8 @@ namespace DevExpress.XtraBars
         public int LargeWidth { get; set; }
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject ItemAppearance => Appearance;
+        public BarItemAppearances ItemAppearance { get; } = new BarItemAppearances();
+        public BarItemLinkAlignment Alignment { get; set; }
 
         public string Caption { get => caption; set { caption = value ?? string.Empty; OnChanged(); } }
         public virtual bool Enabled { get => enabled; set { enabled = value; OnChanged(); } }
@@ -309,6 +322,9 @@ namespace DevExpress.XtraBars
                 CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, links.FirstOrDefault()));
             }
         }
+
+        /// <summary>The same state as Checked, for data binding.</summary>
+        public bool BindableChecked { get => Checked; set => Checked = value; }
 
         /// <summary>The same state as Checked.</summary>
         public bool Down { get => Checked; set => Checked = value; }
@@ -474,7 +490,21 @@ namespace DevExpress.XtraBars
         public BarItemLinkReadOnlyCollection Links { get; internal set; }
         public object LinkedObject { get; }
         public bool BeginGroup { get; set; }
-        public BarItemLinkAlignment Alignment { get; set; }
+        private BarItemLinkAlignment alignment;
+        public BarItemLinkAlignment Alignment { get => alignment == BarItemLinkAlignment.Default ? Item.Alignment : alignment; set => alignment = value; }
+
+        /// <summary>Where the link is shown on the screen; empty while it is not shown.</summary>
+        public Rectangle ScreenBounds
+        {
+            get
+            {
+                var view = views.FirstOrDefault(v => v.Owner != null && v.Owner.IsHandleCreated && v.Visible);
+                return view == null ? Rectangle.Empty : view.Owner.RectangleToScreen(view.Bounds);
+            }
+        }
+
+        internal bool Shows(ToolStripItem item) => views.Contains(item);
+
         public string Caption { get => caption ?? Item.Caption; set { caption = value; UpdateViews(); } }
         public bool Visible { get => visible; set { visible = value; UpdateViews(); } }
         public bool Enabled => Item.Enabled;
@@ -552,6 +582,7 @@ namespace DevExpress.XtraBars
     /// <summary>The links of a group, a menu or a toolbar; adding an item links it here.</summary>
     public class BarItemLinkCollection : BarItemLinkReadOnlyCollection
     {
+        public void AddRange(IEnumerable<BarItem> items) { foreach (var i in items) Add(i); }
         public BarItemLinkCollection(object owner) : base(owner) { }
 
         public BarItemLink Add(BarItem item) => Insert(list.Count, item);
@@ -571,7 +602,6 @@ namespace DevExpress.XtraBars
 
         public BarItemLink Insert(BarItemLink before, BarItem item) => Insert(before == null ? list.Count : list.IndexOf(before), item);
 
-        public void AddRange(BarItem[] items) { foreach (var i in items) Add(i); }
         public void AddRange(LinkPersistInfo[] infos)
         {
             foreach (var info in infos)
