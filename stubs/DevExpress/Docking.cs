@@ -278,7 +278,7 @@ namespace DevExpress.XtraBars.Docking
             DockManager?.OnClosed(this);
         }
 
-        public void Show() => Visibility = DockVisibility.Visible;
+        public new void Show() => Visibility = DockVisibility.Visible;
         public void Restore() => Visibility = DockVisibility.Visible;
 
         protected override void OnLayout(LayoutEventArgs e)

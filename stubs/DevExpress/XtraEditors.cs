@@ -45,12 +45,12 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool AllowHtmlString { get; set; }
         public ImageAlignToText ImageAlignToText { get; set; }
-        public BorderStyles BorderStyle { get; set; }
+        public new BorderStyles BorderStyle { get; set; }
         public LineOrientation LineOrientation { get; set; }
         public bool LineVisible { get; set; }
 
         /// <summary>Horizontal or Default size the label to its text; Vertical keeps the width and wraps; None keeps the size.</summary>
-        public new LabelAutoSizeMode AutoSizeMode
+        public LabelAutoSizeMode AutoSizeMode
         {
             get => autoSizeMode;
             set

@@ -104,7 +104,7 @@ namespace DevExpress.XtraTab
         }
 
         public new XtraTabPageCollection TabPages { get; }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public new AppearanceObject Appearance { get; } = new AppearanceObject();
         public PageAppearance AppearancePage { get; } = new PageAppearance();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public DefaultBoolean ShowTabHeader { get; set; }
