@@ -185,7 +185,8 @@ namespace DevExpress.XtraLayout
         private int updateCount;
         public LayoutControl()
         {
-            Root = new LayoutControlGroup { owner = this, TextVisible = false };
+            Root = new LayoutControlGroup { TextVisible = false };
+            Root.owner = this;
             AutoScroll = true;
         }
 
