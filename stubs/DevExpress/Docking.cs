@@ -38,7 +38,6 @@ namespace DevExpress.XtraBars.Docking
     {
         public bool ShowCloseButton { get; set; } = true;
         public bool ShowMaximizeButton { get; set; } = true;
-        public bool ShowAutoHideButton { get; set; } = true;
         public bool AllowFloating { get; set; } = true;
         public bool AllowDockAsTabbedDocument { get; set; } = true;
         public bool FloatOnDblClick { get; set; } = true;
@@ -78,9 +77,6 @@ namespace DevExpress.XtraBars.Docking
         public DockPanelCollection HiddenPanels { get; }
         public DockPanelOptions DockingOptions { get; } = new DockPanelOptions();
         public List<string> TopZIndexControls { get; } = new List<string>();
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public BarAndDockingController Controller { get; set; }
-        public DockPanel ActivePanel { get; set; }
 
         public ContainerControl Form
         {
@@ -89,14 +85,9 @@ namespace DevExpress.XtraBars.Docking
         }
 
         public event DockPanelEventHandler ClosedPanel;
-        public event DockPanelCancelEventHandler ClosingPanel;
         public event DockPanelCancelEventHandler StartDocking;
-        public event DockPanelEventHandler VisibilityChanged;
-        public event DockPanelEventHandler ActivePanelChanged;
 
-        internal void OnClosing(DockPanelCancelEventArgs e) => ClosingPanel?.Invoke(this, e);
         internal void OnClosed(DockPanel panel) => ClosedPanel?.Invoke(this, new DockPanelEventArgs(panel));
-        internal void OnVisibilityChanged(DockPanel panel) => VisibilityChanged?.Invoke(this, new DockPanelEventArgs(panel));
 
         /// <summary>Asks before a panel is dragged to another place.</summary>
         internal bool OnStartDocking(DockPanel panel)
@@ -106,12 +97,6 @@ namespace DevExpress.XtraBars.Docking
             return !e.Cancel;
         }
 
-        internal void ActivatePanel(DockPanel panel)
-        {
-            if (ReferenceEquals(ActivePanel, panel)) return;
-            ActivePanel = panel;
-            ActivePanelChanged?.Invoke(this, new DockPanelEventArgs(panel));
-        }
 
         private void Attach(DockPanel panel)
         {
@@ -200,7 +185,6 @@ namespace DevExpress.XtraBars.Docking
             Dock = dock;
             DockManager = dockManager;
             dockManager?.RootPanels.Add(this);
-            Enter += (s, e) => DockManager?.ActivatePanel(this);
         }
 
         public DockManager DockManager { get; internal set; }
@@ -211,8 +195,6 @@ namespace DevExpress.XtraBars.Docking
         public Control SavedParent { get; set; }
         public int SavedIndex { get; set; }
         public DockingStyle SavedDock { get; set; }
-        public Image Image { get; set; }
-        public string Hint { get; set; }
 
         /// <summary>Whether the child panels show as tabs; ActiveChild is the one in front.</summary>
         public bool Tabbed { get; set; }
@@ -257,22 +239,14 @@ namespace DevExpress.XtraBars.Docking
                 if (visibility == value) return;
                 visibility = value;
                 Visible = value != DockVisibility.Hidden;
-                DockManager?.OnVisibilityChanged(this);
-                VisibilityChanged?.Invoke(this, new DockPanelEventArgs(this));
             }
         }
 
         public event DockPanelEventHandler ClosedPanel;
-        public event DockPanelCancelEventHandler ClosingPanel;
-        public event DockPanelEventHandler VisibilityChanged;
 
         /// <summary>Hides the panel, as its close button does.</summary>
         public void Close()
         {
-            var e = new DockPanelCancelEventArgs(this);
-            ClosingPanel?.Invoke(this, e);
-            DockManager?.OnClosing(e);
-            if (e.Cancel) return;
             Visibility = DockVisibility.Hidden;
             ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
             DockManager?.OnClosed(this);

@@ -32,7 +32,6 @@ namespace DevExpress.XtraBars.Docking2010
         public DocumentManager(IContainer container) { container?.Add(this); }
 
         public List<BaseView> ViewCollection { get; } = new List<BaseView>();
-        public DevExpress.XtraBars.BarManager MenuManager { get; set; }
 
         public ContainerControl ContainerControl
         {
@@ -109,7 +108,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public PopupMenuShowingEventArgs(ContextMenuStrip menu, BaseDocument document) { Menu = menu; Document = document; }
         public ContextMenuStrip Menu { get; }
         public BaseDocument Document { get; }
-        public Point Point { get; set; }
     }
 
     /// <summary>The settings the documents of a view share.</summary>
@@ -121,7 +119,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public bool ShowInDocumentSelector { get; set; } = true;
         public bool ShowPinButton { get; set; } = true;
         public bool AllowClose { get; set; } = true;
-        public bool AllowActivate { get; set; } = true;
     }
 
     public interface IBaseDocumentDefaultProperties
@@ -134,7 +131,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
     {
         public DevExpress.Utils.DefaultBoolean AllowClose { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
         public DevExpress.Utils.DefaultBoolean AllowFloat { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
-        public DevExpress.Utils.DefaultBoolean AllowActivate { get; set; } = DevExpress.Utils.DefaultBoolean.Default;
     }
 
     public class DocumentGroupProperties
@@ -207,7 +203,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
                 var doc = DocumentAt(tabs.PointToScreen(e.Location), true);
                 using (var menu = new ContextMenuStrip())
                 {
-                    var args = new PopupMenuShowingEventArgs(menu, doc) { Point = e.Location };
+                    var args = new PopupMenuShowingEventArgs(menu, doc);
                     PopupMenuShowing?.Invoke(this, args);
                     if (!args.Cancel && menu.Items.Count > 0) menu.Show(tabs, e.Location);
                 }
@@ -226,9 +222,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
         public event DocumentEventHandler DocumentActivated;
         public event DocumentEventHandler DocumentDeactivated;
-        public event DocumentEventHandler DocumentAdded;
-        public event DocumentEventHandler DocumentRemoved;
-        public event DocumentEventHandler DocumentClosed;
         public event DocumentEventHandler EndDocking;
         public event DocumentCancelEventHandler BeginFloating;
         public event DocumentCancelEventHandler TabMouseActivating;
@@ -312,7 +305,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
                     page.Controls.Clear();
                     tabs.TabPages.Remove(page);
                     page.Dispose();
-                    DocumentRemoved?.Invoke(this, new DocumentEventArgs(gone));
                     if (ReferenceEquals(active, gone)) active = null;
                 }
                 for (int i = 0; i < Documents.Count; i++)
@@ -331,7 +323,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
                             doc.Control = e.Control;
                         }
                         if (doc.Control != null) { doc.Control.Dock = DockStyle.Fill; page.Controls.Add(doc.Control); }
-                        DocumentAdded?.Invoke(this, new DocumentEventArgs(doc));
                     }
                     if (tabs.TabPages.IndexOf(page) != i)
                     {
@@ -380,12 +371,9 @@ namespace DevExpress.XtraBars.Docking2010.Views
         public BaseDocument() { }
 
         public Control Control { get; set; }
-        public object Tag { get; set; }
         public bool IsActive => isActive;
         public bool IsDisposing { get; private set; }
-        public bool IsVisible => Page != null;
         public bool IsDockPanel => false;
-        public bool IsFloating => false;
         public BaseDocumentProperties Properties { get; } = new BaseDocumentProperties();
         public BaseView View { get; internal set; }
         public DocumentManager Manager => View?.Manager;

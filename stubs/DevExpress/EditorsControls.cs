@@ -16,7 +16,6 @@ namespace DevExpress.XtraEditors.Controls
     public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
     public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
     public delegate void QueryResultValueEventHandler(object sender, QueryResultValueEventArgs e);
-    public delegate void QueryDisplayTextEventHandler(object sender, QueryDisplayTextEventArgs e);
     public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
 
     /// <summary>A value about to change; NewValue may be replaced, Cancel keeps the old one.</summary>
@@ -38,13 +37,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public QueryResultValueEventArgs(object value) { Value = value; }
         public object Value { get; set; }
-    }
-
-    public class QueryDisplayTextEventArgs : EventArgs
-    {
-        public QueryDisplayTextEventArgs(object editValue, string displayText) { EditValue = editValue; DisplayText = displayText; }
-        public object EditValue { get; }
-        public string DisplayText { get; set; }
     }
 
     public class ClosedEventArgs : EventArgs

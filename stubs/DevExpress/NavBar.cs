@@ -22,9 +22,6 @@ namespace DevExpress.XtraNavBar
     {
         public string Caption { get; set; }
         public string Name { get; set; }
-        public Image SmallImage { get; set; }
-        public event EventHandler LinkClicked;
-        internal void OnClick() => LinkClicked?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>A group of the bar: a header button and its control container.</summary>
@@ -86,12 +83,10 @@ namespace DevExpress.XtraNavBar
             {
                 activeGroup = value;
                 foreach (var g in Groups) g.Expanded = ReferenceEquals(g, value) || (g.Expanded && g.GroupStyle != NavBarGroupStyle.ControlContainer);
-                ActiveGroupChanged?.Invoke(this, EventArgs.Empty);
                 Arrange();
             }
         }
 
-        public event EventHandler ActiveGroupChanged;
 
         public void BeginInit() => initCount++;
         public void EndInit() { if (--initCount <= 0) { initCount = 0; Arrange(); } }
@@ -132,7 +127,6 @@ namespace DevExpress.XtraTabbedMdi
     /// <summary>Shows the MDI children of a form as tabs; only named by an alias of RaceCon.</summary>
     public class XtraTabbedMdiManager : Component
     {
-        public Form MdiParent { get; set; }
     }
 }
 

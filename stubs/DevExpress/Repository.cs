@@ -38,12 +38,8 @@ namespace DevExpress.XtraEditors.Repository
         public bool AutoHeight { get; set; } = true;
         public BorderStyles BorderStyle { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
-        public string NullText { get; set; }
         public bool UseParentBackground { get; set; }
 
         internal bool EventsLocked => lockEvents > 0;
@@ -78,11 +74,7 @@ namespace DevExpress.XtraEditors.Repository
         public TextEditStyles TextEditStyle { get; set; }
         public string NullValuePrompt { get; set; }
         public bool NullValuePromptShowForEmptyValue { get; set; }
-        public char PasswordChar { get; set; }
-        public CharacterCasing CharacterCasing { get; set; }
         public DevExpress.XtraEditors.Mask.MaskProperties Mask { get; } = new DevExpress.XtraEditors.Mask.MaskProperties();
-        public FormatInfo DisplayFormat { get; } = new FormatInfo();
-        public FormatInfo EditFormat { get; } = new FormatInfo();
         internal override BaseEdit CreateEditor() => new TextEdit { properties = this };
     }
 
@@ -101,11 +93,9 @@ namespace DevExpress.XtraEditors.Repository
         public BorderStyles ButtonsStyle { get; set; }
 
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
 
         internal void RaiseButtonClick(object editor, ButtonPressedEventArgs e)
         {
-            ButtonPressed?.Invoke(editor, e);
             ButtonClick?.Invoke(editor, e);
         }
 
@@ -118,7 +108,6 @@ namespace DevExpress.XtraEditors.Repository
         public ShowDropDown ShowDropDown { get; set; }
         public bool ShowPopupCloseButton { get; set; }
         public Size PopupFormMinSize { get; set; }
-        public Size PopupFormSize { get; set; }
         public bool CloseOnOuterMouseClick { get; set; } = true;
 
         public event CancelEventHandler BeforePopup;
@@ -160,7 +149,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowCustomColors { get; set; } = true;
         public bool ShowSystemColors { get; set; } = true;
         public bool ShowWebColors { get; set; } = true;
-        public bool StoreColorAsInteger { get; set; }
         public ColorDialogOptions ColorDialogOptions { get; } = new ColorDialogOptions();
         public RecentColorCollection RecentColors { get; } = new RecentColorCollection();
         internal override BaseEdit CreateEditor() => new ColorEdit { properties = this };
@@ -178,8 +166,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemComboBox() { Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
-        public int DropDownRows { get; set; } = 7;
-        public bool Sorted { get; set; }
 
         public event EventHandler SelectedIndexChanged;
         internal void RaiseSelectedIndexChanged(object editor) => SelectedIndexChanged?.Invoke(editor, EventArgs.Empty);
@@ -236,7 +222,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public RepositoryItemPopupContainerEdit() { Buttons.Add(new EditorButton(ButtonPredefines.Combo)); }
         public PopupContainerControl PopupControl { get; set; }
-        public bool PopupSizeable { get; set; } = true;
 
         public event QueryResultValueEventHandler QueryResultValue;
         internal void RaiseQueryResultValue(object editor, QueryResultValueEventArgs e) => QueryResultValue?.Invoke(editor, e);
@@ -249,7 +234,6 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MinValue { get; set; }
         public decimal MaxValue { get; set; }
         public decimal Increment { get; set; } = 1;
-        public bool IsFloatValue { get; set; } = true;
         internal override BaseEdit CreateEditor() => new SpinEdit { properties = this };
     }
 
@@ -257,11 +241,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string Caption { get; set; }
         public CheckStyles CheckStyle { get; set; }
-        public int RadioGroupIndex { get; set; } = -1;
-        public object ValueChecked { get; set; } = true;
-        public object ValueUnchecked { get; set; } = false;
-        public bool AllowGrayed { get; set; }
-        public HorzAlignment GlyphAlignment { get; set; }
 
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object editor) => CheckedChanged?.Invoke(editor, EventArgs.Empty);
@@ -272,8 +251,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemPictureEdit : RepositoryItem
     {
         public PictureSizeMode SizeMode { get; set; }
-        public bool ShowMenu { get; set; } = true;
-        public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
         internal override BaseEdit CreateEditor() => new PictureEdit { properties = this };
     }
 
@@ -281,8 +258,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         public int Minimum { get; set; }
         public int Maximum { get; set; } = 100;
-        public int Step { get; set; } = 10;
-        public bool ShowTitle { get; set; }
         internal override BaseEdit CreateEditor() => new ProgressEditor(this);
     }
 
@@ -310,11 +285,8 @@ namespace DevExpress.XtraEditors.Repository
         public int Minimum { get => owner?.Minimum ?? 0; set { if (owner != null) owner.Minimum = value; } }
         public int Maximum { get => owner?.Maximum ?? 10; set { if (owner != null) owner.Maximum = value; } }
         public int TickFrequency { get => owner?.TickFrequency ?? 1; set { if (owner != null) owner.TickFrequency = value; } }
-        public int SmallChange { get => owner?.SmallChange ?? 1; set { if (owner != null) owner.SmallChange = value; } }
         public int LargeChange { get => owner?.LargeChange ?? 5; set { if (owner != null) owner.LargeChange = value; } }
-        public TickStyle TickStyle { get => owner?.TickStyle ?? TickStyle.BottomRight; set { if (owner != null) owner.TickStyle = value; } }
         public Orientation Orientation { get => owner?.Orientation ?? Orientation.Horizontal; set { if (owner != null) owner.Orientation = value; } }
-        public bool ShowValueToolTip { get; set; }
         public AppearanceObject LabelAppearance { get; } = new AppearanceObject();
     }
 }

@@ -131,7 +131,6 @@ namespace DevExpress.XtraBars.Ribbon
         public int MergeOrder { get; set; }
         public Image Image { get; set; }
         public SuperToolTip SuperTip { get; set; }
-        public string KeyTip { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public string Text { get => text; set { text = value ?? string.Empty; OnChanged(); } }
         public bool Visible { get => visible; set { visible = value; OnChanged(); } }
@@ -159,13 +158,10 @@ namespace DevExpress.XtraBars.Ribbon
         public bool AllowMinimize { get; set; } = true;
         public Image Glyph { get; set; }
         public SuperToolTip SuperTip { get; set; }
-        public string KeyTip { get; set; }
-        public RibbonPageGroupItemsLayout ItemsLayout { get; set; }
         public string Text { get => text; set { text = value ?? string.Empty; Page?.OnChanged(); } }
         public bool Visible { get => visible; set { visible = value; Page?.OnChanged(); } }
         public bool Enabled { get => enabled; set { enabled = value; Page?.OnChanged(); } }
 
-        public event EventHandler CaptionButtonClick;
     }
 
     public enum RibbonPageGroupItemsLayout { Default, OneRow, TwoRows, ThreeRows }
@@ -179,7 +175,6 @@ namespace DevExpress.XtraBars.Ribbon
             ItemLinks.CollectionChanged += (s, e) => ribbon.Rebuild();
         }
         public BarItemLinkCollection ItemLinks { get; }
-        public bool ShowCustomizeItem { get; set; } = true;
     }
 
     /// <summary>The ribbon control.</summary>
@@ -223,11 +218,7 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonStatusBar StatusBar { get; set; }
         public Component ApplicationButtonDropDownControl { get; set; }
         public Image ApplicationIcon { get; set; }
-        public string ApplicationButtonText { get; set; }
         public DefaultBoolean ShowApplicationButton { get; set; }
-        public ShowPageHeadersMode ShowPageHeadersMode { get; set; }
-        public bool ShowToolbarCustomizeItem { get; set; }
-        public bool ShowExpandCollapseButton { get; set; }
         public bool ShowCustomizationMenu { get; set; }
         public bool AutoSizeItems { get; set; }
         public BarAndDockingController Controller { get; set; }
@@ -239,8 +230,6 @@ namespace DevExpress.XtraBars.Ribbon
         public int GroupAnimationLength { get; set; }
         public int GalleryAnimationLength { get; set; }
         public int ApplicationButtonAnimationLength { get; set; }
-        public ImageList Images { get; set; }
-        public ImageList LargeImages { get; set; }
 
         public bool Minimized
         {
@@ -269,7 +258,6 @@ namespace DevExpress.XtraBars.Ribbon
         public event RibbonPageChangingEventHandler SelectedPageChanging;
         public event EventHandler SelectedPageChanged;
         public event ItemClickEventHandler ItemClick { add => Manager.ItemClick += value; remove => Manager.ItemClick -= value; }
-        public event EventHandler ApplicationButtonClick;
 
         public BarAndDockingController GetController() => Controller ?? (Controller = new BarAndDockingController());
 
@@ -291,7 +279,7 @@ namespace DevExpress.XtraBars.Ribbon
             DisposeItems(headerStrip);
             if (ShowApplicationButton != DefaultBoolean.False && ApplicationButtonDropDownControl != null)
             {
-                var app = new ToolStripButton(string.IsNullOrEmpty(ApplicationButtonText) ? "\u2630" : ApplicationButtonText, ApplicationIcon);
+                var app = new ToolStripButton("\u2630", ApplicationIcon);
                 app.Click += (s, e) => ShowApplicationMenu(app);
                 headerStrip.Items.Add(app);
             }
@@ -340,7 +328,6 @@ namespace DevExpress.XtraBars.Ribbon
 
         private void ShowApplicationMenu(ToolStripItem button)
         {
-            ApplicationButtonClick?.Invoke(this, EventArgs.Empty);
             var at = headerStrip.PointToScreen(new Point(button.Bounds.Left, button.Bounds.Bottom));
             switch (ApplicationButtonDropDownControl)
             {
@@ -379,7 +366,6 @@ namespace DevExpress.XtraBars.Ribbon
 
         public BarItemLinkCollection ItemLinks { get; }
         public RibbonControl Ribbon { get; set; }
-        public bool ShowSizeGrip { get; set; }
 
         /// <summary>Tells which link lies at a point of the status bar.</summary>
         public RibbonHitInfo CalcHitInfo(Point point)
@@ -414,7 +400,6 @@ namespace DevExpress.XtraBars.Ribbon
         public PopupControlContainer RightPaneControlContainer { get; set; }
         public PopupControlContainer BottomPaneControlContainer { get; set; }
         public bool ShowRightPane { get; set; }
-        public int RightPaneWidth { get; set; }
     }
 
     /// <summary>A gallery in the ribbon, shown as a plain item.</summary>

@@ -21,7 +21,6 @@ namespace DevExpress.XtraTreeList
     public enum LineStyle { None, Percent50, Solid, Dark, Large, Light, Wide }
     public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public enum DropNodesMode { Default, Standard, Advanced }
-    public enum HitInfoType { None, Cell, Button, StateImage, SelectImage, Row, Column, Empty }
 
     public delegate void FocusedNodeChangedEventHandler(object sender, FocusedNodeChangedEventArgs e);
     public delegate void BeforeFocusNodeEventHandler(object sender, BeforeFocusNodeEventArgs e);
@@ -37,14 +36,12 @@ namespace DevExpress.XtraTreeList
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { }
     }
 
     public class BeforeFocusNodeEventArgs : NodeEventArgs
     {
-        public BeforeFocusNodeEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-        public TreeListNode OldNode { get; }
+        public BeforeFocusNodeEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { }
         public bool CanFocus { get; set; } = true;
     }
 
@@ -61,13 +58,12 @@ namespace DevExpress.XtraTreeList
     public class CustomDrawNodeCellEventArgs : EventArgs
     {
         internal CustomDrawNodeCellEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, TreeListColumn column, string text)
-        { Cache = cache; Bounds = bounds; Node = node; Column = column; CellText = text; }
+        { Cache = cache; Bounds = bounds; Node = node; Column = column; }
         public GraphicsCache Cache { get; }
         public Graphics Graphics => Cache.Graphics;
         public Rectangle Bounds { get; }
         public TreeListNode Node { get; }
         public TreeListColumn Column { get; }
-        public string CellText { get; set; }
         public object CellValue => Node.GetValue(Column);
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool Handled { get; set; }
@@ -91,8 +87,6 @@ namespace DevExpress.XtraTreeList
     {
         public TreeListNode Node { get; internal set; }
         public TreeListColumn Column { get; internal set; }
-        public HitInfoType HitInfoType { get; internal set; }
-        public Point MousePoint { get; internal set; }
     }
 
     public class TreeListOptionsView
@@ -108,7 +102,6 @@ namespace DevExpress.XtraTreeList
         public bool ShowColumns { get; set; } = true;
         public bool ShowButtons { get; set; } = true;
         public DrawFocusRectStyle FocusRectStyle { get; set; }
-        public bool ShowCheckBoxes { get; set; }
     }
 
     public class TreeListOptionsLayout { public bool AddNewColumns { get; set; } = true; }
@@ -137,16 +130,11 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsBehavior
     {
         public bool Editable { get; set; } = true;
-        public bool ReadOnly { get; set; }
     }
 
     public class TreeListAppearanceCollection
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject FocusedRow { get; } = new AppearanceObject();
-        public AppearanceObject SelectedRow { get; } = new AppearanceObject();
-        public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
-        public AppearanceObject Empty { get; } = new AppearanceObject();
     }
 
     /// <summary>The selected nodes.</summary>
@@ -220,7 +208,6 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListOptionsDragAndDrop OptionsDragAndDrop { get; } = new TreeListOptionsDragAndDrop();
-        public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public LineStyle TreeLineStyle { get; set; }
@@ -250,7 +237,6 @@ namespace DevExpress.XtraTreeList
         public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
         public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
         public event ItemDragEventHandler ItemDrag;
-        public event NodeEventHandler AfterCheckNode;
 
         protected virtual void OnItemDrag(ItemDragEventArgs e) => ItemDrag?.Invoke(this, e);
 
@@ -313,10 +299,9 @@ namespace DevExpress.XtraTreeList
         {
             var p = view.PointToClient(PointToScreen(point));
             var tn = view.GetNodeAt(p);
-            var hit = new TreeListHitInfo { MousePoint = point, Node = tn?.Tag as TreeListNode };
-            if (hit.Node == null) { hit.HitInfoType = HitInfoType.Empty; return hit; }
+            var hit = new TreeListHitInfo { Node = tn?.Tag as TreeListNode };
+            if (hit.Node == null) return hit;
             hit.Column = ColumnAt(tn, p.X);
-            hit.HitInfoType = p.X < tn.Bounds.Left ? HitInfoType.StateImage : HitInfoType.Cell;
             return hit;
         }
 
@@ -346,7 +331,7 @@ namespace DevExpress.XtraTreeList
             var column = ColumnAt(node.view, p.X);
             if (column == null) return;
             FocusedColumn = column;
-            if (column.ColumnEdit is RepositoryItemCheckEdit check && column.OptionsColumn.AllowEdit && !OptionsBehavior.ReadOnly)
+            if (column.ColumnEdit is RepositoryItemCheckEdit check && column.OptionsColumn.AllowEdit)
             {
                 SetFocusedNode(node, true);
                 var value = node.GetValue(column);
@@ -445,8 +430,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeList TreeList => treeList;
         public int Count => list.Count;
         public TreeListNode this[int index] => list[index];
-        public TreeListNode FirstNode => list.FirstOrDefault();
-        public TreeListNode LastNode => list.LastOrDefault();
         public int IndexOf(TreeListNode node) => list.IndexOf(node);
         public bool Contains(TreeListNode node) => list.Contains(node);
 
@@ -501,8 +484,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public bool Selected { get => selected; set { if (value) TreeList.Selection.Add(this); else TreeList.Selection.Remove(this); } }
         public bool Focused => ReferenceEquals(TreeList.FocusedNode, this);
         public bool Visible { get; set; } = true;
-        public bool Checked { get; set; }
-        public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value != CheckState.Unchecked; }
         internal bool IsVisibleInTree => view != null && (ParentNode == null || ParentNode.Expanded && ParentNode.IsVisibleInTree);
 
         public bool Expanded
@@ -517,8 +498,6 @@ namespace DevExpress.XtraTreeList.Nodes
             set { stateImageIndex = value; if (view != null) view.StateImageIndex = value; }
         }
 
-        public int ImageIndex { get; set; } = -1;
-        public int SelectImageIndex { get; set; } = -1;
 
         internal IEnumerable<TreeListNode> Descendants => Nodes.SelectMany(n => new[] { n }.Concat(n.Descendants));
         internal IEnumerable<TreeListNode> Ancestors { get { for (var p = ParentNode; p != null; p = p.ParentNode) yield return p; } }
@@ -549,13 +528,10 @@ namespace DevExpress.XtraTreeList.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
         public bool AllowMove { get; set; } = true;
-        public bool AllowSize { get; set; } = true;
+        public bool AllowSort { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool FixedWidth { get; set; }
-        public bool ShowInCustomizationForm { get; set; } = true;
-        public bool AllowMoveToCustomizationForm { get; set; } = true;
     }
 
     public class TreeListOptionsColumnFilter
@@ -583,12 +559,8 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeList TreeList => owner;
         public RepositoryItem ColumnEdit { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
-        public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public Type UnboundType { get; set; }
         public SortOrder SortOrder { get; set; }
-        public FormatInfo Format { get; } = new FormatInfo();
+        public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
 
         public int Width { get => width; set { width = Math.Max(value, MinWidth); owner?.OnColumnsChanged(); } }
         public bool Visible { get => visible; set { visible = value; if (value && visibleIndex < 0) visibleIndex = owner?.Columns.Count(c => c.Visible && c != this) ?? 0; owner?.OnColumnsChanged(); } }

@@ -35,12 +35,9 @@ namespace DevExpress.Utils
     public class AppearanceOptions
     {
         public bool UseBackColor { get; set; }
-        public bool UseForeColor { get; set; }
         public bool UseFont { get; set; }
         public bool UseTextOptions { get; set; }
-        public bool UseImage { get; set; }
         public bool UseImageAlign { get; set; }
-        public bool UseBorderColor { get; set; }
     }
 
     /// <summary>Colours, font, image and text layout of a part of a control.</summary>
@@ -52,13 +49,11 @@ namespace DevExpress.Utils
         protected void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
         public Color BackColor { get => backColor; set { backColor = value; Options.UseBackColor = !value.IsEmpty; OnChanged(); } }
-        public Color BackColor2 { get => backColor2; set { backColor2 = value; OnChanged(); } }
-        public Color ForeColor { get => foreColor; set { foreColor = value; Options.UseForeColor = !value.IsEmpty; OnChanged(); } }
-        public Color BorderColor { get => borderColor; set { borderColor = value; Options.UseBorderColor = !value.IsEmpty; OnChanged(); } }
+        public Color ForeColor { get => foreColor; set { foreColor = value; OnChanged(); } }
+        public Color BorderColor { get => borderColor; set { borderColor = value; OnChanged(); } }
         public Font Font { get => font ?? Control.DefaultFont; set { font = value; Options.UseFont = value != null; OnChanged(); } }
         public Image Image { get; set; }
         public ContentAlignment ImageAlign { get; set; }
-        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
         public TextOptions TextOptions { get; } = new TextOptions();
         public AppearanceOptions Options { get; } = new AppearanceOptions();
 
@@ -90,7 +85,6 @@ namespace DevExpress.Utils
         public string Text { get; set; }
         public Image Image { get; set; }
         public int LeftIndent { get; set; }
-        public bool AllowHtmlText { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public Font Font { get => font ?? Control.DefaultFont; set => font = value; }
         public override string ToString() => Text;
@@ -115,7 +109,6 @@ namespace DevExpress.Utils
         public ToolTipItemInfo Contents { get; } = new ToolTipItemInfo();
         public ToolTipItemInfo Footer { get; } = new ToolTipItemInfo();
         public bool ShowFooterSeparator { get; set; }
-        public bool AllowHtmlText { get; set; }
     }
 
     public class ToolTipItemCollection : CollectionBase
@@ -133,9 +126,6 @@ namespace DevExpress.Utils
     public class SuperToolTip
     {
         public ToolTipItemCollection Items { get; } = new ToolTipItemCollection();
-        public bool AllowHtmlText { get; set; }
-        public int MaxWidth { get; set; }
-        public bool FixedTooltipWidth { get; set; }
 
         /// <summary>Replaces the items by those the args describe.</summary>
         public void Setup(SuperToolTipSetupArgs args)
@@ -160,19 +150,16 @@ namespace DevExpress.Utils
     {
         public ToolTipControlInfo() { }
         public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-        public ToolTipControlInfo(object obj, string text, ToolTipIconType iconType) : this(obj, text) { IconType = iconType; }
+        public ToolTipControlInfo(object obj, string text, ToolTipIconType iconType) : this(obj, text) { }
         public ToolTipControlInfo(object obj, string text, string title) : this(obj, text) { Title = title; }
         public object Object { get; set; }
         public string Text { get; set; }
         public string Title { get; set; }
-        public ToolTipIconType IconType { get; set; }
-        public SuperToolTip SuperTip { get; set; }
     }
 
     public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
     {
-        public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point controlMousePosition) { SelectedControl = control; ControlMousePosition = controlMousePosition; }
-        public Control SelectedControl { get; }
+        public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point controlMousePosition) { ControlMousePosition = controlMousePosition; }
         public Point ControlMousePosition { get; }
         public ToolTipControlInfo Info { get; set; }
     }
@@ -194,10 +181,6 @@ namespace DevExpress.Utils
         public bool AllowHtmlText { get; set; }
         public bool KeepWhileHovered { get; set; }
         public ToolTipType ToolTipType { get; set; }
-        public ToolTipLocation ToolTipLocation { get; set; }
-        public int InitialDelay { get => toolTip.InitialDelay; set => toolTip.InitialDelay = value; }
-        public int AutoPopDelay { get => toolTip.AutoPopDelay; set => toolTip.AutoPopDelay = value; }
-        public bool Active { get => toolTip.Active; set => toolTip.Active = value; }
 
         /// <summary>Asks for the tooltip of the object under the mouse.</summary>
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;

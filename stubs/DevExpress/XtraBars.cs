@@ -55,12 +55,8 @@ namespace DevExpress.XtraBars
         private Image image, largeImage;
         public Image Image { get => image; set { image = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Image LargeImage { get => largeImage; set { largeImage = value; Changed?.Invoke(this, EventArgs.Empty); } }
-        public Image DisabledImage { get; set; }
         public Image DisabledLargeImage { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public int LargeImageIndex { get; set; } = -1;
-        public object Images { get; set; }
-        public object LargeImages { get; set; }
     }
 
     /// <summary>The appearance of an item in each of its states.</summary>
@@ -100,9 +96,6 @@ namespace DevExpress.XtraBars
         public Control Form { get; set; }
         public bool AllowItemAnimatedHighlighting { get; set; }
         public int MaxItemId { get; set; }
-        public ImageList Images { get; set; }
-        public ImageList LargeImages { get; set; }
-        public BarAndDockingController Controller { get; set; }
 
         public BarManagerHelpers Helpers => helpers ?? (helpers = CreateHelpers());
 
@@ -158,7 +151,6 @@ namespace DevExpress.XtraBars
         public BarShortcut ItemShortcut { get; set; } = BarShortcut.Empty;
         public string ShortcutKeyDisplayString { get; set; }
         public RibbonItemStyles RibbonStyle { get; set; }
-        public BarItemPaintStyle PaintStyle { get; set; }
         public int LargeWidth { get; set; }
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -175,7 +167,6 @@ namespace DevExpress.XtraBars
         public IList<BarItemLink> Links => links.AsReadOnly();
 
         public event ItemClickEventHandler ItemClick;
-        public event ItemClickEventHandler ItemPress;
 
         /// <summary>Raises ItemClick as a click on the first link would.</summary>
         public void PerformClick() => OnClick(links.FirstOrDefault());
@@ -184,7 +175,6 @@ namespace DevExpress.XtraBars
         {
             if (!Enabled) return;
             var e = new ItemClickEventArgs(this, link);
-            ItemPress?.Invoke(this, e);
             ItemClick?.Invoke(this, e);
             Manager?.OnItemClick(e);
         }
@@ -236,11 +226,9 @@ namespace DevExpress.XtraBars
 
         public BarButtonStyle ButtonStyle { get; set; }
         public int GroupIndex { get; set; }
-        public bool AllowAllUp { get; set; }
         public bool ActAsDropDown { get; set; }
         /// <summary>The popup menu or control shown by a drop-down button.</summary>
         public Component DropDownControl { get; set; }
-        public bool DropDownEnabled { get; set; } = true;
 
         public bool Down
         {
@@ -254,16 +242,14 @@ namespace DevExpress.XtraBars
                     foreach (var other in Manager.Items.Items.OfType<BarButtonItem>().Where(b => b != this && b.GroupIndex == GroupIndex))
                         other.Down = false;
                 OnChanged();
-                DownChanged?.Invoke(this, new ItemClickEventArgs(this, links.FirstOrDefault()));
             }
         }
 
-        public event ItemClickEventHandler DownChanged;
 
         internal protected override void OnClick(BarItemLink link)
         {
             if (Enabled && (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown))
-                Down = AllowAllUp || GroupIndex == 0 ? !Down : true;
+                Down = GroupIndex == 0 ? !Down : true;
             base.OnClick(link);
         }
 
@@ -306,7 +292,6 @@ namespace DevExpress.XtraBars
         public BarCheckItem(BarManager manager, string caption) : base(manager, caption) { }
 
         public int GroupIndex { get; set; }
-        public CheckBoxVisibility CheckBoxVisibility { get; set; }
 
         public bool Checked
         {
@@ -430,8 +415,6 @@ namespace DevExpress.XtraBars
         }
 
         public event EventHandler EditValueChanged;
-        public event EventHandler ShowingEditor;
-        public event EventHandler HiddenEditor;
 
         internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
         {
@@ -439,8 +422,6 @@ namespace DevExpress.XtraBars
             editor.Width = Width;
             editor.EditValue = editValue;
             editor.EditValueChanged += (s, e) => { if (!link.syncing) EditValue = editor.EditValue; };
-            editor.GotFocus += (s, e) => ShowingEditor?.Invoke(this, EventArgs.Empty);
-            editor.LostFocus += (s, e) => HiddenEditor?.Invoke(this, EventArgs.Empty);
             link.editor = editor;
             return new ToolStripControlHost(editor) { AutoSize = false, Width = Width };
         }
@@ -691,10 +672,7 @@ namespace DevExpress.XtraBars
         public BarManager Manager { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public bool ShowCloseButton { get; set; }
-        public bool ShowSizeGrip { get; set; }
         public new DevExpress.XtraEditors.Controls.BorderStyles BorderStyle { get; set; }
-        public bool CloseOnOuterMouseClick { get; set; } = true;
-        public bool AutoSizeContainer { get; set; }
 
         public event EventHandler Popup;
         public event EventHandler CloseUp;
@@ -707,7 +685,7 @@ namespace DevExpress.XtraBars
         {
             if (dropDown == null)
             {
-                dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = CloseOnOuterMouseClick };
+                dropDown = new ToolStripDropDown { Padding = Padding.Empty };
                 dropDown.Closed += (s, e) => OnCloseUp();
             }
             Visible = true;
@@ -726,7 +704,6 @@ namespace DevExpress.XtraBars
     public class BarDockControl : Control
     {
         public BarManager Manager { get; set; }
-        public bool CausesValidation2 { get; set; }
     }
 
     /// <summary>A panel that hosts a bar outside the form's edges.</summary>
@@ -741,9 +718,6 @@ namespace DevExpress.XtraBars
     {
         public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) { container?.Add(this); }
-        public AppearanceObject AppearancesBar { get; } = new AppearanceObject();
-        public AppearanceObject AppearancesRibbon { get; } = new AppearanceObject();
-        public object PropertiesBar { get; set; }
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
         public void BeginInit() { }
         public void EndInit() { }

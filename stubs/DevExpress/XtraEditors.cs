@@ -46,8 +46,6 @@ namespace DevExpress.XtraEditors
         public bool AllowHtmlString { get; set; }
         public ImageAlignToText ImageAlignToText { get; set; }
         public new BorderStyles BorderStyle { get; set; }
-        public LineOrientation LineOrientation { get; set; }
-        public bool LineVisible { get; set; }
 
         /// <summary>Horizontal or Default size the label to its text; Vertical keeps the width and wraps; None keeps the size.</summary>
         public LabelAutoSizeMode AutoSizeMode
@@ -118,7 +116,6 @@ namespace DevExpress.XtraEditors
         public HighlightStyle HighlightedItemStyle { get; set; }
         public void UnSelectAll() => ClearSelected();
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public bool HotTrackItems { get; set; }
     }
 
     /// <summary>A track bar whose position is its EditValue.</summary>
@@ -162,10 +159,8 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public object OldEditValue { get; private set; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
         public BorderStyles BorderStyle { get => Properties.BorderStyle; set => Properties.BorderStyle = value; }
-        public bool IsModified { get; set; }
 
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;
@@ -178,7 +173,6 @@ namespace DevExpress.XtraEditors
 
         protected virtual void OnEditValueChanged()
         {
-            IsModified = true;
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseEditValueChanged(this);
         }
@@ -187,7 +181,6 @@ namespace DevExpress.XtraEditors
         internal void SetValueFromView(object value)
         {
             if (lockValue > 0) return;
-            OldEditValue = editValue;
             EditValue = value;
         }
 
@@ -292,13 +285,11 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
 
         public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
 
         /// <summary>Raised for a click on one of the buttons.</summary>
         protected virtual void OnClickButton(EditorButton button)
         {
             var e = new ButtonPressedEventArgs(button);
-            ButtonPressed?.Invoke(this, e);
             ButtonClick?.Invoke(this, e);
             Properties.RaiseButtonClick(this, e);
         }
@@ -333,10 +324,8 @@ namespace DevExpress.XtraEditors
 
         public bool IsPopupOpen => popupOpen;
 
-        public event CancelEventHandler QueryPopUp;
         public event EventHandler Popup;
         public event ClosedEventHandler Closed;
-        public event CancelEventHandler QueryCloseUp;
 
         protected override void OnClickButton(EditorButton button)
         {
@@ -348,7 +337,6 @@ namespace DevExpress.XtraEditors
         {
             if (popupOpen || Properties.ReadOnly) return;
             var e = new CancelEventArgs();
-            QueryPopUp?.Invoke(this, e);
             Properties.RaiseBeforePopup(this, e);
             if (e.Cancel) return;
             popupOpen = true;
@@ -384,7 +372,6 @@ namespace DevExpress.XtraEditors
 
         /// <summary>Asks for the value the closed popup leaves in the editor.</summary>
         public event QueryResultValueEventHandler QueryResultValue;
-        public event QueryDisplayTextEventHandler QueryDisplayText;
 
         internal override void ShowPopupCore()
         {
@@ -407,13 +394,6 @@ namespace DevExpress.XtraEditors
             QueryResultValue?.Invoke(this, e);
             Properties.RaiseQueryResultValue(this, e);
             EditValue = e.Value;
-        }
-
-        internal override string FormatValue(object value)
-        {
-            var e = new QueryDisplayTextEventArgs(value, base.FormatValue(value));
-            QueryDisplayText?.Invoke(this, e);
-            return e.DisplayText;
         }
     }
 
@@ -530,13 +510,11 @@ namespace DevExpress.XtraEditors
         public CheckState CheckState { get => box.CheckState; set => box.CheckState = value; }
         public override string Text { get => box.Text; set => box.Text = value; }
         public event EventHandler CheckedChanged;
-        public event EventHandler CheckStateChanged;
 
         protected override void OnEditValueChanged()
         {
             base.OnEditValueChanged();
             CheckedChanged?.Invoke(this, EventArgs.Empty);
-            CheckStateChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseCheckedChanged(this);
         }
 

@@ -31,13 +31,11 @@ namespace DevExpress.XtraLayout
     public class BaseLayoutItemOptionsToolTip
     {
         public string ToolTip { get; set; }
-        public string ToolTipTitle { get; set; }
     }
 
     public class OptionsView
     {
         public bool ShareLookAndFeelWithChildren { get; set; } = true;
-        public bool DrawItemBorders { get; set; }
     }
 
     /// <summary>Base of layout items and groups.</summary>
@@ -56,9 +54,7 @@ namespace DevExpress.XtraLayout
         public SizeConstraintsType SizeConstraintsType { get; set; }
         public Size MinSize { get; set; }
         public Size MaxSize { get; set; }
-        public Size Size { get; set; }
         public BaseLayoutItemOptionsToolTip OptionsToolTip { get; } = new BaseLayoutItemOptionsToolTip();
-        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
         public LayoutControlGroup Parent => parent;
 
         internal virtual void Changed() => parent?.Changed();
@@ -117,7 +113,6 @@ namespace DevExpress.XtraLayout
         internal LayoutControl owner;
 
         public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
-        public bool GroupBordersVisible { get; set; } = true;
         public IList<BaseLayoutItem> Items => items.AsReadOnly();
 
         public LayoutControlItem AddItem()

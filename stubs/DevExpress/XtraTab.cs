@@ -105,12 +105,7 @@ namespace DevExpress.XtraTab
 
         public new XtraTabPageCollection TabPages { get; }
         public new AppearanceObject Appearance { get; } = new AppearanceObject();
-        public PageAppearance AppearancePage { get; } = new PageAppearance();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
-        public DefaultBoolean ShowTabHeader { get; set; }
-        public DefaultBoolean ShowHeaderFocus { get; set; }
-        public DefaultBoolean MultiLine2 { get; set; }
-        public bool CustomHeaderButtons { get; set; }
 
         public XtraTabPage SelectedTabPage
         {
@@ -137,7 +132,6 @@ namespace DevExpress.XtraTab
         public event TabPageChangedEventHandler SelectedPageChanged;
         public event TabPageChangingEventHandler SelectedPageChanging;
         public event EventHandler CloseButtonClick;
-        public event ControlEventHandler TabPageAdded;
 
         /// <summary>Raised when the close button of a page is clicked; sender is the page.</summary>
         protected virtual void OnCloseButtonClick(object sender, EventArgs e) => CloseButtonClick?.Invoke(sender, e);
@@ -146,7 +140,7 @@ namespace DevExpress.XtraTab
 
         protected virtual void OnSelectedPageChanged(object sender, ViewInfoTabPageChangedEventArgs e) => SelectedPageChanged?.Invoke(this, e);
 
-        protected virtual void OnTabPageAdded(XtraTabPage page) => TabPageAdded?.Invoke(this, new ControlEventArgs(page));
+        protected virtual void OnTabPageAdded(XtraTabPage page) { }
 
         protected override void OnSelecting(TabControlCancelEventArgs e)
         {
@@ -241,9 +235,6 @@ namespace DevExpress.XtraTab
     {
         public AppearanceObject Header { get; } = new AppearanceObject();
         public AppearanceObject HeaderActive { get; } = new AppearanceObject();
-        public AppearanceObject HeaderDisabled { get; } = new AppearanceObject();
-        public AppearanceObject HeaderHotTracked { get; } = new AppearanceObject();
-        public AppearanceObject PageClient { get; } = new AppearanceObject();
     }
 
     /// <summary>A page of an XtraTabControl.</summary>
