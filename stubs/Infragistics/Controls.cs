@@ -201,11 +201,20 @@ namespace Infragistics.Win.UltraWinTabControl
             get => tabPage;
             set
             {
-                string text = tabPage?.Text;
+                UltraTabPageControl old = tabPage;
+                string text = old?.Text;
                 tabPage = value;
                 tabPage.Tab = this;
                 if (text != null)
                     tabPage.Text = text;
+                // A tab already shown swaps its page in place.
+                if (TabControl != null && old != null && old != value && TabControl.TabPages.Contains(old))
+                {
+                    int index = TabControl.TabPages.IndexOf(old);
+                    TabControl.TabPages.Remove(old);
+                    if (!TabControl.TabPages.Contains(value))
+                        TabControl.TabPages.Insert(index, value);
+                }
             }
         }
 
@@ -360,17 +369,25 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public event SelectedTabChangedEventHandler SelectedTabChanged;
 
-        protected override void OnControlAdded(ControlEventArgs e)
+        protected override Control.ControlCollection CreateControlsInstance() => new UltraTabControlCollection(this);
+
+        /// <summary>Holds the tab pages; the shared controls page is kept aside, not shown as a tab.</summary>
+        private sealed class UltraTabControlCollection : TabControl.ControlCollection
         {
-            base.OnControlAdded(e);
-            if (e.Control is UltraTabPageControl page && page.Tab != null && !Tabs.Contains(page.Tab))
+            private readonly UltraTabControl owner;
+
+            public UltraTabControlCollection(UltraTabControl owner) : base(owner) { this.owner = owner; }
+
+            public override void Add(Control value)
             {
-                Tabs.Add(page.Tab);
-            }
-            else if (e.Control is UltraTabPageControl orphan && orphan.Tab == null)
-            {
-                var tab = new UltraTab { TabPage = orphan };
-                Tabs.Add(tab);
+                if (value is UltraTabSharedControlsPage shared)
+                {
+                    owner.SharedControlsPage = shared;
+                    return;
+                }
+                if (value is TabPage page && Contains(page))
+                    return;
+                base.Add(value);
             }
         }
 
