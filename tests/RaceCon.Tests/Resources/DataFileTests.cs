@@ -9,9 +9,7 @@ namespace RaceCon.Tests.Resources
         [Fact]
         public void ProfetFileNamesTheFlashTargets()
         {
-            // The runner shadow-copies RaceCon.dll, so the file is read from beside the test output,
-            // where the build copies it as it does beside RaceCon.exe.
-            var profet = PROFET.deserialize(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DeviceDescriptions", "PROFET.xml"));
+            var profet = ProfetFile.Instance;
             Assert.Equal("127.0.0.1", profet.NameToECUIPMap["MS6"].IPAddress);
             Assert.True(long.Parse(profet.Ecu.MaxPST.Split(' ')[0]) > 0);
             Assert.NotEmpty(profet.Telnet.EcuPreparation.Pre_Download);
