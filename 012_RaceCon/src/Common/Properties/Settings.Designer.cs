@@ -440,18 +440,6 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public int CANCfg {
-            get {
-                return ((int)(this["CANCfg"]));
-            }
-            set {
-                this["CANCfg"] = value;
-            }
-        }
-        
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("CanLog.txt")]
         public string CANLog {
             get {
@@ -944,10 +932,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("8")]
-        public int DisplayGridSize {
+        [global::System.Configuration.DefaultSettingValueAttribute("8, 8")]
+        public global::System.Drawing.Size DisplayGridSize {
             get {
-                return ((int)(this["DisplayGridSize"]));
+                return ((global::System.Drawing.Size)(this["DisplayGridSize"]));
             }
             set {
                 this["DisplayGridSize"] = value;
@@ -1160,7 +1148,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("8")]
+        [global::System.Configuration.DefaultSettingValueAttribute("5")]
         public int GridSize {
             get {
                 return ((int)(this["GridSize"]));
@@ -1543,7 +1531,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("500")]
+        [global::System.Configuration.DefaultSettingValueAttribute("10000")]
         public int MeasurementSheetControlsLimit {
             get {
                 return ((int)(this["MeasurementSheetControlsLimit"]));
@@ -1997,10 +1985,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("64")]
-        public int PingTTL {
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public short PingTTL {
             get {
-                return ((int)(this["PingTTL"]));
+                return ((short)(this["PingTTL"]));
             }
             set {
                 this["PingTTL"] = value;
@@ -2105,9 +2093,9 @@ namespace Common.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1")]
-        public uint RecordingCount {
+        public decimal RecordingCount {
             get {
-                return ((uint)(this["RecordingCount"]));
+                return ((decimal)(this["RecordingCount"]));
             }
             set {
                 this["RecordingCount"] = value;
@@ -2177,9 +2165,9 @@ namespace Common.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public int SamplingRateUnit {
+        public byte SamplingRateUnit {
             get {
-                return ((int)(this["SamplingRateUnit"]));
+                return ((byte)(this["SamplingRateUnit"]));
             }
             set {
                 this["SamplingRateUnit"] = value;
@@ -2224,10 +2212,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public int ShCANChannelCell {
+        [global::System.Configuration.DefaultSettingValueAttribute("220, 25")]
+        public global::System.Drawing.Size ShCANChannelCell {
             get {
-                return ((int)(this["ShCANChannelCell"]));
+                return ((global::System.Drawing.Size)(this["ShCANChannelCell"]));
             }
             set {
                 this["ShCANChannelCell"] = value;
@@ -2248,7 +2236,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("120")]
+        [global::System.Configuration.DefaultSettingValueAttribute("60")]
         public int ShCANChannelsLabelWidth {
             get {
                 return ((int)(this["ShCANChannelsLabelWidth"]));
@@ -2260,7 +2248,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("40")]
+        [global::System.Configuration.DefaultSettingValueAttribute("20")]
         public int ShCANChannelsUnitWidth {
             get {
                 return ((int)(this["ShCANChannelsUnitWidth"]));
@@ -2368,10 +2356,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public int ShSensorCell {
+        [global::System.Configuration.DefaultSettingValueAttribute("200, 25")]
+        public global::System.Drawing.Size ShSensorCell {
             get {
-                return ((int)(this["ShSensorCell"]));
+                return ((global::System.Drawing.Size)(this["ShSensorCell"]));
             }
             set {
                 this["ShSensorCell"] = value;
@@ -2380,7 +2368,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("4")]
+        [global::System.Configuration.DefaultSettingValueAttribute("2")]
         public int ShSensorsColumnCount {
             get {
                 return ((int)(this["ShSensorsColumnCount"]));
@@ -2392,7 +2380,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("120")]
+        [global::System.Configuration.DefaultSettingValueAttribute("50")]
         public int ShSensorsLabelWidth {
             get {
                 return ((int)(this["ShSensorsLabelWidth"]));
@@ -2404,7 +2392,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("40")]
+        [global::System.Configuration.DefaultSettingValueAttribute("20")]
         public int ShSensorsUnitWidth {
             get {
                 return ((int)(this["ShSensorsUnitWidth"]));
@@ -2848,10 +2836,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("Magenta")]
-        public global::System.Drawing.Color SystemOverviewIconTrans {
+        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        public int SystemOverviewIconTrans {
             get {
-                return ((global::System.Drawing.Color)(this["SystemOverviewIconTrans"]));
+                return ((int)(this["SystemOverviewIconTrans"]));
             }
             set {
                 this["SystemOverviewIconTrans"] = value;
@@ -3052,10 +3040,10 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("0")]
-        public int XCPLogDevice {
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string XCPLogDevice {
             get {
-                return ((int)(this["XCPLogDevice"]));
+                return ((string)(this["XCPLogDevice"]));
             }
             set {
                 this["XCPLogDevice"] = value;
