@@ -1,7 +1,7 @@
 using GardeVik;
-using GardeVik.CANMsgCtrl;
-using RaceCon.Common.MS6DeviceDescription;
 using App.Properties;
+using static GardeVik.CANMsgCtrl;
+using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
