@@ -270,7 +270,9 @@ namespace DevExpress.XtraBars
 
         private void FillDropDown(ToolStripItemCollection target)
         {
+            var old = target.Cast<ToolStripItem>().ToArray();
             target.Clear();
+            foreach (var o in old) o.Dispose();
             if (DropDownControl is PopupMenu menu)
                 foreach (BarItemLink l in menu.ItemLinks) target.Add(l.CreateView(true));
         }
@@ -365,7 +367,9 @@ namespace DevExpress.XtraBars
             ti.DropDownOpening += (s, e) =>
             {
                 Popup?.Invoke(this, EventArgs.Empty);
+                var old = ti.DropDownItems.Cast<ToolStripItem>().ToArray();
                 ti.DropDownItems.Clear();
+                foreach (var o in old) o.Dispose();
                 foreach (BarItemLink l in ItemLinks) ti.DropDownItems.Add(l.CreateView(true));
             };
             ti.DropDownClosed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
