@@ -191,7 +191,8 @@ namespace DevExpress.XtraBars
 
         internal virtual void UpdateToolStripItem(ToolStripItem ti, BarItemLink link, bool inMenu)
         {
-            ti.Text = link.Caption;
+            // a hosted editor shows its value, not the caption
+            if (!(ti is ToolStripControlHost)) ti.Text = link.Caption;
             ti.Name = Name;
             ti.Enabled = Enabled;
             ti.Visible = link.Visible && Visibility != BarItemVisibility.Never && Visibility != BarItemVisibility.OnlyInCustomizing;
@@ -432,9 +433,7 @@ namespace DevExpress.XtraBars
 
         internal override void UpdateToolStripItem(ToolStripItem ti, BarItemLink link, bool inMenu)
         {
-            var text = ti.Text;
             base.UpdateToolStripItem(ti, link, inMenu);
-            ti.Text = text;
             ti.ToolTipText = Caption;
         }
     }

@@ -206,7 +206,7 @@ namespace DevExpress.XtraEditors
         public TextEdit()
         {
             box = new TextBoxMaskBox { Dock = DockStyle.Fill, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
-            box.TextChanged += (s, e) => { SetValueFromView(box.Text); base.Text = box.Text; };
+            box.TextChanged += (s, e) => { SetValueFromView(ParseText(box.Text)); base.Text = box.Text; };
             box.KeyDown += (s, e) => OnKeyDown(e);
             box.KeyPress += (s, e) => OnKeyPress(e);
             box.KeyUp += (s, e) => OnKeyUp(e);
@@ -242,6 +242,9 @@ namespace DevExpress.XtraEditors
         }
 
         internal virtual string FormatValue(object value) => Convert.ToString(value, CultureInfo.CurrentCulture) ?? string.Empty;
+
+        /// <summary>The value the typed text stands for.</summary>
+        internal virtual object ParseText(string text) => text;
 
         public override void SelectAll() => box.SelectAll();
         public int SelectionStart { get => box.SelectionStart; set => box.SelectionStart = value; }
@@ -441,6 +444,16 @@ namespace DevExpress.XtraEditors
         {
             if (!(value is Color c) || c.IsEmpty) return string.Empty;
             return c.IsNamedColor ? c.Name : $"{c.R}, {c.G}, {c.B}";
+        }
+
+        /// <summary>A colour name or "R, G, B"; other text keeps the colour.</summary>
+        internal override object ParseText(string text)
+        {
+            var parts = text.Split(',');
+            if (parts.Length == 3 && parts.All(p => byte.TryParse(p.Trim(), out _)))
+                return Color.FromArgb(byte.Parse(parts[0].Trim()), byte.Parse(parts[1].Trim()), byte.Parse(parts[2].Trim()));
+            var named = Color.FromName(text.Trim());
+            return named.IsKnownColor ? named : EditValue;
         }
 
         internal override void UpdateView()
