@@ -89,6 +89,14 @@ namespace DevExpress.XtraTreeList
         public TreeListColumn Column { get; internal set; }
     }
 
+    /// <summary>A drag over the tree list: the node under the mouse.</summary>
+    public class DXDragEventArgs : EventArgs
+    {
+        internal DXDragEventArgs(DragEventArgs args, TreeListNode targetNode) { Args = args; TargetNode = targetNode; }
+        public DragEventArgs Args { get; }
+        public TreeListNode TargetNode { get; }
+    }
+
     public class TreeListOptionsView
     {
         public bool AutoWidth { get; set; } = true;
@@ -304,6 +312,10 @@ namespace DevExpress.XtraTreeList
             hit.Column = ColumnAt(tn, p.X);
             return hit;
         }
+
+        /// <summary>The node under the mouse of a drag event.</summary>
+        public DXDragEventArgs GetDXDragEventArgs(DragEventArgs e)
+            => new DXDragEventArgs(e, view.GetNodeAt(view.PointToClient(new Point(e.X, e.Y)))?.Tag as TreeListNode);
 
         /// <summary>The column whose cell lies at x in the node's row.</summary>
         private TreeListColumn ColumnAt(TreeNode tn, int x)
@@ -530,6 +542,7 @@ namespace DevExpress.XtraTreeList.Columns
         public bool AllowFocus { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSort { get; set; } = true;
+        public bool AllowSize { get; set; } = true;
         public bool ReadOnly { get; set; }
         public bool FixedWidth { get; set; }
     }
