@@ -111,7 +111,7 @@ namespace DevExpress.XtraBars.Docking
         /// <summary>Adds a new panel docked at the given edge.</summary>
         public DockPanel AddPanel(DockingStyle dock)
         {
-            var panel = new DockPanel { Dock = dock };
+            var panel = new DockPanel(true, dock, null);
             RootPanels.Add(panel);
             return panel;
         }
@@ -171,7 +171,8 @@ namespace DevExpress.XtraBars.Docking
         private DockVisibility visibility = DockVisibility.Visible;
         private string tabText;
 
-        public DockPanel() : this(true, DockingStyle.Float, null) { }
+        /// <summary>A panel without a control container: the designer adds its own.</summary>
+        public DockPanel() : this(false, DockingStyle.Float, null) { }
 
         public DockPanel(bool createControlContainer, DockingStyle dock, DockManager dockManager)
         {
