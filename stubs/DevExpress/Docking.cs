@@ -105,6 +105,8 @@ namespace DevExpress.XtraBars.Docking
             {
                 form.Controls.Add(panel);
                 panel.BringToFront();
+                // a control that fills the form is laid out last, inside the docked panels
+                foreach (var fill in form.Controls.Cast<Control>().Where(c => c != panel && c.Dock == DockStyle.Fill).ToList()) fill.BringToFront();
             }
         }
 
