@@ -6,7 +6,7 @@ namespace ValreRex.ASAP2.Parser
     /// Holds a native pointer that it never frees. Equality and hashing use the pointer's identity,
     /// not the member's name or value.
     /// </summary>
-    unsafe public struct Asap2EnumMember
+    unsafe public partial struct Asap2EnumMember
     {
         TEnumMember* m_pSchemeEnumMember;
 

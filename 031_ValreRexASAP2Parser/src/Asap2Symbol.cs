@@ -8,7 +8,7 @@ namespace ValreRex.ASAP2.Parser
     /// Symbols are compared by native pointer identity, so equal text stored at different addresses
     /// counts as different.
     /// </summary>
-    public struct Asap2Symbol
+    public partial struct Asap2Symbol
     {
         private unsafe char* m_symbol;
         private string m_string;

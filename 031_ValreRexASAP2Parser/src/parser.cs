@@ -10,7 +10,7 @@ namespace ValreRex.ASAP2.Parser
   /// an ASAP2 file. Can be pass by value without performance
   /// losses as it consists of two pointers.
   /// </summary>
-  public struct Asap2Block
+  public partial struct Asap2Block
   {
     internal unsafe Asap2Block(TBlock* pScheme, byte* pbyData)
     {
@@ -42,7 +42,7 @@ namespace ValreRex.ASAP2.Parser
       {
         // The first 4 bytes of every block's data hold the file index, and the next 4 hold the
         // line number.
-        return new FileInfo(*((int *)m_pbyData));
+        return new FileInfo((TFileInfo*)(*((int *)m_pbyData)));
       }
     }
 
@@ -167,7 +167,7 @@ namespace ValreRex.ASAP2.Parser
     
     public unsafe Asap2Block GetEmbeddedBlock(uint dwIndex) // effective but not efficient by index, use enumerators for iteration
     {
-      if (m_pScheme->m_eDataType != TElement.DATATYPE.EMBEDDEDBLOCK)
+      if (m_pScheme->m_eDataType != TElementDataType.EMBEDDEDBLOCK)
       {
         throw new Asap2ParserException(ErrorCodes.A2PARSER_E_DATATYPE_MISMATCH);
       }
@@ -223,7 +223,7 @@ namespace ValreRex.ASAP2.Parser
     }
     public unsafe bool IsEnumValid(uint dwIndex) // checks instance index for validity and existence of IF_DATA definition
     {
-      if (m_pScheme->m_eDataType != TElement.DATATYPE.ENUMERATOR)
+      if (m_pScheme->m_eDataType != TElementDataType.ENUMERATOR)
       {
         throw new Asap2ParserException(ErrorCodes.A2PARSER_E_DATATYPE_MISMATCH);
       }
@@ -250,7 +250,7 @@ namespace ValreRex.ASAP2.Parser
 
     public unsafe long GetEnumValue(uint dwIndex) // access to enumerator instances to read value of IF_DATA definition (ASAP2 meta language), exception in case of mismatched data type
     {
-      if (m_pScheme->m_eDataType != TElement.DATATYPE.ENUMERATOR)
+      if (m_pScheme->m_eDataType != TElementDataType.ENUMERATOR)
       {
         throw new Asap2ParserException(ErrorCodes.A2PARSER_E_DATATYPE_MISMATCH);
       }

@@ -3680,7 +3680,7 @@ namespace NORREFEN.A2L.Data.Parser
 				OnError("The datatype is not supported.", block);
 				// ULONG is only a filler for the out parameter. Every caller that checks the
 				// result discards it when the call returns false.
-				dataType = DataTypes.ULONG;
+				dataType = DataTypes.ULong;
 				return false;
 			}
 
