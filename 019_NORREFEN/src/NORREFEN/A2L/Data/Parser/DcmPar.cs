@@ -217,7 +217,7 @@ namespace NORREFEN.A2L.Data.Parser
             {
                 if (chara.XAxisDescription != null)
                 {
-                    if (chara.XAxisDescription.Attribute == AxisDescriptionTypes.CommonAxis || chara.XAxisDescription.Attribute == AxisDescriptionTypes.ResAxis)
+                    if (chara.XAxisDescription.Attribute == AxisDescriptionTypes.GroupAxis || chara.XAxisDescription.Attribute == AxisDescriptionTypes.RescaleAxis)
                     {
                         AxisPoints axisPts = chara.XAxisDescription.GetAxisPointsReference();
                         if (axisPts != null)
@@ -229,7 +229,7 @@ namespace NORREFEN.A2L.Data.Parser
 
                 if (chara.YAxisDescription != null)
                 {
-                    if (chara.YAxisDescription.Attribute == AxisDescriptionTypes.CommonAxis || chara.YAxisDescription.Attribute == AxisDescriptionTypes.ResAxis)
+                    if (chara.YAxisDescription.Attribute == AxisDescriptionTypes.GroupAxis || chara.YAxisDescription.Attribute == AxisDescriptionTypes.RescaleAxis)
                     {
                         AxisPoints axisPts = chara.YAxisDescription.GetAxisPointsReference();
                         if (axisPts != null)
@@ -293,14 +293,14 @@ namespace NORREFEN.A2L.Data.Parser
 
                     case ValueType.String:
                         CharString charString = baseValuePair.Value as CharString;
-                        characteristic.CharacteristicType = CharacteristicTypes.Ascii;
+                        characteristic.CharacteristicType = CharacteristicTypes.ASCII;
                         characteristic.Number = charString.Value.Length;
                         characteristic.Value = charString.Value;
                         break;
 
                     case ValueType.ValueBlock:
                         CharValueBlock charValueBlock = baseValuePair.Value as CharValueBlock;
-                        characteristic.CharacteristicType = CharacteristicTypes.ValBlk;
+                        characteristic.CharacteristicType = CharacteristicTypes.ValueBlock;
                         // The element type of the whole block is decided by the first element
                         // alone. A failed conversion leaves Value null, and the characteristic is
                         // still added.
@@ -370,7 +370,7 @@ namespace NORREFEN.A2L.Data.Parser
                         AxisDescription axisDescription = new AxisDescription()
                         {
                             Module = module,
-                            Attribute = AxisDescriptionTypes.StdAxis,
+                            Attribute = AxisDescriptionTypes.StandardAxis,
                             MaximumAxisPoints = (short)charCurve.XAxis.Length,
                             Value = charCurve.XAxis,
                             Conversion = charCurve.XUnit,
@@ -418,7 +418,7 @@ namespace NORREFEN.A2L.Data.Parser
                         AxisDescription yAxisDescription = new AxisDescription()
                         {
                             Module = module,
-                            Attribute = AxisDescriptionTypes.StdAxis,
+                            Attribute = AxisDescriptionTypes.StandardAxis,
                             MaximumAxisPoints = (short)charMap.XAxis.Length,
                             Value = charMap.XAxis,
                             Conversion = charMap.XUnit,
@@ -429,7 +429,7 @@ namespace NORREFEN.A2L.Data.Parser
                         AxisDescription yAxisDescriptionMap = new AxisDescription()
                         {
                             Module = module,
-                            Attribute = AxisDescriptionTypes.StdAxis,
+                            Attribute = AxisDescriptionTypes.StandardAxis,
                             MaximumAxisPoints = (short)charMap.YAxis.Length,
                             Value = charMap.YAxis,
                             Conversion = charMap.YUnit,
@@ -627,7 +627,7 @@ namespace NORREFEN.A2L.Data.Parser
                 switch (characteristic.CharacteristicType)
                 {
                     case CharacteristicTypes.Value:
-                    case CharacteristicTypes.Ascii:
+                    case CharacteristicTypes.ASCII:
                         // Current characteristic is a value type (val or ascii)
                         if (characteristic.Value != null)
                         {
@@ -638,7 +638,7 @@ namespace NORREFEN.A2L.Data.Parser
                                 Globals.CheckForForbiddenCharacters((string)characteristic.Value, true, characteristic.Name);
                             }
 
-                            if (characteristic.CharacteristicType == CharacteristicTypes.Ascii)
+                            if (characteristic.CharacteristicType == CharacteristicTypes.ASCII)
                             {
                                 baseValue = new CharString(characteristic.Name);
                                 (baseValue as CharString).Value = (string)characteristic.Value;
@@ -652,7 +652,7 @@ namespace NORREFEN.A2L.Data.Parser
 
                         break;
 
-                    case CharacteristicTypes.ValBlk:
+                    case CharacteristicTypes.ValueBlock:
                         if (characteristic.Value != null)
                         {
                             baseValue = new CharValueBlock(characteristic.Name);
@@ -684,7 +684,7 @@ namespace NORREFEN.A2L.Data.Parser
                                         if (compuMethod != null)
                                         {
                                             // Get back raw value
-                                            if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+                                            if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
                                             {
                                                 double rawValue = compuMethod.ToRaw((characteristic.Value as string[])[i]);
 
@@ -1007,7 +1007,7 @@ namespace NORREFEN.A2L.Data.Parser
             characteristic.GetHardLimits(true, ref maxValue, ref minValue);
 
             // Check CharString or compu methded table verbal
-            if (baseValue is CharString || compuMethod.ConversionType == ConversionTypes.TabVerb)
+            if (baseValue is CharString || compuMethod.ConversionType == ConversionTypes.TableVerbal)
             {
                 // Check for ascii value
                 if (baseValue.Type == ValueType.String)
@@ -1032,7 +1032,7 @@ namespace NORREFEN.A2L.Data.Parser
                 // This check can only fail when the compumethod is not table verbal, since the
                 // branch above already handles table verbal. A string value would otherwise throw
                 // on the double cast that follows.
-                if (charValue.Value is string && compuMethod.ConversionType != ConversionTypes.TabVerb)
+                if (charValue.Value is string && compuMethod.ConversionType != ConversionTypes.TableVerbal)
                 {
                     Trace.TraceError("Value of characteristic '" + characteristic.Name + " is type of String, but conversion method is not table verbal and characteristic is not type of ASCII. Probably you used the wrong a2l-file.");
                     return false;
@@ -1086,7 +1086,7 @@ namespace NORREFEN.A2L.Data.Parser
             characteristic.GetHardLimits(true, ref maxValue, ref minValue);
 
             // Table verbal
-            if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+            if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
             {
                 string[] strings = new string[charValueBlock.Values.Length];
                 for (int i = 0; i < charValueBlock.Values.Length; i++)
@@ -1130,7 +1130,7 @@ namespace NORREFEN.A2L.Data.Parser
                 }
 
                 // Set values
-                if (characteristic.CharacteristicType == CharacteristicTypes.Ascii)
+                if (characteristic.CharacteristicType == CharacteristicTypes.ASCII)
                 {
                     // For an ASCII characteristic the block's numbers are taken as character codes
                     // and joined into one string. An empty block or a failed conversion gives an
@@ -1241,7 +1241,7 @@ namespace NORREFEN.A2L.Data.Parser
                 {
                     if (recordLayout != null && compuMethod != null)
                     {
-                        if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+                        if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
                         {
                             charCurve.Values[j, 0, 0] = compuMethod.ToVerbal((double)charCurve.Values[j, 0, 0]);
                             // For a table verbal compumethod the cell becomes its verbal text. The
@@ -1362,7 +1362,7 @@ namespace NORREFEN.A2L.Data.Parser
                     {
                         if (recordLayout != null && compuMethod != null)
                         {
-                            if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+                            if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
                             {
                                 charMap.Values[j, k, 0] = compuMethod.ToVerbal((double)charMap.Values[j, k, 0]);
                                 // The verbal text replaces the double, and the limit check is
@@ -1472,7 +1472,7 @@ namespace NORREFEN.A2L.Data.Parser
                 {
                     if (recordLayout != null && compuMethod != null)
                     {
-                        if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+                        if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
                         {
                             axisValues[j] = compuMethod.ToVerbal((double)axisValues[j]);
                             continue;
@@ -1560,7 +1560,7 @@ namespace NORREFEN.A2L.Data.Parser
                 {
                     if (recordLayout != null && compuMethod != null)
                     {
-                        if (compuMethod.ConversionType == ConversionTypes.TabVerb)
+                        if (compuMethod.ConversionType == ConversionTypes.TableVerbal)
                         {
                             axisValues[j] = compuMethod.ToVerbal((double)axisValues[j]);
                             continue;
@@ -1610,7 +1610,7 @@ namespace NORREFEN.A2L.Data.Parser
             CompuMethod compuMethod = null;
 
             // Check for axis reference
-            if (axisDescription.Attribute == AxisDescriptionTypes.CommonAxis)
+            if (axisDescription.Attribute == AxisDescriptionTypes.GroupAxis)
             {
                 // A common axis keeps its values in shared axis points. Writing through this
                 // reference changes every characteristic that uses the same axis points.
@@ -1625,13 +1625,13 @@ namespace NORREFEN.A2L.Data.Parser
                 this.SetAxisPointsValues(axisPoints, axisValues);
                 compuMethod = axisPoints.GetConversion();
             }
-            else if (axisDescription.Attribute == AxisDescriptionTypes.StdAxis)
+            else if (axisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
             {
                 // Set
                 this.SetAxisPointsValues(axisDescription, characteristic, axisValues);
                 compuMethod = axisDescription.GetConversion();
             }
-            else if (axisDescription.Attribute == AxisDescriptionTypes.FixAxis)
+            else if (axisDescription.Attribute == AxisDescriptionTypes.FixedAxis)
             {
                 // Fix axis has a fixed value not in the axis desc but in the defined axis points values at the position of the axis desc
                 compuMethod = axisDescription.GetConversion();
@@ -1709,7 +1709,7 @@ namespace NORREFEN.A2L.Data.Parser
             bool hexUsed = false;
 
             // Check for hex types
-            if (datatype == DataTypes.ULONG || datatype == DataTypes.SLONG)
+            if (datatype == DataTypes.ULong || datatype == DataTypes.SLong)
             {
                 // Cut doubles when converting to integer value
                 hexUsed = true;
