@@ -1,8 +1,8 @@
 using log4net;
 using GardeVik;
 using GardeVik;
-using GardeVik.DialogForm;
-using RaceCon.App.Properties;
+using App.Properties;
+using static GardeVik.DialogForm;
 using RaceCon.Common;
 using RaceCon.Common.Exception;
 using RaceCon.GuiLayer.GlobalSettings;

@@ -7,11 +7,11 @@ using System.Windows.Forms;
 using GardeVik;
 using RaceCon.App;
 using RaceCon.App.Extensions;
-using RaceCon.App.Properties;
-using RaceCon.GuiLayer.Extensions;
+using App.Properties;
+using static RaceCon.GuiLayer.Extensions;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Extensions;
+using static RaceCon.Model.Extensions;
 using RaceCon.Model.Signals;
 
 #endregion

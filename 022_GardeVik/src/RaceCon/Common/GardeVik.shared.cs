@@ -209,6 +209,7 @@ namespace RaceCon.Common
     }
     #endregion
 
+#if OTHER_COPY_BUILT // other copy built: 012_RaceCon/src/RaceCon/Common/ApplicationPaths.cs, 012_RaceCon/src/RaceCon/Common/WeakDataObject.cs
     #region ApplicationPaths
     public class ApplicationPaths : GuiLayer.ApplicationPaths
     {
@@ -504,18 +505,20 @@ namespace RaceCon.Common
         }
     }
     #endregion
+#endif
 }
 
+#if OTHER_COPY_BUILT // other copy built: 012_RaceCon/src/RaceCon/GuiLayer/DefineConstantDlg.cs
 namespace RaceCon.GuiLayer
 {
     public sealed class DefineConstantDlg : GardeVik.DialogForm
     {
         private IContainer components;
         private Label lblName;
-        private GardeVik.DORROVIKTextBox txtName;
-        private GardeVik.DORROVIKNumericTextBox txtValue;
+        private GardeVik.MSRTextBox txtName;
+        private GardeVik.MSRNumericTextBox txtValue;
         private Label lblValue;
-        private GardeVik.DORROVIKErrorProvider dorrovikErrorProvider1;
+        private GardeVik.MSRErrorProvider dorrovikErrorProvider1;
 
         public string ConstantName
         {
@@ -604,10 +607,10 @@ namespace RaceCon.GuiLayer
         {
             this.components = new System.ComponentModel.Container();
             this.lblName = new Label();
-            this.txtName = new GardeVik.DORROVIKTextBox();
-            this.txtValue = new GardeVik.DORROVIKNumericTextBox();
+            this.txtName = new GardeVik.MSRTextBox();
+            this.txtValue = new GardeVik.MSRNumericTextBox();
             this.lblValue = new Label();
-            this.dorrovikErrorProvider1 = new GardeVik.DORROVIKErrorProvider(this.components);
+            this.dorrovikErrorProvider1 = new GardeVik.MSRErrorProvider(this.components);
             this.SuspendLayout();
             // 
             // lblName
@@ -638,7 +641,7 @@ namespace RaceCon.GuiLayer
             this.txtValue.Location = new Point(12, 135);
             this.txtValue.MnemonicControl = this.lblValue;
             this.txtValue.Name = "txtValue";
-            this.txtValue.NumType = GardeVik.DORROVIKNumericTextBox.NumberType.Double;
+            this.txtValue.NumType = GardeVik.MSRNumericTextBox.NumberType.Double;
             this.txtValue.Size = new Size(370, 20);
             this.txtValue.TabIndex = 4;
             this.txtValue.TextChanged += new EventHandler(this.txtValue_TextChanged);
@@ -677,6 +680,7 @@ namespace RaceCon.GuiLayer
         }
     }
 }
+#endif
 namespace RaceCon.GuiLayer.Ribbon
 {
     /// <summary>
