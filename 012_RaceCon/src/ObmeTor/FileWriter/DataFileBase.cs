@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using Crypt;
-using ObmeTor.Common;
-namespace ObmeTor.FileWriter
+using RaceCon.Common;
+namespace RaceCon.FileWriter
 {
     /// <summary>
     /// Abstract base class used for inheriting DataFileHex and DataFileS19 for use with factory

@@ -3,7 +3,7 @@ using System.Text;
 using System.IO;
 using System.Collections.Generic;
 
-namespace ObmeTor.FileWriter
+namespace RaceCon.FileWriter
 {
     public sealed class DataFileHex : DataFileBase
     {

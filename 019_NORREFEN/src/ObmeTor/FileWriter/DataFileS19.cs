@@ -5,7 +5,7 @@ using System.Text;
 using System.IO;
 using System.Diagnostics;
 
-namespace ObmeTor.FileWriter
+namespace RaceCon.FileWriter
 {
     /// <summary>
     /// encapsulation of a ARM S19 data file in memory.
@@ -344,17 +344,17 @@ namespace ObmeTor.FileWriter
         /// <summary>
         /// an abstract hook: load a S19 data file.
         /// </summary>
-        /// <param name="fileName">a full path filename.</param>
+        /// <param name="stream">stream containing the S19 file data.</param>
         /// <returns>true if the S19 file could be loaded, false otherwise.</returns>
         /// <exception cref="ApplicationException"/>
-        protected override bool loadDataFile(string fileName)
+        protected override bool loadDataFile(Stream stream)
         {
-            // test if file exists
-            if (!File.Exists(fileName))
+            // test if there is a stream
+            if (stream == null)
                 return false;
 
             // open the stream reader
-            using (StreamReader reader = new StreamReader(fileName))
+            using (StreamReader reader = new StreamReader(stream))
             {
                 // the stream has to be S19.
                 MemorySegment seg = null;
@@ -421,8 +421,9 @@ namespace ObmeTor.FileWriter
         /// an abstract hook: save the DataFIle to aspecified filename
         /// </summary>
         /// <param name="fileName">a full path filename.</param>
+        /// <param name="epk">EPK of the data; an S19 file holds it in its data only.</param>
         /// <returns>true if the file could be saved, false otherwise.</returns>
-        public override bool saveDataFile(string fileName)
+        public override bool saveDataFile(string fileName, string epk)
         {
             bool result = false;
 

@@ -11,13 +11,13 @@ namespace NORREFEN.A2L.Data.Parser
     internal static class Conversion
     {
         /// <summary> Moves an offset up so that address + offset is a multiple of the size. </summary>
-        internal static int AlignUp(int offset, uint address, int size)
+        internal static int AlignUp(int offset, long address, int size)
         {
             if (size <= 1)
             {
                 return offset;
             }
-            int misalignment = (int)((address + (uint)offset) % (uint)size);
+            int misalignment = (int)((address + offset) % size);
             return misalignment == 0 ? offset : offset + size - misalignment;
         }
 
@@ -34,6 +34,22 @@ namespace NORREFEN.A2L.Data.Parser
                 text.Append((char)code);
             }
             return text.ToString();
+        }
+
+        internal static object[] DoubleArrayToObjectArray(this double[] values)
+        {
+            return values.Cast<object>().ToArray();
+        }
+
+        /// <summary> ASCII text of the bytes, without the zero bytes that pad it. </summary>
+        internal static string GetStringFromBytes(this byte[] bytes)
+        {
+            return Encoding.ASCII.GetString(bytes).TrimEnd('\0');
+        }
+
+        internal static byte[] GetBytesFromString(this string text)
+        {
+            return Encoding.ASCII.GetBytes(text);
         }
 
         internal static bool ObjectArrayToDoubleArray(object[] values, out double[] result)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Diagnostics;
 
 using RaceCon.FileWriter;
+using NORREFEN.Common.Runtime.InteropServices;
 
 
 namespace NORREFEN.A2L.Data.Parser
@@ -115,7 +116,7 @@ namespace NORREFEN.A2L.Data.Parser
 			{
 				if (dataFileHex != null && dataFileHex.MemorySegmentList != null)
 				{
-					if (dataFileHex.saveDataFile(targetFile))
+					if (dataFileHex.saveDataFile(targetFile, module.Par.EPK))
 					{
 						return true;
 					}
@@ -125,7 +126,7 @@ namespace NORREFEN.A2L.Data.Parser
 			}
 			if (dataFileS19 != null && dataFileS19.MemorySegmentList != null)
 			{
-				if (dataFileS19.saveDataFile(targetFile))
+				if (dataFileS19.saveDataFile(targetFile, module.Par.EPK))
 				{
 					return true;
 				}
@@ -155,26 +156,26 @@ namespace NORREFEN.A2L.Data.Parser
 					characteristicKeyValue.Value.Value = fncValues;
 					switch (characteristicKeyValue.Value.CharacteristicType)
 					{
-						case CharacteristicTypes.VALUE:
+						case CharacteristicTypes.Value:
 						case CharacteristicTypes.ASCII:
-						case CharacteristicTypes.VAL_BLK:
+						case CharacteristicTypes.ValueBlock:
 							break;
 
-						case CharacteristicTypes.CURVE:
-							if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+						case CharacteristicTypes.Curve:
+							if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								object[] xAxis = (object[])GetCharacteristicValues(buffer, characteristicKeyValue.Value, true, ValueRequestType.XAxis);
 								characteristicKeyValue.Value.XAxisDescription.Value = xAxis;
 							}
 							break;
 
-						case CharacteristicTypes.MAP:
-							if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+						case CharacteristicTypes.Map:
+							if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								object[] xAxis = (object[])GetCharacteristicValues(buffer, characteristicKeyValue.Value, true, ValueRequestType.XAxis);
 								characteristicKeyValue.Value.XAxisDescription.Value = xAxis;
 							}
-							if (characteristicKeyValue.Value.YAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+							if (characteristicKeyValue.Value.YAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								object[] yAxis = (object[])GetCharacteristicValues(buffer, characteristicKeyValue.Value, true, ValueRequestType.YAxis);
 								characteristicKeyValue.Value.YAxisDescription.Value = yAxis;
@@ -247,8 +248,8 @@ namespace NORREFEN.A2L.Data.Parser
 				}
 				switch (characteristicKeyValue.Value.CharacteristicType)
 				{
-					case CharacteristicTypes.CURVE:
-						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+					case CharacteristicTypes.Curve:
+						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
 								ValueRequestType.XAxis, (object[])characteristicKeyValue.Value.XAxisDescription.Value))
@@ -258,8 +259,8 @@ namespace NORREFEN.A2L.Data.Parser
 						}
 						break;
 
-					case CharacteristicTypes.MAP:
-						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+					case CharacteristicTypes.Map:
+						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
 								ValueRequestType.XAxis, (object[])characteristicKeyValue.Value.XAxisDescription.Value))
@@ -267,7 +268,7 @@ namespace NORREFEN.A2L.Data.Parser
 								Trace.TraceError("Error occured while setting x axis values for characteristic '" + characteristicKeyValue.Value.Name + "'.");
 							}
 						}
-						if (characteristicKeyValue.Value.YAxisDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+						if (characteristicKeyValue.Value.YAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
 								ValueRequestType.YAxis, (object[])characteristicKeyValue.Value.YAxisDescription.Value))
@@ -277,9 +278,9 @@ namespace NORREFEN.A2L.Data.Parser
 						}
 						break;
 
-					case CharacteristicTypes.VALUE:
+					case CharacteristicTypes.Value:
 					case CharacteristicTypes.ASCII:
-					case CharacteristicTypes.VAL_BLK:
+					case CharacteristicTypes.ValueBlock:
 						break;
 
 					default:
@@ -427,7 +428,7 @@ namespace NORREFEN.A2L.Data.Parser
 							if (getPhysical)
 							{
 								// check if conversion has axis converion and use verbal if so
-								if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+								if (conversion.ConversionType == ConversionTypes.TableVerbal)
 								{
 									axisValuesVerbal[idx] = conversion.ToVerbal(axisValues[idx]);
 								}
@@ -451,7 +452,7 @@ namespace NORREFEN.A2L.Data.Parser
 			}
 			// If the bytes cannot be fetched, arrays of the default value are returned (zeros or
 			// nulls), not null, so the caller cannot tell this apart from a successful read.
-			if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+			if (conversion.ConversionType == ConversionTypes.TableVerbal)
 			{
 				return axisValuesVerbal;
 			}
@@ -504,7 +505,7 @@ namespace NORREFEN.A2L.Data.Parser
 			bool isBoolean = false;
 			// isBoolean is set for floating-point storage and is passed on to ToRaw to choose how
 			// it converts.
-			if (axisLayout.DataType == DataTypes.FLOAT32_IEEE || axisLayout.DataType == DataTypes.FLOAT64_IEEE)
+			if (axisLayout.DataType == DataTypes.Float32 || axisLayout.DataType == DataTypes.Float64)
 			{
 				isBoolean = true;
 			}
@@ -513,7 +514,7 @@ namespace NORREFEN.A2L.Data.Parser
 				if (isPhysical)
 				{
 					// check if conversion has axis converion and use verbal if so
-					if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+					if (conversion.ConversionType == ConversionTypes.TableVerbal)
 					{
 						physValues[i] = conversion.ToRaw((string)((object[])axisPoints.Value)[i]);
 					}
@@ -577,8 +578,8 @@ namespace NORREFEN.A2L.Data.Parser
 			characteristic.GetHardLimits(true, ref max, ref min);
 			switch (characteristic.CharacteristicType)
 			{
-				case CharacteristicTypes.VALUE:
-					if (conversion.ConversionType == ConversionTypes.TAB_VERB && getPhysical)
+				case CharacteristicTypes.Value:
+					if (conversion.ConversionType == ConversionTypes.TableVerbal && getPhysical)
 					{
 						double temp;
 						string tempVerbal;
@@ -599,7 +600,7 @@ namespace NORREFEN.A2L.Data.Parser
 						return temp;
 					}
 				case CharacteristicTypes.ASCII:
-				case CharacteristicTypes.VAL_BLK:
+				case CharacteristicTypes.ValueBlock:
 					// Number sets how many elements are read. For ASCII the codes are converted
 					// and joined into one string.
 					int count = characteristic.Number;
@@ -613,7 +614,7 @@ namespace NORREFEN.A2L.Data.Parser
 					if (getPhysical)
 					{
 						// check if conversion has axis converion and use verbal if so
-						if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+						if (conversion.ConversionType == ConversionTypes.TableVerbal)
 						{
 							string[] temp2verb = new string[count];
 							for (int i = 0; i < count; i++)
@@ -642,8 +643,8 @@ namespace NORREFEN.A2L.Data.Parser
 						}
 					}
 					return temp2;
-				case CharacteristicTypes.CURVE:
-				case CharacteristicTypes.MAP:
+				case CharacteristicTypes.Curve:
+				case CharacteristicTypes.Map:
 					onestepbytes = 0;
 					int iOffset = 0;
 					AxisDescription xDescription = characteristic.XAxisDescription;
@@ -682,7 +683,7 @@ namespace NORREFEN.A2L.Data.Parser
 					// position.
 					for (int i = 1; i < 6; i++)
 					{
-						if (xDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+						if (xDescription.Attribute == AxisDescriptionTypes.StandardAxis
 							&& xAxisCountLayout != null
 							&& xAxisCountLayout.Position == i)
 						{
@@ -704,7 +705,7 @@ namespace NORREFEN.A2L.Data.Parser
 							iOffset += onestepbytes;
 						}
 						else if (yDescription != null
-							&& yDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+							&& yDescription.Attribute == AxisDescriptionTypes.StandardAxis
 							 && yAxisCountLayout != null
 							&& yAxisCountLayout.Position == i)
 						{
@@ -725,7 +726,7 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 							iOffset += onestepbytes;
 						}
-						else if (xDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+						else if (xDescription.Attribute == AxisDescriptionTypes.StandardAxis
 							&& xAxisLayout.Position == i)
 						{
 							onestepbytes = A2LObject.GetDataTypeSizeInBytes(xAxisLayout.DataType);
@@ -741,7 +742,7 @@ namespace NORREFEN.A2L.Data.Parser
 									if (getPhysical)
 									{
 										// check if conversion has axis converion and use verbal if so
-										if (conversionX.ConversionType == ConversionTypes.TAB_VERB)
+										if (conversionX.ConversionType == ConversionTypes.TableVerbal)
 										{
 											xAxis[idx] = conversionX.ToVerbal((double)xAxis[idx]);
 										}
@@ -764,7 +765,7 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 						}
 						else if (yDescription != null
-							&& yDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+							&& yDescription.Attribute == AxisDescriptionTypes.StandardAxis
 							 && yAxisLayout.Position == i)
 						{
 							onestepbytes = A2LObject.GetDataTypeSizeInBytes(yAxisLayout.DataType);
@@ -777,7 +778,7 @@ namespace NORREFEN.A2L.Data.Parser
 									yAxis[idx] = GetSingleRawValue(rawValue, iOffset, yAxisLayout.DataType, characteristic.ByteOrder);
 									if (getPhysical)
 									{
-										if (conversionY.ConversionType == ConversionTypes.TAB_VERB)
+										if (conversionY.ConversionType == ConversionTypes.TableVerbal)
 										{
 											yAxis[idx] = conversionY.ToVerbal((double)yAxis[idx]);
 										}
@@ -819,7 +820,7 @@ namespace NORREFEN.A2L.Data.Parser
 								// In COLUMN_DIR the x index moves slowest: for 3 x 2 points the
 								// storage order is [0,0],[0,1],[1,0],[1,1],[2,0],[2,1]. The loop
 								// variable names are swapped and do not describe this.
-								case IndexModes.COLUMN_DIR:
+								case IndexModes.ColumnDirection:
 									for (int idxY = 0; idxY < countX; idxY++)
 									{
 										for (int idxX = 0; idxX < countY; idxX++)
@@ -830,7 +831,7 @@ namespace NORREFEN.A2L.Data.Parser
 												if (getPhysical)
 												{
 													// check if conversion has axis converion and use verbal if so
-													if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+													if (conversion.ConversionType == ConversionTypes.TableVerbal)
 													{
 														funcValuesVerb[idxY, idxX, 0] = conversion.ToVerbal((double)temp);
 													}
@@ -853,7 +854,7 @@ namespace NORREFEN.A2L.Data.Parser
 								// In ROW_DIR, and for any other mode, the x index moves fastest:
 								// for 3 x 2 points the storage order is [0,0],[1,0],[2,0],[0,1]
 								// and so on.
-								case IndexModes.ROW_DIR:
+								case IndexModes.RowDirection:
 								default:
 									for (int idxY = 0; idxY < countY; idxY++)
 									{
@@ -865,7 +866,7 @@ namespace NORREFEN.A2L.Data.Parser
 												if (getPhysical)
 												{
 													// check if conversion has axis converion and use verbal if so
-													if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+													if (conversion.ConversionType == ConversionTypes.TableVerbal)
 													{
 														funcValuesVerb[idxX, idxY, 0] = conversion.ToVerbal((double)temp);
 													}
@@ -889,7 +890,7 @@ namespace NORREFEN.A2L.Data.Parser
 							if (req == ValueRequestType.FncValues)
 							{
 								// check if conversion has axis converion and use verbal if so
-								if (conversion.ConversionType == ConversionTypes.TAB_VERB && getPhysical)
+								if (conversion.ConversionType == ConversionTypes.TableVerbal && getPhysical)
 								{
 									return funcValuesVerb;
 								}
@@ -906,9 +907,9 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						switch (xDescription.Attribute)
 						{
-							case AxisDescriptionTypes.FIX_AXIS:
+							case AxisDescriptionTypes.FixedAxis:
 								return (object[])characteristic.XAxisDescription.Value;
-							case AxisDescriptionTypes.COM_AXIS:
+							case AxisDescriptionTypes.GroupAxis:
 								// A shared axis lives in its own AxisPoints object and has to be
 								// read there.
 								throw new ArgumentException("Wrong call! X axis is group axis. Use GetAxisValues(...) instead.");
@@ -920,9 +921,9 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						switch (yDescription.Attribute)
 						{
-							case AxisDescriptionTypes.FIX_AXIS:
+							case AxisDescriptionTypes.FixedAxis:
 								return (object[])characteristic.YAxisDescription.Value;
-							case AxisDescriptionTypes.COM_AXIS:
+							case AxisDescriptionTypes.GroupAxis:
 								throw new ArgumentException("Wrong call! Y axis is group axis. Use GetAxisValues(...) instead.");
 							default:
 								break;
@@ -970,9 +971,9 @@ namespace NORREFEN.A2L.Data.Parser
 				CompuMethod conversion = characteristic.GetConversion();
 				switch (characteristic.CharacteristicType)
 				{
-					case CharacteristicTypes.VALUE:
+					case CharacteristicTypes.Value:
 						// check if conversion has axis converion and use verbal if so
-						if (conversion.ConversionType == ConversionTypes.TAB_VERB && isPhysical)
+						if (conversion.ConversionType == ConversionTypes.TableVerbal && isPhysical)
 						{
 							byte[] btemp;
 							double dtemp;
@@ -990,7 +991,7 @@ namespace NORREFEN.A2L.Data.Parser
 							{
 								DataTypes DataType = deposit.FunctionValues.DataType;
 								bool isBoolean = false;
-								if (DataType == DataTypes.FLOAT32_IEEE || DataType == DataTypes.FLOAT64_IEEE)
+								if (DataType == DataTypes.Float32 || DataType == DataTypes.Float64)
 								{
 									isBoolean = true;
 								}
@@ -1007,7 +1008,7 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 						}
 					case CharacteristicTypes.ASCII:
-					case CharacteristicTypes.VAL_BLK:
+					case CharacteristicTypes.ValueBlock:
 						{
 							if (value is string)
 							{
@@ -1022,12 +1023,12 @@ namespace NORREFEN.A2L.Data.Parser
 							onestepbytes = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 							offset = 0;
 							bool isBoolean = false;
-							if (deposit.FunctionValues.DataType == DataTypes.FLOAT32_IEEE || deposit.FunctionValues.DataType == DataTypes.FLOAT64_IEEE)
+							if (deposit.FunctionValues.DataType == DataTypes.Float32 || deposit.FunctionValues.DataType == DataTypes.Float64)
 							{
 								isBoolean = true;
 							}
 							if (isPhysical == false
-									|| conversion.ConversionType != ConversionTypes.TAB_VERB)
+									|| conversion.ConversionType != ConversionTypes.TableVerbal)
 							{
 								var values = value as double[];
 								for (int i = 0; i < values.Length; i++)
@@ -1060,8 +1061,8 @@ namespace NORREFEN.A2L.Data.Parser
 							dataFile.setDataBytes(searchAddress, fileBuffer);
 							return true;
 						}
-					case CharacteristicTypes.CURVE:
-					case CharacteristicTypes.MAP:
+					case CharacteristicTypes.Curve:
+					case CharacteristicTypes.Map:
 						offset = 0;
 						onestepbytes = 0;
 						AxisDescription xDescription = characteristic.XAxisDescription;
@@ -1084,7 +1085,7 @@ namespace NORREFEN.A2L.Data.Parser
 						{
 							if (xAxisCountLayout != null
 								&& xAxisCountLayout.Position == i
-								&& xDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+								&& xDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								// The count is written at the offset before it is aligned up,
 								// while the read path aligns first, so the two agree only when no
@@ -1104,7 +1105,7 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 							else if (yAxisCountLayout != null
 								&& yAxisCountLayout.Position == i
-								&& yDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+								&& yDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(yAxisCountLayout.DataType);
 								if (req == ValueRequestType.YAxis)
@@ -1117,12 +1118,12 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 							else if (xAxisLayout != null
 								&& xAxisLayout.Position == i
-								&& xDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+								&& xDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(xAxisLayout.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								bool isBoolean = false;
-								if (xAxisLayout.DataType == DataTypes.FLOAT32_IEEE || xAxisLayout.DataType == DataTypes.FLOAT64_IEEE)
+								if (xAxisLayout.DataType == DataTypes.Float32 || xAxisLayout.DataType == DataTypes.Float64)
 								{
 									isBoolean = true;
 								}
@@ -1134,7 +1135,7 @@ namespace NORREFEN.A2L.Data.Parser
 									{
 										// Increasing axes are cut at MaximumAxisPoints so they
 										// cannot write into the next field.
-										if (xAxisLayout.IndexOrder == IndexOrders.INCREASING && xDescription.MaximumAxisPoints == i2)
+										if (xAxisLayout.IndexOrder == IndexOrders.IndexIncrease && xDescription.MaximumAxisPoints == i2)
 										{
 											break;
 										}
@@ -1142,7 +1143,7 @@ namespace NORREFEN.A2L.Data.Parser
 										if (isPhysical)
 										{
 											// check if conversion has axis converion and use verbal if so
-											if (conversionX.ConversionType == ConversionTypes.TAB_VERB)
+											if (conversionX.ConversionType == ConversionTypes.TableVerbal)
 											{
 												temp = conversionX.ToRaw((string)values[i2]);
 											}
@@ -1168,7 +1169,7 @@ namespace NORREFEN.A2L.Data.Parser
 									// Skipping an axis that is not being written uses its stored
 									// count, unless there is no count field or the order is not
 									// increasing; then the maximum is used.
-									if (xAxisCountLayout == null || xAxisCountLayout.Position == 0 || xAxisLayout.IndexOrder != IndexOrders.INCREASING)
+									if (xAxisCountLayout == null || xAxisCountLayout.Position == 0 || xAxisLayout.IndexOrder != IndexOrders.IndexIncrease)
 									{
 										countX = (short)xDescription.MaximumAxisPoints;
 									}
@@ -1184,12 +1185,12 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 							else if (yAxisLayout != null
 									 && yAxisLayout.Position == i
-									 && yDescription.Attribute == AxisDescriptionTypes.STD_AXIS)
+									 && yDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(yAxisLayout.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								bool isBoolean = false;
-								if (yAxisLayout.DataType == DataTypes.FLOAT32_IEEE || yAxisLayout.DataType == DataTypes.FLOAT64_IEEE)
+								if (yAxisLayout.DataType == DataTypes.Float32 || yAxisLayout.DataType == DataTypes.Float64)
 								{
 									isBoolean = true;
 								}
@@ -1198,7 +1199,7 @@ namespace NORREFEN.A2L.Data.Parser
 									object[] values = value as object[];
 									for (int i2 = 0; i2 < values.Length; i2++)
 									{
-										if (yAxisLayout.IndexOrder == IndexOrders.INCREASING && yDescription.MaximumAxisPoints == i2)
+										if (yAxisLayout.IndexOrder == IndexOrders.IndexIncrease && yDescription.MaximumAxisPoints == i2)
 										{
 											break;
 										}
@@ -1206,7 +1207,7 @@ namespace NORREFEN.A2L.Data.Parser
 										double temp;
 										if (isPhysical)
 										{
-											if (conversionY.ConversionType == ConversionTypes.TAB_VERB)
+											if (conversionY.ConversionType == ConversionTypes.TableVerbal)
 											{
 												temp = conversionY.ToRaw((string)values[i2]);
 											}
@@ -1229,7 +1230,7 @@ namespace NORREFEN.A2L.Data.Parser
 								else
 								{
 									short countY = 0;
-									if (yAxisCountLayout == null || yAxisCountLayout.Position == 0 || yAxisLayout.IndexOrder != IndexOrders.INCREASING)
+									if (yAxisCountLayout == null || yAxisCountLayout.Position == 0 || yAxisLayout.IndexOrder != IndexOrders.IndexIncrease)
 									{
 										countY = (short)yDescription.MaximumAxisPoints;
 									}
@@ -1245,7 +1246,7 @@ namespace NORREFEN.A2L.Data.Parser
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								bool isBoolean = false;
-								if (deposit.FunctionValues.DataType == DataTypes.FLOAT32_IEEE || deposit.FunctionValues.DataType == DataTypes.FLOAT64_IEEE)
+								if (deposit.FunctionValues.DataType == DataTypes.Float32 || deposit.FunctionValues.DataType == DataTypes.Float64)
 								{
 									isBoolean = true;
 								}
@@ -1278,7 +1279,7 @@ namespace NORREFEN.A2L.Data.Parser
 										{
 											// The loop order must match the read path: x moves
 											// slowest in COLUMN_DIR and fastest in ROW_DIR.
-											case IndexModes.COLUMN_DIR:
+											case IndexModes.ColumnDirection:
 												for (int x = 0; x < countX; x++)
 												{
 													for (int y = 0; y < countY; y++)
@@ -1287,7 +1288,7 @@ namespace NORREFEN.A2L.Data.Parser
 														if (isPhysical)
 														{
 															// check if conversion has axis converion and use verbal if so
-															if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+															if (conversion.ConversionType == ConversionTypes.TableVerbal)
 															{
 																// For TAB_VERB the string array is used; a double
 																// array here would leave fncValuesString null.
@@ -1308,7 +1309,7 @@ namespace NORREFEN.A2L.Data.Parser
 													}
 												}
 												break;
-											case IndexModes.ROW_DIR:
+											case IndexModes.RowDirection:
 											default:
 												for (int x = 0; x < countY; x++)
 												{
@@ -1318,7 +1319,7 @@ namespace NORREFEN.A2L.Data.Parser
 														if (isPhysical)
 														{
 															// check if conversion has axis converion and use verbal if so
-															if (conversion.ConversionType == ConversionTypes.TAB_VERB)
+															if (conversion.ConversionType == ConversionTypes.TableVerbal)
 															{
 																temp = conversion.ToRaw(fncValuesString[y, x, 0] as string);
 															}
@@ -1414,15 +1415,15 @@ namespace NORREFEN.A2L.Data.Parser
 			int size = 0;
 			switch (characteristic.CharacteristicType)
 			{
-				case CharacteristicTypes.VALUE:
+				case CharacteristicTypes.Value:
 					size = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 					break;
 				case CharacteristicTypes.ASCII:
-				case CharacteristicTypes.VAL_BLK:
+				case CharacteristicTypes.ValueBlock:
 					size = characteristic.Number * A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 					break;
-				case CharacteristicTypes.CURVE:
-				case CharacteristicTypes.MAP:
+				case CharacteristicTypes.Curve:
+				case CharacteristicTypes.Map:
 					int sizeBytes = 0;
 					AxisDescription xDescription = characteristic.XAxisDescription;
 					AxisDescription yDescription = characteristic.YAxisDescription;
@@ -1432,7 +1433,7 @@ namespace NORREFEN.A2L.Data.Parser
 					NumberOfAxisPointsLayout yAxisCountLayout = deposit.NumberOfAxisPointsY;
 					for (int i = 1; i <= 5; i++)
 					{
-						if (xDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+						if (xDescription.Attribute == AxisDescriptionTypes.StandardAxis
 							&& xAxisCountLayout != null
 							&& xAxisCountLayout.Position == i)
 						{
@@ -1441,7 +1442,7 @@ namespace NORREFEN.A2L.Data.Parser
 							size += sizeBytes;
 						}
 						else if (yDescription != null
-								 && yDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+								 && yDescription.Attribute == AxisDescriptionTypes.StandardAxis
 								 && yAxisCountLayout != null
 								 && yAxisCountLayout.Position == i)
 						{
@@ -1449,7 +1450,7 @@ namespace NORREFEN.A2L.Data.Parser
 							size = Conversion.AlignUp(size, characteristic.Address, sizeBytes);
 							size += sizeBytes;
 						}
-						else if (xDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+						else if (xDescription.Attribute == AxisDescriptionTypes.StandardAxis
 								 && xAxisLayout.Position == i)
 						{
 							sizeBytes = A2LObject.GetDataTypeSizeInBytes(xAxisLayout.DataType);
@@ -1457,7 +1458,7 @@ namespace NORREFEN.A2L.Data.Parser
 							size += sizeBytes * xDescription.MaximumAxisPoints;
 						}
 						else if (yDescription != null
-								 && yDescription.Attribute == AxisDescriptionTypes.STD_AXIS
+								 && yDescription.Attribute == AxisDescriptionTypes.StandardAxis
 								 && yAxisLayout.Position == i)
 						{
 							sizeBytes = A2LObject.GetDataTypeSizeInBytes(yAxisLayout.DataType);
@@ -1496,34 +1497,34 @@ namespace NORREFEN.A2L.Data.Parser
 			}
 			switch (dataType)
 			{
-				case DataTypes.UBYTE:
+				case DataTypes.UByte:
 					return buffer[offset];
-				case DataTypes.SBYTE:
+				case DataTypes.SByte:
 					return ((sbyte)buffer[offset]);
-				case DataTypes.UWORD:
+				case DataTypes.UWord:
 					// MSB_LAST is read with BitConverter directly, so this assumes a little-endian
-					// host; any other byte order goes through ChangeEndianess before the result is
+					// host; any other byte order goes through InvertEndianness before the result is
 					// widened to double.
-					return byteOrder == ByteOrders.MSB_LAST ? BitConverter.ToUInt16(buffer, offset) : ((UInt16)BitConverter.ToUInt16(buffer, offset).ChangeEndianess());
-				case DataTypes.SWORD:
+					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt16(buffer, offset) : ((UInt16)BitConverter.ToUInt16(buffer, offset).InvertEndianness());
+				case DataTypes.SWord:
 					// The word is read unsigned and then cast to short, so 0xFFFF comes back as -1
 					// rather than 65535.
-					return byteOrder == ByteOrders.MSB_LAST ? (short)BitConverter.ToUInt16(buffer, offset) : ((short)BitConverter.ToUInt16(buffer, offset).ChangeEndianess());
-				case DataTypes.ULONG:
-					return byteOrder == ByteOrders.MSB_LAST ? BitConverter.ToUInt32(buffer, offset) : ((UInt32)BitConverter.ToUInt32(buffer, offset).ChangeEndianess());
-				case DataTypes.SLONG:
+					return byteOrder == ByteOrders.LittleEndian ? (short)BitConverter.ToUInt16(buffer, offset) : ((short)BitConverter.ToUInt16(buffer, offset).InvertEndianness());
+				case DataTypes.ULong:
+					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt32(buffer, offset) : ((UInt32)BitConverter.ToUInt32(buffer, offset).InvertEndianness());
+				case DataTypes.SLong:
 					// The cast to int reinterprets the 32-bit pattern as signed, so 0xFFFFFFFF
 					// reads as -1.
-					return byteOrder == ByteOrders.MSB_LAST ? (int)BitConverter.ToUInt32(buffer, offset) : ((int)BitConverter.ToUInt32(buffer, offset).ChangeEndianess());
-				case DataTypes.FLOAT32_IEEE:
+					return byteOrder == ByteOrders.LittleEndian ? (int)BitConverter.ToUInt32(buffer, offset) : ((int)BitConverter.ToUInt32(buffer, offset).InvertEndianness());
+				case DataTypes.Float32:
 					uint tempFloat;
 					// Floats are read as integer bits first so the byte swap can happen before the
 					// bits are reinterpreted as IEEE values.
-					tempFloat = byteOrder == ByteOrders.MSB_LAST ? BitConverter.ToUInt32(buffer, offset) : BitConverter.ToUInt32(buffer, offset).ChangeEndianess();
+					tempFloat = byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt32(buffer, offset) : BitConverter.ToUInt32(buffer, offset).InvertEndianness();
 					return BitConverter.ToSingle((BitConverter.GetBytes(tempFloat)), 0);
-				case DataTypes.FLOAT64_IEEE:
+				case DataTypes.Float64:
 					ulong tempDouble;
-					tempDouble = byteOrder == ByteOrders.MSB_LAST ? BitConverter.ToUInt64(buffer, offset) : BitConverter.ToUInt64(buffer, offset).ChangeEndianess();
+					tempDouble = byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt64(buffer, offset) : BitConverter.ToUInt64(buffer, offset).InvertEndianness();
 					return BitConverter.ToDouble((BitConverter.GetBytes(tempDouble)), 0);
 				default:
 					throw new NotImplementedException("DataType '" + dataType.ToString() + "' not implemented");
@@ -1539,7 +1540,7 @@ namespace NORREFEN.A2L.Data.Parser
 			byte[] buffer = null;
 			switch (dataType)
 			{
-				case DataTypes.UBYTE:
+				case DataTypes.UByte:
 					if (rawValue > Byte.MaxValue)
 					{
 						rawValue = Byte.MaxValue;
@@ -1551,7 +1552,7 @@ namespace NORREFEN.A2L.Data.Parser
 					buffer = new byte[1];
 					buffer[0] = (byte)rawValue;
 					break;
-				case DataTypes.SBYTE:
+				case DataTypes.SByte:
 					if (rawValue > SByte.MaxValue)
 					{
 						rawValue = SByte.MaxValue;
@@ -1565,7 +1566,7 @@ namespace NORREFEN.A2L.Data.Parser
 					// two's-complement pattern, e.g. -1 is written as 0xFF.
 					buffer[0] = (byte)((sbyte)rawValue);
 					break;
-				case DataTypes.UWORD:
+				case DataTypes.UWord:
 					if (rawValue > UInt16.MaxValue)
 					{
 						rawValue = UInt16.MaxValue;
@@ -1574,16 +1575,16 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						rawValue = UInt16.MinValue;
 					}
-					if (byteOrder == ByteOrders.MSB_LAST)
+					if (byteOrder == ByteOrders.LittleEndian)
 					{
 						buffer = BitConverter.GetBytes((UInt16)rawValue);
 					}
 					else
 					{
-						buffer = BitConverter.GetBytes(((UInt16)rawValue).ChangeEndianess());
+						buffer = BitConverter.GetBytes(((UInt16)rawValue).InvertEndianness());
 					}
 					break;
-				case DataTypes.SWORD:
+				case DataTypes.SWord:
 					if (rawValue > Int16.MaxValue)
 					{
 						rawValue = Int16.MaxValue;
@@ -1592,7 +1593,7 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						rawValue = Int16.MinValue;
 					}
-					if (byteOrder == ByteOrders.MSB_LAST)
+					if (byteOrder == ByteOrders.LittleEndian)
 					{
 						buffer = BitConverter.GetBytes((Int16)rawValue);
 					}
@@ -1600,10 +1601,10 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						// The signed value is reinterpreted as ushort before swapping, so the swap
 						// works on the bit pattern and not on the sign.
-						buffer = BitConverter.GetBytes(((UInt16)((Int16)rawValue)).ChangeEndianess());
+						buffer = BitConverter.GetBytes(((UInt16)((Int16)rawValue)).InvertEndianness());
 					}
 					break;
-				case DataTypes.ULONG:
+				case DataTypes.ULong:
 					if (rawValue > UInt32.MaxValue)
 					{
 						rawValue = UInt32.MaxValue;
@@ -1612,16 +1613,16 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						rawValue = UInt32.MinValue;
 					}
-					if (byteOrder == ByteOrders.MSB_LAST)
+					if (byteOrder == ByteOrders.LittleEndian)
 					{
 						buffer = BitConverter.GetBytes((UInt32)rawValue);
 					}
 					else
 					{
-						buffer = BitConverter.GetBytes(((UInt32)rawValue).ChangeEndianess());
+						buffer = BitConverter.GetBytes(((UInt32)rawValue).InvertEndianness());
 					}
 					break;
-				case DataTypes.SLONG:
+				case DataTypes.SLong:
 					if (rawValue > Int32.MaxValue)
 					{
 						rawValue = Int32.MaxValue;
@@ -1630,17 +1631,17 @@ namespace NORREFEN.A2L.Data.Parser
 					{
 						rawValue = Int32.MinValue;
 					}
-					if (byteOrder == ByteOrders.MSB_LAST)
+					if (byteOrder == ByteOrders.LittleEndian)
 					{
 						buffer = BitConverter.GetBytes((Int32)rawValue);
 					}
 					else
 					{
 						// The same bit-pattern reinterpretation as for SWORD, applied to 32 bits.
-						buffer = BitConverter.GetBytes(((UInt32)((Int32)rawValue)).ChangeEndianess());
+						buffer = BitConverter.GetBytes(((UInt32)((Int32)rawValue)).InvertEndianness());
 					}
 					break;
-				case DataTypes.FLOAT32_IEEE:
+				case DataTypes.Float32:
 					if (rawValue > Single.MaxValue)
 					{
 						rawValue = Single.MaxValue;
@@ -1653,13 +1654,13 @@ namespace NORREFEN.A2L.Data.Parser
 					// The float's bits are taken as a uint so that the byte swap acts on the IEEE
 					// pattern, the mirror of the read path.
 					UInt32 t = BitConverter.ToUInt32((BitConverter.GetBytes(((Single)s))), 0);
-					if (byteOrder == ByteOrders.MSB_LAST)
+					if (byteOrder == ByteOrders.LittleEndian)
 					{
 						buffer = BitConverter.GetBytes(t);
 					}
 					else
 					{
-						buffer = BitConverter.GetBytes(t.ChangeEndianess());
+						buffer = BitConverter.GetBytes(t.InvertEndianness());
 					}
 					break;
 				// FLOAT64_IEEE values can be read but not written; writing one ends up here and
