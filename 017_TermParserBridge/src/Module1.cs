@@ -117,6 +117,8 @@ namespace TermParserBridge
     internal unsafe char* NextVariable()
     {
       FreeName();
+      if (Variables.Count == 0)
+        return null;
       mName = Marshal.StringToHGlobalUni(Variables[mNextVar++ % Variables.Count]);
       return (char*)mName.ToPointer();
     }
