@@ -1,5 +1,6 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
+using RaceCon.GuiLayer.Ribbon;
 using System;
 using System.Collections.Generic;
 using System.Text;
