@@ -264,7 +264,7 @@ namespace Common.CustomParser
             this.Controls.Add(this.lblDataMapping);
             this.Controls.Add(this.grpDataInterpretation);
             this.Controls.Add(this.grpColumnSeperator);
-            this.FocusedButton = GardeVik.DialogForm.ButtonsType.OK;
+            this.FocusedButton = GardeVik.DialogForm.ButtonsType.Ok;
             this.HeaderText = "Text import Wizard";
             this.MinimumSize = new System.Drawing.Size(640, 480);
             this.Name = "FrmCustomDataParserBase";

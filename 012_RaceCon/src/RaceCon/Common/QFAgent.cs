@@ -204,7 +204,7 @@ namespace RaceCon.Common
       {
         // The flag passed to GetGuiResources selects the counter: 0 and 2 are GDI current and
         // peak, 1 and 4 are user current and peak.
-        uint gdi = Interop.GetGuiResources(handle, 0),
+        uint gdi = Interop.GetGuiResources(handle, 0u),
           gdiPeak = Interop.GetGuiResources(handle, 2),
           user = Interop.GetGuiResources(handle, 1),
           userPeak = Interop.GetGuiResources(handle, 4);
