@@ -228,8 +228,8 @@ namespace RaceCon.GuiLayer
                 {
                     btnCMDataWP.Down = false;
                     btnCMDataRP.Down = true;
-                    TaskDialog.MessageBox(res.ForceError(), String.Empty, TaskDialog.TaskDialogButtons.ButtonOk,
-                        TaskDialog.SysIcons.Information);
+                    TaskDialog.MessageBox(res.ForceError(), String.Empty, TaskDialogButtons.ButtonOk,
+                        SysIcons.Information);
                 }
             }
             else if (e.Item == btnCMDataCreateDataset)
