@@ -1,4 +1,4 @@
-using ObmeTor.Common;
+using RaceCon.Common;
 using System;
 using System.Windows.Forms;
 
