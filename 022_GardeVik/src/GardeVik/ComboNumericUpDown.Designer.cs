@@ -73,7 +73,7 @@ namespace GardeVik
 			// _editButton
 			// 
 			_editButton.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
-			_editButton.BackgroundImage = GardeVik.App.Properties.Resources.PencilAngled;
+			_editButton.BackgroundImage = App.Properties.Resources.PencilAngled;
 			_editButton.BackgroundImageLayout = ImageLayout.Center;
 			_editButton.FlatAppearance.BorderColor = Color.DimGray;
 			_editButton.FlatStyle = FlatStyle.Flat; 
@@ -178,7 +178,7 @@ namespace GardeVik
 					return;
 				}
 				// Checks if value is contained in the combo box
-				int index = _itemList.FindIndex(item => item.Equals(value));
+				int index = _itemList.ToList().FindIndex(item => item.Equals(value));
 				if (index >= 0) {
 					_comboBox.SelectedIndex = index + (_isAddAvailable ? 2 : 1);
 					return;

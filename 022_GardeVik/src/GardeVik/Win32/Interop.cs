@@ -88,7 +88,9 @@ namespace GardeVik.Win32
     public static class Interop
     {
         public const int WM_SETREDRAW = 0x000B;
-        private const int WM_VSCROLL = 0x0115;
+        public const int WM_VSCROLL = 0x0115;
+        public const int SB_LINEUP = 0;
+        public const int SB_LINEDOWN = 1;
         private const int USER_OBJECTS_LIMIT = 10000;
 
         public static readonly bool IsWindows = Environment.OSVersion.Platform == PlatformID.Win32NT;
@@ -216,7 +218,7 @@ namespace GardeVik.Win32
             switch (msg)
             {
                 case WM_VSCROLL:
-                    int step = wParam == 1 ? 1 : wParam == 0 ? -1 : 0;
+                    int step = wParam == SB_LINEDOWN ? 1 : wParam == SB_LINEUP ? -1 : 0;
                     if (control is ListBox listBox && listBox.Items.Count > 0)
                         listBox.TopIndex = Math.Max(0, Math.Min(listBox.Items.Count - 1, listBox.TopIndex + step));
                     else if (control is DataGridView grid && grid.Rows.Count > 0 && grid.FirstDisplayedScrollingRowIndex >= 0)
