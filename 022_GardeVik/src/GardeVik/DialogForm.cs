@@ -1157,6 +1157,15 @@ namespace GardeVik
 			YesNoCancel   = YesNo | Cancel,
 			Wizard = Back | Next | Finish | Cancel,
 			WizardHelp = Wizard | Help,
+			// Other names the dialogs use for the same buttons.
+			OK = Ok, OkButton = Ok, okButton = Ok,
+			CANCEL = Cancel, CancelButton = Cancel, cancelButton = Cancel, ButtonCancel = Cancel,
+			CloseButton = Close,
+			Previous = Back, ButtonBack = Back,
+			ButtonNext = Next,
+			ButtonFinish = Finish,
+			applyButton = Apply,
+			HelpButton = Help, ButtonHelp = Help,
 		}
 		#endregion Enumerations
 	}
