@@ -147,7 +147,7 @@ namespace RaceCon.Tests.Descriptions
         {
             var awm = new AWMConfig.AWM { awm_type = 3, name = "Math", config = new AWMConfig.AWM.Config { unit = "bar" } };
             awm.config.SetToDefault("kPa", ConfigBase.DataType.Float);
-            awm.input.Add(new ConfigBase.Input("IN", 0x1234u, 0xFFul, ConfigBase.DataType.U16, new[] { 0.0, 2.0 }, 0));
+            awm.input.Add(new ConfigBase.Input("IN", 0x1234u, 0xFFul, RaceCon.A2L.DataTypes.WORD, new[] { 0.0, 2.0 }, 0));
             awm.input.Add(new ConfigBase.Input("IN", "MS6", "nmot", 1));
             awm.upn = new List<AWMConfig.AWM.MathUPN> { new AWMConfig.AWM.MathUPN("UPN", new[] { 1, 2.7, 255 }) };
             var config = new AWMConfig { AWMs = { awm } };
@@ -162,6 +162,7 @@ namespace RaceCon.Tests.Descriptions
             Assert.Equal(new[] { "address", "name" }, inputs.Select(x => (string)x.Attribute("adrType")));
             Assert.Equal("0x1234", (string)inputs[0].Attribute("adr"));
             Assert.Equal("0xFF", (string)inputs[0].Attribute("mask"));
+            Assert.Equal("WORD", (string)inputs[0].Attribute("type"));
             Assert.Equal("MS6", (string)inputs[1].Attribute("device"));
             Assert.Null(inputs[1].Attribute("pid"));
             Assert.Equal("0102FF", (string)xml.Element("upn").Attribute("upn"));

@@ -161,13 +161,13 @@ namespace RaceCon.Common.DLPToXML
                 idx = _idx;
             }
 
-            public Input(string _parName, uint _address, ulong _mask, Enum _type, double[] _coeffs, int _idx)
+            public Input(string _parName, uint _address, ulong _mask, RaceCon.A2L.DataTypes _type, double[] _coeffs, int _idx)
             {
                 parName = _parName;
                 adrType = AdrType.address;
                 adr = ToHexString(_address);
                 mask = ToHexString(_mask);
-                type = _type?.ToString();
+                type = _type.ToString();
                 coeffs = _coeffs == null ? null : Array.ConvertAll(_coeffs, ToSingle);
                 idx = _idx;
             }
