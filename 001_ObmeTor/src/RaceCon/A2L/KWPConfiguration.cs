@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObmeTor.A2L.Properties;
+using RaceCon.A2L.Properties;
 using RaceCon.Model;
 
 namespace RaceCon.A2L {
