@@ -247,14 +247,14 @@ namespace RaceCon.A2L
 				// use cleared parser
 				using var parser = CreateParser(requiredIfTypes);
 				var doc = parser.ParseStream(stream);
-				var info = Readers.ReadStandardData(parser.Messages, ref doc, maskAddress, content);
+				var data = Readers.ReadStandardData(parser.Messages, ref doc, maskAddress, content);
 
-				if (info == null)
+				if (data == null)
 				{
 					throw new A2LException(String.Format(Properties.Resources.strFailedParse), parser.Messages);
 				}
 
-				return info;
+				return data;
 			}
 
 			/**
