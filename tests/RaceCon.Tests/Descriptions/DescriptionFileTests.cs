@@ -123,6 +123,20 @@ namespace RaceCon.Tests.Descriptions
         }
 
         [Fact]
+        public void FaultMemoryTextIsFoundByErrorTypeAndLocation()
+        {
+            var faults = FAULT_MEMORY_INFORMATION.deserialize(DataFile("FaultMemory.xml"));
+
+            Assert.Equal("sensor short", faults.getErrorText(3, 9));
+            Assert.Equal("sensor open", faults.getErrorText(3, 10));
+            Assert.Equal("sensor open", faults.getErrorText(3, 30));
+            // gaps, unknown types and the later duplicate of a type give no text
+            Assert.Equal(string.Empty, faults.getErrorText(3, 25));
+            Assert.Equal(string.Empty, faults.getErrorText(3, 50));
+            Assert.Equal(string.Empty, faults.getErrorText(4, 0));
+        }
+
+        [Fact]
         public void DlpConfigurationIsWrittenAsTheDeviceReadsIt()
         {
             var configuration = new Configuration
