@@ -1,8 +1,7 @@
 /* Stand-in for the entry points of the Windows kernel library (kernel32.dll) that the program calls,
-   for Mono on Linux: profile (INI) strings kept in the named file, short path names (the path
-   itself), and loading libraries at run time through dlopen. */
+   for Mono on Linux: profile (INI) strings kept in the named file and short path names (the path
+   itself). */
 #define _GNU_SOURCE
-#include <dlfcn.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -141,34 +140,4 @@ int32_t GetShortPathName(const uint16_t *path, uint16_t *shortPath, int32_t size
         return n + 1;
     memcpy(shortPath, path, (size_t)(n + 1) * sizeof(uint16_t));
     return n;
-}
-
-void *LoadLibraryA(const char *path)
-{
-    return dlopen(path, RTLD_NOW);
-}
-
-void *LoadLibrary(const char *path)
-{
-    return LoadLibraryA(path);
-}
-
-void *LoadLibraryW(const uint16_t *path)
-{
-    char narrow[LINE_MAX_CHARS];
-    int i = 0;
-    for (; path[i] && i < LINE_MAX_CHARS - 1; i++)
-        narrow[i] = path[i] < 0x80 ? (char)path[i] : '?';
-    narrow[i] = 0;
-    return dlopen(narrow, RTLD_NOW);
-}
-
-void *GetProcAddress(void *module, const char *name)
-{
-    return module ? dlsym(module, name) : NULL;
-}
-
-int32_t FreeLibrary(void *module)
-{
-    return module && dlclose(module) == 0;
 }
