@@ -127,7 +127,7 @@ namespace ConsoleFlashTool
                     FlashDevice device = new FlashDevice(typeof(DevicePSU));
                     string sakPath = null;
 
-                    if (!DevicePSU.GetFlashConfig(device, arguments.Path, SetInfoText, ref cfg, ref segments, ref msDesc, ref sakPath, null)){
+                    if (!DevicePSU.GetFlashConfig(device, arguments.Path, SetInfoText, out cfg, out segments, out msDesc, ref sakPath, null)){
                         // Same value as ErrorCode.PROCESS. GetFlashConfig reports its own reason
                         // through SetInfoText.
                         return 3;
@@ -135,6 +135,8 @@ namespace ConsoleFlashTool
 
                     XcpSakWrapper sakDll = string.IsNullOrEmpty(sakPath) ? null : new XcpSakWrapper(sakPath);
                     XCPLayer xcp = new XCPLayer(cfg, new CANProvider(cfg));
+                    // OnError and the failed ECU ID request set PROCESS again.
+                    returnCode = ErrorCode.SUCCESS;
 
                     switch (mode)
                     {
@@ -197,7 +199,7 @@ namespace ConsoleFlashTool
             float NominalRate = 0, DataRate = 0;
             byte port;
 
-            // Expected form is Type:Port:NominalRate[:DataRate]. For example "PEAK_USB:1:1e6:2e6"
+            // Expected form is Type:Port:NominalRate[:DataRate]. For example "Peak:1:1e6:2e6"
             // gives port 1, nominal 1000000 and data 2000000. Rates use the invariant culture, so
             // "1e6" and "1000000.0" parse the same on every locale.
             var args = arguments.can?.Split(':');
@@ -524,7 +526,7 @@ Arguments specific to {8} mode:
             string helpString = string.Format(argLine1 + argLine2 + argLine3 + argLine4 + 
                                               argLine5 + argLine6 + argLine7 + argLine8 + 
                                               argLine9 + argLineA, APP_NAME, modes[1], PSU1_0, setAsString,
-                                              CANConfiguration.HWType.MSAMOTORSPORT, CANConfiguration.HWType.PEAK_USB,
+                                              CANConfiguration.HWType.ELRONEXBox, CANConfiguration.HWType.Peak,
                                               modes[2], modes[3], modes[4]);
             StringBuilder sb = new StringBuilder();
 
@@ -677,6 +679,7 @@ Arguments specific to {8} mode:
             {
                 // When the event is to mark the end of a successful flash then exit the application with a success message
                 Console.WriteLine();
+                returnCode = ErrorCode.SUCCESS;
                 finishedEvent.Set();
                 return;
             }

@@ -97,7 +97,7 @@ namespace FlashTool
 			this.BackColor = System.Drawing.SystemColors.Control;
 			this.Buttons = ((GardeVik.DialogForm.ButtonsType)((((GardeVik.DialogForm.ButtonsType.Ok | GardeVik.DialogForm.ButtonsType.Cancel) 
 			| GardeVik.DialogForm.ButtonsType.Help) 
-			| GardeVik.DialogForm.ButtonsType.Custom1)));
+			| GardeVik.DialogForm.ButtonsType.Customized1)));
 			this.ClientSize = new System.Drawing.Size(644, 501);
 			this.Controls.Add(this.tcMain);
 			this.Controls.Add(tsMain);

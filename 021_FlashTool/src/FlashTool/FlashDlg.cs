@@ -62,7 +62,7 @@ namespace FlashTool
 			//
 			// Construct ECU clone source ECU dialog
 			//
-			ctrl = new CloneEcuCtrl(null, CloneAction.Flash, this) { Dock=DockStyle.Fill };
+			ctrl = new CloneEcuCtrl(null, CloneAction.CLONE_EXTRACT, this) { Dock=DockStyle.Fill };
 			tabPage = new TabPage { Text=((IDialogFormSubCtrl)ctrl).GetHeader(), ToolTipText=((IDialogFormSubCtrl)ctrl).GetDescription() };
 			tabPage.Controls.Add(ctrl);
 			tcMain.TabPages.Add(tabPage);
@@ -70,7 +70,7 @@ namespace FlashTool
 			//
 			// Construct ECU clone source ECU dialog
 			//
-			ctrl = new CloneEcuCtrl(null, CloneAction.Star, this) { Dock=DockStyle.Fill };
+			ctrl = new CloneEcuCtrl(null, CloneAction.CLONE_APPLY, this) { Dock=DockStyle.Fill };
 			tabPage = new TabPage { Text=((IDialogFormSubCtrl)ctrl).GetHeader(), ToolTipText=((IDialogFormSubCtrl)ctrl).GetDescription() };
 			tabPage.Controls.Add(ctrl);
 			tcMain.TabPages.Add(tabPage);
@@ -92,7 +92,7 @@ namespace FlashTool
 			tcMain.TabPages.Add(tabPage);
 
 			// Finalize dialog setup
-			SetButtonText(ButtonsType.Custom1, App.Properties.Resources.strECUIdent);
+			SetButtonText(ButtonsType.Customized1, App.Properties.Resources.strECUIdent);
 			DialogResult = DialogResult.Cancel;
 			// Reopen the tab that was active when the dialog was last closed.
 			tcMain.SelectedIndex = Math.Min(RcSettings.Default.FTTaskIdx, tcMain.TabCount);

@@ -96,7 +96,7 @@ namespace MS5FlashTool.GuiLayer
             // The tab pages are created here, so this call must come before any control is added
             // to them.
             InitializeComponent();
-            SetButtonText(ButtonsType.ECU, App.Properties.Resources.strECUIdent);
+            SetButtonText(ButtonsType.Customized1, App.Properties.Resources.strECUIdent);
             // Cancel is the result unless a sub-control changes it.
             DialogResult = DialogResult.Cancel;
 
@@ -111,14 +111,14 @@ namespace MS5FlashTool.GuiLayer
 
             // Extract and Apply share one control type and differ only in CloneAction. No device
             // is passed.
-            CloneEcuCtrl mCloneExtrachCtrl = new CloneEcuCtrl(null, CloneAction.CloneExtract, this)
+            CloneEcuCtrl mCloneExtrachCtrl = new CloneEcuCtrl(null, CloneAction.CLONE_EXTRACT, this)
             {
                 Dock = DockStyle.Fill
             };
             tpCloneExtract.Controls.Add(mCloneExtrachCtrl);
             SubControls.Add(mCloneExtrachCtrl);
 
-            CloneEcuCtrl mCloneApplyCtrl = new CloneEcuCtrl(null, CloneAction.CloneApply, this)
+            CloneEcuCtrl mCloneApplyCtrl = new CloneEcuCtrl(null, CloneAction.CLONE_APPLY, this)
             {
                 Dock = DockStyle.Fill
             };
@@ -131,7 +131,7 @@ namespace MS5FlashTool.GuiLayer
             };
             tpUploadSyslog.Controls.Add(mUploadSyslogCtrl);
             // The designer gives this tab no text, so the control supplies it.
-            tpUploadSyslog.Text = mUploadSyslogCtrl.GetHeaderText();
+            tpUploadSyslog.Text = mUploadSyslogCtrl.GetHeader();
             SubControls.Add(mUploadSyslogCtrl);
 
             Text = Application.ProductName + " V" + Application.ProductVersion;
@@ -203,8 +203,8 @@ namespace MS5FlashTool.GuiLayer
         private void tcMain_SelectedIndexChanged(object sender, EventArgs e)
         {
             IDialogFormSubCtrl mCurSubCtrl = SubControls[tcMain.SelectedIndex];
-            HeaderText = mCurSubCtrl.GetHeaderText();
-            DescriptionText = mCurSubCtrl.GetHeaderDescriptionText();
+            HeaderText = mCurSubCtrl.GetHeader();
+            DescriptionText = mCurSubCtrl.GetDescription();
 
             // Tabs 0 to 2 get the location adjustment. Every other index returns early without it.
             switch (tcMain.SelectedIndex)
@@ -214,7 +214,7 @@ namespace MS5FlashTool.GuiLayer
                 case 1:
                 case 2:
                     // hide the EDIT button as all used flash devices don't need editing instead of flashing
-                    SetButtonVisibility(ButtonsType.EditEcu, false); // Just in case ...
+                    SetButtonVisibility(ButtonsType.Apply, false); // Just in case ...
                     break;
                 default:
                     // no location adjustment for the remaining tabs
@@ -353,7 +353,7 @@ namespace MS5FlashTool.GuiLayer
             AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = System.Drawing.SystemColors.Control;
-            Buttons = ButtonsType.Ok | ButtonsType.Cancel | ButtonsType.Help | ButtonsType.ECU;
+            Buttons = ButtonsType.Ok | ButtonsType.Cancel | ButtonsType.Help | ButtonsType.Customized1;
             ClientSize = new System.Drawing.Size(644, 501);
             Controls.Add(tcMain);
             DisabledButtons = true;
