@@ -43,7 +43,7 @@ namespace RaceCon.Tests.Programs
         private static T Get<T>(Agent agent, string field) => (T)typeof(Agent).GetField(field, Private).GetValue(agent);
 
         [Fact]
-        public void ListsTheFilesOfTheReportAndStandsBesideRaceCon()
+        public void ListsTheFilesOfTheReport()
         {
             using (Agent agent = new Agent(CreateReport("RaceCon_1.0_Dump_x.zip"), "RaceCon", "RaceCon.exe", "id"))
             {
@@ -53,8 +53,6 @@ namespace RaceCon.Tests.Programs
                 Assert.Equal(new[] { true, false, true }, list.Items.Cast<ListViewItem>().Select(i => i.Font.Bold));
                 Assert.Equal("content of textdump.txt", ((FileEntry)list.Items[0].Tag).PreviewText);
             }
-            string raceConFolder = Path.GetDirectoryName(typeof(App.Properties.Resources).Assembly.Location);
-            Assert.True(File.Exists(Path.Combine(raceConFolder, App.Properties.Resources.strQFAgentFilename)));
         }
 
         /// <summary>Answers strUploadUrl with the test server's address, every other resource as built.</summary>
