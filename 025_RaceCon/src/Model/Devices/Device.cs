@@ -1,19 +1,897 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using App.Properties;
+using ObmeTor.A2L;
 using RaceCon.A2L;
 using RaceCon.Common;
+using RaceCon.Core;
+using RaceCon.Core.ChangeTrackerService;
+using RaceCon.Core.CharacteristicConfigurationService;
+using RaceCon.Core.ConfigSyncChecker;
+using RaceCon.Core.FirmwareUpdate;
+using RaceCon.Core.ProgramArchive;
+using RaceCon.Core.RemoteFileConfiguration;
+using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer.BoxModel;
+using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Authority;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Vehicles;
 
 namespace RaceCon.Model.Devices
 {
-    public abstract class Device : BoxElement, IDevice
+    /// <summary>
+    /// Base class of every device of a vehicle (control units, loggers, displays, master devices):
+    /// its description files, its calibration memory, its communication controller and the state
+    /// of the connection to it.
+    /// </summary>
+    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver
     {
+        /// <summary>
+        /// Hardware type ids written to the logger's ECU_TYPE characteristic.
+        /// </summary>
+        public enum HexIds : ushort
+        {
+            HEXID_NONE = 0,
+            HEXID_MS31 = 0x31,
+            HEXID_MS40 = 0x40,
+            HEXID_MS50 = 0x50,
+            HEXID_MS51 = 0x51,
+            HEXID_MS52 = 0x52,
+            HEXID_MS55 = 0x55,
+        }
+
+        /// <summary>
+        /// Result of comparing the device's pages with the local data.
+        /// </summary>
+        public enum ConfigurationState
+        {
+            Ok,
+            Synchronous,
+            SyncRequired,
+            ConnectionFailed,
+        }
+
+        /// <summary>
+        /// Actions pending for the device on the next synchronization.
+        /// </summary>
+        [Flags]
+        public enum DeviceActions
+        {
+            None = 0,
+            Synchronize = 1,
+            Download = 2,
+            DownloadActionMask = Synchronize | Download,
+        }
+
+        //----------------------------------------------------------
+        //----- system constant names used for the data logging limits
+        //----------------------------------------------------------
+        private protected const string mStrSYS_LDL_REV_MAX = "SYS_LDL_REV_MAX";
+        private protected const string mStrSYS_LDL_REV_MEAN = "SYS_LDL_REV_MEAN";
+        private protected const string mStrSYS_LDL_NR_SYNCROS_PER_REV = "SYS_LDL_NR_SYNCROS_PER_REV";
+        private protected const string mStrSYS_LDL_NR_CHANNELS_SYNC_MAX = "SYS_LDL_NR_CHANNELS_SYNC_MAX";
+        private protected const string mStrSYS_LDL_NR_CHANNELS_MAX = "SYS_LDL_NR_CHANNELS_MAX";
+        private protected const string mStrSYS_LDL_DATARATE_MAX = "SYS_LDL_DATARATE_MAX";
+        private protected const string mStrSYS_LDL_PREFIX = "SYS_LDL_NR_CHANNELS_";
+        protected const double SYS_LDL_REV_MAX = 8000;
+        protected const double SYS_LDL_REV_MEAN = 6000;
+
+        /// <summary>Sink of progress messages of long running device operations.</summary>
+        public static readonly ProgressNotifier ProgressNotifier = new ProgressNotifier();
+
+        //----------------------------------------------------------
+        //----- data members
+        //----------------------------------------------------------
+        protected string mName = string.Empty;
+        protected string mIPAddress = string.Empty;
+        protected string mA2lFilename = string.Empty;
+        protected string mHexFilename = string.Empty;
+        protected string mSeedFilename = string.Empty;
+        protected DevicePids mMsiType = DevicePids.UK;
+        protected A2LAddressCalcType mCCPAddressCalcType;
+        protected MediaTypes mCurrentMeasuringMedia;
+        protected internal DeviceActions mDeviceActions;
+        protected A2LDataProvider mA2LDataProvider;
+        protected DeviceMemory mDeviceMemory = new DeviceMemory();
+        private MeasuringDeviceController mDeviceController;
+        private ConnectionState mConnectionState = ConnectionState.Offline;
+        private DevicePage mActivePage = DevicePage.RefPage;
+        private AuthoritySystem mAuthoritySystem;
+        private Point mScreenLocation;
+        private readonly MeasurementRefDict mMeasurementDict = new MeasurementRefDict();
+
+        protected Device()
+        {
+        }
+
+        private protected Device(bool doNotCreateId) : base(doNotCreateId)
+        {
+        }
+
+        /// <summary>
+        /// Copy constructor: the copy gets the files and settings, not the connection.
+        /// </summary>
+        private protected Device(Device device) : base(device)
+        {
+            mName = device.mName;
+            mIPAddress = device.mIPAddress;
+            mA2lFilename = device.mA2lFilename;
+            mHexFilename = device.mHexFilename;
+            mSeedFilename = device.mSeedFilename;
+            mMsiType = device.mMsiType;
+            mCCPAddressCalcType = device.mCCPAddressCalcType;
+            mCurrentMeasuringMedia = device.mCurrentMeasuringMedia;
+            mA2LDataProvider = device.mA2LDataProvider;
+            mDeviceMemory = (DeviceMemory)device.mDeviceMemory.Clone();
+            DevicePartGuid = device.DevicePartGuid;
+            PasswordDAQ = device.PasswordDAQ;
+            PasswordCAL = device.PasswordCAL;
+            PasswordPGM = device.PasswordPGM;
+        }
+
+        /// <summary>
+        /// Creates a device from its description file; the file is copied into the project's store.
+        /// </summary>
+        private protected Device(DevicePids pid, string name, string a2lFilename, string hexFilename, Guid devicePartGuid)
+        {
+            mMsiType = pid;
+            mName = name;
+            DevicePartGuid = devicePartGuid;
+            if (!string.IsNullOrEmpty(a2lFilename))
+            {
+                mA2LDataProvider = CreateA2LProxy(a2lFilename, DeviceConfigurationType.All, name, A2LContent.All);
+                mA2lFilename = copyFileToLocalStore(a2lFilename, false);
+                mDeviceMemory.synchronizeFromMemSegs(mA2LDataProvider.MemorySegments, (byte)pid, IsPPM1());
+            }
+            if (!string.IsNullOrEmpty(hexFilename))
+            {
+                mDeviceMemory.initializeFromData(hexFilename);
+                mHexFilename = copyFileToLocalStore(hexFilename, false);
+            }
+        }
+
+        #region description files
+
+        [Browsable(false)]
+        public override string Name
+        {
+            get => mName;
+            set
+            {
+                if (mName != value)
+                {
+                    SetValue(ref mName, value, true);
+                }
+            }
+        }
+
+        /// <summary>Description (A2L) file of the device, relative to the project's expanded files.</summary>
+        [Browsable(false)]
+        public virtual string A2LFile
+        {
+            get => mA2lFilename;
+            set => mA2lFilename = value;
+        }
+
+        [Browsable(false)]
+        public virtual string SeedFile
+        {
+            get => mSeedFilename;
+            set => mSeedFilename = value;
+        }
+
+        /// <summary>Groups the devices created from one program archive.</summary>
+        [Browsable(false)]
+        public Guid DevicePartGuid { get; set; }
+
+        /// <summary>Folder of the device's description below "DLP" in the expanded files.</summary>
+        [Browsable(false)]
+        public Guid DevicePath { get; set; }
+
+        [Browsable(false)]
+        public bool OverrideProgramArchiveFileUsageRules { get; set; }
+
+        [Browsable(false)]
+        public uint PasswordDAQ { get; set; }
+
+        [Browsable(false)]
+        public uint PasswordCAL { get; set; }
+
+        [Browsable(false)]
+        public uint PasswordPGM { get; set; }
+
+        [XmlIgnore, Browsable(false)]
+        public A2LDataProvider A2LDataProvider => mA2LDataProvider;
+
+        [XmlIgnore, Browsable(false)]
+        public DeviceMemory DeviceMemory => mDeviceMemory;
+
+        /// <summary>Device description read from the program archive.</summary>
+        [Browsable(false)]
+        public virtual MS6DeviceDescription.ECU ECU { get; set; }
+
+        [XmlIgnore, Browsable(false)]
+        public virtual string EPK => mA2LDataProvider?.Module.ModPar.Epk ?? string.Empty;
+
+        [Browsable(false)]
+        public virtual DevicePids MsiType
+        {
+            get => mMsiType;
+            set => mMsiType = value;
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public DevicePids PID => MsiType;
+
+        /// <summary>Allowed program archive content for this device, with the override applied.</summary>
+        [XmlIgnore, Browsable(false)]
+        public FileExtensions FileUsage => new PSTVRulesOverrideController(this).FileUsageWithOverride;
+
+        [XmlIgnore, Browsable(false)]
+        public IEnumerable<string> FunctionGroups =>
+            mA2LDataProvider?.A2LFunctionGroups?.Keys.Select(fg => fg.Name) ?? Enumerable.Empty<string>();
+
+        /// <summary>
+        /// Creates the data provider of a description file. The name is used in error messages.
+        /// </summary>
+        internal static A2LDataProvider CreateA2LProxy(string a2lFilename, DeviceConfigurationType type, string deviceName, A2LContent content, bool maskAddress = false)
+        {
+            try
+            {
+                return ValreRexFactory.Create(a2lFilename, type, content, maskAddress);
+            }
+            catch (Exception ex)
+            {
+                throw new A2LException($"{deviceName}: {a2lFilename}: {ex.Message}", ex);
+            }
+        }
+
+        /// <summary>
+        /// Copies a file into the project's expanded files and returns the path relative to them.
+        /// </summary>
+        protected string copyFileToLocalStore(string filename, bool overwrite = true)
+        {
+            if (string.IsNullOrEmpty(filename) || mBox == null || string.IsNullOrEmpty(((Box)mBox).ExpandedFilesPath))
+            {
+                return filename;
+            }
+            string store = ((Box)mBox).ExpandedFilesPath;
+            if (filename.StartsWith(store, StringComparison.OrdinalIgnoreCase))
+            {
+                return filename.Substring(store.Length);
+            }
+            string relative = Path.Combine(Path.DirectorySeparatorChar.ToString(), getDeviceDescriptionPath(), Path.GetFileName(filename));
+            string target = store + relative;
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            if (overwrite || !File.Exists(target))
+            {
+                File.Copy(filename, target, true);
+            }
+            return relative;
+        }
+
+        /// <summary>Folder below the expanded files where the device keeps its files.</summary>
+        protected internal virtual string getDeviceDescriptionPath() => Path.Combine("DLP", DevicePath.ToString());
+
+        public string GetDeviceDescriptionPath() => getDeviceDescriptionPath();
+
+        /// <summary>Full path of the user's description file, or the device's own.</summary>
+        public string GetUserA2LFilename(string a2lRef) =>
+            string.IsNullOrEmpty(a2lRef) ? getUserA2LFilename() : Path.Combine(((Box)mBox).ExpandedFilesPath, "A2LPool", a2lRef);
+
+        protected string getUserA2LFilename() =>
+            string.IsNullOrEmpty(mA2lFilename) ? string.Empty : ((Box)mBox).ExpandedFilesPath + mA2lFilename;
+
+        public override List<string> getReferencedFiles(string expandedFilesPath)
+        {
+            var files = base.getReferencedFiles(expandedFilesPath) ?? new List<string>();
+            files.AddRange(new[] { mA2lFilename, mHexFilename, mSeedFilename }.Where(f => !string.IsNullOrEmpty(f)));
+            return files;
+        }
+
+        /// <summary>Loads calibration data from a data file into the given pages.</summary>
+        protected bool importFromDataFile(string dataFile, DevicePage pages, bool markDirty)
+        {
+            RaceCon.FileWriter.IDataFile data = ObmeTor.FileWriter.DataFileBase.openDataFile(dataFile);
+            bool ok = mDeviceMemory.initializeFromData(this, data, pages, (byte)MsiType);
+            if (ok && markDirty)
+            {
+                changedBoxElementValue(new BoxElement[] { this });
+            }
+            return ok;
+        }
+
+        public A2LModule GetA2LModule() => mA2LDataProvider?.Module ?? default;
+
+        public A2LMeasurement GetA2LMeasurement(string measurementName)
+        {
+            A2LMeasurement measurement = null;
+            mA2LDataProvider?.Measurements?.TryGetValue(measurementName, out measurement);
+            return measurement;
+        }
+
+        public A2LCharacteristic getA2LCharacteristic(string name)
+        {
+            A2LCharacteristic characteristic = null;
+            mA2LDataProvider?.Characteristics?.TryGetValue(name, out characteristic);
+            return characteristic;
+        }
+
+        public A2LAnnotation[] GetA2LAnnotations(string a2lName)
+        {
+            A2LAnnotation[] annotations = null;
+            mA2LDataProvider?.A2LAnnotations?.TryGetValue(a2lName, out annotations);
+            return annotations ?? Array.Empty<A2LAnnotation>();
+        }
+
+        public string GetAnnotationString(string a2lName) =>
+            string.Join(Environment.NewLine, GetA2LAnnotations(a2lName).Select(a => a.ToString()));
+
+        /// <summary>Function groups the element belongs to, comma separated.</summary>
+        public string getFunctionGroupString(string a2lName) =>
+            string.Join(", ", (mA2LDataProvider?.A2LFunctionGroups ?? new A2LfgDict()).Where(fg => fg.Value.Contains(a2lName)).Select(fg => fg.Key.Name));
+
+        public uint getEPKAddress() => mA2LDataProvider?.Module.ModPar.AddrEpk ?? 0;
+
+        /// <summary>Address as the device sees it; PPM1 devices carry their PID in the upper byte.</summary>
+        public uint BuildDeviceAddress(uint address) =>
+            IsPPM1() ? (address & mAdrPIDMask) | ((uint)MsiType << 24) : address;
+
+        public uint GetMemoryAddressWithPID(DeviceMemorySegment devSegment) => BuildDeviceAddress(devSegment.Address);
+
+        public virtual bool IsPPM1() => false;
+
+        #endregion
+
+        #region connection
+
+        [XmlIgnore, Browsable(false)]
+        public MeasuringDeviceController DeviceController
+        {
+            get => mDeviceController;
+            protected set
+            {
+                if (mDeviceController == value)
+                {
+                    return;
+                }
+                mDeviceController?.removeObserver(this);
+                mDeviceController = value;
+                mDeviceController?.registerObserver(this);
+                DeviceControllerChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler DeviceControllerChanged;
+
+        [Browsable(false)]
+        public virtual string IPAddress
+        {
+            get => mIPAddress;
+            set
+            {
+                if (SetValue(ref mIPAddress, value))
+                {
+                    ((Box)mBox)?.checkForIPAddressConflicts();
+                }
+            }
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public virtual ConnectionState ConnectionState => mConnectionState;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual bool HasConnectionState => true;
+
+        [XmlIgnore, Browsable(false)]
+        public DevicePage ActivePage => mActivePage;
+
+        [XmlIgnore, Browsable(false)]
+        public override ByteOrders ByteOrder
+        {
+            // ByteOrderType and ByteOrders number their members the other way round.
+            get => GetDeviceConfiguration()?.ByteOrder == ByteOrderType.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
+            set { }
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public A2LAddressCalcType CCPAddressCalcType => mCCPAddressCalcType;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual string CurrentMeasuringMediaStr => mCurrentMeasuringMedia.ToString();
+
+        [XmlIgnore, Browsable(false)]
+        public bool IsDiscoverable => this is IDiscoverable;
+
+        [XmlIgnore, Browsable(false)]
+        public bool SuppressDateTimeSync { get; set; }
+
+        [XmlIgnore, Browsable(false)]
+        public MeasurementRefDict MeasurementDict => mMeasurementDict;
+
+        public void setConnState(ConnectionState state)
+        {
+            if (mConnectionState != state)
+            {
+                mConnectionState = state;
+                changedBoxElementValueNoDB(new BoxElement[] { this });
+            }
+        }
+
+        public void onChangedState(IDeviceController device, DeviceState state)
+        {
+            changedBoxElementValueNoDB(new BoxElement[] { this });
+        }
+
+        public void onTransferProgress(IDeviceController device, uint maxCount, uint currentCount, string message)
+        {
+            ProgressNotifier.NotifyOnProgressUpdate((int)maxCount, (int)currentCount, message);
+        }
+
+        public void onError(IDeviceController device, uint deviceErrorCode)
+        {
+            MessageModel.AddLogMessage(LogLevel.Error, $"{Name}: device error 0x{deviceErrorCode:X}", this);
+        }
+
+        public void OnFinish(IDeviceController device)
+        {
+        }
+
+        /// <summary>
+        /// Disconnects and returns the action that connects the device again.
+        /// </summary>
+        public virtual Action Disconnect()
+        {
+            var controller = DeviceController;
+            if (controller == null || ConnectionState == ConnectionState.Offline)
+            {
+                return () => { };
+            }
+            disconnectFromDevice(controller);
+            return () => DeviceController?.Synchronize();
+        }
+
+        public void disconnectFromDevice(IDeviceController controller)
+        {
+            controller?.disconnect();
+            setConnState(ConnectionState.Offline);
+        }
+
+        public virtual bool IsFailSafeCheckAllowed() => true;
+
+        public virtual TransferResult HandleTransferError(TransferResult error) => error;
+
+        public AuthoritySystem getAuthoritySystem()
+        {
+            if (mAuthoritySystem == null && DeviceController is IProtectedDevice protectedDevice)
+            {
+                mAuthoritySystem = new AuthoritySystem(this, protectedDevice);
+            }
+            return mAuthoritySystem;
+        }
+
+        public virtual bool isPepSupported() => false;
+
+        /// <summary>Colour of the device's state in the project tree.</summary>
+        public Color getStateColor()
+        {
+            switch (ConnectionState)
+            {
+                case ConnectionState.Connected:
+                    return Color.Green;
+                case ConnectionState.Offline:
+                    return Color.Gray;
+                default:
+                    return Color.Orange;
+            }
+        }
+
+        /// <summary>Throws the device's license exception when its license is missing.</summary>
+        protected internal virtual Exception LicenseIssueException => null;
+
+        public void CheckLicense()
+        {
+            Exception licenseIssue = LicenseIssueException;
+            if (licenseIssue != null)
+            {
+                MessageModel.AddLogMessage(LogLevel.Warning, licenseIssue.Message, this);
+            }
+        }
+
+        #endregion
+
+        #region pages
+
+        /// <summary>True when the page on the device differs from the local data.</summary>
+        public bool IsPageDiffering(DevicePage page)
+        {
+            var controller = DeviceController;
+            if (controller == null)
+            {
+                return false;
+            }
+            var config = GetDeviceConfiguration();
+            uint[] local = mDeviceMemory.getChecksums(page, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+            uint[] remote = page == DevicePage.RefPage ? controller.RPCheckSums : controller.WPCheckSums;
+            return Conversion.memCmp(local, remote) != 0;
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public bool AllowCopyWP2RP => ConnectionState == ConnectionState.Connected && !IsPageDiffering(DevicePage.WorkPage);
+
+        [XmlIgnore, Browsable(false)]
+        public bool AllowCopyRP2WP => ConnectionState == ConnectionState.Connected && !IsPageDiffering(DevicePage.RefPage);
+
+        public uint[] getChecksums(DevicePage kind)
+        {
+            var config = GetDeviceConfiguration();
+            return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+        }
+
+        public Result<DevicePage, string> SwitchToRefPage() => SwitchPage(DevicePage.RefPage);
+
+        public Result<DevicePage, string> SwitchToWorkPage() => SwitchPage(DevicePage.WorkPage);
+
+        private Result<DevicePage, string> SwitchPage(DevicePage page)
+        {
+            if (DeviceController != null && ConnectionState >= ConnectionState.ConnectedLocked)
+            {
+                TransferResult result = DeviceController.Switch2Page(page);
+                if (!result.IsSuccess)
+                {
+                    return Result<DevicePage, string>.Error(result.ErrorMessage);
+                }
+            }
+            mActivePage = page;
+            changedBoxElementValueNoDB(new BoxElement[] { this });
+            return Result<DevicePage, string>.Success(page);
+        }
+
+        /// <summary>Copies the work page to the reference page, locally and on a connected device.</summary>
+        public TransferResult CopyWP2RP()
+        {
+            if (DeviceController != null && ConnectionState == ConnectionState.Connected)
+            {
+                TransferResult result = DeviceController.CopyWork2Ref();
+                if (!result.IsSuccess)
+                {
+                    return result;
+                }
+            }
+            mDeviceMemory.copyPage2Page(DevicePage.WorkPage, DevicePage.RefPage);
+            return TransferResult.Success();
+        }
+
+        public TransferResult CopyRP2WP()
+        {
+            if (DeviceController != null && ConnectionState == ConnectionState.Connected)
+            {
+                TransferResult result = DeviceController.CopyRef2Work();
+                if (!result.IsSuccess)
+                {
+                    return result;
+                }
+            }
+            mDeviceMemory.copyPage2Page(DevicePage.RefPage, DevicePage.WorkPage);
+            return TransferResult.Success();
+        }
+
+        public bool copyPage2Page(DevicePage src, DevicePage dst) => mDeviceMemory.copyPage2Page(src, dst);
+
+        public void OnCopyWP2RP(object sender, EventArgs e) => ReportResult(CopyWP2RP());
+
+        public void OnCopyRP2WP(object sender, EventArgs e) => ReportResult(CopyRP2WP());
+
+        private void ReportResult(TransferResult result)
+        {
+            if (!result.IsSuccess)
+            {
+                MessageModel.AddLogMessage(LogLevel.Error, result.ErrorMessage, this);
+            }
+        }
+
+        public ConfigurationState Upload(bool saveOldData, bool rpDiffers, bool wpDiffers)
+        {
+            if (saveOldData)
+            {
+                SaveLastActiveDataset(null);
+            }
+            BaseMemory memory = mDeviceMemory.CreateBaseMemory(true, true, false);
+            if (DeviceController?.uploadDataFromDevice(memory, rpDiffers, wpDiffers, false) != true || !mDeviceMemory.initFromDownload(memory))
+            {
+                return ConfigurationState.ConnectionFailed;
+            }
+            changedBoxElementValue(new BoxElement[] { this });
+            return ConfigurationState.Synchronous;
+        }
+
+        public ConfigurationState Download(uint[] rpChkSums, uint[] wpChkSums, bool rpDiffers, bool wpDiffers)
+        {
+            var memory = mDeviceMemory.CreateBaseMemory(rpDiffers, wpDiffers, false);
+            return DeviceController?.downloadDataToDevice(memory, rpDiffers, wpDiffers) == true
+                ? ConfigurationState.Synchronous
+                : ConfigurationState.ConnectionFailed;
+        }
+
+        /// <summary>
+        /// Sends the differing local pages and takes the others from the device.
+        /// </summary>
+        public ConfigurationState Synchronize(uint[] rpChkSums, uint[] wpChkSums, bool rpDiffers, bool wpDiffers, RaceCon.A2L.DeviceConfiguration devCon)
+        {
+            ConfigurationState state = Download(rpChkSums, wpChkSums, rpDiffers, wpDiffers);
+            return state == ConfigurationState.Synchronous ? Upload(false, false, false) : state;
+        }
+
+        /// <summary>Keeps the current local data as a dataset before it is overwritten.</summary>
+        protected void SaveLastActiveDataset(string description = null)
+        {
+            long key = DateTime.Now.ToBinary();
+            Dataset dataset = Dataset.FromDevice(this, key, Resources.strLastActiveDataset, description ?? Resources.strLastActiveDataset);
+            createFilesInDataset(dataset, Path.Combine(((Box)mBox).ExpandedFilesPath, "Datasets", key.ToString()));
+        }
+
+        public bool createFilesInDataset(Dataset dataset, string datasetPath)
+        {
+            Directory.CreateDirectory(datasetPath);
+            return mDeviceMemory.saveAll(Path.Combine(datasetPath, Path.GetFileNameWithoutExtension(mHexFilename) + ".hex"));
+        }
+
+        #endregion
+
+        #region measurement
+
+        public void addMeasurement(IEnumerable<MeasChannelAndRate> channels)
+        {
+            foreach (var channel in channels)
+            {
+                mMeasurementDict.add(channel);
+            }
+            DeviceController?.redistributeMeasurements();
+        }
+
+        public void removeMeasurement(IEnumerable<IMeasurement> channels)
+        {
+            foreach (var channel in channels)
+            {
+                mMeasurementDict.remove(channel);
+            }
+            DeviceController?.redistributeMeasurements();
+        }
+
+        public virtual SamplingRateTypesLog GetPredefinedRecordingRate(A2LMeasurement measurement) => SamplingRateTypesLog.Rate_10_ms;
+
+        public virtual SamplingRateTypesLog GetSupportedHslRates(string a2lName) => SamplingRateTypesLog.Rate_off;
+
+        public virtual int GetSupportedHslChannels(SamplingRateTypesLog rate) => 0;
+
+        public virtual byte getRecordingPID() => (byte)MsiType;
+
+        /// <summary>Mean engine speed used to estimate synchronous data rates.</summary>
+        [XmlIgnore, Browsable(false)]
+        public double MeanEngineSpeed => GetSystemConstant(mStrSYS_LDL_REV_MEAN, SYS_LDL_REV_MEAN);
+
+        [XmlIgnore, Browsable(false)]
+        public int SynchrosPerRotation => (int)GetSystemConstant(mStrSYS_LDL_NR_SYNCROS_PER_REV, 2);
+
+        private protected virtual Dictionary<string, double> GetDefaultSystemConstants() => new Dictionary<string, double>();
+
+        private double GetSystemConstant(string name, double fallback)
+        {
+            if (mA2LDataProvider?.A2lConstants != null && mA2LDataProvider.A2lConstants.TryGetValue(name, out double value))
+            {
+                return value;
+            }
+            return GetDefaultSystemConstants().TryGetValue(name, out double defaultValue) ? defaultValue : fallback;
+        }
+
+        protected static string getDataLoggingSysConstantID(SamplingRateTypesLog rate) => mStrSYS_LDL_PREFIX + rate;
+
+        public int getDataLoggingLimit(SamplingRateTypesLog rate) => (int)GetSystemConstant(getDataLoggingSysConstantID(rate), 0);
+
+        public int getDataLoggingSyncChannelsMax() => (int)GetSystemConstant(mStrSYS_LDL_NR_CHANNELS_SYNC_MAX, 0);
+
+        public int getDataLoggingChannelsMax(bool forHslRates) =>
+            forHslRates ? GetSupportedHslChannels(SamplingRateTypesLog.Rate_off) : (int)GetSystemConstant(mStrSYS_LDL_NR_CHANNELS_MAX, 0);
+
+        public int getDataLoggingDataRateMax(bool forHslRates) => (int)GetSystemConstant(mStrSYS_LDL_DATARATE_MAX, 0);
+
+        /// <summary>
+        /// Checks the channels to record against the device's limits; the reasons for a refusal are
+        /// added to <paramref name="details"/>.
+        /// </summary>
+        public bool CheckRecordingLimits(IDictionary<SamplingRateTypesLog, int> channelsPerRate, IList<string> details)
+        {
+            bool ok = true;
+            foreach (var entry in channelsPerRate)
+            {
+                int limit = getDataLoggingLimit(entry.Key);
+                if (limit > 0 && entry.Value > limit)
+                {
+                    details.Add($"{Name}: {entry.Value} channels at {entry.Key}, at most {limit}");
+                    ok = false;
+                }
+            }
+            return ok;
+        }
+
+        #endregion
+
+        #region program archive
+
+        private protected virtual string PstLockName => getTypeName();
+
+        private protected virtual Validation.Options MakeValidationOptions() => new Validation.Options(
+            PstLockName: PstLockName,
+            DeviceTypeName: GetDeviceTypeName(),
+            IpAddressToUseForPPM1UniqueIPsCheck: IPAddress,
+            DevicePidToUseForPPM1UniqueIPsCheck: (byte)MsiType,
+            ObjectToUseAsErrorSource: this);
+
+        public virtual string GetDeviceTypeName() => getTypeName();
+
+        public virtual ValidationResult ValidateProgramArchive(IWin32Window wnd, string programArchive, bool checkForUniqueIps = true) =>
+            Validation.Validate(MakeValidationOptions() with { WindowHandleToUseForDialogs = wnd, CheckForUniqueIPs = checkForUniqueIps }, programArchive, this as Ecu);
+
+        public virtual bool IsUploadConfigurationAllowed() => ConnectionState == ConnectionState.Connected;
+
+        public virtual bool IsFirmwareUpdatePossible() => FirmwareUpdateService != null && ConnectionState >= ConnectionState.ConnectedFailsafe;
+
+        /// <summary>Converts the device's description to the id based folder layout; true when files moved.</summary>
+        public bool ConvertToIdDeviceDescription(string boxPath)
+        {
+            if (DevicePath != Guid.Empty || string.IsNullOrEmpty(mA2lFilename))
+            {
+                return false;
+            }
+            DevicePath = Guid.NewGuid();
+            string oldFile = boxPath + mA2lFilename;
+            if (!File.Exists(oldFile))
+            {
+                return true;
+            }
+            mA2lFilename = copyFileToLocalStore(oldFile, true);
+            return true;
+        }
+
+        protected void InitFaultMemInfo(string errorTextFile)
+        {
+            FaultMemoryInformation = string.IsNullOrEmpty(errorTextFile) || !File.Exists(errorTextFile) ? null : FAULT_MEMORY_INFORMATION.deserialize(errorTextFile);
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public FAULT_MEMORY_INFORMATION FaultMemoryInformation { get; private set; }
+
+        #endregion
+
+        #region services
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IFirmwareUpdateService FirmwareUpdateService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IFirmwareUpdateService RaucUpdateService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IRemoteFileService RemoteFileService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual RaceCon.DeviceLayer.IRemoteShellService RemoteShellService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IDeviceSyncService DeviceSyncService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual ICharacteristicConfigurationService CharacteristicConfigurationService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IChangeTrackerService ChangeTrackerService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IFileConfigurationService FileConfigurationService => null;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual IConfigurationFileBuilder ConfigurationFileBuilder => LegacyConfigurationFileBuilder;
+
+        private protected virtual IConfigurationFileBuilder LegacyConfigurationFileBuilder => null;
+
+        #endregion
+
+        #region system overview and GUI
+
+        [Browsable(false)]
+        public Point ScreenLocation
+        {
+            get => mScreenLocation;
+            set => mScreenLocation = value;
+        }
+
+        public void initScreenLocation(Point location) => mScreenLocation = location;
+
+        public virtual bool HasSystemOverviewRepresentation => true;
+
+        public virtual bool IsAdditionalDevice() => false;
+
+        /// <summary>The devices created from the same program archive as this one.</summary>
+        public IEnumerable<Device> GetDeviceParts(bool includeSelf = true) =>
+            (getVehicle()?.getDirectBoxElementList<Device>() ?? new List<Device>())
+            .Where(d => d.DevicePartGuid == DevicePartGuid && (includeSelf || d != this));
+
+        public List<Device> GetAdditionalDeviceList() => GetDeviceParts(false).Where(d => d.IsAdditionalDevice()).ToList();
+
+        /// <summary>The part of a multi part device that represents it in the overview.</summary>
+        public Device GetMainDevice() => GetDeviceParts().FirstOrDefault(d => !d.IsAdditionalDevice()) ?? this;
+
+        public virtual Image getImageDevice2D() => getImageSmall2D();
+
+        public virtual Image getImageDevice3D() => getImageSmall3D();
+
+        public virtual List<ToolStripItem> getDeviceCMItems() => getCMItems(default);
+
+        protected List<ToolStripItem> removeItemsCopyPasteDelete(List<ToolStripItem> items)
+        {
+            items.RemoveAll(i => i.Name == BasicBoxElementTasks.CutAndCopy.ToString()
+                                 || i.Name == BasicBoxElementTasks.Paste.ToString()
+                                 || i.Name == BasicBoxElementTasks.Delete.ToString());
+            return items;
+        }
+
+        public void addDynamicA2LMenu(List<ToolStripItem> items, BoxElement container)
+        {
+            foreach (string group in FunctionGroups)
+            {
+                items.Add(new ToolStripMenuItem(group) { Tag = container });
+            }
+        }
+
+        public string getDeviceFamily() => GetType().Name;
+
+        public DeviceDataType getDeviceData() => new DeviceDataType { EPK = EPK, Info = Name };
+
+        /// <summary>Filters a parameter file's characteristics to those the device knows.</summary>
+        public IEnumerable<Characteristic> getFilteredFileCharacteristics(IEnumerable<Characteristic> deviceCharacteristics, string file, IEnumerable<Characteristic> selected, IList<string> errors)
+        {
+            var known = new HashSet<string>(deviceCharacteristics.Select(c => c.Name));
+            foreach (var characteristic in selected)
+            {
+                if (known.Contains(characteristic.Name))
+                {
+                    yield return characteristic;
+                }
+                else
+                {
+                    errors.Add($"{file}: {characteristic.Name} is not known to {Name}");
+                }
+            }
+        }
+
+        internal virtual List<string> GetCharacteristicNamesToIgnoreOnMerge() => new List<string>();
+
+        public virtual int GetCanOutVersion() => 1;
+
+        public string export2REXFile()
+        {
+            string file = Path.Combine(((Box)mBox).ExpandedFilesPath, Name + ".rex");
+            mDeviceMemory.saveAll(file);
+            return file;
+        }
+
+        public virtual void initialize()
+        {
+        }
+
+        public virtual T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
+
+        public override Device getDevice() => this;
+
+        public override DocumentType getDocumentType() => DocumentType.TabbedDocument;
+
+        #endregion
     }
 }
