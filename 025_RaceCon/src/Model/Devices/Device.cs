@@ -855,20 +855,28 @@ namespace RaceCon.Model.Devices
         public DeviceDataType getDeviceData() => new DeviceDataType { EPK = EPK, Info = Name };
 
         /// <summary>Filters a parameter file's characteristics to those the device knows.</summary>
-        public IEnumerable<Characteristic> getFilteredFileCharacteristics(IEnumerable<Characteristic> deviceCharacteristics, string file, IEnumerable<Characteristic> selected, IList<string> errors)
+        /// <summary>
+        /// The device's characteristics that the parameter file holds values for; each is also entered
+        /// as selected. Values of the file the device does not know are listed in <paramref name="errors"/>.
+        /// </summary>
+        public IEnumerable<CharacteristicECUBase> getFilteredFileCharacteristics(IEnumerable<CharacteristicECUBase> deviceCharacteristics,
+            RaceCon.FileWriter.CharFile file, IDictionary<CharacteristicECUBase, bool> selected, IList<string> errors)
         {
-            var known = new HashSet<string>(deviceCharacteristics.Select(c => c.Name));
-            foreach (var characteristic in selected)
+            var byName = deviceCharacteristics.GroupBy(c => c.A2LName).ToDictionary(g => g.Key, g => g.First());
+            var result = new List<CharacteristicECUBase>();
+            foreach (string name in file.Values.Keys)
             {
-                if (known.Contains(characteristic.Name))
+                if (byName.TryGetValue(name, out CharacteristicECUBase characteristic))
                 {
-                    yield return characteristic;
+                    result.Add(characteristic);
+                    selected[characteristic] = true;
                 }
                 else
                 {
-                    errors.Add($"{file}: {characteristic.Name} is not known to {Name}");
+                    errors.Add(name);
                 }
             }
+            return result;
         }
 
         internal virtual List<string> GetCharacteristicNamesToIgnoreOnMerge() => new List<string>();
@@ -884,6 +892,66 @@ namespace RaceCon.Model.Devices
 
         public virtual void initialize()
         {
+        }
+
+        #region description file synchronization
+
+        /// <summary>
+        /// Takes the files of an import: calibration data from the binary files, the fault texts
+        /// from the error text file.
+        /// </summary>
+        public virtual bool initializeFromImport(string eccFile, string[] binFiles, string errorTextFile, bool copyFromImport)
+        {
+            InitFaultMemInfo(errorTextFile);
+            foreach (string binFile in binFiles ?? new string[0])
+            {
+                if (File.Exists(binFile) && !importFromDataFile(binFile, DevicePage.UpDownLoad, false))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Reloads the description file and recreates the elements built from it.</summary>
+        protected internal virtual void RebuildA2LRefs(bool deserializing, DevicePids pid, string a2lFilename)
+        {
+            mA2LDataProvider = CreateA2LProxy(a2lFilename, DeviceConfigurationType.All, Name, A2LContent.All);
+            mDeviceMemory.synchronizeFromMemSegs(mA2LDataProvider.MemorySegments, (byte)pid, IsPPM1());
+            if (!deserializing)
+            {
+                CreateResourcesFromA2L(pid);
+            }
+        }
+
+        /// <summary>Creates the child elements (channels, calibration items) the description defines.</summary>
+        protected internal virtual void CreateResourcesFromA2L(DevicePids pid)
+        {
+            foreach (CalibrationItemsContainer container in getDirectBoxElementList<CalibrationItemsContainer>())
+            {
+                container.recreateResources();
+            }
+        }
+
+        private protected virtual bool SynchronizeFromA2LFile(DevicePids pid)
+        {
+            RebuildA2LRefs(false, pid, getUserA2LFilename());
+            return mA2LDataProvider != null;
+        }
+
+        public virtual void onChangeA2LFile(object sender, EventArgs e)
+        {
+            SynchronizeFromA2LFile(MsiType);
+        }
+
+        #endregion
+
+        /// <summary>Location, kind and duration of a fault as shown in the fault memory table.</summary>
+        public void getFaultData(SingleFault fault, out string location, out string kind, out string duration)
+        {
+            location = "0x" + fault.LocationID.ToString("X4");
+            kind = "0x" + fault.KindID.ToString("X4");
+            duration = fault.Duration.ToString();
         }
 
         public virtual T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
