@@ -1,19 +1,390 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.Licensing;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
+using static RaceCon.Common.ECC;
 
 namespace RaceCon.Model.Devices
 {
-    public abstract class Platform : Device
+    /// <summary>
+    /// A configurable platform device (logger, display, power box): its base configuration (ECC)
+    /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
+    /// archive.
+    /// </summary>
+    public abstract class Platform : Ecu
     {
+        private ECC mBaseConfig;
+        private string mEccFilename = string.Empty;
+        private readonly List<MeasurementSourceBase> mSensorsCache = new List<MeasurementSourceBase>();
+        private readonly List<ChannelCan> mCanInCache = new List<ChannelCan>();
+        private readonly List<CanMessage> mCanOutCache = new List<CanMessage>();
+        internal int mSensorConfigurationPercentFillSize = -1;
+
+        protected Platform()
+        {
+        }
+
+        private protected Platform(Platform platform) : base(platform)
+        {
+            mBaseConfig = platform.mBaseConfig;
+            mEccFilename = platform.mEccFilename;
+            ProgramArchive = platform.ProgramArchive;
+        }
+
+        /// <summary>Creates the platform from the files of an extracted program archive.</summary>
+        private protected Platform(DevicePids pid, PaExtractor ex)
+            : this(pid, ex.A2LFile, ex.HexFile, ex.EccFile, ex.SeedFile, ex.ErrorTextFile, Guid.NewGuid(), ex.PathToStaticFiles)
+        {
+        }
+
+        private protected Platform(DevicePids pid, string a2lFile, string hexFile, string eccFile, string seedFilename,
+            string errorTextFile, Guid devicePartGuid, string pathToStaticFiles)
+            : base(pid, string.Empty, a2lFile, hexFile, errorTextFile, devicePartGuid)
+        {
+            if (!string.IsNullOrEmpty(seedFilename))
+            {
+                mSeedFilename = copyFileToLocalStore(seedFilename, false);
+            }
+            if (!string.IsNullOrEmpty(eccFile) && File.Exists(eccFile))
+            {
+                mBaseConfig = ECC.deserialize(eccFile);
+                mEccFilename = copyFileToLocalStore(eccFile, false);
+            }
+            PathToStaticFiles = pathToStaticFiles;
+        }
+
+        #region base configuration
+
+        /// <summary>Evaluation modules, pins and units of the platform.</summary>
+        [XmlIgnore, Browsable(false)]
+        public ECC BaseConfig
+        {
+            get
+            {
+                if (mBaseConfig == null && !string.IsNullOrEmpty(mEccFilename) && mBox != null)
+                {
+                    string file = ((Box)mBox).ExpandedFilesPath + mEccFilename;
+                    if (File.Exists(file))
+                    {
+                        mBaseConfig = ECC.deserialize(file);
+                    }
+                }
+                return mBaseConfig;
+            }
+        }
+
+        [Browsable(false)]
+        public string EccFile
+        {
+            get => mEccFilename;
+            set => mEccFilename = value;
+        }
+
+        /// <summary>Name of the program archive the platform was set up from.</summary>
+        [Browsable(false)]
+        public string ProgramArchive { get; set; }
+
+        [Browsable(false)]
+        public string PathToStaticFiles { get; set; }
+
+        /// <summary>Program archive files that are flashed with the configuration.</summary>
+        [Browsable(false)]
+        public string[] FlashConfigFileNames { get; set; } = new string[1];
+
+        private protected virtual string getECCFileName() => mEccFilename;
+
+        /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
+        public IEnumerable<BCOutput> getOutputChannels(int evaluationModule)
+        {
+            if (BaseConfig?.BaseCon.EvalModulesDict != null
+                && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evaluationModule, out EvaluationModulesType module))
+            {
+                return module.Outputs ?? Enumerable.Empty<BCOutput>();
+            }
+            return Enumerable.Empty<BCOutput>();
+        }
+
+        /// <summary>
+        /// The output of an evaluation module of the given channel type: raw outputs carry the raw
+        /// prefix, filtered ones the filtered suffix, around the given prefix and suffix. Null when
+        /// the module has no such output.
+        /// </summary>
+        public BCOutput getOutputChannel(int evaluationModule, ChannelType type, string suffix, string prefix)
+        {
+            bool raw = type == ChannelType.Raw || type == ChannelType.RawFiltered;
+            bool filtered = type == ChannelType.PhysicalFiltered || type == ChannelType.RawFiltered;
+            string wantedPrefix = (prefix ?? string.Empty) + (raw ? RawPrefix : string.Empty);
+            string wantedSuffix = (filtered ? FilteredSuffix : string.Empty) + (suffix ?? string.Empty);
+            return getOutputChannels(evaluationModule).FirstOrDefault(o =>
+                (o.Prefix ?? string.Empty) == wantedPrefix && (o.Suffix ?? string.Empty) == wantedSuffix);
+        }
+
+        /// <summary>Name of the evaluation module a pin channel is computed by.</summary>
+        public string getEvalModuleName(PinChannelMsi channel)
+        {
+            MeasurementSourceBase source = channel.getParent<MeasurementSourceBase>();
+            Pin pin = channel.getParent<Pin>();
+            int module = source?.getEvaluationModule(this, pin) ?? -1;
+            return BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(module, out EvaluationModulesType type)
+                ? type.Name_ENG
+                : string.Empty;
+        }
+
+        public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
+            BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
+                ? module.MaxInstances
+                : 0;
+
+        /// <summary>Pin of the base configuration a project pin stands for.</summary>
+        public IOPin getEccPin(Pin pin) =>
+            BaseConfig?.BaseCon.PinDict != null && BaseConfig.BaseCon.PinDict.TryGetValue(pin.HwPin, out IOPin eccPin) ? eccPin : null;
+
+        public A2LRecordLayout GetA2LRecordLayout(string name)
+        {
+            A2LRecordLayout layout = null;
+            mA2LDataProvider?.RecordLayouts?.TryGetValue(name, out layout);
+            return layout;
+        }
+
+        /// <summary>The calibration item of the platform with the given description name.</summary>
+        public CharacteristicECU findCharacteristicECU(string a2lName) =>
+            getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
+
+        #endregion
+
+        #region capabilities
+
+        /// <summary>True for platforms that record data (not for sensor boxes and displays only).</summary>
+        [XmlIgnore, Browsable(false)]
+        public virtual bool IsRealLoggerDevice => false;
+
+        /// <summary>True when the platform can be the vehicle's time master.</summary>
+        [XmlIgnore, Browsable(false)]
+        public virtual bool SupportsTimeMaster => IsRealLoggerDevice;
+
+        [XmlIgnore, Browsable(false)]
+        public bool HasGroupDisplay => getDirectBoxElement<GroupDisplay>() != null;
+
+        public virtual bool SupportsLedSheetConfiguration => HasGroupDisplay;
+
+        public virtual bool SupportsChannelBasedDisplaySwitch => false;
+
+        public virtual bool SupportsChannelBasedBrightnessSwitch => false;
+
+        public virtual string[] SupportedDisplaySwitches => Enum.GetValues(typeof(DisplaySwitches)).Cast<DisplaySwitches>().Select(s => EnumDesc.GetDescription(s)).ToArray();
+
+        public virtual bool SupportsChannelConfiguratioXmlFileAsZippedAndEncrypted => false;
+
+        public virtual bool requiresV21Archive() => true;
+
+        public virtual bool SupportsVariables() => false;
+
+        public virtual bool supportsDiagRangeMonitoring() => BaseConfig?.Version.Major >= 2;
+
+        public virtual bool supportsCurveOnFreqPin() => false;
+
+        internal virtual bool supportsPinFreqHardwareSelection() => false;
+
+        public bool supportsPLGroupAdjustment() => getDirectBoxElement<PLGroupAdjustmentContainer>() != null;
+
+        public virtual bool hasSensorSupport(Type vehicleSensorType) => this is ISensorSupport;
+
+        public bool HasLaptriggerPin() => getBoxElementList<LaptriggerPinDummy>().Any();
+
+        public bool HasGpsLaptriggerPin() => getBoxElementList<GpsLaptriggerPinDummy>().Any();
+
+        /// <summary>True when the platform reads measurements of other devices by name.</summary>
+        public bool IsMeasByNameSink() => GetCanOutVersion() >= 2;
+
+        public virtual bool AddDeviceContainer() => false;
+
+        #endregion
+
+        #region CAN
+
+        private protected virtual uint[] ReservedCanIds => new uint[0];
+
+        public bool IsReservedCANId(uint canId) => ReservedCanIds.Contains(canId);
+
+        [XmlIgnore, Browsable(false)]
+        public IReadOnlyList<ChannelCan> CANInCache => mCanInCache;
+
+        [XmlIgnore, Browsable(false)]
+        public IReadOnlyList<CanMessage> CANOutCache => mCanOutCache;
+
+        public void updateCANInCache()
+        {
+            mCanInCache.Clear();
+            mCanInCache.AddRange(getCanChannelsSorted());
+        }
+
+        public void updateCANOutCache()
+        {
+            mCanOutCache.Clear();
+            mCanOutCache.AddRange(getBoxElementList<CanMessage>().Where(m => m.getParent<CanOutChannelContainer>() != null));
+        }
+
+        /// <summary>CAN input channels in id order.</summary>
+        public List<ChannelCan> getCanChannelsSorted() =>
+            getBoxElementList<ChannelCan>().OrderBy(c => c.CanId).ThenBy(c => c.Name).ToList();
+
+        public int getCanInChannelsCount() => getBoxElementList<ChannelCan>().Count;
+
+        public int getCanInIdsCount() => getBoxElementList<ChannelCan>().Select(c => c.CanId).Distinct().Count();
+
+        public int getCanOutChannelsCount() => getBoxElementList<CanOutChannel>().Count;
+
+        public int getCanOutIdsCount() => getBoxElementList<CanMessage>().Where(m => m.getParent<CanOutChannelContainer>() != null).Select(m => m.CanId).Distinct().Count();
+
+        /// <summary>Address the platform stores the value of a CAN input channel at.</summary>
+        public uint getCanInChannelAddress(ChannelCan channel) => (uint)Math.Max(0, getCanChannelsSorted().IndexOf(channel));
+
+        public virtual int getCanInVersion() => 1;
+
+        protected internal virtual bool GetCanOutFloatSupport() => false;
+
+        public virtual short getNumCanInMessages() => 0;
+
+        public virtual short getNumCanInChannels() => 0;
+
+        public virtual short getNumCanOutMessages() => 0;
+
+        public virtual short getNumCanOutChannels() => 0;
+
+        internal virtual int getNumCanInterfaces() => 0;
+
+        public virtual CanInCheck getCanInCheck(BoxElement container) => new CanInCheck((ChannelContainer)container);
+
+        public virtual CanOutCheck getCanOutCheck(BoxElement container) => new CanOutCheck((CanOutChannelContainer)container);
+
+        protected internal virtual void SetupCanContainerAfterA2LRebuild()
+        {
+        }
+
+        #endregion
+
+        #region master devices
+
+        public virtual int GetNumCCPMrDevices() => 0;
+
+        internal virtual int GetNumCCPMrDAQs() => 0;
+
+        internal virtual int GetNumCCPMrCHNs() => 0;
+
+        public virtual int GetNumXCPMrDevices() => 0;
+
+        internal virtual int GetNumXCPMrDAQs() => 0;
+
+        internal virtual int GetNumXCPMrCHNs() => 0;
+
+        #endregion
+
+        #region sensors
+
+        [XmlIgnore, Browsable(false)]
+        public IReadOnlyList<MeasurementSourceBase> SensorsCache => mSensorsCache;
+
+        /// <summary>Re-reads the sensors configured on the platform; optionally recomputes the fill size.</summary>
+        public void UpdateSensorsCache(bool resetFillSize = false)
+        {
+            mSensorsCache.Clear();
+            mSensorsCache.AddRange(getConfiguredSensors(false, false));
+            if (resetFillSize)
+            {
+                mSensorConfigurationPercentFillSize = -1;
+            }
+        }
+
+        /// <summary>
+        /// The sensors that evaluate on this platform: those below it and the vehicle's sensors
+        /// configured to it. <paramref name="notPresentOnly"/> keeps those not yet in the cache.
+        /// </summary>
+        public List<MeasurementSourceBase> getConfiguredSensors(bool notPresentOnly, bool channelsOnly)
+        {
+            IEnumerable<MeasurementSourceBase> sensors = getBoxElementList<MeasurementSourceBase>()
+                .Concat(getVehicle()?.getDirectBoxElementList<VehicleMeasurementSource>()
+                            .Where(s => s.getLoggerDevice() == this)
+                            .Cast<MeasurementSourceBase>()
+                        ?? Enumerable.Empty<MeasurementSourceBase>());
+            if (channelsOnly)
+            {
+                sensors = sensors.Where(s => s.getBoxElementList<Channel>().Any());
+            }
+            if (notPresentOnly)
+            {
+                sensors = sensors.Where(s => !mSensorsCache.Contains(s));
+            }
+            return sensors.Distinct().ToList();
+        }
+
+        /// <summary>Percentage of the sensor configuration memory in use, as text.</summary>
+        [XmlIgnore, Browsable(false)]
+        public string SensorConfigurationPercentFillSize =>
+            mSensorConfigurationPercentFillSize < 0 ? string.Empty : mSensorConfigurationPercentFillSize + " %";
+
+        /// <summary>Index of a sensor among the platform's measurements.</summary>
+        public short getMeasurementIndex(MeasurementSourceBase sensor) => (short)Math.Max(0, getConfiguredSensors(false, false).IndexOf(sensor));
+
+        /// <summary>Lowest calibration index no computed source uses.</summary>
+        public int getNextFreeCalibrationIndex()
+        {
+            var used = new HashSet<int>(getConfiguredSensors(false, false).Select(s => s.CalibIndex));
+            int index = 0;
+            while (used.Contains(index))
+            {
+                index++;
+            }
+            return index;
+        }
+
+        /// <summary>The sensor a dynamic characteristic belongs to.</summary>
+        public MeasurementSourceBase getSensor(CharacteristicDynamic characteristic) =>
+            getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
+
+        public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
+
+        #endregion
+
+        #region configuration
+
+        /// <summary>Configuration bits of the vehicle's services for the logger.</summary>
+        internal virtual uint GetConfigurationFlag(Vehicle vehicle) => 0;
+
+        internal virtual void CreateCANRoutingAndQSConfiguration(BoxElementList characteristics)
+        {
+        }
+
+        internal virtual bool setProgramArchive(string programArchive, string dataPath, bool mergeCharacteristics, bool checkCanOutConsistency)
+        {
+            ProgramArchive = Path.GetFileNameWithoutExtension(programArchive);
+            return true;
+        }
+
+        private protected virtual IEnumerable<Characteristic> MergeCharacteristics() => getBoxElementList<Characteristic>();
+
+        internal virtual ImportResult InitializeBaseConfigurationFromImport(string a2lPoolPath, Box targetBox) => ImportResult.Ok;
+
+        public virtual void onChangeProgramArchive(object sender, EventArgs e)
+        {
+        }
+
+        public virtual void onCreateAndDownloadDataVersion(object sender, EventArgs e)
+        {
+            mDeviceActions |= DeviceActions.Download;
+        }
+
+        public virtual void resynchronizePins(ECC currConfig, ECC newConfig)
+        {
+            mBaseConfig = newConfig;
+        }
+
+        #endregion
     }
 }
