@@ -399,11 +399,11 @@ namespace RaceCon.Model
             foreach (Device device in getBoxElementList<Device>())
             {
                 var provider = device.A2LDataProvider;
-                if (provider?.CompuMethods == null)
+                if (provider?.ComputMethods == null)
                 {
                     continue;
                 }
-                foreach (var entry in provider.CompuMethods)
+                foreach (var entry in provider.ComputMethods)
                 {
                     if (!methods.ContainsKey(entry.Key))
                     {

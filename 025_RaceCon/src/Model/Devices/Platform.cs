@@ -10,6 +10,7 @@ using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using static RaceCon.Common.ECC;
+using RaceCon.GuiLayer;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,19 +1,195 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
-using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.A2L;
-using RaceCon.Common;
-using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.Licensing;
-using RaceCon.Model.Signals;
-using RaceCon.Model.Vehicles;
+using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals
 {
+    /// <summary>
+    /// A calibration item of a device: a value, value block, curve or map described by an entry
+    /// of the device's description file and stored in the device's calibration memory.
+    /// </summary>
     public abstract class Characteristic : MeasuredSource
     {
+        protected string mA2LName = string.Empty;
+        protected A2LCompuMethod mA2LCompuMethod;
+        private byte[] mAdaptiveData;
+
+        protected Characteristic()
+        {
+        }
+
+        /// <summary>Name of the characteristic in the device's description file.</summary>
+        [Browsable(false)]
+        public string A2LName
+        {
+            get => mA2LName;
+            set => mA2LName = value ?? string.Empty;
+        }
+
+        [XmlIgnore]
+        public override string Name
+        {
+            get => mA2LName;
+            set { }
+        }
+
+        /// <summary>The description entry; null when the device's description has none.</summary>
+        public A2LCharacteristic getA2LCharacteristic() => getDevice()?.getA2LCharacteristic(mA2LName);
+
+        public virtual A2LCompuMethod getA2LCompuMethod()
+        {
+            if (mA2LCompuMethod != null)
+            {
+                return mA2LCompuMethod;
+            }
+            A2LCharacteristic a2l = getA2LCharacteristic();
+            A2LCompuMethod method = null;
+            if (a2l != null)
+            {
+                getDevice()?.A2LDataProvider?.ComputMethods?.TryGetValue(a2l.CompuMethodName, out method);
+            }
+            return method ?? A2LCompuMethod.Default;
+        }
+
+        public virtual A2LRecordLayout getA2LRecordLayout()
+        {
+            A2LCharacteristic a2l = getA2LCharacteristic();
+            A2LRecordLayout layout = null;
+            if (a2l != null)
+            {
+                getDevice()?.A2LDataProvider?.RecordLayouts?.TryGetValue(a2l.RecordLayoutName, out layout);
+            }
+            return layout ?? A2LRecordLayout.Default;
+        }
+
+        /// <summary>Description of an axis (0 = x, 1 = y) of a curve or map.</summary>
+        public A2LAxisDescription getA2LAxisDescription(int axis)
+        {
+            A2LAxisDescription[] axes = getA2LCharacteristic()?.AxisDescription;
+            return axes != null && axis >= 0 && axis < axes.Length ? axes[axis] : null;
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public virtual string Description => getA2LCharacteristic()?.Description ?? string.Empty;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual string Format => getA2LCharacteristic()?.Format ?? getA2LCompuMethod().Format;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual A2LCharacteristicType Type => getA2LCharacteristic()?.A2LCharacteristicType ?? default;
+
+        /// <summary>Number of values of a value block or characters of a string.</summary>
+        [XmlIgnore, Browsable(false)]
+        public virtual ushort Number => getA2LCharacteristic()?.Number ?? 0;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual bool ReadOnly => getA2LCharacteristic()?.Readonly ?? true;
+
+        public bool isReadOnly() => ReadOnly || IsProtected();
+
+        [XmlIgnore, Browsable(false)]
+        public double StepSize => getA2LCharacteristic()?.StepSize ?? 0.0;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual string ConversionStr => getA2LCompuMethod().ToString();
+
+        [XmlIgnore, Browsable(false)]
+        public override string Unit
+        {
+            get => getA2LCompuMethod().Unit;
+            set { }
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public override uint Address
+        {
+            get => getDevice()?.BuildDeviceAddress(getA2LCharacteristic()?.Address ?? 0) ?? 0;
+            set { }
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public override double Min
+        {
+            get => getA2LCharacteristic()?.Min ?? 0.0;
+            set { }
+        }
+
+        [XmlIgnore, Browsable(false)]
+        public override double Max
+        {
+            get => getA2LCharacteristic()?.Max ?? 0.0;
+            set { }
+        }
+
+        /// <summary>Decimal places given by the format ("%8.3" has 3).</summary>
+        public virtual uint getFormatValueDecimalCount()
+        {
+            var match = mFormatMatcher.Match(Format ?? string.Empty);
+            return match.Success ? uint.Parse(match.Groups[2].Value) : 0u;
+        }
+
+        /// <summary>Limits of the value; physical limits go through the conversion.</summary>
+        public virtual void getHardLimits(bool physical, ValueRequestType requestType, ref double lower, ref double upper)
+        {
+            A2LCharacteristic a2l = getA2LCharacteristic();
+            if (a2l == null)
+            {
+                return;
+            }
+            lower = a2l.Min;
+            upper = a2l.Max;
+            if (!physical)
+            {
+                A2LCompuMethod method = getA2LCompuMethod();
+                lower = method.ToRaw(lower, false);
+                upper = method.ToRaw(upper, false);
+            }
+        }
+
+        public override uint getDataWidthInBytes()
+        {
+            A2LCharacteristic a2l = getA2LCharacteristic();
+            return a2l == null ? 0u : (uint)(Math.Max(1, (int)Number) * a2l.GetFncValueSingleSize(getA2LRecordLayout()));
+        }
+
+        public int getSize() => (int)getDataWidthInBytes();
+
+        public override MeasurementStartMode getMode() =>
+            getA2LCharacteristic()?.MaxRefreshRate > 0 ? MeasurementStartMode.StartAutomatic : MeasurementStartMode.NotSupported;
+
+        public virtual long getMaxRefreshRate() => getA2LCharacteristic()?.MaxRefreshRate ?? 0;
+
+        /// <summary>Takes the value of an adaptive characteristic read from the device.</summary>
+        public void setAdaptiveData(byte[] data)
+        {
+            mAdaptiveData = data;
+            changedBoxElementValueNoDB(new BoxElement[] { this });
+        }
+
+        /// <summary>
+        /// A measured sample of the characteristic: its bytes at <paramref name="offset"/> become the
+        /// adaptive data; the offset moves past them.
+        /// </summary>
+        internal override double AddSample(byte[] data, ref int offset, bool changeEndianess, ref DateTime ts, bool isMasterTimestamp = false)
+        {
+            int size = getSize();
+            if (offset + size > data.Length)
+            {
+                return double.NaN;
+            }
+            var sample = new byte[size];
+            Array.Copy(data, offset, sample, 0, size);
+            if (changeEndianess)
+            {
+                Array.Reverse(sample);
+            }
+            offset += size;
+            setAdaptiveData(sample);
+            return sample.Length >= 8 ? BitConverter.ToDouble(sample, 0) : sample[0];
+        }
+
+        public override DocumentType getDocumentType() => DocumentType.Sheet;
     }
 }
