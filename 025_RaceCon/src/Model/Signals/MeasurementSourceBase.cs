@@ -1,19 +1,205 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
-using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.A2L;
-using RaceCon.Common;
-using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.Licensing;
-using RaceCon.Model.Signals;
-using RaceCon.Model.Vehicles;
+using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals
 {
+    /// <summary>
+    /// Base class of the sensors and computed sources a platform evaluates: a source is computed by
+    /// an evaluation module of the platform, configured through its characteristics, and shows on
+    /// measurement sheets and in adjustment groups.
+    /// </summary>
     public abstract class MeasurementSourceBase : MeasuredSource
     {
+        protected string mName = string.Empty;
+        protected string mDescription = string.Empty;
+        protected string mMeasSheet = string.Empty;
+        protected string mSensorTemplate = string.Empty;
+        protected PinType mTypeSet;
+        protected double[] mCoeffs = (double[])RaceCon.Common.ECC.StandardCoeffs.Clone();
+        protected int mCategoryIndex;
+        private GroupAdjustNamesList mGANames = new GroupAdjustNamesList();
+
+        /// <summary>Orders channels by their channel type (physical before filtered before raw).</summary>
+        public static readonly Comparison<UserChannel> channelTypeSorter = (a, b) => a.Type.CompareTo(b.Type);
+
+        protected MeasurementSourceBase()
+        {
+        }
+
+        protected MeasurementSourceBase(string name, string description)
+        {
+            mName = name;
+            mDescription = description;
+        }
+
+        #region properties
+
+        [Browsable(false)]
+        public override string Name
+        {
+            get => mName;
+            set => SetValue(ref mName, value, true);
+        }
+
+        [Browsable(false)]
+        public virtual string Description
+        {
+            get => mDescription;
+            set => SetValue(ref mDescription, value);
+        }
+
+        /// <summary>Measurement sheet the source's channels are shown on.</summary>
+        [Browsable(false)]
+        public virtual string MeasSheet
+        {
+            get => mMeasSheet;
+            set => SetValue(ref mMeasSheet, value);
+        }
+
+        /// <summary>Name of the sensor template the source was created from.</summary>
+        [Browsable(false)]
+        public virtual string SensorTemplate
+        {
+            get => mSensorTemplate;
+            set => mSensorTemplate = value;
+        }
+
+        /// <summary>Pin types the source can be connected to.</summary>
+        [Browsable(false)]
+        public virtual PinType TypeSet
+        {
+            get => mTypeSet;
+            set => mTypeSet = value;
+        }
+
+        /// <summary>Output conversion coefficients (rational function, 6 values).</summary>
+        [Browsable(false)]
+        public virtual double[] Coeffs
+        {
+            get => mCoeffs;
+            set => mCoeffs = value;
+        }
+
+        [Browsable(false)]
+        public virtual string UnitGroup { get; set; } = string.Empty;
+
+        [Browsable(false)]
+        public virtual string XAxisUnit { get; set; } = string.Empty;
+
+        /// <summary>Index of the source's calibration data on the platform (65535: none).</summary>
+        [Browsable(false)]
+        public int CalibIndex { get; set; } = 65535;
+
+        /// <summary>False when the user switched the source off; inactive sources are not configured.</summary>
+        [Browsable(false)]
+        public bool IsMarkedAsActive { get; set; } = true;
+
+        [Browsable(false)]
+        public virtual bool UseWithGroupAdjustment => false;
+
+        [XmlIgnore, Browsable(false)]
+        public virtual Size CollapsedSize => new Size(574, 40);
+
+        [XmlIgnore, Browsable(false)]
+        public virtual Size ExpandedSize => new Size(574, 239);
+
+        #endregion
+
+        #region evaluation
+
+        /// <summary>Prefix of the characteristics of an evaluation module: "Axx_0D_" for module 0x0D.</summary>
+        public static string getPrefix(int evaluationModule) => $"Axx_{evaluationModule:X2}_";
+
+        /// <summary>Evaluation module of the platform that computes the source.</summary>
+        public virtual int getEvaluationModule(Platform logger, Pin pin) => -1;
+
+        /// <summary>The platform (or ECU) that computes the source.</summary>
+        public virtual Ecu getLoggerDevice() => getParent<Ecu>();
+
+        /// <summary>Index of the source among the platform's measurements.</summary>
+        public virtual short getMeasurementIndex() => (getLoggerDevice() as Platform)?.getMeasurementIndex(this) ?? 0;
+
+        public virtual bool isComputedSource() => false;
+
+        public virtual bool IsConfigurable(bool addLogMsg = false, bool includeDisabled = false) => includeDisabled || IsMarkedAsActive;
+
+        public virtual double GetMinPhys() => Min;
+
+        public virtual double GetMaxPhys() => Max;
+
+        internal virtual RaceCon.A2L.DataTypes getDataType(UserChannel channel) => default;
+
+        /// <summary>Inverts rational function coefficients in place (physical to raw becomes raw to physical).</summary>
+        public static void inverseCoeffs(double[] coeffs)
+        {
+            // f(x) = (a x^2 + b x + c) / (d x^2 + e x + f); for linear functions (a = d = 0) the
+            // inverse swaps numerator and denominator roles: x = (f y - c) / (-e y + b).
+            double b = coeffs[1], c = coeffs[2], e = coeffs[4], f = coeffs[5];
+            coeffs[0] = 0;
+            coeffs[1] = f;
+            coeffs[2] = -c;
+            coeffs[3] = 0;
+            coeffs[4] = -e;
+            coeffs[5] = b;
+        }
+
+        #endregion
+
+        #region adjustment groups
+
+        /// <summary>The adjustment groups the source takes part in.</summary>
+        [Browsable(false)]
+        public GroupAdjustNamesList GANames
+        {
+            get => mGANames;
+            set => mGANames = value ?? new GroupAdjustNamesList();
+        }
+
+        public bool isAdjusted(string groupName) => mGANames.Contains(groupName);
+
+        public void addToAdjustmentGroup(string groupName)
+        {
+            if (!mGANames.Contains(groupName))
+            {
+                mGANames.Add(groupName);
+                changedBoxElementValue(new BoxElement[] { this });
+            }
+        }
+
+        public void removeFromAdjustmentGroup(string groupName)
+        {
+            if (mGANames.Remove(groupName))
+            {
+                changedBoxElementValue(new BoxElement[] { this });
+            }
+        }
+
+        #endregion
+
+        #region measurement sheet
+
+        public virtual Characteristic getMacroCharacteristic(Characteristic characteristic) => characteristic;
+
+        /// <summary>The channels and characteristics the source contributes to a measurement page.</summary>
+        public virtual void getItemsForMeasPage(out List<PinChannelMsi> channels, out List<Characteristic> characteristics,
+            ref CharacteristicECU calibrationDataArray, ref int calibrationParaIndex)
+        {
+            channels = getBoxElementList<PinChannelMsi>();
+            characteristics = getBoxElementList<Characteristic>();
+        }
+
+        internal virtual void updateAfterSave()
+        {
+        }
+
+        #endregion
+
+        public override DocumentType getDocumentType() => DocumentType.Sheet;
     }
 }
