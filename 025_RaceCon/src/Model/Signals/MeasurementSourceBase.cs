@@ -201,5 +201,7 @@ namespace RaceCon.Model.Signals
         #endregion
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
+
+        public virtual T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
     }
 }
