@@ -31,7 +31,7 @@ namespace RaceCon.Model.Devices
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver
+    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.
@@ -952,6 +952,14 @@ namespace RaceCon.Model.Devices
             location = "0x" + fault.LocationID.ToString("X4");
             kind = "0x" + fault.KindID.ToString("X4");
             duration = fault.Duration.ToString();
+        }
+
+        /// <summary>Releases the communication controller of the device.</summary>
+        public void Dispose()
+        {
+            MeasuringDeviceController controller = mDeviceController;
+            DeviceController = null;
+            controller?.Dispose();
         }
 
         public virtual T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
