@@ -18,5 +18,7 @@ namespace RaceCon.Model
         Paste = 4,
         Properties = 8,
         MoveUpDown = 16,
+        // Name another part uses for Paste.
+        PasteAndImport = Paste,
     }
 }

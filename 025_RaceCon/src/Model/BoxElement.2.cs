@@ -230,6 +230,8 @@ namespace RaceCon.Model
     BigEndian = 0,
     [Description("Little endian")]
     LittleEndian = 1,
+    // Elements without a byte order of their own.
+    UNKNOWN = 2,
   }
 }
 

@@ -8,6 +8,10 @@ namespace RaceCon.Model
         None = 0,
         Standard = 1,
         Container = 2,
-        TableContainer = 3
+        TableContainer = 3,
+        // Names other parts use for the same kinds.
+        Ignore = None,
+        Invisible = None,
+        BoxContainer = Container
     }
 }

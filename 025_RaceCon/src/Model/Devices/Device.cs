@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using App.Properties;
-using ObmeTor.A2L;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Core;
@@ -26,12 +25,17 @@ using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Devices
 {
+    using A2LAnnotation = RaceCon.A2L.A2LAnnotation;
+    using A2LAxisDescription = RaceCon.A2L.A2LAxisDescription;
+    using A2LCharacteristic = RaceCon.A2L.A2LCharacteristic;
+    using A2LCompuMethod = RaceCon.A2L.A2LCompuMethod;
+
     /// <summary>
     /// Base class of every device of a vehicle (control units, loggers, displays, master devices):
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable
+    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.
@@ -299,7 +303,7 @@ namespace RaceCon.Model.Devices
         /// <summary>Loads calibration data from a data file into the given pages.</summary>
         protected bool importFromDataFile(string dataFile, DevicePage pages, bool markDirty)
         {
-            RaceCon.FileWriter.IDataFile data = ObmeTor.FileWriter.DataFileBase.openDataFile(dataFile);
+            RaceCon.FileWriter.IDataFile data = RaceCon.FileWriter.DataFileBase.openDataFile(dataFile);
             bool ok = mDeviceMemory.initializeFromData(this, data, pages, (byte)MsiType);
             if (ok && markDirty)
             {

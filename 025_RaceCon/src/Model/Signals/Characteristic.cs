@@ -6,6 +6,11 @@ using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals
 {
+    using A2LAnnotation = RaceCon.A2L.A2LAnnotation;
+    using A2LAxisDescription = RaceCon.A2L.A2LAxisDescription;
+    using A2LCharacteristic = RaceCon.A2L.A2LCharacteristic;
+    using A2LCompuMethod = RaceCon.A2L.A2LCompuMethod;
+
     /// <summary>
     /// A calibration item of a device: a value, value block, curve or map described by an entry
     /// of the device's description file and stored in the device's calibration memory.
@@ -44,24 +49,12 @@ namespace RaceCon.Model.Signals
             {
                 return mA2LCompuMethod;
             }
-            A2LCharacteristic a2l = getA2LCharacteristic();
-            A2LCompuMethod method = null;
-            if (a2l != null)
-            {
-                getDevice()?.A2LDataProvider?.ComputMethods?.TryGetValue(a2l.CompuMethodName, out method);
-            }
-            return method ?? A2LCompuMethod.Default;
+            return getA2LCharacteristic()?.RefCompuMethod ?? A2LCompuMethod.Default;
         }
 
         public virtual A2LRecordLayout getA2LRecordLayout()
         {
-            A2LCharacteristic a2l = getA2LCharacteristic();
-            A2LRecordLayout layout = null;
-            if (a2l != null)
-            {
-                getDevice()?.A2LDataProvider?.RecordLayouts?.TryGetValue(a2l.RecordLayoutName, out layout);
-            }
-            return layout ?? A2LRecordLayout.Default;
+            return getA2LCharacteristic()?.RefRecordLayout ?? A2LRecordLayout.Default;
         }
 
         /// <summary>Description of an axis (0 = x, 1 = y) of a curve or map.</summary>
@@ -78,7 +71,13 @@ namespace RaceCon.Model.Signals
         public virtual string Format => getA2LCharacteristic()?.Format ?? getA2LCompuMethod().Format;
 
         [XmlIgnore, Browsable(false)]
-        public virtual A2LCharacteristicType Type => getA2LCharacteristic()?.A2LCharacteristicType ?? default;
+        public virtual A2LCharacteristicType Type => ToCharacteristicType(getA2LCharacteristic()?.A2LCharacteristicType);
+
+        /// <summary>The description's type under the model's names (VAL_BLK is ValBlk).</summary>
+        private static A2LCharacteristicType ToCharacteristicType(RaceCon.A2L.A2LCharacteristicType? type) =>
+            type.HasValue && Enum.TryParse(type.Value.ToString().Replace("_", string.Empty), true, out A2LCharacteristicType result)
+                ? result
+                : A2LCharacteristicType.Unknown;
 
         /// <summary>Number of values of a value block or characters of a string.</summary>
         [XmlIgnore, Browsable(false)]
