@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using GardeVik;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

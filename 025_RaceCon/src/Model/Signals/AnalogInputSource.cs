@@ -4,12 +4,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using static RaceCon.Common.ECC;
 using RaceCon.Core;
 using RaceCon.Core.MathSourceModule;
 using RaceCon.Model.Devices;
-using RaceCon.Model.General;
 using RaceCon.Model.Signals.Transformations;
 
 namespace RaceCon.Model.Signals

@@ -1,13 +1,11 @@
-using A2LLib.A2LDataClasses.BaseTypes;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Platforms;
-using RaceCon.Model.Wheels;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

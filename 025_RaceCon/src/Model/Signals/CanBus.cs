@@ -1,18 +1,9 @@
-using NORREFEN.A2LAccess;
-using RaceCon.Api.Definitions;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Controls;
-using RaceCon.GuiLayer.Forms;
-using RaceCon.GuiLayer.RefreshCheckAdaptors;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
-using RaceCon.Model.FileManager;
-using RaceCon.Model.Launcher;
-using RaceCon.Model.Ops;
-using RaceCon.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -20,6 +11,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 
 namespace RaceCon.Model.Signals

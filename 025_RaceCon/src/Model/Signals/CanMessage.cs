@@ -2,9 +2,7 @@ using DevExpress.Utils.Win;
 using RaceCon.A2L;
 using RaceCon.Api;
 using RaceCon.Common;
-using RaceCon.Common.Settings;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Dialogs.LimitEditor;
 using RaceCon.Licensing;
 using System;
 using System.Collections.Generic;
@@ -13,6 +11,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 using Resources = App.Properties.Resources;
 
 namespace RaceCon.Model.Signals

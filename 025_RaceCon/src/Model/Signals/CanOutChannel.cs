@@ -1,5 +1,4 @@
 using RaceCon.A2L;
-using RaceCon.A2L.Datamodel;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,14 +6,11 @@ using App.Properties;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.CCP;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using RaceCon.Core.Tasks;
-using RaceCon.Core.Tasks.TaskControl;
-using RaceCon.Generated;
+using RaceCon.GuiLayer.Ribbon;
 using Channel = RaceCon.A2L.Datamodel.Channel;
 
 namespace RaceCon.Model.Signals

@@ -13,6 +13,7 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

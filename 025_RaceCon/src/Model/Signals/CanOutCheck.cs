@@ -1,7 +1,6 @@
 using RaceCon.A2L;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
-using RaceCon.Protocol.CanSsP;
 using System.Collections.Generic;
 using System.ComponentModel;
 using RcResource = App.Properties.Resources;

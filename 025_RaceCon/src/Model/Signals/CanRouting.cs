@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -9,13 +9,11 @@ using System.Xml;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.A2L;
-using RaceCon.A2L.Utils;
 using RaceCon.Api;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.FunctionLayer.BoxModel.Utils;
 using RaceCon.GuiLayer;
-using RaceCon.Model.NORREFEN;
 using RaceCon.Model.Devices;
 namespace RaceCon.Model.Signals;
 

@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using A2L = RaceCon.A2L;
 
 using App.Properties;
-using RaceCon.Encoding;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 

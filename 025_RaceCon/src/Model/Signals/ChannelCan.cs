@@ -13,6 +13,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
+using RaceCon.GuiLayer.Ribbon;
 using RcDevices = RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals

@@ -10,6 +10,7 @@ using System.Xml.Serialization;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.GuiLayer.Ribbon;
 using ApplicationPaths = RaceCon.Common.ApplicationPaths;
 
 namespace RaceCon.Model.Signals

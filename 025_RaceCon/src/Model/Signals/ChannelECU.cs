@@ -9,13 +9,11 @@ using DX = RaceCon.A2L;
 
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.Attributes;
-using RaceCon.Encoding;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
-using RaceCon.XMLTransaction;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

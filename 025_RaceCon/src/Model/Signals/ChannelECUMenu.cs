@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using App.Properties;
-using RaceCon.Common.Loggers;
 using RaceCon.Model;
 using RaceCon.A2L;
 

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.Common.Loggers;
 using RaceCon.GuiLayer;
 using App.Properties;
 using RaceCon.A2L;
-using RaceCon.Common.Utility;
-using RaceCon.Model.Signals.BasicTypes;
 using System.Xml.Serialization;
 using System.ComponentModel;
+using RaceCon.GuiLayer.Ribbon;
 
 
 namespace RaceCon.Model.Signals

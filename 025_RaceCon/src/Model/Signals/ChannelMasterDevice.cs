@@ -1,5 +1,4 @@
 using RaceCon.Common;
-using RaceCon.Common.Loggers;
 using RaceCon.Model.Devices;
 using System;
 using System.Collections.Generic;
@@ -12,14 +11,10 @@ using System.Windows.Forms;
 using App.Properties;
 using RaceCon.A2L;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.ConfigBase;
-using RaceCon.Common.DLPToXML.Setup7.Content;
-using RaceCon.Common.Hashing;
-using RaceCon.Common.IO;
-using RaceCon.Common.Utility;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Signals.BasicTypes;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -9,6 +9,7 @@ using RaceCon.GuiLayer;
 using App.Properties;
 using RaceCon.Model.Devices;
 using RaceCon.FunctionLayer.BoxModel;
+using RaceCon.GuiLayer.Ribbon;
 
 
 namespace RaceCon.Model.Signals

@@ -8,10 +8,11 @@ namespace RaceCon.Model.Signals
     using System.Windows.Forms;
     using App.Properties;
     using RaceCon.Common;
-    using RaceCon.Common.DLPToXML.AWMConfig;
+    using static RaceCon.Common.DLPToXML.AWMConfig;
     using RaceCon.GuiLayer;
     using RaceCon.Model.Devices;
     using RaceCon.Model.Signals.Transformations;
+    using RaceCon.GuiLayer.Ribbon;
     using ZedGraph;
 
     /// <summary>

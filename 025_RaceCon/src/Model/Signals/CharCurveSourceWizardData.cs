@@ -2,7 +2,6 @@ namespace RaceCon.Model.Signals
 {
 	using RaceCon.Common;
 	using RaceCon.GuiLayer;
-	using RaceCon.Model.Lib;
 
 	/// <summary>
 	///	Data which are needed to create new instance of CharCurveSource.

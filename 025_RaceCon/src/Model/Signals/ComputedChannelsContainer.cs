@@ -7,7 +7,7 @@ using RaceCon.Model.Devices;
 using RaceCon.GuiLayer;
 using App.Properties;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.CommunicationLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 
 namespace RaceCon.Model.Signals

@@ -5,7 +5,7 @@ namespace RaceCon.Model.Signals
     using System.Drawing;
     using System.Xml.Serialization;
     using RaceCon.Common;
-    using RaceCon.Common.DLPToXML.AWMConfig;
+    using static RaceCon.Common.DLPToXML.AWMConfig;
     using RaceCon.GuiLayer;
     using RaceCon.Licensing;
     using RaceCon.Model.Devices;

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
-
-using RaceCon.Model.Visitors;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.GuiLayer;
-using RaceCon.Common.Mdf;
 using RaceCon.Core.Variables;
-using RaceCon.Core.Output;
 using RaceCon.Model.Devices;
 using RaceCon.Common;
 using RaceCon.Licensing;

@@ -1,7 +1,7 @@
 using RaceCon.A2L;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

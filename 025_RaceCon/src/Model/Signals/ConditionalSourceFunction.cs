@@ -3,16 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.ECC.A2L;
-using RaceCon.Common.ECC.A2L.LinkMap;
-using RaceCon.Core.Algorithm;
-using RaceCon.Core.Devices;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using App.Properties;
-using RaceCon.Core.Import;
 using GardeVik;
-using RaceCon.Core.Algorithm.Codeblock;
-using RaceCon.Core.Command;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
@@ -184,7 +177,7 @@ namespace RaceCon.Model.Signals
         }
 
 
-        public override List<ToolStripItem> getCMItems(GuiLayer.RibbonPageType ribbonView)
+        public override List<ToolStripItem> getCMItems(GuiLayer.Ribbon.RibbonPageType ribbonView)
         {
             List<ToolStripItem> items = new List<ToolStripItem>();
             this.getBasicCMItems(

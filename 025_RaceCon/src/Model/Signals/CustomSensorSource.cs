@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using RaceCon.GuiLayer;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.Mdf;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Visitors;
-using RaceCon.Common.Sign;
-using RaceCon.Core.Decode;
-using RaceCon.Core.Output;
 
 namespace RaceCon.Model.Signals
 {

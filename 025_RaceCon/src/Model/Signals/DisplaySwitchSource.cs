@@ -9,8 +9,7 @@ using App.Properties;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.ConfigBase;
-using RaceCon.Common.DLPToXML.ConfigBase.Attributes;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 
 using RaceCon.Core.Variables;
 

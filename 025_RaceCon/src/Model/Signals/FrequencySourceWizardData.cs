@@ -1,6 +1,5 @@
 namespace RaceCon.Model.Signals
 {
-	using RaceCon.Model.Lib;
 
 	/// <summary>
 	/// Data which are needed to create new instance of FrequencySource.

@@ -4,21 +4,15 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Linq;
-
-using RaceCon.Model.Visitors;
 using RaceCon.GuiLayer;
 using RaceCon.Core.Variables;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.Mdf;
-using RaceCon.Core.Output;
-using RaceCon.Common.Sign;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using RaceCon.Model.Devices;
 using RaceCon.Licensing;
-using RaceCon.Core.Decode;
 using AWMConfig = RaceCon.Common.DLPToXML.AWMConfig;
 using ConfigBase = RaceCon.Common.DLPToXML.ConfigBase;
 

@@ -1,8 +1,6 @@
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Common;
-using RaceCon.GuiLayer.ObjectSetter;
 using App.Properties;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;

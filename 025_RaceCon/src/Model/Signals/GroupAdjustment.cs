@@ -9,11 +9,12 @@ using System.Linq;
 using System.Xml.Serialization;
 
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -8,7 +8,7 @@ using System.Xml.Serialization;
 
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Model.Signals.Transformations;
 
 using RaceCon.GuiLayer;

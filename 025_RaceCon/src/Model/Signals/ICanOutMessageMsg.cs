@@ -1,12 +1,9 @@
 using System;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Common.Enums;
 using RaceCon.FunctionLayer.BoxModel.Definitions.Xml;
 using System.Windows.Forms;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Widgets;
-using RaceCon.Common.Formula;
 using RaceCon.A2L;
 using RaceCon.DeviceLayer;
 

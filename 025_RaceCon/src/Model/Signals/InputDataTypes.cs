@@ -1,6 +1,5 @@
 using RaceCon.A2L;
 using App.Properties;
-using RaceCon.UserControls;
 using System.ComponentModel;
 using System.Windows.Forms;
 

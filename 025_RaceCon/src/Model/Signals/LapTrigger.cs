@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.FileWriter;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -1,12 +1,10 @@
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.EcuCommunicationProxy;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Core.MathSourceModule;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Diagnostics.MemoryBlocks;
 using RaceCon.Model.Signals.Transformations;
 using System;
 using System.Collections;
@@ -183,7 +181,7 @@ namespace RaceCon.Model.Signals
             CmdStack.add(new CmdPasteNode(Parent, elements), true);
         }
 
-        public override List<ToolStripItem> getCMItems(RaceCon.GuiLayer.RibbonPageType ribbonView)
+        public override List<ToolStripItem> getCMItems(RaceCon.GuiLayer.Ribbon.RibbonPageType ribbonView)
         {
             List<ToolStripItem> items = new List<ToolStripItem>();
 

@@ -7,14 +7,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
-using Ixdalin.Sensoric.Mox.Wizard;
-using Ixdalin.Sensoric.Mox.Model;
 using RaceCon.Licensing;
 using RaceCon.Common;
-using RaceCon.Model.A2L;
-using RaceCon.ECUSupport;
-using Ixdalin.Sensoric.Mox.Wizard.Validation;
-using Ixdalin.Sensoric.Mox.Windows;
 using RaceCon.GuiLayer;
 
 namespace RaceCon.Model.Signals

@@ -9,6 +9,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals.Transformations;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

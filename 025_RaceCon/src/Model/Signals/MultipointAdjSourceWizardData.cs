@@ -1,8 +1,6 @@
 namespace RaceCon.Model.Signals
 {
 	using RaceCon.Common;
-	using RaceCon.Model.Lib;
-	using RaceCon.Common.Sensors;
 
 	/// <summary>
 	/// Data which are needed to create new instance of MultipointAdjSource.

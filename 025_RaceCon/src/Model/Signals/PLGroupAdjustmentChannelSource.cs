@@ -9,7 +9,7 @@ using App.Properties;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

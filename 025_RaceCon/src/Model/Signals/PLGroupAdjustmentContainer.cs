@@ -10,6 +10,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -5,13 +5,12 @@ using System.Drawing;
 using System.Linq;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Signals.Transformations.ComparisonBlocks;
 
 namespace RaceCon.Model.Signals
 {

@@ -1,7 +1,6 @@
 namespace RaceCon.Model.Signals
 {
 	using RaceCon.Core.Variables;
-	using RaceCon.Devices;
 
 	/// <summary>
 	/// Data which are needed to create new instance of PLGroupAdjustmentChannelSource.

@@ -13,11 +13,10 @@ using App.Properties;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Design;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 

@@ -1,7 +1,6 @@
 namespace RaceCon.Model.Signals
 {
 	using RaceCon.Common;
-	using RaceCon.Model.Lib;
 
 	/// <summary>
 	/// Data which are needed to create new instance of PWMOutSource.

@@ -14,6 +14,7 @@ using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.FunctionLayer.BoxModel;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -14,8 +14,8 @@ using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using App.Properties;
-using RaceCon.Model.Signals.Conditions;
 using RaceCon.Model.Signals.Transformations;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
-using RaceCon.Common.RPJob;
 using RaceCon.Model.Signals.Transformations;
 
 namespace RaceCon.Model.Signals

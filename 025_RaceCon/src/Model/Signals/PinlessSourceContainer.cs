@@ -4,9 +4,9 @@ using System.Linq;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.Drawing;
-using Ixdalin.Sensoric.Mox.Model;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

@@ -6,13 +6,14 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;
 using RaceCon.Licensing;
+using RaceCon.GuiLayer.Ribbon;
 
 #pragma warning disable 1591
 

@@ -6,7 +6,7 @@ using System.Drawing;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Core.Variables;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;

@@ -8,7 +8,6 @@ using FastColoredTextBoxNS;
 using RaceCon.Common;
 using RaceCon.A2L;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Transformations;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using App.Properties;
 
 

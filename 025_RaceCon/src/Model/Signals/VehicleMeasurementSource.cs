@@ -5,10 +5,8 @@ using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Visualizer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Messages;
 using RaceCon.Model.Vehicles;
 
 using System;
@@ -18,6 +16,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {

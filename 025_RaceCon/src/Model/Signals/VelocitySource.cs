@@ -5,7 +5,7 @@ namespace RaceCon.Model.Signals
     using A2L;
     using App.Properties;
     using Common;
-    using Common.DLPToXML.AWMConfig;
+    using static Common.DLPToXML.AWMConfig;
     using Core.Variables;
     using Devices;
     using GuiLayer;

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-
-using RaceCon.Model.Documents;
 using RaceCon.Licensing;
 
 

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Xml.Serialization;
-
-using RaceCon.Model.Documents;
 using RaceCon.Licensing;
 
 

@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-using RaceCon.Core.Variables.Math;
 using RaceCon.Licensing;
-using RaceCon.Model.Documents;
 
 
 namespace RaceCon.Model.Signals.Transformations

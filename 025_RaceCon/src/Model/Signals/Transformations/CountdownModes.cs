@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using RaceCon.Common.General;
 
 namespace RaceCon.Model.Signals.Transformations
 {

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 
 using RaceCon.GuiLayer;
-using RaceCon.Interfaces;
-using RaceCon.Model.Signals.Steps;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-using RaceCon.Core.Variables.Math;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
 

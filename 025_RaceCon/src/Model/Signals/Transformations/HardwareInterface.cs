@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Logging;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using RaceCon.Api;
 using RaceCon.Common;
-using RaceCon.Logging;
 using RaceCon.Licensing;
 using System.Windows.Forms.Design;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 
 using RaceCon.Licensing;
-using RaceCon.Logging;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -5,8 +5,6 @@ using System.Xml.Serialization;
 using NORREFEN.A2L;
 
 using RaceCon.Common;
-using RaceCon.Common.ExtensionMethods;
-using RaceCon.Communication;
 using RaceCon.GuiLayer;
 using App.Properties;
 

@@ -3,8 +3,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
-
-using RaceCon.Logging;
 using RaceCon.Licensing;
 using RaceCon.Common;
 

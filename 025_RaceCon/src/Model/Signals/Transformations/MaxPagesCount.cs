@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Xml.Serialization;
 
 using RaceCon.Common;
-using RaceCon.Common.ExtensionMethods;
-using RaceCon.Communication;
 using App.Properties;
-using RaceCon.Interfaces;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -3,13 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Common.Cal;
-using RaceCon.Common.GlobalConstants;
-using RaceCon.Communication;
 using App.Properties;
 using RaceCon.Licensing;
-using RaceCon.Logging;
-using RaceCon.Model.Calibration;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -2,16 +2,11 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
-using NORREFEN.A2L.Units;
 
 using RaceCon.Common;
-using RaceCon.Communication;
-using RaceCon.Model.Calibration;
-using RaceCon.Model.GUI;
 
 using App.Properties;
 using RaceCon.Licensing;
-using RaceCon.Logging;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Xml.Serialization;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
-using RaceCon.Model.GUI;
 
 
 namespace RaceCon.Model.Signals.Transformations

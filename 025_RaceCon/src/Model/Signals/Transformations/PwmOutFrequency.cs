@@ -3,10 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
 using RaceCon.Common;
-using RaceCon.Common.ExtensionMethods;
-using RaceCon.Communication;
 using App.Properties;
-using RaceCon.Interfaces;
 using RaceCon.Licensing;
 
 

@@ -1,9 +1,6 @@
 using System;
 using System.Xml.Serialization;
-using RaceCon.Core.Variables.Math;
 using RaceCon.Licensing;
-using RaceCon.Logging;
-using RaceCon.Model.Documents;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Signals.Transformations

@@ -3,9 +3,6 @@ using RaceCon.Licensing;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Drawing;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 using System;
 
 namespace RaceCon.Model.Signals.Transformations

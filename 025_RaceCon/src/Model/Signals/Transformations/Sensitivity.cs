@@ -4,10 +4,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Drawing;
 using log4net;
-using RaceCon.Model.Signals.Sources.Fill;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 
 
 namespace RaceCon.Model.Signals.Transformations

@@ -4,10 +4,6 @@ using RaceCon.Licensing;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Drawing;
-using RaceCon.Model.Signals.Transformations.Ext;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 
 namespace RaceCon.Model.Signals.Transformations
 {

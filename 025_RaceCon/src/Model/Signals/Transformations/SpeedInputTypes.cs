@@ -1,4 +1,3 @@
-using RaceCon.Common.General;
 using RaceCon.Model.Signals.Transformations;
 using System.ComponentModel;
 

@@ -4,9 +4,6 @@ using System.ComponentModel;
 using LogChartData = RaceCon.Model.DataManagement.LogChartData;
 using System.Xml.Serialization;
 using System.Drawing;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 
 namespace RaceCon.Model.Signals.Transformations
 {

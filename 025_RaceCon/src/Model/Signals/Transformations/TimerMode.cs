@@ -1,4 +1,3 @@
-using RaceCon.Common.General;
 using System.ComponentModel;
 
 namespace RaceCon.Model.Signals.Transformations
