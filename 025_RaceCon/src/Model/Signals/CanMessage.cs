@@ -246,7 +246,7 @@ namespace RaceCon.Model.Signals
                     SourceType = CANOutType.Linked,
                     SignalType = rSignal.RowCtrSignal != null
                         ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.NormalSignal,
-                    ByteOrder = rSignal.BigEndian ? ByteOrders.MagnitudeIsHighByte : ByteOrders.MagnitudeIsLowByte,
+                    ByteOrder = rSignal.BigEndian ? ByteOrders.BigEndian : ByteOrders.LittleEndian,
                     ForceQuantization = true,
                     Factor = rSignal.Factor,
                     Offset = rSignal.Offset,
@@ -813,7 +813,7 @@ namespace RaceCon.Model.Signals
                 // wrap around to 255 in the byte cast.
                 mMultiplexerConfig.StartPosition = (byte)(RowCounterPos - 1);
                 mMultiplexerConfig.DataLength = 1;
-                mMultiplexerConfig.ByteOrder = ByteOrders.MagnitudeIsLowByte;
+                mMultiplexerConfig.ByteOrder = ByteOrders.LittleEndian;
                 ret = true;
             }
 
@@ -853,8 +853,8 @@ namespace RaceCon.Model.Signals
             /// <summary>
             /// Layout for the fields Start position and Length.
             /// </summary>
-            [DefaultValue(ByteOrders.MagnitudeIsLowByte)]
-            public ByteOrders ByteOrder { get; set; } = ByteOrders.MagnitudeIsLowByte;
+            [DefaultValue(ByteOrders.LittleEndian)]
+            public ByteOrders ByteOrder { get; set; } = ByteOrders.LittleEndian;
 
             /// <summary>
             /// Conversion factor.
@@ -876,7 +876,7 @@ namespace RaceCon.Model.Signals
             /// </summary>
             internal CanOutMultiplexerConfig(DBCFile.DBCSignal rcSignal)
             {
-                this.ByteOrder = rcSignal.BigEndian ? ByteOrders.MagnitudeIsHighByte : ByteOrders.MagnitudeIsLowByte;
+                this.ByteOrder = rcSignal.BigEndian ? ByteOrders.BigEndian : ByteOrders.LittleEndian;
                 // This uses the same byte/bit rule as the import of regular signals, so the
                 // multiplexer and its channels share one layout convention.
                 bool lBitsAreBytes = rcSignal.DataStart % 8 == 0 && rcSignal.DataLength % 8 == 0;

@@ -72,7 +72,7 @@ namespace RaceCon.Model.Signals
 		double[] mCoeffs = ECC.StandardCoeffs.Clone() as double[];
 		string mUnit = RcSettings.Default.strDefUnitDefault;
 		string mUnitGroup = RcSettings.Default.strDefUnitGroupDefault;
-		ByteOrders mByteOrder = ByteOrders.BIGENDIAN;
+		ByteOrders mByteOrder = ByteOrders.BigEndian;
 		DataTypes mDataType;
 		string mMeasSheet;
 		bool mAdjustAutomaically;
@@ -106,9 +106,9 @@ namespace RaceCon.Model.Signals
 			// Min and max are ordered so that a reversed view range still yields Min <= Max.
 			mMin = Math.Min(src.ViewRangeMin, src.ViewRangeMax);
 			mMax = Math.Max(src.ViewRangeMin, src.ViewRangeMax);
-			mByteOrder = src.DataFormat == 0 ? ByteOrders.BIGENDIAN : ByteOrders.LITTLEENDIAN;
+			mByteOrder = src.DataFormat == 0 ? ByteOrders.BigEndian : ByteOrders.LittleEndian;
 			mMultiplexerValue = src.LineCount == ECC.BoolType.True ? src.LineCnt : 0;
-			mMultiplexerConfig = src.LineCount == ECC.BoolType.True ? new CanInMultiplexerConfig(ByteOrders.BIGENDIAN, (byte)src.LineNum) : null;
+			mMultiplexerConfig = src.LineCount == ECC.BoolType.True ? new CanInMultiplexerConfig(ByteOrders.BigEndian, (byte)src.LineNum) : null;
 			// Uses the same inverse coefficient layout as Init: index 1 is 1/Quantity and index 2
 			// is -NullValue/Quantity. A zero Quantity gives infinity.
 			mCoeffs[1] = 1d / src.Quantity;
@@ -311,7 +311,7 @@ namespace RaceCon.Model.Signals
 		[Description("The byte order of the channel value.")]
 		[Filter]
 		[Browsable(true)]
-		[DefaultValue(ByteOrders.BIGENDIAN)]
+		[DefaultValue(ByteOrders.BigEndian)]
 		public override ByteOrders ByteOrder
 		{
 			get { return this.mByteOrder; }
@@ -1169,7 +1169,7 @@ namespace RaceCon.Model.Signals
 				// A DBC signal flagged BigEndian maps to LITTLEENDIAN here and the other way
 				// round, the same inverted mapping Init uses for the channel itself; both must
 				// stay in step.
-				this.ByteOrder = chn.BigEndian ? ByteOrders.LITTLEENDIAN : ByteOrders.BIGENDIAN;
+				this.ByteOrder = chn.BigEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
 				this.BitOrByte = chn.DataLength % 8 > 0 || chn.DataStart % 8 > 0
 					? BitOrByteType.BIT : BitOrByteType.BYTE;
 				this.DataStart = (ushort)(this.BitOrByte == BitOrByteType.BIT ?
@@ -1318,7 +1318,7 @@ namespace RaceCon.Model.Signals
 
 			// The DBC BigEndian flag maps to LITTLEENDIAN and the reverse; the multiplexer config
 			// built from the row-counter signal uses the same mapping.
-			mByteOrder = src.BigEndian ? ByteOrders.LITTLEENDIAN : ByteOrders.BIGENDIAN;
+			mByteOrder = src.BigEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
 			// Without a row-counter signal the multiplexer value is 0 and no multiplexer config
 			// exists; SignalType then reports a plain Signal.
 			mMultiplexerValue = (uint)(src.RowCtrSignal != null ? src.RowCtrVal : 0);
