@@ -412,7 +412,7 @@ namespace RaceCon.Model.Signals
 				}
 				// A CAN Out message is exported only when it has a CanOutChannel with a source
 				// type or a linked channel; messages without one are not counted as filtered out.
-				var canOutMessages = (canOut?.getDirectBoxElementList<CanMessage>().Where(x => x.getBoxElement<CanOutChannel>() is { } channel && (channel.SourceType != ChannelSourceType.None || channel.LinkedChannel != null))) ?? Enumerable.Empty<CanMessage>();
+				var canOutMessages = (canOut?.getDirectBoxElementList<CanMessage>().Where(x => x.getBoxElement<CanOutChannel>() is { } channel && (channel.SourceType != CANOutType.Linked || channel.LinkedChannel != null))) ?? Enumerable.Empty<CanMessage>();
 				var filteredCanOutMessages = canOutMessages.Where(DbcExportPredicate);
 				if (filteredCanOutMessages.Count() < canOutMessages.Count())
 				{

@@ -1,4 +1,3 @@
-using DevExpress.Utils.Win;
 using RaceCon.A2L;
 using RaceCon.Api;
 using RaceCon.Common;

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
-using Channel = RaceCon.A2L.Datamodel.Channel;
 
 namespace RaceCon.Model.Signals
 {

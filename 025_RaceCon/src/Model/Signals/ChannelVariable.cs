@@ -4,7 +4,6 @@ using A2LDataTypes = RaceCon.A2L.DataTypes;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using DataConversion = RaceCon.CommunicationLayer.DataConversion;
 using RaceCon.GuiLayer;
 using App.Properties;
 using RaceCon.Model.Devices;

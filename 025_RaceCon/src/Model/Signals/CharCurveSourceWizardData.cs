@@ -2,6 +2,7 @@ namespace RaceCon.Model.Signals
 {
 	using RaceCon.Common;
 	using RaceCon.GuiLayer;
+	using RaceCon.Model.Signals.Transformations;
 
 	/// <summary>
 	///	Data which are needed to create new instance of CharCurveSource.

@@ -225,7 +225,7 @@ namespace RaceCon.Model.Signals
         }
 
         /// <inheritdoc />
-        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Devices.Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
         {
             AWMConfig.AWM awm = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
 

@@ -316,7 +316,7 @@ namespace RaceCon.Model.Signals
                 var mux = message.MultiplexerConfig;
                 bool multiplexed = message.UseRowCounter && mux != null;
                 if (multiplexed)
-                    sb.Append($" SG_ {message.Name}_Mux M : {BitStart(mux.Representation, mux.StartPosition)}|{BitLength(mux.Representation, mux.DataLength)}@{(mux.ByteOrder == RaceCon.A2L.ByteOrders.BigEndian ? 0 : 1)}+ ({Num(mux.Factor)},{Num(mux.Offset)}) [0|0] \"\" {NoNode}\n");
+                    sb.Append($" SG_ {message.Name}_Mux M : {BitStart(mux.Representation, mux.StartPosition)}|{BitLength(mux.Representation, mux.DataLength)}@{(mux.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}+ ({Num(mux.Factor)},{Num(mux.Offset)}) [0|0] \"\" {NoNode}\n");
                 foreach (var row in message.getDirectBoxElementList<CanRow>())
                 {
                     foreach (var channel in row.getDirectBoxElementList<CanOutChannel>())

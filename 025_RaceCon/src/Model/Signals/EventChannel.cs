@@ -3,7 +3,6 @@ using System.Drawing;
 using App.Properties;
 using RaceCon.FunctionLayer.BoxModel;
 using A2LDataTypes = RaceCon.A2L.DataTypes;
-using CommonUnitgroups = RaceCon.Common.Unitgroups;
 
 
 namespace RaceCon.Model.Signals

@@ -256,7 +256,7 @@ namespace RaceCon.Model.Signals
         }
 
         /// <inheritdoc />
-        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Devices.Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
         {
             AWMConfig.AWM ret = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
 

@@ -15,7 +15,6 @@ using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 using App.Properties;
-using static RaceCon.Model.Signals.SignalHelper;
 
 namespace RaceCon.Model.Signals {
     /// <summary>

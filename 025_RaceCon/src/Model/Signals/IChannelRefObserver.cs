@@ -6,10 +6,7 @@ using App.Properties;
 using RaceCon.GuiLayer;
 using System.Xml.Serialization;
 using RaceCon.Model.Devices;
-using static RaceCon.Model.ProGrammer;
-using static RaceCon.Common.General.LookUpTable;
 using RaceCon.Model.Signals.Transformations;
-using System.Windows.Media.Animation;
 
 namespace RaceCon.Model.Signals
 {

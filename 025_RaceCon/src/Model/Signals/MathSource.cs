@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using static RaceCon.Core.MathSourceModule.MathSourceModule;
-using static RaceCon.Model.Signals.Variables;
 
 namespace RaceCon.Model.Signals
 {

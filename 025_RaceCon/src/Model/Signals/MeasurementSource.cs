@@ -73,7 +73,7 @@ namespace RaceCon.Model.Signals
         /// unit of the physical property for signal values
         /// for sensors this is the unit of the raw data from the sensor (not the converted property)
         /// </summary>
-        [RaceCon.Common.Print]
+        [Print]
         [RaceCon.GuiLayer.Filter]
         [Category("Channel properties")]
         [Browsable(true)]
@@ -99,7 +99,7 @@ namespace RaceCon.Model.Signals
         /// <summary>
         /// unit group of the physical property for signal values
         /// </summary>
-        [RaceCon.Common.Print]
+        [Print]
         [RaceCon.GuiLayer.Filter]
         [Category("Channel properties")]
         [Browsable(true)]

@@ -20,7 +20,6 @@ using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 
-using ValueRequestType = RaceCon.Common.ValueRequestType;
 
 namespace RaceCon.Model.Signals
 {
@@ -76,7 +75,7 @@ namespace RaceCon.Model.Signals
       // later run from input to curve to output channel.
       ChannelRef inputChannelRef = new PwmInputChannelRef(wizardData.InputChannel, new Rectangle(10, 127, 140, 50));
       Curve curve = new Curve(wizardData.SamplingPointList, new Rectangle(190, 127, 50, 50));
-      PinChannel inputPinChannelMsi;
+      PinChannelMsi inputPinChannelMsi;
 
 
       PwmOutFrequency frequency = new PwmOutFrequency(wizardData.Frequency, new Rectangle(399, 183, 150, 50));

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RecordingCollection = RaceCon.Model.Recording.Collection;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;

@@ -157,7 +157,7 @@ namespace RaceCon.Model.Signals.Transformations
 
                 // The parent is told last, after the link and the configuration have been updated.
                 if (Parent is IChannelRefObserver observer)
-                    observer.channelRefChannelChanged(this);
+                    observer.channelRefChannelChanged(this, true);
             }
         }
 

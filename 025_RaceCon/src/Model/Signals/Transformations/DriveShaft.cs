@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
+using RaceCon.Licensing;
 
 
 namespace RaceCon.Model.Signals.Transformations

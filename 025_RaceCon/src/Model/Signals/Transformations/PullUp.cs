@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
-using Logging = RaceCon.Logging;
 
 using RaceCon.Licensing;
 

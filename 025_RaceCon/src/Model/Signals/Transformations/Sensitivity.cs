@@ -41,7 +41,7 @@ namespace RaceCon.Model.Signals.Transformations
             {
                 // Add the tolerated speed difference in order to get the correct position of the sensitivity block
 
-                Sources.MeasurementSource measurementSource = Parent as Sources.MeasurementSource;
+                MeasurementSource measurementSource = Parent as MeasurementSource;
 
                 Concentrator concentrator = getLinkedElement<Concentrator>();
 

@@ -1,5 +1,4 @@
 using RaceCon.Common;
-using LogChartData = RaceCon.Model.DataManagement.LogChartData;
 using System.Xml.Serialization;
 
 

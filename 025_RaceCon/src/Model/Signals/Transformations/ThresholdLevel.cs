@@ -1,7 +1,6 @@
 using RaceCon.Common;
 using RaceCon.Licensing;
 using System.ComponentModel;
-using LogChartData = RaceCon.Model.DataManagement.LogChartData;
 using System.Xml.Serialization;
 using System.Drawing;
 
