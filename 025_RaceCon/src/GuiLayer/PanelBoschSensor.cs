@@ -101,7 +101,7 @@ namespace RaceCon.GuiLayer
                     int index = boschSensor.SensorDefinitionList.Count > 1 ? cmbSensorDefinition.SelectedIndex : 0;
                     var dlsDeskSensor = boschSensor.SensorDefinitionList[index];
                     SensorWizardData.DLSDeskSensor = dlsDeskSensor;
-                    SensorWizardData.BoschSensor = boschSensor;
+                    SensorWizardData.IxdalinSensor = boschSensor;
                     SensorWizardData.SensorIndex = index;
                     // Replaces the wizard data with a specialised copy, so the fields above must
                     // be set first to be carried over.
@@ -112,7 +112,7 @@ namespace RaceCon.GuiLayer
                 }
                 else if (action == LeaveAction.Back)
                 {
-                    SensorWizardData.BoschSensor = boschSensor;
+                    SensorWizardData.IxdalinSensor = boschSensor;
                     // Going back keeps the sensor but clears the definition index, so no
                     // definition counts as chosen.
                     SensorWizardData.SensorIndex = -1;

@@ -100,7 +100,7 @@ namespace RaceCon.GuiLayer
       base.InitPanel();
 
       SensorWizardData wizardData = WizardData as SensorWizardData;
-      BoschSensor boschSensor = wizardData.BoschSensor;
+      BoschSensor boschSensor = wizardData.IxdalinSensor;
 
       txtSensorCategory.Text = boschSensor.Category.Name;
       txtSensorGroup.Text = boschSensor.Family.Name;

@@ -361,7 +361,7 @@ namespace RaceCon.GuiLayer
         {
             // Clears the previous selection in the shared wizard data so the add wizard starts
             // without a sensor.
-            SensorWizardData.BoschSensor = null;
+            SensorWizardData.IxdalinSensor = null;
             SensorWizardData.SensorIndex = -1;
             AnalogSourceWizardData signalSourceWizardData = new AnalogSourceWizardData(this.SensorWizardData);
             // Picking an "All" entry means no category or group, so the new sensor starts with
@@ -918,7 +918,7 @@ namespace RaceCon.GuiLayer
                 if (sensor == null) return false;
 
                 // Set sensor
-                this.SensorWizardData.BoschSensor = boschSensor;
+                this.SensorWizardData.IxdalinSensor = boschSensor;
                 // Only the first definition is ever used, matching how this page filters and
                 // validates.
                 this.SensorWizardData.SensorIndex = 0;

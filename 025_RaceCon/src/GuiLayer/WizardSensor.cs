@@ -283,7 +283,7 @@ namespace RaceCon.GuiLayer
                                                             ? (Transformations.PullUpValue)
                                                               PullUpWizardData.ToPullupEnumValue(
                                                                   sensorDef.SensorDefinition.PullupValue)
-                                                            : Transformations.PullUpValue.NoPU;
+                                                            : Transformations.PullUpValue.Off;
                 // A pin with no PinPullUp element is never questioned. Only a differing existing
                 // value prompts the user.
                 if (pinPullUp != null && pinPullUp.Value != pullupVal)
@@ -949,7 +949,7 @@ namespace RaceCon.GuiLayer
                                                             ? (Transformations.PullUpValue)
                                                               PullUpWizardData.ToPullupEnumValue(
                                                                   sensorDef.SensorDefinition.PullupValue)
-                                                            : Transformations.PullUpValue.NoPU;
+                                                            : Transformations.PullUpValue.Off;
                 if (pinPullUp != null && pinPullUp.Value != pullupVal)
                 {
                     string msg = string.Format(

@@ -236,8 +236,8 @@ namespace RaceCon.Model.Signals
                     {
                         clonedSamplingPointListType[i].XValue =
                             Units.convert(
-                            XAxisUnits.kOhm,
-                            XAxisUnits.Number,
+                            XAxisUnits.ohm,
+                            XAxisUnits.mV,
                             resistorValueInKOhm,
                             pinAnalog?.getRawRange() ?? 5000,
                             clonedSamplingPointListType[i].XValue);

@@ -48,9 +48,9 @@ namespace RaceCon.Model.Signals
 				var sens = IxdalinSensor.SensorDefinitionList[SensorIndex];
 				// start and end point are computed indirectly from the pullup property
 				SamplingPointList = (SamplingPointListType)sens.SensorDefinition.SamplingPointList.Clone();
-				// Pull-up is two-state here: only TriStateType.True gives Use10K, and every other
-				// value, including an undefined one, gives Off.
-				PullUpValue = (sens.SensorDefinition.UsePullup == DLSDeskSensor.SensorDefinitionType.TriStateType.True) ? Transformations.PullUpValue.Use10K : Transformations.PullUpValue.Off;
+				// Only TriStateType.True gives the sensor's pull-up, every other value, including an
+				// undefined one, gives Off.
+				PullUpValue = (sens.SensorDefinition.UsePullup == DLSDeskSensor.SensorDefinitionType.TriStateType.True) ? ToPullupEnumValue(sens.SensorDefinition.PullupValue) : Transformations.PullUpValue.Off;
 			}
 
 			// Min and Max come from the curve's Y range, so a sensor curve overrides the default 0
@@ -72,10 +72,10 @@ namespace RaceCon.Model.Signals
 
 			//[MSTA-278]. When editing a CharCurveSource, we have to be able to distinguish if it was created as CharCurve or Frequency.
 			// [MSTA-2329] detect if it was created as frequency or as char curve with parent PWMOut
-			if (pin is PinFrequency || (charCurveSource.TypeSet & PinType.CharcurveRotational) > 0)
+			if (pin is PinFrequency || (charCurveSource.TypeSet & PinType.Frequency) > 0)
 			{
 				// a CharCurveSource can be added with a PWM out pin so this must also be taken into account
-				XAxisUnit = XAxisUnits.Frequency.GetDescription();
+				XAxisUnit = XAxisUnits.Hz.GetDescription();
 			}
 
 			// In edit mode the stored curve replaces the defaults; a new source gets a straight
@@ -129,8 +129,8 @@ namespace RaceCon.Model.Signals
 		internal bool IsFrequencyType
 		{
 			// Frequency mode depends only on this string compare, so XAxisUnit must hold exactly
-			// the description text of XAxisUnits.Frequency.
-			get { return XAxisUnit == XAxisUnits.Frequency.GetDescription(); }
+			// the description text of XAxisUnits.Hz.
+			get { return XAxisUnit == XAxisUnits.Hz.GetDescription(); }
 		}
 	}
 }

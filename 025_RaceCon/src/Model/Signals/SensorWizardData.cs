@@ -19,7 +19,7 @@ namespace RaceCon.Model.Signals
         internal MeasurementSourceBase MeasSource;
         internal Pin Pin;
         internal BoxElement Device;
-        internal BoschSensor BoschSensor;
+        internal IxdalinSensor IxdalinSensor;
         internal DLSDeskSensor DLSDeskSensor;
         internal int SensorIndex = -1;
         internal string SensorName = string.Empty;
@@ -38,15 +38,15 @@ namespace RaceCon.Model.Signals
             MeasSource = sensorWizardData.MeasSource;
             Pin = sensorWizardData.Pin;
             Device = sensorWizardData.Device;
-            BoschSensor = sensorWizardData.BoschSensor;
+            IxdalinSensor = sensorWizardData.IxdalinSensor;
             SensorIndex = sensorWizardData.SensorIndex;
-            if (BoschSensor != null && SensorIndex >= 0)
+            if (IxdalinSensor != null && SensorIndex >= 0)
             {
-                SensorName = BoschSensor.BNumber;
-                SensorCategory = BoschSensor.Category.Name;
-                SensorFamily = BoschSensor.FamilyName;
-                SensorDatasheet = BoschSensor.Family.PdfFullName;
-                SensorImage = BoschSensor.Family.PictureFileName;
+                SensorName = IxdalinSensor.BNumber;
+                SensorCategory = IxdalinSensor.Category.Name;
+                SensorFamily = IxdalinSensor.FamilyName;
+                SensorDatasheet = IxdalinSensor.Family.PdfFullName;
+                SensorImage = IxdalinSensor.Family.PictureFileName;
             }
             else
             {
@@ -187,9 +187,9 @@ namespace RaceCon.Model.Signals
         {
             // A Bosch sensor definition overrides unit settings; the special unit is stored in
             // parentheses, which are stripped.
-            if (BoschSensor != null && SensorIndex >= 0)
+            if (IxdalinSensor != null && SensorIndex >= 0)
             {
-                DLSDeskSensor dlsDeskSensor = BoschSensor.SensorDefinitionList[SensorIndex];
+                DLSDeskSensor dlsDeskSensor = IxdalinSensor.SensorDefinitionList[SensorIndex];
                 XAxisUnit = dlsDeskSensor.SensorDefinition.SpecialUnit.Trim('(', ')');
                 // The group name "default" is mapped to the configured default group.
                 UnitGroup = dlsDeskSensor.SensorDefinition.UnitGroup == "default" ? ECCFile.Instance.BaseCon.UnitGroupNamesDict[RcSettings.Default.strDefUnitGroupDefault] : ECCFile.Instance.BaseCon.UnitGroupNamesDict[dlsDeskSensor.SensorDefinition.UnitGroup];
@@ -281,9 +281,9 @@ namespace RaceCon.Model.Signals
         internal PullUpWizardData(SensorWizardData sensorWizardData)
             : base(sensorWizardData)
         {
-            if (BoschSensor != null && SensorIndex >= 0)
+            if (IxdalinSensor != null && SensorIndex >= 0)
             {
-                DLSDeskSensor dlsDeskSensor = BoschSensor.SensorDefinitionList[SensorIndex];
+                DLSDeskSensor dlsDeskSensor = IxdalinSensor.SensorDefinitionList[SensorIndex];
                 PullUpValue = ToPullupEnumValue(dlsDeskSensor.SensorDefinition.PullupValue);
             }
         }
@@ -496,14 +496,14 @@ namespace RaceCon.Model.Signals
             : base(sensorWizardData)
         {
             // A Bosch or custom sensor selection is turned into a new SensOffsetSource.
-            if (MeasSource is BoschSensorSource || MeasSource is CustomSensorSource)
+            if (MeasSource is IxdalinSensorSource || MeasSource is CustomSensorSource)
             {
                 MeasSource = new SensOffsetSource();
             }
 
-            if (BoschSensor != null && SensorIndex >= 0)
+            if (IxdalinSensor != null && SensorIndex >= 0)
             {
-                DLSDeskSensor dlsDeskSensor = BoschSensor.SensorDefinitionList[SensorIndex];
+                DLSDeskSensor dlsDeskSensor = IxdalinSensor.SensorDefinitionList[SensorIndex];
                 SensitivityValue = dlsDeskSensor.SensorDefinition.Sensitivity;
                 OffsetValue = dlsDeskSensor.SensorDefinition.Offset;
                 PullUpValue = dlsDeskSensor.SensorDefinition.UsePullup == DLSDeskSensor.SensorDefinitionType.TriStateType.True ? PullUpValue._3010 : PullUpValue.Off;
