@@ -210,7 +210,7 @@ namespace RaceCon.GuiLayer
             string overlappings = String.Join(", ",
                 from DataGridViewRow row in dgvCanOutTable.Rows
                 from channel in ((CanRowDummy)row.Tag).CanChannels
-                where CanBus.overlaps(
+                where CanInCheck.overlaps(
                     channel.StartBit, channel.BitLength, channel.ByteOrder,
                     startBit2, bitLength2, (A2L.ByteOrders)cmbMultiplexerEndian.SelectedIndex)
                 select String.Format("{0} (Row {1})",

@@ -4,6 +4,7 @@ using RaceCon.GuiLayer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals
 {

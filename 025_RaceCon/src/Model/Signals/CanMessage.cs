@@ -61,6 +61,13 @@ namespace RaceCon.Model.Signals
         /// The maximum byte index of one bit within a frame
         /// </summary>
         public const int MaxBitIndex = MaxBits - 1;
+
+        /// <summary>
+        /// Bit 31 of a raw CAN id marks an extended id; standard ids have 11 bits, extended 29.
+        /// </summary>
+        public const uint ExtFrameMask = 0x80000000u;
+        public const uint MaxStandardId = 0x7FFu;
+        public const uint MaxExtendedId = 0x1FFFFFFFu;
         #endregion
 
         #region Property variables
@@ -244,8 +251,8 @@ namespace RaceCon.Model.Signals
                     Parent = row,
                     SourceType = CANOutType.Linked,
                     SignalType = rSignal.RowCtrSignal != null
-                        ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.NormalSignal,
-                    ByteOrder = rSignal.BigEndian ? ByteOrders.BigEndian : ByteOrders.LittleEndian,
+                        ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.Signal,
+                    ByteOrder = rSignal.BigEndian ? RaceCon.A2L.ByteOrders.BigEndian : RaceCon.A2L.ByteOrders.LittleEndian,
                     ForceQuantization = true,
                     Factor = rSignal.Factor,
                     Offset = rSignal.Offset,

@@ -2,6 +2,8 @@ using RaceCon.A2L;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
 using System.Collections.Generic;
+using System.Linq;
+using RaceCon.Model.Devices;
 using System.ComponentModel;
 using RcResource = App.Properties.Resources;
 namespace RaceCon.Model.Signals
@@ -56,7 +58,7 @@ namespace RaceCon.Model.Signals
             {
                 var start = ch.StartPosition;
                 var length = ch.DataLength;
-                if (ch.Representation == ICanOutElement.RepresentationType.BYTE)
+                if (ch.Representation == BitOrByteType.BYTE)
                 {
                     start *= 8;
                     length *= 8;

@@ -42,7 +42,7 @@ namespace RaceCon.Model.Signals
                 var otherStartBits = other.Representation == BitOrByteType.BIT ? other.StartPosition : (byte)(other.StartPosition * 8);
                 var otherLengthBits = other.Representation == BitOrByteType.BIT ? other.DataLength : (byte)(other.DataLength * 8);
 
-                bool overlaps = CanBus.overlaps((byte)startInBits, (byte)lengthInBits, endianness, otherStartBits, otherLengthBits, other.ByteOrder);
+                bool overlaps = CanInCheck.overlaps((byte)startInBits, (byte)lengthInBits, endianness, otherStartBits, otherLengthBits, other.ByteOrder);
 
                 if (overlaps)
                 {

@@ -350,7 +350,7 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       public sealed override bool CanChangeVisibility => true;
 
       protected override NameUniqueType NameUniqueType => NameUniqueType.TypeGroup;
-      protected sealed override NameValidationType NameValidationType => NameValidationType.Huge;
+      protected sealed override Common.NameValidationType NameValidationType => Common.NameValidationType.Huge;
       protected sealed override bool NameCanNotBeReservedName => true;
 
       public sealed override string GetToolTipString() {
@@ -638,14 +638,14 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
          }
 
          if (inputElement.PreTriggerRateSwitch != newPretriggerValue) {
-            cmds.Add(new CmdValueChanged(inputElement, "PreTriggerRateSwitch", inputElement.PreTriggerRateSwitch, newPretriggerValue));
+            cmds.Add(new CmdValueChanged((BoxElement)inputElement, "PreTriggerRateSwitch", inputElement.PreTriggerRateSwitch, newPretriggerValue));
          }
          var linkedElements = new List<BoxElement>();
          getExternalLinkedElements(linkedElements);
          foreach (BoxElement boxElement in linkedElements) {
             IPretriggerRateSwitchSupport linkedElement = boxElement as IPretriggerRateSwitchSupport ?? boxElement.Parent as IPretriggerRateSwitchSupport;
             if (inputElement != linkedElement && linkedElement != null && linkedElement.PreTriggerRateSwitch != newPretriggerValue) {
-               cmds.Add(new CmdValueChanged(linkedElement, "PreTriggerRateSwitch", linkedElement.PreTriggerRateSwitch, newPretriggerValue));
+               cmds.Add(new CmdValueChanged((BoxElement)linkedElement, "PreTriggerRateSwitch", linkedElement.PreTriggerRateSwitch, newPretriggerValue));
             }
          }
          return cmds;

@@ -168,8 +168,8 @@ namespace RaceCon.Model.Signals
 
             InitInputEx<ConditionChannelRef>(awm, true, parOPERAND1);
 
-            awm.compareMode = new AWM.ConditionCompareMode { value = mCompareMode };
-            awm.operator_ = new AWM.ConditionOperator { value = mCompareOperator };
+            awm.compareMode = new AWM.ConditionCompareMode { value = (AWM.ConditionCompareMode.Mode)mCompareMode };
+            awm.operator_ = new AWM.ConditionOperator { value = (AWM.ConditionOperator.OpType)mCompareOperator };
 
             switch (CompareMode)
             {

@@ -101,7 +101,7 @@ namespace RaceCon.Model.Signals
         /// Gets all BC-output channels of an evaluation module.
         /// </summary>
         /// <param name="evalModuleNum">Number of evaluation module to get outputs from.</param>
-        IEnumerable<BCOutput> getOutputChannels(int evalModuleNum);
+        OutputsList getOutputChannels(int evalModuleNum);
 
         /// <summary>
         /// Gets name of evaluation module, that provides channel with given PIN/CAN-Controller and ID-index.
