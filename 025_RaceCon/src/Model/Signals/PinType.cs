@@ -17,6 +17,11 @@ namespace RaceCon.Model.Signals
         GroupAdjustment = 0x200,
         LapTrigger = 0x400,
         LVDT = 0x800,
+        ChargeAmplifierInput = 0x1000,
+        Voltage = 0x2000,
+        Current = 0x4000,
+        Ohmeter = 0x8000,
+        Unknown = 0x10000,
         None = 0x00
     }
 }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.Model.Devices;
 using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
