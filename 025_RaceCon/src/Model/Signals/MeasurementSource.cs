@@ -215,7 +215,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        public virtual double Min
+        public override double Min
         {
             get
             {
@@ -236,7 +236,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        public virtual double Max
+        public override double Max
         {
             get
             {

@@ -74,7 +74,7 @@ namespace RaceCon.Model.Signals.Transformations
                     // sees which channel was dropped.
                     MessageModel.AddLogMessage(LogLevel.Warning, String.Format(App.Properties.Resources.strRemovedAmbigousLinkMsg, links2[lastIdx].Name), this.Parent);
 
-                    RaceCon.Model.Signals.Transformations.InputChannelRef.removeLink(this, links2[lastIdx]);
+                    removeLink(this, links2[lastIdx]);
                     // Removes the entry locally too so the loop count shrinks and the loop ends.
                     links2.RemoveAt(lastIdx);
 
