@@ -377,7 +377,7 @@ namespace RaceCon.Model.Signals
             {
                 switch (channel.SourceType)
                 {
-                    case CANOutType.Normal:
+                    case CANOutType.Linked:
                     {
                         var targetChannel = channel.getLinkedElement<Channel>();
                         if (targetChannel == null)
@@ -440,7 +440,7 @@ namespace RaceCon.Model.Signals
                 {
                     // Only Normal channels need an input; Constant ones are never reported as
                     // missing.
-                    if (canOutChannel.SourceType == CANOutType.Normal && canOutChannel.getRefElement<Channel>() == null)
+                    if (canOutChannel.SourceType == CANOutType.Linked && canOutChannel.getRefElement<Channel>() == null)
                     {
                         MessageModel.AddLogMessage(LogLevel.Warning, string.Format(App.Properties.Resources.strMissingInput, canOutChannel.Name), canOutChannel, true);
                     }

@@ -166,9 +166,9 @@ namespace RaceCon.Model.Signals
                 // added at the end.
                 int shortDescriptionMaxLength = 20;
                 return String.Format(Resources.strConditionFunctionDesc, 
-                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaIF, typeof(ConditionSourceFunctionIFChannelRef)), shortDescriptionMaxLength),
-                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaTHEN, typeof(ConditionSourceFunctionTHENChannelRef)), shortDescriptionMaxLength),
-                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaOTHER, typeof(ConditionSourceFunctionOTHERChannelRef)), shortDescriptionMaxLength),
+                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaIF, typeof(ConditionSourceFunctionIFChannelRef)), shortDescriptionMaxLength, true),
+                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaTHEN, typeof(ConditionSourceFunctionTHENChannelRef)), shortDescriptionMaxLength, true),
+                    MathSourceModule.getShortDescription(MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(this, mFormulaOTHER, typeof(ConditionSourceFunctionOTHERChannelRef)), shortDescriptionMaxLength, true),
                     mDefaultValue);
             }
             set

@@ -230,7 +230,7 @@ namespace RaceCon.Model.Signals
             Ecu ecu = (Ecu)wizardData.Device;
             // rebuildChannels is lazy. Execute forces every command to run here; without it
             // nothing would be created.
-            Extensions.Execute(rebuildChannels(ecu));
+            rebuildChannels(ecu).Execute();
         }
 
         #endregion Construction and Initialization
@@ -276,7 +276,7 @@ namespace RaceCon.Model.Signals
             string prefix = getPrefix(getEvaluationModule(logger, null));
 
             // Set output for computed part
-            SetOutputCoeffs(ret, prefix, (int)OutputType.Float32_IEEE, ECC.StandardCoeffs);
+            SetOutputCoeffs(ret, prefix, (int)InputDataTypes.FLOAT, ECC.StandardCoeffs);
 
             // Set thresholds and values
             CharacteristicDynamic chardyn = ret.find(prefix + "TANK_CAPACITY");

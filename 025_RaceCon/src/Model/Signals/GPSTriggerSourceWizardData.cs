@@ -27,7 +27,7 @@ namespace RaceCon.Model.Signals
 			: base(gpsTriggerSource, be)
 		{
 			// Initialize default parameters.
-			int parameterArraySize = gpsTriggerSource.GetParameterArraySize(Device);
+			int parameterArraySize = gpsTriggerSource.GetParameterArraySize((Devices.Platform)Device);
 			// One Parameter is repeated for every entry; if Parameter is a struct, each array
 			// element is its own copy.
 			var parameter = new GpsTriggerMain.Parameter
@@ -58,7 +58,7 @@ namespace RaceCon.Model.Signals
 			{
 				InChannels = new Channel[InputChannelsCount];
 				// The detection range size depends on the device, and each entry defaults to 20.
-				MacroDetectionRange = Enumerable.Repeat(20.0f, gpsTriggerSource.GetDetectionRangeArraySize(Device)).ToArray();
+				MacroDetectionRange = Enumerable.Repeat(20.0f, gpsTriggerSource.GetDetectionRangeArraySize((Devices.Platform)Device)).ToArray();
 			}
 		}
 

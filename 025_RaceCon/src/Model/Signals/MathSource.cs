@@ -135,7 +135,7 @@ namespace RaceCon.Model.Signals
         {
             switch (compChannel.Type)
             {
-                case ChannelComputation.ComputationType.Conversion:
+                case ChannelComputation.ComputationType.Computation:
                     mFormula = compChannel.ConversionStr;
                     break;
                 case ChannelComputation.ComputationType.Alert:
@@ -221,7 +221,7 @@ namespace RaceCon.Model.Signals
             double[] rpn = new double[200];
             // A parse failure is only logged; the AWM is still built with whatever the array
             // holds.
-            if (!MathSourceModule.MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, inputChannels, constants, true))
+            if (!MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, inputChannels, constants, true))
             {
                 MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strFormulaError, message), this);
             }
@@ -254,7 +254,7 @@ namespace RaceCon.Model.Signals
             Box box = (Box)logger.getBox();
             ConstantItemCollection constants = box.MathConstants;
 
-            if (!MathSourceModule.MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, channelCache, constants, true))
+            if (!MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, channelCache, constants, true))
             {
                 MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strFormulaError, message), this);
             }
@@ -455,7 +455,7 @@ namespace RaceCon.Model.Signals
                 ConstantItemCollection consts = box.MathConstants;
 
                 List<MathSourceChannelModel> channelRefs;
-                if (MathSourceModule.MathSourceModule.getFormulaReferencedChannels(new string[] { legacyFormula }, out channelRefs, MathSourceModelConverter.getVehicleSourceChannelNames(container), out string _, channels, consts, true))
+                if (MathSourceModule.getFormulaReferencedChannels(new string[] { legacyFormula }, out channelRefs, MathSourceModelConverter.getVehicleSourceChannelNames(container), out string _, channels, consts, true))
                 {
                     List<MathChannelRef> newMathChannelRefList = this.getDirectBoxElementList<MathChannelRef>();
 
