@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RecordingCollection = RaceCon.Model.Recording.Collection;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
@@ -7,6 +6,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using App.Properties;
 
 
