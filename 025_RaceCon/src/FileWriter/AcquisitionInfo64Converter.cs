@@ -21,7 +21,7 @@ namespace RaceCon.FileWriter
 			mAcquisition64Info.Version = (ushort)PLFileVersion.VERSION_3;
 			//the offset to filename has to be equal to the length of the fixed part of AcquisitionInfo64Type
 			mAcquisition64Info.OffsetFileName = 72;
-			mAcquisition64Info.OffsetAsapName = mAcquisition64Info.OffsetFileName + (uint)FileConstants.FILE_NAME_LEN; //since filenames must be zero-terminated
+			mAcquisition64Info.OffsetAsapName = mAcquisition64Info.OffsetFileName + (uint)PLConstants.LENGTH_FILENAME; //since filenames must be zero-terminated
 			// Each name offset advances by the fixed width of the previous field, so the names sit
 			// back to back after the fixed part.
 			mAcquisition64Info.OffsetPstName = mAcquisition64Info.OffsetAsapName + (32 * sizeof(byte)); //since strings are not zero terminated
@@ -35,7 +35,7 @@ namespace RaceCon.FileWriter
 			mAcquisition64Info.CondMask = condMask;
 			mAcquisition64Info.CondCombine = condCombine;
 			mAcquisition64Info.MSType = (ushort)eMSType.MS_620;
-			mAcquisition64Info.FileName = fileName.Truncate(FileConstants.FILE_NAME_LEN);
+			mAcquisition64Info.FileName = fileName.Truncate(PLConstants.LENGTH_FILENAME);
 			mAcquisition64Info.AsapName = asapName.Truncate(32);
 			mAcquisition64Info.PstName = pstName.Truncate(32);
 			mAcquisition64Info.UserInfo = userInfo.Truncate(32);

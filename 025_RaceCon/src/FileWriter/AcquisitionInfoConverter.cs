@@ -26,7 +26,7 @@ namespace RaceCon.FileWriter
 			// 66 bytes: 16 Ident, 2+2 Version/Chksum, 4x4 offsets, 2+2 Outdev/Protocol, 3x4
 			// pointers and 7x2 ushorts.
 			mAcquisitionInfo.OffsetFileName = 66; //the offset to filename has to be equal to the length of AcquisitionInfoType
-			mAcquisitionInfo.OffsetAsapName = mAcquisitionInfo.OffsetFileName + FileConstants.FILE_NAME_LEN; //since filenames must be zero-terminated
+			mAcquisitionInfo.OffsetAsapName = mAcquisitionInfo.OffsetFileName + PLConstants.LENGTH_FILENAME; //since filenames must be zero-terminated
 			mAcquisitionInfo.OffsetPstName = mAcquisitionInfo.OffsetAsapName + (32 * sizeof(byte)); //since strings are not zero terminated
 			mAcquisitionInfo.OffsetUserInfo = mAcquisitionInfo.OffsetPstName + (32 * sizeof(byte)); //like AsapName
 			mAcquisitionInfo.Outdev = (ushort)PLOutputDevices.FILE;
@@ -40,7 +40,7 @@ namespace RaceCon.FileWriter
 			mAcquisitionInfo.CondMask = condMask;
 			mAcquisitionInfo.CondCombine = condCombine;
 			mAcquisitionInfo.MSType = (ushort)eMSType.MS_620;
-			mAcquisitionInfo.FileName = fileName.Truncate(FileConstants.FILE_NAME_LEN);
+			mAcquisitionInfo.FileName = fileName.Truncate(PLConstants.LENGTH_FILENAME);
 			mAcquisitionInfo.AsapName = asapName.Truncate(32);
 			mAcquisitionInfo.PstName = pstName.Truncate(32);
 			mAcquisitionInfo.UserInfo = userInfo.Truncate(32);
@@ -163,7 +163,7 @@ namespace RaceCon.FileWriter
 			public ushort DcpPrgVersion; //program version of the acquisition plan generator
 			public ushort DcpFileVersion; //version id of the input data file
 			public ushort MSType; //Type of MS2xx MS3xx MS6xx
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = FileConstants.FILE_NAME_LEN)]
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = PLConstants.LENGTH_FILENAME)]
 			public string FileName;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
 			public string AsapName;
@@ -206,7 +206,7 @@ namespace RaceCon.FileWriter
 			public ushort DcpPrgVersion; //program version of the acquisition plan generator
 			public ushort DcpFileVersion; //version id of the input data file
 			public ushort MSType; //Type of MS2xx MS3xx MS6xx
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = FileConstants.FILE_NAME_LEN)]
+			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = PLConstants.LENGTH_FILENAME)]
 			public string FileName;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
 			public string AsapName;

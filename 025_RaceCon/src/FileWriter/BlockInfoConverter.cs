@@ -5,7 +5,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using RaceCon.A2L;
 using RaceCon.Arrays;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Logging;
 using RaceCon.Model;

@@ -1,6 +1,6 @@
 namespace RaceCon.FileWriter
 {
-    using RaceCon.Common.DLPToXML.ConfigBase;
+    using static RaceCon.Common.DLPToXML.ConfigBase;
 
     /// <summary>
     /// Writes one sampling-block definition as a struct whose fields are tagged 0 to 5 in a fixed

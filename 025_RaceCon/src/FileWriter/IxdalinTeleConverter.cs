@@ -1,6 +1,6 @@
 using System.IO;
 using System.Runtime.InteropServices;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 
 namespace RaceCon.FileWriter {
     internal sealed class IxdalinTeleConverter : PLConverter {
