@@ -239,21 +239,21 @@ namespace RaceCon.FileWriter
         {
             switch (dataType)
             {
-                case DataTypes.UnsignedInt8:
+                case DataTypes.BYTE:
                     return PLDataTypes.UINT8;
-                case DataTypes.Int8:
+                case DataTypes.SBYTE:
                     return PLDataTypes.SINT8;
-                case DataTypes.UnsignedInt16:
+                case DataTypes.WORD:
                     return PLDataTypes.UINT16;
-                case DataTypes.Int16:
+                case DataTypes.SWORD:
                     return PLDataTypes.SINT16;
-                case DataTypes.UnsignedInt32:
+                case DataTypes.LONG:
                     return PLDataTypes.UINT32;
-                case DataTypes.Int32:
+                case DataTypes.SLONG:
                     return PLDataTypes.SINT32;
-                case DataTypes.Float32:
+                case DataTypes.FLOAT32:
                     return PLDataTypes.FLOAT32;
-                case DataTypes.Float64:
+                case DataTypes.FLOAT64:
                     return PLDataTypes.FLOAT64;
             }
             throw new NotSupportedException(dataType.ToString());

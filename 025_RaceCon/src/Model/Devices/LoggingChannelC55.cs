@@ -9,7 +9,7 @@ using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Devices
 {
-	public sealed class LoggingChannelC55 : LoggingChannelBOSCH
+	public sealed class LoggingChannelC55 : LoggingChannelIXDALIN
 	{
 		[XmlIgnore]
 		public override string RateString

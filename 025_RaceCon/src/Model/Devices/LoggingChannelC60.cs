@@ -22,7 +22,7 @@ namespace RaceCon.Model.Devices
 	/// round-trip the child list.
 	/// </summary>
 	[XmlInclude(typeof(LoggingChannelC60.LCConditionRef))]
-	public class LoggingChannelC60 : LoggingChannelBOSCH, IPretriggerRateSwitchSupport, IImportElement
+	public class LoggingChannelC60 : LoggingChannelIXDALIN, IPretriggerRateSwitchSupport, IImportElement
 	{
 		public static string getDisplayTypeName()
 		{
@@ -62,7 +62,7 @@ namespace RaceCon.Model.Devices
 		/// Conversion from a C55 channel keeps Id, parent and missing link labels, so references by
 		/// Id still resolve after the type change.
 		/// </summary>
-		internal LoggingChannelC60(LoggingGroupBOSCH.LoggingChannelC55 loggingChannelC55)
+		internal LoggingChannelC60(LoggingGroupIXDALIN.LoggingChannelC55 loggingChannelC55)
 		{
 			Id = loggingChannelC55.Id;
 			Parent = loggingChannelC55.Parent;

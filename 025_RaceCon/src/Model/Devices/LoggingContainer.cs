@@ -1330,8 +1330,8 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
                 // use V4.
                 locationInfo.Type       = (int)fileFmt < 2
                     ? DatFile == RecType.DatFile_m01
-                        ? IConfigurationFileBuilder.Checksum.Dcp1
-                        : IConfigurationFileBuilder.Checksum.Dcp3
+                        ? IConfigurationFileBuilder.Checksum.DCP01
+                        : IConfigurationFileBuilder.Checksum.DCP03
                     : IConfigurationFileBuilder.Checksum.Dcp4;
 
                 fileLocations.Add(locationInfo);
@@ -1343,8 +1343,8 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
 
                 var chksumType = fileFmt switch
                 {
-                    LogCfgFormat.XML => DatFile == RecType.DatFile_m01 ? IConfigurationFileBuilder.Checksum.Xml1 : IConfigurationFileBuilder.Checksum.Xml3,
-                    LogCfgFormat.DAT => DatFile == RecType.DatFile_m01 ? IConfigurationFileBuilder.Checksum.Dat1 : IConfigurationFileBuilder.Checksum.Dat3,
+                    LogCfgFormat.XML => DatFile == RecType.DatFile_m01 ? IConfigurationFileBuilder.Checksum.XMLDAT01 : IConfigurationFileBuilder.Checksum.XMLDAT03,
+                    LogCfgFormat.DAT => DatFile == RecType.DatFile_m01 ? IConfigurationFileBuilder.Checksum.DAT01 : IConfigurationFileBuilder.Checksum.DAT03,
                     _ => IConfigurationFileBuilder.Checksum.Dcp4
                 };
 
