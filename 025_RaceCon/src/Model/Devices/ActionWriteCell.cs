@@ -4,8 +4,6 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Jobs;
-using RaceCon.FunctionLayer.Recording;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
@@ -20,7 +18,6 @@ using System.Xml.Serialization;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.Model.Measurement;
 using RaceCon.Licensing;
-using RaceCon.Model.Signals.Data;
 
 namespace RaceCon.Model.Devices
 {

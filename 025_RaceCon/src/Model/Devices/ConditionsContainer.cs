@@ -1,6 +1,4 @@
-using NORREFEN.Ixdalin.Controls.Properties.BaseControls;
 using RaceCon.Common;
-using RaceCon.CoreLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

@@ -3,11 +3,9 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using GardeVik;
-using GardeVik.PropertyGrids.pgFilter;
-using RaceCon.Model.Conditions;
 using RaceCon.GuiLayer;
-using GardeVik.PropertyGrids.pgPrint;
 using System.ComponentModel;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

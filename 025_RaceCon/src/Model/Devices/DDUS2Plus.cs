@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.LicenseVerifier;
-using RaceCon.Core.CalibrationData;
 using RaceCon.Core.ProgramArchive;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;

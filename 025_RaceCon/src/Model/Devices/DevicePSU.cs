@@ -13,10 +13,10 @@ using RaceCon.Core;
 using RaceCon.Core.FirmwareUpdate;
 using RaceCon.FileWriter;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.DeviceLayer.ArincEcu;
 using RaceCon.DeviceLayer.FlashEcu;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

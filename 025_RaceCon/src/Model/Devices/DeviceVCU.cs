@@ -1,10 +1,8 @@
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Common.Setup;
 using RaceCon.Core;
 using RaceCon.Core.FirmwareUpdate;
 using RaceCon.Core.ProgramArchive;
-using RaceCon.Core.Programming24;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Vehicles;
 using System;

@@ -12,7 +12,7 @@ using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Filter;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.DisplayPages.Interfaces;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -7,6 +7,7 @@ using App.Properties;
 using RaceCon.Common;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

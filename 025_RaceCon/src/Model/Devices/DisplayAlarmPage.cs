@@ -7,6 +7,7 @@ using RaceCon.Common;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.Model.Devices;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

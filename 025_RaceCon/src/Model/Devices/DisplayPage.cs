@@ -1,6 +1,4 @@
-using RaceCon.App;
 using RaceCon.Common;
-using RaceCon.CreationWizards.CW_EmptyFile;
 using RaceCon.FileWriter;
 using RaceCon.FileWriter.DDUXMLSupport;
 using RaceCon.GuiLayer;
@@ -11,6 +9,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,4 +1,3 @@
-using RaceCon.App;
 using RaceCon.FileWriter.DDUXMLSupport;
 using RaceCon.GuiLayer;
 using RaceCon.Common;
@@ -10,6 +9,7 @@ using RaceCon.FileWriter;
 using System.Xml;
 using System.Xml.Serialization;
 using RaceCon.Model.DisplayElements;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,10 +1,7 @@
 using eu.torvirix.DraroTorRaceCon.Repository;
-using RaceCon.App;
 using RaceCon.Common;
-using RaceCon.CreationWizards.CW_EmptyFile;
 using RaceCon.FileWriter;
 using RaceCon.GuiLayer;
-using RaceCon.Model.A2LElements;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
 using DraroTorRaceCon.DDUXEditor.Model;
@@ -17,6 +14,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -11,6 +11,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,4 +1,3 @@
-using NORREFEN.Ixdalin.Controls.Properties.BaseControls;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
@@ -11,6 +10,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,7 +1,6 @@
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Common;
 using dpa2ldata;
-using RaceCon.GuiLayer.Common.UserControls;
 using System;
 
 namespace RaceCon.Model.Devices

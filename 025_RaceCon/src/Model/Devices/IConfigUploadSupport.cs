@@ -1,6 +1,5 @@
 using RaceCon.Common;
 using dpa2ldata;
-using RaceCon.GuiLayer.Common.UserControls;
 using System;
 
 namespace RaceCon.Model.Devices

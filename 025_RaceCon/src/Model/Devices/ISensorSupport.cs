@@ -1,6 +1,4 @@
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.GuiLayer.Common;
-using RaceCon.GuiLayer.CustomConfigControl;
 using System;
 using System.Windows.Forms;
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Authority;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -2,7 +2,6 @@ using GardeVik.Win32;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Cal;
 using RaceCon.Model.Signals;
 using System.Collections.Generic;
 using System.ComponentModel;

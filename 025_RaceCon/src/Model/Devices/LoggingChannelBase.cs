@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Licensing;
 using App.Properties;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,6 +1,5 @@
 #region
 
-using NORREFEN.A2L.Design.FileDialog.Helper;
 using App.Properties;
 using DevExpress.XtraEditors;
 using RaceCon.Api;
@@ -8,11 +7,6 @@ using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
 using static RaceCon.Common.ECC;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.ConfigurationPostProcessing.Internal;
-using RaceCon.ConfigurationPostProcessing.Internal.Filters;
-using RaceCon.ConfigurationPostProcessing.Internal.IO;
-using RaceCon.Controls.Logging.Dcp.Synchronization;
-using RaceCon.Core.FileWriter;
 using RaceCon.Core.FileWriter.AcquisitionInfoConverter;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter;
@@ -22,7 +16,6 @@ using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceCon.Navigation.Mvp;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -33,6 +26,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using static RaceCon.ConfigurationPostProcessing.Internal.Filters.Messages;
+using RaceCon.GuiLayer.Ribbon;
 using Device = RaceCon.Model.Devices.Device;
 using Resources = App.Properties.Resources;
 

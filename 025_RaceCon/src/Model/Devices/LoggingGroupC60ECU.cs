@@ -10,6 +10,7 @@ using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -4,13 +4,10 @@ using RaceCon.A2L;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.FunctionLayer.Device;
-using RaceCon.FunctionLayer.Jobs;
-using RaceCon.FunctionLayer.Recording;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Signals.Data;
 using RaceCon.Model.Vehicles;
 using System;
 using System.Collections.Generic;
@@ -20,6 +17,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -2,8 +2,6 @@ using App;
 using GardeVik;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Jobs;
-using RaceCon.FunctionLayer.Recording;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
@@ -16,6 +14,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

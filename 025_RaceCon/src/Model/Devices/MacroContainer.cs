@@ -7,6 +7,7 @@ using App.Properties;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using static RaceCon.GuiLayer.TaskDialog;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,15 +1,10 @@
 using Unity;
-using GardeVik.Dialogs;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.Core;
-using RaceCon.Dialogs;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Characteristics;
-using RaceCon.Model.Exporters.Features;
-using RaceCon.Model.ImportTools;
-using RaceCon.Model.ImportTools.Visitors.Elements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using System;
@@ -19,6 +14,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

@@ -6,13 +6,10 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.Common;
 using static RaceCon.Core.ProgramArchive.Validation;
-using RaceCon.Core.ProjectFileUpdates;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Indicators.DisplaySwitchstate;
 using RaceCon.Model.Measurement;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Xmlfile;
 
 namespace RaceCon.Model.Devices
 {

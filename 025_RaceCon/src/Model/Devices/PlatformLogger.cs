@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Core.ProgramArchive.Import;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -6,7 +6,6 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Api;
-    using RaceCon.Api.Grpc;
     using RaceCon.Common;
     using static RaceCon.Core.ProgramArchive.Validation;
 

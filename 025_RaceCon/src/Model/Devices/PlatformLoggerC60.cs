@@ -4,7 +4,6 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.ProgramArchive;
-using RaceCon.Core.ProgramArchive.Import;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Licensing;
 using RaceCon.Model.Vehicles;

@@ -8,7 +8,6 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Api;
-    using RaceCon.Api.Grpc;
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
     using static RaceCon.Core.ProgramArchive.Validation;

@@ -6,10 +6,8 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Api;
-    using RaceCon.Api.Grpc;
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
-    using RaceCon.Common.Utils.Structure;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

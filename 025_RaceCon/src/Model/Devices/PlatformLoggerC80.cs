@@ -7,11 +7,8 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Api;
-    using RaceCon.Api.Grpc;
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
-    using RaceCon.Common.Utils.Structure;
-    using RaceCon.Common.Utils.Wrapper;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

@@ -10,8 +10,6 @@ namespace RaceCon.Model.Devices {
 
     using RaceCon.Common;
     using RaceCon.Common.LicenseVerifier;
-    using RaceCon.Common.Utils.Structure;
-    using RaceCon.Common.Utils.Wrapper;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

@@ -4,17 +4,12 @@ using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Common.VDataProcessing;
 using static RaceCon.Core.ProgramArchive.Validation;
-using RaceCon.Core.ProjectFileUpdates;
-using RaceCon.Core.View;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Indicators.DisplaySwitchstate;
 using RaceCon.Model.Measurement;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.Xmlfile;
 using DXBarItem = DevExpress.XtraBars.BarItem;
 using DXBarSubItem = DevExpress.XtraBars.BarSubItem;
 

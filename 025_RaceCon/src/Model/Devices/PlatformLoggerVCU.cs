@@ -1,9 +1,6 @@
 using RaceCon.Common;
-using RaceCon.Common.Accelerator;
-using RaceCon.Common.DLPToXML.CodeGenerator;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.GuiLayer;
-using RaceCon.Logging.Session;
 using RaceCon.Model.Signals;
 using System;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Telemetry;
-using RaceCon.Model.Communication;
 using RaceCon.Model.Signals;
 using System;
 using System.Collections.Generic;
@@ -9,6 +8,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices
 {

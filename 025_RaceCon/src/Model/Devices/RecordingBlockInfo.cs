@@ -2,7 +2,7 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model.Signals;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -4,7 +4,6 @@ using RaceCon.Core.ProgramArchive;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Devices.Description;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

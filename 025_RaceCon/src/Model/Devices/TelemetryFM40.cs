@@ -18,6 +18,7 @@ namespace RaceCon.Model.Devices
   using RaceCon.Licensing;
   using RaceCon.Model.Signals;
   using RaceCon.Model.Vehicles;
+  using RaceCon.GuiLayer.Ribbon;
   using IDataObject = System.Windows.Forms.IDataObject;
   using Properties = App.Properties;
 

@@ -1,8 +1,6 @@
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.DeviceConnection;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Telemetry;
 using System.ComponentModel;
 
 namespace RaceCon.Model.Devices

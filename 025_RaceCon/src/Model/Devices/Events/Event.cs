@@ -1,14 +1,11 @@
 using RaceCon.A2L;
-using RaceCon.A2L.Interface;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.FunctionLayer.BoxModel.Utils;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Forms;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.VeDoc;
 using App.Properties;
 using System;
 using System.Collections.Generic;
@@ -18,6 +15,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices.Events
 {

@@ -10,13 +10,12 @@ using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Forms;
 using App.Properties;
 
-using RaceCon.Model.VeDoc;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using RaceCon.FunctionLayer.BoxModel;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Devices.Events
 {
