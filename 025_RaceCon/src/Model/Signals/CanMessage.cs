@@ -1,10 +1,7 @@
-using DevExpress.Utils.Win;
 using RaceCon.A2L;
 using RaceCon.Api;
 using RaceCon.Common;
-using RaceCon.Common.Settings;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Dialogs.LimitEditor;
 using RaceCon.Licensing;
 using System;
 using System.Collections.Generic;
@@ -13,6 +10,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using RaceCon.GuiLayer.Ribbon;
 using Resources = App.Properties.Resources;
 
 namespace RaceCon.Model.Signals
@@ -63,6 +61,13 @@ namespace RaceCon.Model.Signals
         /// The maximum byte index of one bit within a frame
         /// </summary>
         public const int MaxBitIndex = MaxBits - 1;
+
+        /// <summary>
+        /// Bit 31 of a raw CAN id marks an extended id; standard ids have 11 bits, extended 29.
+        /// </summary>
+        public const uint ExtFrameMask = 0x80000000u;
+        public const uint MaxStandardId = 0x7FFu;
+        public const uint MaxExtendedId = 0x1FFFFFFFu;
         #endregion
 
         #region Property variables
@@ -246,8 +251,8 @@ namespace RaceCon.Model.Signals
                     Parent = row,
                     SourceType = CANOutType.Linked,
                     SignalType = rSignal.RowCtrSignal != null
-                        ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.NormalSignal,
-                    ByteOrder = rSignal.BigEndian ? ByteOrders.MagnitudeIsHighByte : ByteOrders.MagnitudeIsLowByte,
+                        ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.Signal,
+                    ByteOrder = rSignal.BigEndian ? RaceCon.A2L.ByteOrders.BigEndian : RaceCon.A2L.ByteOrders.LittleEndian,
                     ForceQuantization = true,
                     Factor = rSignal.Factor,
                     Offset = rSignal.Offset,
@@ -814,7 +819,7 @@ namespace RaceCon.Model.Signals
                 // wrap around to 255 in the byte cast.
                 mMultiplexerConfig.StartPosition = (byte)(RowCounterPos - 1);
                 mMultiplexerConfig.DataLength = 1;
-                mMultiplexerConfig.ByteOrder = ByteOrders.MagnitudeIsLowByte;
+                mMultiplexerConfig.ByteOrder = ByteOrders.LittleEndian;
                 ret = true;
             }
 
@@ -854,8 +859,8 @@ namespace RaceCon.Model.Signals
             /// <summary>
             /// Layout for the fields Start position and Length.
             /// </summary>
-            [DefaultValue(ByteOrders.MagnitudeIsLowByte)]
-            public ByteOrders ByteOrder { get; set; } = ByteOrders.MagnitudeIsLowByte;
+            [DefaultValue(ByteOrders.LittleEndian)]
+            public ByteOrders ByteOrder { get; set; } = ByteOrders.LittleEndian;
 
             /// <summary>
             /// Conversion factor.
@@ -877,7 +882,7 @@ namespace RaceCon.Model.Signals
             /// </summary>
             internal CanOutMultiplexerConfig(DBCFile.DBCSignal rcSignal)
             {
-                this.ByteOrder = rcSignal.BigEndian ? ByteOrders.MagnitudeIsHighByte : ByteOrders.MagnitudeIsLowByte;
+                this.ByteOrder = rcSignal.BigEndian ? ByteOrders.BigEndian : ByteOrders.LittleEndian;
                 // This uses the same byte/bit rule as the import of regular signals, so the
                 // multiplexer and its channels share one layout convention.
                 bool lBitsAreBytes = rcSignal.DataStart % 8 == 0 && rcSignal.DataLength % 8 == 0;

@@ -9,6 +9,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals.Transformations;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {
@@ -72,7 +73,7 @@ namespace RaceCon.Model.Signals
         /// unit of the physical property for signal values
         /// for sensors this is the unit of the raw data from the sensor (not the converted property)
         /// </summary>
-        [RaceCon.Common.Print]
+        [Print]
         [RaceCon.GuiLayer.Filter]
         [Category("Channel properties")]
         [Browsable(true)]
@@ -98,7 +99,7 @@ namespace RaceCon.Model.Signals
         /// <summary>
         /// unit group of the physical property for signal values
         /// </summary>
-        [RaceCon.Common.Print]
+        [Print]
         [RaceCon.GuiLayer.Filter]
         [Category("Channel properties")]
         [Browsable(true)]
@@ -214,7 +215,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        public virtual double Min
+        public override double Min
         {
             get
             {
@@ -235,7 +236,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        public virtual double Max
+        public override double Max
         {
             get
             {

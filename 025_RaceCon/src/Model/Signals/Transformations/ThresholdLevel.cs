@@ -1,12 +1,8 @@
 using RaceCon.Common;
 using RaceCon.Licensing;
 using System.ComponentModel;
-using LogChartData = RaceCon.Model.DataManagement.LogChartData;
 using System.Xml.Serialization;
 using System.Drawing;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 
 namespace RaceCon.Model.Signals.Transformations
 {
