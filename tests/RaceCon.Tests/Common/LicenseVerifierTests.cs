@@ -75,5 +75,20 @@ namespace RaceCon.Tests.Common
             Assert.False(LicenseVerifier.isAllowedDataFile("data.hex"));
             Assert.False(LicenseVerifier.isAllowedDataFile("old.vhx"));
         }
+
+        [Fact]
+        public void AHexFileIsNotOpenedWithoutALicenceForItsType()
+        {
+            LicenseVerifier.LoadStandardLicense();
+            string hex = ":0400000001020304F2\n:00000001FF\n";
+            string path = Write("data.hex", hex);
+
+            Assert.Null(RaceCon.FileWriter.DataFileBase.openDataFile(path));
+            // the same content read without the licence's file check
+            using (var stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(hex)))
+            {
+                Assert.NotNull(RaceCon.FileWriter.DataFileBase.openDataFile(stream, false));
+            }
+        }
     }
 }
