@@ -1,6 +1,6 @@
-using App.Diagnostics;
 using Common;
 using Common.Properties;
+using RaceCon.Common.Licensing;
 using log4net;
 using System;
 using System.Diagnostics;

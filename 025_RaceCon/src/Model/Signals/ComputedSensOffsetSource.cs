@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
-
-using RaceCon.Model.Visitors;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.GuiLayer;
-using RaceCon.Common.Mdf;
 using RaceCon.Core.Variables;
-using RaceCon.Core.Output;
 using RaceCon.Model.Devices;
 using RaceCon.Common;
 using RaceCon.Licensing;
@@ -229,7 +225,7 @@ namespace RaceCon.Model.Signals
         }
 
         /// <inheritdoc />
-        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Devices.Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
         {
             AWMConfig.AWM awm = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
 

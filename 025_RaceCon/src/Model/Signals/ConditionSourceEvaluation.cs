@@ -1,7 +1,7 @@
 using RaceCon.A2L;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
@@ -168,8 +168,8 @@ namespace RaceCon.Model.Signals
 
             InitInputEx<ConditionChannelRef>(awm, true, parOPERAND1);
 
-            awm.compareMode = new AWM.ConditionCompareMode { value = mCompareMode };
-            awm.operator_ = new AWM.ConditionOperator { value = mCompareOperator };
+            awm.compareMode = new AWM.ConditionCompareMode { value = (AWM.ConditionCompareMode.Mode)mCompareMode };
+            awm.operator_ = new AWM.ConditionOperator { value = (AWM.ConditionOperator.OpType)mCompareOperator };
 
             switch (CompareMode)
             {

@@ -1,6 +1,6 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using Resources;
+using RaceCon.GuiLayer.Ribbon;
 using System;
 using System.Collections.Generic;
 using System.Text;
