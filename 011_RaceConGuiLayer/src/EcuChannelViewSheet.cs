@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 
 namespace RaceCon.GuiLayer
 {
@@ -18,7 +18,7 @@ namespace RaceCon.GuiLayer
         private Label lblPhysicalUnit;
         private GardeVik.HeaderPanel pnlChart;
         private GardeVik.HeaderPanel pnlHeader;
-        private NORREFEN.Bosch.Controls.Oscilloscope uiOscilloscope;
+        private NORREFEN.Ixdalin.Controls.Oscilloscope uiOscilloscope;
         private GardeVik.MSRNumberLabel numPhysicalValue;
 
         public EcuChannelViewSheet()
@@ -36,8 +36,8 @@ namespace RaceCon.GuiLayer
         static EcuChannelViewSheet()
         {
             // These shared oscilloscope flags are set once, before any sheet is created.
-            NORREFEN.Bosch.XamlControls.Oscilloscope.LicenseSharedAxis = true;
-            NORREFEN.Bosch.XamlControls.Oscilloscope.LicenseSecondMeasurementPointer = true;
+            NORREFEN.Ixdalin.XamlControls.Oscilloscope.LicenseSharedAxis = true;
+            NORREFEN.Ixdalin.XamlControls.Oscilloscope.LicenseSecondMeasurementPointer = true;
         }
 
         public override void onIdle(uint idleCounter)
@@ -73,7 +73,7 @@ namespace RaceCon.GuiLayer
                     return;
                 }
 
-                NORREFEN.Bosch.XamlControls.Channel oscChannel = uiOscilloscope.ChannelsY[0];
+                NORREFEN.Ixdalin.XamlControls.Channel oscChannel = uiOscilloscope.ChannelsY[0];
 
                 if (!chan.isMeasuredValueValid())
                 {
@@ -191,7 +191,7 @@ namespace RaceCon.GuiLayer
         private void updateFromData()
         {
             var chan = BoxElement as RaceCon.Model.Signals.Channel;
-            var oscChannel = new NORREFEN.Bosch.XamlControls.Channel(chan.Name);
+            var oscChannel = new NORREFEN.Ixdalin.XamlControls.Channel(chan.Name);
             oscChannel.ScaleBrush = System.Windows.Media.Colors.Blue;
 
             lblPhysicalUnit.Text = oscChannel.Unit = chan.Unit;
@@ -245,7 +245,7 @@ namespace RaceCon.GuiLayer
             this.lblPhysicalUnit = new System.Windows.Forms.Label();
             this.lblPhysical = new System.Windows.Forms.Label();
             this.pnlChart = new GardeVik.HeaderPanel();
-            this.uiOscilloscope = new NORREFEN.Bosch.Controls.Oscilloscope();
+            this.uiOscilloscope = new NORREFEN.Ixdalin.Controls.Oscilloscope();
             this.pnlHeader = new GardeVik.HeaderPanel();
             this.pnlChart.SuspendLayout();
             this.pnlOnline.SuspendLayout();

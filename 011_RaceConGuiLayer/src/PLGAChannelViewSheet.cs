@@ -1,6 +1,6 @@
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
-using XamlControls = NORREFEN.Bosch.XamlControls;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
+using XamlControls = NORREFEN.Ixdalin.XamlControls;
 using GardeVik;
 using App.Properties;
 using RaceCon.Common;
@@ -373,7 +373,7 @@ namespace RaceCon.GuiLayer
         {
             this.pnlHeader = new GardeVik.HeaderPanel();
             this.pnlChart = new GardeVik.HeaderPanel();
-            this.uiOscilloscope = new NORREFEN.Bosch.Controls.Oscilloscope();
+            this.uiOscilloscope = new NORREFEN.Ixdalin.Controls.Oscilloscope();
             this.pnlOnline = new GardeVik.HeaderPanel();
             this.numPhysicalValue = new GardeVik.MSRNumberLabel();
             this.lblPhysicalUnit = new System.Windows.Forms.Label();

@@ -6,7 +6,7 @@ using System.Data;
 using App.Properties;
 using System.Drawing;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.App;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;

@@ -51,7 +51,7 @@ using RaceCon.Model.WorkflowPages;
 using App.Properties;
 using RaceCon.DeviceLayer.MemoryHandling;
 using ViCIOne.PowerboxManager;
-using NORREFEN.Bosch.Designer.Common.ControlSupport.ToolboxControlSupport;
+using NORREFEN.Ixdalin.Designer.Common.ControlSupport.ToolboxControlSupport;
 using UserChannelCtrl;
 using A2LDataProvider;
 using ECCFile = RaceCon.Core.ECC.ECCFile;

@@ -14,7 +14,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 
 using TransformedChannel = RaceCon.Model.Signals.Transformations.ChannelRef;
 
@@ -52,7 +52,7 @@ namespace RaceCon.GuiLayer
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Label lblPhysicalUnit;
-        private NORREFEN.Bosch.Controls.Oscilloscope uiOscilloscope;
+        private NORREFEN.Ixdalin.Controls.Oscilloscope uiOscilloscope;
         private GardeVik.ComboNumericUpDown nudAdjOffset;
         private System.Windows.Forms.Label lblAdjOffsetUnit;
         private GardeVik.MSRNumberLabel numPhysicalValue;
@@ -68,7 +68,7 @@ namespace RaceCon.GuiLayer
         {
             InitializeComponent();
 
-            this.BackColor = BoschColors.getDefaultBackgroundColor();
+            this.BackColor = IxdalinColors.getDefaultBackgroundColor();
 
             this.uiOscilloscope.XAxisScaleUnit = "s";
 
@@ -86,8 +86,8 @@ namespace RaceCon.GuiLayer
         /// </summary>
         static PLGAChannelViewSheet()
         {
-            NORREFEN.Bosch.XamlControls.Oscilloscope.LicenseSharedAxis = true;
-            NORREFEN.Bosch.XamlControls.Oscilloscope.LicenseSecondMeasurementPointer = true;
+            NORREFEN.Ixdalin.XamlControls.Oscilloscope.LicenseSharedAxis = true;
+            NORREFEN.Ixdalin.XamlControls.Oscilloscope.LicenseSecondMeasurementPointer = true;
         }
 
         public override void onIdle(uint idleCounter)
@@ -254,7 +254,7 @@ namespace RaceCon.GuiLayer
         {
             Channel channel = (Channel)this.BoxElement;
             var decimalCount = (int)channel.getFormatValueDecimalCount();
-            var oChannel = new NORREFEN.Bosch.XamlControls.Channel(channel.Name)
+            var oChannel = new NORREFEN.Ixdalin.XamlControls.Channel(channel.Name)
             {
                 DecimalPlaces = decimalCount
             };
@@ -369,7 +369,7 @@ namespace RaceCon.GuiLayer
             this.lblAdjOffsetUnit = new System.Windows.Forms.Label();
             this.lblPhysicalUnit = new System.Windows.Forms.Label();
             this.numPhysicalValue = new GardeVik.MSRNumberLabel();
-            this.uiOscilloscope = new NORREFEN.Bosch.Controls.Oscilloscope();
+            this.uiOscilloscope = new NORREFEN.Ixdalin.Controls.Oscilloscope();
             this.pnlAdjustment = new GardeVik.HeaderPanel();
             this.pnlHeader = new GardeVik.HeaderPanel();
             System.Windows.Forms.Label lblPhysical = new System.Windows.Forms.Label();

@@ -8,7 +8,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 
 namespace RaceCon.GuiLayer
 {
@@ -51,7 +51,7 @@ namespace RaceCon.GuiLayer
 			btnCBDetection.Visible = pbCBDetection.Visible = false;
 
 			FaultMemory faults = new FaultMemory { Dock = DockStyle.Fill };
-			((NORREFEN.Bosch.Designer.DesignerUserControl)faults).BorderStyle = BorderStyle.None;
+			((NORREFEN.Ixdalin.Designer.DesignerUserControl)faults).BorderStyle = BorderStyle.None;
 			faults.Interval = 1000;
 			faults.MILColor = Color.Orange;
 			faults.TitleVisible = false;

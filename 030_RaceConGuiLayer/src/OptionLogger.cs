@@ -1,7 +1,7 @@
 using A2LDataProvider;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
-using NORREFEN.Bosch.Designer.Common;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
+using NORREFEN.Ixdalin.Designer.Common;
 using App.Properties;
 using GardeVik;
 using RaceCon.Binding;

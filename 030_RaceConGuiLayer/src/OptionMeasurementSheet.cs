@@ -1,8 +1,8 @@
 using System;
 using A2LDataProvider;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
-using NORREFEN.Bosch.Designer.Common;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
+using NORREFEN.Ixdalin.Designer.Common;
 using App.Properties;
 using DevExpress.XtraEditors;
 using GardeVik;

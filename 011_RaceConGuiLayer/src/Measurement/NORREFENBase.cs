@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using App.Properties;
 using MelleRen.GuiLayer.DataView;
 using Common.Logging;
@@ -55,7 +55,7 @@ namespace RaceCon.GuiLayer.Measurement
                 return (((DesignerUserControl)ci.Parent).Tag as NORREFENBase);
             }
 
-            var channel = norrefenObj as NORREFEN.Bosch.XamlControls.Channel;
+            var channel = norrefenObj as NORREFEN.Ixdalin.XamlControls.Channel;
             if (channel?.Parent != null)
             {
                 return (((DesignerUserControl)channel.Parent).Tag as NORREFENBase);
@@ -416,12 +416,12 @@ namespace RaceCon.GuiLayer.Measurement
             // The title comparison is only made for headered controls while a source is linked.
             // Other controls compare their Description instead. The entry is enabled only when the
             // name differs from the source's title.
-            var norrefenDescribed = (mCurrentlyLinkedSource != null) ? this.mNORREFENControl as NORREFEN.Bosch.Controls.HeaderedRaceConControl : null;
+            var norrefenDescribed = (mCurrentlyLinkedSource != null) ? this.mNORREFENControl as NORREFEN.Ixdalin.Controls.HeaderedRaceConControl : null;
             if (norrefenDescribed != null)
                 resetNameMenu.Enabled = !norrefenDescribed.Title.Equals(MeasurementElement.GetTitle(mCurrentlyLinkedSource));
             else
             {
-                var editable = mNORREFENControl as NORREFEN.Bosch.Controls.DescribedEditableBase;
+                var editable = mNORREFENControl as NORREFEN.Ixdalin.Controls.DescribedEditableBase;
                 resetNameMenu.Enabled = (editable != null && !editable.Description.Equals(MeasurementElement.GetTitle(mCurrentlyLinkedSource)));
             }
 
@@ -824,7 +824,7 @@ namespace RaceCon.GuiLayer.Measurement
             mNORREFENControl.Visible = (mMeasurementElement.Visibility != VisibilityState.ToBeRemoved);
 
             // If contained in a measurement element group, it's parent container is responsible for positioning and size
-            if (!(mNORREFENControl.Parent is NORREFEN.Bosch.Controls.MeasurementList))
+            if (!(mNORREFENControl.Parent is NORREFEN.Ixdalin.Controls.MeasurementList))
             {
                 (mSheet as NORREFENMeasurementSheet)?.Designer.SetLocation(mNORREFENControl, mMeasurementElement.Location);
                 mNORREFENControl.Size = mMeasurementElement.Size;
@@ -842,7 +842,7 @@ namespace RaceCon.GuiLayer.Measurement
                 {
                     // Buttons keep their own back colour. Only the fore colour comes from the
                     // model.
-                    if (!(mNORREFENControl is NORREFEN.Bosch.Controls.Button))
+                    if (!(mNORREFENControl is NORREFEN.Ixdalin.Controls.Button))
                         mNORREFENControl.BackColor = mMeasurementElement.BackColor;
 
                     mNORREFENControl.ForeColor = mMeasurementElement.ForeColor;
@@ -1108,7 +1108,7 @@ namespace RaceCon.GuiLayer.Measurement
                     // The limit check is made only for left-button drops onto lists or containers.
                     if (mMouseButtonDrop == MouseButtons.Left)
                     {
-                        if (sender is NORREFEN.Bosch.Controls.MeasurementList || sender is Container)
+                        if (sender is NORREFEN.Ixdalin.Controls.MeasurementList || sender is Container)
                         {
                             if (!NORREFENMeasurementSheet.checkAddControlToSheetPossible(col + sources.Count))
                             {

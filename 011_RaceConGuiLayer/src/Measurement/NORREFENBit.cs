@@ -10,7 +10,7 @@ namespace RaceCon.GuiLayer.Measurement
         {
             // The direct cast throws InvalidCastException if the control passed in is not a
             // BitField, so construction fails early rather than later in the property setters.
-            NORREFEN.Bosch.Controls.BitField bitField = (NORREFEN.Bosch.Controls.BitField)norrefenCtrl;
+            NORREFEN.Ixdalin.Controls.BitField bitField = (NORREFEN.Ixdalin.Controls.BitField)norrefenCtrl;
             TrySetPropertiesCtrl();
             // This subscription is removed in Dispose; both must stay paired so the control does
             // not keep this wrapper alive through its event list.
@@ -80,7 +80,7 @@ namespace RaceCon.GuiLayer.Measurement
         {
             // A safe cast is used here because the control may already be replaced or gone at
             // dispose time; the constructor's hard cast cannot be relied on.
-            NORREFEN.Bosch.Controls.BitField bitField = mNORREFENControl as NORREFEN.Bosch.Controls.BitField;
+            NORREFEN.Ixdalin.Controls.BitField bitField = mNORREFENControl as NORREFEN.Ixdalin.Controls.BitField;
             if (bitField != null)
             {
                 bitField.MessageBoxEvent -= MessageBoxEvent;
@@ -143,7 +143,7 @@ namespace RaceCon.GuiLayer.Measurement
         protected override void SetPropertiesCtrl()
         {
             base.SetPropertiesCtrl();
-            NORREFEN.Bosch.Controls.BitField bitField = mNORREFENControl as NORREFEN.Bosch.Controls.BitField;
+            NORREFEN.Ixdalin.Controls.BitField bitField = mNORREFENControl as NORREFEN.Ixdalin.Controls.BitField;
             RaceCon.Model.MeasurementElements.MeasurementBitElement element = mMeasurementElement as RaceCon.Model.MeasurementElements.MeasurementBitElement;
             if (bitField == null || element == null)
             {
@@ -226,7 +226,7 @@ namespace RaceCon.GuiLayer.Measurement
                     return true;
                 case "BitDescriptions":
                     valueOld = bitElement.BitDescriptions;
-                    bitElement.BitDescriptions = (NORREFEN.Bosch.Controls.BitDescriptionCollection)valueNew;
+                    bitElement.BitDescriptions = (NORREFEN.Ixdalin.Controls.BitDescriptionCollection)valueNew;
                     return true;
                 case "ColorOn":
                     valueOld = bitElement.ColorOn;
@@ -270,7 +270,7 @@ namespace RaceCon.GuiLayer.Measurement
                 return true;
             }
 
-            NORREFEN.Bosch.Controls.BitField bitField = mNORREFENControl as NORREFEN.Bosch.Controls.BitField;
+            NORREFEN.Ixdalin.Controls.BitField bitField = mNORREFENControl as NORREFEN.Ixdalin.Controls.BitField;
             if (bitField == null)
             {
                 return false;
@@ -304,7 +304,7 @@ namespace RaceCon.GuiLayer.Measurement
                     return true;
                 case "BitDescriptions":
                     valueOld = bitField.BitDescriptions;
-                    bitField.BitDescriptions = (NORREFEN.Bosch.Controls.BitDescriptionCollection)valueNew;
+                    bitField.BitDescriptions = (NORREFEN.Ixdalin.Controls.BitDescriptionCollection)valueNew;
                     return true;
                 case "ColorOn":
                     valueOld = bitField.ColorOn;
@@ -350,7 +350,7 @@ namespace RaceCon.GuiLayer.Measurement
                     return;
                 }
 
-                NORREFEN.Bosch.Controls.BitField bitField = mNORREFENControl as NORREFEN.Bosch.Controls.BitField;
+                NORREFEN.Ixdalin.Controls.BitField bitField = mNORREFENControl as NORREFEN.Ixdalin.Controls.BitField;
                 // When the measured value is invalid the display falls back to zero, so all bits
                 // show as off rather than keeping a stale value.
                 ulong rawValue = 0ul;

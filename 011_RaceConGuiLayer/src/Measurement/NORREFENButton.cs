@@ -12,7 +12,7 @@ namespace RaceCon.GuiLayer.Measurement
             // The element's properties are applied before the event handlers are attached, so
             // setting them cannot trigger a click or cancel path.
             TrySetPropertiesCtrl();
-            NORREFEN.Bosch.Controls.Button button = mNORREFENControl as NORREFEN.Bosch.Controls.Button;
+            NORREFEN.Ixdalin.Controls.Button button = mNORREFENControl as NORREFEN.Ixdalin.Controls.Button;
             button.Click += btn_Click;
             button.MacroCanceled += btn_MacroCanceled;
             // Disposing the control is treated like a cancel, so a macro still running is asked to
@@ -23,7 +23,7 @@ namespace RaceCon.GuiLayer.Measurement
         protected override void SetPropertiesCtrl()
         {
             base.SetPropertiesCtrl();
-            NORREFEN.Bosch.Controls.Button button = mNORREFENControl as NORREFEN.Bosch.Controls.Button;
+            NORREFEN.Ixdalin.Controls.Button button = mNORREFENControl as NORREFEN.Ixdalin.Controls.Button;
             if (button == null)
             {
                 return;
@@ -61,7 +61,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // The flag is raised for the whole update and always lowered in finally, including
                 // on the early returns and swallowed exceptions.
                 NORREFENMeasurementSheet.InEvents = true;
-                NORREFEN.Bosch.Controls.Button button = mNORREFENControl as NORREFEN.Bosch.Controls.Button;
+                NORREFEN.Ixdalin.Controls.Button button = mNORREFENControl as NORREFEN.Ixdalin.Controls.Button;
                 if (button == null)
                 {
                     return;
@@ -74,7 +74,7 @@ namespace RaceCon.GuiLayer.Measurement
                     // any other button is marked as having no measurement state.
                     if (!(mMeasurementElement is RaceCon.Model.MeasurementElements.MeasurementLoggerMacro))
                     {
-                        button.MeasurementStateType = NORREFEN.Bosch.Controls.MeasurementStateTypes.None;
+                        button.MeasurementStateType = NORREFEN.Ixdalin.Controls.MeasurementStateTypes.None;
                     }
                     return;
                 }
@@ -87,8 +87,8 @@ namespace RaceCon.GuiLayer.Measurement
                 bool isValid = mode != RaceCon.Model.MeasurementStartMode.Measurement
                     || (macroSource.isMeasuredValueValid() && mSheet.MeasurementActive);
                 button.MeasurementStateType = isValid
-                    ? NORREFEN.Bosch.Controls.MeasurementStateTypes.Valid
-                    : NORREFEN.Bosch.Controls.MeasurementStateTypes.Invalid;
+                    ? NORREFEN.Ixdalin.Controls.MeasurementStateTypes.Valid
+                    : NORREFEN.Ixdalin.Controls.MeasurementStateTypes.Invalid;
             }
             catch
             {
@@ -179,7 +179,7 @@ namespace RaceCon.GuiLayer.Measurement
                 return true;
             }
 
-            NORREFEN.Bosch.Controls.Button button = mNORREFENControl as NORREFEN.Bosch.Controls.Button;
+            NORREFEN.Ixdalin.Controls.Button button = mNORREFENControl as NORREFEN.Ixdalin.Controls.Button;
             if (button == null)
             {
                 return false;
@@ -222,9 +222,9 @@ namespace RaceCon.GuiLayer.Measurement
         /// Null when the hosted control is not a Button; callers that dereference it directly
         /// assume the constructor received a Button.
         /// </summary>
-        private NORREFEN.Bosch.Controls.Button MacroButton
+        private NORREFEN.Ixdalin.Controls.Button MacroButton
         {
-            get { return mNORREFENControl as NORREFEN.Bosch.Controls.Button; }
+            get { return mNORREFENControl as NORREFEN.Ixdalin.Controls.Button; }
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace RaceCon.GuiLayer.Measurement
             // A button outside any measurement page passes an empty sheet name to the macro.
             macro.ActiveSheetName = page != null ? page.Name : string.Empty;
 
-            NORREFEN.Bosch.Controls.Button button = MacroButton;
+            NORREFEN.Ixdalin.Controls.Button button = MacroButton;
             button.MacroIsRunning = true;
             button.Image = App.Properties.Resources.rcfl_process;
             button.Invalidate();
@@ -375,7 +375,7 @@ namespace RaceCon.GuiLayer.Measurement
 
         private void SetExecutionFinishedStates(bool executionResult, RaceCon.Model.Devices.Macro executedMacro)
         {
-            NORREFEN.Bosch.Controls.Button button = MacroButton;
+            NORREFEN.Ixdalin.Controls.Button button = MacroButton;
             // Completion may be raised on a worker thread. The call re-posts itself to the UI
             // thread asynchronously, so this handler returns before the message box and reset run.
             if (button.InvokeRequired)
@@ -414,7 +414,7 @@ namespace RaceCon.GuiLayer.Measurement
 
         protected override void Dispose()
         {
-            NORREFEN.Bosch.Controls.Button button = mNORREFENControl as NORREFEN.Bosch.Controls.Button;
+            NORREFEN.Ixdalin.Controls.Button button = mNORREFENControl as NORREFEN.Ixdalin.Controls.Button;
             if (button != null)
             {
                 button.Click -= btn_Click;

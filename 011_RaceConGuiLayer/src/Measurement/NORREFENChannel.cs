@@ -4,9 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Controls.Extension;
-using NORREFEN.Bosch.Designer.Common.PropertyInterfaces;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Controls.Extension;
+using NORREFEN.Ixdalin.Designer.Common.PropertyInterfaces;
 
 using App.Properties;
 using RaceCon.Common;

@@ -7,9 +7,9 @@ using App.Properties;
 using RaceCon.Model.Signals;
 using System.Linq;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using System.Drawing;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Designer;
 namespace RaceCon.GuiLayer.Measurement
 {
     /// <summary>

@@ -1,5 +1,5 @@
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
 using System.Drawing;
@@ -36,7 +36,7 @@ namespace RaceCon.GuiLayer.Measurement
         {
             base.SetPropertiesCtrl();
 
-            var container = mNORREFENControl as NORREFEN.Bosch.Controls.Container;
+            var container = mNORREFENControl as NORREFEN.Ixdalin.Controls.Container;
             var ec        = mMeasurementElement as MeasurementContainerElement;
 
             if(container == null || ec == null)
@@ -96,7 +96,7 @@ namespace RaceCon.GuiLayer.Measurement
             if(base.setPropertyCTRL(ctrl, name, valueNew, ref valueOld))
                 return true;
 
-            var ctrlCont = mNORREFENControl as NORREFEN.Bosch.Controls.Container;
+            var ctrlCont = mNORREFENControl as NORREFEN.Ixdalin.Controls.Container;
             if(ctrlCont == null)
                 return false;
 

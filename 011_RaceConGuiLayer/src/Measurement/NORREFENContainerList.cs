@@ -6,9 +6,9 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
-    using NORREFEN.Bosch.Controls;
-    using NORREFEN.Bosch.Controls.Configurations;
-    using NORREFEN.Bosch.Designer;
+    using NORREFEN.Ixdalin.Controls;
+    using NORREFEN.Ixdalin.Controls.Configurations;
+    using NORREFEN.Ixdalin.Designer;
     using Common;
     using Common.Signals;
     using Common.SignalSubscription;
@@ -18,7 +18,7 @@ namespace RaceCon.GuiLayer.Measurement
     using Model.Signals;
     using GuiLayer.Ribbon;
     using Common.DBKeyDisplay;
-    using NORREFEN.Bosch.Designer.Common;
+    using NORREFEN.Ixdalin.Designer.Common;
 
     /// <summary>
     /// Verwendung für NORREFEN Container Liste -> <see cref="NORREFENCommonContainer"/>

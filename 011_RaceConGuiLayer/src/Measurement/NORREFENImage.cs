@@ -1,11 +1,11 @@
 using RaceCon.Model.MeasurementElements;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using PictureBox = NORREFEN.Bosch.Controls.PictureBox;
+using PictureBox = NORREFEN.Ixdalin.Controls.PictureBox;
 
 namespace RaceCon.GuiLayer.Measurement
 {

@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;

@@ -41,7 +41,7 @@ namespace RaceCon.GuiLayer.Measurement
             // silently.
             base.SetPropertiesCtrl();
 
-            NORREFEN.Bosch.Controls.Label label = mNORREFENControl as NORREFEN.Bosch.Controls.Label;
+            NORREFEN.Ixdalin.Controls.Label label = mNORREFENControl as NORREFEN.Ixdalin.Controls.Label;
             MeasurementLabelElement me = mMeasurementElement as MeasurementLabelElement;
             if (label == null || me == null)
             {
@@ -113,7 +113,7 @@ namespace RaceCon.GuiLayer.Measurement
                 return true;
             }
 
-            NORREFEN.Bosch.Controls.Label label = mNORREFENControl as NORREFEN.Bosch.Controls.Label;
+            NORREFEN.Ixdalin.Controls.Label label = mNORREFENControl as NORREFEN.Ixdalin.Controls.Label;
             if (label == null)
             {
                 return false;

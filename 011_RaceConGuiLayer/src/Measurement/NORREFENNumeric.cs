@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Core;
 using RaceCon.Model;

@@ -6,8 +6,8 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Drawing;
     using System.Globalization;
     using System.Windows.Forms;
-    using NORREFEN.Bosch.Controls;
-    using NORREFEN.Bosch.Designer;
+    using NORREFEN.Ixdalin.Controls;
+    using NORREFEN.Ixdalin.Designer;
     using global::App.Properties;
     using RaceCon.Common;
     using RaceCon.Common.GuiInterface;

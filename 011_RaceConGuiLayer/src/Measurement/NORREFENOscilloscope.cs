@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
 using NORREFEN.Ixdalin.XamlControls;
+using Channel = NORREFEN.Ixdalin.XamlControls.Channel;
 using App.Properties;
 using DevExpress.XtraBars;
 using RaceCon.Common;

@@ -154,7 +154,7 @@ namespace RaceCon.GuiLayer.Measurement
     {
       base.SetPropertiesCtrl ();
 
-      NORREFEN.Bosch.Controls.DescribedNumericBox num = mNORREFENControl as NORREFEN.Bosch.Controls.DescribedNumericBox;
+      NORREFEN.Ixdalin.Controls.DescribedNumericBox num = mNORREFENControl as NORREFEN.Ixdalin.Controls.DescribedNumericBox;
       MeasurementSingleArrayCell sac = mMeasurementElement as MeasurementSingleArrayCell;
       // When the control is not a DescribedNumericBox or the element is not a single array cell,
       // only the base properties are applied.
@@ -365,7 +365,7 @@ namespace RaceCon.GuiLayer.Measurement
       if (base.setPropertyCTRL (ctrl, name, valueNew, ref valueOld))
         return true;
       
-      NORREFEN.Bosch.Controls.DescribedNumericBox num = mNORREFENControl as NORREFEN.Bosch.Controls.DescribedNumericBox;
+      NORREFEN.Ixdalin.Controls.DescribedNumericBox num = mNORREFENControl as NORREFEN.Ixdalin.Controls.DescribedNumericBox;
       if (num == null)
         return false;
 
@@ -403,7 +403,7 @@ namespace RaceCon.GuiLayer.Measurement
           valueOld = num.Format;
           // The control uses its own format enum, so the value must already be of that type when
           // it arrives here.
-          num.Format = (NORREFEN.Bosch.Controls.ValueObjectTypes)valueNew;
+          num.Format = (NORREFEN.Ixdalin.Controls.ValueObjectTypes)valueNew;
           break;
         //  Text in "Title"
         case "Description":
@@ -491,7 +491,7 @@ namespace RaceCon.GuiLayer.Measurement
       NORREFENMeasurementSheet.InEvents = true;
       try
       {
-        var num = mNORREFENControl as NORREFEN.Bosch.Controls.DescribedNumericBox;
+        var num = mNORREFENControl as NORREFEN.Ixdalin.Controls.DescribedNumericBox;
 
         if (!characteristic.isDataValid ())
         {

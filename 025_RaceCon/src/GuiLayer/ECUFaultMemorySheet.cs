@@ -62,7 +62,7 @@ namespace RaceCon.GuiLayer
 
 		private Label lblFaultsNotAccessible;
 
-		private NORREFEN.Bosch.Controls.FaultMemory ctrlFaultMemory;
+		private NORREFEN.Ixdalin.Controls.FaultMemory ctrlFaultMemory;
 
 		private Button btnStartCableBreaksDetection;
 
@@ -204,7 +204,7 @@ namespace RaceCon.GuiLayer
 		/// decided which columns exist, so every column it reads is present. A negative index means
 		/// no row is hovered.
 		/// </summary>
-		private void ctrlFaultMemory_HoveredRowIndexChanged(object sender, NORREFEN.Bosch.Controls.Int32EventArgs e)
+		private void ctrlFaultMemory_HoveredRowIndexChanged(object sender, NORREFEN.Ixdalin.Controls.Int32EventArgs e)
 		{
 			RcLogger.DebugFormat(this, "{0}: Hover index: {1}", base.BoxElement.Name, e.Value);
 			if (e.Value >= 0)
@@ -480,23 +480,23 @@ namespace RaceCon.GuiLayer
 			DataColumn dataColumn2 = new DataColumn(Resources.strType, typeof(string));
 			dataTable.Columns.Add(dataColumn2);
 			DataColumn dataColumn3 = new DataColumn(Resources.strDuration, typeof(double));
-			NORREFEN.Bosch.Controls.FaultMemory.SetContentAlignment(dataColumn3, System.Drawing.ContentAlignment.TopRight);
+			NORREFEN.Ixdalin.Controls.FaultMemory.SetContentAlignment(dataColumn3, System.Drawing.ContentAlignment.TopRight);
 			dataTable.Columns.Add(dataColumn3);
 			DataColumn dataColumn4 = new DataColumn(Resources.strActive, typeof(bool));
 			dataColumn4.DefaultValue = false;
 			// True shows an error icon. DBNull shows the false text, so inactive faults display
 			// without an icon.
-			NORREFEN.Bosch.Controls.FaultMemoryValueList faultMemoryValueList = new NORREFEN.Bosch.Controls.FaultMemoryValueList { new NORREFEN.Bosch.Controls.FaultMemoryValueListItem(true, bool.TrueString, System.Drawing.SystemIcons.Error.ToBitmap()), new NORREFEN.Bosch.Controls.FaultMemoryValueListItem(DBNull.Value, bool.FalseString) };
-			NORREFEN.Bosch.Controls.FaultMemory.SetValueList(dataColumn4, faultMemoryValueList);
+			NORREFEN.Ixdalin.Controls.FaultMemoryValueList faultMemoryValueList = new NORREFEN.Ixdalin.Controls.FaultMemoryValueList { new NORREFEN.Ixdalin.Controls.FaultMemoryValueListItem(true, bool.TrueString, System.Drawing.SystemIcons.Error.ToBitmap()), new NORREFEN.Ixdalin.Controls.FaultMemoryValueListItem(DBNull.Value, bool.FalseString) };
+			NORREFEN.Ixdalin.Controls.FaultMemory.SetValueList(dataColumn4, faultMemoryValueList);
 			dataTable.Columns.Add(dataColumn4);
 			if (mAdditionalUseFaultMem)
 			{
 				DataColumn dataColumn5 = new DataColumn(Resources.strDateTime, typeof(DateTime));
-				NORREFEN.Bosch.Controls.FaultMemory.SetFormat(dataColumn5, "G");
+				NORREFEN.Ixdalin.Controls.FaultMemory.SetFormat(dataColumn5, "G");
 				dataTable.Columns.Add(dataColumn5);
 				DataColumn dataColumn6 = new DataColumn(Resources.strOccurrences, typeof(int));
 				dataColumn6.DefaultValue = 0;
-				NORREFEN.Bosch.Controls.FaultMemory.SetContentAlignment(dataColumn6, System.Drawing.ContentAlignment.TopRight);
+				NORREFEN.Ixdalin.Controls.FaultMemory.SetContentAlignment(dataColumn6, System.Drawing.ContentAlignment.TopRight);
 				dataTable.Columns.Add(dataColumn6);
 			}
 			Ecu ecu = mDevice as Ecu;
@@ -508,7 +508,7 @@ namespace RaceCon.GuiLayer
 			}
 			// The hidden tag column holds the SingleFault object behind each row.
 			DataColumn dataColumn8 = new DataColumn(Resources.strTag, typeof(object));
-			NORREFEN.Bosch.Controls.FaultMemory.SetHidden(dataColumn8, hidden: true);
+			NORREFEN.Ixdalin.Controls.FaultMemory.SetHidden(dataColumn8, hidden: true);
 			dataTable.Columns.Add(dataColumn8);
 			// The old table is detached before the new one is set.
 			if (ctrlFaultMemory.Data != null)
@@ -563,7 +563,7 @@ namespace RaceCon.GuiLayer
             components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ECUFaultMemorySheet));
             pnlHeader = new GardeVik.HeaderPanel();
-            ctrlFaultMemory = new NORREFEN.Bosch.Controls.FaultMemory();
+            ctrlFaultMemory = new NORREFEN.Ixdalin.Controls.FaultMemory();
             lblFaultsNotAccessible = new System.Windows.Forms.Label();
             btnStartCableBreaksDetection = new System.Windows.Forms.Button();
             pnlTableBtnPgr = new System.Windows.Forms.TableLayoutPanel();

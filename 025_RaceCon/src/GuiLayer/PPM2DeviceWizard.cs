@@ -12,7 +12,7 @@ using RaceCon.Common.RCP;
 using RaceCon.Core;
 using RaceCon.Licensing;
 using GardeVik;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using System.IO.Compression;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;

@@ -14,7 +14,7 @@ using RaceCon.Model.GUI.MessageBoxes;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;
-using NORREFEN.Bosch.Controls.UpDown;
+using NORREFEN.Ixdalin.Controls.UpDown;
 
 namespace RaceCon.GuiLayer {
     /// <summary>

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls.Misc;
+using NORREFEN.Ixdalin.Controls.Misc;
 using Common.Logging;
 using GardeVik;
 using RaceCon.Common;

@@ -4,10 +4,10 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Drawing;
     using System.Windows.Forms;
 
-    using NORREFEN.Bosch.Controls;
-    using NORREFEN.Bosch.Designer;
-    using NORREFEN.Bosch.Designer.Common;
-    using NORREFEN.Bosch.Designer.XL;
+    using NORREFEN.Ixdalin.Controls;
+    using NORREFEN.Ixdalin.Designer;
+    using NORREFEN.Ixdalin.Designer.Common;
+    using NORREFEN.Ixdalin.Designer.XL;
 
     using DevExpress.XtraBars;
 

@@ -7,13 +7,13 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using App.Properties;
 using ControlsHelper = GardeVik.ControlsHelper;
-using CustomPaintingBase = NORREFEN.Bosch.Controls.CustomPaintingBase;
-using Container = NORREFEN.Bosch.Controls.Container;
-using Button = NORREFEN.Bosch.Controls.Button;
+using CustomPaintingBase = NORREFEN.Ixdalin.Controls.CustomPaintingBase;
+using Container = NORREFEN.Ixdalin.Controls.Container;
+using Button = NORREFEN.Ixdalin.Controls.Button;
 
 namespace RaceCon.GuiLayer.Measurement
 {
@@ -30,7 +30,7 @@ namespace RaceCon.GuiLayer.Measurement
     internal abstract class NORREFENBase
     {
         private readonly ControlInfo mMarkedControl = new ControlInfo();
-        private NORREFEN.Bosch.Controls.MeasurementStateTypes mCurrentMeasState = NORREFEN.Bosch.Controls.MeasurementStateTypes.ValueNotAvailable;
+        private NORREFEN.Ixdalin.Controls.MeasurementStateTypes mCurrentMeasState = NORREFEN.Ixdalin.Controls.MeasurementStateTypes.ValueNotAvailable;
         private static bool InUpdate;
 
         private protected string mLastStringSet;
@@ -181,13 +181,13 @@ namespace RaceCon.GuiLayer.Measurement
             var characteristicInfo = norrefenObj as CharacteristicInfo;
             if(characteristicInfo != null && characteristicInfo.Parent != null)
             {
-                return ((NORREFEN.Bosch.Designer.DesignerUserControl)characteristicInfo.Parent).Tag as NORREFENBase;
+                return ((NORREFEN.Ixdalin.Designer.DesignerUserControl)characteristicInfo.Parent).Tag as NORREFENBase;
             }
 
-            var posChannel = norrefenObj as NORREFEN.Bosch.XamlControls.Channel;
+            var posChannel = norrefenObj as NORREFEN.Ixdalin.XamlControls.Channel;
             if(posChannel != null && posChannel.Parent != null)
             {
-                return ((NORREFEN.Bosch.Designer.DesignerUserControl)posChannel.Parent).Tag as NORREFENBase;
+                return ((NORREFEN.Ixdalin.Designer.DesignerUserControl)posChannel.Parent).Tag as NORREFENBase;
             }
 
             return null;
@@ -525,7 +525,7 @@ namespace RaceCon.GuiLayer.Measurement
             }
         }
 
-        private protected void ParseEditedText(RaceCon.Model.Signals.Characteristic currentCharacteristic, NORREFEN.Bosch.Controls.EditTextEventArgs e, int decimalPlaces)
+        private protected void ParseEditedText(RaceCon.Model.Signals.Characteristic currentCharacteristic, NORREFEN.Ixdalin.Controls.EditTextEventArgs e, int decimalPlaces)
         {
             double rawValue;
             double phyValue;
@@ -542,7 +542,7 @@ namespace RaceCon.GuiLayer.Measurement
 
             // For non-decimal targets the text is rebuilt from the parsed raw value in the target
             // format. For a decimal target the physical value is returned as entered.
-            if(e.TargetFormat != NORREFEN.Bosch.Controls.ValueObjectTypes.Decimal)
+            if(e.TargetFormat != NORREFEN.Ixdalin.Controls.ValueObjectTypes.Decimal)
             {
                 double dummyValue;
                 string sValue;
@@ -561,7 +561,7 @@ namespace RaceCon.GuiLayer.Measurement
             e.ParseSuccessful = true;
         }
 
-        private protected static RaceCon.Model.ValueObjectType getDisplayFormat(NORREFEN.Bosch.Controls.ValueObjectTypes format)
+        private protected static RaceCon.Model.ValueObjectType getDisplayFormat(NORREFEN.Ixdalin.Controls.ValueObjectTypes format)
         {
             switch(format)
             {
@@ -573,7 +573,7 @@ namespace RaceCon.GuiLayer.Measurement
             }
         }
 
-        protected static RaceCon.Model.Signals.ValueRequestType GetRequestFormat(NORREFEN.Bosch.Controls.ValueRequestTypes format)
+        protected static RaceCon.Model.Signals.ValueRequestType GetRequestFormat(NORREFEN.Ixdalin.Controls.ValueRequestTypes format)
         {
             switch(format)
             {
@@ -762,11 +762,11 @@ namespace RaceCon.GuiLayer.Measurement
             // The state is NotConnected without a linked source. It is MeasurementActive when the
             // value is valid and the sheet is measuring, or when a characteristic runs in CONE
             // mode. Otherwise it is ValueNotAvailable.
-            NORREFEN.Bosch.Controls.MeasurementStateTypes state = mCurrentlyLinkedSource != null
+            NORREFEN.Ixdalin.Controls.MeasurementStateTypes state = mCurrentlyLinkedSource != null
                 ? ((mCurrentlyLinkedSource.isMeasuredValueValid() && mSheet.MeasurementActive) || cchar?.getMode() == RaceCon.Model.MeasurementStartMode.CONE)
-                    ? NORREFEN.Bosch.Controls.MeasurementStateTypes.MeasurementActive
-                    : NORREFEN.Bosch.Controls.MeasurementStateTypes.ValueNotAvailable
-                : NORREFEN.Bosch.Controls.MeasurementStateTypes.NotConnected;
+                    ? NORREFEN.Ixdalin.Controls.MeasurementStateTypes.MeasurementActive
+                    : NORREFEN.Ixdalin.Controls.MeasurementStateTypes.ValueNotAvailable
+                : NORREFEN.Ixdalin.Controls.MeasurementStateTypes.NotConnected;
             // Nothing is pushed to the control while the state is unchanged. mStateSet makes sure
             // the first call always applies the state, even when it equals the initial
             // ValueNotAvailable.
@@ -777,13 +777,13 @@ namespace RaceCon.GuiLayer.Measurement
 
             mStateSet = true;
             mCurrentMeasState = state;
-            if(mNORREFENControl is NORREFEN.Bosch.Controls.HeaderedRaceConControl)
+            if(mNORREFENControl is NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)
             {
-                ((NORREFEN.Bosch.Controls.HeaderedRaceConControl)mNORREFENControl).MeasurementStateType = state;
+                ((NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)mNORREFENControl).MeasurementStateType = state;
             }
-            else if(mNORREFENControl is NORREFEN.Bosch.Controls.CustomPaintingBase)
+            else if(mNORREFENControl is NORREFEN.Ixdalin.Controls.CustomPaintingBase)
             {
-                ((NORREFEN.Bosch.Controls.CustomPaintingBase)mNORREFENControl).MeasurementStateType = state;
+                ((NORREFEN.Ixdalin.Controls.CustomPaintingBase)mNORREFENControl).MeasurementStateType = state;
             }
 
             if(cchar != null)
@@ -1106,10 +1106,10 @@ namespace RaceCon.GuiLayer.Measurement
                 case "BorderStyle":
                     // Border style is only applied to designer user controls. For other controls
                     // the name falls through to the headered check and returns false.
-                    if(ctrl is NORREFEN.Bosch.Designer.DesignerUserControl)
+                    if(ctrl is NORREFEN.Ixdalin.Designer.DesignerUserControl)
                     {
-                        valueOld = ((NORREFEN.Bosch.Designer.DesignerUserControl)ctrl).BorderStyle;
-                        ((NORREFEN.Bosch.Designer.DesignerUserControl)ctrl).BorderStyle = (BorderStyle)valueNew;
+                        valueOld = ((NORREFEN.Ixdalin.Designer.DesignerUserControl)ctrl).BorderStyle;
+                        ((NORREFEN.Ixdalin.Designer.DesignerUserControl)ctrl).BorderStyle = (BorderStyle)valueNew;
                         return true;
                     }
                     break;
@@ -1120,9 +1120,9 @@ namespace RaceCon.GuiLayer.Measurement
                     ctrl.BackColor = (Color)valueNew;
                     // Headered controls also take the color on their panel, so the panel and the
                     // control stay in step.
-                    if(ctrl is NORREFEN.Bosch.Controls.HeaderedRaceConControl)
+                    if(ctrl is NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)
                     {
-                        ((NORREFEN.Bosch.Controls.HeaderedRaceConControl)ctrl).PanelBackColor = (Color)valueNew;
+                        ((NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)ctrl).PanelBackColor = (Color)valueNew;
                     }
                     return true;
 
@@ -1130,9 +1130,9 @@ namespace RaceCon.GuiLayer.Measurement
                 case "PanelForeColor":
                     valueOld = ctrl.ForeColor;
                     ctrl.ForeColor = (Color)valueNew;
-                    if(ctrl is NORREFEN.Bosch.Controls.HeaderedRaceConControl)
+                    if(ctrl is NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)
                     {
-                        ((NORREFEN.Bosch.Controls.HeaderedRaceConControl)ctrl).PanelForeColor = (Color)valueNew;
+                        ((NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)ctrl).PanelForeColor = (Color)valueNew;
                     }
                     return true;
             }
@@ -1211,7 +1211,7 @@ namespace RaceCon.GuiLayer.Measurement
             {
                 try
                 {
-                    ((NORREFEN.Bosch.Controls.IRaceConControl)mNORREFENControl).HideHighlightLayer();
+                    ((NORREFEN.Ixdalin.Controls.IRaceConControl)mNORREFENControl).HideHighlightLayer();
                     RaceCon.Model.BoxElementSet labels;
                     // Labels come either from the tag of a dragged NORREFEN control or from a
                     // BoxElementSet in the data object. Control_DragEnter uses the same two
@@ -1471,10 +1471,10 @@ namespace RaceCon.GuiLayer.Measurement
 
             if(mCurrentlyLinkedSource != null && !isSheetProtectedOrElementLocked)
             {
-                if(mNORREFENControl is NORREFEN.Bosch.Controls.HeaderedRaceConControl ||
+                if(mNORREFENControl is NORREFEN.Ixdalin.Controls.HeaderedRaceConControl ||
                     mNORREFENControl is DescribedEditableBase)
                 {
-                    var title = (mNORREFENControl as NORREFEN.Bosch.Controls.HeaderedRaceConControl)?.Title ?? ((DescribedEditableBase)mNORREFENControl).Description;
+                    var title = (mNORREFENControl as NORREFEN.Ixdalin.Controls.HeaderedRaceConControl)?.Title ?? ((DescribedEditableBase)mNORREFENControl).Description;
                     var resetName = RaceCon.Model.MeasurementElements.MeasurementElement.GetTitle(mCurrentlyLinkedSource);
 
                     // Reset-name is offered only when the shown title differs from the source's

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;

@@ -1,5 +1,5 @@
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using GardeVik;
 using RaceCon.Model.MeasurementElements;
 

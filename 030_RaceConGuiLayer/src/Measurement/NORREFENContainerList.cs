@@ -1,5 +1,5 @@
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;

@@ -7,10 +7,10 @@ using RaceCon.A2L;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.MeasurementElements;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Helpers;
 using RaceCon.Tools;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Designer;
 
 using App = RaceCon.Resources;
 

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using RaceCon.Common;
 using RaceCon.Framework;
 using RaceCon.Interfaces;
@@ -35,7 +35,7 @@ namespace RaceCon.GuiLayer.Measurement
         /// </summary>
         private protected override void SetPropertiesCtrl()
         {
-            NORREFEN.Bosch.Controls.Label NORREFENCntrl = (NORREFEN.Bosch.Controls.Label)NORREFENControl;
+            NORREFEN.Ixdalin.Controls.Label NORREFENCntrl = (NORREFEN.Ixdalin.Controls.Label)NORREFENControl;
             MeasurementLabelElement me = (MeasurementLabelElement)MeasurementElement;
 
             // Update settings of control in single steps due to bad behaviour of the control in error cases

@@ -6,8 +6,8 @@ using System.Drawing;
 using System.Globalization;
 using RaceCon.Framework;
 using RaceCon.A2L;
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Designer;
 using RaceCon.Helpers;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
@@ -85,7 +85,7 @@ namespace RaceCon.GuiLayer.Measurement
             NORREFENCntrl.Unit = ((MeasurementNumericUpDownElement)MeasurementElement).Unit;
             // The unit is shown only in raw format; the same rule is reapplied on each value
             // update.
-            NORREFENCntrl.UnitVisible = NORREFENCntrl.Format == NORREFEN.Bosch.Controls.ValueObjectTypes.Raw;
+            NORREFENCntrl.UnitVisible = NORREFENCntrl.Format == NORREFEN.Ixdalin.Controls.ValueObjectTypes.Raw;
 
             Characteristic ch = MeasurementElement.getLinkedDragDropElement() as Characteristic;
 
@@ -131,7 +131,7 @@ namespace RaceCon.GuiLayer.Measurement
             }
 
             DescribedNumericUpDown NORREFENCntrl = (DescribedNumericUpDown)NORREFENControl;
-            NORREFENCntrl.UnitVisible = NORREFENCntrl.Format == NORREFEN.Bosch.Controls.ValueObjectTypes.Raw;
+            NORREFENCntrl.UnitVisible = NORREFENCntrl.Format == NORREFEN.Ixdalin.Controls.ValueObjectTypes.Raw;
 
             var curReadOnly = NORREFENCntrl.ReadOnly;
             var readOnlyNew = characteristic.isReadOnly() || (MeasurementElement != null && ((BoxElement)MeasurementElement).IsProtected(false));
@@ -343,7 +343,7 @@ namespace RaceCon.GuiLayer.Measurement
 
             // The local add-and-clamp path is used only in raw format without a verbal conversion;
             // all other cases leave stepping to the characteristic.
-            if (NORREFENCntrl.Format == NORREFEN.Bosch.Controls.ValueObjectTypes.Raw && !ch.isVerbalConversion())
+            if (NORREFENCntrl.Format == NORREFEN.Ixdalin.Controls.ValueObjectTypes.Raw && !ch.isVerbalConversion())
             {   // this is for the raw value only
                 double value = (double)ch.getValueObject(ValueObjectType.Raw);
                 // The value is rounded before stepping so float residue does not build up:
@@ -378,7 +378,7 @@ namespace RaceCon.GuiLayer.Measurement
 
             var NORREFENCntrl = NORREFENControl as DescribedNumericUpDown;
 
-            if (NORREFENCntrl.Format == NORREFEN.Bosch.Controls.ValueObjectTypes.Raw && !ch.isVerbalConversion())
+            if (NORREFENCntrl.Format == NORREFEN.Ixdalin.Controls.ValueObjectTypes.Raw && !ch.isVerbalConversion())
             {   // this is for the raw value only
                 double value = (double)ch.getValueObject(ValueObjectType.Raw);
                 value = RoundToQualifiedDecimalPlaces(value, NORREFENCntrl.Increment);

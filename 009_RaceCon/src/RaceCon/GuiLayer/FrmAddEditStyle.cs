@@ -19,7 +19,7 @@ using RaceCon.Communication;
 using RaceCon.Communication.Protocol;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using NORREFEN.Bosch.Controls.PrimaryField;
+using NORREFEN.Ixdalin.Controls.PrimaryField;
 
 
 namespace RaceCon.GuiLayer

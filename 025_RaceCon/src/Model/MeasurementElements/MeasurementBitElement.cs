@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using App.Properties;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;

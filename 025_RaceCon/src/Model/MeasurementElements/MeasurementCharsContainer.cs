@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using Unity;
 using RaceCon.A2L;
 using RaceCon.Api.Model;

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Xml.Serialization;
 
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 
 using RaceCon.A2L;
 using RaceCon.GuiLayer;

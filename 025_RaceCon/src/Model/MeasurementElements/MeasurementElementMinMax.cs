@@ -8,7 +8,7 @@ using RaceCon.Model.Signals;
 using App.Properties;
 using System.Drawing.Drawing2D;
 using RaceCon.Licensing;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 
 namespace RaceCon.Model.MeasurementElements
 {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Common;
 using RaceCon.Common.ExtensionMethods;
 using RaceCon.GuiLayer;

@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Collections;
 using RaceCon.Common;
 using RaceCon.Common.Interfaces;

@@ -1,6 +1,6 @@
 using System.Drawing;
 using App.Properties;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Model;
 using RaceCon.GuiLayer;
 

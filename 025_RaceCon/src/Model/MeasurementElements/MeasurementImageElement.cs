@@ -5,7 +5,7 @@ using System.IO;
 using System.Xml.Serialization;
 using RaceCon.Collections;
 using App.Properties;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
 

@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Model.Signals;
 using App.Properties;
 using System;
@@ -9,7 +9,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.FunctionLayer.BoxModel;
-using NORREFEN.Bosch.Controls.Design;
+using NORREFEN.Ixdalin.Controls.Design;
 using RaceCon.FunctionLayer;
 using RaceCon.Licensing;
 using RaceCon.Api.BoxModel.IncrementSupport;
@@ -59,9 +59,9 @@ namespace RaceCon.Model.MeasurementElements
         /// Builds the designer collection from the serialized array. A null or empty array gives an
         /// empty collection, never null, so the property grid always has something to edit.
         /// </summary>
-        static NORREFEN.Bosch.Controls.KnobColorSegmentCollection fromColorSegmentArray(sKnobColorSegment[] segments)
+        static NORREFEN.Ixdalin.Controls.KnobColorSegmentCollection fromColorSegmentArray(sKnobColorSegment[] segments)
         {
-            NORREFEN.Bosch.Controls.KnobColorSegmentCollection coll = new NORREFEN.Bosch.Controls.KnobColorSegmentCollection();
+            NORREFEN.Ixdalin.Controls.KnobColorSegmentCollection coll = new NORREFEN.Ixdalin.Controls.KnobColorSegmentCollection();
 
             if ((null == segments) || segments.Length == 0)
             {
@@ -71,7 +71,7 @@ namespace RaceCon.Model.MeasurementElements
             for (int i = 0; i < segments.Length; ++i)
             {
                 sKnobColorSegment seg = segments[i];
-                NORREFEN.Bosch.Controls.KnobColorSegment item = new NORREFEN.Bosch.Controls.KnobColorSegment();
+                NORREFEN.Ixdalin.Controls.KnobColorSegment item = new NORREFEN.Ixdalin.Controls.KnobColorSegment();
                 item.Color = System.Drawing.Color.FromArgb(seg.Color);
                 item.ColorAlpha = seg.ColorAlpha;
                 item.EndValue = seg.Segments;
@@ -86,7 +86,7 @@ namespace RaceCon.Model.MeasurementElements
         /// Inverse of fromColorSegmentArray. An empty collection maps to null so that
         /// DefaultValue(null) on ArrKnobColorSegments treats it as unset when serializing.
         /// </summary>
-        static sKnobColorSegment[] toColorSegmentArray(NORREFEN.Bosch.Controls.KnobColorSegmentCollection coll)
+        static sKnobColorSegment[] toColorSegmentArray(NORREFEN.Ixdalin.Controls.KnobColorSegmentCollection coll)
         {
             if ((null == coll) || (coll.Count == 0))
             {
@@ -95,7 +95,7 @@ namespace RaceCon.Model.MeasurementElements
             sKnobColorSegment[] sknobColorSeg = new sKnobColorSegment[coll.Count];
             for (int i = 0; i < coll.Count; ++i)
             {
-                NORREFEN.Bosch.Controls.KnobColorSegment item = coll[i];
+                NORREFEN.Ixdalin.Controls.KnobColorSegment item = coll[i];
                 sKnobColorSegment seg = new sKnobColorSegment();
 
                 // ToArgb keeps alpha, so a transparent colour survives the round trip through the
@@ -645,7 +645,7 @@ namespace RaceCon.Model.MeasurementElements
         /// <summary>The scaling colors.</summary>
         [DefaultValue(null)]
         [XmlIgnore, Category("Gauge")]
-        public NORREFEN.Bosch.Controls.KnobColorSegmentCollection ScaleColorSegments
+        public NORREFEN.Ixdalin.Controls.KnobColorSegmentCollection ScaleColorSegments
         {
             get
             {

@@ -1,5 +1,5 @@
-using NORREFEN.Bosch.Controls;
-using NORREFEN.Bosch.Controls.Design;
+using NORREFEN.Ixdalin.Controls;
+using NORREFEN.Ixdalin.Controls.Design;
 using RaceCon.Model.Signals;
 using App.Properties;
 using System;

@@ -1,4 +1,4 @@
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;

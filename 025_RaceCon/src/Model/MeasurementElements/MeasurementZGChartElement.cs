@@ -678,8 +678,8 @@ namespace RaceCon.Model.MeasurementElements
         }
 
         [Category("Appearance "), Filter(FilterKind.Category)]
-        [DefaultValue(default(NORREFEN.Bosch.XamlControls.PlotStyles))]
-        public NORREFEN.Bosch.XamlControls.PlotStyles PlotStyle
+        [DefaultValue(default(NORREFEN.Ixdalin.XamlControls.PlotStyles))]
+        public NORREFEN.Ixdalin.XamlControls.PlotStyles PlotStyle
         {
             get { return mPlotStyle; }
             set { SetValue(ref mPlotStyle, value, false); }
@@ -777,7 +777,7 @@ namespace RaceCon.Model.MeasurementElements
 
         private double mScopeSubGridThickness = 1;
 
-        private NORREFEN.Bosch.XamlControls.PlotStyles mPlotStyle;
+        private NORREFEN.Ixdalin.XamlControls.PlotStyles mPlotStyle;
 
         private bool mShowLegend;
 
