@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
 
 namespace RaceCon.GuiLayer
 {

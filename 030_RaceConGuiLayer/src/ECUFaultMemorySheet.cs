@@ -9,6 +9,8 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
+using Button = System.Windows.Forms.Button;
 
 namespace RaceCon.GuiLayer
 {

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
+using Container = System.ComponentModel.Container;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;

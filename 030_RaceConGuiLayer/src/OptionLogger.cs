@@ -1,5 +1,6 @@
 using A2LDataProvider;
 using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
 using NORREFEN.Ixdalin.Designer;
 using NORREFEN.Ixdalin.Designer.Common;
 using App.Properties;

@@ -1,6 +1,8 @@
 using System;
 using A2LDataProvider;
 using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
+using Button = System.Windows.Forms.Button;
 using NORREFEN.Ixdalin.Designer;
 using NORREFEN.Ixdalin.Designer.Common;
 using App.Properties;

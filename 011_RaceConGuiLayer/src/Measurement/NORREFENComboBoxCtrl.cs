@@ -96,7 +96,7 @@ namespace RaceCon.GuiLayer.Measurement
             ctrlColl.DescriptionTextAlignment = ec.DescriptionTextAlignment;
             ctrlColl.UnitTextAlignment      = ec.UnitTextAlignment;
             ctrlColl.TextAlignment          = ec.TextAlignment;
-            ctrlColl.Format              = ec.Format;
+            ctrlColl.Format              = (ValueObjectTypes)ec.Format;
 
             // value specific properties (copied from trackbar)
             Characteristic ch = ec.getLinkedDragDropElement() as Characteristic;

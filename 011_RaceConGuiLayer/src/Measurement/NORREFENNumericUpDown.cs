@@ -116,7 +116,7 @@ namespace RaceCon.GuiLayer.Measurement
             norrefenCtrl.DescriptionTextAlignment = me.DescriptionTextAlignment;
             norrefenCtrl.UnitTextAlignment = me.UnitTextAlignment;
             norrefenCtrl.TextAlignment = me.TextAlignment;
-            norrefenCtrl.Format = me.Format;
+            norrefenCtrl.Format = (ValueObjectTypes)me.Format;
             norrefenCtrl.DecimalPlaces = (int)me.DecimalCount;
             norrefenCtrl.Increment = me.Increment;
             norrefenCtrl.Unit = me.Unit;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
 using NORREFEN.Ixdalin.XamlControls;
 using Channel = NORREFEN.Ixdalin.XamlControls.Channel;
+using Oscilloscope = NORREFEN.Ixdalin.Controls.Oscilloscope;
 using App.Properties;
 using DevExpress.XtraBars;
 using RaceCon.Common;

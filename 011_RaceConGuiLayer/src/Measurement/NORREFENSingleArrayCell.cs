@@ -168,7 +168,7 @@ namespace RaceCon.GuiLayer.Measurement
       num.DescriptionTextAlignment = sac.TextAlign;
       num.UnitTextAlignment = sac.UnitTextAlignment;
       num.TextAlignment = sac.TextAlignment;
-      num.Format = sac.Format;
+      num.Format = (ValueObjectTypes)sac.Format;
       num.Description = sac.Title;
       num.Unit = sac.Unit;
       num.Font = sac.Font;

@@ -389,6 +389,8 @@ namespace NORREFEN.Ixdalin.Controls
     /// <summary>A titled frame that groups controls.</summary>
     public class Container : HeaderedRaceConControl
     {
+        public Container(bool titleVisible) : this() { TitleVisible = titleVisible; }
+
         public Container()
         {
             ClientPanel = new Panel { Dock = DockStyle.Fill, BackColor = Color.Transparent };
