@@ -7,15 +7,14 @@ using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using static RaceCon.Common.ECC;
 using RaceCon.Core.Variables;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
 using App.Properties;
-using static RaceCon.Model.Signals.SignalHelper;
 
 namespace RaceCon.Model.Signals {
     /// <summary>

@@ -1,12 +1,10 @@
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.EcuCommunicationProxy;
+using static RaceCon.Common.DLPToXML.AWMConfig;
 using RaceCon.Core.MathSourceModule;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Diagnostics.MemoryBlocks;
 using RaceCon.Model.Signals.Transformations;
 using System;
 using System.Collections;
@@ -15,7 +13,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using static RaceCon.Core.MathSourceModule.MathSourceModule;
-using static RaceCon.Model.Signals.Variables;
 
 namespace RaceCon.Model.Signals
 {
@@ -138,7 +135,7 @@ namespace RaceCon.Model.Signals
         {
             switch (compChannel.Type)
             {
-                case ChannelComputation.ComputationType.Conversion:
+                case ChannelComputation.ComputationType.Computation:
                     mFormula = compChannel.ConversionStr;
                     break;
                 case ChannelComputation.ComputationType.Alert:
@@ -183,7 +180,7 @@ namespace RaceCon.Model.Signals
             CmdStack.add(new CmdPasteNode(Parent, elements), true);
         }
 
-        public override List<ToolStripItem> getCMItems(RaceCon.GuiLayer.RibbonPageType ribbonView)
+        public override List<ToolStripItem> getCMItems(RaceCon.GuiLayer.Ribbon.RibbonPageType ribbonView)
         {
             List<ToolStripItem> items = new List<ToolStripItem>();
 
@@ -224,7 +221,7 @@ namespace RaceCon.Model.Signals
             double[] rpn = new double[200];
             // A parse failure is only logged; the AWM is still built with whatever the array
             // holds.
-            if (!MathSourceModule.MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, inputChannels, constants, true))
+            if (!MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, inputChannels, constants, true))
             {
                 MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strFormulaError, message), this);
             }
@@ -257,7 +254,7 @@ namespace RaceCon.Model.Signals
             Box box = (Box)logger.getBox();
             ConstantItemCollection constants = box.MathConstants;
 
-            if (!MathSourceModule.MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, channelCache, constants, true))
+            if (!MathSourceModule.getUpnString(Name, upn, 0, true, out channels, channelNames, rpn, out isAlert, out message, channelCache, constants, true))
             {
                 MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strFormulaError, message), this);
             }
@@ -458,7 +455,7 @@ namespace RaceCon.Model.Signals
                 ConstantItemCollection consts = box.MathConstants;
 
                 List<MathSourceChannelModel> channelRefs;
-                if (MathSourceModule.MathSourceModule.getFormulaReferencedChannels(new string[] { legacyFormula }, out channelRefs, MathSourceModelConverter.getVehicleSourceChannelNames(container), out string _, channels, consts, true))
+                if (MathSourceModule.getFormulaReferencedChannels(new string[] { legacyFormula }, out channelRefs, MathSourceModelConverter.getVehicleSourceChannelNames(container), out string _, channels, consts, true))
                 {
                     List<MathChannelRef> newMathChannelRefList = this.getDirectBoxElementList<MathChannelRef>();
 

@@ -4,10 +4,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Drawing;
 using log4net;
-using RaceCon.Model.Signals.Sources.Fill;
-using Common.Basics.Commands.ActionExt;
-using Common.Basics.Commands.ChangeInSteps;
-using Common.Basics.Commands.ChangeInSteps.Operations;
 
 
 namespace RaceCon.Model.Signals.Transformations
@@ -45,7 +41,7 @@ namespace RaceCon.Model.Signals.Transformations
             {
                 // Add the tolerated speed difference in order to get the correct position of the sensitivity block
 
-                Sources.MeasurementSource measurementSource = Parent as Sources.MeasurementSource;
+                MeasurementSource measurementSource = Parent as MeasurementSource;
 
                 Concentrator concentrator = getLinkedElement<Concentrator>();
 
