@@ -430,10 +430,9 @@ namespace RaceCon.Model
                 {
                     continue;
                 }
-                Result<Unit, string> result = page == DevicePage.RefPage ? device.SwitchToRefPage() : device.SwitchToWorkPage();
-                if (result != null && !result.IsSuccess)
+                if (page == DevicePage.RefPage ? !device.SwitchToRefPage() : !device.SwitchToWorkPage().IsSuccess)
                 {
-                    return result;
+                    return Result<Unit, string>.Error($"{device.Name}: the page was not switched.");
                 }
             }
             return Result<Unit, string>.Success(Unit.Default);

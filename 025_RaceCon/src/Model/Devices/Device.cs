@@ -539,23 +539,25 @@ namespace RaceCon.Model.Devices
             return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
         }
 
-        public Result<DevicePage, string> SwitchToRefPage() => SwitchPage(DevicePage.RefPage);
+        /// <summary>Switches to the reference page; false when the connected device refused.</summary>
+        public bool SwitchToRefPage() => SwitchPage(DevicePage.RefPage).IsSuccess;
 
-        public Result<DevicePage, string> SwitchToWorkPage() => SwitchPage(DevicePage.WorkPage);
+        /// <summary>Switches to the work page; the error names why the device refused.</summary>
+        public Result<bool, string> SwitchToWorkPage() => SwitchPage(DevicePage.WorkPage);
 
-        private Result<DevicePage, string> SwitchPage(DevicePage page)
+        private Result<bool, string> SwitchPage(DevicePage page)
         {
             if (DeviceController != null && ConnectionState >= ConnectionState.ConnectedLocked)
             {
                 TransferResult result = DeviceController.Switch2Page(page);
                 if (!result.IsSuccess)
                 {
-                    return Result<DevicePage, string>.Error(result.ErrorMessage);
+                    return Result<bool, string>.Error(result.ErrorMessage);
                 }
             }
             mActivePage = page;
             changedBoxElementValueNoDB(new BoxElement[] { this });
-            return Result<DevicePage, string>.Success(page);
+            return Result<bool, string>.Success(true);
         }
 
         /// <summary>Copies the work page to the reference page, locally and on a connected device.</summary>
@@ -729,10 +731,7 @@ namespace RaceCon.Model.Devices
 
         #region program archive
 
-        private protected virtual string PstLockName => getTypeName();
-
         private protected virtual Validation.Options MakeValidationOptions() => new Validation.Options(
-            PstLockName: PstLockName,
             DeviceTypeName: GetDeviceTypeName(),
             IpAddressToUseForPPM1UniqueIPsCheck: IPAddress,
             DevicePidToUseForPPM1UniqueIPsCheck: (byte)MsiType,
@@ -746,6 +745,33 @@ namespace RaceCon.Model.Devices
         public virtual bool IsUploadConfigurationAllowed() => ConnectionState == ConnectionState.Connected;
 
         public virtual bool IsFirmwareUpdatePossible() => FirmwareUpdateService != null && ConnectionState >= ConnectionState.ConnectedFailsafe;
+
+        /// <summary>
+        /// Runs the change of the program archive with a wait cursor; a failed change is logged.
+        /// Returns whether the archive was taken.
+        /// </summary>
+        public bool SetNewProgramArchiveWithDialog(Func<bool> setProgramArchive)
+        {
+            Cursor previous = Cursor.Current;
+            Cursor.Current = Cursors.WaitCursor;
+            try
+            {
+                bool taken = setProgramArchive();
+                if (taken)
+                {
+                    changedBoxElementValue(new BoxElement[] { this });
+                }
+                else
+                {
+                    MessageModel.AddLogMessage(LogLevel.Error, $"{Name}: the program archive was not taken.", this);
+                }
+                return taken;
+            }
+            finally
+            {
+                Cursor.Current = previous;
+            }
+        }
 
         /// <summary>Converts the device's description to the id based folder layout; true when files moved.</summary>
         public bool ConvertToIdDeviceDescription(string boxPath)

@@ -12,6 +12,7 @@ using RaceCon.Common;
 using RaceCon.FileWriter;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
+using RaceCon.Model.Devices.Synchronization;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Devices
@@ -70,6 +71,19 @@ namespace RaceCon.Model.Devices
             using (var dlg = new CloneEcuDlg(action, ecu))
             {
                 dlg.ShowDialog(TaskDialog.MainFormHandle);
+            }
+        }
+
+        /// <summary>Files flashed with the configuration (the program archive first).</summary>
+        [Browsable(false)]
+        public string[] FlashConfigFileNames { get; set; } = new string[1];
+
+        /// <summary>Copies the status block description into the local store for the logger.</summary>
+        protected void setStatusBlockIniFile(string iniFile)
+        {
+            if (this is IDataLogger logger)
+            {
+                logger.StatusBlockIniFile = string.IsNullOrEmpty(iniFile) ? "---" : Path.GetFileName(copyFileToLocalStore(iniFile));
             }
         }
 
@@ -330,6 +344,51 @@ namespace RaceCon.Model.Devices
         #endregion
 
         #region menu handlers
+
+        /// <summary>Number of calibration items whose work page value differs from the reference page.</summary>
+        public int getWPRPDiffCount() => getBoxElementList<CharacteristicECUBase>().Count(c =>
+        {
+            int size = c.getSize();
+            if (size <= 0)
+            {
+                return false;
+            }
+            uint address = c.Address;
+            return !DeviceMemory.getData(this, DevicePage.WorkPage, address, size)
+                                .SequenceEqual(DeviceMemory.getData(this, DevicePage.RefPage, address, size));
+        });
+
+        /// <summary>Compares the pages with the ECU and lets the user synchronize them.</summary>
+        public void onSynchronizeWithECU(object sender, EventArgs e)
+        {
+            ConfigurationState state = new EcuSynchronization(this).SynchronizeWithDevice();
+            if (state != ConfigurationState.Synchronous)
+            {
+                MessageModel.AddLogMessage(LogLevel.Warning, $"{Name}: {state}", this);
+            }
+        }
+
+        public void onReadDataFromECU(object sender, EventArgs e)
+        {
+            using (var dlg = new SaveFileDialog { Filter = "HEX (*.hex)|*.hex", FileName = Name })
+            {
+                if (dlg.ShowDialog() == DialogResult.OK && !onReadDataFromECU(dlg.FileName, out string error))
+                {
+                    MessageModel.AddLogMessage(LogLevel.Error, error, this);
+                }
+            }
+        }
+
+        public void onParameterExport(object sender, EventArgs e)
+        {
+            using (var dlg = new SaveFileDialog { Filter = "DCM (*.dcm)|*.dcm|PAR (*.par)|*.par", FileName = Name })
+            {
+                if (dlg.ShowDialog() == DialogResult.OK && !onParameterExport(dlg.FileName, null, out List<string> notExported, out string error))
+                {
+                    MessageModel.AddLogMessage(LogLevel.Error, error ?? string.Join(", ", notExported), this);
+                }
+            }
+        }
 
         public void onWriteDataToECU(object sender, EventArgs e)
         {

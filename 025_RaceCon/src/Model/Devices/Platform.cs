@@ -19,7 +19,7 @@ namespace RaceCon.Model.Devices
     /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
     /// archive.
     /// </summary>
-    public abstract class Platform : Ecu
+    public abstract class Platform : EcuArchiveBased
     {
         private ECC mBaseConfig;
         private string mEccFilename = string.Empty;
@@ -36,7 +36,7 @@ namespace RaceCon.Model.Devices
         {
             mBaseConfig = platform.mBaseConfig;
             mEccFilename = platform.mEccFilename;
-            ProgramArchive = platform.ProgramArchive;
+            mProgramArchive = platform.mProgramArchive;
         }
 
         /// <summary>Creates the platform from the files of an extracted program archive.</summary>
@@ -47,12 +47,8 @@ namespace RaceCon.Model.Devices
 
         private protected Platform(DevicePids pid, string a2lFile, string hexFile, string eccFile, string seedFilename,
             string errorTextFile, Guid devicePartGuid, string pathToStaticFiles)
-            : base(pid, string.Empty, a2lFile, hexFile, errorTextFile, devicePartGuid)
+            : base(pid, string.Empty, a2lFile, hexFile, seedFilename, errorTextFile, devicePartGuid)
         {
-            if (!string.IsNullOrEmpty(seedFilename))
-            {
-                mSeedFilename = copyFileToLocalStore(seedFilename, false);
-            }
             if (!string.IsNullOrEmpty(eccFile) && File.Exists(eccFile))
             {
                 mBaseConfig = ECC.deserialize(eccFile);
@@ -88,16 +84,8 @@ namespace RaceCon.Model.Devices
             set => mEccFilename = value;
         }
 
-        /// <summary>Name of the program archive the platform was set up from.</summary>
-        [Browsable(false)]
-        public string ProgramArchive { get; set; }
-
         [Browsable(false)]
         public string PathToStaticFiles { get; set; }
-
-        /// <summary>Program archive files that are flashed with the configuration.</summary>
-        [Browsable(false)]
-        public string[] FlashConfigFileNames { get; set; } = new string[1];
 
         private protected virtual string getECCFileName() => mEccFilename;
 
@@ -186,6 +174,11 @@ namespace RaceCon.Model.Devices
         public virtual bool requiresV21Archive() => true;
 
         public virtual bool SupportsVariables() => false;
+
+        /// <summary>The variables of the platform; with <paramref name="visibleOnly"/> only those the user may see.</summary>
+        public IEnumerable<ChannelVariable> GetAvailableVariables(bool visibleOnly) =>
+            (getDirectBoxElement<VariableContainer>()?.getDirectBoxElementList<ChannelVariable>() ?? new List<ChannelVariable>())
+            .Where(v => !visibleOnly || v.isObjectVisible(true));
 
         public virtual bool supportsDiagRangeMonitoring() => BaseConfig?.Version.Major >= 2;
 
@@ -362,19 +355,9 @@ namespace RaceCon.Model.Devices
         {
         }
 
-        internal virtual bool setProgramArchive(string programArchive, string dataPath, bool mergeCharacteristics, bool checkCanOutConsistency)
-        {
-            ProgramArchive = Path.GetFileNameWithoutExtension(programArchive);
-            return true;
-        }
-
         private protected virtual IEnumerable<Characteristic> MergeCharacteristics() => getBoxElementList<Characteristic>();
 
         internal virtual ImportResult InitializeBaseConfigurationFromImport(string a2lPoolPath, Box targetBox) => ImportResult.Ok;
-
-        public virtual void onChangeProgramArchive(object sender, EventArgs e)
-        {
-        }
 
         public virtual void onCreateAndDownloadDataVersion(object sender, EventArgs e)
         {
