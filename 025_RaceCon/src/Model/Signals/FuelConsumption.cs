@@ -4,21 +4,15 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Linq;
-
-using RaceCon.Model.Visitors;
 using RaceCon.GuiLayer;
 using RaceCon.Core.Variables;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Common.DLPToXML.AWMConfig;
-using RaceCon.Common.Mdf;
-using RaceCon.Core.Output;
-using RaceCon.Common.Sign;
-using RaceCon.Common.DLPToXML.ConfigBase;
+using static RaceCon.Common.DLPToXML.AWMConfig;
+using static RaceCon.Common.DLPToXML.ConfigBase;
 using RaceCon.Model.Devices;
 using RaceCon.Licensing;
-using RaceCon.Core.Decode;
 using AWMConfig = RaceCon.Common.DLPToXML.AWMConfig;
 using ConfigBase = RaceCon.Common.DLPToXML.ConfigBase;
 
@@ -236,7 +230,7 @@ namespace RaceCon.Model.Signals
             Ecu ecu = (Ecu)wizardData.Device;
             // rebuildChannels is lazy. Execute forces every command to run here; without it
             // nothing would be created.
-            Extensions.Execute(rebuildChannels(ecu));
+            rebuildChannels(ecu).Execute();
         }
 
         #endregion Construction and Initialization
@@ -262,7 +256,7 @@ namespace RaceCon.Model.Signals
         }
 
         /// <inheritdoc />
-        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Devices.Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        protected internal override AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
         {
             AWMConfig.AWM ret = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
 
@@ -282,7 +276,7 @@ namespace RaceCon.Model.Signals
             string prefix = getPrefix(getEvaluationModule(logger, null));
 
             // Set output for computed part
-            SetOutputCoeffs(ret, prefix, (int)OutputType.Float32_IEEE, ECC.StandardCoeffs);
+            SetOutputCoeffs(ret, prefix, (int)InputDataTypes.FLOAT, ECC.StandardCoeffs);
 
             // Set thresholds and values
             CharacteristicDynamic chardyn = ret.find(prefix + "TANK_CAPACITY");
