@@ -53,7 +53,7 @@ namespace RaceCon.GuiLayer
                 // = 320 is stored as 64.
                 StartBit = BitOrByte == BitOrByteType.Byte ? muxConfig.DataStart : (byte) (muxConfig.DataStart * 8);
                 Length = BitOrByte == BitOrByteType.Byte ? muxConfig.DataLength : (byte) (muxConfig.DataLength * 8);
-                ExtendedCanId = channel.ExtendedCanId;
+                ExtendedCanId = channel.Extended;
             }
 
             public CanMultiplexerConfig(CanMessage canMsg, CanOutChannel channel, CanMessage.CanOutMultiplexerConfig muxConfig)
@@ -186,7 +186,7 @@ namespace RaceCon.GuiLayer
                     {
                         return mCanChannel.getParent<CanMessage>().ExtendedCanId;
                     }
-                    return mCanChannel is ChannelCan && ((ChannelCan) mCanChannel).ExtendedCanId;
+                    return mCanChannel is ChannelCan && ((ChannelCan) mCanChannel).Extended;
                 }
             }
 
@@ -1291,8 +1291,8 @@ namespace RaceCon.GuiLayer
                         // read.
                         canCtrl.CANOutRateLimitEnabled = canCtrl.CANOutStartDelayEnabled =
                             !bus.IsProtected(false) && editable && canCtrl.CANOutStartDelay != string.Empty && canCtrl.CANOutRateLimit != string.Empty;
-                        canCtrl.CANResistorVisible = !bus.IsProtected(false) && editable && bus.IsResistorSwitchShown;
-                        canCtrl.BaudrateEnabled = !bus.IsProtected(false) && editable && bus.IsBaudrateSwitchShown && canCtrl.SelectedBaudrate!= null;
+                        canCtrl.CANResistorVisible = !bus.IsProtected(false) && editable && bus.IsResistorSupported;
+                        canCtrl.BaudrateEnabled = !bus.IsProtected(false) && editable && bus.IsBaudrateSupported && canCtrl.SelectedBaudrate!= null;
                         
                         canCtrl.setImageOverlayVisibleState(editable == false);
                     }
@@ -1347,7 +1347,7 @@ namespace RaceCon.GuiLayer
             bool isReadonly = container?.IsProtected() == true || BoxElement.IsProtected();
             // Adding CAN-in needs free channel capacity. A null container makes the comparison
             // false, which disables the button.
-            tsbAddCanIn.Enabled =  container?.getCanChannelsLeft() > 0 && !isReadonly;
+            tsbAddCanIn.Enabled =  container?.CanChannelsLeft > 0 && !isReadonly;
             
             tsbAddCanOut.Enabled = !isReadonly;
             // Protection is read from the first selected row only.

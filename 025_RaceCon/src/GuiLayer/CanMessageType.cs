@@ -41,7 +41,7 @@ namespace RaceCon.GuiLayer
 				// StartBit 16; a value of 32 or more wraps when cast to byte.
 				StartBit = BitOrByte == BitOrByteType.BIT ? muxConfig.DataStart : (byte)(muxConfig.DataStart * 8);
 				Length = BitOrByte == BitOrByteType.BIT ? muxConfig.DataLength : (byte)(muxConfig.DataLength * 8);
-				ExtendedCanId = channel.ExtendedCanId;
+				ExtendedCanId = channel.Extended;
 			}
 
 			public CanMultiplexerConfig(CanMessage canMsg, CanOutChannel channel, CanMessage.CanOutMultiplexerConfig muxConfig)

@@ -93,7 +93,7 @@ namespace RaceCon.Model.Signals
         [XmlIgnore]
         public sealed override ByteOrders ByteOrder
         {
-            get => BaseChannel?.ByteOrder ?? ByteOrders.LSB_FIRST;
+            get => BaseChannel?.ByteOrder ?? ByteOrders.LittleEndian;
             set => base.ByteOrder = value;
         }
         public uint A2LIndex { get; set; }

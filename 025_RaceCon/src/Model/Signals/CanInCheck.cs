@@ -24,6 +24,10 @@ namespace RaceCon.Model.Signals
 
         private readonly ChannelContainer Container;
 
+        /// <summary>The platform's limits on CAN input IDs and channels.</summary>
+        public int MaxCanInIds => Container.getParent<Platform>()?.getNumCanInMessages() ?? 0;
+        public int MaxCanInChannels => Container.getParent<Platform>()?.getNumCanInChannels() ?? 0;
+
         /// <summary>
         /// Takes the multiplexer setup from the first channel of each ID; IDs whose first channel
         /// has none are left out.

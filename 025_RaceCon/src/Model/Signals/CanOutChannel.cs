@@ -27,7 +27,7 @@ namespace RaceCon.Model.Signals
         private byte mDataLength = 1;
         private ushort mRightShift;
         private bool mForceQuantization;
-        private RaceCon.A2L.ByteOrders mByteOrder = ByteOrders.MOTOROLA;
+        private RaceCon.A2L.ByteOrders mByteOrder = RaceCon.A2L.ByteOrders.BigEndian;
         private double mFactor = 1.0;
         private double mOffset;
         private bool mSigned;

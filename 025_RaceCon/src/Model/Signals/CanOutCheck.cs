@@ -28,6 +28,10 @@ namespace RaceCon.Model.Signals
         private readonly CanOutChannelContainer Container;
         private readonly IDictionary<BoxElement, IEnumerable<uint>> UsedCANIDs;
 
+        /// <summary>The platform's limits on CAN output IDs and channels.</summary>
+        public int MaxCanOutIds => Container.getParent<Platform>()?.getNumCanOutMessages() ?? 0;
+        public int MaxCanOutChannels => Container.getParent<Platform>()?.getNumCanOutChannels() ?? 0;
+
         /// <summary>
         /// Multiplexed signals are compared with every channel in the message, plain ones only with
         /// their own row. The row counter field joins the comparison when used. Byte-based elements

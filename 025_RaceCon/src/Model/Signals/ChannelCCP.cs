@@ -39,7 +39,7 @@ namespace RaceCon.Model.Signals
 		{
 			get
 			{
-				return A2L.ByteOrders.Intel;
+				return A2L.ByteOrders.LittleEndian;
 			}
 			set
 			{

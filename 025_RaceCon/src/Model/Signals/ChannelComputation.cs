@@ -171,7 +171,7 @@ namespace RaceCon.Model.Signals
         [Browsable(false)]
         public override ByteOrders ByteOrder
         {
-            get { return ByteOrders.MSB_LAST; }
+            get { return ByteOrders.LittleEndian; }
             set {}
         }
         /// <summary>
