@@ -79,7 +79,7 @@ namespace RaceCon.Model.Signals
 
         private static bool FloatCheck(CanMessage message, CanOutChannel canOut, IList<string> infoMessages)
         {
-            if (canOut.SourceType == CanOutChannel.SourceTypes.A2L && !canOut.ForceQuantization
+            if (canOut.SourceType == CANOutType.Linked && !canOut.ForceQuantization
                 && canOut.getRefElement<Channel>()?.DataType == DataTypes.FLOAT32_IEEE)
             {
                 infoMessages.Add(string.Format(RcResource.strCanOutCheckFloats,

@@ -88,6 +88,9 @@ namespace RaceCon.Model.Signals
         /// <summary>All signals of all messages, in file order.</summary>
         public List<DBCSignal> Signals { get; } = new List<DBCSignal>();
 
+        /// <summary>The messages that carry signals, in file order.</summary>
+        public List<DBCMessage> Messages { get; } = new List<DBCMessage>();
+
         /// <summary>Messages by transmitting node.</summary>
         public Dictionary<string, List<DBCMessage>> Devices { get; } = new Dictionary<string, List<DBCMessage>>();
 
@@ -250,6 +253,7 @@ namespace RaceCon.Model.Signals
                 }
                 if (msg.Signals.Count > 0)
                 {
+                    file.Messages.Add(msg);
                     if (msg.ExtendedId)
                         numExtendedIds++;
                     else
