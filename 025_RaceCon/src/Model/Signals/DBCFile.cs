@@ -16,7 +16,7 @@ namespace RaceCon.Model.Signals
     /// float types (SIG_VALTYPE_). Read for the CAN input and CAN output imports, written by the
     /// CAN bus export.
     /// </summary>
-    public sealed class DBCFile
+    public sealed partial class DBCFile
     {
         /// <summary>Transmitter name a DBC file uses for "no node".</summary>
         public const string NoNode = "Vector__XXX";
@@ -143,7 +143,7 @@ namespace RaceCon.Model.Signals
         /// Reads a DBC file. Returns null when the file can't be read. Counts the messages with
         /// standard and extended ids, and finds the largest start bit of its signals.
         /// </summary>
-        public static DBCFile parse(BoxElement parent, string fileName, out int numNormalIds, out int numExtendedIds, out int maximalStartBit)
+        public static DBCFile parse(string fileName, out int numNormalIds, out int numExtendedIds, out int maximalStartBit)
         {
             numNormalIds = numExtendedIds = maximalStartBit = 0;
             string text;
@@ -276,73 +276,5 @@ namespace RaceCon.Model.Signals
         {
             return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : fallback;
         }
-
-        private static string Num(double d) => d.ToString("R", CultureInfo.InvariantCulture);
-
-        /// <summary>
-        /// Writes the CAN input channels and CAN output messages of a CAN bus as a DBC file. The
-        /// input channels are grouped into messages by raw CAN id.
-        /// </summary>
-        public static void export(IEnumerable<ChannelCan> canInChannels, IEnumerable<CanMessage> canOutMessages, string fileName, CanBus canBus)
-        {
-            var sb = new StringBuilder();
-            var comments = new StringBuilder();
-            var attributes = new StringBuilder();
-            sb.Append("VERSION \"\"\n\nNS_ :\n\nBS_:\n\nBU_: ").Append(NoNode).Append("\n\n");
-
-            foreach (var group in canInChannels.GroupBy(c => c.getRawCANId()).OrderBy(g => g.Key))
-            {
-                uint rawId = group.Key;
-                int bits = group.Max(c => c.getStartBit() + c.getBitLength());
-                sb.Append($"BO_ {rawId} CanIn_{rawId & 0x1FFFFFFFu:X}: {Math.Max(8, (bits + 7) / 8)} {NoNode}\n");
-                var mux = group.Select(c => c.MultiplexerConfig).FirstOrDefault(c => c != null);
-                if (mux != null)
-                    sb.Append($" SG_ Multiplexer M : {mux.getStartBit()}|{mux.getBitLength()}@{(mux.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}+ (1,0) [0|0] \"\" {NoNode}\n");
-                foreach (var channel in group)
-                {
-                    double[] coeffs = channel.Coeffs;
-                    // Coeffs hold the inverse scaling: coeffs[1] = 1/factor, coeffs[2] = -offset/factor.
-                    double factor = coeffs[1] == 0 ? 1 : 1 / coeffs[1];
-                    double offset = -coeffs[2] * factor;
-                    string muxText = channel.MultiplexerConfig != null ? $" m{channel.MultiplexerValue}" : string.Empty;
-                    bool signed = channel.DataType.ToString().StartsWith("S", StringComparison.Ordinal);
-                    sb.Append($" SG_ {channel.Name}{muxText} : {channel.getStartBit()}|{channel.getBitLength()}@{(channel.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}{(signed ? "-" : "+")} ({Num(factor)},{Num(offset)}) [{Num(channel.Min)}|{Num(channel.Max)}] \"{channel.Unit}\" {NoNode}\n");
-                    if (!string.IsNullOrEmpty(channel.Description))
-                        comments.Append($"CM_ SG_ {rawId} {channel.Name} \"{BuildDescription(new StringBuilder(channel.Description), out _)}\";\n");
-                }
-                sb.Append('\n');
-            }
-
-            foreach (var message in canOutMessages)
-            {
-                uint rawId = message.getRawCANId();
-                sb.Append($"BO_ {rawId} {message.Name}: {message.DLC} {NoNode}\n");
-                var mux = message.MultiplexerConfig;
-                bool multiplexed = message.UseRowCounter && mux != null;
-                if (multiplexed)
-                    sb.Append($" SG_ {message.Name}_Mux M : {BitStart(mux.Representation, mux.StartPosition)}|{BitLength(mux.Representation, mux.DataLength)}@{(mux.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}+ ({Num(mux.Factor)},{Num(mux.Offset)}) [0|0] \"\" {NoNode}\n");
-                foreach (var row in message.getDirectBoxElementList<CanRow>())
-                {
-                    foreach (var channel in row.getDirectBoxElementList<CanOutChannel>())
-                    {
-                        string name = channel.LinkedChannel?.Name ?? channel.Name;
-                        string muxText = multiplexed ? $" m{row.RowCounterValue}" : string.Empty;
-                        sb.Append($" SG_ {name}{muxText} : {BitStart(channel.Representation, channel.StartPosition)}|{BitLength(channel.Representation, channel.DataLength)}@{(channel.ByteOrder == RaceCon.A2L.ByteOrders.BigEndian ? 0 : 1)}{(channel.Signed ? "-" : "+")} ({Num(channel.Factor)},{Num(channel.Offset)}) [0|0] \"\" {NoNode}\n");
-                    }
-                }
-                if (!string.IsNullOrEmpty(message.Description))
-                    comments.Append($"CM_ BO_ {rawId} \"{BuildDescription(new StringBuilder(message.Description), out _)}\";\n");
-                if (message.FrameType != FrameType.CAN20)
-                    attributes.Append($"BA_ \"VFrameFormat\" BO_ {rawId} {((rawId & ExtendedFlag) != 0 ? 15 : 14)};\n");
-                sb.Append('\n');
-            }
-
-            sb.Append(comments).Append(attributes);
-            File.WriteAllText(fileName, sb.ToString(), Encoding.Default);
-        }
-
-        private static int BitStart(BitOrByteType representation, int start) => representation == BitOrByteType.BYTE ? start * 8 : start;
-
-        private static int BitLength(BitOrByteType representation, int length) => representation == BitOrByteType.BYTE ? length * 8 : length;
     }
 }
