@@ -46,10 +46,11 @@ namespace RaceCon.Model.Signals
                     double factor = coeffs[1] == 0 ? 1 : 1 / coeffs[1];
                     double offset = -coeffs[2] * factor;
                     string muxText = channel.MultiplexerConfig != null ? $" m{channel.MultiplexerValue}" : string.Empty;
-                    bool signed = channel.DataType.ToString().StartsWith("S", StringComparison.Ordinal);
-                    sb.Append($" SG_ {channel.Name}{muxText} : {channel.getStartBit()}|{channel.getBitLength()}@{(channel.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}{(signed ? "-" : "+")} ({Num(factor)},{Num(offset)}) [{Num(channel.Min)}|{Num(channel.Max)}] \"{channel.Unit}\" {NoNode}\n");
+                    sb.Append($" SG_ {channel.Name}{muxText} : {channel.getStartBit()}|{channel.getBitLength()}@{(channel.ByteOrder == ByteOrders.BigEndian ? 0 : 1)}{(channel.isSigned() ? "-" : "+")} ({Num(factor)},{Num(offset)}) [{Num(channel.Min)}|{Num(channel.Max)}] \"{channel.Unit}\" {NoNode}\n");
                     if (!string.IsNullOrEmpty(channel.Description))
                         comments.Append($"CM_ SG_ {rawId} {channel.Name} \"{BuildDescription(new StringBuilder(channel.Description), out _)}\";\n");
+                    if (channel.DataType == ChannelCan.GetDataType(SignalType.Float, BitOrByteType.BIT, 32))
+                        attributes.Append($"SIG_VALTYPE_ {rawId} {channel.Name} : 1;\n");
                 }
                 sb.Append('\n');
             }
