@@ -449,7 +449,7 @@ namespace RaceCon.Model.Signals
 
             // Macros are refused unless the working page is active, which this code reports as not
             // writeable.
-            if( configPlatform != null && configPlatform.ActivePage != DevicePage.Working )
+            if( configPlatform != null && configPlatform.ActivePage != DevicePage.WorkPage )
             {
                 MessageModel.AddLogMessage( LogLevel.Error, string.Format( App.Properties.Resources.strRpNotWriteableMsg, getLogMessageName() ), configPlatform );
                 return false;
