@@ -194,9 +194,9 @@ namespace RaceCon.Model.Signals
 		public int InterfaceIndex { get; set; }
 
 		[XmlIgnore, Browsable(false)]
-		public bool IsBaudrateSupported => GetInterface() is null || GetInterface().BaudrateSwitch == BoolType.ENABLE;
+		public bool IsBaudrateSupported => GetInterface() is null || GetInterface().BaudrateSwitch == BoolType.True;
 
-		public bool IsResistorSupported => GetInterface() is { ResistorSwitch: BoolType.ENABLE };
+		public bool IsResistorSupported => GetInterface() is { ResistorSwitch: BoolType.True };
 
 		public bool IsFDSupported => GetInterface() is { CanFD: BoolType.ENABLE };
 

@@ -84,7 +84,7 @@ namespace RaceCon.Model.Signals
         ChannelOutputType getOutputType()
         {
             // With no base channel resolved, the channel is treated as a plain physical channel.
-            return getBaseChannel()?.OutputType ?? ChannelOutputType.Physical;
+            return getBaseChannel()?.OutputType ?? ChannelOutputType.numeric;
         }
 
         /// <summary>

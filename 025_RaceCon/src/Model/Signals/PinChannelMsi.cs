@@ -135,9 +135,9 @@ namespace RaceCon.Model.Signals
             {
                 switch (getOutputType())
                 {
-                    case ChannelOutputType.BoolChoice:
+                    case ChannelOutputType.boolean:
                         return A2LCompuMethodVerbal.BoolCompuMethod.ToString();
-                    case ChannelOutputType.LapTrigger:
+                    case ChannelOutputType.tracks:
                         return Resources.strConversionRaceTracks;
                 }
                 return base.ConversionStr;
@@ -735,8 +735,8 @@ namespace RaceCon.Model.Signals
             {
                 // Verbal channels carry their value unscaled, so the coefficient formula is
                 // skipped and the value passes through unchanged.
-                case ChannelOutputType.BoolChoice:
-                case ChannelOutputType.LapTrigger:
+                case ChannelOutputType.boolean:
+                case ChannelOutputType.tracks:
                     return rawValue;
             }
             var coeffs = Coeffs;
@@ -753,8 +753,8 @@ namespace RaceCon.Model.Signals
             {
                 // Must match the pass-through in toPhysical so that a raw-physical round trip
                 // stays lossless for verbal channels.
-                case ChannelOutputType.BoolChoice:
-                case ChannelOutputType.LapTrigger:
+                case ChannelOutputType.boolean:
+                case ChannelOutputType.tracks:
                     return physicalValue;
             }
             var coeffs = Coeffs;
@@ -766,14 +766,14 @@ namespace RaceCon.Model.Signals
 
         public override bool isVerbalConversion()
         {
-            return getOutputType() != ChannelOutputType.Physical;
+            return getOutputType() != ChannelOutputType.numeric;
         }
 
         public override object getValueObject(ValueObjectType valueType)
         {
             // Only the last value of a bool channel is mapped to its verbal text. A value that is
             // not valid shows the no-entry marker.
-            if (valueType == ValueObjectType.LastValue && getOutputType() == ChannelOutputType.BoolChoice)
+            if (valueType == ValueObjectType.LastValue && getOutputType() == ChannelOutputType.boolean)
             {
                 if (!isMeasuredValueValid())
                     return strNoEntry;
@@ -788,7 +788,7 @@ namespace RaceCon.Model.Signals
             stringValue = strNoEntry;
             switch (getOutputType())
             {
-                case ChannelOutputType.BoolChoice:
+                case ChannelOutputType.boolean:
                     if (isMeasuredValueValid())
                     {
                         doubleValue = getValue();
@@ -796,7 +796,7 @@ namespace RaceCon.Model.Signals
                         return true;
                     }
                     return false;
-                case ChannelOutputType.LapTrigger:
+                case ChannelOutputType.tracks:
                     if (isMeasuredValueValid())
                     {
                         doubleValue = getValue();
@@ -818,9 +818,9 @@ namespace RaceCon.Model.Signals
         {
             switch (getOutputType())
             {
-                case ChannelOutputType.BoolChoice:
+                case ChannelOutputType.boolean:
                     return A2LCompuMethodVerbal.BoolCompuMethod.VerbsDict;
-                case ChannelOutputType.LapTrigger:
+                case ChannelOutputType.tracks:
                     // Falls back to the base dictionary when there is no vehicle or no LapTrigger
                     // element.
                     return getVehicle()?.getDirectBoxElement<LapTrigger>()?.GetAllDefinedTracks() ?? base.getVerbalDict();
@@ -831,7 +831,7 @@ namespace RaceCon.Model.Signals
 
         internal override string GetVerbalDictionaryKey()
         {
-            if (getOutputType() == ChannelOutputType.LapTrigger)
+            if (getOutputType() == ChannelOutputType.tracks)
                 return $"{getDevicePid()}_Tracks";
             return base.GetVerbalDictionaryKey();
         }
@@ -839,7 +839,7 @@ namespace RaceCon.Model.Signals
         public override ulong getBitmask()
         {
             // A bool channel uses only the lowest bit.
-            if (getOutputType() == ChannelOutputType.BoolChoice)
+            if (getOutputType() == ChannelOutputType.boolean)
                 return 1;
             return base.getBitmask();
         }
