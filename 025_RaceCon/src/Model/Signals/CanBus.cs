@@ -198,7 +198,7 @@ namespace RaceCon.Model.Signals
 
 		public bool IsResistorSupported => GetInterface() is { ResistorSwitch: BoolType.True };
 
-		public bool IsFDSupported => GetInterface() is { CanFD: BoolType.ENABLE };
+		public bool IsFDSupported => GetInterface() is { CanFD: BoolType.True };
 
 		private bool mIsDisabled = false;
 		[XmlAttribute, DefaultValue(false), Browsable(false)]
