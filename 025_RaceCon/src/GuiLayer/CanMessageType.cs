@@ -167,7 +167,7 @@ namespace RaceCon.GuiLayer
 					return mCanChannel.getParent<CanMessage>().ExtendedCanId;
 				}
 
-				return mCanChannel is ChannelCan && ((ChannelCan)mCanChannel).ExtendedCanId;
+				return mCanChannel is ChannelCan && ((ChannelCan)mCanChannel).Extended;
 			}
 		}
 
@@ -277,7 +277,7 @@ namespace RaceCon.GuiLayer
 					if (mCanChannel is ChannelCan)
 					{
 						var channelCan = (ChannelCan)mCanChannel;
-						return channelCan.ExtendedCanId ? mStrExtCANId + channelCan.CanIdToHex : channelCan.CanIdToHex;
+						return channelCan.Extended ? mStrExtCANId + channelCan.CANIdToHex : channelCan.CANIdToHex;
 					}
 
 					break;

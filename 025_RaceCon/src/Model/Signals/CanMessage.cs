@@ -950,6 +950,9 @@ namespace RaceCon.Model.Signals
             public ushort getStartBit() { return Channel.ToBit(this.StartPosition, this.Representation); }
             public byte getBitLength() { return Channel.ToBit(this.DataLength, this.Representation); }
 
+            /// <summary>Largest raw value the multiplexer field holds, e.g. 255 for 8 bits.</summary>
+            public uint getMaxMuxValue() => (uint)(Math.Pow(2, getBitLength()) - 1);
+
             public void GetLimits(out long min, out long max)
             {
                 min = 0;

@@ -915,6 +915,17 @@ namespace RaceCon.Model.Signals
 			return Channel.ToBit(this.DataLength, this.BitOrByte);
 		}
 
+		/// <summary>
+		/// Factor (rate) and offset (bias) of the conversion, taken back from the inverse
+		/// coefficients Init stores: index 1 is 1/factor and index 2 is -offset/factor.
+		/// </summary>
+		public double getRate() => 1d / mCoeffs[1];
+
+		public double getBias() => -mCoeffs[2] / mCoeffs[1];
+
+		/// <summary>A copy of the coefficients that an editor may change.</summary>
+		internal double[] GetChannelCoeffs() => (double[])mCoeffs.Clone();
+
 		public ushort getMultiplexerStartByte()
 		{
 			// Returns ushort.MaxValue when there is no multiplexer. A bit start is turned into its
@@ -1266,6 +1277,9 @@ namespace RaceCon.Model.Signals
 			{
 				return Channel.ToBit(this.DataLength, this.BitOrByte);
 			}
+
+			/// <summary>Largest raw value the multiplexer field holds, e.g. 15 for 4 bits.</summary>
+			public uint getMaxMuxValue() => (uint)(Math.Pow(2, getBitLength()) - 1);
 
 			public void GetLimits(out long min, out long max)
 			{
