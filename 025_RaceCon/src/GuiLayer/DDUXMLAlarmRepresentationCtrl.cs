@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
+using static RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
 
 namespace RaceCon.GuiLayer
 {

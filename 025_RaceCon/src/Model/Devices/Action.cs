@@ -11,8 +11,6 @@ using Crypt;
 using RaceCon.Common;
 using RaceCon.FileWriter;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Devices.Configuration;
-using RaceCon.Model.Devices.Connection;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 

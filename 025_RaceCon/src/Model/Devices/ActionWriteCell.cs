@@ -16,7 +16,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Measurement;
 using RaceCon.Licensing;
 
 namespace RaceCon.Model.Devices

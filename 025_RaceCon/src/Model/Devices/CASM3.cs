@@ -3,7 +3,7 @@ using System.Drawing;
 using System.IO;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
+using RaceCon.Common.Licensing;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -1,12 +1,9 @@
-using A2l.Workspace.Abstraction;
-using A2L;
 using App.Properties;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 using RaceCon.Core.CharacteristicConfigurationService;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
-using RaceCon.Core.Device;
+using RaceCon.Common.Licensing;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.DisplayElements;

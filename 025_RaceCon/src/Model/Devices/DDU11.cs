@@ -2,9 +2,8 @@ using System.Drawing;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
+using RaceCon.Common.Licensing;
 using RaceCon.Core.ProgramArchive;
-using SAC.Communication;
 
 namespace RaceCon.Model.Devices
 {

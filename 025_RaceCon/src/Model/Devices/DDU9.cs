@@ -3,10 +3,9 @@ using System.Drawing;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
+using RaceCon.Common.Licensing;
 using RaceCon.Core.ProgramArchive;
 using RaceCon.GuiLayer;
-using SAC.Communication;
 
 namespace RaceCon.Model.Devices
 {

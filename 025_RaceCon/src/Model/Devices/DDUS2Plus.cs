@@ -6,11 +6,10 @@ using System.Text;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
+using RaceCon.Common.Licensing;
 using RaceCon.Core.ProgramArchive;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;
-using RaceCon.Model.Filter;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Devices

@@ -6,11 +6,9 @@ using System.Xml;
 using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.Configuration;
 using RaceCon.Core.ProgramArchive;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Filter;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Ribbon;
 

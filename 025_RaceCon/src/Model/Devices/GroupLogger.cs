@@ -11,6 +11,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
+using RaceCon.Licensing;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,6 +1,5 @@
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Common;
-using dpa2ldata;
 using System;
 
 namespace RaceCon.Model.Devices

@@ -1,5 +1,4 @@
 using RaceCon.Common;
-using dpa2ldata;
 using System;
 
 namespace RaceCon.Model.Devices

@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
+using RaceCon.Licensing;
 
 namespace RaceCon.Model.Devices
 {

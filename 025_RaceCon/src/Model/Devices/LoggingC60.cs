@@ -1,11 +1,9 @@
 using App.Properties;
-using A2L.Design.Database;
 using NORREFEN.A2L;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Excel;
 using RaceCon.Licensing;
-using RaceCon.Model.Project;
 using RaceCon.Model.Signals;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
 using static RaceCon.Common.ECC;
 using static RaceCon.Common.MS6DeviceDescription;
-using RaceCon.Core.FileWriter.AcquisitionInfoConverter;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter;
 using static RaceCon.FileWriter.AcquisitionInfoConverter;

@@ -3,7 +3,6 @@ using GardeVik;
 using RaceCon.A2L;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Device;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

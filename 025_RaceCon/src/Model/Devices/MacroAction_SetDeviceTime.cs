@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using RaceCon.Common;
-using RaceCon.Common.Validation;
 using Common;
 
 namespace RaceCon.Model.Devices

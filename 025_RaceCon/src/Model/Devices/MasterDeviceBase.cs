@@ -4,7 +4,6 @@ using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Characteristics;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using System;

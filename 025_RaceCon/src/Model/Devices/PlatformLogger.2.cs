@@ -8,7 +8,6 @@ using RaceCon.Common;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Measurement;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.Model.Devices

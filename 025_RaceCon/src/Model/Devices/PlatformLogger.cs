@@ -13,8 +13,6 @@ using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using SSH;
-using WinDCPConfiguration;
 
 namespace RaceCon.Model.Devices
 {

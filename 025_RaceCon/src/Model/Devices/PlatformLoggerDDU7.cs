@@ -5,7 +5,7 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Common;
-    using RaceCon.Common.LicenseVerifier;
+    using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
 
     using static RaceCon.Api.Grpc.Constants.LinkTypes;

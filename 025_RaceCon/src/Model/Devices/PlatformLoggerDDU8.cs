@@ -6,7 +6,7 @@ namespace RaceCon.Model.Devices {
 
     using RaceCon.Api;
     using RaceCon.Common;
-    using RaceCon.Common.LicenseVerifier;
+    using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

@@ -7,7 +7,6 @@ using static RaceCon.Common.MS6DeviceDescription;
 using static RaceCon.Core.ProgramArchive.Validation;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.Measurement;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using DXBarItem = DevExpress.XtraBars.BarItem;

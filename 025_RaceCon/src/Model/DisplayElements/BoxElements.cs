@@ -7,7 +7,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.Core.XmlLabel;
-using RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
+using static RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

@@ -2,7 +2,7 @@ using DevExpress.XtraEditors;
 using RaceCon.Common;
 using RaceCon.DisplayRenderer;
 using RaceCon.DisplayRenderer.DecoTypes;
-using RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
+using static RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
