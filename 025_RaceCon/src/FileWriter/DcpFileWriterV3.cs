@@ -96,7 +96,7 @@ namespace RaceCon.FileWriter
         private static DcpNumberFormatType ParseFormat(string format)
         {
             var match = Regex.Match(format ?? string.Empty, @"(\d{1,3})(?:\.(\d{1,3}))?");
-            byte Part(Group g) => g.Success ? (byte)System.Math.Min(int.Parse(g.Value), byte.MaxValue) : (byte)0;
+            byte Part(System.Text.RegularExpressions.Group g) => g.Success ? (byte)System.Math.Min(int.Parse(g.Value), byte.MaxValue) : (byte)0;
             return new DcpNumberFormatType(Part(match.Groups[1]), Part(match.Groups[2]));
         }
 
