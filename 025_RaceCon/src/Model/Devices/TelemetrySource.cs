@@ -53,7 +53,8 @@ namespace RaceCon.Model.Devices
         RS232,
         [Description("GSM via RS232")]
         GSM,
-        Ethernet
+        Ethernet,
+        PPM2
     }
     #endregion
 
