@@ -1,6 +1,7 @@
 using RaceCon.Common;
 using System;
 using System.Drawing;
+using RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices {
     public sealed class BypassECU : DeviceMS5x {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Xml.Serialization;
+using RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices
 {

@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
+using RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices
 {

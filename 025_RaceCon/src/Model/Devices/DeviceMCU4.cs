@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices
 {

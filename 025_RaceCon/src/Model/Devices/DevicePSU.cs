@@ -17,6 +17,7 @@ using RaceCon.DeviceLayer.FlashEcu;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.GuiLayer.Ribbon;
+using ProgramArchive = RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices
 {

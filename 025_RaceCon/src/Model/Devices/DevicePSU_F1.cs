@@ -2,6 +2,7 @@ using RaceCon.Common;
 using RaceCon.Core;
 using System;
 using System.Linq;
+using ProgramArchive = RaceCon.Core.ProgramArchive;
 
 namespace RaceCon.Model.Devices
 {

@@ -1,4 +1,5 @@
 using static RaceCon.DeviceLayer.DiscoverProtocol;
+using NORREFEN.Data.VCCCommunication;
 
 namespace RaceCon.Model.Devices
 {

@@ -14,6 +14,7 @@ using RaceCon.GuiLayer;
 using App.Properties;
 
 using Math = System.Math;
+using ConfigSyncChecker = RaceCon.Core.ConfigSyncChecker;
 
 namespace RaceCon.Model.Devices.Synchronization
 {
