@@ -11,11 +11,12 @@ namespace RaceCon.Tests.Resources
         {
             foreach (SettingsProperty property in RcSettings.Default.Properties)
             {
-                var value = RcSettings.Default[property.Name];
+                // The default as the settings provider reads it, whatever a user has saved since.
+                var value = new SettingsPropertyValue(property).PropertyValue;
                 if (property.DefaultValue is string text && text.Length > 0)
                     Assert.True(value != null && property.PropertyType.IsInstanceOfType(value), property.Name);
             }
-            Assert.Equal("Device Channels", RcSettings.Default.strDeviceChannelsFolderName);
+            Assert.Equal("Device Channels", new SettingsPropertyValue(RcSettings.Default.Properties["strDeviceChannelsFolderName"]).PropertyValue);
         }
     }
 }
