@@ -6,8 +6,8 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Drawing;
     using System.Globalization;
     using System.Windows.Forms;
-    using NORREFEN.Bosch.Controls;
-    using NORREFEN.Bosch.Designer;
+    using NORREFEN.Ixdalin.Controls;
+    using NORREFEN.Ixdalin.Designer;
     using global::App.Properties;
     using RaceCon.Common;
     using RaceCon.Common.GuiInterface;
@@ -116,7 +116,7 @@ namespace RaceCon.GuiLayer.Measurement
             norrefenCtrl.DescriptionTextAlignment = me.DescriptionTextAlignment;
             norrefenCtrl.UnitTextAlignment = me.UnitTextAlignment;
             norrefenCtrl.TextAlignment = me.TextAlignment;
-            norrefenCtrl.Format = me.Format;
+            norrefenCtrl.Format = (ValueObjectTypes)me.Format;
             norrefenCtrl.DecimalPlaces = (int)me.DecimalCount;
             norrefenCtrl.Increment = me.Increment;
             norrefenCtrl.Unit = me.Unit;

@@ -5,6 +5,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
 using NORREFEN.Ixdalin.XamlControls;
+using Channel = NORREFEN.Ixdalin.XamlControls.Channel;
+using Oscilloscope = NORREFEN.Ixdalin.Controls.Oscilloscope;
 using App.Properties;
 using DevExpress.XtraBars;
 using RaceCon.Common;
