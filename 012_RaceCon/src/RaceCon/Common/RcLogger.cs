@@ -161,5 +161,52 @@ namespace RaceCon.Common
 
         public static void Fatal(Type source, object message, Exception exception) =>
             GetLogger(source).Fatal(message, exception);
+
+        #region Trace and exception text (as Common.Logging.RcLogger has them)
+
+        /// <summary>
+        /// Trace entries need this flag and also Debug level, since they are written as debug
+        /// entries.
+        /// </summary>
+        public static bool IsTraceEnabled { get; set; }
+
+        public static void Trace(object source, object message) => Trace(source.GetType(), message);
+
+        public static void Trace(Type source, object message)
+        {
+            var logger = GetLogger(source);
+            if (IsTraceEnabled && logger.IsDebugEnabled)
+            {
+                logger.Debug(message);
+            }
+        }
+
+        public static void TraceFormat(object source, string message, params object[] ps) =>
+            Trace(source.GetType(), string.Format(message, ps));
+
+        public static void TraceFormat(Type source, string message, params object[] ps) =>
+            Trace(source, string.Format(message, ps));
+
+        /// <summary>
+        /// The messages and stack traces of the exception and its inner exceptions, outermost
+        /// first.
+        /// </summary>
+        public static string SerializeException(Exception exception, object dumpObj = null) =>
+            SerializeException(exception, string.Empty);
+
+        private static string SerializeException(Exception e, string exceptionMessage)
+        {
+            if (e == null)
+            {
+                return string.Empty;
+            }
+            exceptionMessage = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}{1}{2}{4}{3}",
+                exceptionMessage,
+                string.IsNullOrEmpty(exceptionMessage) ? string.Empty : string.Format("{0}{0}", Environment.NewLine),
+                e.Message, e.StackTrace, Environment.NewLine);
+            return e.InnerException != null ? SerializeException(e.InnerException, exceptionMessage) : exceptionMessage;
+        }
+
+        #endregion
     }
 }

@@ -1,5 +1,4 @@
 using Common.Logging;
-using RcLogger = RaceCon.Common.RcLogger;
 using System.Globalization;
 using System.Xml;
 using RaceCon.Common;
