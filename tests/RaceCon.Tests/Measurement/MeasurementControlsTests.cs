@@ -241,5 +241,15 @@ namespace RaceCon.Tests.Measurement
             Raise(button, "OnClick", EventArgs.Empty);
             Assert.Equal((1, 1), (clicks, cancels));
         }
+            [Fact]
+        public void TheFaultMemoryLampShowsTheMilState()
+        {
+            var faults = new FaultMemory { MILColor = Color.Orange };
+            faults.MILState = RaceCon.Model.Devices.MILStateType.on;
+            Assert.Equal(Color.Orange, faults.LampColor);
+            faults.MILState = RaceCon.Model.Devices.MILStateType.off;
+            Assert.Equal(Color.Gray, faults.LampColor);
+
+        }
     }
 }

@@ -12,3 +12,4 @@ namespace NORREFEN.Ixdalin.Controls.Resources { }
 namespace NORREFEN.Ixdalin.Controls.UpDown { }
 namespace NORREFEN.Ixdalin.Designer.Common.PropertyInterfaces { }
 namespace NORREFEN.Ixdalin.Designer.XL { }
+namespace NORREFEN.Ixdalin.Designer.Common.ControlSupport.ToolboxControlSupport { }
