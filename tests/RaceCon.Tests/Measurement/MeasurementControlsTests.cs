@@ -251,5 +251,36 @@ namespace RaceCon.Tests.Measurement
             Assert.Equal(Color.Gray, faults.LampColor);
 
         }
+            [Fact]
+        public void AnEditedGridCellIsCheckedAndHandedOnAsACurveChange()
+        {
+            var grid = new NORREFEN.Ixdalin.Controls.DataGridView { Minimum = 0, Maximum = 50, AlarmHigh = 40 };
+            var values = new double[3, 1] { { 1 }, { 2 }, { 3 } };
+            grid.Value = values;
+            var changes = new List<CurveValueChangedEventArgs>();
+            var limits = new List<ViolationType>();
+            grid.CurveChanged += (s, e) => changes.Add(e);
+            grid.ConstrainLimitViolation += (s, e) => { limits.Add(e.ViolatedType); e.Cancel = e.ViolatedType == ViolationType.Both; };
+
+            Assert.True(grid.CommitCell(0, 1, "7"));
+            Assert.Equal(7.0, values[1, 0]);
+            Assert.True(grid.CommitCell(0, 2, "45"));
+            Assert.False(grid.CommitCell(0, 0, "60"));
+            Assert.Equal(new[] { ViolationType.SoftLimit, ViolationType.Both }, limits.ToArray());
+            Assert.Equal(new[] { 1, 2 }, changes.Select(c => c.X));
+            Assert.Equal(1.0, values[0, 0]);
+        }
+
+        [Fact]
+        public void AChartPointIsEditedWithinTheLimits()
+        {
+            var chart = new Chart2D { Minimum = 0, Maximum = 10, Value = new[] { new double[] { 4, 9 } } };
+            CurveValueChangedEventArgs changed = null;
+            chart.CurveChanged += (s, e) => changed = e;
+            Assert.True(chart.EditPoint(1, 0, 12));
+            Assert.Equal((1, 10.0), (changed.X, (double)changed.Value));
+            chart.IsReadOnly = true;
+            Assert.False(chart.EditPoint(0, 0, 5));
+        }
     }
 }

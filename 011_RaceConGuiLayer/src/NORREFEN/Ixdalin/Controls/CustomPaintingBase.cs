@@ -24,9 +24,6 @@ namespace NORREFEN.Ixdalin.Controls
         bool IsInputKey(Keys keyData);
     }
 
-    /// <summary>A viewer of a characteristic (curve, map or its description).</summary>
-    public interface ICharacteristicViewer { }
-
     public class CustomPaintingBase : DesignerUserControl, IRaceConControl
     {
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>();

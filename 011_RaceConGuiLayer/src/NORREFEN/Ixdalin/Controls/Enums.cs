@@ -15,7 +15,7 @@ namespace NORREFEN.Ixdalin.Controls
     public enum ValueRequestTypes { Default, Physical, Raw, XIndex, YIndex }
 
     /// <summary>Axes of a characteristic curve or map.</summary>
-    public enum AxisTypes { X, Y }
+    public enum AxisTypes { X, Y, XAxis = X }
 
     /// <summary>Which limits an edited value crosses.</summary>
     public enum ViolationType { None, SoftLimit, HardLimit, Both, Soft = SoftLimit, SoftLimits = SoftLimit, HardSoftLimit = Both }
