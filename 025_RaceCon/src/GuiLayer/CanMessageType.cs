@@ -41,7 +41,7 @@ namespace RaceCon.GuiLayer
 				// StartBit 16; a value of 32 or more wraps when cast to byte.
 				StartBit = BitOrByte == BitOrByteType.BIT ? muxConfig.DataStart : (byte)(muxConfig.DataStart * 8);
 				Length = BitOrByte == BitOrByteType.BIT ? muxConfig.DataLength : (byte)(muxConfig.DataLength * 8);
-				ExtendedCanId = channel.ExtendedCanId;
+				ExtendedCanId = channel.Extended;
 			}
 
 			public CanMultiplexerConfig(CanMessage canMsg, CanOutChannel channel, CanMessage.CanOutMultiplexerConfig muxConfig)
@@ -167,7 +167,7 @@ namespace RaceCon.GuiLayer
 					return mCanChannel.getParent<CanMessage>().ExtendedCanId;
 				}
 
-				return mCanChannel is ChannelCan && ((ChannelCan)mCanChannel).ExtendedCanId;
+				return mCanChannel is ChannelCan && ((ChannelCan)mCanChannel).Extended;
 			}
 		}
 
@@ -277,7 +277,7 @@ namespace RaceCon.GuiLayer
 					if (mCanChannel is ChannelCan)
 					{
 						var channelCan = (ChannelCan)mCanChannel;
-						return channelCan.ExtendedCanId ? mStrExtCANId + channelCan.CanIdToHex : channelCan.CanIdToHex;
+						return channelCan.Extended ? mStrExtCANId + channelCan.CANIdToHex : channelCan.CANIdToHex;
 					}
 
 					break;
