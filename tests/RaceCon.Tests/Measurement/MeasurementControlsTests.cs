@@ -282,5 +282,30 @@ namespace RaceCon.Tests.Measurement
             chart.IsReadOnly = true;
             Assert.False(chart.EditPoint(0, 0, 5));
         }
+            private sealed class TabMenu : NORREFEN.Controls.ActionListContextMenuStrip
+        {
+            public int Resets;
+            public TabMenu(object component) : base(component) { }
+            protected override void BuildSortedActionList()
+            {
+                base.BuildSortedActionList();
+                AddProperty("BackColor", "Back colour");
+                AddSeparator();
+                AddMethod("Reset", "Reset");
+            }
+            private void Reset() => Resets++;
+        }
+
+        [Fact]
+        public void AnActionMenuIsBuiltWhenItOpensAndCallsItsActions()
+        {
+            var menu = new TabMenu(new System.Windows.Forms.Panel());
+            Raise(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
+            Assert.Equal(3, menu.Items.Count);
+            menu.Items[2].PerformClick();
+            Raise(menu, "OnOpening", new System.ComponentModel.CancelEventArgs());
+            Assert.Equal(3, menu.Items.Count);
+            Assert.Equal(1, menu.Resets);
+        }
     }
 }
