@@ -10,6 +10,7 @@ using NORREFEN.A2L;
 using NORREFEN.A2L.Data.Parser;
 using NORREFEN.Ixdalin;
 using NORREFEN.Ixdalin.Controls;
+using Panel = System.Windows.Forms.Panel;
 using NORREFEN.A2L.Design.FileDialog;
 using Infragistics.Shared;
 using Infragistics.Win;

@@ -13,6 +13,7 @@ using RaceCon.Core;
 using RaceCon.Licensing;
 using GardeVik;
 using NORREFEN.Ixdalin.Controls;
+using Button = System.Windows.Forms.Button;
 using System.IO.Compression;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
