@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
 using RaceCon.Common;
-using RaceCon.Common.Logging;
-using RaceCon.Common.Validation;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Devices;
-using RaceCon.Model.UndoRedo;
 
-using RaceCon.HCF;
 
 
 namespace RaceCon.Model

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using RaceCon.A2L;
-using RaceCon.Model.Characteristic;
 
 namespace RaceCon.Model
 {

@@ -23,7 +23,7 @@ namespace RaceCon.Model
         T Visit(Signals.PLGroupAdjustmentContainer element);
         T Visit(Devices.LoggingGroupTelemetry element);
         T Visit(Devices.MacroContainer element);
-        T Visit(Devices.CalibrationItemsContainer element);
+        T Visit(Signals.CalibrationItemsContainer element);
         T Visit(Signals.ChannelECUUser element);
         T Visit(Signals.CharacteristicECUUser element);
         T Visit(Signals.CanOutChannelContainer element);

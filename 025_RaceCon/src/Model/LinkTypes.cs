@@ -9,7 +9,22 @@ namespace RaceCon.Model
         Added = 1,
         Changed = 2,
         Pasted = 3,
-        Removed = 4,
+        // Names other parts use for the same changes.
+        Removed = Deleted,
+        Remove = Deleted,
+        Add = Added,
+        // Link changes the reference elements tell apart.
+        Rename = 4,
+        NameChanging = 5,
+        Replace = 6,
+        Break = 7,
+        Move = 8,
+        Reset = 9,
+        New = 10,
+        Select = 11,
+        CheckAll = 12,
+        Linked = 13,
+        Unlinked = 14,
     }
 
     /// <summary>

@@ -514,7 +514,7 @@ namespace RaceCon.Model
 
                 // Links are added directly to mBox without the command stack, so this generated
                 // layout is not undoable.
-                mBox.addLink(new Link(ntouters.Id, ch.Id), FunctionLayer.LinkAction.Added, false);
+                mBox.addLink(new Link(ntouters.Id, ch.Id), LinkAction.Added, false);
                 // Each channel takes one row, so the next element sits one cell height below.
                 location.Y += size.Height;
                 insertedElementCount += 1;
@@ -564,7 +564,7 @@ namespace RaceCon.Model
 
                 insertedElementCount += 1;
 
-                mBox.addLink(new Link(mn.Id, chara.Id), FunctionLayer.LinkAction.Added, false);
+                mBox.addLink(new Link(mn.Id, chara.Id), LinkAction.Added, false);
 
                 // A calibration data array cell goes one row below the ADJ_VAL element and uses
                 // the next array index. Each such cell adds an extra row.
@@ -576,7 +576,7 @@ namespace RaceCon.Model
                         container.AddBoxElement(mR);
                         insertedElementCount += 1;
 
-                        mBox.addLink(new Link(mR.Id, calibrationDataArray.Id), FunctionLayer.LinkAction.Added, false);
+                        mBox.addLink(new Link(mR.Id, calibrationDataArray.Id), LinkAction.Added, false);
                     }
                 }
 
@@ -622,7 +622,7 @@ namespace RaceCon.Model
                         location.Y += size.Height;
                     }
 
-                    mBox.addLink(new Link(button.Id, macroChara.Id), FunctionLayer.LinkAction.Added, false);
+                    mBox.addLink(new Link(button.Id, macroChara.Id), LinkAction.Added, false);
 
                     macroAdded = true;
                 }
@@ -1152,7 +1152,7 @@ namespace RaceCon.Model
                 }
 
                 if (macro != null) {
-                    addLink(new Link(macro.Id, sensor.Id), FunctionLayer.LinkAction.Added, false);
+                    addLink(new Link(macro.Id, sensor.Id), LinkAction.Added, false);
                 }
             }
         }
