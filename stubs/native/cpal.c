@@ -1,6 +1,7 @@
 /* Stand-in for the Cpal CAN/CCP/KWP driver library (Cpal.dll) under Mono: a machine with no device attached.
    Every entry point the program binds answers with the failure code its wrapper already handles. */
 #include <stdint.h>
+#include <string.h>
 
 int32_t CanApi_SetCANDataCallback() { return 1; } /* ERROR */
 int32_t CanApi_SetErrorCodeCallback() { return 1; } /* ERROR */
@@ -35,6 +36,15 @@ int32_t CcpApi_TestAvailability() { return 8; } /* PROT_INST_INVALID: no protoco
 int32_t CcpApi_Unlock() { return 8; } /* PROT_INST_INVALID: no protocol instance, no device */
 int32_t CcpApi_Upload() { return 8; } /* PROT_INST_INVALID: no protocol instance, no device */
 int32_t CcpApi_WriteDaq() { return 8; } /* PROT_INST_INVALID: no protocol instance, no device */
+void* CpalApi_RegisterClient() { return 0; } /* no device: no protocol instance */
+int32_t CpalApi_DeregisterClient() { return 0; } /* FALSE */
+int32_t CpalApi_OpenDriver() { return 0; } /* FALSE */
+int32_t CpalApi_CloseDriver() { return 0; } /* FALSE */
+int32_t CpalApi_KlineFastInit() { return 0; } /* FALSE */
+int32_t CpalApi_GetDrvFirmwareInfo() { return 0; } /* FALSE */
+int32_t CpalApi_GetIfBoardInfo() { return 0; } /* FALSE */
+int32_t CpalApi_GetDriverStatus() { return 0; }
+void CpalApi_GetLastErrorText(char* text, int32_t size) { if (text && size > 0) { strncpy(text, "no device", size - 1); text[size - 1] = 0; } }
 int32_t CpalApi_GetTransferSpeed() { return 0; } /* no baud rate */
 int32_t CpalApi_SetTransferSpeed() { return 0; } /* FALSE */
 int32_t CpalApi_WriteMessage() { return 0; } /* FALSE */

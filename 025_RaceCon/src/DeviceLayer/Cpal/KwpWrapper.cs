@@ -3,7 +3,7 @@ namespace RaceCon.DeviceLayer.Cpal
     using System.Runtime.InteropServices;
     using System.Text;
 
-    using Wrapper;
+    using static Wrapper;
 
     /// <summary>
     /// P/Invoke declarations and protocol constants for the native KWP2000 library; every call

@@ -1,0 +1,13 @@
+namespace RaceCon.DeviceLayer
+{
+    /// <summary>
+    /// Outcome of a call into a protection or seed-and-key library: IsValid is set only when the
+    /// call succeeded, ErrorMessage tells why it did not.
+    /// </summary>
+    public abstract class ResultBase
+    {
+        public bool IsValid { get; internal set; }
+
+        public string ErrorMessage { get; internal set; }
+    }
+}
