@@ -26,8 +26,8 @@ namespace RaceCon.Api.MeasurementService {
 			var channels = await be.GetMeasuredChannelsOnCurrentSheet();
 			return new GetMeasuredChannelsOnCurrentSheetResult() {
 				Channels = { channels.Select(c => new ChannelAndRate() {
-					Channel = new Channel(c.channel),
-					MeasurementFrequencyInHz = c.rate
+					Channel = new Channel(c.Item1),
+					MeasurementFrequencyInHz = c.Item2
 				})}
 			};
 		}
