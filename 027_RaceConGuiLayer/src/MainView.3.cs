@@ -846,7 +846,7 @@ namespace RaceCon.GuiLayer
                 if (dlg.ShowDialog(this) != DialogResult.OK) return;
                 // Only options that need the toolbox set up again reload the license and the
                 // project.
-                if ((dlg.OptionRequirement & OptionsDlg.Requirement.INIT_TOOLBOX) == 0) return;
+                if ((dlg.OptionRequirement & OptionRequirement.ReloadProject) == 0) return;
 
                 try
                 {

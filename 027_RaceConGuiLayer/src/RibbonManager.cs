@@ -92,7 +92,11 @@ namespace RaceCon.GuiLayer
         /// The undo button is disabled and its tooltip cleared when there is no text. Otherwise the
         /// tooltip gets a title with the shortcut, and the text is added as its body.
         /// </summary>
-        public void canUndo(string text)
+        public void canUndo(bool possible) { mainView.btnUndo.Enabled = possible; }
+
+        public void canRedo(bool possible) { mainView.btnRedo.Enabled = possible; }
+
+        public void setUndoDescription(string text)
         {
             BarButtonItem undo = mainView.btnUndo;
             undo.SuperTip.Items.Clear();
@@ -106,9 +110,9 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
-        /// Mirrors canUndo for the redo button.
+        /// Mirrors setUndoDescription for the redo button.
         /// </summary>
-        public void canRedo(string text)
+        public void setRedoDescription(string text)
         {
             BarButtonItem redo = mainView.btnRedo;
             redo.SuperTip.Items.Clear();

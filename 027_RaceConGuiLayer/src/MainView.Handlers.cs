@@ -1,0 +1,412 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking2010.Views;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using Common.Logging;
+using RaceCon.Common;
+using RaceCon.Core;
+using RaceCon.Model;
+using RaceCon.Model.Signals;
+
+namespace RaceCon.GuiLayer
+{
+    /// <summary>
+    /// The main window's interface members and the ribbon and menu handlers that the designer
+    /// pieces wire and no other piece defines.
+    /// </summary>
+    internal sealed partial class MainView
+    {
+        /// <summary>
+        /// The box of the open project.
+        /// </summary>
+        private static Box mBox => (Box)BoxElement.mBox;
+
+        /// <summary>
+        /// The tabbed view that holds the open sheets and views.
+        /// </summary>
+        internal TabbedView DocumentsContainer => DocumentView;
+
+        /// <summary>
+        /// Brings the ribbon up to date with the current page and selection.
+        /// </summary>
+        private void RefreshRibbon()
+        {
+            RibbonManager.PageChanged(RibbonManager.CurrentPage);
+        }
+
+        #region IToolBoxObserver, IPropertyGrid, IToolboxControlSwitch, IExportAsSDF
+
+        void IToolBoxObserver.addElement(BoxElement element)
+        {
+            // An element dropped in from the toolbox is opened like any element added by hand.
+            mController.OpenBoxElement(element);
+        }
+
+        void IPropertyGrid.showPropertyGrid(Point position, object selectedObject)
+        {
+            // Without an object the docked property panel shows the selection.
+            if (selectedObject == null)
+            {
+                dpProperties.Show();
+                btnProperties.Checked = true;
+                return;
+            }
+
+            var form = new Form
+            {
+                Text = selectedObject.ToString(),
+                FormBorderStyle = FormBorderStyle.SizableToolWindow,
+                StartPosition = FormStartPosition.Manual,
+                Location = position,
+                Size = dpProperties.Size,
+                ShowInTaskbar = false
+            };
+            form.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = selectedObject });
+            form.Show(this);
+        }
+
+        void IToolboxControlSwitch.DisplayToolboxCategory(int indexToOpen)
+        {
+            dpToolbox.Show();
+            btnToolbox.Checked = true;
+            if (indexToOpen >= 0 && indexToOpen < nbCtrl.Groups.Count)
+            {
+                nbCtrl.ActiveGroup = nbCtrl.Groups[indexToOpen];
+            }
+        }
+
+        bool IExportAsSDF.exportMeasurementSourceAsSDF(MeasurementSource source)
+        {
+            // The sensor is exported through the custom sensor wizard, started from the source.
+            using (var dlg = new WizardCustomSensorDlg(new CustomSensorSource(source.TypeSet, source.Name, source.Description)))
+            {
+                return dlg.ShowDialog(this) == DialogResult.OK;
+            }
+        }
+
+        #endregion
+
+        #region IBoxElementObserver
+
+        void IBoxElementObserver.Update(BoxElement[] elements, BoxElementAction action)
+        {
+            foreach (var element in elements)
+            {
+                ((IBoxElementObserver)this).Update(element, action);
+            }
+        }
+
+        void IBoxElementObserver.Update(BoxElement element, BoxElementAction action)
+        {
+            // While a new model is loaded, the ribbon is refreshed once at its end.
+            if (mInModelChange)
+            {
+                return;
+            }
+            UpdateTitle();
+            RefreshRibbon();
+        }
+
+        void IBoxElementObserver.Select(object sender, BoxElementSet boxElementSet, SelectionChangeMode selectionChangeMode)
+        {
+            RibbonManager.Handle(boxElementSet);
+            UpdateSelectionContextInStatusBar();
+        }
+
+        #endregion
+
+        #region INotificationHandler
+
+        public bool NotificationEnabled { get; set; } = !RcSettings.Default.NCIgnore;
+
+        public int LogMessageId { get; private set; }
+
+        void INotificationHandler.HandleNotification(IEnumerable<LogMessage> errors)
+        {
+            var last = errors?.LastOrDefault();
+            // Without errors, or with notifications switched off, the window returns to its
+            // standard skin.
+            if (last == null || !NotificationEnabled)
+            {
+                LogMessageId = 0;
+                RibbonManager.SetSkinState(this);
+                return;
+            }
+            LogMessageId = last.Id;
+            RibbonManager.SetSkinState(this, last.Id);
+        }
+
+        /// <summary>
+        /// Shows the logged message that the error notification points at.
+        /// </summary>
+        private static void ShowNotificationDetails(IWin32Window owner, int logMessageId)
+        {
+            LogMessage message;
+            lock (MessageModel.Messages)
+            {
+                message = MessageModel.Messages.LastOrDefault(m => m.Id == logMessageId);
+            }
+            if (message == null)
+            {
+                return;
+            }
+            MessageBox.Show(owner, message.Message, message.LogLevel.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        #endregion
+
+        #region Application menu and help
+
+        private void btnApplMenuOptions_Click(object sender, EventArgs e)
+        {
+            btnOptions_Click(sender, null);
+        }
+
+        private void btnApplMenuExit_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void btnHelp_Click(object sender, ItemClickEventArgs e)
+        {
+            var help = Path.Combine(Application.StartupPath, Path.ChangeExtension(Path.GetFileName(Application.ExecutablePath), ".chm"));
+            if (File.Exists(help))
+            {
+                Help.ShowHelp(this, help);
+            }
+            else
+            {
+                MessageBox.Show(this, help, btnHelp.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+        }
+
+        private void btnAbout_Click(object sender, ItemClickEventArgs e)
+        {
+            MessageBox.Show(this, $"{Application.ProductName} {Application.ProductVersion}\n{Application.CompanyName}",
+                btnAbout.Caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        private void btnLicense_Click(object sender, ItemClickEventArgs e)
+        {
+            // The options dialog opens on its licence page.
+            RcSettings.Default.LastOption = "License Management";
+            btnOptions_Click(sender, e);
+        }
+
+        private void btnOpenLogFolder_Click(object sender, ItemClickEventArgs e)
+        {
+            var folder = Path.GetDirectoryName(LogConfiguration.LogFileName);
+            if (!string.IsNullOrEmpty(folder) && Directory.Exists(folder))
+            {
+                Process.Start(folder);
+            }
+        }
+
+        private void btnSendFeedback_Click(object sender, ItemClickEventArgs e)
+        {
+            // A copy of the open project goes with the feedback; Program deletes it afterwards.
+            string feedbackProject = null;
+            if (!string.IsNullOrEmpty(mModel.OpenProjectFileName))
+            {
+                feedbackProject = Path.Combine(ApplicationPaths.CreateTemporaryDirectory(),
+                    "Feedback" + Path.GetExtension(mModel.OpenProjectFileName));
+                mModel.SaveProject(feedbackProject, false);
+            }
+            Program.CreateAndSendFeedback(feedbackProject);
+        }
+
+        #endregion
+
+        #region Edit and status
+
+        private void btnUndo_Click(object sender, ItemClickEventArgs e)
+        {
+            CmdStack.undo();
+        }
+
+        private void btnRedo_Click(object sender, ItemClickEventArgs e)
+        {
+            CmdStack.redo();
+        }
+
+        private void btnStatus_Click(object sender, ItemClickEventArgs e)
+        {
+            // The status button shows the synchronizing devices; clicking it connects them.
+            forceConnectingDevices();
+        }
+
+        private void btnRaceMode_Click(object sender, ItemClickEventArgs e)
+        {
+            openRaceMode();
+        }
+
+        private void btnShowAll_Click(object sender, ItemClickEventArgs e)
+        {
+            this.SuspendDrawing();
+            foreach (DevExpress.XtraBars.Docking.DockPanel panel in dockManager.Panels)
+            {
+                panel.Show();
+            }
+            btnHideAll.Checked = false;
+            mTemporaryDockingLayout = string.Empty;
+            RefreshRibbon();
+            this.ResumeDrawing(true);
+        }
+
+        private void bsiFaultMemoryStatus_Popup(object sender, EventArgs e)
+        {
+            // While the menu is open it is not rebuilt (see CreateFaultStateMenu).
+            bsiFaultMemoryStatus.Tag = true;
+        }
+
+        private void bsiFaultMemoryStatus_CloseUp(object sender, EventArgs e)
+        {
+            bsiFaultMemoryStatus.Tag = false;
+        }
+
+        #endregion
+
+        #region Security
+
+        private void btnProtected_Click(object sender, ItemClickEventArgs e)
+        {
+            btnProtectionSetReset_Click(sender, new ItemClickEventArgs(btnProtected.Down ? btnProtectionSet : btnProtectionReset, e.Link));
+        }
+
+        private void bciSheetLocked_CheckedChanged(object sender, ItemClickEventArgs e)
+        {
+            if (SelectionController.SelectedElements.getFirstKey() is MeasurementPage page && page.isDesignModeLocked() != bciSheetLocked.Checked)
+            {
+                CmdStack.add(new CmdValueChanged(page, nameof(MeasurementPage.IsDesignModeLocked), page.isDesignModeLocked(), bciSheetLocked.Checked), true);
+            }
+        }
+
+        internal void bciOverridePsvRules_CheckedChanged(object sender, ItemClickEventArgs e)
+        {
+            new PSTVRulesOverrideController().OverrideActive = bciOverridePsvRules.Checked;
+            RefreshRibbon();
+        }
+
+        #endregion
+
+        #region Grid
+
+        private void bciShowGrid_CheckedChanged(object sender, ItemClickEventArgs e)
+        {
+            RcSettings.Default.systemOverviewShowGrid = bciShowGrid.Checked;
+        }
+
+        private void bciSnapToGrid_CheckedChanged(object sender, ItemClickEventArgs e)
+        {
+            RcSettings.Default.systemOverviewSnapToGrid = bciSnapToGrid.Checked;
+        }
+
+        private void btnCMShowGrid_Click(object sender, ItemClickEventArgs e)
+        {
+            RcSettings.Default.ShowGrid = !RcSettings.Default.ShowGrid;
+        }
+
+        #endregion
+
+        #region Measurement folders and sheets
+
+        /// <summary>
+        /// The measurement folder of the active sheet, or the first one.
+        /// </summary>
+        private MeasurementFolder ActiveMeasurementFolder()
+        {
+            var sheet = DocumentsContainer.GetActiveSheet() as BaseSheet;
+            return sheet?.BoxElement?.getParent<MeasurementFolder>() ?? sheet?.BoxElement as MeasurementFolder ??
+                   mBox.getVehicle().getDirectBoxElement<MeasurementFolderContainer>()?.getDirectBoxElement<MeasurementFolder>();
+        }
+
+        private MeasurementPage ActiveMeasurementPage()
+        {
+            return (DocumentsContainer.GetActiveSheet() as BaseSheet)?.BoxElement as MeasurementPage ??
+                   ActiveMeasurementFolder()?.getDirectBoxElement<MeasurementPage>();
+        }
+
+        private void btnCMFolderAdd_Click(object sender, ItemClickEventArgs e)
+        {
+            mBox.getVehicle().getDirectBoxElement<MeasurementFolderContainer>()?.onAddMeasFolder(this, EventArgs.Empty);
+        }
+
+        private void btnCMFolderDelete_Click(object sender, ItemClickEventArgs e)
+        {
+            ActiveMeasurementFolder()?.menuHandlerDelete(this, EventArgs.Empty);
+        }
+
+        private void btnCMFolderRename_Click(object sender, ItemClickEventArgs e)
+        {
+            RenameElement(ActiveMeasurementFolder());
+        }
+
+        private void btnCMSheetAdd_Click(object sender, ItemClickEventArgs e)
+        {
+            var folder = ActiveMeasurementFolder();
+            if (folder != null)
+            {
+                CmdStack.add(new CmdAddNode(folder, new MeasurementPage(App.Properties.Resources.strNewMeasSheetName), btnCMSheetAdd.Caption), true);
+            }
+        }
+
+        private void btnCMSheetDelete_Click(object sender, ItemClickEventArgs e)
+        {
+            ActiveMeasurementPage()?.menuHandlerDelete(this, EventArgs.Empty);
+        }
+
+        private void btnCMSheetRename_Click(object sender, ItemClickEventArgs e)
+        {
+            RenameElement(ActiveMeasurementPage());
+        }
+
+        /// <summary>
+        /// Asks for a new name and changes it through the command stack, so it can be undone.
+        /// </summary>
+        private void RenameElement(BoxElement element)
+        {
+            if (element == null)
+            {
+                return;
+            }
+            using (var dlg = new Form { Text = element.Name, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 62), MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false })
+            {
+                var text = new TextBox { Text = element.Name, Left = 8, Top = 8, Width = 284 };
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 136, Top = 34 };
+                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Left = 216, Top = 34 };
+                dlg.Controls.AddRange(new Control[] { text, ok, cancel });
+                dlg.AcceptButton = ok;
+                dlg.CancelButton = cancel;
+                if (dlg.ShowDialog(this) == DialogResult.OK && !string.IsNullOrWhiteSpace(text.Text) && text.Text != element.Name)
+                {
+                    CmdStack.add(new CmdValueChanged(element, nameof(BoxElement.Name), element.Name, text.Text.Trim()), true);
+                }
+            }
+        }
+
+        private void btnCMMeasuring_Click(object sender, ItemClickEventArgs e)
+        {
+            // The button toggles measuring on the active measurement sheet.
+            if (!(DocumentsContainer.GetActiveSheet() is MeasurementBaseSheet sheet))
+            {
+                return;
+            }
+            if (btnCMMeasuring.Down) btnCMMeasuring.Down = sheet.startMeasurement();
+            else sheet.stopMeasurement();
+        }
+
+        private void btnRecordingOptions_Click(object sender, ItemClickEventArgs e)
+        {
+            RcSettings.Default.LastOption = "Recording";
+            btnOptions_Click(sender, e);
+        }
+
+        #endregion
+    }
+}
