@@ -10,7 +10,6 @@ namespace RaceCon.GuiLayer
    using RaceCon.Common;
    using RaceCon.DeviceLayer;
    using RaceCon.GuiLayer.Authority;
-   using RaceCon.GuiLayer.Layout;
    using RaceCon.Model;
    using RaceCon.Model.Devices;
    using RaceCon.Model.Vehicles;

@@ -2,12 +2,6 @@ using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using log4net;
 using RaceCon.Common;
-using RaceCon.GuiLayer.ProjectManagement.Artefacts;
-using RaceCon.GuiLayer.ProjectView;
-using RaceCon.GuiLayer.StorageView;
-using RaceCon.GuiLayer.TextLogger;
-using RaceCon.GuiLayer.Trace;
-using RaceCon.GuiLayer.Xcp;
 using RaceCon.Model;
 using App.Properties;
 using System;
@@ -15,9 +9,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using RaceCon.GuiLayer.DeviceConfigurationWizard;
-using static RaceCon.Common.ConfigurationManager.XmlConfigSettings;
-using RaceCon.GuiLayer.ModelEditorView;
 
 namespace RaceCon.GuiLayer {
     /// <summary>This class creates new instances of the central views for the MDI tabs.</summary>

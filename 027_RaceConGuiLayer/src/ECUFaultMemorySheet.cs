@@ -10,7 +10,6 @@ using NORREFEN.Ixdalin.Controls;
 using Label = System.Windows.Forms.Label;
 using Button = System.Windows.Forms.Button;
 using Container = System.ComponentModel.Container;
-using RaceCon.App;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer;

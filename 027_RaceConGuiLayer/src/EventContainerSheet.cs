@@ -10,7 +10,6 @@ using RaceCon.Common;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
 using RaceCon.Model.Devices.Events;
-using RaceCon.Model.Devices.TraceRec;
 using RaceCon.Model.Signals;
 using App.Properties;
 

@@ -12,17 +12,11 @@ namespace RaceCon.GuiLayer
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraEditors.Repository;
 
-    using DORROVIK.LibLic.RaceCon;
     using GardeVik;
     using GardeVik.Dialogs.TaskDialog;
-    using GardeVik.Util;
 
-    using RaceCon.CoreLayer.Config;
-    using RaceCon.GuiLayer.Dialogs;
-    using RaceCon.GuiLayer.Option;
     using RaceCon.Model;
     using RaceCon.Model.Signals;
-    using RaceCon.ModelAdapter;
 
     internal sealed partial class MainView : ApplicationForm, IToolBoxObserver, IPropertyGrid, IExportAsSDF, IToolboxControlSwitch, IBoxElementObserver, ITaskDialogOwner, INotificationHandler
     {

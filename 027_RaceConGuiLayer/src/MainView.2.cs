@@ -14,9 +14,6 @@ using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.Converter;
-using RaceCon.Model.Exceptions;
-using RaceCon.Common.LicenseVerifier;
 using System.IO;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using RaceCon.GuiLayer.DocView;
@@ -24,8 +21,6 @@ using RaceCon.GuiLayer.TabbedDocuments;
 using DevExpress.XtraEditors;
 using RaceCon.Model.Signals;
 using static GardeVik.Extensions;
-using RaceCon.Model.Common;
-using RaceCon.Common.Logging;
 
 
 using GridView = DevExpress.XtraGrid.Views.Grid.GridView;

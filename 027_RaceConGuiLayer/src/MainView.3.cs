@@ -15,50 +15,24 @@ using DevExpress.XtraBars.ToolbarForm;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Layout;
-using Common.NativeMethods;
-using CommandLayer;
 using GardeVik.Dialogs.TaskDialog;
 using RaceCon.Common;
-using RaceCon.Common.Measure;
-using RaceCon.Common.Recording;
-using RaceCon.Common.Worker;
 using RaceCon.Core;
-using RaceCon.Core.Loading;
-using RaceCon.Core.Packets.Entities.Project.ProjectFile;
-using RaceCon.Core.ProjectFile.DataProviderWriter;
 using RaceCon.DeviceLayer;
-using RaceCon.DeviceLayer.ControlVisitor;
 using RaceCon.DeviceLayer.FlashEcu;
 using static RaceCon.DeviceLayer.FlashEcu.KWPFwFlash;
-using RaceCon.DeviceLayer.NVMemory;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.UserAddresses;
-using RaceCon.GuiLayer.Base;
-using RaceCon.GuiLayer.DataGridsRc;
-using RaceCon.GuiLayer.Dialogs;
-using RaceCon.GuiLayer.Dialogs.Flash;
-using RaceCon.GuiLayer.Dialogs.Measurement;
-using RaceCon.GuiLayer.Dialogs.RecordConfig;
 using RaceCon.GuiLayer.TabbedDocuments;
-using RaceCon.GuiLayer.ToolboxTemplates;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Gap;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.WorkflowPages;
 using App.Properties;
-using RaceCon.DeviceLayer.MemoryHandling;
-using ViCIOne.PowerboxManager;
-using NORREFEN.Ixdalin.Designer.Common.ControlSupport.ToolboxControlSupport;
-using UserChannelCtrl;
-using A2LDataProvider;
-using ECCFile = RaceCon.Core.ECC.ECCFile;
+using ECCFile = RaceCon.Common.ECCFile;
 
 namespace RaceCon.GuiLayer
 {
-    using Model.Messages;
 
     internal sealed partial class MainView
     {

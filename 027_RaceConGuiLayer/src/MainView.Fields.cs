@@ -375,6 +375,13 @@ namespace RaceCon.GuiLayer
         internal RibbonManager RibbonManager { get; private set; }
 
         /// <summary>
+        /// The window as Program starts it, over a new, empty project model.
+        /// </summary>
+        public MainView() : this(new BoxModel())
+        {
+        }
+
+        /// <summary>
         /// Builds the window from the designer pieces, docks the project, data and property views,
         /// the toolboxes and the logs into their panels, and joins it to the model through
         /// MainViewController.

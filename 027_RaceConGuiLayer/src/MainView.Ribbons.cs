@@ -8,7 +8,7 @@ using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors.Repository;
 using GardeVik.Dialogs;
 using RaceCon.DisplayRenderer.DecoTypes;
-using ECCFile;
+using static RaceCon.Common.ECCFile;
 using RaceCon.Common;
 using App.Properties;
 using RaceCon.GuiLayer.Measurement;

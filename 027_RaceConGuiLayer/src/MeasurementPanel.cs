@@ -1,4 +1,3 @@
-using RaceCon.App;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer;

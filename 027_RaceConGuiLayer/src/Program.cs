@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using GardeVik.Win32;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
-using RaceCon.GuiLayer.Diagram3DView;
+using ObmeTor.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using MessageModel = RaceCon.Model.MessageModel;
@@ -541,12 +541,12 @@ namespace RaceCon.GuiLayer
             // ConfigureUI also shows the splash screen that later steps write to.
             ConfigureUI(); //do this before creating any window (for speed and compatible rendering)
 
-            if (!Extensions.LoadRequiredFiles())
+            if (!RaceCon.Common.Extensions.LoadRequiredFiles())
             {
                return;
             }
 
-            Extensions.ConfigureLogger();
+            RaceCon.Common.Extensions.ConfigureLogger();
 
             // The exception handlers are registered only after the logger is configured, because
             // they log through it.
@@ -558,7 +558,7 @@ namespace RaceCon.GuiLayer
 
             // The resolver must be installed before any code needs an assembly embedded under
             // EMBEDDED_PREFIX.
-            Extensions.CreateAssemblyResolver(EMBEDDED_PREFIX);
+            RaceCon.Common.Extensions.CreateAssemblyResolver(EMBEDDED_PREFIX);
 
             LicenseVerifier.LoadStartupLicense();
 

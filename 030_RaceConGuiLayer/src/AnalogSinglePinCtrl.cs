@@ -3,10 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using GardeVik;
-using RaceCon.IoLib.Interface;
 using RaceCon.Common;
-using RaceCon.Common.ApplicationCore;
-using RaceCon.Model.Mapping;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 

@@ -1,16 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NORREFEN.Ixdalin.Model;
 using DevExpress.XtraTab;
-using RaceCon.GuiLayer.ControlsNew;
 using RaceCon.GuiLayer.PinToChannel;
-using RaceCon.GUILayer.PinToChannel;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Transformations;
-using RaceCon.Workspace;
 using System.Windows.Forms;
 using System.Drawing;
 

@@ -6,7 +6,6 @@ namespace RaceCon.GuiLayer
 	using System.Globalization;
 	using System.Windows.Forms;
 	using App.Properties;
-	using NORREFEN.Infra.Messages;
 	using GardeVik;
 	using RaceCon.Common;
 	using RaceCon.Model;

@@ -1,5 +1,4 @@
 using System;
-using A2LDataProvider;
 using NORREFEN.Ixdalin.Controls;
 using Label = System.Windows.Forms.Label;
 using Button = System.Windows.Forms.Button;
@@ -8,39 +7,18 @@ using NORREFEN.Ixdalin.Designer.Common;
 using App.Properties;
 using DevExpress.XtraEditors;
 using GardeVik;
-using RaceCon.Binding;
-using RaceCon.BrowseModel;
 using RaceCon.Common;
-using RaceCon.Common.GuiLayerServices;
-using RaceCon.Common.Options;
 using RaceCon.Core;
-using RaceCon.Core.BrowseModel;
-using RaceCon.Core.Interface;
-using RaceCon.Core.Interface.Browse;
-using RaceCon.Core.Services;
-using RaceCon.Core.Services.Options;
-using RaceCon.DataConnector;
-using RaceCon.DataConnector.BrowseModel;
-using RaceCon.GuiLayer.FeatureMapEditor;
 using RaceCon.Model;
-using RaceCon.Model.HelperRecord;
 using RaceCon.Model.MeasurementElements;
-using RaceCon.Model.Migration;
-using RaceCon.Model.UserChannels;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
-using Common.GuiLayer.Options;
 using DevExpress.XtraEditors.Controls;
-using RaceCon.BrowseModel.BrowseModel;
-using RaceCon.DataConnector.BrowseModel.Browse;
-using RaceCon.DataProvider;
 using RaceCon.GuiLayer;
-using Resources;
-using ToolAbstractLayer;
 
 namespace RaceCon.GuiLayer
 {

@@ -8,10 +8,8 @@ using System.Windows.Forms;
 using System.Text.RegularExpressions;
 
 using RaceCon.Common;
-using RaceCon.Common.Calibration;
 using RaceCon.DeviceLayer;
 using App.Properties;
-using RaceCon.Common.Adaptation;
 
 
 namespace RaceCon.GuiLayer

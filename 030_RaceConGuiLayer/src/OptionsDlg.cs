@@ -1,6 +1,5 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Logic.Configuration;
 using System;
 using System.Linq;
 using System.Windows.Forms;

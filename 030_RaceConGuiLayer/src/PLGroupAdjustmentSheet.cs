@@ -8,7 +8,6 @@ using App.Properties;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.GuiLayer.Layouts;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

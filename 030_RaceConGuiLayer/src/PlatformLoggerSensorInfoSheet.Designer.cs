@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using GardeVik;
-using GardeVik.Enhancements;
 
 namespace RaceCon.GuiLayer
 {

@@ -7,12 +7,10 @@ using System.Windows.Forms;
 using NORREFEN.Ixdalin.Designer.Common;
 using Common;
 using GardeVik;
-using GardeVik.Enhancements;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using Resources;
 using ToolStripButton = System.Windows.Forms.ToolStripButton;
 
 namespace RaceCon.GuiLayer

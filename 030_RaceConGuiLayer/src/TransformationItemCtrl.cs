@@ -6,12 +6,9 @@ using System.Globalization;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.GuiLayer.PinToChannel;
-using RaceCon.GuiLayer.PinToChannel.Dialogs;
 using RaceCon.Model;
-using RaceCon.Model.Helper;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Resources;
 
 namespace RaceCon.GuiLayer
 {

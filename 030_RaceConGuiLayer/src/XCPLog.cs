@@ -7,14 +7,10 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
 using System.Windows.Forms;
-using App.Views;
 using Common;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.DeviceLayer.XCP;
-using RaceCon.GuiLayer.A2lObjectLayer;
-using RaceCon.GuiLayer.AddressSpaceGui;
-using RaceCon.GuiLayer.CustomPropertyGrid;
 
 namespace RaceCon.GuiLayer
 {

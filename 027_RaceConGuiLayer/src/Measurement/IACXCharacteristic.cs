@@ -12,18 +12,11 @@ namespace RaceCon.GuiLayer.Measurement
     using DevExpress.XtraBars;
 
     using RaceCon.Common;
-    using RaceCon.Common.Primitives;
     using RaceCon.Core;
-    using RaceCon.GuiLayer.Context;
-    using RaceCon.GuiLayer.Controls;
-    using RaceCon.GuiLayer.Controls.CharacteristicEditor;
-    using RaceCon.GuiLayer.Measurement.ContentProvider;
     using RaceCon.Licensing;
     using RaceCon.Model.Devices;
-    using RaceCon.Model.ECUCCP.SharedMemory;
     using RaceCon.Model.Signals;
 
-    using RollingText = RaceCon.GuiLayer.Controls.RollingText;
 
     internal interface IACXCharacteristic
     {

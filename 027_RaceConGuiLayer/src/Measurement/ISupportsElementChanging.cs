@@ -3,7 +3,6 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Windows.Forms;
 
     using RaceCon.Common;
-    using RaceCon.GuiLayer.Context;
     using RaceCon.Licensing;
 
     /// <summary>

@@ -1,5 +1,4 @@
 using GardeVik;
-using GardeVik.Toolbox;
 using App.Properties;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;

@@ -6,9 +6,7 @@ using App.Properties;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using GardeVik.Toolbox;
 using RaceCon.Model.Signals;
-using RaceCon.Logging;
 
 namespace RaceCon.GuiLayer.TabbedDocuments {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using App.Provider;
 using DevExpress.XtraBars.Docking2010.Views;
 using DevExpress.XtraTab;
 using RaceCon.GuiLayer.DocView;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using GardeVik;
-using mbEcfEditor;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;

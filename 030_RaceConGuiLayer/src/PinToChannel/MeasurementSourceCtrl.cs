@@ -7,7 +7,6 @@ using App.Properties;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;
-using RaceCon.Model.Icons.StdElements;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.GuiLayer.PinToChannel

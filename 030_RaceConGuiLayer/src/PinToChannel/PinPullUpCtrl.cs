@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using RaceCon.Common.Serialization;
 using RaceCon.Model.Signals.Transformations;
 using RaceCon.Model;
 using RaceCon.Model.Signals;

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using RaceCon.Common.Serialization;
 using RaceCon.Model;
 using RaceCon.Model.Signals.Transformations;
 

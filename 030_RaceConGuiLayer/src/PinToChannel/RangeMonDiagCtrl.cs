@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using GardeVik;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.Serialization;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

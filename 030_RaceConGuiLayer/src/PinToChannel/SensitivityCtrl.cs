@@ -1,5 +1,4 @@
 using App.Properties;
-using App.UserChannelCtrl.MainWindow;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using System;

@@ -1,7 +1,5 @@
-using App.DialogBoxes;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Model.Channels;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
