@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;
-using RaceCon.GuiLayer.BasicElements;
 using RaceCon.GuiLayer.DocView;
 
 namespace RaceCon.GuiLayer

@@ -2,7 +2,6 @@ using GardeVik;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer.Ribbon;
-using RaceCon.GuiLayer.Sheets.Views;
 using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -7,7 +7,6 @@ using GardeVik;
 using RaceCon.Common;
 using RaceCon.DisplayRenderer;
 using RaceCon.Model;
-using RaceCon.Model.BoxTypeUids;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
 using GardeVik;
-using GardeVik.AppCtrl;
 
 using RaceCon.Common;
 using RaceCon.DisplayRenderer;

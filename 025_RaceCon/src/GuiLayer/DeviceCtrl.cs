@@ -7,12 +7,9 @@ using System.Text;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
-using RaceCon.Device;
 using RaceCon.GuiLayer.Authority;
 using RaceCon.Model;
-using RaceCon.Model.ApplicationOperatingMode;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.Components;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 

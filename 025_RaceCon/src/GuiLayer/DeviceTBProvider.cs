@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RaceCon.Common;
-using RaceCon.Common.LicenseVerifier;
 using RaceCon.Model.Devices;
 
 namespace RaceCon.GuiLayer

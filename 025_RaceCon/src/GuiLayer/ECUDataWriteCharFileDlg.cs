@@ -15,7 +15,7 @@ namespace RaceCon.GuiLayer
   using RaceCon.Model;
   using RaceCon.Model.Devices;
   using RaceCon.Model.Signals;
-  using RaceCon.Model.Signals.Characteristic;
+  using static RaceCon.Model.Signals.Characteristic;
   using GardeVik;
   using RaceCon.FunctionLayer.BoxModel;
   using CharFileValueType = RaceCon.FileWriter.CharFile.ValueType;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Model;
 using RaceCon.Model;
 using GardeVik;
 

@@ -10,7 +10,6 @@ using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Model.Tests;
 
 namespace RaceCon.GuiLayer
 {

@@ -11,7 +11,6 @@ using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.FlashEcu;
 
 using GardeVik;
-using RaceCon.DeviceLayer.Management;
 using System.Collections.Generic;
 using System.Windows.Media.TextFormatting;
 

@@ -9,21 +9,10 @@ using GardeVik;
 using RaceCon.FunctionLayer;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
-using RaceCon.GuiLayer.Channels;
 using App.Properties;
 using System.Windows.Forms.VisualStyles;
 using RaceCon.Model.Devices;
-using RaceCon.GuiLayer.Devices;
-using RaceCon.GuiLayer.A2LBrowser;
 using RaceCon.Common;
-using RaceCon.Model.Notification;
-using RaceCon.Model.DataSource;
-using RaceCon.GuiLayer.Actions;
-using RaceCon.GuiLayer.Actions.Interfaces;
-using RaceCon.GuiLayer.Main;
-using RaceCon.GuiLayer.Utilities.Interfaces;
-using RaceCon.GuiLayer.Project;
-using RaceCon.Model.Undo;
 
 namespace RaceCon.GuiLayer
 {

@@ -3,7 +3,6 @@ using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.SectionTag;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.Exceptions;
 using RaceCon.Model;
 using DraroTorRaceCon.DDUXEditor.DLL.Views;
 using DraroTorRaceCon.DDUXEditor.Model.Types;

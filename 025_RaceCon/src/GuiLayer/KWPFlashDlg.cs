@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using App.Properties;
-using EcuFlashPlugin;
 using RaceCon.FileWriter;
 using GardeVik;
 using RaceCon.Common;

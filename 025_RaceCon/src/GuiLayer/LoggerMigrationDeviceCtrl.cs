@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Crypt;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Helper;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -1,5 +1,4 @@
 using RaceCon.Core;
-using RaceCon.GuiLayer.Helper;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;

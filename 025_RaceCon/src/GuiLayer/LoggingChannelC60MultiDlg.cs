@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using App.Properties;
-using Ixdalin.VehicleSystems.DataLogger.Common;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;

@@ -4,8 +4,6 @@ using GardeVik;
 using App.Properties;
 using static GardeVik.DialogForm;
 using RaceCon.Common;
-using RaceCon.Common.Exception;
-using RaceCon.GuiLayer.GlobalSettings;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

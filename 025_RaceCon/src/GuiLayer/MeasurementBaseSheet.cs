@@ -2,7 +2,6 @@ using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.A2L;
 using System;
 using System.Collections.Generic;
 using System.Linq;

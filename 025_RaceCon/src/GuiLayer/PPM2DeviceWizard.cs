@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using RaceCon.Common;
 using log4net;
-using RaceCon.Common.RCP;
 using RaceCon.Core;
 using RaceCon.Licensing;
 using GardeVik;

@@ -6,7 +6,6 @@ using RaceCon;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
-using RaceCon.Model.GUI.MessageBoxes;
 using RaceCon.Model.Signals.Transformations;
 
 namespace RaceCon.GuiLayer {

@@ -10,7 +10,6 @@ using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.GUI.MessageBoxes;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;

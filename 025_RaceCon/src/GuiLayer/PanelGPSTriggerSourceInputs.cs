@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using GardeVik;
-using RaceCon.App;
-using RaceCon.App.Extensions;
 using App.Properties;
 using static RaceCon.GuiLayer.Extensions;
 using RaceCon.Model;

@@ -1,25 +1,10 @@
 using System;
 using System.ComponentModel;
 using Unity;
-using NORREFEN.Common.Utils;
-using NORREFEN.Common.Utils.Structures;
-using NORREFEN.Common.Utils.FileDialog;
-using NORREFEN.Common.Utils.FileDialog.ExcelSourceDialog;
-using NORREFEN.Common.Gui;
-using NORREFEN.Common.Gui.Controls.CustomControls;
-using NORREFEN.A2L.Design.PlatformCore;
-using NORREFEN.A2L.Design.PlatformCore.DynWizard.UI;
 using RaceCon.ConfigurationPostProcessing;
-using RaceCon.Chl;
-using RaceCon.Chl.MeasureBlockPanel;
-using RaceCon.Nvl;
-using RaceCon.Model.Configurations;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.Applications;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Accessors;
-using RaceCon.Gui.Model.Vehicles;
 
 using GardeVik;
 

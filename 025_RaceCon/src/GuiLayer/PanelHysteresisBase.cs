@@ -1,22 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using NORREFEN.Common.Utils.Structures;
-using NORREFEN.Common.Gui.Controls.CustomControls;
-using NORREFEN.A2L.Design.PlatformCore.DynWizard.UI;
 using ZedGraph;
 using Unity;
-using RaceCon.Chl;
-using RaceCon.Chl.ExceptionHandling;
-using RaceCon.Chl.MeasureBlockPanel;
-using RaceCon.Nvl;
-using RaceCon.Model.Configurations;
-using RaceCon.Gui.Model.Vehicles;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.Applications;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Accessors;
 using GardeVik;
 
 #pragma warning disable 1591

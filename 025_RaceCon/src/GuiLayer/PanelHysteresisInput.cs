@@ -1,6 +1,5 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Tools.Wizards.Data;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

@@ -3,7 +3,6 @@ using App;
 using GardeVik;
 
 using static RaceCon.Common.Extensions;
-using RaceCon.GuiLayer.Wizard.Utils;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

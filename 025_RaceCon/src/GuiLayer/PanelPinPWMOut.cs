@@ -2,7 +2,6 @@ using GardeVik;
 using RaceCon.Common;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Principals;
 using RaceCon.Model.Signals;
 using System;
 using System.Collections.Generic;

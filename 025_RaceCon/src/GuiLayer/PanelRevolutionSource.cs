@@ -1,7 +1,6 @@
 using GardeVik;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Resources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using static RaceCon.Common.ECC;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using App.Wizard;
 using GardeVik;
 using ZedGraph;
 using App.Properties;

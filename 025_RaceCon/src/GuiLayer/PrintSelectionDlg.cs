@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Helper;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using GardeVik;

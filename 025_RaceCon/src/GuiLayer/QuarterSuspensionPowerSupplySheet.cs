@@ -1,6 +1,5 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Forms;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

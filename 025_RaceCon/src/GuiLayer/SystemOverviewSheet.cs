@@ -9,7 +9,6 @@ using NORREFEN.Ixdalin.Controls.Misc;
 using Common.Logging;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Docking;
 using RaceCon.GuiLayer.TabbedDocuments;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Drawing.Design;
 using System.ComponentModel;
-using RaceCon.GuiLayer.TypeConverter;
 using RaceCon.Model.Vehicles;
 
 namespace RaceCon.GuiLayer

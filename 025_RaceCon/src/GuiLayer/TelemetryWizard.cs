@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using GardeVik;
 using App.Properties;
 using RaceCon.ConfigurationPostProcessing;
-using RaceCon.Model.Settings;
 using RaceCon.Model.Vehicles;
 using RaceCon.Model.Devices;
 

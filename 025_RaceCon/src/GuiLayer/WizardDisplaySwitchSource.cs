@@ -1,6 +1,5 @@
 using DevExpress.Utils.Frames;
 using GardeVik;
-using GardeVik.Frames;
 using App.Properties;
 using RaceCon.Model;
 using RaceCon.Model.Signals;

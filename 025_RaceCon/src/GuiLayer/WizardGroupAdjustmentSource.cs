@@ -4,7 +4,6 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Model.Templating;
 using System.Windows.Forms;
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
-using GardeVik.GuiLayer;
 using RaceCon.Model;
 
 namespace RaceCon.GuiLayer.DocView

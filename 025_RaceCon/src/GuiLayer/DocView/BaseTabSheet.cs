@@ -1,5 +1,4 @@
 using GardeVik;
-using GardeVik.GuiLayer;
 using RaceCon.Common;
 using RaceCon.Model;
 using System;

@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Drawing;
-using GardeVik.GuiLayer;
 
 namespace RaceCon.GuiLayer.DocView
 {

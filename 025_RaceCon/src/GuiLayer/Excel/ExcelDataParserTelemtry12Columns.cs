@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Converter;
 using App.Properties;
 using RaceCon.Model;
 using static RaceCon.Model.BoxElement;

@@ -2,17 +2,13 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Common.Logging;
-using Common.Model;
 using RaceCon.Common;
-using RaceCon.Common.Gui;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
-using RaceCon.Model.Calibration;
 using RaceCon.Model.Devices;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceConToA2l;
 
 namespace RaceCon.GuiLayer.TabbedDocuments
 {

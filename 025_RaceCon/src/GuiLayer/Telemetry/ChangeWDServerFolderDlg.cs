@@ -1,7 +1,4 @@
 using GardeVik;
-using GardeVik.TypeConverter;
-using RaceCon.GuiLayer.TypeConverter;
-using RaceCon.GuiLayer.Views.Sheets;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
