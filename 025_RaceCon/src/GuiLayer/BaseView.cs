@@ -6,6 +6,7 @@ using RaceCon.GuiLayer.DocView;
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using ObmeTor.GuiLayer;
 
 namespace RaceCon.GuiLayer
 {

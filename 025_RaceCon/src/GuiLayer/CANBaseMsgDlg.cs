@@ -17,6 +17,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using ByteOrders = RaceCon.Model.ByteOrders;
 
 #endregion
 
@@ -577,6 +578,13 @@ namespace RaceCon.GuiLayer
          // Returns true only when a multiplexer was removed, so the caller can update the
          // multiplex state.
          return muxRemoved;
+         }
+
+      /// <summary>
+      /// Redraws the message layout; the in and out dialogs draw their own signals.
+      /// </summary>
+      protected internal virtual void UpdateMessageView(object sender, EventArgs e)
+         {
          }
 
       #region Windows Form Designer generated code

@@ -17,6 +17,7 @@ using System.Windows.Forms;
 using Signal = GardeVik.CANMsgCtrl.Signal;
 using SignalEventArgs = GardeVik.CANMsgCtrl.SignalEventArgs;
 using SignalFlags = GardeVik.CANMsgCtrl.SignalFlags;
+using ByteOrders = RaceCon.Model.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {

@@ -11,6 +11,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using Message = GardeVik.CANMsgCtrl.Signal;
 using SignalFlags = GardeVik.CANMsgCtrl.SignalFlags;
+using ByteOrders = RaceCon.Model.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {

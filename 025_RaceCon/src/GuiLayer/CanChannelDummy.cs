@@ -5,6 +5,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using static RaceCon.Model.Signals.CanBus;
+using ByteOrders = RaceCon.Model.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {

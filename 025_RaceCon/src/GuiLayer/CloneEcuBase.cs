@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using DeviceLayer;
 using Common;
 using Properties = global::App.Properties;
+using System;
 
 
 /// <summary>

@@ -7,6 +7,7 @@ namespace RaceCon.GuiLayer
   using Common;
   using GardeVik;
   using RaceCon.Core;
+  using RaceCon.Core.MathSourceModule;
 
   /// <summary>
   /// Dialog for defining condtional math expressions with an optional reset value.

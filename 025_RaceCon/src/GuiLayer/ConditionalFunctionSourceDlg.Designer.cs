@@ -1,3 +1,4 @@
+using RaceCon.Core.MathSourceModule.GuiLayer;
 namespace RaceCon.GuiLayer
 {
     internal sealed partial class ConditionalFunctionSourceDlg

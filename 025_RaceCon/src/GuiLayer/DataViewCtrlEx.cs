@@ -13,6 +13,7 @@ using RaceCon.GuiLayer.DataView;
 using RaceCon.Model;
 using static RaceCon.Model.Reflection;
 using static RaceCon.Model.ChannelFilterUIHelper;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.GuiLayer
 {

@@ -5,6 +5,7 @@ using GardeVik;
 using DeviceLayer.FlashEcu;
 using FileWriter;
 using Properties = global::App.Properties;
+using System;
 
 
 /// <summary>

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GardeVik;
 using Properties = global::App.Properties;
+using System;
 
 
 internal sealed class EnterPinDlg : DialogForm

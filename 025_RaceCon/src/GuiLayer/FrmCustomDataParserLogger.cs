@@ -9,6 +9,7 @@ using Common;
 using RaceCon.Common;
 using RaceCon.GuiLayer.Excel;
 using RaceCon.Model.Devices;
+using Common.CustomParser;
 
 namespace RaceCon.GuiLayer
 {

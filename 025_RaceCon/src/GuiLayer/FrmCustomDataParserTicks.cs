@@ -5,6 +5,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using App.Properties;
+using Common.CustomParser;
 
 namespace RaceCon.GuiLayer
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using RaceCon.Core.DataPanel;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.GuiLayer
 {

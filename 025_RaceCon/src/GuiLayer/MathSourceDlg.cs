@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using RaceCon.Core.MathSourceModule.GuiLayer;
 
 namespace RaceCon.GuiLayer
 {

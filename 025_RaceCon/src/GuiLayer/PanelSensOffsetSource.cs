@@ -8,6 +8,7 @@ using RaceCon.Model.Signals.Transformations;
 using GardeVik;
 using ZedGraph;
 using App.Properties;
+using Label = System.Windows.Forms.Label;
 
 namespace RaceCon.GuiLayer
 {

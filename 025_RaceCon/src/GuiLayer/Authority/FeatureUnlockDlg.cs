@@ -95,7 +95,7 @@ namespace RaceCon.GuiLayer.Authority
             // buttons keep their own result.
             DialogForm.ButtonsType eBType = (DialogForm.ButtonsType)(sender as Button).Tag;
 
-            if (eBType == DialogForm.ButtonsType.OK)
+            if (eBType == DialogForm.ButtonsType.Ok)
             {
                 if (hasMinimallyData() == true)
                 {

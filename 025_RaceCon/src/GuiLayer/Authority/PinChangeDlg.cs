@@ -171,7 +171,7 @@ namespace RaceCon.GuiLayer.Authority
         private void PinChangeDlg_ButtonClicked(object sender, EventArgs e)
         {
             // The Tag of every footer button must hold a ButtonsType value, or this cast throws.
-            if ((DialogForm.ButtonsType)(sender as Button).Tag == ButtonsType.YES)
+            if ((DialogForm.ButtonsType)(sender as Button).Tag == ButtonsType.Yes)
             {                
                 if (hasMinimallyData())
                 {

@@ -5,6 +5,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using Common.CustomParser;
 
 namespace RaceCon.GuiLayer.Excel
 {

@@ -34,9 +34,9 @@ namespace RaceCon.GuiLayer.TabbedDocuments
         /// Builds the tab control that becomes the view's content. BoxElement must be set before
         /// this runs, because both sheets are built from it.
         /// </summary>
-        public override Control InitializeAndGetBaseControl(Control baseControl = null)
+        public override Control InitializeAndGetBaseControl()
         {
-            base.InitializeAndGetBaseControl(baseControl);
+            base.InitializeAndGetBaseControl();
             mTabCtrl = new BaseTabControl();
             // add System overview sheet
             BaseTabPage systemOverviewTabPage = new BaseTabPage(false, true, BoxElement)
