@@ -3,27 +3,27 @@ using System.Collections.Generic;
 
 namespace RaceCon.GuiLayer
 {
-   internal sealed class BoschSensorComparer : IComparer<BoschSensor>
+   internal sealed class BoschSensorComparer : IComparer<IxdalinSensor>
    {
-      public int Compare(BoschSensor x, BoschSensor y)
+      public int Compare(IxdalinSensor x, IxdalinSensor y)
       {
           // Ascending by BNumber; a null argument throws.
           return x.BNumber.CompareTo(y.BNumber);
       }
    }
 
-   internal sealed class BoschSensorFamilyComparer : IComparer<BoschSensorFamily>
+   internal sealed class BoschSensorFamilyComparer : IComparer<IxdalinSensorFamily>
    {
-      public int Compare(BoschSensorFamily x, BoschSensorFamily y)
+      public int Compare(IxdalinSensorFamily x, IxdalinSensorFamily y)
       {
          // Uses the culture-sensitive string CompareTo; a null Name or argument throws.
          return x.Name.CompareTo(y.Name);
       }
    }
 
-   internal sealed class BoschSensorCategoryComparer : IComparer<BoschSensorCategory>
+   internal sealed class BoschSensorCategoryComparer : IComparer<IxdalinSensorCategory>
    {
-      public int Compare(BoschSensorCategory x, BoschSensorCategory y)
+      public int Compare(IxdalinSensorCategory x, IxdalinSensorCategory y)
       {
          return x.Name.CompareTo(y.Name);
       }

@@ -87,6 +87,7 @@ namespace RaceCon.GuiLayer
         public BitOrByteType Representation { get; set; }
         public CanSignalTypes SignalType { get; set; }
         public byte StartPosition { get; set; }
+        ushort ICanOutElement.StartPosition => StartPosition;
         public byte DataLength { get; set; }
         public ByteOrders ByteOrder { get; set; }
         public ulong ConstValue { get; set; }

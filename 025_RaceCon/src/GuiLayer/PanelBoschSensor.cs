@@ -22,7 +22,7 @@ namespace RaceCon.GuiLayer
     /// </summary>
     internal class PanelBoschSensor : PanelWizardBase
     {
-        private BoschSensorDirectory mSensorDirectory;
+        private IxdalinSensorDirectory mSensorDirectory;
         private bool mInitialized;
 
         public PanelBoschSensor()
@@ -35,7 +35,7 @@ namespace RaceCon.GuiLayer
         {
             get
             {
-                var SelectedSensor = lstSensors.SelectedItem as BoschSensor;
+                var SelectedSensor = lstSensors.SelectedItem as IxdalinSensor;
                 // Finish is offered only when no next panel is set and the selected sensor has at
                 // least one definition; a sensor without definitions must go on to the type panel.
                 return string.IsNullOrEmpty(mNextPanel) && SelectedSensor != null && SelectedSensor.SensorDefinitionList.Count > 0;
@@ -47,7 +47,7 @@ namespace RaceCon.GuiLayer
             if (action == LeaveAction.Cancel)
                 return true;
 
-            var sensor = lstSensors.SelectedItem as BoschSensor;
+            var sensor = lstSensors.SelectedItem as IxdalinSensor;
             if (sensor == null)
             {
                 msrErrorProvider1.SetError(lstSensors, "Choose a sensor from the list.");
@@ -91,7 +91,7 @@ namespace RaceCon.GuiLayer
 
         public override void BeforePanelLeave(LeaveAction action, CancelEventArgs e)
         {
-            var boschSensor = lstSensors.SelectedItem as BoschSensor;
+            var boschSensor = lstSensors.SelectedItem as IxdalinSensor;
             if (boschSensor != null)
             {
                 if (action == LeaveAction.Forward)
@@ -171,7 +171,7 @@ namespace RaceCon.GuiLayer
         {
             try
             {
-                mSensorDirectory = new BoschSensorDirectory(true);
+                mSensorDirectory = new IxdalinSensorDirectory(true);
             }
             catch (Exception ex)
             {
@@ -224,7 +224,7 @@ namespace RaceCon.GuiLayer
         {
             if (lstSensors.SelectedItem != null)
             {
-                BoschSensor SelectedSensor = lstSensors.SelectedItem as BoschSensor;
+                IxdalinSensor SelectedSensor = lstSensors.SelectedItem as IxdalinSensor;
                 // The PDF path comes from the sensor family; with no path the click does nothing.
                 var path = !string.IsNullOrEmpty(SelectedSensor.Family.PdfFullName) ? SelectedSensor.Family.PdfFullName : string.Empty;
                 if (path == string.Empty)
@@ -288,7 +288,7 @@ namespace RaceCon.GuiLayer
                 string sensorCategory = cmbSensorCategory.Text.Trim();
                 if (mSensorDirectory.ContainsKey(sensorCategory))
                 {
-                    BoschSensorCategory category = mSensorDirectory[sensorCategory];
+                    IxdalinSensorCategory category = mSensorDirectory[sensorCategory];
                     cmbSensorGroup.DisplayMember = "Name";
                     cmbSensorGroup.ValueMember = "Name";
                     cmbSensorGroup.DataSource = category.FamilyList;
@@ -303,7 +303,7 @@ namespace RaceCon.GuiLayer
             {
                 // The previous selection is taken before the list is cleared so it can be restored
                 // if it is still in the filtered result.
-                var SelectedSensor = lstSensors.SelectedItem as BoschSensor;
+                var SelectedSensor = lstSensors.SelectedItem as IxdalinSensor;
                 lstSensors.Items.Clear();
                 var category = cmbSensorCategory.Text.Trim();
                 var group = cmbSensorGroup.Text.Trim();
@@ -342,7 +342,7 @@ namespace RaceCon.GuiLayer
 
         private void updateSensorControls()
         {
-            BoschSensor SelectedSensor = lstSensors.SelectedItem as BoschSensor;
+            IxdalinSensor SelectedSensor = lstSensors.SelectedItem as IxdalinSensor;
 
             if (SelectedSensor == null)
             {
@@ -362,7 +362,7 @@ namespace RaceCon.GuiLayer
 
         private void updateCalibrationControls(int index)
         {
-            var sensor = lstSensors.SelectedItem as BoschSensor;
+            var sensor = lstSensors.SelectedItem as IxdalinSensor;
             if ((sensor != null) && (sensor.SensorDefinitionList.Count > index))
             {
                 var boschSensorDesk = sensor.SensorDefinitionList[index];
@@ -464,7 +464,7 @@ namespace RaceCon.GuiLayer
 
         private void updateWizardButtons()
         {
-            var SelectedSensor = lstSensors.SelectedItem as BoschSensor;
+            var SelectedSensor = lstSensors.SelectedItem as IxdalinSensor;
             if (SelectedSensor != null)
             {
                 // A sensor without definitions routes Next to PanelBoschSensorType; an empty
@@ -484,7 +484,7 @@ namespace RaceCon.GuiLayer
         /// Matches by prefix, ignoring case, spaces, hyphens and underscores; for example "0
         /// 261-230" matches a stored "0261230120". An empty filter returns the input list itself.
         /// </summary>
-        private List<BoschSensor> filterSensorListByOrderNumber(List<BoschSensor> sensorList)
+        private List<IxdalinSensor> filterSensorListByOrderNumber(List<IxdalinSensor> sensorList)
         {
             var boNumber = txtBNumber.Text.Trim()
                 .Replace(" ", "")
@@ -494,7 +494,7 @@ namespace RaceCon.GuiLayer
             if (string.IsNullOrEmpty(boNumber))
                 return sensorList;
 
-            var resultList = new List<BoschSensor>();
+            var resultList = new List<IxdalinSensor>();
             for (int i = 0; i < sensorList.Count; i++)
             {
                 var boschSensor = sensorList[i];

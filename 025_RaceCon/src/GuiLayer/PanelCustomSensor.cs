@@ -81,7 +81,7 @@ namespace RaceCon.GuiLayer
             }
 
             // Sensor must always be selected.
-            BoschSensor boschSensor = lstSensors.SelectedItem as BoschSensor;
+            IxdalinSensor boschSensor = lstSensors.SelectedItem as IxdalinSensor;
             if (boschSensor == null)
             {
                 this.msrErrorProvider1.SetError(this.lstSensors, "Choose a sensor from the list or create a new one.");
@@ -265,7 +265,7 @@ namespace RaceCon.GuiLayer
         {
             if (!string.IsNullOrEmpty(this.cmbSensorCategory.Text.Trim()) && this.mSensorDirectory.ContainsKey(this.cmbSensorCategory.Text.Trim()))
             {
-                BoschSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
+                IxdalinSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
                 bool groupEntries = false;
                 bool sensorEntries = false;
 
@@ -310,7 +310,7 @@ namespace RaceCon.GuiLayer
         {
             if (!string.IsNullOrEmpty(this.cmbSensorCategory.Text.Trim()) && this.mSensorDirectory.ContainsKey(this.cmbSensorCategory.Text.Trim()))
             {
-                BoschSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
+                IxdalinSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
                 bool groupEntries = false;
                 bool sensorEntries = false;
 
@@ -366,8 +366,8 @@ namespace RaceCon.GuiLayer
             AnalogSourceWizardData signalSourceWizardData = new AnalogSourceWizardData(this.SensorWizardData);
             // Picking an "All" entry means no category or group, so the new sensor starts with
             // empty folder fields and the wizard must supply them.
-            string category = this.cmbSensorCategory.Text.Contains(BoschSensorFamily.mAllEntryName) ? string.Empty : this.cmbSensorCategory.Text.Trim();
-            string group = this.cmbSensorGroup.Text.Contains(BoschSensorFamily.mAllEntryName) ? string.Empty : this.cmbSensorGroup.Text.Trim();
+            string category = this.cmbSensorCategory.Text.Contains(IxdalinSensorFamily.mAllEntryName) ? string.Empty : this.cmbSensorCategory.Text.Trim();
+            string group = this.cmbSensorGroup.Text.Contains(IxdalinSensorFamily.mAllEntryName) ? string.Empty : this.cmbSensorGroup.Text.Trim();
 
 
             // Set folder properties in wizard data
@@ -382,10 +382,10 @@ namespace RaceCon.GuiLayer
             {
                 // The lookup uses the trimmed combo text, which matches category, because the
                 // branch is only reached when the "All" entry is not selected.
-                BoschSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
+                IxdalinSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
                 if (currentCategory.ContainsKey(group))
                 {
-                    BoschSensorFamily currentFamily = currentCategory[group];
+                    IxdalinSensorFamily currentFamily = currentCategory[group];
 
                     // Datasheet and picture are taken from the group only when the files exist, so
                     // the add wizard is never handed stale paths.
@@ -464,7 +464,7 @@ namespace RaceCon.GuiLayer
             DialogResult result = TaskDialog.MessageBox(this, Application.ProductName, "Delete the selected sensor?", "The sensor will be irrepealable deleted.", TaskDialogButtons.YesNo, SysIcons.Question, false);
             if (result == DialogResult.Yes)
             {
-                BoschSensor sensor = this.lstSensors.SelectedItem as BoschSensor;
+                IxdalinSensor sensor = this.lstSensors.SelectedItem as IxdalinSensor;
                 if (sensor != null)
                 {
                     // Delete sensor
@@ -510,7 +510,7 @@ namespace RaceCon.GuiLayer
             // Only do this if a sensor is selected.
             if (lstSensors.SelectedItem == null) return;
 
-            BoschSensor sensor = lstSensors.SelectedItem as BoschSensor;
+            IxdalinSensor sensor = lstSensors.SelectedItem as IxdalinSensor;
             // Only the group datasheet is opened, and nothing happens when the group has no PDF
             // path.
             string sensorData = !string.IsNullOrEmpty(sensor.Family.PdfFullName) ? sensor.Family.PdfFullName : string.Empty;
@@ -650,7 +650,7 @@ namespace RaceCon.GuiLayer
 
             if (this.mSensorDirectory.ContainsKey(this.cmbSensorCategory.Text.Trim()))
             {
-                BoschSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
+                IxdalinSensorCategory currentCategory = this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()];
                 // The "All" pseudo-group is offered only when the category holds more than one
                 // group.
                 currentCategory.AddCategoryItem_All = (currentCategory.Keys.Count > 1);
@@ -675,7 +675,7 @@ namespace RaceCon.GuiLayer
             // A fresh group also stays empty when it is not in the category.
             if (!string.IsNullOrEmpty(currentCategory) && !string.IsNullOrEmpty(currentGroup) && this.mSensorDirectory != null && this.mSensorDirectory.ContainsKey(currentCategory))
             {
-                BoschSensorCategory category = this.mSensorDirectory[currentCategory];
+                IxdalinSensorCategory category = this.mSensorDirectory[currentCategory];
                 if (category != null && category.ContainsKey(currentGroup))
                 {
                     // Display and value members are reset here because clearing DataSource may
@@ -714,10 +714,10 @@ namespace RaceCon.GuiLayer
                     }
 
                     // Pass only sensors with a matching unit
-                    List<BoschSensor> sensorList = new List<BoschSensor>();
+                    List<IxdalinSensor> sensorList = new List<IxdalinSensor>();
                     for (int i = 0; i < category[currentGroup].SensorList.Count; i++)
                     {
-                        BoschSensor sensor = category[currentGroup].SensorList[i];
+                        IxdalinSensor sensor = category[currentGroup].SensorList[i];
                         // Sensors without a usable first definition are left out of the list, so
                         // the choices offered match the rule in IsInputValid.
                         if (sensor != null && sensor.SensorDefinitionList.Count > 0 && sensor.SensorDefinitionList[0] != null)
@@ -752,7 +752,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private void updateSensorControls()
         {
-            BoschSensor boschSensor = null;
+            IxdalinSensor boschSensor = null;
 
             // This is overwritten at once by either branch below.
             this.tsbEditSelectedSensor.Enabled = this.tsbDeleteSelectedSensor.Enabled = this.lstSensors.SelectedValue != null;
@@ -768,7 +768,7 @@ namespace RaceCon.GuiLayer
 
             this.tsbEditSelectedSensor.Enabled = this.tsbDeleteSelectedSensor.Enabled = true;
 
-            boschSensor = this.lstSensors.SelectedItem as BoschSensor;
+            boschSensor = this.lstSensors.SelectedItem as IxdalinSensor;
 
             // Activate datasheet button if it exists.
             if (File.Exists(boschSensor.Family.PdfFullName))
@@ -793,7 +793,7 @@ namespace RaceCon.GuiLayer
         /// Updates the controls to define calibration of the sensor.
         /// </summary>
         /// <param name="boschSensor">The sensor.</param>
-        private void updateCalibrationControls(BoschSensor boschSensor)
+        private void updateCalibrationControls(IxdalinSensor boschSensor)
         {
             // Check sensor
             if (boschSensor == null || boschSensor.SensorDefinitionList.Count <= 0)
@@ -884,7 +884,7 @@ namespace RaceCon.GuiLayer
         {
             return (
                 !string.IsNullOrEmpty(this.cmbSensorCategory.Text.Trim()) &&
-                !this.cmbSensorCategory.Text.Contains(BoschSensorFamily.mAllEntryName) &&
+                !this.cmbSensorCategory.Text.Contains(IxdalinSensorFamily.mAllEntryName) &&
                 this.mSensorDirectory.ContainsKey(this.cmbSensorCategory.Text.Trim()));
         }
 
@@ -899,7 +899,7 @@ namespace RaceCon.GuiLayer
             return (
                 this.isSensorCategoryDeleteable() &&
                 !string.IsNullOrEmpty(this.cmbSensorGroup.Text.Trim()) &&
-                !this.cmbSensorGroup.Text.Contains(BoschSensorFamily.mAllEntryName) &&
+                !this.cmbSensorGroup.Text.Contains(IxdalinSensorFamily.mAllEntryName) &&
                 this.mSensorDirectory[this.cmbSensorCategory.Text.Trim()].ContainsKey(this.cmbSensorGroup.Text.Trim()));
         }
 
@@ -909,7 +909,7 @@ namespace RaceCon.GuiLayer
         /// <returns><c>true</c> if success otherwise <c>false</c> /></returns>
         private bool SetWizardData()
         {
-            BoschSensor boschSensor = this.lstSensors.SelectedItem as BoschSensor;
+            IxdalinSensor boschSensor = this.lstSensors.SelectedItem as IxdalinSensor;
 
             if (boschSensor != null && boschSensor.SensorDefinitionList.Count > 0)
             {
