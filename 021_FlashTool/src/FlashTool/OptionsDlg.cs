@@ -8,7 +8,7 @@ using GardeVik;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.OptionCAN;
+using static RaceCon.GuiLayer.OptionCAN;
 
 
 namespace FlashTool

@@ -11,6 +11,7 @@ using RaceCon.Common;
 using RaceCon.Common.Licensing;
 using RaceCon.Common.GuiLayer;
 using RaceCon.GuiLayer;
+using ApplicationPaths = RaceCon.Common.ApplicationPaths;
 
 namespace MS5FlashTool
 {
