@@ -326,3 +326,16 @@ namespace NORREFEN.Ixdalin.Controls
         }
     }
 }
+
+namespace NORREFEN.Ixdalin.Controls
+{
+    public static class DesignSurfaceExtensions
+    {
+        /// <summary>The control is placed directly on a design surface, not inside a container.</summary>
+        public static bool IsFirstLevelCtrl(this Control control) => control.Parent is DesignSurface;
+
+        /// <summary>The controls of the measurement list the control is in; a control in no list stands alone.</summary>
+        public static Control[] GetChildCtrlsOfMeasurementList(this Control control)
+            => control.Parent?.Parent is MeasurementList list ? list.ListControls : new[] { control };
+    }
+}
