@@ -37,6 +37,13 @@ namespace NORREFEN.Ixdalin.Controls
             return settings.TryGetValue(name, out var v) ? (T)v : defaultValue;
         }
 
+        /// <summary>Reads a collection setting; an unset one is created and kept.</summary>
+        protected T GetNew<T>([CallerMemberName] string name = null) where T : new()
+        {
+            if (!settings.TryGetValue(name, out var v)) settings[name] = v = new T();
+            return (T)v;
+        }
+
         /// <summary>Stores a setting and repaints.</summary>
         protected void Set<T>(T value, [CallerMemberName] string name = null)
         {

@@ -46,7 +46,7 @@ namespace NORREFEN.Ixdalin.Controls
         public byte ScaleFillColorAlpha { get => Get((byte)255); set => Set(value); }
         public Color ScaleDescriptionColor { get => Get(Color.Black); set => Set(value); }
         public Font ScaleDescriptionFont { get => Get(SystemFonts.DefaultFont); set => Set(value); }
-        public KnobColorSegmentCollection ScaleColorSegments { get => Get(new KnobColorSegmentCollection()); set => Set(value); }
+        public KnobColorSegmentCollection ScaleColorSegments { get => GetNew<KnobColorSegmentCollection>(); set => Set(value ?? new KnobColorSegmentCollection()); }
         public bool ScaleColorSegmentsVisible { get => Get(true); set => Set(value); }
         public Color KnobColor { get => Get(Color.DimGray); set => Set(value); }
         public Color KnobIndicatorColor { get => Get(Color.White); set => Set(value); }
@@ -258,7 +258,7 @@ namespace NORREFEN.Ixdalin.Controls
         public byte BitPerRow { get => Get((byte)8); set => Set(value); }
         /// <summary>The state of a bit that reads 1: on (true) or off.</summary>
         public bool DefaultOnValue { get => Get(true); set => Set(value); }
-        public BitDescriptionCollection BitDescriptions { get => Get(new BitDescriptionCollection()); set => Set(value ?? new BitDescriptionCollection()); }
+        public BitDescriptionCollection BitDescriptions { get => GetNew<BitDescriptionCollection>(); set => Set(value ?? new BitDescriptionCollection()); }
         public Color ColorOn { get => Get(Color.LimeGreen); set => Set(value); }
         public Color ColorOff { get => Get(Color.DarkGray); set => Set(value); }
         public Color ColorOffAgain { get => Get(Color.Orange); set => Set(value); }

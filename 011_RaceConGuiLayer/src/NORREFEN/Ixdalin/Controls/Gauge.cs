@@ -131,7 +131,7 @@ namespace NORREFEN.Ixdalin.Controls
         public uint ScaleRadius { get => Get(80u); set => Set(value); }
         public int ScaleAngleStart { get => Get(135); set => Set(value); }
         public uint ScaleAngleDegrees { get => Get(270u); set => Set(value); }
-        public ColorSegmentCollection ScaleColorSegments { get => Get(new ColorSegmentCollection()); set => Set(value); }
+        public ColorSegmentCollection ScaleColorSegments { get => GetNew<ColorSegmentCollection>(); set => Set(value ?? new ColorSegmentCollection()); }
         public uint AlarmFrontiersRadius { get => Get(80u); set => Set(value); }
         public bool ArrowVisible { get => Get(true); set => Set(value); }
         public Color ArrowColor { get => Get(Color.Red); set => Set(value); }
@@ -145,7 +145,7 @@ namespace NORREFEN.Ixdalin.Controls
         public byte ArrowCircleColorAlpha { get => Get((byte)255); set => Set(value); }
         public uint ArrowCircleRadius { get => Get(8u); set => Set(value); }
         public RotateTypes GaugeImageRotate { get => Get(RotateTypes.None); set => Set(value); }
-        public ValueFollowSegmentCollection ValueFollowSegments { get => Get(new ValueFollowSegmentCollection()); set => Set(value); }
+        public ValueFollowSegmentCollection ValueFollowSegments { get => GetNew<ValueFollowSegmentCollection>(); set => Set(value ?? new ValueFollowSegmentCollection()); }
         public bool ValueFollowSegmentsVisible { get => Get(false); set => Set(value); }
         public uint ValueFollowSegmentsCount { get => Get(20u); set => Set(value); }
         public uint ValueFollowSegmentsGap { get => Get(2u); set => Set(value); }
@@ -247,7 +247,7 @@ namespace NORREFEN.Ixdalin.Controls
         public byte ScaleColorAlpha { get => Get((byte)255); set => Set(value); }
         public uint ScaleHeight { get => Get(20u); set => Set(value); }
         public uint ScaleLengthPercent { get => Get(80u); set => Set(value); }
-        public ColorSegmentLinearCollection ScaleColorSegments { get => Get(new ColorSegmentLinearCollection()); set => Set(value); }
+        public ColorSegmentLinearCollection ScaleColorSegments { get => GetNew<ColorSegmentLinearCollection>(); set => Set(value ?? new ColorSegmentLinearCollection()); }
         public bool ScaleColorSegmentsVisible { get => Get(true); set => Set(value); }
         public bool ScaleColorSegmentsBorderVisible { get => Get(false); set => Set(value); }
         public Orientation ScaleDescriptionOrientation { get => Get(Orientation.Horizontal); set => Set(value); }
