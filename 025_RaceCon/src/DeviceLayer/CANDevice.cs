@@ -1,9 +1,7 @@
 using RaceCon.Common;
-using RaceCon.Common.BusLogging;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
-using RaceCon.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

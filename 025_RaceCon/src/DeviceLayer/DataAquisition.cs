@@ -3,7 +3,6 @@ using RaceCon.Common;
 using RaceCon.Model;
 using System;
 using RaceCon.DeviceLayer.Cpal;
-using RaceCon.DeviceLayer.Kwp;
 
 namespace RaceCon.DeviceLayer
 {

@@ -1,8 +1,6 @@
 using RaceCon.A2L;
-using RaceCon.A2L.Design.Lib;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Reporter;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

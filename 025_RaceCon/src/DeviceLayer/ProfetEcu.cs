@@ -1,6 +1,5 @@
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.Common.ValueConverter;
 using System;
 using System.Linq;
 

@@ -1,8 +1,6 @@
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
-using RaceCon.Interfaces.Core.FirmwareUpdate;
-using RaceCon.Interfaces.Core.FunctionSequence;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using System.Windows.Forms;

@@ -12,7 +12,6 @@ using RaceCon.Common.DLPToXML;
 using RaceCon.DeviceLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.MDElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using DLPToXML = RaceCon.Common.DLPToXML;

@@ -12,8 +12,6 @@ using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Authority;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Kernel;
-using RaceCon.Model.Motorsport;
 // ReSharper disable LocalizableElement
 
 namespace RaceCon.Core.RemoteFileConfiguration

@@ -7,7 +7,6 @@ using RaceCon.ConfigurationPostProcessing;
 using RaceCon.DeviceLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Motorsport;
 
 using System;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
-using DeviceConfigurationService;
-using RaceCon.Common.Compression;
 using RaceCon.DeviceLayer;
 using RaceCon.Model.Devices;
-using RaceCon.Model.DLProperties;
 using RaceCon.Model;
 
 namespace RaceCon.Core.RemoteFileConfiguration

@@ -12,8 +12,6 @@ using System.Xml.Serialization;
 using App.Properties;
 using RaceCon.Common;
 using static RaceCon.Common.ECC;
-using RaceCon.Common.Log4Net;
-using RaceCon.Common.SerialCommunication;
 using RaceCon.Core;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.GuiLayer;

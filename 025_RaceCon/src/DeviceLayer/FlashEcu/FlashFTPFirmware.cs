@@ -8,7 +8,6 @@ using log4net;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.Licensing;
-using RaceCon.Utils;
 using RaceCon.Model.Devices;
 using Properties = global::App.Properties;
 

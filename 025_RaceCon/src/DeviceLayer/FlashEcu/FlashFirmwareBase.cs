@@ -1,5 +1,4 @@
 using System;
-using RaceCon.SwFlashComm.Common;
 using System.Threading.Tasks;
 
 namespace RaceCon.DeviceLayer.FlashEcu

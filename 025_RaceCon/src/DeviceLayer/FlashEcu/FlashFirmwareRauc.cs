@@ -3,7 +3,6 @@ using System;
 namespace RaceCon.DeviceLayer.FlashEcu
 {
     using RaceCon.GuiLayer;
-    using RaceCon.WindowsService;
     using System;
     using System.IO;
     using static AmplerControllerPPM4;

@@ -8,7 +8,6 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
 
     using App.Properties;
     using RaceCon.Common;
-    using RaceCon.Common.Signals.OutputFormats.PinLess11e;
     using RaceCon.GuiLayer;
     using RaceCon.Model.Signals;
     using static RaceCon.Model.Signals.PinLessMeasurementSource;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using App.Common.Tables.Model.Physical;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Signals;
