@@ -10,7 +10,6 @@ using RaceCon.DeviceLayer;
 using System.Windows.Forms;
 using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.GuiLayer.FrontPageDocuments;
 using DevExpress.XtraReports.Native;
 using DevExpress.Xpo;
 using static RaceCon.GuiLayer.Extensions;
@@ -19,7 +18,6 @@ using DevExpress.XtraBars.Docking;
 using System.Drawing;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using GardeVik.GuiLayer;
 using System.CodeDom;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
@@ -28,7 +26,6 @@ using RaceCon.Model.DisplayElements;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
-using RaceCon.Model.GraphChart;
 using RaceCon.GuiLayer.TabbedDocuments;
 using static RaceCon.Common.Extensions;
 using RaceCon.Model.LicenseRoles;
@@ -36,28 +33,8 @@ using NORREFEN.Ixdalin.Controls;
 using NORREFEN.Ixdalin.Designer.Common;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraReports.UI;
-using RaceCon.Core.Aspects;
 using RaceCon.DisplayRenderer;
 using RaceCon.DisplayRenderer.DecoTypes;
-using RaceCon.GuiLayer.BaseUserControls;
-using RaceCon.GuiLayer.ChildWindows;
-using RaceCon.GuiLayer.DeviceSheets.XmlDesigner;
-using RaceCon.GuiLayer.FrontPageDocuments.Cards;
-using RaceCon.GuiLayer.MeasurementSheets.A2LParameters;
-using RaceCon.GuiLayer.MeasurementSheets.Charts;
-using RaceCon.GuiLayer.MeasurementSheets.Elements;
-using RaceCon.GuiLayer.MeasurementSheets.Measurement;
-using RaceCon.GuiLayer.MeasurementSheets.Osci;
-using RaceCon.GuiLayer.MeasurementSheets.TableDisplay;
-using RaceCon.GuiLayer.ReportingForm;
-using RaceCon.GuiLayer.SystemOverview;
-using RaceCon.GuiLayer.SystemSheets;
-using RaceCon.GuiLayer.SystemSheets.Debug;
-using RaceCon.GuiLayer.SystemSheets.SystemConfiguration;
-using RaceCon.GuiLayer.SystemSheets.SystemConfiguration.Measurement;
-using RaceCon.GuiLayer.Xpo;
-using RaceCon.GuiLayer.XpoAndCanLogging;
-using RaceCon.GuiLayer.XpoAndCanLogging.PowerBox_Manager;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals.Transformations;
 using App.Properties;
@@ -92,7 +69,11 @@ namespace RaceCon.GuiLayer
         /// The undo button is disabled and its tooltip cleared when there is no text. Otherwise the
         /// tooltip gets a title with the shortcut, and the text is added as its body.
         /// </summary>
-        public void canUndo(string text)
+        public void canUndo(bool possible) { mainView.btnUndo.Enabled = possible; }
+
+        public void canRedo(bool possible) { mainView.btnRedo.Enabled = possible; }
+
+        public void setUndoDescription(string text)
         {
             BarButtonItem undo = mainView.btnUndo;
             undo.SuperTip.Items.Clear();
@@ -106,9 +87,9 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
-        /// Mirrors canUndo for the redo button.
+        /// Mirrors setUndoDescription for the redo button.
         /// </summary>
-        public void canRedo(string text)
+        public void setRedoDescription(string text)
         {
             BarButtonItem redo = mainView.btnRedo;
             redo.SuperTip.Items.Clear();
