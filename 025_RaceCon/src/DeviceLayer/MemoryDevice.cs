@@ -512,6 +512,25 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public sealed class PhysicalPlatformSensorBox
     {
+        /// <summary>
+        /// Where a unit is mounted; the number is its discover PID (the M60 positions as in
+        /// DevicePids, the platform entries as the PID of their display or logger).
+        /// </summary>
+        public enum InstallLocations : ushort
+        {
+            [System.ComponentModel.Description("Platform")] DefaultC80 = (ushort)RaceCon.Model.DevicePids.C50,
+            [System.ComponentModel.Description("Platform")] DefaultDDU10 = (ushort)RaceCon.Model.DevicePids.DDU10,
+            [System.ComponentModel.Description("Platform")] DefaultDDU9 = (ushort)RaceCon.Model.DevicePids.DDU9,
+            [System.ComponentModel.Description("Front left")] FrontLeft = (ushort)RaceCon.Model.DevicePids.M60_FL,
+            [System.ComponentModel.Description("Front right")] FrontRight = (ushort)RaceCon.Model.DevicePids.M60_FR,
+            [System.ComponentModel.Description("Rear left")] RearLeft = (ushort)RaceCon.Model.DevicePids.M60_RL,
+            [System.ComponentModel.Description("Rear right")] RearRight = (ushort)RaceCon.Model.DevicePids.M60_RR,
+            [System.ComponentModel.Description("Front")] Front = (ushort)RaceCon.Model.DevicePids.M60_F,
+            [System.ComponentModel.Description("Rear")] Rear = (ushort)RaceCon.Model.DevicePids.M60_R,
+            [System.ComponentModel.Description("Center")] Center = (ushort)RaceCon.Model.DevicePids.M60_C,
+            [System.ComponentModel.Description("Gearbox")] Gearbox = (ushort)RaceCon.Model.DevicePids.M60_GB,
+        }
+
         internal static readonly IEnumerable<LocationType> DiscoverLocations;
         static PhysicalPlatformSensorBox()
         {
