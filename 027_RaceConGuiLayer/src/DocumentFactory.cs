@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ObmeTor.GuiLayer;
 
 namespace RaceCon.GuiLayer {
     /// <summary>This class creates new instances of the central views for the MDI tabs.</summary>

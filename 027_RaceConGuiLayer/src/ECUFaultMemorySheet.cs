@@ -17,6 +17,7 @@ using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using SingleFault = RaceCon.Model.SingleFault;
 
 namespace RaceCon.GuiLayer
 {

@@ -30,6 +30,8 @@ using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using App.Properties;
 using ECCFile = RaceCon.Common.ECCFile;
+using RaceCon.GuiLayer.Ribbon;
+using static RaceCon.GuiLayer.CommandLayer;
 
 namespace RaceCon.GuiLayer
 {

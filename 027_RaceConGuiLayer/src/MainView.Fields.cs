@@ -16,7 +16,6 @@ namespace RaceCon.GuiLayer
         #region Designer fields
 
         internal System.ComponentModel.IContainer components;
-        internal System.ComponentModel.Container components;
         internal DevExpress.XtraNavBar.NavBarControl nbCtrl;
         internal DevExpress.XtraNavBar.NavBarGroup nbDevices;
         internal DevExpress.XtraNavBar.NavBarGroupControlContainer nbGrpDevices;

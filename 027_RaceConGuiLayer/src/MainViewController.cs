@@ -21,6 +21,7 @@ using static RaceCon.Model.MeasurementElements.MeasurementCharsContainer;
 using static RaceCon.Model.MeasurementElements.MeasurementZGChartElement;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.GuiLayer
 {

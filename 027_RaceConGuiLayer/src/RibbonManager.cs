@@ -38,6 +38,7 @@ using RaceCon.DisplayRenderer.DecoTypes;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals.Transformations;
 using App.Properties;
+using RaceCon.GuiLayer.Ribbon;
 
 #endregion
 

@@ -4,6 +4,7 @@ using RaceCon.GuiLayer.DocView;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Devices.Events;
 using System;
+using RaceCon.Model;
 
 namespace RaceCon.GuiLayer.TabbedDocuments {
     internal sealed class DeviceView : BaseView {

@@ -7,6 +7,7 @@ using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using ObmeTor.GuiLayer;
 
 namespace RaceCon.GuiLayer.TabbedDocuments {
     /// <summary>

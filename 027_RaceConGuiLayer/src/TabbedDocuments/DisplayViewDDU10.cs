@@ -9,6 +9,7 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using DraroTorRaceCon.DDUXEditor.Interfaces;
 using Menu = RaceCon.Model.Menu;
+using ObmeTor.GuiLayer;
 
 namespace RaceCon.GuiLayer.TabbedDocuments
 {

@@ -7,6 +7,7 @@ using System.Drawing;
 using System.Drawing.Text;
 using System.Text;
 using System.Windows.Forms;
+using RaceCon.Model;
 
 namespace RaceCon.GuiLayer.PinToChannel
 {
