@@ -1,0 +1,82 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using Xunit;
+
+namespace RaceCon.Tests.Start
+{
+    /// <summary>
+    /// The options dialog's pages as the dialog drives them: a page shows the stored settings, the
+    /// user changes a control, the dialog applies the page through IOptionView, and a page opened
+    /// afterwards shows what was kept.
+    /// </summary>
+    [Collection("User settings")]
+    public class OptionPagesTests
+    {
+        private static UserControl CreatePage(string name) =>
+            (UserControl)Activator.CreateInstance(typeof(IOptionView).Assembly.GetType("RaceCon.GuiLayer." + name, true), true);
+
+        private static T Find<T>(Control page, string name) where T : Control => (T)page.Controls.Find(name, true)[0];
+
+        [Fact]
+        public void SheetCreationPageKeepsTheChangedCellSizeAndFolderName()
+        {
+            Size cell = RcSettings.Default.ShCANChannelCell;
+            string folder = RcSettings.Default.strDeviceChannelsFolderName;
+            try
+            {
+                using (var page = CreatePage("OptionSheetCreation"))
+                {
+                    Find<NumericUpDown>(page, "nudCANCellsWidth").Value = 250;
+                    Find<NumericUpDown>(page, "nudCANCellsHeight").Value = 30;
+                    Find<TextBox>(page, "txtFolderName").Text = "Channels of the test";
+                    var view = (IOptionView)page;
+                    Assert.True(view.canApply());
+                    Assert.Equal(OptionRequirement.None, view.apply());
+                }
+                Assert.Equal(new Size(250, 30), RcSettings.Default.ShCANChannelCell);
+
+                using (var reopened = CreatePage("OptionSheetCreation"))
+                {
+                    Assert.Equal(250, Find<NumericUpDown>(reopened, "nudCANCellsWidth").Value);
+                    Assert.Equal("Channels of the test", Find<TextBox>(reopened, "txtFolderName").Text);
+                }
+            }
+            finally
+            {
+                RcSettings.Default.ShCANChannelCell = cell;
+                RcSettings.Default.strDeviceChannelsFolderName = folder;
+            }
+        }
+
+        [Fact]
+        public void DisplayPageStoresRandomValuesAsOneAndOtherwiseTwo()
+        {
+            int valueType = RcSettings.Default.ValueTypeOnDisplay;
+            Size grid = RcSettings.Default.DisplayGridSize;
+            try
+            {
+                foreach (var (random, stored) in new[] { (true, 1), (false, 2) })
+                {
+                    using (var page = CreatePage("OptionDisplaySheet"))
+                    {
+                        Find<CheckBox>(page, "chkShowRandomValues").Checked = random;
+                        ((IOptionView)page).apply();
+                    }
+                    Assert.Equal(stored, RcSettings.Default.ValueTypeOnDisplay);
+                    using (var reopened = CreatePage("OptionDisplaySheet"))
+                    {
+                        Assert.Equal(random, Find<CheckBox>(reopened, "chkShowRandomValues").Checked);
+                    }
+                }
+            }
+            finally
+            {
+                RcSettings.Default.ValueTypeOnDisplay = valueType;
+                RcSettings.Default.DisplayGridSize = grid;
+            }
+        }
+    }
+}
