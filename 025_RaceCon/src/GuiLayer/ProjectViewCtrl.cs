@@ -16,7 +16,7 @@ namespace RaceCon.GuiLayer
     using Model.Devices;
     using Model.MeasurementElements;
     using GardeVik;
-    using static RaceCon.GuiLayer.Ecu.EcuLockControl;
+    using LockedSections = RaceCon.DeviceLayer.ProtSections;
 
     /// <summary>
     /// Tree panel that mirrors the project model. Each registered participator supplies a subtree,
