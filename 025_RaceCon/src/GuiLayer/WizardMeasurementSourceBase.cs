@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using RaceCon.Model.Devices;
 
 namespace RaceCon.GuiLayer
 {
