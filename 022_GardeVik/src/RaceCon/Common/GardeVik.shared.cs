@@ -27,6 +27,7 @@ namespace RaceCon.Common
         [DllImport("user32.dll", EntryPoint = "SendMessageA", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
         private static extern Int32 SendMessage(IntPtr hwnd, Int32 wMsg, Int32 wParam, Int32 lParam);
 
+#if OTHER_COPY_BUILT // other copy built: 022_GardeVik/src/RaceCon/GuiLayer/UIExtensions.cs
         #region Doc-Interface
 
         #region GetDocumentViewInfo
@@ -74,6 +75,7 @@ namespace RaceCon.Common
         #endregion
         #endregion
 
+#endif
         #region NormalizeQuotesAndNewLines
         public static string NormalizeQuotesAndNewLines(this string columnValue)
         {
@@ -86,6 +88,7 @@ namespace RaceCon.Common
         public const string SingleQuote = "\"";
         #endregion
 
+#if OTHER_COPY_BUILT // other copy built: 022_GardeVik/src/RaceCon/GuiLayer/UIExtensions.cs
         #region RedrawingHelpers
         public static void SuspendDrawing(this Control target)
         {
@@ -206,6 +209,7 @@ namespace RaceCon.Common
             }
         }
         #endregion
+#endif
     }
     #endregion
 
