@@ -6,8 +6,10 @@ using System.Data;
 using App.Properties;
 using System.Drawing;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
-using RaceCon.App;
+using NORREFEN.Ixdalin.Controls;
+using Label = System.Windows.Forms.Label;
+using Button = System.Windows.Forms.Button;
+using Container = System.ComponentModel.Container;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer;
@@ -15,6 +17,7 @@ using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using SingleFault = RaceCon.Model.SingleFault;
 
 namespace RaceCon.GuiLayer
 {

@@ -11,9 +11,6 @@ using RaceCon.A2L;
 using RaceCon.Api;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
-using RaceCon.GuiLayer.EcuXtendedDialogs;
-using RaceCon.GuiLayer.GuiController;
-using RaceCon.GuiLayer.Updating;
 using RaceCon.Model;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Devices;
@@ -24,6 +21,7 @@ using static RaceCon.Model.MeasurementElements.MeasurementCharsContainer;
 using static RaceCon.Model.MeasurementElements.MeasurementZGChartElement;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.GuiLayer
 {

@@ -7,9 +7,9 @@ using App.Properties;
 using RaceCon.Model.Signals;
 using System.Linq;
 using System.Windows.Forms;
-using NORREFEN.Bosch.Controls;
+using NORREFEN.Ixdalin.Controls;
 using System.Drawing;
-using NORREFEN.Bosch.Designer;
+using NORREFEN.Ixdalin.Designer;
 namespace RaceCon.GuiLayer.Measurement
 {
     /// <summary>
@@ -96,7 +96,7 @@ namespace RaceCon.GuiLayer.Measurement
             ctrlColl.DescriptionTextAlignment = ec.DescriptionTextAlignment;
             ctrlColl.UnitTextAlignment      = ec.UnitTextAlignment;
             ctrlColl.TextAlignment          = ec.TextAlignment;
-            ctrlColl.Format              = ec.Format;
+            ctrlColl.Format              = (ValueObjectTypes)ec.Format;
 
             // value specific properties (copied from trackbar)
             Characteristic ch = ec.getLinkedDragDropElement() as Characteristic;

@@ -10,11 +10,10 @@ using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.GUI.MessageBoxes;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;
-using NORREFEN.Bosch.Controls.UpDown;
+using NORREFEN.Ixdalin.Controls.UpDown;
 
 namespace RaceCon.GuiLayer {
     /// <summary>

@@ -4,26 +4,19 @@ namespace RaceCon.GuiLayer.Measurement
     using System.Drawing;
     using System.Windows.Forms;
 
-    using NORREFEN.Bosch.Controls;
-    using NORREFEN.Bosch.Designer;
-    using NORREFEN.Bosch.Designer.Common;
-    using NORREFEN.Bosch.Designer.XL;
+    using NORREFEN.Ixdalin.Controls;
+    using NORREFEN.Ixdalin.Designer;
+    using NORREFEN.Ixdalin.Designer.Common;
+    using NORREFEN.Ixdalin.Designer.XL;
 
     using DevExpress.XtraBars;
 
     using RaceCon.Common;
-    using RaceCon.Common.Primitives;
     using RaceCon.Core;
-    using RaceCon.GuiLayer.Context;
-    using RaceCon.GuiLayer.Controls;
-    using RaceCon.GuiLayer.Controls.CharacteristicEditor;
-    using RaceCon.GuiLayer.Measurement.ContentProvider;
     using RaceCon.Licensing;
     using RaceCon.Model.Devices;
-    using RaceCon.Model.ECUCCP.SharedMemory;
     using RaceCon.Model.Signals;
 
-    using RollingText = RaceCon.GuiLayer.Controls.RollingText;
 
     internal interface IACXCharacteristic
     {
