@@ -633,14 +633,14 @@ namespace RaceCon.Model
         {
             RestorePreviousLinksCache = MakeRestorePreviousLinksCache();
 
-            return new DelegateDisposable(() => RestorePreviousLinksCache = null);
+            return new RaceCon.Common.DelegateDisposable(() => RestorePreviousLinksCache = null);
         }
 
         public static IDisposable SuppressRestorePreviousLinks()
         {
             RestorePreviousLinksCache = new Dictionary<string, List<BoxElement>>();
 
-            return new DelegateDisposable(() => RestorePreviousLinksCache = null);
+            return new RaceCon.Common.DelegateDisposable(() => RestorePreviousLinksCache = null);
         }
 
         /// <summary>

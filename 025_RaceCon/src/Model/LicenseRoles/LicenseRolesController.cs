@@ -426,7 +426,7 @@ namespace RaceCon.Model.LicenseRoles
             }
         }
 
-        internal bool IsVisible(BoxElement element, bool considerImpersonatedRole)
+        internal bool IsVisible(BoxElement element, bool considerImpersonatedRole = true)
         {
             // The impersonated role lets a privileged user preview another role's view. Otherwise
             // all licensed roles count.
