@@ -24,9 +24,6 @@ namespace NORREFEN.Ixdalin.Controls
         bool IsInputKey(Keys keyData);
     }
 
-    /// <summary>A viewer of a characteristic (curve, map or its description).</summary>
-    public interface ICharacteristicViewer { }
-
     public class CustomPaintingBase : DesignerUserControl, IRaceConControl
     {
         private readonly Dictionary<string, object> settings = new Dictionary<string, object>();
@@ -38,6 +35,13 @@ namespace NORREFEN.Ixdalin.Controls
         protected T Get<T>(T defaultValue, [CallerMemberName] string name = null)
         {
             return settings.TryGetValue(name, out var v) ? (T)v : defaultValue;
+        }
+
+        /// <summary>Reads a collection setting; an unset one is created and kept.</summary>
+        protected T GetNew<T>([CallerMemberName] string name = null) where T : new()
+        {
+            if (!settings.TryGetValue(name, out var v)) settings[name] = v = new T();
+            return (T)v;
         }
 
         /// <summary>Stores a setting and repaints.</summary>
