@@ -80,7 +80,7 @@ namespace RaceCon.Tests.DeviceLayer
         public void A_command_without_prompt_in_time_gives_an_empty_reply()
         {
             using (var shell = new LocalShell(new Dictionary<string, string> { ["fgo"] = "flashing...\r\n" }))
-            using (var telnet = new TelnetClient("127.0.0.1", shell.Port, 500))
+            using (var telnet = new TelnetClient("127.0.0.1", shell.Port, 1500))
             {
                 Assert.True(telnet.Connect());
                 Assert.Equal(string.Empty, telnet.SendAndWait("fgo", "\\>"));
