@@ -18,6 +18,9 @@ using RaceCon.FileWriter;
 
 namespace RaceCon.Core.RemoteFileConfiguration
 {
+	using Checksum = IConfigurationFileBuilder.Checksum;
+	using LocationInfo = IConfigurationFileBuilder.LocationInfo;
+
 	/// <summary>
 	/// Builds the logger file set: recording setups, display pages and images, lap-trigger tracks
 	/// and, for a full build, the no-check file. In checksum-only mode the same list is filled but

@@ -15,6 +15,9 @@ using System.Xml;
 
 namespace RaceCon.Core.RemoteFileConfiguration
 {
+	using Checksum = IConfigurationFileBuilder.Checksum;
+	using LocationInfo = IConfigurationFileBuilder.LocationInfo;
+
 	internal class PlatformLoggerPPM2ConfigurationFileBuilder<T> : PlatformLoggerConfigurationFileBuilder<T> where T : PlatformLoggerPPM2
 	{
 		public PlatformLoggerPPM2ConfigurationFileBuilder(T device) : base(device)
