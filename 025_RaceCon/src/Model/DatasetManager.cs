@@ -5,7 +5,6 @@ using App.Properties;
 using log4net;
 using Unity;
 using RaceCon.A2L;
-using RaceCon.Api.Interfaces;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.FunctionLayer.Persistence;

@@ -15,7 +15,6 @@ using RaceCon.Common;
 using static RaceCon.Common.ECC;
 using RaceCon.GuiLayer;
 using RaceCon.FunctionLayer.BoxModel;
-using ProgramArchiveResources = RaceCon.Core.Localization.ProgramArchiveResources;
 
 namespace RaceCon.Model.Devices
 {

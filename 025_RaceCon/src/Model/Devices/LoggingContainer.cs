@@ -24,7 +24,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using static RaceCon.ConfigurationPostProcessing.Internal.Filters.Messages;
 using RaceCon.GuiLayer.Ribbon;
 using Device = RaceCon.Model.Devices.Device;
 using Resources = App.Properties.Resources;

@@ -9,7 +9,6 @@ namespace RaceCon.Model.Devices {
     using RaceCon.Common;
     using static RaceCon.Core.ProgramArchive.Validation;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// Fixed-address logger created from individual files rather than from a device description.

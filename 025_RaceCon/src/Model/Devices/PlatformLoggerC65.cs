@@ -13,7 +13,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     public class PlatformLoggerC65 : PlatformLoggerPPM2 {
         #region static methods

@@ -11,7 +11,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// Reuses the C65 behaviour and changes the lock name, license, icons, folder and pin frequency

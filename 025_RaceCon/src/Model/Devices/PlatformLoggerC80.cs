@@ -12,7 +12,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// Discover-based logger; images are looked up by name through GetDiscoverImage.

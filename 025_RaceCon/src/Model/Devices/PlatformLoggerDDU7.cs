@@ -8,7 +8,6 @@ namespace RaceCon.Model.Devices {
     using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// Display device based on the C60 logger; it adds a DDU7 display group and switches

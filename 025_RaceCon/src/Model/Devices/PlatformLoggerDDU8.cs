@@ -10,7 +10,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// DDU8 display based on the C60 logger; it mirrors DDU7 with its own icons, license and A2L

@@ -15,7 +15,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     /// <summary>
     /// Shared base for the MS5.5 and MS5.6 loggers, which sit next to an MS55/MS56 engine

@@ -13,7 +13,6 @@ namespace RaceCon.Model.Devices {
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 
-    using static RaceCon.Api.Grpc.Constants.LinkTypes;
 
     public sealed class PlatformLoggerMS56 : PlatformLoggerMS55MS56Base {
         #region static methods

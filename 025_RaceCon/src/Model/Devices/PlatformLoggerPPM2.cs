@@ -17,7 +17,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using static RaceCon.Core.LoggerConfiguration.Constants.Constants;
 
 namespace RaceCon.Model.Devices
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using RaceCon.Common;
-using RaceCon.Core.XmlLabel;
 using static RaceCon.FileWriter.DDUXMLSupport.DDUXMLDisplay;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;

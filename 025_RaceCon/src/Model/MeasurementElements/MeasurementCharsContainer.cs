@@ -1,7 +1,6 @@
 using NORREFEN.Ixdalin.Controls;
 using Unity;
 using RaceCon.A2L;
-using RaceCon.Api.Model;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

@@ -12,7 +12,6 @@ using RaceCon.FunctionLayer.BoxModel;
 using NORREFEN.Ixdalin.Controls.Design;
 using RaceCon.FunctionLayer;
 using RaceCon.Licensing;
-using RaceCon.Api.BoxModel.IncrementSupport;
 using RaceCon.Common;
 using RaceCon.Model.Devices;
 

@@ -1,8 +1,6 @@
 using NORREFEN.A2L;
 using NORREFEN.A2L.Design;
 using NORREFEN.A2L.Design.Structure;
-using RaceCon.Api.Wrapping;
-using RaceCon.Api.Wrapping.Lib;
 using RaceCon.Common;
 using RaceCon.Common.Lib;
 using RaceCon.Common.Math;

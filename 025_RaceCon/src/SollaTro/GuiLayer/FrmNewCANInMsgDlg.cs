@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Linq;
 using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.Cpal;
-using RaceCon.DeviceLayer.SpecialDevices;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
