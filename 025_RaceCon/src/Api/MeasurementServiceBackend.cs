@@ -157,7 +157,7 @@ public class MeasurementServiceBackend : IMeasurementClient
         public string ChannelName => _channelName ??= Channel.Name;
     }
 
-    public async Task TrySetMeasurementRate(IEnumerable<(string Device, string Channel, uint Frequency)> channels)
+    public async Task TrySetMeasurementRate(IEnumerable<(string deviceName, string channelName, uint measurementCycle)> channels)
     {
         // Device and channel state may only be touched on the main thread.
         await GlobalSyncHandler.SwitchToMainThread();
@@ -168,7 +168,7 @@ public class MeasurementServiceBackend : IMeasurementClient
 
         // Requests for unknown devices are ignored; channel names are matched case-insensitively
         // and unknown channels are dropped.
-        foreach (var group in channels.GroupBy(x => x.Device, x => (x.Channel, x.Frequency)))
+        foreach (var group in channels.GroupBy(x => x.deviceName, x => (Channel: x.channelName, Frequency: x.measurementCycle)))
         {
             // Update stimulation rates
             if (!devices.TryGetValue(group.Key, out var device))
@@ -246,7 +246,7 @@ public class MeasurementServiceBackend : IMeasurementClient
         }
     }
 
-    public async Task<IEnumerable<(IChannel Channel, uint Frequency)>> GetMeasuredChannelsOnCurrentSheet()
+    public async Task<IEnumerable<(IChannel, uint)>> GetMeasuredChannelsOnCurrentSheet()
     {
         await GlobalSyncHandler.SwitchToMainThread();
 

@@ -4,7 +4,7 @@ namespace RaceCon.DeviceLayer
     using Model.Signals;
     using App.Properties;
     using Common;
-    using Common.Conversion;
+    using static Common.Conversion;
     using GuiLayer;
     using System;
     using System.Collections.Generic;

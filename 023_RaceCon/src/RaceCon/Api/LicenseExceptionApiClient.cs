@@ -105,12 +105,12 @@ namespace RaceCon.Api
         /// Like the other members, this throws for any input, including an empty or null channel
         /// list.
         /// </summary>
-        public Task TrySetMeasurementRate(IEnumerable<(string device, string channel, uint rate)> channels)
+        public Task TrySetMeasurementRate(IEnumerable<(string deviceName, string channelName, uint measurementCycle)> channels)
         {
             throw new LicenseException(typeof(MeasurementService.IMeasurementClient));
         }
 
-        public Task<IEnumerable<(MeasurementService.IChannel channel, uint rate)>> GetMeasuredChannelsOnCurrentSheet()
+        public Task<IEnumerable<(MeasurementService.IChannel, uint)>> GetMeasuredChannelsOnCurrentSheet()
         {
             throw new LicenseException(typeof(MeasurementService.IMeasurementClient));
         }
