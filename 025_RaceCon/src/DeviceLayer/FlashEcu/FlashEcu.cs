@@ -481,10 +481,10 @@ namespace RaceCon.DeviceLayer.FlashEcu {
         protected readonly string mEcuType;
         protected readonly FlashFirmware FlashFirmware;
         protected readonly UnpackPST Pst;
-        private readonly BOSCH_ECU_FLASH_CONTROL_FILE mGpst;
+        private readonly IXDALIN_ECU_FLASH_CONTROL_FILE mGpst;
 
         internal FlashProcessPPM1(FlashFirmware flashFirmware, UnpackPST pst, string ecuType,
-                                  BOSCH_ECU_FLASH_CONTROL_FILE gpst, IRemoteFileService remoteFileService,
+                                  IXDALIN_ECU_FLASH_CONTROL_FILE gpst, IRemoteFileService remoteFileService,
                                   IRemoteShellService remoteShellService) {
             mGpst = gpst;
             RemoteFileService = remoteFileService;
@@ -578,12 +578,12 @@ namespace RaceCon.DeviceLayer.FlashEcu {
             // Only the first block whose name matches is used. Every memory area's bin is sent to
             // its bin_path, after the PST package resolves the local file. The gpst file is added
             // to the root on every call, that is, once per controller.
-            foreach(BOSCH_ECU_FLASH_CONTROL_FILE.BLOCK block in mGpst.MemoryBlocks) {
+            foreach(IXDALIN_ECU_FLASH_CONTROL_FILE.BLOCK block in mGpst.MemoryBlocks) {
                 if(block.name != controller) {
                     continue;
                 }
 
-                foreach(BOSCH_ECU_FLASH_CONTROL_FILE.MEMORY_AREA area in block.MemoryAreas) {
+                foreach(IXDALIN_ECU_FLASH_CONTROL_FILE.MEMORY_AREA area in block.MemoryAreas) {
                     files.Add(new TransferSet(pst.CheckPSTFile(area.bin_path), area.bin_path));
                 }
                 break;
@@ -680,7 +680,7 @@ namespace RaceCon.DeviceLayer.FlashEcu {
         private string[] GetAllControllers() {
             List<string> ctrls = new List<string>();
 
-            foreach(BOSCH_ECU_FLASH_CONTROL_FILE.CONTROLLER ctrl in mGpst.Info.Project.Controller_info.Controllers) {
+            foreach(IXDALIN_ECU_FLASH_CONTROL_FILE.CONTROLLER ctrl in mGpst.Info.Project.Controller_info.Controllers) {
                 ctrls.Add(ctrl.name);
             }
             return ctrls.ToArray();
@@ -690,12 +690,12 @@ namespace RaceCon.DeviceLayer.FlashEcu {
         private string[] GetControllerSections(string controller) {
             List<string> areaTypes = new List<string>();
 
-            foreach(BOSCH_ECU_FLASH_CONTROL_FILE.BLOCK block in mGpst.MemoryBlocks) {
+            foreach(IXDALIN_ECU_FLASH_CONTROL_FILE.BLOCK block in mGpst.MemoryBlocks) {
                 if(block.name != controller) {
                     continue;
                 }
 
-                foreach(BOSCH_ECU_FLASH_CONTROL_FILE.MEMORY_AREA area in block.MemoryAreas) {
+                foreach(IXDALIN_ECU_FLASH_CONTROL_FILE.MEMORY_AREA area in block.MemoryAreas) {
                     areaTypes.Add(area.type);
                 }
                 break;
@@ -869,7 +869,7 @@ namespace RaceCon.DeviceLayer.FlashEcu {
         private readonly FlashingRoot.FlashingNode FlashingNode;
 
         internal FlashProcessPPM2(FlashFirmware flashFirmware, UnpackPST pst, string ecuType,
-                                  BOSCH_ECU_FLASH_CONTROL_FILE gpst, FlashingRoot.FlashingNode flashingNode,
+                                  IXDALIN_ECU_FLASH_CONTROL_FILE gpst, FlashingRoot.FlashingNode flashingNode,
                                   FTPApiSocket remoteFileService, TelnetClient remoteShellService)
             : base(flashFirmware, pst, ecuType, gpst, remoteFileService, remoteShellService) {
             FlashingNode = flashingNode;

@@ -87,7 +87,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
             RcLogger.Debug(this, "loading PST file " + PstFile);
             UnpackPST unpack;
 
-            BOSCH_ECU_FLASH_CONTROL_FILE ecxConfigs = null;
+            IXDALIN_ECU_FLASH_CONTROL_FILE ecxConfigs = null;
 
             try
             {
@@ -103,7 +103,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
                 }
                 if (System.IO.File.Exists(unpack.GpstPath))
                 {
-                    ecxConfigs = BOSCH_ECU_FLASH_CONTROL_FILE.deserialize(unpack.GpstPath);
+                    ecxConfigs = IXDALIN_ECU_FLASH_CONTROL_FILE.deserialize(unpack.GpstPath);
                 }
             }
             catch (Exception e)
