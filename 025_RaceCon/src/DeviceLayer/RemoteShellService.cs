@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RaceCon.Common;
-using RaceCon.Common.Settings;
 using RaceCon.Model.Devices;
 using Renci.SshNet;
 using Renci.SshNet.Common;

@@ -4,7 +4,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using RaceCon.Common;
 using static RaceCon.Common.Extensions;
-using RaceCon.Common.Reactive;
 
 namespace RaceCon.Api.MeasurementService
 {
