@@ -100,14 +100,19 @@ namespace RaceCon.DeviceLayer
                 using (var command = mClient.CreateCommand(parameters.Command))
                 {
                     var async = command.BeginExecute();
-                    var reader = new StreamReader(command.OutputStream, Encoding.UTF8);
                     var deadline = parameters.Timeout.HasValue ? DateTime.UtcNow + parameters.Timeout.Value : DateTime.MaxValue;
                     var partial = new StringBuilder();
                     while (true)
                     {
                         bool done = async.IsCompleted;
-                        string text = reader.ReadToEnd();
-                        partial.Append(text);
+                        // Only what has arrived is taken, so the wait never blocks on the pipe.
+                        var available = command.OutputStream.Length;
+                        if (available > 0)
+                        {
+                            var buffer = new byte[available];
+                            int count = command.OutputStream.Read(buffer, 0, buffer.Length);
+                            partial.Append(Encoding.UTF8.GetString(buffer, 0, count));
+                        }
                         string all = partial.ToString();
                         int end = all.LastIndexOf('\n');
                         if (end >= 0)

@@ -12,16 +12,16 @@ namespace RaceCon.DeviceLayer.Cpal
         /// <summary>
         /// -1 marks an interface that is not set; the real types start at 0.
         /// </summary>
-        BMSPCIF_UNKNOWN = -1,
+        UNKNOWN = -1,
 
         /// <summary>
         /// The Description text is what the user sees for this interface.
         /// </summary>
         [Description("ELRONEX Card")]
-        BMSPCIF_ELRONEX_CARD = 0,
+        ELRONEX_CARD = 0,
 
         [Description("ELRONEX Box")]
-        BMSPCIF_ELRONEX_BOX = 1,
+        ELRONEX_BOX = 1,
     }
 
     /// <summary>
@@ -32,12 +32,12 @@ namespace RaceCon.DeviceLayer.Cpal
         /// <summary>
         /// -1 marks an unknown protocol; the real protocols start at 1, so 0 is not a valid value.
         /// </summary>
-        BMSPROT_UNKNOWN = -1,
-        BMSPROT_BMS_CCP = 1,
-        BMSPROT_CCP = 2,
-        BMSPROT_KWP2000 = 3,
-        BMSPROT_KWP7 = 4,
-        BMSPROT_NATIVECAN = 5,
+        UNKNOWN = -1,
+        BMS_CCP = 1,
+        CCP = 2,
+        KWP2000 = 3,
+        KWP7 = 4,
+        NATIVECAN = 5,
     }
 
     public enum GroupId
