@@ -14,6 +14,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
+using RaceCon.DeviceLayer.Cpal;
 using static RaceCon.DeviceLayer.Cpal.Wrapper;
 using static RaceCon.DeviceLayer.CcpWrapper;
 

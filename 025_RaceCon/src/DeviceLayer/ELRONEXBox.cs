@@ -6,6 +6,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.GuiLayer;
 using System.IO;
+using RaceCon.DeviceLayer.Cpal;
 using static RaceCon.DeviceLayer.Cpal.Wrapper;
 using App.Properties;
 

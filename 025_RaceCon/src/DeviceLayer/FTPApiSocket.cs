@@ -1427,7 +1427,7 @@ namespace RaceCon.DeviceLayer
             }
         }
 
-        Result<Unit, (string txtTitle, string txtMessage)> IRemoteFileService.Connection.CloneApply(SafeZipFile zipFile, CloneData data, Action<int, CloneStatus> progressReportCallback)
+        Result<Unit, (string remoteFileName, string message)> IRemoteFileService.Connection.CloneApply(SafeZipFile zipFile, CloneData data, Action<int, CloneStatus> progressReportCallback)
         {
             // upload files to ECU
             for (int i = 0; i < zipFile.Entries.Count; ++i)
