@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using RaceCon.Common;
+using Common.Logging;
 
 namespace RaceCon.GuiLayer
 {

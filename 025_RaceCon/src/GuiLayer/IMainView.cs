@@ -1,3 +1,4 @@
+using RaceCon.GuiLayer.Ribbon;
 using System;
 using System.Collections.Generic;
 using RaceCon.Core.DataPanel;
