@@ -78,5 +78,30 @@ namespace RaceCon.Tests.Start
                 RcSettings.Default.DisplayGridSize = grid;
             }
         }
+        [Fact]
+        public void LoggerPageMapsTheTelemetryConflictChoiceToTheStoredAnswer()
+        {
+            int task = RcSettings.Default.TelemetryChannelNameConflictDefaultTask;
+            try
+            {
+                foreach (var (index, stored) in new[] { (1, DialogResult.Yes), (2, DialogResult.No), (0, DialogResult.None) })
+                {
+                    using (var page = CreatePage("OptionLogger"))
+                    {
+                        Find<ComboBox>(page, "cmdTelemetryNameConflictDefaultTask").SelectedIndex = index;
+                        ((IOptionView)page).apply();
+                    }
+                    Assert.Equal((int)stored, RcSettings.Default.TelemetryChannelNameConflictDefaultTask);
+                    using (var reopened = CreatePage("OptionLogger"))
+                    {
+                        Assert.Equal(index, Find<ComboBox>(reopened, "cmdTelemetryNameConflictDefaultTask").SelectedIndex);
+                    }
+                }
+            }
+            finally
+            {
+                RcSettings.Default.TelemetryChannelNameConflictDefaultTask = task;
+            }
+        }
     }
 }
