@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
+using RaceCon.Common;
+using RaceCon.DeviceLayer;
 using DevExpress.XtraBars;
 using DisplayCtrl.GuiLayer.UserControls.Style;
 using ObmeTor.GuiLayer;
@@ -422,6 +426,55 @@ namespace RaceCon.GuiLayer
             RibbonManager = new RibbonManager(this);
             model.registerObserver((IBoxElementObserver)this);
             model.registerObserver((IToolBoxObserver)this);
+            MessageModel.RegisterNotificationHandler(this);
+            RcSettings.Default.PropertyChanged += Default_PropertyChanged;
+            CANDevice.StatusChanged += CANDevice_StatusChanged;
+            AdministratorDevice.NetworkStatusChanged += AdministratorDevice_NetworkStatusChanged;
+
+            InitializeToolboxItems();
+            updateRibbonMRUMenu();
+            SetPageChangedEvent(true);
+        }
+
+        /// <summary>
+        /// Once the window is shown, an emergency project left by a crash is offered first;
+        /// otherwise the start action of the general options runs.
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            if (checkAndLoadEmergencyProject())
+            {
+                return;
+            }
+            var last = RcSettings.Default.MRUFiles?.Count > 0 ? RcSettings.Default.MRUFiles[0] : null;
+            switch ((AppStartAction)RcSettings.Default.AppStartupAction)
+            {
+                case AppStartAction.LoadLastProject:
+                case AppStartAction.LoadLastProjectAndStartRaceMode:
+                    if (string.IsNullOrEmpty(last) || !File.Exists(last) || !openProject(last, true))
+                    {
+                        mController.newProject();
+                    }
+                    else if ((AppStartAction)RcSettings.Default.AppStartupAction == AppStartAction.LoadLastProjectAndStartRaceMode)
+                    {
+                        openRaceMode();
+                    }
+                    break;
+                default:
+                    mController.newProject();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// A changed project is offered for saving before the window closes; the controller
+        /// cancels the closing when the user does.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            mController.mainWindowClosing(e);
+            base.OnFormClosing(e);
         }
 
         /// <summary>
@@ -432,6 +485,10 @@ namespace RaceCon.GuiLayer
         {
             if (disposing)
             {
+                RcSettings.Default.PropertyChanged -= Default_PropertyChanged;
+                CANDevice.StatusChanged -= CANDevice_StatusChanged;
+                AdministratorDevice.NetworkStatusChanged -= AdministratorDevice_NetworkStatusChanged;
+                MessageModel.UnregisterNotificationObserver(this);
                 mModel?.removeObserver((IBoxElementObserver)this);
                 mModel?.removeObserver((IToolBoxObserver)this);
                 mController?.Dispose();

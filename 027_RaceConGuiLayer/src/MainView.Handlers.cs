@@ -12,6 +12,7 @@ using Common.Logging;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.Model;
+using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.GuiLayer
@@ -237,8 +238,15 @@ namespace RaceCon.GuiLayer
 
         private void btnStatus_Click(object sender, ItemClickEventArgs e)
         {
-            // The status button shows the synchronizing devices; clicking it connects them.
-            forceConnectingDevices();
+            // The status button switches between working offline and connecting the devices.
+            mBox.WorkOffline = !mBox.WorkOffline;
+            SetWorkOffline(mBox.WorkOffline);
+            if (!mBox.WorkOffline) forceConnectingDevices();
+        }
+
+        private void SetWorkOffline(bool workOffline)
+        {
+            btnStatus.Down = workOffline;
         }
 
         private void btnRaceMode_Click(object sender, ItemClickEventArgs e)
@@ -405,6 +413,120 @@ namespace RaceCon.GuiLayer
         {
             RcSettings.Default.LastOption = "Recording";
             btnOptions_Click(sender, e);
+        }
+
+        #endregion
+
+        #region Fault state, toolbox licence, page devices, recently used projects
+
+        /// <summary>
+        /// Removes the fault memory entries built by CreateFaultStateMenu and turns the indicator
+        /// off.
+        /// </summary>
+        private void DisposeFaultStateItems()
+        {
+            foreach (var link in bsiFaultMemoryStatus.ItemLinks.Cast<BarItemLink>().ToList())
+            {
+                link.Item.Dispose();
+            }
+            bsiFaultMemoryStatus.ItemLinks.Clear();
+            bsiFaultMemoryStatus.Enabled = false;
+            bsiFaultMemoryStatus.Caption = App.Properties.Resources.strNone;
+            bsiFaultMemoryStatus.Glyph = App.Properties.Resources.mil_off;
+        }
+
+        /// <summary>
+        /// Shows the control units whose malfunction lamp is on in the fault memory status menu.
+        /// </summary>
+        private void UpdateFaultState()
+        {
+            if (bsiFaultMemoryStatus.Visibility == BarItemVisibility.Never || mBox == null)
+            {
+                return;
+            }
+            var ecus = mBox.getVehicle()?.getBoxElementList<Ecu>().Where(ecu => ecu.MILState == MILStateType.on || ecu.MILState == MILStateType.flash).ToList();
+            if (ecus == null || ecus.Count == 0)
+            {
+                if (bsiFaultMemoryStatus.Enabled && !(bool)bsiFaultMemoryStatus.Tag) DisposeFaultStateItems();
+                return;
+            }
+            CreateFaultStateMenu(ecus, string.Join(", ", ecus.Select(ecu => ecu.Name)));
+        }
+
+        /// <summary>
+        /// Shows in the device toolbox only the devices that the licence allows.
+        /// </summary>
+        internal void UpdateDeviceToolboxByNewLicense()
+        {
+            mTbxDevices.init(new DeviceTBProvider(), true, RcSettings.Default.TBDeviceViewMode);
+        }
+
+        /// <summary>
+        /// A page that needs devices offers to add one of the supported ones through the new
+        /// device wizard; false when the user adds none.
+        /// </summary>
+        private bool addDevicesByUser(IEnumerable<BoxElements> supportedDevices)
+        {
+            var supported = supportedDevices.ToList();
+            var devices = new DeviceTBProvider().ToolDataCategories.SelectMany(category => category.ToolDataItems)
+                .Where(item => item.Item is ToolBoxDevice device && supported.Contains(device.Type)).ToList();
+            using (var wizard = new WizardNewDevice(devices))
+            {
+                return wizard.ShowDialog(this) == DialogResult.OK && wizard.SelectedDevice?.Item is ToolBoxDevice selected &&
+                       mController.addDevice((RaceCon.Model.Vehicles.Vehicle)mBox.getVehicle(), selected, Point.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Puts the project file first in the recently used list (at most ten) and refreshes the
+        /// menu.
+        /// </summary>
+        private void updateMRUFiles(string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return;
+            }
+            var mru = RcSettings.Default.MRUFiles ?? new System.Collections.Specialized.StringCollection();
+            mru.Remove(fileName);
+            mru.Insert(0, fileName);
+            while (mru.Count > 10)
+            {
+                mru.RemoveAt(mru.Count - 1);
+            }
+            RcSettings.Default.MRUFiles = mru;
+            updateRibbonMRUMenu();
+        }
+
+        /// <summary>
+        /// Lists the recently used projects in the application menu; a click opens one.
+        /// </summary>
+        private void updateRibbonMRUMenu()
+        {
+            mruPane.Controls.Clear();
+            var mru = RcSettings.Default.MRUFiles;
+            if (mru == null)
+            {
+                return;
+            }
+            for (int i = mru.Count - 1; i >= 0; --i)
+            {
+                string file = mru[i];
+                var link = new LinkLabel { Text = $"{i + 1} {Path.GetFileName(file)}", Dock = DockStyle.Top, AutoSize = false, Height = 22, Tag = file };
+                link.LinkClicked += (s, a) =>
+                {
+                    rbnMain.HideApplicationButtonContentControl();
+                    openProject((string)((Control)s).Tag, true);
+                };
+                new ToolTip().SetToolTip(link, file);
+                mruPane.Controls.Add(link);
+            }
+        }
+
+        private void ShowCustomizationMenu(object sender, DevExpress.XtraBars.Ribbon.RibbonCustomizationMenuEventArgs e)
+        {
+            // The ribbon layout is fixed; its customization menu is not offered.
+            e.ShowCustomizationMenu = false;
         }
 
         #endregion
