@@ -530,5 +530,61 @@ namespace RaceCon.GuiLayer
         }
 
         #endregion
+
+        #region Display pages and documents
+
+        /// <summary>
+        /// The display page of the active display sheet, or null.
+        /// </summary>
+        private DisplayPage ActiveDisplayPage() => (DocumentsContainer.GetActiveSheet() as BaseSheet)?.BoxElement as DisplayPage;
+
+        private void btnDspPageAdd_Click(object sender, ItemClickEventArgs e)
+        {
+            var parent = ActiveDisplayPage()?.Parent;
+            if (parent != null)
+            {
+                CmdStack.add(new CmdAddNode(parent, new DisplayPage(), btnDspPageAdd.Caption), true);
+            }
+        }
+
+        private void btnDspPageDelete_Click(object sender, ItemClickEventArgs e)
+        {
+            ActiveDisplayPage()?.menuHandlerDelete(this, EventArgs.Empty);
+        }
+
+        private void btnDspPageRename_Click(object sender, ItemClickEventArgs e)
+        {
+            RenameElement(ActiveDisplayPage());
+        }
+
+        private void beiDspPageBackground_EditValueChanged(object sender, EventArgs e)
+        {
+            var page = ActiveDisplayPage();
+            if (page != null && beiDspPageBackground.EditValue is Color color && color != page.XmlBackColorGUI)
+            {
+                CmdStack.add(new CmdValueChanged(page, nameof(DisplayPage.XmlBackColorGUI), page.XmlBackColorGUI, color), true);
+            }
+        }
+
+        private void DocumentView_BeginFloating(object sender, DocumentCancelEventArgs e)
+        {
+            // As with switching tabs, a running macro may keep a document from being torn off.
+            e.Cancel = !MacroExecutionEngine.Instance.QueryContinue(this);
+        }
+
+        private void DocumentViewEndDocking(object sender, DocumentEventArgs e)
+        {
+            // A document docked back as a tab takes the ribbon to its page again.
+            (e.Document as BaseTabbedDocument)?.UpdateVisibility(true);
+            RefreshRibbon();
+        }
+
+        private void DocumentViewPopupMenuShowing(object sender, DevExpress.XtraBars.Docking2010.Views.PopupMenuShowingEventArgs e)
+        {
+            // Only documents that offer a context menu of their own show the tab menu.
+            e.Cancel = !(DocumentsContainer.ActiveDocument is BaseView view && view.HasContextMenu);
+        }
+
+        #endregion
     }
 }
