@@ -586,5 +586,35 @@ namespace RaceCon.GuiLayer
         }
 
         #endregion
+
+        #region Display element data
+
+        internal void beiDspDataText_EditValueChanged(object sender, EventArgs e)
+        {
+            var text = beiDspDataText.EditValue as string ?? string.Empty;
+            switch (SelectionController.SelectedElements.getFirstKey())
+            {
+                case RaceCon.Model.DisplayElements.XmlDisplayLabelElement label when label.Name != text:
+                    CmdStack.add(new CmdValueChanged(label, nameof(BoxElement.Name), label.Name, text), true);
+                    break;
+                case RaceCon.Model.DisplayElements.XmlDisplayAlphaNumericElement element when element.getFormatStringWithPlaceHolder() != text:
+                    // The element's own printf spec takes the place of the placeholder again.
+                    var spec = System.Text.RegularExpressions.Regex.Match(element.Format, @"(?<!%)%([0]?)([0-9]*)(\.?)([0-9]*)[sfc]{1}").Value;
+                    CmdStack.add(new CmdValueChanged(element, nameof(element.Format), element.Format,
+                        RaceCon.Model.DisplayElements.XmlDisplayAlphaNumericElement.getNewFormatString(text, spec)), true);
+                    break;
+            }
+        }
+
+        internal void beiDspDataLink_EditValueChanged(object sender, EventArgs e)
+        {
+            if (SelectionController.SelectedElements.getFirstKey() is SingleRefChannel element &&
+                beiDspDataLink.EditValue is Channel channel && channel != element.LinkedChannel)
+            {
+                CmdStack.add(new CmdValueChanged(element, nameof(SingleRefChannel.LinkedChannel), element.LinkedChannel, channel), true);
+            }
+        }
+
+        #endregion
     }
 }
