@@ -200,6 +200,11 @@ namespace RaceCon.GuiLayer
             btnOptions_Click(sender, e);
         }
 
+        private void btnPbxManager_Click(object sender, ItemClickEventArgs e)
+        {
+            NORREFEN.Data.PowerboxManagement.Ftp.FtpFileManagement.ShowFtpManager(this);
+        }
+
         private void btnOpenLogFolder_Click(object sender, ItemClickEventArgs e)
         {
             var folder = Path.GetDirectoryName(LogConfiguration.LogFileName);
