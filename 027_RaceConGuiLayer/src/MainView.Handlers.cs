@@ -200,6 +200,17 @@ namespace RaceCon.GuiLayer
             btnOptions_Click(sender, e);
         }
 
+        private void btnCloneExtract_Click(object sender, ItemClickEventArgs e)
+        {
+            // The dialog lets the user pick the control unit when none is selected.
+            Ecu.doCloneECU(RibbonManager.GetCurrentDevice() as Ecu, CloneAction.CLONE_EXTRACT);
+        }
+
+        private void btnCloneApply_Click(object sender, ItemClickEventArgs e)
+        {
+            Ecu.doCloneECU(RibbonManager.GetCurrentDevice() as Ecu, CloneAction.CLONE_APPLY);
+        }
+
         private void btnPbxManager_Click(object sender, ItemClickEventArgs e)
         {
             NORREFEN.Data.PowerboxManagement.Ftp.FtpFileManagement.ShowFtpManager(this);
