@@ -37,6 +37,11 @@ namespace RaceCon.Common
         None = 0,
         Identifier = 1,
         WithoutHash = 2,
+        // the names the model's elements use
+        Text = WithoutHash,
+        Huge = Identifier,
+        PlainText = None,
+        DisplayStyle = None,
     }
 
     public enum XAxisUnits

@@ -204,6 +204,38 @@ namespace RaceCon.Common
         }
 
         /// <summary>
+        /// The name with every '#' replaced by '_'.
+        /// </summary>
+        public static string BuildValidTextWithoutHash(string name)
+        {
+            return (name ?? string.Empty).Replace('#', '_');
+        }
+
+        /// <summary>
+        /// Throws NameValidationException when the name is empty, reserved (unless allowed) or
+        /// breaks the rule of its validation type.
+        /// </summary>
+        public static void ValidateName(string name, bool reservedNameAllowed, NameValidationType validationType)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                throw new NameValidationException(App.Properties.Resources.strNameEmpty);
+            }
+            if (!reservedNameAllowed && FormulaEvaluator.isReservedName(name))
+            {
+                throw new NameValidationException(App.Properties.Resources.strNameRes);
+            }
+            if (validationType == NameValidationType.Identifier && name != BuildValidIdentifier(name))
+            {
+                throw new NameValidationException(App.Properties.Resources.strNameNoId);
+            }
+            if (validationType == NameValidationType.WithoutHash && name.Contains("#"))
+            {
+                throw new NameValidationException(App.Properties.Resources.strNameHash);
+            }
+        }
+
+        /// <summary>
         /// A CSV field: quoted, with inner quotes doubled, when it holds the separator, a quote or
         /// a line break.
         /// </summary>

@@ -96,6 +96,11 @@ namespace RaceCon.Licensing
         ProgramArchive_A2L_Only = 32UL,
         ProgramArchive_PRG_Only = 64UL,
         DataFiles = 128UL,
+        // the program archive categories the devices extract with
+        ProgramArchive = ProgramArchive_All,
+        DeviceDescription = ProgramArchive_All,
+        MS6 = ProgramArchive_All,
+        AdminFiles = ProgramArchive_All,
         /// <summary>
         /// 4294967295 sets only bits 0-31, so a value with any bit from 32 upward is not contained
         /// in All.
@@ -145,5 +150,12 @@ namespace RaceCon.Licensing
         DataInvisible = 1,
         [Description("Object invisible")]
         ObjectInvisible = 2,
+        // the names the model and the licence roles use for the same states
+        Full = Visible,
+        Yes = Visible,
+        DataNotLicensed = DataInvisible,
+        DataOnly = DataInvisible,
+        NotLicensed = ObjectInvisible,
+        No = ObjectInvisible,
     }
 }
