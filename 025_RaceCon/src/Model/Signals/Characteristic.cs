@@ -15,7 +15,7 @@ namespace RaceCon.Model.Signals
     /// A calibration item of a device: a value, value block, curve or map described by an entry
     /// of the device's description file and stored in the device's calibration memory.
     /// </summary>
-    public abstract class Characteristic : MeasuredSource
+    public abstract partial class Characteristic : MeasuredSource
     {
         protected string mA2LName = string.Empty;
         protected A2LCompuMethod mA2LCompuMethod;

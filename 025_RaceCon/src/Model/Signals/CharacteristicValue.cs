@@ -1,0 +1,285 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
+using System.Linq;
+using RaceCon.FunctionLayer.BoxModel;
+
+namespace RaceCon.Model.Signals
+{
+    public abstract partial class Characteristic
+    {
+        /// <summary>
+        /// The values of a characteristic on one page of the device: function values and axis
+        /// points, held raw and converted to physical through the characteristic's conversion.
+        /// They are read from the device's memory image on first use and written back by write2ECU.
+        /// </summary>
+        public class CharacteristicValue
+        {
+            protected readonly Characteristic mOwner;
+            private readonly DevicePage mPage;
+            private double[] mFncValues;
+            private double[] mXAxis = new double[0];
+            private double[] mYAxis = new double[0];
+
+            public CharacteristicValue(Characteristic owner, DevicePage page)
+            {
+                mOwner = owner;
+                mPage = page;
+            }
+
+            public DevicePage Page => mPage;
+
+            private bool IsText => mOwner.Type == A2LCharacteristicType.Ascii;
+
+            private bool IsScalar => mOwner.Type != A2LCharacteristicType.Ascii && mOwner.Number <= 1
+                && (mOwner.Type == A2LCharacteristicType.Value || mOwner.Type == A2LCharacteristicType.Unknown);
+
+            private int Count => Math.Max(1, (int)mOwner.Number);
+
+            /// <summary>Raw function values, read from the device's memory image when not yet set.</summary>
+            private double[] FncValues
+            {
+                get
+                {
+                    if (mFncValues == null)
+                    {
+                        mFncValues = decode(mOwner.getDevice()?.DeviceMemory?.getData(mOwner.getDevice(), mPage, mOwner.Address, mOwner.getSize()))
+                            ?? new double[Count];
+                    }
+                    return mFncValues;
+                }
+            }
+
+            private double[] rawOf(ValueRequestType type) =>
+                type == ValueRequestType.XAxis ? mXAxis : type == ValueRequestType.YAxis ? mYAxis : FncValues;
+
+            private double toPhysical(double raw) => mOwner.getA2LCompuMethod().ToPhysical(raw);
+
+            private double toRaw(double physical) => mOwner.getA2LCompuMethod().ToRaw(physical, isFloat());
+
+            private bool isFloat() => dataType().StartsWith("FLOAT", StringComparison.Ordinal);
+
+            private string dataType() => mOwner.getA2LRecordLayout()?.FncValues?.DataType.ToString() ?? "FLOAT64";
+
+            private int elementSize() => Math.Max(1, mOwner.getSize() / Count);
+
+            /// <summary>
+            /// The values: a double for a single value, a string for a physical text, else an array
+            /// of doubles; with points, only the values at those indices (x = column).
+            /// </summary>
+            public object getValues(ValueObjectFormat format = ValueObjectFormat.Physical, ValueRequestType type = ValueRequestType.FncValues,
+                bool throwNonNumerical = false, IList<Point> points = null)
+            {
+                double[] raw = rawOf(type);
+                if (type == ValueRequestType.XAxisCount)
+                {
+                    return (double)mXAxis.Length;
+                }
+                if (type == ValueRequestType.YAxisCount)
+                {
+                    return (double)mYAxis.Length;
+                }
+                if (type == ValueRequestType.FncValues && IsText && format == ValueObjectFormat.Physical)
+                {
+                    if (throwNonNumerical)
+                    {
+                        throw new InvalidOperationException($"{mOwner.Name} holds text, not numbers.");
+                    }
+                    return new string(raw.TakeWhile(c => c != 0).Select(c => (char)(byte)c).ToArray());
+                }
+                double[] values = format == ValueObjectFormat.Physical ? raw.Select(toPhysical).ToArray() : (double[])raw.Clone();
+                if (points != null)
+                {
+                    values = points.Select(p => values[p.X]).ToArray();
+                }
+                return type == ValueRequestType.FncValues && (IsScalar || points?.Count == 1) && values.Length > 0 ? (object)values[0] : values;
+            }
+
+            public double[] getAxisPtsX(ValueObjectFormat format) => (double[])getValues(format, ValueRequestType.XAxis);
+
+            public double[] getAxisPtsY(ValueObjectFormat format) => (double[])getValues(format, ValueRequestType.YAxis);
+
+            /// <summary>
+            /// Sets values from a number, a text or an array; false when the value is of no usable
+            /// kind or doesn't fit. With notify, the characteristic reports the change.
+            /// </summary>
+            public bool setValues(ValueObjectFormat format, ValueRequestType type, object value, bool notify = true)
+            {
+                double[] values;
+                switch (value)
+                {
+                    case string text when IsText:
+                        values = new double[Count];
+                        for (int i = 0; i < text.Length && i < values.Length; i++)
+                        {
+                            values[i] = (byte)text[i];
+                        }
+                        format = ValueObjectFormat.Raw;
+                        break;
+                    case string text:
+                        if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double parsed))
+                        {
+                            return false;
+                        }
+                        values = new[] { parsed };
+                        break;
+                    case double[] array:
+                        values = (double[])array.Clone();
+                        break;
+                    case IConvertible single:
+                        values = new[] { single.ToDouble(CultureInfo.InvariantCulture) };
+                        break;
+                    default:
+                        return false;
+                }
+                if (format == ValueObjectFormat.Physical)
+                {
+                    values = values.Select(toRaw).ToArray();
+                }
+                switch (type)
+                {
+                    case ValueRequestType.XAxis:
+                        mXAxis = values;
+                        break;
+                    case ValueRequestType.YAxis:
+                        mYAxis = values;
+                        break;
+                    case ValueRequestType.FncValues:
+                        if (values.Length > Count)
+                        {
+                            return false;
+                        }
+                        Array.Copy(values, FncValues, values.Length);
+                        break;
+                    default:
+                        return false;
+                }
+                if (notify)
+                {
+                    mOwner.changedBoxElementValueNoDB(new BoxElement[] { mOwner });
+                }
+                return true;
+            }
+
+            /// <summary>Sets the first <paramref name="count"/> points of an axis.</summary>
+            public bool setAxisPtsValue(ValueObjectFormat format, ValueRequestType type, double[] values, int count)
+            {
+                if (values == null || count < 0 || count > values.Length)
+                {
+                    return false;
+                }
+                return setValues(format, type, values.Take(count).ToArray(), false);
+            }
+
+            /// <summary>The raw function values as the device stores them.</summary>
+            public byte[] encode()
+            {
+                int size = elementSize();
+                var data = new byte[FncValues.Length * size];
+                for (int i = 0; i < FncValues.Length; i++)
+                {
+                    byte[] item = toBytes(FncValues[i], size);
+                    if (mOwner.ByteOrder == ByteOrders.BigEndian)
+                    {
+                        Array.Reverse(item);
+                    }
+                    Array.Copy(item, 0, data, i * size, size);
+                }
+                return data;
+            }
+
+            private byte[] toBytes(double value, int size)
+            {
+                switch (dataType())
+                {
+                    case "FLOAT32": return BitConverter.GetBytes((float)value);
+                    case "FLOAT64": return BitConverter.GetBytes(value);
+                    default: return BitConverter.GetBytes((long)Math.Round(value)).Take(size).ToArray();
+                }
+            }
+
+            private double[] decode(byte[] data)
+            {
+                int size = elementSize();
+                if (data == null || data.Length < Count * size)
+                {
+                    return null;
+                }
+                var values = new double[Count];
+                for (int i = 0; i < Count; i++)
+                {
+                    var item = new byte[size];
+                    Array.Copy(data, i * size, item, 0, size);
+                    if (mOwner.ByteOrder == ByteOrders.BigEndian)
+                    {
+                        Array.Reverse(item);
+                    }
+                    switch (dataType())
+                    {
+                        case "BYTE": values[i] = item[0]; break;
+                        case "SBYTE": values[i] = (sbyte)item[0]; break;
+                        case "WORD": values[i] = BitConverter.ToUInt16(item, 0); break;
+                        case "SWORD": values[i] = BitConverter.ToInt16(item, 0); break;
+                        case "LONG": values[i] = BitConverter.ToUInt32(item, 0); break;
+                        case "SLONG": values[i] = BitConverter.ToInt32(item, 0); break;
+                        case "FLOAT32": values[i] = BitConverter.ToSingle(item, 0); break;
+                        default: values[i] = BitConverter.ToDouble(item, 0); break;
+                    }
+                }
+                return values;
+            }
+
+            public override string ToString()
+            {
+                object value = getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
+                return value is double[] array
+                    ? string.Join("; ", array.Select(v => v.ToString(CultureInfo.InvariantCulture)))
+                    : Convert.ToString(value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        private CharacteristicValue mValueWP;
+        private CharacteristicValue mValueRP;
+
+        /// <summary>The values on the device's working page.</summary>
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
+        public CharacteristicValue ValueWP => mValueWP ?? (mValueWP = new global::RaceCon.Model.Signals.ValueWP(this));
+
+        /// <summary>The values on the device's reference page.</summary>
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
+        public CharacteristicValue ValueRP => mValueRP ?? (mValueRP = new CharacteristicValue(this, DevicePage.RefPage));
+
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
+        public CharacteristicValue CurrentValue => ValueWP;
+
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
+        public CharacteristicValue RefValue => ValueRP;
+
+        /// <summary>
+        /// Writes the working-page values into the device's memory image; false when the device
+        /// has no image or the address lies outside it.
+        /// </summary>
+        public virtual bool write2ECU(IList<Point> points = null)
+        {
+            DeviceMemory memory = getDevice()?.DeviceMemory;
+            return !isReadOnly() && memory != null && memory.setData(DevicePage.WorkPage, Address, ValueWP.encode());
+        }
+
+        public virtual bool writeValue(double value, ValueObjectFormat format) =>
+            ValueWP.setValues(format, ValueRequestType.FncValues, value) && write2ECU();
+
+        public virtual bool writeValue(string value) =>
+            ValueWP.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value) && write2ECU();
+
+        public bool writePhysicalValue(double value) => writeValue(value, ValueObjectFormat.Physical);
+    }
+
+    /// <summary>The values of a characteristic on the device's working page.</summary>
+    public class ValueWP : Characteristic.CharacteristicValue
+    {
+        public ValueWP(Characteristic owner) : base(owner, DevicePage.WorkPage)
+        {
+        }
+    }
+}
