@@ -8,6 +8,7 @@ using RaceCon.Core.Variables;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.LicenseRoles;

@@ -6,7 +6,7 @@ namespace RaceCon.Model
     /// Decides whether an existing device can be replaced by the target ECU on import. Every device
     /// type gets the same rule: its MsiType must equal the target's.
     /// </summary>
-    public class EcuReplaceRules : TargetImportRules<Ecu>
+    internal class EcuReplaceRules : TargetImportRules<Ecu>
     {
         /// <summary>
         /// The result is a plain success or failure built from the boolean; no message or import

@@ -2,7 +2,7 @@ using RaceCon.Model.Devices;
 
 namespace RaceCon.Model
 {
-    public class LoggingGroupTelemetryReplaceRules : TargetImportRules<LoggingGroupTelemetry>
+    internal class LoggingGroupTelemetryReplaceRules : TargetImportRules<LoggingGroupTelemetry>
     {
         /// <summary>
         /// Accepts every telemetry group import without changes.

@@ -7,7 +7,7 @@ namespace RaceCon.Model
     /// Inside a measurement container, only plain measurement elements may be inserted. Containers
     /// are refused.
     /// </summary>
-    public class MeasurementContainerElementInsertRules : TargetImportRules<MeasurementContainerElement>
+    internal class MeasurementContainerElementInsertRules : TargetImportRules<MeasurementContainerElement>
     {
         public override ImportReturnType Visit(MeasurementElement element)
         {

@@ -15,6 +15,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model {
     /// <summary>

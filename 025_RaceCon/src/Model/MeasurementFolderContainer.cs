@@ -13,6 +13,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Licensing;
 
 namespace RaceCon.Model

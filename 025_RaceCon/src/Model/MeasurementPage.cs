@@ -12,6 +12,7 @@ using RaceCon.A2LDataProvider;
 using RaceCon.ChartAreaManagement;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;

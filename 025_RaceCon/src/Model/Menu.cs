@@ -4,6 +4,7 @@ using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter.DDUXMLSupport;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Licensing;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model.Devices;

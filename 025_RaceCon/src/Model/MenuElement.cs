@@ -2,6 +2,7 @@ using RaceCon.Common;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using System;

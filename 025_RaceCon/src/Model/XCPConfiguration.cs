@@ -1,4 +1,4 @@
-using RaceCon.Model.A2L;
+using RaceCon.A2L;
 using RaceCon.SasLibWrapper;
 using System;
 using System.Collections.Generic;

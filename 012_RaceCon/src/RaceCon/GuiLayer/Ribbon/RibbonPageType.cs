@@ -1,4 +1,4 @@
-namespace RaceCon.Model
+namespace RaceCon.GuiLayer.Ribbon
 {
   /// <summary>
   /// Identifies a ribbon page; None means no page.
