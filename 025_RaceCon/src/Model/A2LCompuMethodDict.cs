@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
     /// <summary>

@@ -1,5 +1,7 @@
 using RaceCon.Common;
 
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
     /// <summary>

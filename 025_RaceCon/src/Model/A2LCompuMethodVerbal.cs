@@ -3,6 +3,8 @@ using System.Globalization;
 using System.Text;
 using App.Properties;
 
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
     /// <summary>
