@@ -90,8 +90,11 @@ namespace Infragistics.Win.UltraWinEditors
         public override string ToString() => DisplayText;
     }
 
-    public class UltraComboEditor : ComboBox
+    public class UltraComboEditor : ComboBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public new DropDownStyle DropDownStyle
         {
             get => base.DropDownStyle == ComboBoxStyle.DropDownList ? Infragistics.Win.DropDownStyle.DropDownList : Infragistics.Win.DropDownStyle.DropDown;
