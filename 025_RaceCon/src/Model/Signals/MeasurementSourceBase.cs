@@ -135,6 +135,33 @@ namespace RaceCon.Model.Signals
 
         internal virtual RaceCon.A2L.DataTypes getDataType(UserChannel channel) => default;
 
+        /// <summary>The channel that carries the computed value: what is measured of the source.</summary>
+        protected Channel getOutputChannel() => mChildElements.OfType<Channel>().FirstOrDefault();
+
+        [XmlIgnore, Browsable(false)]
+        public override uint Address
+        {
+            get => getOutputChannel()?.Address ?? 0;
+            set
+            {
+                Channel channel = getOutputChannel();
+                if (channel != null)
+                {
+                    channel.Address = value;
+                }
+            }
+        }
+
+        public override uint getDataWidthInBytes() => getOutputChannel()?.getDataWidthInBytes() ?? 0;
+
+        public override MeasurementStartMode getMode() => getOutputChannel()?.getMode() ?? MeasurementStartMode.NotSupported;
+
+        internal override double AddSample(byte[] data, ref int offset, bool changeEndianess, ref DateTime ts, bool isMasterTimestamp = false)
+        {
+            Channel channel = getOutputChannel();
+            return channel == null ? double.NaN : channel.AddSample(data, ref offset, changeEndianess, ref ts, isMasterTimestamp);
+        }
+
         /// <summary>Inverts rational function coefficients in place (physical to raw becomes raw to physical).</summary>
         public static void inverseCoeffs(double[] coeffs)
         {
