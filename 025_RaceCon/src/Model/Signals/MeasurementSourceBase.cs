@@ -135,6 +135,29 @@ namespace RaceCon.Model.Signals
 
         internal virtual RaceCon.A2L.DataTypes getDataType(UserChannel channel) => default;
 
+        /// <summary>Names (after the module prefix) of the parameters that several sources share.</summary>
+        protected internal const string ParAdjVal = "ADJ_VAL";
+        protected internal const string ParCurve = "CURVE";
+        protected internal const string ParMax = "MAX";
+
+        /// <summary>The description file's data type of an input or output type.</summary>
+        public static RaceCon.A2L.DataTypes toDataType(InputDataTypes type)
+        {
+            switch (type)
+            {
+                case InputDataTypes.SBYTE: return RaceCon.A2L.DataTypes.SBYTE;
+                case InputDataTypes.UBYTE: return RaceCon.A2L.DataTypes.BYTE;
+                case InputDataTypes.SSHORT: return RaceCon.A2L.DataTypes.SWORD;
+                case InputDataTypes.USHORT: return RaceCon.A2L.DataTypes.WORD;
+                case InputDataTypes.SLONG: return RaceCon.A2L.DataTypes.SLONG;
+                case InputDataTypes.ULONG: return RaceCon.A2L.DataTypes.LONG;
+                default: return RaceCon.A2L.DataTypes.FLOAT32;
+            }
+        }
+
+        /// <summary>The math output types share the numbers of the input types.</summary>
+        public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
+
         /// <summary>The channel that carries the computed value: what is measured of the source.</summary>
         protected Channel getOutputChannel() => mChildElements.OfType<Channel>().FirstOrDefault();
 
