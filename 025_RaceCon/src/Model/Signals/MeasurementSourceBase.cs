@@ -6,6 +6,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Model.Devices;
+using RaceCon.Common.DLPToXML;
+using RaceCon.Core.Variables;
 
 namespace RaceCon.Model.Signals
 {
@@ -157,6 +159,68 @@ namespace RaceCon.Model.Signals
 
         /// <summary>The math output types share the numbers of the input types.</summary>
         public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
+
+        /// <summary>
+        /// The source's entry in the platform's evaluation configuration: its module, index, name,
+        /// the hardware channel of its pin and its adjustment index; the sources add their type,
+        /// inputs and parameters.
+        /// </summary>
+        protected internal virtual AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        {
+            var awm = new AWMConfig.AWM
+            {
+                awm_type = getEvaluationModule(platform, pin),
+                vc_idx = idx,
+                name = Name,
+                config = new AWMConfig.AWM.Config { unit = Unit, fact = 1.0f, adjIndex = CalibIndex == 65535 ? -1 : CalibIndex },
+            };
+            if (pin != null && configDict != null && configDict.TryGetValue(pin, out AWMConfig.hwConfig hw))
+            {
+                awm.config.hwChannelIdx = hw.hwChannelIdx;
+            }
+            return awm;
+        }
+
+        /// <summary>
+        /// Sets the output coefficients (physical to raw, as Coeffs holds them) and the entry's
+        /// raw-to-physical factor and offset: forced quantization takes the given factor and offset,
+        /// a float output the standard coefficients, an integer output the 1-2-5 step that maps
+        /// Min..Max onto the type's range.
+        /// </summary>
+        protected void CalcAndSetOutputCoeffs(AWMConfig.AWM awm, InputDataTypes type, double min, double max,
+            bool forceQuantization = false, double qFactor = 1.0, double qOffset = 0.0)
+        {
+            double[] coeffs = (double[])RaceCon.Common.ECC.StandardCoeffs.Clone();
+            if (forceQuantization && qFactor != 0.0)
+            {
+                coeffs[1] = 1.0 / qFactor;
+                coeffs[2] = -qOffset / qFactor;
+            }
+            else if (type != InputDataTypes.FLOAT)
+            {
+                coeffs = RaceCon.Model.Extensions.CalculateQuantization(min, max,
+                    CalcOutputType.GetInternalMinValue(type), CalcOutputType.GetInternalMaxValue(type), 1.0);
+            }
+            mCoeffs = coeffs;
+            if (awm?.config != null && coeffs[1] != 0.0)
+            {
+                awm.config.fact = (float)(coeffs[5] / coeffs[1]);
+                awm.config.offs = (float)(-coeffs[2] / coeffs[1]);
+            }
+        }
+
+        /// <summary>Adds a numeric parameter of the evaluation.</summary>
+        protected static void AddVariableParameter(AWMConfig.AWM awm, string name, double value) =>
+            awm.parameter.Add(new AWMConfig.AWM.Parameter(name, value));
+
+        /// <summary>Adds a parameter that is a value or, when it references one, a variable by name.</summary>
+        protected static void AddVariableParameter(AWMConfig.AWM awm, string name, ValueOrVariableReference value)
+        {
+            ChannelVariable variable = value?.GetChannelVariableOrNullIfExplicit();
+            awm.parameter.Add(variable != null
+                ? new AWMConfig.AWM.Parameter(name, variable.Name)
+                : new AWMConfig.AWM.Parameter(name, value?.GetExplicitValueOrVariableInitialValue() ?? 0.0));
+        }
 
         /// <summary>The channel that carries the computed value: what is measured of the source.</summary>
         protected Channel getOutputChannel() => mChildElements.OfType<Channel>().FirstOrDefault();
