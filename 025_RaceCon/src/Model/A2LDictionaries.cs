@@ -2,8 +2,6 @@ using RaceCon.A2L;
 
 namespace RaceCon.Model
 {
-	using global::NORREFEN.A2L.DataObject;
-	using global::NORREFEN.A2L.SchemaMapping;
 	using RaceCon.FunctionLayer.BoxModel;
 	using System;
 	using System.Collections.Generic;

@@ -1,7 +1,5 @@
 namespace RaceCon.Model
 {
-	using global::NORREFEN.A2L.DataObject;
-	using global::NORREFEN.A2L.SchemaMapping;
 	using RaceCon.FunctionLayer.BoxModel;
 
 	/// <summary>

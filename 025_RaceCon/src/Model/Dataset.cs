@@ -1,6 +1,5 @@
 #region Using Directives
 
-using RaceCon.App.A2L;
 using RaceCon.Common;
 using RaceCon.Model.Devices;
 using System;

@@ -1,14 +1,11 @@
 using NORREFEN.A2L;
-using NORREFEN.A2L.ASAP2;
 using NORREFEN.A2L.Design;
 using App.Properties;
 using log4net;
 using Unity;
 using RaceCon.A2L;
-using RaceCon.Api.Interfaces;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Persistence;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;

@@ -3,7 +3,6 @@ namespace RaceCon.Model
 	using System;
 	using RaceCon.Model.DisplayElements;
 	using RaceCon.Model.Signals;
-	using GrpcModel = Api.ProtoBuf.Contract.VehicleView.Data;
 	using RaceCon.Model.Devices;
 	using RaceCon.Model.Devices.Events;
 	using RaceCon.Model.MeasurementElements;

@@ -5,11 +5,6 @@ namespace RaceCon.Model
 	using System.Linq;
 
 	using RaceCon.Common;
-	using RaceCon.Common.Pages;
-	using RaceCon.Devices;
-	using RaceCon.Devices.Internal;
-	using RaceCon.Model.DeviceCommunication;
-	using RaceCon.Model.Functionality.Layout;
 	using RaceCon.Model.Signals;
 
 	/// <summary>

@@ -7,7 +7,6 @@ using RaceCon.A2L;
 using RaceCon.FileWriter;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Common;
-using A2lExportPluginInterface;
 
 namespace RaceCon.Model
 {

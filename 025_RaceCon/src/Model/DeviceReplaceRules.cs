@@ -4,7 +4,6 @@ namespace RaceCon.Model
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using GrpcModel = Api.ProtoBuf.Contract.VehicleView.Data;
 
 	using RaceCon.Common;
 	using RaceCon.Model.Devices;

@@ -2,7 +2,6 @@ namespace RaceCon.Model
 {
 	using System.Xml.Serialization;
 	using RaceCon.Licensing;
-	using RaceCon.Validation;
 
 	/// <summary>
 	/// Export metadata serialized with the file.

@@ -3,8 +3,6 @@ using TorleTo;
 using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.Model.Devices;
-using RaceCon.LogFramework;
-using RaceCon.Common.Logging;
 
 namespace RaceCon.Model
 {

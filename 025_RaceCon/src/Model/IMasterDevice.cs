@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
   /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RaceCon.Common;
-using RaceCon.Common.ConfigurationChanges;
 using RaceCon.Model.Vehicles;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Devices.Events;
-using RaceCon.Model.Devices.LoggingChannels;
 using static RaceCon.Model.Devices.TelemetryFM40;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.MeasurementElements;

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using App.Properties;
-using RaceCon.A2LDataProvider;
-using RaceCon.ChartAreaManagement;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Ribbon;

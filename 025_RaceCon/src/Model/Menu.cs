@@ -19,7 +19,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using RaceCon.Communication;
 
 namespace RaceCon.Model
 {

@@ -4,8 +4,6 @@ namespace RaceCon.Model
     using NORREFEN.A2L.Design;
     using RaceCon.A2L;
     using RaceCon.Common;
-    using RaceCon.Common.A2LOface;
-    using RaceCon.Common.LicenseVerifier;
     using RaceCon.FunctionLayer;
     using RaceCon.FunctionLayer.BoxModel;
     using RaceCon.Model.Devices;
