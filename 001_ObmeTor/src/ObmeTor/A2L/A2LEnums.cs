@@ -20,6 +20,8 @@ namespace RaceCon.A2L
 		/// </summary>
 		[Description("Little endian")]
 		LittleEndian,
+		// Elements without a byte order of their own.
+		UNKNOWN,
 	};
 	/// <summary>
 	/// Available axis (MODULE CHARACTERISTIC AXIS_DESCR) types

@@ -4,6 +4,7 @@ using System.Linq;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FileWriter;
+using RaceCon.Model;
 
 namespace RaceCon.FunctionLayer.BoxModel
 {

@@ -400,8 +400,7 @@ namespace RaceCon.Model.Devices
         [XmlIgnore, Browsable(false)]
         public override ByteOrders ByteOrder
         {
-            // ByteOrderType and ByteOrders number their members the other way round.
-            get => GetDeviceConfiguration()?.ByteOrder == ByteOrderType.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
+            get => GetDeviceConfiguration()?.ByteOrder ?? ByteOrders.BigEndian;
             set { }
         }
 
