@@ -6,8 +6,9 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public abstract class ResultBase
     {
-        public bool IsValid { get; internal set; }
+        // Fields, as the devices hand ErrorMessage on as an out argument.
+        public bool IsValid;
 
-        public string ErrorMessage { get; internal set; }
+        public string ErrorMessage;
     }
 }
