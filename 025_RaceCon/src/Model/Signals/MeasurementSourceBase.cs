@@ -137,6 +137,27 @@ namespace RaceCon.Model.Signals
 
         internal virtual RaceCon.A2L.DataTypes getDataType(UserChannel channel) => default;
 
+        private double mRangeMin = float.MinValue;
+        private double mRangeMax = float.MaxValue;
+
+        /// <summary>
+        /// Physical range of the computed value, unbounded (the float range, as the channels mark
+        /// it) until set; sources with a range of their own override it or GetMinPhys/GetMaxPhys.
+        /// </summary>
+        [XmlIgnore]
+        public override double Min
+        {
+            get => mRangeMin;
+            set => SetValue(ref mRangeMin, value, DeviceConfigPart.SensorConfig);
+        }
+
+        [XmlIgnore]
+        public override double Max
+        {
+            get => mRangeMax;
+            set => SetValue(ref mRangeMax, value, DeviceConfigPart.SensorConfig);
+        }
+
         /// <summary>Names (after the module prefix) of the parameters that several sources share.</summary>
         protected internal const string ParAdjVal = "ADJ_VAL";
         protected internal const string ParCurve = "CURVE";
