@@ -90,15 +90,20 @@ namespace RaceCon.Model.Devices
         private protected virtual string getECCFileName() => mEccFilename;
 
         /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
-        public IEnumerable<BCOutput> getOutputChannels(int evaluationModule)
+        public OutputsList getOutputChannels(int evaluationModule)
         {
+            var outputs = new OutputsList();
             if (BaseConfig?.BaseCon.EvalModulesDict != null
-                && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evaluationModule, out EvaluationModulesType module))
+                && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evaluationModule, out EvaluationModulesType module)
+                && module.Outputs != null)
             {
-                return module.Outputs ?? Enumerable.Empty<BCOutput>();
+                outputs.AddRange(module.Outputs);
             }
-            return Enumerable.Empty<BCOutput>();
+            return outputs;
         }
+
+        /// <summary>The functions that the formulas of the platform's computed sources may call.</summary>
+        public FormulaEvaluator.DefinedFunctionDict getDefinedFunctions() => RaceCon.Core.MathSourceModule.MathSourceModule.getDefinedFunctions();
 
         /// <summary>
         /// The output of an evaluation module of the given channel type: raw outputs carry the raw
