@@ -102,6 +102,14 @@ namespace RaceCon.Model.Devices
             return outputs;
         }
 
+        /// <summary>The description's characteristics whose names start with the template's (an evaluation module's prefix).</summary>
+        public IDictionary<string, A2LCharacteristic> getA2LTemplates(string baseTemplate) =>
+            (A2LDataProvider?.Characteristics ?? Enumerable.Empty<KeyValuePair<string, A2LCharacteristic>>())
+                .Where(c => c.Key.StartsWith(baseTemplate, StringComparison.Ordinal))
+                .ToDictionary(c => c.Key, c => c.Value);
+
+        public A2LCharacteristic getTemplateCharacteristic(string templateName) => getA2LCharacteristic(templateName);
+
         /// <summary>The functions that the formulas of the platform's computed sources may call.</summary>
         public FormulaEvaluator.DefinedFunctionDict getDefinedFunctions() => RaceCon.Core.MathSourceModule.MathSourceModule.getDefinedFunctions();
 

@@ -158,6 +158,27 @@ namespace RaceCon.Model.Signals
             set => SetValue(ref mRangeMax, value, DeviceConfigPart.SensorConfig);
         }
 
+        /// <summary>The wizard that edits the source; null for a source that has none.</summary>
+        public virtual RaceCon.GuiLayer.WizardMeasurementSourceBase getWizard(BoxElement be) => null;
+
+        /// <summary>Takes what the source's wizard edited; a source without a wizard has nothing to take.</summary>
+        internal virtual void updateFromWizard(WizardData wizardData)
+        {
+        }
+
+        /// <summary>
+        /// The source's characteristics: one for each template of its evaluation module in the
+        /// platform's description ("Axx_0D_..."); the size is what they take together.
+        /// </summary>
+        internal virtual CharacteristicDynamicList CreateCharacteristics(Platform logger, out uint sensorSizeInBytes, List<BoxElement> channelCache = null)
+        {
+            string prefix = getPrefix(getEvaluationModule(logger, getParent<Pin>()));
+            var list = new CharacteristicDynamicList(logger.getA2LTemplates(prefix).Keys
+                .Select(name => new CharacteristicDynamic(this, name)).ToList());
+            sensorSizeInBytes = (uint)list.Values.Sum(c => (long)c.getDataWidthInBytes());
+            return list;
+        }
+
         /// <summary>Names (after the module prefix) of the parameters that several sources share.</summary>
         protected internal const string ParAdjVal = "ADJ_VAL";
         protected internal const string ParCurve = "CURVE";
