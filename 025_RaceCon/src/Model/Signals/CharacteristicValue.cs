@@ -172,6 +172,21 @@ namespace RaceCon.Model.Signals
                 return setValues(format, type, values.Take(count).ToArray(), false);
             }
 
+            /// <summary>Moves the raw function value at <paramref name="index"/> by <paramref name="delta"/>.</summary>
+            public bool stepRaw(int index, double delta)
+            {
+                if (index < 0 || index >= FncValues.Length)
+                {
+                    return false;
+                }
+                FncValues[index] += delta;
+                mOwner.changedBoxElementValueNoDB(new BoxElement[] { mOwner });
+                return true;
+            }
+
+            /// <summary>Number of x axis points: the columns of a map.</summary>
+            public int XCount => mXAxis.Length;
+
             /// <summary>The raw function values as the device stores them.</summary>
             public byte[] encode()
             {
@@ -273,6 +288,34 @@ namespace RaceCon.Model.Signals
             ValueWP.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value) && write2ECU();
 
         public bool writePhysicalValue(double value) => writeValue(value, ValueObjectFormat.Physical);
+
+        /// <summary>Physical step of one raw count: the step size of the description where it gives one.</summary>
+        public double getIncrements()
+        {
+            if (StepSize > 0.0)
+            {
+                return StepSize;
+            }
+            var method = getA2LCompuMethod();
+            return Math.Abs(method.ToPhysical(1.0) - method.ToPhysical(0.0));
+        }
+
+        /// <summary>Steps a single value or a value block's first value one raw count up or down and writes it.</summary>
+        public bool IncDecRawValueAndWrite(bool increase) => IncDecRawValueAndWrite(increase, -1, -1);
+
+        /// <summary>
+        /// Steps the raw value at a column (and row, for a map) one count up or down and writes
+        /// it; -1 for both is the single value.
+        /// </summary>
+        public bool IncDecRawValueAndWrite(bool increase, int column, int row)
+        {
+            int index = row < 0 ? Math.Max(0, column) : row * Math.Max(1, ValueWP.XCount) + Math.Max(0, column);
+            return !isReadOnly() && ValueWP.stepRaw(index, increase ? 1.0 : -1.0)
+                && write2ECU(new List<Point> { new Point(Math.Max(0, column), Math.Max(0, row)) });
+        }
+
+        /// <summary>Whether the device's memory image holds the characteristic's data.</summary>
+        public bool isDataValid() => getDevice()?.DeviceMemory?.isDataValid(Address) ?? false;
     }
 
     /// <summary>The values of a characteristic on the device's working page.</summary>
