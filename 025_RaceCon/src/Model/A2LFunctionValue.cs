@@ -1,3 +1,5 @@
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
     /// <summary>
