@@ -7,7 +7,7 @@ namespace RaceCon.Model
     /// </summary>
     public struct A2LFunctionValue
     {
-        public A2LFunctionValue(short position, A2LDataType dataType, A2LIndexMode indexMode,
+        public A2LFunctionValue(short position, DataTypes dataType, A2LIndexMode indexMode,
                                 A2LAddrType addrType) : this()
         {
             Position = position;
@@ -17,7 +17,7 @@ namespace RaceCon.Model
         }
 
         public short Position { get; set; }
-        public A2LDataType DataType { get; set; }
+        public DataTypes DataType { get; set; }
         public A2LIndexMode IndexMode { get; set; }
         public A2LAddrType AddrType { get; set; }
     }
