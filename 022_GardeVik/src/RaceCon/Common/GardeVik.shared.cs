@@ -735,13 +735,13 @@ namespace RaceCon.GuiLayer.Ribbon
             // The items are copied, so later changes to the caller's array do not affect the list.
             // A null array throws.
             var list = new List<object>(items);
-            (Controls[0] as GardeVik.SearchableListCtrl).fillItemList(list, value: value, isChannelList: true);
+            (Controls[0] as GardeVik.SearchableListCtrl).fillItemList(list, value: value, sort: true);
         }
 
         public void clearChannelList()
         {
             var list = new List<object>();
-            (Controls[0] as GardeVik.SearchableListCtrl).fillItemList(list, value: null, isChannelList: true);
+            (Controls[0] as GardeVik.SearchableListCtrl).fillItemList(list, value: null, sort: true);
         }
 
         private void ctrl_ItemDoubleClicked(object sender, EventArgs e)
