@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Resources;
 using System.Drawing.Drawing2D;
 
 using log4net;
