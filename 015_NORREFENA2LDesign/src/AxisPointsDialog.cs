@@ -252,7 +252,7 @@ namespace NORREFEN.A2L.Design
                 this.DecimalPlaces = -1;
                 if (this.FormattedValue)
                 {
-                    A2LObject.TryGetDecimalPlaces(this.AxisPoints.GetFormat(), ref this.DecimalPlaces);
+                    A2LObject.TryGetDecimalPlaces(this.AxisPoints.GetFormat(), out this.DecimalPlaces);
                 }
                 this.chartCurve.DecimalPlaces = this.DecimalPlaces;
                 this.gridView.DecimalPlaces = this.DecimalPlaces;

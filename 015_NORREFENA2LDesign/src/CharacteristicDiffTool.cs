@@ -204,7 +204,7 @@ namespace NORREFEN.A2L.Design
         {
             // A VAL_BLK has no X axis, so its X length is the length of its value array; the Y
             // axis still comes from the description. Returns 0 when nothing is available.
-            if ((characteristic.CharacteristicType == CharacteristicTypes.VAL_BLK) && (!yAxis))
+            if ((characteristic.CharacteristicType == CharacteristicTypes.ValueBlock) && (!yAxis))
             {
                 if (characteristic.Value != null)
                 {
@@ -236,7 +236,7 @@ namespace NORREFEN.A2L.Design
             string subLineSeparatorStart = subLine ? Environment.NewLine : string.Empty;
             string tmpValue;
 
-            if ((characteristic.CharacteristicType == CharacteristicTypes.VAL_BLK) && (!yAxis))
+            if ((characteristic.CharacteristicType == CharacteristicTypes.ValueBlock) && (!yAxis))
             {
                 if (characteristic.Value != null)
                 {
@@ -436,11 +436,71 @@ namespace NORREFEN.A2L.Design
             SetCharacteristicDisplayValue(characteristic, displayValue, null, null, subLine, formattedValue, formattedValueDecimalPlaces);
         }
 
+        private static void SetCharacteristicDisplayValue(Characteristic characteristic, string[,] displayValue, string[,] compareDisplayValue, bool[,] changes, bool subLine, bool formattedValue, int formattedValueDecimalPlaces)
+        {
+            string subLineSeparatorStart = subLine ? Environment.NewLine : string.Empty;
+            Array values = characteristic?.Value as Array;
+            int decimalPlaces = -1;
+            if (values != null && formattedValue)
+            {
+                if (0 > formattedValueDecimalPlaces)
+                {
+                    A2LObject.TryGetDecimalPlaces(characteristic.GetFormat(), out decimalPlaces);
+                }
+                else
+                {
+                    decimalPlaces = formattedValueDecimalPlaces;
+                }
+            }
+
+            for (int x = 0; x < displayValue.GetLength(0); x++)
+            {
+                for (int y = 0; y < displayValue.GetLength(1); y++)
+                {
+                    string tmpValue = string.Empty;
+                    object value = null;
+                    if (values != null && values.Rank == 1 && y == 0 && x < values.Length)
+                    {
+                        value = values.GetValue(x);
+                    }
+                    else if (values != null && values.Rank == 3 && x < values.GetLength(0) && y < values.GetLength(1))
+                    {
+                        value = values.GetValue(x, y, 0);
+                    }
+
+                    if (value is double)
+                    {
+                        tmpValue = CheckVerbalFormatting(characteristic.GetConversion(), 0 > decimalPlaces
+                            ? ((double)value).ToString(CultureInfo.CurrentCulture)
+                            : ((double)value).ToString("F" + decimalPlaces.ToString(), CultureInfo.CurrentCulture));
+                    }
+                    else if (value is string)
+                    {
+                        tmpValue = CheckVerbalFormatting(characteristic.GetConversion(), (string)value);
+                    }
+
+                    if (compareDisplayValue != null)
+                    {
+                        if (string.CompareOrdinal(tmpValue, compareDisplayValue[x, y]) == 0)
+                        {
+                            tmpValue = string.Empty;
+                        }
+                        else if (changes != null)
+                        {
+                            changes[x, y] = true;
+                        }
+                    }
+
+                    displayValue[x, y] += subLineSeparatorStart + tmpValue;
+                }
+            }
+        }
+
         private static string CheckVerbalFormatting(CompuMethod compuMethod, string value)
         {
             // For a verbal table, a raw value without an entry is shown as the table default with
             // the raw text in brackets. For example, default "n/a" and value 7 give "n/a(7)".
-            if ((compuMethod != null) && (compuMethod.ConversionType == ConversionTypes.VTAB))
+            if ((compuMethod != null) && (compuMethod.ConversionType == ConversionTypes.TableVerbal))
             {
                 CompuVTab tab = compuMethod.GetConversionTable() as CompuVTab;
                 if ((tab != null) && (!compuMethod.IsRawAvailable(value)))

@@ -248,9 +248,9 @@ namespace NORREFEN.A2L.Design
                 mChartCurve.XAxisName = mCharacteristic.XAxisDescription.InputQuantity;
                 // Common axes are shared with other characteristics and are therefore never
                 // editable here, like read-only axes.
-                if (mReadOnly || mCharacteristic.XAxisDescription.ReadOnly || mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.Common)
+                if (mReadOnly || mCharacteristic.XAxisDescription.ReadOnly || mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.GroupAxis)
                     mGridView.XAxisState = NORREFEN.Ixdalin.Controls.AxisStates.ReadOnly;
-                else if (mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.FixAxis)
+                else if (mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.FixedAxis)
                     mGridView.XAxisState = NORREFEN.Ixdalin.Controls.AxisStates.Fix;
                 else
                     mGridView.XAxisState = NORREFEN.Ixdalin.Controls.AxisStates.Normal;
@@ -301,7 +301,7 @@ namespace NORREFEN.A2L.Design
                 // A negative configured count means the count is taken from the axis's own format;
                 // otherwise the configured count wins.
                 if (mFormattedValueDecimalPlaces < 0)
-                    A2LObject.TryGetDecimalPlaces(mCharacteristic.XAxisDescription.GetFormat(), ref DecimalPlacesX);
+                    A2LObject.TryGetDecimalPlaces(mCharacteristic.XAxisDescription.GetFormat(), out DecimalPlacesX);
                 else
                     DecimalPlacesX = mFormattedValueDecimalPlaces;
             }
@@ -408,7 +408,7 @@ namespace NORREFEN.A2L.Design
             if (mFormattedValue)
             {
                 if (mFormattedValueDecimalPlaces < 0)
-                    A2LObject.TryGetDecimalPlaces(mCharacteristic.GetFormat(), ref DecimalPlaces);
+                    A2LObject.TryGetDecimalPlaces(mCharacteristic.GetFormat(), out DecimalPlaces);
                 else
                     DecimalPlaces = mFormattedValueDecimalPlaces;
             }
@@ -596,7 +596,7 @@ namespace NORREFEN.A2L.Design
             if (e.Type == NORREFEN.Ixdalin.Controls.AxisTypes.X
                 && mGridView.XAxisState == NORREFEN.Ixdalin.Controls.AxisStates.Fix
                 && mCharacteristic.XAxisDescription != null
-                && mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.FixAxis
+                && mCharacteristic.XAxisDescription.Attribute == AxisDescriptionTypes.FixedAxis
                 )
             {
                 using (var dlg = new AxisPointsDialog(mCharacteristic.XAxisDescription.GetAxisPointsReference(), mCharacteristic.XAxisDescription, NORREFEN.Ixdalin.Controls.AxisTypes.X, mReadOnly, mCopyMode, mFormattedValue))

@@ -549,14 +549,4 @@ namespace NORREFEN.A2L.Design
             base.Dispose(disposing);
         }
     }
-
-    public class CompareRequiredEventArgs : EventArgs
-    {
-        private int mIndex;
-        /// <summary>
-        /// Read-only, set only through the constructor.
-        /// </summary>
-        public int Index {get => mIndex;}
-        public CompareRequiredEventArgs(int index) { mIndex = index; }
-    }
 }

@@ -31,7 +31,7 @@ namespace NORREFEN.A2L.Design
 
                 foreach (var group in groupedValuePairs.Where(group => group.Count() >= 2))
                 {
-                    WriteLogLine($"Wrong definition in '{compuVTab.Name}': The OutVal '{group.Key}' is used multiple times.", NORREFEN.Ixdalin.PrioLevel.Warning);
+                    WriteLogLine($"Wrong definition in '{compuVTab.Name}': The OutVal '{group.Key}' is used multiple times.", PrioLevel.Warning);
                 }
             }
         }
@@ -66,12 +66,12 @@ namespace NORREFEN.A2L.Design
                     ReadOutDataAdressArea(tmp);
                     tmpNewDataSets.Add(tmp);
 
-                    WriteLogLine($"File {aFile} was successfully loaded.", NORREFEN.Ixdalin.PrioLevel.Info);
+                    WriteLogLine($"File {aFile} was successfully loaded.", PrioLevel.Info);
                 }
                 else
                 {
                     UnloadModules = true;
-                    WriteLogLine($"Couldn't load file {aFile}.", NORREFEN.Ixdalin.PrioLevel.Error);
+                    WriteLogLine($"Couldn't load file {aFile}.", PrioLevel.Error);
                 }
             }
 
@@ -237,7 +237,7 @@ namespace NORREFEN.A2L.Design
 
                 SetDataSource();
 
-                WriteLogLine($"File {loadFile} was successfully loaded", NORREFEN.Ixdalin.PrioLevel.Info);
+                WriteLogLine($"File {loadFile} was successfully loaded", PrioLevel.Info);
                 this.Cursor = Cursors.Default;
             }
             return true;
@@ -271,7 +271,7 @@ namespace NORREFEN.A2L.Design
                 }
                 catch (Exception ex)
                 {
-                    WriteLogLine(ex.ToString(), NORREFEN.Ixdalin.PrioLevel.Error);
+                    WriteLogLine(ex.ToString(), PrioLevel.Error);
                     this.Cursor = Cursors.Default;
                     return false;
                 }
@@ -292,7 +292,7 @@ namespace NORREFEN.A2L.Design
                 }
                 catch (Exception ex)
                 {
-                    WriteLogLine(ex.ToString(), NORREFEN.Ixdalin.PrioLevel.Error);
+                    WriteLogLine(ex.ToString(), PrioLevel.Error);
                     this.Cursor = Cursors.Default;
                     return false;
                 }
@@ -321,7 +321,7 @@ namespace NORREFEN.A2L.Design
                 }
                 catch (Exception ex)
                 {
-                    WriteLogLine(ex.ToString(), NORREFEN.Ixdalin.PrioLevel.Error);
+                    WriteLogLine(ex.ToString(), PrioLevel.Error);
                     this.Cursor = Cursors.Default;
                     return false;
                 }
