@@ -1,8 +1,10 @@
+using RaceCon.GuiLayer.Ribbon;
 using System;
 using System.Collections.Generic;
 using RaceCon.Core.DataPanel;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.Model;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.GuiLayer
 {
