@@ -6,7 +6,6 @@ namespace NORREFEN.A2L.Design.FindRowTable { }
 namespace NORREFEN.A2L.Design.Helpers { }
 namespace NORREFEN.A2L.Design.MenuOptions { }
 namespace NORREFEN.A2L.Design.Interface { }
-namespace NORREFEN.A2L.Design.FileDialog { }
 namespace NORREFEN.A2L.Design.Utilities { }
 namespace NORREFEN.A2L.Design.DetailViews { }
 namespace NORREFEN.A2L.Validation.Settings { }
