@@ -201,7 +201,7 @@ namespace NORREFEN.A2L.Design
       // child controls hidden.
       this.SetChildControlVisibility(true);
 
-      if (mCharacteristic.Visibility == VisibilityState.Invisible)
+      if (mCharacteristic.Visibility == VisibilityState.DataInvisible)
       {
         // Only the description stays visible, to carry the message.
         SetChildControlVisibility(false);
@@ -270,21 +270,21 @@ namespace NORREFEN.A2L.Design
 			this.pAxisDescription.Visible = (mCharacteristic.CharacteristicType == CharacteristicTypes.Curve);
 
 			this.lDescription.Text = mCharacteristic.Description;
-			this.lTypeValue.Text = NORREFEN.A2L.Globals.GetEnumDescription(mCharacteristic.CharacteristicType);
+			this.lTypeValue.Text = Globals.GetEnumDescription(mCharacteristic.CharacteristicType);
 			if (mCharacteristic.Value != null)
-				this.lCounterValue.Text = mCharacteristic.Value.GetLength(0).ToString(System.Globalization.CultureInfo.CurrentCulture);
+				this.lCounterValue.Text = ((Array)this.mCharacteristic.Value).GetLength(0).ToString(System.Globalization.CultureInfo.CurrentCulture);
 			else
 				this.lCounterValue.Text = null;
 
 
 			if (this.mCharacteristic.XAxisDescription != null)
 			{
-				this.lXAxisTypeValue.Text = NORREFEN.A2L.Globals.GetEnumDescription(this.mCharacteristic.XAxisDescription.Attribute);
+				this.lXAxisTypeValue.Text = Globals.GetEnumDescription(this.mCharacteristic.XAxisDescription.Attribute);
 
 				switch (this.mCharacteristic.XAxisDescription.Attribute)
 				{
-					case AxisDescriptionTypes.Standard_Axis:
-					case AxisDescriptionTypes.Fix_Axis:
+					case AxisDescriptionTypes.StandardAxis:
+					case AxisDescriptionTypes.FixedAxis:
 						AxisPoints axisPoints = this.mCharacteristic.XAxisDescription.GetAxisPointsReference();
 						// The size reads "present/maximum". For example, 5 axis points with a
 						// maximum of 16 show "5/16", and no values show "0/16".
@@ -294,16 +294,16 @@ namespace NORREFEN.A2L.Design
 							this.lXAxisSizeValue.Text = axisPoints.Value.Length.ToString(System.Globalization.CultureInfo.CurrentCulture) + "/";
 						this.lXAxisSizeValue.Text += axisPoints.MaximumAxisPoints.ToString(System.Globalization.CultureInfo.CurrentCulture);
 						break;
-					case AxisDescriptionTypes.Curve_Axis:
-						CurveAxis curveAxis = this.mCharacteristic.XAxisDescription.GetCurveAxisReference();
+					case AxisDescriptionTypes.CurveAxis:
+						Characteristic curveAxis = this.mCharacteristic.XAxisDescription.GetCurveAxisReference();
 						if (curveAxis.XAxisDescription.Value == null)
 							this.lXAxisSizeValue.Text = "0/";
 						else
 							this.lXAxisSizeValue.Text = ((object[])curveAxis.XAxisDescription.Value).Length.ToString(System.Globalization.CultureInfo.CurrentCulture) + "/";
 						this.lXAxisSizeValue.Text += curveAxis.XAxisDescription.MaximumAxisPoints.ToString(System.Globalization.CultureInfo.CurrentCulture);
 						break;
-					case AxisDescriptionTypes.Comnaxis:
-					case AxisDescriptionTypes.Resaxis:
+					case AxisDescriptionTypes.GroupAxis:
+					case AxisDescriptionTypes.RescaleAxis:
 						if (this.mCharacteristic.XAxisDescription.Value == null)
 							this.lXAxisSizeValue.Text = "0/";
 						else
@@ -344,7 +344,7 @@ namespace NORREFEN.A2L.Design
       double lowerLimit = 0.0;
       double upperLimit = 0.0;
       // If GetHardLimits returns false, the hard-limit row repeats the soft limits.
-      if (!this.mCharacteristic.GetHardLimits(true, out lowerLimit, out upperLimit))
+      if (!this.mCharacteristic.GetHardLimits(true, ref lowerLimit, ref upperLimit))
       {
         lowerLimit = this.mCharacteristic.LowerLimit;
         upperLimit = this.mCharacteristic.UpperLimit;
@@ -382,7 +382,7 @@ namespace NORREFEN.A2L.Design
 				lAnnotation.Top = lAnnotationValue.Top = lAddress.Top + 21;
 				lFunctions.Visible = lFunctionsValue.Visible = false;
 			}
-			this.lAnnotationValue.Text = NORREFEN.A2L.Globals.GetAnnotation(mCharacteristic);
+			this.lAnnotationValue.Text = Globals.GetAnnotation(mCharacteristic);
 			// The annotation row is hidden when there is no annotation text.
 			lAnnotation.Visible = lAnnotationValue.Visible = !string.IsNullOrEmpty(lAnnotationValue.Text);
 

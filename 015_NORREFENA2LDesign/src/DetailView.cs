@@ -275,9 +275,9 @@ namespace NORREFEN.A2L.Design
             {
                 // Value
                 var dataType = data.Characteristic.CharacteristicType;
-                if (characteristic.CharacteristicType == CharacteristicTypes.Value || characteristic.CharacteristicType == CharacteristicTypes.ValueBlob)
+                if (characteristic.CharacteristicType == CharacteristicTypes.Value || characteristic.CharacteristicType == CharacteristicTypes.ValueBlock)
                 {
-                    if (dataType == CharacteristicTypes.Value || dataType == CharacteristicTypes.ValueBlob)
+                    if (dataType == CharacteristicTypes.Value || dataType == CharacteristicTypes.ValueBlock)
                     {
                         recreate = false;
                     }
@@ -338,7 +338,7 @@ namespace NORREFEN.A2L.Design
                     tabPair.Description.Enabled = true;
 
                     // Create
-                    if (characteristic.CharacteristicType == CharacteristicTypes.Value || characteristic.CharacteristicType == CharacteristicTypes.ValueBlob)
+                    if (characteristic.CharacteristicType == CharacteristicTypes.Value || characteristic.CharacteristicType == CharacteristicTypes.ValueBlock)
                     {
                         description = new ValueDescription();
                         data = new Value();
@@ -531,7 +531,7 @@ namespace NORREFEN.A2L.Design
             // CompareRequired is always raised. CompareGroupAxisRequired is also raised when
             // either axis of the main characteristic is a group points axis. With no main
             // characteristic, only CompareRequired fires.
-            if (mCharacteristic?.YAxisDescription?.Attribute == AxisDescriptionTypes.GroupPointsAxis || mCharacteristic?.XAxisDescription?.Attribute == AxisDescriptionTypes.GroupPointsAxis)
+            if (mCharacteristic?.YAxisDescription?.Attribute == AxisDescriptionTypes.GroupAxis || mCharacteristic?.XAxisDescription?.Attribute == AxisDescriptionTypes.GroupAxis)
             {
                 // If group axis
                 CompareGroupAxisRequired?.Invoke(this, e);

@@ -279,7 +279,7 @@ namespace NORREFEN.A2L.Design
       // and the master is read by the other file's rules.
       switch (obj2.CharacteristicType)
       {
-        case CharacteristicTypes.Asciistring:
+        case CharacteristicTypes.ASCII:
           {
             foundIrrelevantDifferences = false;
 
@@ -691,7 +691,7 @@ namespace NORREFEN.A2L.Design
       }
       // Verbal table conversions have no numeric quantisation, so they give no digits and no log
       // line.
-      if (conversion.ConversionType == ConversionTypes.TabVerb)
+      if (conversion.ConversionType == ConversionTypes.TableVerbal)
       {
         return false;
       }

@@ -451,12 +451,12 @@ namespace NORREFEN.A2L.Design
                         // its first save succeeds.
                         if (this.HexS19Parsers != null && this.HexS19Parsers.ContainsKey(dataSet.Key))
                         {
-                            res = this.HexS19Parsers[dataSet.Key].SaveFile(dataSet.Module, HexS19.FileType.Hex, path);
+                            res = this.HexS19Parsers[dataSet.Key].SaveFile(dataSet.Module, HexS19.FileType.HEX, path);
                         }
                         else
                         {
                             var parser = new HexS19();
-                            if (parser.SaveFile(dataSet.Module, HexS19.FileType.Hex, path))
+                            if (parser.SaveFile(dataSet.Module, HexS19.FileType.HEX, path))
                             {
                                 // Add throws if the key is already present. That cannot happen on
                                 // this branch, because ContainsKey was false just above.
@@ -518,11 +518,11 @@ namespace NORREFEN.A2L.Design
                         {
                             if (A2LHandler.SaveFilteredView)
                             {
-                                res = this.DcmParParser[dataSet.Key].SaveFile(filteredList, FileType.DcmFile, path, epk, dataSet.DisplayName);
+                                res = this.DcmParParser[dataSet.Key].SaveFile(filteredList, FileType.DCM, path, epk, dataSet.DisplayName);
                             }
                             else
                             {
-                                res = this.DcmParParser[dataSet.Key].SaveFile(dataSet.Module, FileType.DcmFile, path, epk, dataSet.DisplayName);
+                                res = this.DcmParParser[dataSet.Key].SaveFile(dataSet.Module, FileType.DCM, path, epk, dataSet.DisplayName);
                             }
                         }
                         else
@@ -530,7 +530,7 @@ namespace NORREFEN.A2L.Design
                             var parser = new DcmPar();
                             if (A2LHandler.SaveFilteredView)
                             {
-                                if (parser.SaveFile(filteredList, FileType.DcmFile, path, epk, dataSet.DisplayName))
+                                if (parser.SaveFile(filteredList, FileType.DCM, path, epk, dataSet.DisplayName))
                                 {
                                     this.DcmParParser.Add(dataSet.Key, parser);
                                     res = true;
@@ -538,7 +538,7 @@ namespace NORREFEN.A2L.Design
                             }
                             else
                             {
-                                if (parser.SaveFile(dataSet.Module, FileType.DcmFile, path, epk, dataSet.DisplayName))
+                                if (parser.SaveFile(dataSet.Module, FileType.DCM, path, epk, dataSet.DisplayName))
                                 {
                                     this.DcmParParser.Add(dataSet.Key, parser);
                                     res = true;
@@ -571,11 +571,11 @@ namespace NORREFEN.A2L.Design
                         {
                             if (A2LHandler.SaveFilteredView)
                             {
-                                res = this.DcmParParser[dataSet.Key].SaveFile(filteredList, FileType.ParFile, path, epk, dataSet.DisplayName);
+                                res = this.DcmParParser[dataSet.Key].SaveFile(filteredList, FileType.PAR, path, epk, dataSet.DisplayName);
                             }
                             else
                             {
-                                res = this.DcmParParser[dataSet.Key].SaveFile(dataSet.Module, FileType.ParFile, path, epk, dataSet.DisplayName);
+                                res = this.DcmParParser[dataSet.Key].SaveFile(dataSet.Module, FileType.PAR, path, epk, dataSet.DisplayName);
                             }
                         }
                         else
@@ -583,7 +583,7 @@ namespace NORREFEN.A2L.Design
                             var parser = new DcmPar();
                             if (A2LHandler.SaveFilteredView)
                             {
-                                if (parser.SaveFile(filteredList, FileType.ParFile, path, epk, dataSet.DisplayName))
+                                if (parser.SaveFile(filteredList, FileType.PAR, path, epk, dataSet.DisplayName))
                                 {
                                     this.DcmParParser.Add(dataSet.Key, parser);
                                     res = true;
@@ -591,7 +591,7 @@ namespace NORREFEN.A2L.Design
                             }
                             else
                             {
-                                if (parser.SaveFile(dataSet.Module, FileType.ParFile, path, epk, dataSet.DisplayName))
+                                if (parser.SaveFile(dataSet.Module, FileType.PAR, path, epk, dataSet.DisplayName))
                                 {
                                     this.DcmParParser.Add(dataSet.Key, parser);
                                     res = true;

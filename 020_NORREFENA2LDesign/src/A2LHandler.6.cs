@@ -26,7 +26,7 @@ namespace NORREFEN.A2L.Design
         {
             // Any message type not matched below falls back to Info, so it still counts toward the
             // info total in CopyRows.
-            if (copyMessageType == CopyMessageTypes.Info) return PrioLevel.Info;
+            if (copyMessageType == CopyMessageTypes.Information) return PrioLevel.Info;
             if (copyMessageType == CopyMessageTypes.Warning) return PrioLevel.Warning;
             if (copyMessageType == CopyMessageTypes.Error) return PrioLevel.Error;
 
@@ -173,7 +173,7 @@ namespace NORREFEN.A2L.Design
 
                                     // value stuff
                                     if (newChar.CharacteristicType != CharacteristicTypes.Value &&
-                                        newChar.CharacteristicType != CharacteristicTypes.Ascii)
+                                        newChar.CharacteristicType != CharacteristicTypes.ASCII)
                                     {
                                         SourceTable.Rows[row.ListIndex][copyToKey + "|Value"] = "More...";
                                         SourceTable.Rows[row.ListIndex][copyToKey + "|FormattedValue"] = "More...";

@@ -286,7 +286,7 @@ namespace NORREFEN.A2L.Design
 			}
 			// The type text is parsed back into the enum, so a cell text that is not a member name
 			// throws here.
-			if ((CharacteristicTypes)Enum.Parse(typeof(CharacteristicTypes), uGridA2LData.ActiveRow.Cells[uGridA2LData.ActiveCell.Column.Group.Key + "|CharacteristicType"].Text) == CharacteristicTypes.Ascii)
+			if ((CharacteristicTypes)Enum.Parse(typeof(CharacteristicTypes), uGridA2LData.ActiveRow.Cells[uGridA2LData.ActiveCell.Column.Group.Key + "|CharacteristicType"].Text) == CharacteristicTypes.ASCII)
 			{
 				// For ASCII characteristics we have to check if more characters would be entered
 				// as specified in the characteristic. In such case the characters up from specification

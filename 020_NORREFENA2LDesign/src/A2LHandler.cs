@@ -701,7 +701,7 @@ namespace NORREFEN.A2L.Design
 
       foreach (XDataSet xDataSet in this.DataSets)
       {
-        this.ReadOutDataAdressArea(xDataSet);
+        ReadOutDataAdressArea(xDataSet);
       }
 
       this.SetDataSource();
@@ -908,7 +908,7 @@ namespace NORREFEN.A2L.Design
         this.DataSets.Add(xDataSet);
         xDataSet.PropertyChanged += dataSet_PropertyChanged;
 
-        this.ReadOutDataAdressArea(xDataSet);
+        ReadOutDataAdressArea(xDataSet);
         this.ValidateCompuVTabs(xDataSet);
 
         this.WriteLogLine("Modul " + xDataSet.DisplayName + " was successfully loaded", PrioLevel.Info);

@@ -43,7 +43,7 @@ namespace NORREFEN.A2L.Design
         /// <summary>
         /// The file dialog last shown.
         /// </summary>
-        public FileDialog MSDialog { get; private set; }
+        public System.Windows.Forms.FileDialog MSDialog { get; private set; }
 
         public DialogResult ShowDialog(IWin32Window owner)
         {
@@ -67,7 +67,7 @@ namespace NORREFEN.A2L.Design
             }
 
             MSDialog?.Dispose();
-            MSDialog = FileDlgType == Win32Types.FileDialogType.FileSave ? new SaveFileDialog() : (FileDialog)new OpenFileDialog();
+            MSDialog = FileDlgType == Win32Types.FileDialogType.FileSave ? new SaveFileDialog() : (System.Windows.Forms.FileDialog)new OpenFileDialog();
             MSDialog.Title = FileDlgCaption;
             MSDialog.Filter = FileDlgFilter;
             MSDialog.FilterIndex = FileDlgFilterIndex;

@@ -4,6 +4,7 @@ namespace NORREFEN.A2L.Design.Help { }
 namespace NORREFEN.A2L.Design.FileOptions { }
 namespace NORREFEN.A2L.Design.FindRowTable { }
 namespace NORREFEN.A2L.Design.Helpers { }
+namespace NORREFEN.A2L.Design.FileDialog { }
 namespace NORREFEN.A2L.Design.MenuOptions { }
 namespace NORREFEN.A2L.Design.Interface { }
 namespace NORREFEN.A2L.Design.Utilities { }
