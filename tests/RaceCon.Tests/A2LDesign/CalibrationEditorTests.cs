@@ -115,6 +115,24 @@ namespace RaceCon.Tests.A2LDesign
         }
 
         [Fact]
+        public void AMapCellEditedInTheDataPageReachesItsRowAndColumn()
+        {
+            var module = NewModule();
+            var map = NewCurve(module, "Ignition", new[] { 1d, 2d });
+            map.CharacteristicType = CharacteristicTypes.Map;
+            map.Value = new double[,,] { { { 1 }, { 2 } }, { { 3 }, { 4 } } };
+            var compares = new List<int>();
+            using (var page = new Map { Characteristic = map, DataSetIndex = 1, CopyMode = CopyModes.Exact })
+            {
+                page.CompareRequired += (s, e) => compares.Add(e.Index);
+                page.Refresh();
+                Assert.True(Find<NORREFEN.Ixdalin.Controls.DataGridView>(page).CommitCell(1, 0, "7"));
+                Assert.Equal(new double[,,] { { { 1 }, { 7 } }, { { 3 }, { 4 } } }, (double[,,])map.Value);
+                Assert.Equal(new[] { 1 }, compares);
+            }
+        }
+
+        [Fact]
         public void AnAxisPointChangedInTheDialogIsStoredOnOk()
         {
             var module = NewModule();
