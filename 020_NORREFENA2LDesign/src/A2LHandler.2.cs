@@ -462,7 +462,7 @@ namespace NORREFEN.A2L.Design
                         NORREFEN.A2L.Characteristic rowChar = node.Cells[ds.Key + "|Characteristic"].Value as NORREFEN.A2L.Characteristic;
                         // Rows whose characteristic is marked Hidden, or that have no
                         // characteristic in the master's column, stay hidden.
-                        if (rowChar != null && rowChar.Visibility != NORREFEN.A2L.VisibilityState.Hidden)
+                        if (rowChar != null && rowChar.Visibility != NORREFEN.A2L.VisibilityState.ObjectInvisible)
                         {
                             node.Hidden = false;
                         }

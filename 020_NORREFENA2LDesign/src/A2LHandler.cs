@@ -773,7 +773,7 @@ namespace NORREFEN.A2L.Design
               Characteristic snap = row.Cells[xDataSet.Key + "|Characteristic"].Value as Characteristic;
               if (snap != null)
               {
-                if (snap.Visibility == VisibilityState.Hidden)
+                if (snap.Visibility == VisibilityState.ObjectInvisible)
                 {
                   showRow = false;
                 }
@@ -853,7 +853,7 @@ namespace NORREFEN.A2L.Design
             Characteristic snap = row.Cells[xDataSet.Key + "|Characteristic"].Value as Characteristic;
 
             //aligned with "FilterCharacteristics"
-            if ((snap == null || snap.Visibility != VisibilityState.Hidden) &&
+            if ((snap == null || snap.Visibility != VisibilityState.ObjectInvisible) &&
               row.Cells.Exists(xDataSet.Key + "|Status") && 
               row.Cells[xDataSet.Key + "|Status"].Value != null && 
               row.Cells[xDataSet.Key + "|Status"].Value != DBNull.Value && 
