@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using RaceCon.A2L;
+using RaceCon.Common;
 using RaceCon.Model.Devices;
 
 namespace RaceCon.Model.Signals
@@ -65,26 +66,32 @@ namespace RaceCon.Model.Signals
         }
 
         [XmlIgnore, Browsable(false)]
-        public virtual string Description => getA2LCharacteristic()?.Description ?? string.Empty;
+        public virtual string Description
+        {
+            get => getA2LCharacteristic()?.Description ?? string.Empty;
+            set { }
+        }
 
         [XmlIgnore, Browsable(false)]
-        public virtual string Format => getA2LCharacteristic()?.Format ?? getA2LCompuMethod().Format;
+        public virtual string Format
+        {
+            get => getA2LCharacteristic()?.Format ?? getA2LCompuMethod().Format;
+            set { }
+        }
 
         [XmlIgnore, Browsable(false)]
-        public virtual A2LCharacteristicType Type => ToCharacteristicType(getA2LCharacteristic()?.A2LCharacteristicType);
-
-        /// <summary>The description's type under the model's names (VAL_BLK is ValBlk).</summary>
-        private static A2LCharacteristicType ToCharacteristicType(RaceCon.A2L.A2LCharacteristicType? type) =>
-            type.HasValue && Enum.TryParse(type.Value.ToString().Replace("_", string.Empty), true, out A2LCharacteristicType result)
-                ? result
-                : A2LCharacteristicType.Unknown;
+        public virtual A2LCharacteristicType Type => getA2LCharacteristic()?.A2LCharacteristicType ?? A2LCharacteristicType.Unknown;
 
         /// <summary>Number of values of a value block or characters of a string.</summary>
         [XmlIgnore, Browsable(false)]
         public virtual ushort Number => getA2LCharacteristic()?.Number ?? 0;
 
         [XmlIgnore, Browsable(false)]
-        public virtual bool ReadOnly => getA2LCharacteristic()?.Readonly ?? true;
+        public virtual bool ReadOnly
+        {
+            get => getA2LCharacteristic()?.Readonly ?? true;
+            set { }
+        }
 
         public bool isReadOnly() => ReadOnly || IsProtected();
 
@@ -92,7 +99,31 @@ namespace RaceCon.Model.Signals
         public double StepSize => getA2LCharacteristic()?.StepSize ?? 0.0;
 
         [XmlIgnore, Browsable(false)]
-        public virtual string ConversionStr => getA2LCompuMethod().ToString();
+        public virtual string ConversionStr
+        {
+            get => getA2LCompuMethod().ToString();
+            set { }
+        }
+
+        /// <summary>Unit group of the value; the description names none.</summary>
+        [XmlIgnore, Browsable(false)]
+        public virtual string UnitGroup
+        {
+            get => string.Empty;
+            set { }
+        }
+
+        /// <summary>Physical step per raw count, with the unit: "0.5 [bar]/inc".</summary>
+        [XmlIgnore, Browsable(false)]
+        public virtual string Quantisation => getQuantisationStr();
+
+        protected string getQuantisationStr()
+        {
+            string unit = Unit;
+            return unit != RcSettings.Default.strDefUnitDefault && !string.IsNullOrEmpty(unit)
+                ? string.Format("{0:G} [{1}]/inc", (float)getIncrements(), unit)
+                : string.Format("{0:G}/inc", (float)getIncrements());
+        }
 
         [XmlIgnore, Browsable(false)]
         public override string Unit

@@ -30,10 +30,10 @@ namespace RaceCon.Model.Signals
 
             public DevicePage Page => mPage;
 
-            private bool IsText => mOwner.Type == A2LCharacteristicType.Ascii;
+            private bool IsText => mOwner.Type == RaceCon.A2L.A2LCharacteristicType.ASCII;
 
-            private bool IsScalar => mOwner.Type != A2LCharacteristicType.Ascii && mOwner.Number <= 1
-                && (mOwner.Type == A2LCharacteristicType.Value || mOwner.Type == A2LCharacteristicType.Unknown);
+            private bool IsScalar => mOwner.Type != RaceCon.A2L.A2LCharacteristicType.ASCII && mOwner.Number <= 1
+                && (mOwner.Type == RaceCon.A2L.A2LCharacteristicType.VALUE || mOwner.Type == RaceCon.A2L.A2LCharacteristicType.Unknown);
 
             private int Count => Math.Max(1, (int)mOwner.Number);
 
@@ -195,7 +195,7 @@ namespace RaceCon.Model.Signals
                 for (int i = 0; i < FncValues.Length; i++)
                 {
                     byte[] item = toBytes(FncValues[i], size);
-                    if (mOwner.ByteOrder == ByteOrders.BigEndian)
+                    if (mOwner.ByteOrder == RaceCon.A2L.ByteOrders.BigEndian)
                     {
                         Array.Reverse(item);
                     }
@@ -226,7 +226,7 @@ namespace RaceCon.Model.Signals
                 {
                     var item = new byte[size];
                     Array.Copy(data, i * size, item, 0, size);
-                    if (mOwner.ByteOrder == ByteOrders.BigEndian)
+                    if (mOwner.ByteOrder == RaceCon.A2L.ByteOrders.BigEndian)
                     {
                         Array.Reverse(item);
                     }
