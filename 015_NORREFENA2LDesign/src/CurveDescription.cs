@@ -206,7 +206,7 @@ namespace NORREFEN.A2L.Design
         // Only the description stays visible, to carry the message.
         SetChildControlVisibility(false);
         this.lDescription.Visible = true;
-        this.lDescription.Text = String.Format(Properties.Resource.ValueInvisibleMsg, Environment.NewLine);
+        this.lDescription.Text = String.Format(Properties.Resources.ValueInvisibleMsg, Environment.NewLine);
         return false;
       }
 			

@@ -146,9 +146,10 @@ namespace NORREFEN.A2L
 		Cuboid,
 		ValueBlock,
 		/// <summary>
-		/// ASCII is the last member and so has the value 5.
+		/// ASCII has the value 5.
 		/// </summary>
-		ASCII
+		ASCII,
+		CurveByPoints
 	}
 
 	/// <summary>

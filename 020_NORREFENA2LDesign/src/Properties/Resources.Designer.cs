@@ -347,5 +347,13 @@ namespace NORREFEN.A2L.Design.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+            /// <summary>
+        ///   Looks up a localized string similar to The value of this characteristic is not visible.{0}Its display is switched off in the description file..
+        /// </summary>
+        internal static string ValueInvisibleMsg {
+            get {
+                return ResourceManager.GetString("ValueInvisibleMsg", resourceCulture);
+            }
+        }
     }
 }
