@@ -1,7 +1,7 @@
+using RaceCon.A2L;
+
 namespace RaceCon.Model
 {
-	using global::NORREFEN.A2L.DataObject;
-	using global::NORREFEN.A2L.SchemaMapping;
 	using RaceCon.FunctionLayer.BoxModel;
 
 	/// <summary>

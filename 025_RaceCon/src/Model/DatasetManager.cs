@@ -1,5 +1,4 @@
 using NORREFEN.A2L;
-using NORREFEN.A2L.ASAP2;
 using NORREFEN.A2L.Design;
 using App.Properties;
 using log4net;
@@ -7,7 +6,6 @@ using Unity;
 using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.FunctionLayer.Persistence;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Devices;
