@@ -2,7 +2,6 @@ using RaceCon.Model.Signals;
 using RaceCon.Model;
 using DraroTorRaceCon.DDUXEditor.Communication;
 using RaceCon.GuiLayer;
-using DraroTorRaceCon.DDUXEditor.Forms;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 using System.Drawing;
 

@@ -6,7 +6,6 @@ namespace DraroTorRaceCon.DDUXEditor.Model
     using System.Xml;
     using System.Text;
     using RaceCon.Common;
-    using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.LuaEditor;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag;
 
     /// <summary>
@@ -124,7 +123,16 @@ namespace DraroTorRaceCon.DDUXEditor.Model
 
         public override bool SendDataWithoutValueValidation()
         {
-            return SendData(ToSBEngineInstance?.Invoke(mValue, mCommunication?.Device) ?? new byte[0]);
+            return SendData(mValue);
+        }
+
+        /// <summary>
+        /// Converts the value to the renderer's bytes and sends them; typed properties that must
+        /// send more first override this.
+        /// </summary>
+        protected internal virtual bool SendData(T value)
+        {
+            return SendData(ToSBEngineInstance?.Invoke(value, mCommunication?.Device) ?? new byte[0]);
         }
 
         //----------------------------
@@ -186,7 +194,7 @@ namespace DraroTorRaceCon.DDUXEditor.Model
                 if (!Equals(mValue, value))
                 {
                     // The value is sent first and stored only after the send succeeds.
-                    if (SendData(ToSBEngineInstance?.Invoke(value, mCommunication?.Device) ?? new byte[0]))
+                    if (SendData(value))
                     {
                         mValue = value;
                         OnPropertyChanged();
@@ -201,7 +209,7 @@ namespace DraroTorRaceCon.DDUXEditor.Model
         /// </summary>
         public void SetValue(T value, bool createModelEvents = true)
         {
-            if (value.Equals(mValue) || !SendData(ToSBEngineInstance?.Invoke(value, mCommunication?.Device) ?? new byte[0]))
+            if (value.Equals(mValue) || !SendData(value))
             {
                 return;
             }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Xml;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
-using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.LuaEditor;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag;
 
 namespace DraroTorRaceCon.DDUXEditor.Model

@@ -21,6 +21,7 @@ namespace DraroTorRaceCon.DDUXEditor.Views {
     using System.Windows.Forms;
     using DDUXEditor.DLL;
     using DDUXEditor.DLL.Utilities;
+    using DDUXEditor.Utilities;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.ElementTag;
 

@@ -18,8 +18,6 @@ namespace DraroTorRaceCon.DDUXEditor.Views
     using DLL.Views;
     using DLL.Views.Dynamic;
     using log4net;
-    using Properties;
-    using DLL.Views.FwOperationMode;
     using RaceCon.Common;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.ElementTag;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.SectionTag;
@@ -28,7 +26,6 @@ namespace DraroTorRaceCon.DDUXEditor.Views
     using DraroTorRaceCon.DDUXEditor.Utilities;
     using System.Globalization;
     using System.IO;
-    using RaceCon.Common.Event;
 
     /// <summary>
     /// Builds the toolbox icons for one element alias and keeps the collapsible state and group

@@ -30,7 +30,7 @@ namespace TorleTo.A2L.Parser
                     Float32IEEE = module.ModCommon.Alignment.Float32IEEE,
                     Float64IEEE = module.ModCommon.Alignment.Float64IEEE,
                 },
-                ByteOrder = (module.ModCommon.ByteOrder == TByteOrder.BIG_ENDIAN_AS_Int || module.ModCommon.ByteOrder == TByteOrder.BIG_ENDIAN_AS_STR) ? ByteOrders.BigEndian : ByteOrders.LittleEndian,
+                ByteOrder = (module.ModCommon.ByteOrder == TByteOrder.BIG_ENDIAN || module.ModCommon.ByteOrder == TByteOrder.MSB_FIRST) ? ByteOrders.BigEndian : ByteOrders.LittleEndian,
                 DepositType = module.ModCommon.DepositType,
                 Description = module.ModCommon.Description.Str.Trim('\"'),
                 RecordLayout = module.ModCommon.RecordLayout.Str.Trim('\"')
@@ -96,12 +96,12 @@ namespace TorleTo.A2L.Parser
             ByteOrders byteOrder = ByteOrders.BigEndian;
             switch (characteristic.ByteOrder)
             {
-                case TByteOrder.BIG_ENDIAN_AS_Int:
-                case TByteOrder.BIG_ENDIAN_AS_STR:
+                case TByteOrder.BIG_ENDIAN:
+                case TByteOrder.MSB_FIRST:
                     byteOrder = ByteOrders.BigEndian;
                     break;
-                case TByteOrder.LITTLE_ENDIAN_AS_Int:
-                case TByteOrder.LITTLE_ENDIAN_AS_STR:
+                case TByteOrder.LITTLE_ENDIAN:
+                case TByteOrder.MSB_LAST:
                     byteOrder = ByteOrders.LittleEndian;
                     break;
             }

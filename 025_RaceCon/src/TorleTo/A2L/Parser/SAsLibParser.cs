@@ -83,7 +83,7 @@ namespace TorleTo.A2L.Parser
             var retval = ReadAsapFile(mA2LFileName, mSAsLibInstance);
 
             // something bad happened, cleanup
-            if (retval != TSAsLibReturnCode.OK_0)
+            if (retval != TSAsLibReturnCode.OK)
             {
                 // The instance is released on any read failure, so Parse and the other calls see
                 // null instead of a half-loaded file.
@@ -95,11 +95,11 @@ namespace TorleTo.A2L.Parser
             mA2LConstantsDict = defaultSystemConstants ?? new A2LConstantsDict(StringComparer.OrdinalIgnoreCase);
 
             // exit gracefully
-            if (retval == TSAsLibReturnCode.FILE_OPEN_FAILED_4)
+            if (retval == TSAsLibReturnCode.INFILE_ACCESS_ERROR)
             {
                 return A2LParserRetVal.Error(string.Format("The A2L file \"{0}\" could not be opened for parsing.", mA2LFileName));
             }
-            else if (retval != TSAsLibReturnCode.OK_0)
+            else if (retval != TSAsLibReturnCode.OK)
             {
                 return A2LParserRetVal.Error(retval.ToString());
             }
@@ -123,7 +123,7 @@ namespace TorleTo.A2L.Parser
             // measurement and characteristic loops are allocated with this length.
             mMaxAnnotationTextSize = 0;
 
-            if (mSAsLibInstance.getMaxAnnotationTextSize(null, ref mMaxAnnotationTextSize) != TSAsLibReturnCode.OK_0)
+            if (mSAsLibInstance.getMaxAnnotationTextSize(null, ref mMaxAnnotationTextSize) != TSAsLibReturnCode.OK)
             {
                 RcLogger.Error(this, "Unable to get maximum annotation text size.");
                 return A2LParserRetVal.Error("Unable to get maximum annotation text size.");
@@ -181,7 +181,7 @@ namespace TorleTo.A2L.Parser
                 {
                     var retVal = ReadAsapFile(mA2LFileName, myAsap);
 
-                    if (retVal != TSAsLibReturnCode.OK_0)
+                    if (retVal != TSAsLibReturnCode.OK)
                     {
                         return A2LParserRetVal.Error(string.Format("An error occuered while reading the A2L file {0}: {1}", mA2LFileName ?? "[NULL]", retVal));
                     }
@@ -190,7 +190,7 @@ namespace TorleTo.A2L.Parser
 
                     retVal = myAsap.getModule(null, ref aModile, 0);
 
-                    if (retVal != TSAsLibReturnCode.OK_0)
+                    if (retVal != TSAsLibReturnCode.OK)
                     {
                         return A2LParserRetVal.Error(string.Format("The file {0} is not a valid A2L file: {1}", mA2LFileName ?? "[NULL]", retVal));
                     }
@@ -227,7 +227,7 @@ namespace TorleTo.A2L.Parser
 
                 tCharacteristic toParse = new tCharacteristic() { Name = new tAsapString(name) };
 
-                if (mSAsLibInstance.getCharacteristic(null, ref toParse) == TSAsLibReturnCode.OK_0)
+                if (mSAsLibInstance.getCharacteristic(null, ref toParse) == TSAsLibReturnCode.OK)
                 {
                     return toParse.ToA2LCharacteristic(mSAsLibInstance, false);
                 }
@@ -295,7 +295,7 @@ namespace TorleTo.A2L.Parser
             {
                 var retVal = ReadAsapFile(a2LFile, myAsap);
 
-                if (retVal == TSAsLibReturnCode.OK_0)
+                if (retVal == TSAsLibReturnCode.OK)
                 {
                     A2LConstantsDict constants = new A2LConstantsDict(StringComparer.OrdinalIgnoreCase);
 
@@ -303,7 +303,7 @@ namespace TorleTo.A2L.Parser
 
                     // The loop stops on an error code or on an empty name, which marks the end of
                     // the list. Values that are not numbers are skipped.
-                    while (TSAsLibReturnCode.OK_0 == myAsap.getNextSystemConstant(null, ref systemConstant)
+                    while (TSAsLibReturnCode.OK == myAsap.getNextSystemConstant(null, ref systemConstant)
                         && !string.IsNullOrEmpty(systemConstant.Name.Str))
                     {
                         double conValue;
@@ -359,7 +359,7 @@ namespace TorleTo.A2L.Parser
                 //store module info
                 tModule aModile = new tModule();
 
-                if (mSAsLibInstance.getModule(null, ref aModile, 0) == TSAsLibReturnCode.OK_0)
+                if (mSAsLibInstance.getModule(null, ref aModile, 0) == TSAsLibReturnCode.OK)
                 {
                     mA2LModule = aModile.ToA2LModule();
                 }
@@ -382,7 +382,7 @@ namespace TorleTo.A2L.Parser
         {
             try
             {
-                if (mSAsLibInstance.getMaxAnnotationTextSize(null, ref mMaxAnnotationTextSize) != TSAsLibReturnCode.OK_0)
+                if (mSAsLibInstance.getMaxAnnotationTextSize(null, ref mMaxAnnotationTextSize) != TSAsLibReturnCode.OK)
                 {
                     RcLogger.FatalFormat(this, "Failed to get maximum annotation text size from {0}", mA2LFileName);
                     return A2LParserRetVal.Error(string.Format("Failed to get maximum annotation text size from {0}", mA2LFileName));
@@ -403,7 +403,7 @@ namespace TorleTo.A2L.Parser
             {
                 tAsapListElement systemConstant = new tAsapListElement();
 
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextSystemConstant(null, ref systemConstant)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextSystemConstant(null, ref systemConstant)
                     && !string.IsNullOrEmpty(systemConstant.Name.Str))
                 {
                     double conValue;
@@ -437,13 +437,13 @@ namespace TorleTo.A2L.Parser
 
                 // Each name-enumeration loop ends on a non-OK code or on an empty name written
                 // into the builder.
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextCompuMethodName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextCompuMethodName(null, sb, null)
                     && sb.Length > 0)
                 {
                     tCompuMethod compuMethod = new tCompuMethod();
                     compuMethod.Name.Str = sb.ToString();
 
-                    if (mSAsLibInstance.getCompuMethod(null, ref compuMethod) != TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getCompuMethod(null, ref compuMethod) != TSAsLibReturnCode.OK)
                     {
                         RcLogger.Warn(this, string.Format("Unable to get the compu method \"{0}\" from the A2L file {1}.", compuMethod.Name.Str ?? "[NULL]", mA2LFileName));
                         continue;
@@ -478,7 +478,7 @@ namespace TorleTo.A2L.Parser
 
                             verbalTable.Name.Str = compuMethod.CompuTab.Str;
 
-                            if (mSAsLibInstance.getCompuVTab(null, ref verbalTable) != TSAsLibReturnCode.OK_0)
+                            if (mSAsLibInstance.getCompuVTab(null, ref verbalTable) != TSAsLibReturnCode.OK)
                             {
                                 RcLogger.Warn(this, string.Format("Unable to get the verbal compu method \"{0}\" from the A2L file {1}.", compuMethod.Name.Str ?? "[NULL]", mA2LFileName));
                                 // A missing verbal table skips only this compu method.
@@ -502,7 +502,7 @@ namespace TorleTo.A2L.Parser
                                     tVTabValue value = new tVTabValue();
                                     value.Index = (uint)i;
 
-                                    if (mSAsLibInstance.getACompuVTabValueByIndex(null, verbalTable.Name.Str.Trim('"'), ref value) == TSAsLibReturnCode.OK_0
+                                    if (mSAsLibInstance.getACompuVTabValueByIndex(null, verbalTable.Name.Str.Trim('"'), ref value) == TSAsLibReturnCode.OK
                                         && !conversations.ContainsKey(value.IntVal))
                                     {
                                         conversations[value.IntVal] = value.Str.Str.Trim('"');
@@ -548,13 +548,13 @@ namespace TorleTo.A2L.Parser
             {
                 StringBuilder sb = new StringBuilder(256);
 
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextMeasurementName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextMeasurementName(null, sb, null)
                     && sb.Length > 0)
                 {
                     tMeasurement measurement = new tMeasurement();
                     measurement.Name.Str = sb.ToString();
 
-                    if (mSAsLibInstance.getMeasurement(null, ref measurement) != TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getMeasurement(null, ref measurement) != TSAsLibReturnCode.OK)
                     {
                         RcLogger.WarnFormat(this, "Fail to get A2L measurement for \"{0}\"", measurement.Name);
                         continue;
@@ -563,28 +563,28 @@ namespace TorleTo.A2L.Parser
                     ChannelDataType dt = ChannelDataType.UNKNOWN;
                     switch (measurement.DataType)
                     {
-                        case TDataType.DT_SBYTE:
+                        case TDataType.SBYTE:
                             dt = ChannelDataType.SBYTE;
                             break;
-                        case TDataType.DT_UBYTE:
+                        case TDataType.UBYTE:
                             dt = ChannelDataType.BYTE;
                             break;
-                        case TDataType.DT_SWORD:
+                        case TDataType.SWORD:
                             dt = ChannelDataType.SWORD;
                             break;
-                        case TDataType.DT_UWORD:
+                        case TDataType.UWORD:
                             dt = ChannelDataType.WORD;
                             break;
-                        case TDataType.DT_SLONG:
+                        case TDataType.SLONG:
                             dt = ChannelDataType.SLONG;
                             break;
-                        case TDataType.DT_ULONG:
+                        case TDataType.ULONG:
                             dt = ChannelDataType.LONG;
                             break;
-                        case TDataType.DT_FLOAT32:
+                        case TDataType.FLOAT32_IEEE:
                             dt = ChannelDataType.FLOAT32;
                             break;
-                        case TDataType.DT_FLOAT64:
+                        case TDataType.FLOAT64_IEEE:
                             dt = ChannelDataType.FLOAT64;
                             break;
 
@@ -593,16 +593,16 @@ namespace TorleTo.A2L.Parser
                     ByteOrders bo = ByteOrders.BigEndian;
                     switch (measurement.ByteOrder)
                     {
-                        case TByteOrder.BO_MSB:
+                        case TByteOrder.BIG_ENDIAN:
                             bo = ByteOrders.BigEndian;
                             break;
-                        case TByteOrder.BO_LSB:
+                        case TByteOrder.LITTLE_ENDIAN:
                             bo = ByteOrders.LittleEndian;
                             break;
-                        case TByteOrder.BO_MSB_FIRST:
+                        case TByteOrder.MSB_FIRST:
                             bo = ByteOrders.BigEndian;
                             break;
-                        case TByteOrder.BO_LSB_FIRST:
+                        case TByteOrder.MSB_LAST:
                             bo = ByteOrders.LittleEndian;
                             break;
                     }
@@ -621,7 +621,7 @@ namespace TorleTo.A2L.Parser
 
                     tExtVisualisation extendImpl = new tExtVisualisation();
 
-                    if (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getMeasurementVisualisationData(measurement.Name.Str, ref extendImpl))
+                    if (TSAsLibReturnCode.OK == mSAsLibInstance.getMeasurementVisualisationData(measurement.Name.Str, ref extendImpl))
                     {
                         // A negative fixed RAM address is clamped to 0 before the cast to uint.
                         eventChannelPersist = (uint)(extendImpl.ramFixAddress >= 0 ? extendImpl.ramFixAddress : 0);
@@ -652,7 +652,7 @@ namespace TorleTo.A2L.Parser
 
                     try
                     {
-                        while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAMeasNextAnnotation2(null, measurement.Name.Str, ref annot)
+                        while (TSAsLibReturnCode.OK == mSAsLibInstance.getAMeasNextAnnotation2(null, measurement.Name.Str, ref annot)
                          && annot.Label.Str.Length > 0)
                         {
                             annotations.Add(new A2LAnnotation(annot.Label.Str, annot.Origin.Str, annot.AnnotationText));
@@ -685,7 +685,7 @@ namespace TorleTo.A2L.Parser
                 StringBuilder sb = new StringBuilder(256);
 
                 // go through all record layouts
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextRecordLayoutName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextRecordLayoutName(null, sb, null)
                     && sb.Length > 0)
                 {
                     string layoutName = sb.ToString();
@@ -693,7 +693,7 @@ namespace TorleTo.A2L.Parser
                     tRecordLayout2 layout = new tRecordLayout2();
                     layout.Name.Str = layoutName;
 
-                    if (mSAsLibInstance.getRecordLayout2(null, ref layout) == TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getRecordLayout2(null, ref layout) == TSAsLibReturnCode.OK)
                     {
                         short fncValuesPosition = layout.FncValues.Position;
                         TDataType fncValuesDataType = layout.FncValues.DataType;
@@ -786,29 +786,29 @@ namespace TorleTo.A2L.Parser
                 StringBuilder sb = new StringBuilder(256);
 
                 // go through all axis_pts
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextAxisPtsName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextAxisPtsName(null, sb, null)
                     && sb.Length > 0)
                 {
                     tAxisPts axis = new tAxisPts();
                     axis.Name.Str = sb.ToString();
 
-                    if (mSAsLibInstance.getAxisPts(null, ref axis) == TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getAxisPts(null, ref axis) == TSAsLibReturnCode.OK)
                     {
                         string axisptsname = sb.ToString();
 
                         ByteOrders bo = ByteOrders.BigEndian;
                         switch (axis.ByteOrder)
                         {
-                            case TByteOrder.BO_MSB:
+                            case TByteOrder.BIG_ENDIAN:
                                 bo = ByteOrders.BigEndian;
                                 break;
-                            case TByteOrder.BO_LSB:
+                            case TByteOrder.LITTLE_ENDIAN:
                                 bo = ByteOrders.LittleEndian;
                                 break;
-                            case TByteOrder.BO_MSB_FIRST:
+                            case TByteOrder.MSB_FIRST:
                                 bo = ByteOrders.BigEndian;
                                 break;
-                            case TByteOrder.BO_LSB_FIRST:
+                            case TByteOrder.MSB_LAST:
                                 bo = ByteOrders.LittleEndian;
                                 break;
                         }
@@ -845,13 +845,13 @@ namespace TorleTo.A2L.Parser
             {
                 StringBuilder sb = new StringBuilder(256);
 
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextMemorySegmentName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextMemorySegmentName(null, sb, null)
                     && sb.Length > 0)
                 {
                     tMemorySegment memSegment = new tMemorySegment();
                     memSegment.Name.Str = sb.ToString();
 
-                    if (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getMemorySegment(null, ref memSegment))
+                    if (TSAsLibReturnCode.OK == mSAsLibInstance.getMemorySegment(null, ref memSegment))
                     {
                         // Keyed by address, so two segments at the same address keep only the last
                         // one.
@@ -884,7 +884,7 @@ namespace TorleTo.A2L.Parser
                 StringBuilder sb = new StringBuilder(256);
 
                 // storing all the characteristic initially
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextCharacteristicName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextCharacteristicName(null, sb, null)
                     && sb.Length > 0)
                 {
                     string characteristicName = sb.ToString();
@@ -892,7 +892,7 @@ namespace TorleTo.A2L.Parser
                     tCharacteristic characteristic = new tCharacteristic();
                     characteristic.Name.Str = characteristicName;
 
-                    if (mSAsLibInstance.getCharacteristic(null, ref characteristic) != TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getCharacteristic(null, ref characteristic) != TSAsLibReturnCode.OK)
                     {
                         RcLogger.Warn(this, string.Format("Unable to get the characteristic \"{0}\" from the A2L file {1}.", characteristic.Name.Str ?? "[NULL]", mA2LFileName));
                         continue;
@@ -908,7 +908,7 @@ namespace TorleTo.A2L.Parser
                     annot.AnnotationText = new string(CharNullTerminator, mMaxAnnotationTextSize);
                     try
                     {
-                        while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAChasNextAnnotation2(null, characteristic.Name.Str, ref annot)
+                        while (TSAsLibReturnCode.OK == mSAsLibInstance.getAChasNextAnnotation2(null, characteristic.Name.Str, ref annot)
                             && annot.Label.Str.Length > 0)
                         {
                             annotations.Add(new A2LAnnotation(annot.Label.Str, annot.Origin.Str, annot.AnnotationText));
@@ -939,7 +939,7 @@ namespace TorleTo.A2L.Parser
             {
                 StringBuilder sb = new StringBuilder(256);
 
-                while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextFunctionName(null, sb, null)
+                while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextFunctionName(null, sb, null)
                     && sb.Length > 0)
                 {
                     string functionName = sb.ToString();
@@ -947,7 +947,7 @@ namespace TorleTo.A2L.Parser
                     tFunction fc = new tFunction();
                     fc.Name = new tAsapString(functionName);
 
-                    if (mSAsLibInstance.getFunction(null, ref fc) != TSAsLibReturnCode.OK_0)
+                    if (mSAsLibInstance.getFunction(null, ref fc) != TSAsLibReturnCode.OK)
                     {
                         RcLogger.Warn(this, string.Format("Unable to get the function \"{0}\" from the A2L file {1}.", fc.Name.Str ?? "[NULL]", mA2LFileName));
                         continue;
@@ -960,35 +960,35 @@ namespace TorleTo.A2L.Parser
                     List<string> theObjs = new List<string>();
 
                     //get all defined_CHARACTERISTIC
-                    while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAFuncsNextDefChaName(null, functionName, chaname)
+                    while (TSAsLibReturnCode.OK == mSAsLibInstance.getAFuncsNextDefChaName(null, functionName, chaname)
                         && 0 < chaname.Length)
                     {
                         theObjs.Add(chaname.ToString());
                     }
 
                     //get all ref_characteristic
-                    while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAFuncsNextRefChaName(null, functionName, chaname)
+                    while (TSAsLibReturnCode.OK == mSAsLibInstance.getAFuncsNextRefChaName(null, functionName, chaname)
                         && 0 < chaname.Length)
                     {
                         theObjs.Add(chaname.ToString());
                     }
 
                     //get all in_measurement
-                    while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAFuncsNextInMeaName(null, functionName, chaname)
+                    while (TSAsLibReturnCode.OK == mSAsLibInstance.getAFuncsNextInMeaName(null, functionName, chaname)
                         && 0 < chaname.Length)
                     {
                         theObjs.Add(chaname.ToString());
                     }
 
                     //get all out_measurement
-                    while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAFuncsNextOutMeaName(null, functionName, chaname)
+                    while (TSAsLibReturnCode.OK == mSAsLibInstance.getAFuncsNextOutMeaName(null, functionName, chaname)
                         && 0 < chaname.Length)
                     {
                         theObjs.Add(chaname.ToString());
                     }
 
                     //get all loc_measurement
-                    while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getAFuncsNextLocMeaName(null, functionName, chaname)
+                    while (TSAsLibReturnCode.OK == mSAsLibInstance.getAFuncsNextLocMeaName(null, functionName, chaname)
                         && 0 < chaname.Length)
                     {
                         theObjs.Add(chaname.ToString());
@@ -1138,7 +1138,7 @@ namespace TorleTo.A2L.Parser
                 ifDataKWP.pBlob.Checksum.resultChecksumRoutine,
                 (byte)ifDataKWP.pBlob.Checksum.numberLocalRoutine,
                 ifDataKWP.pBlob.Checksum.rncResult,
-                ifDataKWP.pBlob.byteOrder == TIFDByteOrder.IBO_ENDIANNESS_USER ? ByteOrderType.LittleEndian : ByteOrderType.BigEndian,
+                ifDataKWP.pBlob.byteOrder == TIFDByteOrder.MSB_LAST ? ByteOrderType.LittleEndian : ByteOrderType.BigEndian,
                 (byte)ifDataKWP.pBlob.ecuAddress,
                 (byte)ifDataKWP.pBlob.testerAddress,
                 (byte)ifDataKWP.pBlob.FlashCopy.diagnosticMode,
@@ -1361,10 +1361,10 @@ namespace TorleTo.A2L.Parser
 
             switch (byteOrder)
             {
-                case TByteOrder.BO_MSB_FIRST:
+                case TByteOrder.MSB_FIRST:
                     byteOrderType = ByteOrderType.BigEndian;
                     break;
-                case TByteOrder.BO_LSB_FIRST:
+                case TByteOrder.MSB_LAST:
                     byteOrderType = ByteOrderType.LittleEndian;
                     break;
             }
@@ -1467,13 +1467,13 @@ namespace TorleTo.A2L.Parser
             // This enumerator was already run to its end by ParseMemorySegments when Parse ran
             // first. Whether it restarts here depends on SAsLib, so memSegments may come back
             // empty.
-            while (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getNextMemorySegmentName(null, sb, null)
+            while (TSAsLibReturnCode.OK == mSAsLibInstance.getNextMemorySegmentName(null, sb, null)
                 && sb.Length > 0)
             {
                 tMemorySegment memSegment = new tMemorySegment();
                 memSegment.Name.Str = sb.ToString();
 
-                if (TSAsLibReturnCode.OK_0 == mSAsLibInstance.getMemorySegment(null, ref memSegment))
+                if (TSAsLibReturnCode.OK == mSAsLibInstance.getMemorySegment(null, ref memSegment))
                 {
                     memSegments.Add(memSegment);
 
@@ -1484,7 +1484,7 @@ namespace TorleTo.A2L.Parser
                         // A segment without XCP interface data is skipped. tempData is disposed
                         // here and again in the finally block, so the Dispose calls must tolerate
                         // a second call.
-                        if (mSAsLibInstance.getMemSegIfData(memSegment.Name.Str, ref tempData) != TSAsLibReturnCode.OK_0)
+                        if (mSAsLibInstance.getMemSegIfData(memSegment.Name.Str, ref tempData) != TSAsLibReturnCode.OK)
                         {
                             tempData.Dispose();
                             continue;
@@ -1792,7 +1792,7 @@ namespace TorleTo.A2L.Parser
 
             try
             {
-                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK_0)
+                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK)
                 {
                     return ifData.Address;
                 }
@@ -1803,7 +1803,7 @@ namespace TorleTo.A2L.Parser
                 ifData.Dispose();
                 ifData = new tObjIfData("ASAP1B_KWP2000", string.Empty);
 
-                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK_0)
+                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK)
                 {
                     return ifData.Address;
                 }
@@ -1811,7 +1811,7 @@ namespace TorleTo.A2L.Parser
                 ifData.Dispose();
                 ifData = new tObjIfData("DIM", string.Empty);
 
-                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK_0)
+                if (provider.getCharaIfData(measurementName, ref ifData) == TSAsLibReturnCode.OK)
                 {
                     return ifData.Address;
                 }

@@ -10,6 +10,7 @@ using DraroTorRaceCon.DDUXEditor.Communication;
 
 namespace DraroTorRaceCon.DDUXEditor.DLL.Model
 {
+    using ChannelType = DraroTorRaceCon.DDUXEditor.Model.Types.ChannelType;
     /// <summary>
     /// Element property representing a channel type for DDUX
     /// </summary>

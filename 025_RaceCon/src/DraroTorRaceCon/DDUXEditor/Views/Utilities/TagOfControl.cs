@@ -9,13 +9,12 @@ using RaceCon.Common;
 using System.Diagnostics.CodeAnalysis;
 using DraroTorRaceCon.DDUXEditor.Model.Types;
 using System.IO;
-using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.LuaEditor;
 using DraroTorRaceCon.DDUXEditor.DLL.Commands;
 using DraroTorRaceCon.DDUXEditor.DLL.Model;
-using DraroTorRaceCon.RendererEditor.Common;
 
 namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
 {
+    using ChannelType = DraroTorRaceCon.DDUXEditor.Model.Types.ChannelType;
     /// <summary>
     /// Binds one editor control to one named property across every selected display element, keyed
     /// by the element's control id, and turns an edited value into a single undoable command for
@@ -23,11 +22,11 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
     /// </summary>
     internal class TagOfControl : IPropertiesDictionaryInjection
     {
-        public Action<object, EventArgs> DelegateValueChanged;
+        public EventHandler DelegateValueChanged;
         private readonly string dataType;
         private readonly Dictionary<string, PropertyDictionary> propertyDictionary = new Dictionary<string, PropertyDictionary>();
 
-        public TagOfControl(Action<object, EventArgs> delegateValueChanged, string propetyName, string dataType)
+        public TagOfControl(EventHandler delegateValueChanged, string propetyName, string dataType)
         {
             DelegateValueChanged = delegateValueChanged;
             PropertyName = propetyName;
@@ -358,9 +357,9 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
     /// </summary>
     internal sealed class TagOfControlColorBox : TagOfControl
     {
-        public Action<object, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs> DelegateButtonPressedChanged;
+        public DevExpress.XtraEditors.Controls.ButtonPressedEventHandler DelegateButtonPressedChanged;
 
-        public TagOfControlColorBox(Action<object, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs> delegateButtonPressedChanged, Action<object, EventArgs> delegateValueChanged, string propetyName, string dataType)
+        public TagOfControlColorBox(DevExpress.XtraEditors.Controls.ButtonPressedEventHandler delegateButtonPressedChanged, EventHandler delegateValueChanged, string propetyName, string dataType)
             : base(delegateValueChanged, propetyName, dataType)
         {
             DelegateButtonPressedChanged = delegateButtonPressedChanged;
@@ -372,9 +371,9 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
     /// </summary>
     internal sealed class TagOfControlComboBox : TagOfControl
     {
-        public Action<object, DevExpress.XtraEditors.Controls.ChangingEventArgs> DelegateEditValueChanged;
+        public DevExpress.XtraEditors.Controls.ChangingEventHandler DelegateEditValueChanged;
 
-        public TagOfControlComboBox(Action<object, DevExpress.XtraEditors.Controls.ChangingEventArgs> delegateEditValueChanged, Action<object, EventArgs> delegateValueChanged, string propetyName, string dataType)
+        public TagOfControlComboBox(DevExpress.XtraEditors.Controls.ChangingEventHandler delegateEditValueChanged, EventHandler delegateValueChanged, string propetyName, string dataType)
             : base(delegateValueChanged, propetyName, dataType)
         {
             DelegateEditValueChanged = delegateEditValueChanged;
@@ -391,7 +390,7 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
 
         public IDeviceGappSource Device { get; private set; }
 
-        public TagOfControlFileOpen(Action<object, EventArgs> delegateValueChanged, string fileMask, string propetyName, string dataType, IDeviceGappSource device)
+        public TagOfControlFileOpen(EventHandler delegateValueChanged, string fileMask, string propetyName, string dataType, IDeviceGappSource device)
             : base(delegateValueChanged, propetyName, dataType)
         {
             FileMask = fileMask;
