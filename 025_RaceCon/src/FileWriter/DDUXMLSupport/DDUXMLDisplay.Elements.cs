@@ -82,6 +82,48 @@ namespace RaceCon.FileWriter.DDUXMLSupport
             }
         }
 
+        /// <summary>
+        /// A picture, as the page shows it: the image with its colour key already replaced by the
+        /// page background; FileName is the image file in the project's Images folder.
+        /// </summary>
+        public class Picture : BaseElement
+        {
+            public readonly string FileName;
+            public readonly Image Image;
+
+            public Picture(int id, VisMode visMode, Point location, Size size, string fileName, Image image)
+                : base(id, visMode, location, size)
+            {
+                FileName = fileName;
+                Image = image;
+            }
+        }
+
+        /// <summary>
+        /// A picture shown while its condition channel is set, with the alarm's blink mode and
+        /// times in ms (0 where unused).
+        /// </summary>
+        public sealed class AlarmIcon : Picture
+        {
+            public readonly BlinkModes BlinkMode;
+            public readonly ushort AutoResetTime;
+            public readonly ushort RetriggerTime;
+            public readonly ushort MinDispTime;
+            public readonly Channel ConditionChannel;
+
+            public AlarmIcon(int id, VisMode visMode, Point location, Size size, string fileName, Image image, BlinkModes blinkMode,
+                             ushort autoResetTime, ushort retriggerTime, ushort minDispTime, Channel conditionChannel)
+                : base(id, visMode, location, size, fileName, image)
+            {
+                BlinkMode = blinkMode;
+                AutoResetTime = autoResetTime;
+                RetriggerTime = retriggerTime;
+                MinDispTime = minDispTime;
+                ConditionChannel = conditionChannel;
+            }
+        }
+
+
         public sealed class BarGraph : BaseElement
         {
             public readonly FontSize FontSize;

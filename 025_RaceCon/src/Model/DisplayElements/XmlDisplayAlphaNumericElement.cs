@@ -1,5 +1,5 @@
 using RaceCon.Common;
-using RaceCon.Common.Conversion;
+using static RaceCon.Common.Conversion;
 using RaceCon.DisplayRenderer;
 using RaceCon.DisplayRenderer.DecoTypes;
 using RaceCon.FileWriter.DDUXMLSupport;
