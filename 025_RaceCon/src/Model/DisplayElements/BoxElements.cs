@@ -1,5 +1,4 @@
 using System;
-using RaceCon.Common.Events;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;

@@ -6,7 +6,6 @@ using System.Xml;
 using DraroTorRaceCon.DDUXEditor;
 using DraroTorRaceCon.DDUXEditor.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.DDUX;
 
 namespace RaceCon.Model.DisplayElements
 {

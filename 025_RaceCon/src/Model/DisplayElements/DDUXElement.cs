@@ -13,7 +13,6 @@ namespace RaceCon.Model.DisplayElements
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.ElementTag;
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag;
-    using Launch;
     using Licensing;
     using Model.Devices;
     using Model.Signals.Transformations;
@@ -22,7 +21,6 @@ namespace RaceCon.Model.DisplayElements
     using DraroTorRaceCon.DDUXEditor.Model;
     using DraroTorRaceCon.DDUXEditor.Model.Types;
     using XmlWriter=System.Xml.XmlWriter;
-    using Model.DataViewerStyle;
     using System.Data;
     using static RaceCon.Common.MS6DeviceDescription;
 

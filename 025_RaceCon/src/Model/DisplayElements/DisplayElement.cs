@@ -15,7 +15,7 @@ namespace RaceCon.Model.DisplayElements
     /// </summary>
 #pragma warning disable RCQUAL15
     [global::CoverageExcludeAttribute]
-    public abstract class DisplayElement : Signals.SingleChannelReference, GuiLayer.IToolboxItem
+    public abstract class DisplayElement : SingleChannelReference, GuiLayer.IToolboxItem
     {
         #region Methods
 

@@ -5,15 +5,11 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using RaceCon.CommunicationLayer.AutosarTyp;
 using RaceCon.DisplayRenderer;
-using RaceCon.Files.ProjectFileLoader;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model;
-using RaceCon.Model.Communication;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Helper;
 
 namespace RaceCon.Model.DisplayElements {
     #region *************** 04 Display Numeric Element ***************

@@ -9,12 +9,10 @@ namespace RaceCon.Model.DisplayElements
 
     using RaceCon.Common;
     using RaceCon.DisplayRenderer;
-    using RaceCon.Exceptions;
     using RaceCon.FileWriter.DDUXMLSupport;
     using RaceCon.GuiLayer;
     using RaceCon.Model.Devices;
     using RaceCon.Model.Signals;
-    using RaceCon.Model.Signals.Roundtrip;
 
 
     /// <summary>

@@ -3,7 +3,6 @@ using RaceCon.DisplayRenderer;
 using RaceCon.DisplayRenderer.DecoTypes;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
-using RaceCon.Model.FileFormats;
 using RaceCon.Model.Signals;
 using App.Properties;
 using System.Collections.Generic;

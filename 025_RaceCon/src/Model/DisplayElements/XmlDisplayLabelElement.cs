@@ -12,7 +12,6 @@ namespace RaceCon.Model.DisplayElements
     using RaceCon.GuiLayer;
     using RaceCon.Model.Devices;
     using RaceCon.Model.Signals;
-    using RaceCon.Model.Signals.Roundtrip;
 
     using CoverageExcludeAttribute = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
 

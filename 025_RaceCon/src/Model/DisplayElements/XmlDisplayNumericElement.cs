@@ -5,7 +5,6 @@ namespace RaceCon.Model.DisplayElements
     using System.Xml.Serialization;
 
     using RaceCon.Model.Signals;
-    using RaceCon.Model.Signals.Roundtrip;
 
 
     /// <summary>

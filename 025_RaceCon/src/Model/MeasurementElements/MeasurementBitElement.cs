@@ -2,6 +2,7 @@ using NORREFEN.Ixdalin.Controls;
 using App.Properties;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;
+using RaceCon.Licensing;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using System;

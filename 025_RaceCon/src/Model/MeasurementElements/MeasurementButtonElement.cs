@@ -1,5 +1,6 @@
 using App.Properties;
 using RaceCon.GuiLayer;
+using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using System;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using RaceCon.Licensing;
 using System.Drawing.Design;
 using System.CodeDom;
-using RaceCon.Model.Models;
 using RaceCon.Model.MeasurementElements;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;

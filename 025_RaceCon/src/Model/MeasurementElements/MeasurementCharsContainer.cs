@@ -5,7 +5,6 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;
-using RaceCon.Src;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.MeasurementData;
-using RaceCon.Model.Pages;
 
 namespace RaceCon.Model.MeasurementElements
 {

@@ -9,8 +9,6 @@ using NORREFEN.Ixdalin.Controls;
 using RaceCon.A2L;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
-using RaceCon.Model.MeasurementData;
-using RaceCon.Model.Pages;
 
 namespace RaceCon.Model.MeasurementElements
 {

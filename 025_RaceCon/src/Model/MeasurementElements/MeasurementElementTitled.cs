@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using NORREFEN.Ixdalin.Controls;
 using RaceCon.Common;
-using RaceCon.Common.ExtensionMethods;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;

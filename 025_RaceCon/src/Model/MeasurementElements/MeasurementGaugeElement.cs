@@ -1,7 +1,5 @@
 using NORREFEN.Ixdalin.Controls;
-using RaceCon.Collections;
 using RaceCon.Common;
-using RaceCon.Common.Interfaces;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model.Signals;

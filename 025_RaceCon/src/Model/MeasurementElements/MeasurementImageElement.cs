@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Xml.Serialization;
-using RaceCon.Collections;
 using App.Properties;
 using NORREFEN.Ixdalin.Controls;
 using RaceCon.GuiLayer;

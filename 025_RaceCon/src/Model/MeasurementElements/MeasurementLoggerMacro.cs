@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Xml.Serialization;
 using RaceCon.FunctionLayer.BoxModel;
-using RaceCon.Model.Driver;
 using RaceCon.Model.Signals;
 using RaceCon.Common;
-using RaceCon.App.Localization;
 using RaceCon.Model.Devices;
 using App.Properties;
 

@@ -7,7 +7,6 @@ using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag.MxaEntryEditType;
 
 using RaceCon.Common;
-using RaceCon.Common.Auxiliary;
 using RaceCon.GuiLayer;
 
 using DraroTorRaceCon.DDUXEditor.DLL.Model;
