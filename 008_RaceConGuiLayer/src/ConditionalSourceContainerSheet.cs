@@ -1,5 +1,3 @@
-using MSR.LST;
-using MSR.LST.RaceCon;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.Model;

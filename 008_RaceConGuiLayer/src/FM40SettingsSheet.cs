@@ -7,7 +7,6 @@ using RaceCon.Model.Signals;
 using RaceCon.Model.Devices;
 
 using GardeVik;
-using GardeVik.GroupHeader;
 
 using App.Properties;
 using System.Xml.Serialization;

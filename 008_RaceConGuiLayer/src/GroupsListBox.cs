@@ -5,7 +5,7 @@ namespace RaceCon.GuiLayer
     using System.Linq;
     using System.Drawing;
     using System.Windows.Forms;
-    using GraphicLib = GardeVik.GraphicLib;
+    using GraphicLib = RaceCon.GuiLayer.GraphicLib;
     using App.Properties;
     using Common;
     using Model;

@@ -4,7 +4,6 @@ using GardeVik;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.GuiLayer.DocView;
-using RaceCon.GuiLayer.IO;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
@@ -15,7 +14,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using RibbonPageType = RaceCon.GuiLayer.Toolbars.RibbonPageType;
+using RibbonPageType = RaceCon.Model.RibbonPageType;
 
 namespace RaceCon.GuiLayer;
 

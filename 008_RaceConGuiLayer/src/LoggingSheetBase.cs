@@ -13,8 +13,6 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
 using App.Properties;
 
-using RaceCon.GuiLayer.MainNavigation;
-using RaceCon.GuiLayer.WinTaskDialog;
 
 #endregion Using Directives
 

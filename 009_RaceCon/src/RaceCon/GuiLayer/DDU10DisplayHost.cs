@@ -26,7 +26,6 @@ namespace RaceCon.GuiLayer
   using RaceCon.Model;
   using RaceCon.Model.DisplayElements;
   using RaceCon.Model.Devices;
-  using RaceCon.Model.ECCFile;
   using RaceCon.Model.Signals;
 
   using Size = System.Drawing.Size;

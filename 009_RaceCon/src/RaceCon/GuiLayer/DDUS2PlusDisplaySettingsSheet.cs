@@ -6,14 +6,10 @@ using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls.Diagram;
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Config.PlottExpert;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
-using RaceCon.Resources;
-using Resources.Formatting;
-using Resources.Units;
 
 namespace RaceCon.GuiLayer
 {

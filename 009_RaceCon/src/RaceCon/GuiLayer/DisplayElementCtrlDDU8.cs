@@ -5,14 +5,13 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using App.Properties;
-using Ixdalin.RaceCon.GUI.Designer;
 using DevExpress.XtraBars;
 using GardeVik;
+using ObmeTor.GuiLayer;
 using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
-using Talnelia.NORREFEN.Controls;
 
 namespace RaceCon.GuiLayer
 {

@@ -6,7 +6,6 @@ using System.Text;
 using System.Windows.Forms;
 using App.Properties;
 using GardeVik;
-using RaceCon.App;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Model;
