@@ -165,7 +165,7 @@ namespace RaceCon.GuiLayer {
             // names are shown in the grid. The refresh is deferred to idle so that several renames
             // cause one grid update.
             if (!element.isChild(BoxElement)) {
-                if (element is Channel && action == BoxElementAction.Renamed) {
+                if (element is Channel && action == BoxElementAction.NameChanged) {
                     RefreshAlarms = true;
                 }
                 return;
