@@ -63,11 +63,11 @@ namespace RaceCon.GuiLayer
                         rbModeSolid.Checked = true;
                         break;
 
-                    case LEDPatternCtrl.LEDPatternStyle.SlowBlink:
+                    case LEDPatternCtrl.LEDPatternStyle.SlowBlinking:
                         rbModeSlow.Checked = true;
                         break;
 
-                    case LEDPatternCtrl.LEDPatternStyle.FastBlink:
+                    case LEDPatternCtrl.LEDPatternStyle.FastBlinking:
                         rbModeFast.Checked = true;
                         break;
 
@@ -117,11 +117,11 @@ namespace RaceCon.GuiLayer
                     rbModeSolid.Checked = true;
                     break;
 
-                case LEDPatternCtrl.LEDPatternStyle.FastBlink:
+                case LEDPatternCtrl.LEDPatternStyle.FastBlinking:
                     rbModeFast.Checked = true;
                     break;
 
-                case LEDPatternCtrl.LEDPatternStyle.SlowBlink:
+                case LEDPatternCtrl.LEDPatternStyle.SlowBlinking:
                     rbModeSlow.Checked = true;
                     break;
 
@@ -134,11 +134,11 @@ namespace RaceCon.GuiLayer
 
             switch (ctrlPattern.PatternState)
             {
-                case LEDPatternCtrl.DisplayState.ON:
+                case LEDPatternCtrl.DisplayState.On:
                     rbDisplayOn.Checked = true;
                     break;
 
-                case LEDPatternCtrl.DisplayState.OFF:
+                case LEDPatternCtrl.DisplayState.Off:
                     rbDisplayOff.Checked = true;
                     break;
 
@@ -216,18 +216,18 @@ namespace RaceCon.GuiLayer
         private void updateFromGUI()
         {
             // Take over selected pattern style
-            ctrlPattern.PatternStyle = rbModeSolid.Checked ? LEDPatternCtrl.LEDPatternStyle.Solid : (rbModeFast.Checked ? LEDPatternCtrl.LEDPatternStyle.FastBlink : LEDPatternCtrl.LEDPatternStyle.SlowBlink);
+            ctrlPattern.PatternStyle = rbModeSolid.Checked ? LEDPatternCtrl.LEDPatternStyle.Solid : (rbModeFast.Checked ? LEDPatternCtrl.LEDPatternStyle.FastBlinking : LEDPatternCtrl.LEDPatternStyle.SlowBlinking);
 
             gbShow.Enabled = (rbModeFast.Checked || rbModeSlow.Checked);
 
             // Re-syncs the on/off radios with the state ctrlPattern actually holds.
             switch (ctrlPattern.PatternState)
             {
-                case LEDPatternCtrl.DisplayState.ON:
+                case LEDPatternCtrl.DisplayState.On:
                     rbDisplayOn.Checked = true;
                     break;
 
-                case LEDPatternCtrl.DisplayState.OFF:
+                case LEDPatternCtrl.DisplayState.Off:
                     rbDisplayOff.Checked = true;
                     break;
 
@@ -239,7 +239,7 @@ namespace RaceCon.GuiLayer
         private void rbDisplay_Click(object sender, EventArgs e)
         {
             // Sets the state first; updateFromGUI then reflects it back onto the radios.
-            ctrlPattern.PatternState = rbDisplayOff.Checked ? LEDPatternCtrl.DisplayState.OFF : LEDPatternCtrl.DisplayState.ON;
+            ctrlPattern.PatternState = rbDisplayOff.Checked ? LEDPatternCtrl.DisplayState.Off : LEDPatternCtrl.DisplayState.On;
             updateFromGUI();
         }
 

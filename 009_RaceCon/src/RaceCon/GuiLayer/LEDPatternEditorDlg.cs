@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 
 using GardeVik;
@@ -11,9 +12,9 @@ namespace RaceCon.GuiLayer
     /// Dialog around LEDPatternEditorCtrl: OK takes the edits over into the pattern's view model
     /// once the editor's input is valid; Cancel leaves the view model as it was.
     /// </summary>
-    internal sealed class LEDPatternEditorDlg : DialogForm
+    internal class LEDPatternEditorDlg : DialogForm
     {
-        private readonly LEDPatternEditorCtrl mEditor = new LEDPatternEditorCtrl();
+        private protected readonly LEDPatternEditorCtrl mEditor = new LEDPatternEditorCtrl();
 
         public LEDPatternEditorDlg(LEDSource ledSource, PatternViewModel pattern, Platform logger, string title)
         {
@@ -33,6 +34,19 @@ namespace RaceCon.GuiLayer
                 e.Cancel = true;
             }
             base.OnFormClosing(e);
+        }
+    }
+
+    /// <summary>The pattern editor for an LED source whose LEDs stand in a column.</summary>
+    internal sealed class LEDPatternEditorVerticalDlg : LEDPatternEditorDlg
+    {
+        public LEDPatternEditorVerticalDlg(LEDSource ledSource, PatternViewModel pattern, Platform logger, string title)
+            : base(ledSource, pattern, logger, title)
+        {
+            foreach (LEDPatternCtrl ledCtrl in mEditor.Controls.Find("ctrlPattern", true).OfType<LEDPatternCtrl>())
+            {
+                ledCtrl.Orientation = Orientation.Vertical;
+            }
         }
     }
 }

@@ -572,14 +572,14 @@ namespace RaceCon.GuiLayer
                 PatternViewModel pattern = ViewModel.Patterns[i];
                 switch (pattern.Style)
                 {
-                    case LEDPatternStyle.active:
+                    case LEDPatternStyle.Solid:
                         break;
 
-                    case LEDPatternStyle.flashslow:
+                    case LEDPatternStyle.SlowBlinking:
                         grid(ref slowEffectTriggered, ref mBlinkSlowState, i, mTmrCounter % 2 == 0);
                         break;
 
-                    case LEDPatternStyle.flashfast:
+                    case LEDPatternStyle.FastBlinking:
                         grid(ref fastEffectTriggered, ref mBlinkFastState, i, true);
                         break;
 
@@ -676,11 +676,11 @@ namespace RaceCon.GuiLayer
                     DataGridViewLEDPatternCell cell = row.Cells[e.ColumnIndex] as DataGridViewLEDPatternCell;
                     switch (vm.Style)
                     {
-                        case LEDPatternStyle.flashslow:
+                        case LEDPatternStyle.SlowBlinking:
                             cell.setData(vm.Style, this.mBlinkSlowState, vm.LEDColorIndizes);
                             break;
 
-                        case LEDPatternStyle.flashfast:
+                        case LEDPatternStyle.FastBlinking:
                             cell.setData(vm.Style, this.mBlinkFastState, vm.LEDColorIndizes);
                             break;
 

@@ -601,21 +601,21 @@ namespace RaceCon.GuiLayer
                 {
                     // Static patterns never change between ticks, so their cells are not
                     // refreshed.
-                    case LEDPatternStyle.Static:
+                    case LEDPatternStyle.Solid:
                         continue;
-                    case LEDPatternStyle.BlinkingFast:
+                    case LEDPatternStyle.FastBlinking:
                         if (!fastBlink)
                         {
                             switch (mBlinkFastState)
                             {
-                                case DisplayState.Bright:
+                                case DisplayState.On:
                                     {
-                                        mBlinkFastState = DisplayState.Dimmed;
+                                        mBlinkFastState = DisplayState.Off;
                                         break;
                                     }
-                                case DisplayState.Dimmed:
+                                case DisplayState.Off:
                                     {
-                                        mBlinkFastState = DisplayState.Bright;
+                                        mBlinkFastState = DisplayState.On;
                                         break;
                                     }
                             }
@@ -627,7 +627,7 @@ namespace RaceCon.GuiLayer
                         // the blink state.
                         dgvLEDPatterns.UpdateCellValue(patIndex, 0);
                         break;
-                    case LEDPatternStyle.BlinkingSlow:
+                    case LEDPatternStyle.SlowBlinking:
                         if (!slowBlink)
                         {
                             // With mTmrCounter at 1, 2, 3, 4 the slow state flips on 2 and 4. That
@@ -636,14 +636,14 @@ namespace RaceCon.GuiLayer
                             {
                                 switch (mBlinkSlowState)
                                 {
-                                    case DisplayState.Bright:
+                                    case DisplayState.On:
                                         {
-                                            mBlinkSlowState = DisplayState.Dimmed;
+                                            mBlinkSlowState = DisplayState.Off;
                                             break;
                                         }
-                                    case DisplayState.Dimmed:
+                                    case DisplayState.Off:
                                         {
-                                            mBlinkSlowState = DisplayState.Bright;
+                                            mBlinkSlowState = DisplayState.On;
                                             break;
                                         }
                                 }
@@ -684,19 +684,19 @@ namespace RaceCon.GuiLayer
 
                         switch (pattern.Style)
                         {
-                            case LEDPatternStyle.BlinkingSlow:
+                            case LEDPatternStyle.SlowBlinking:
                                 {
                                     displayLedArgs.setData(pattern.Style, mBlinkSlowState, pattern.LEDColorIndizes);
                                     break;
                                 }
-                            case LEDPatternStyle.BlinkingFast:
+                            case LEDPatternStyle.FastBlinking:
                                 {
                                     displayLedArgs.setData(pattern.Style, mBlinkFastState, pattern.LEDColorIndizes);
                                     break;
                                 }
                             default:
                                 {
-                                    displayLedArgs.setData(pattern.Style, GardeVik.LEDPatternCtrl.DisplayState.Bright, pattern.LEDColorIndizes);
+                                    displayLedArgs.setData(pattern.Style, GardeVik.LEDPatternCtrl.DisplayState.On, pattern.LEDColorIndizes);
                                     break;
                                 }
                         }

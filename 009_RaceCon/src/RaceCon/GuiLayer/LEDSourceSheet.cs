@@ -278,7 +278,7 @@ namespace RaceCon.GuiLayer
 
                     switch (pattern.Style)
                     {
-                        case LEDPatternStyle.BlinkSlow:
+                        case LEDPatternStyle.SlowBlinking:
                             currentCell.setData(
                               pattern.Style,
                               this.mBlinkSlowState,
@@ -286,7 +286,7 @@ namespace RaceCon.GuiLayer
 
                             break;
 
-                        case LEDPatternStyle.BlinkFast:
+                        case LEDPatternStyle.FastBlinking:
                             currentCell.setData(
                               pattern.Style,
                               this.mBlinkFastState,
@@ -893,9 +893,9 @@ namespace RaceCon.GuiLayer
                 LEDSource.LEDPattern pattern = this.LEDSource.LedPattern[i];
                 switch (pattern.Style)
                 {
-                    case LEDPatternStyle.Off:
+                    case LEDPatternStyle.Solid:
                         break;
-                    case LEDPatternStyle.BlinkFast:
+                    case LEDPatternStyle.FastBlinking:
                         // Each shared state is flipped at most once per tick, however many
                         // patterns use that style. Every blinking row still gets its cell
                         // refreshed.
@@ -921,7 +921,7 @@ namespace RaceCon.GuiLayer
                         }
                         break;
 
-                    case LEDPatternStyle.BlinkSlow:
+                    case LEDPatternStyle.SlowBlinking:
                         if (!slowBlinkUpdated)
                         {
                             if (this.mTmrCounter % 2 == 0)
