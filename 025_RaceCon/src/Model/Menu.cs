@@ -4,6 +4,7 @@ using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter.DDUXMLSupport;
 using RaceCon.GuiLayer;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Licensing;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model.Devices;
@@ -18,7 +19,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
-using RaceCon.Communication;
 
 namespace RaceCon.Model
 {
