@@ -2350,7 +2350,7 @@ namespace RaceCon.GuiLayer
 
 		#region methods after Ribbon Changes are require to be applied (Event Handlers)
 
-		private void btnCMArrangementDefaultSize_ItemClick(object sender, ItemClickEventArgs e)
+		internal void btnCMArrangementDefaultSize_ItemClick(object sender, ItemClickEventArgs e)
 		{
 			List<ICmd> cmds = new List<ICmd>();
 
@@ -2709,7 +2709,7 @@ namespace RaceCon.GuiLayer
 			RibbonContentManager.Instance.Refresh( this );
 		}
 
-		private void btnCMMeasurementRates_ItemClick( object sneder, ItemClickEventArgs e )
+		internal void btnCMMeasurementRates_ItemClick( object sneder, ItemClickEventArgs e )
 		{
 			IChannelMeasurement[] measurements = getConfiguredMeasurements<IChannelMeasurement>();
 
@@ -2740,7 +2740,7 @@ namespace RaceCon.GuiLayer
 			}
 		}
 
-		private void btnCMMeasurementRecording_ItemClick( object sender, ItemClickEventArgs e )
+		internal void btnCMMeasurementRecording_ItemClick( object sender, ItemClickEventArgs e )
 		{
 			if( ! isVisible() ) { return; }
 
@@ -2757,7 +2757,7 @@ namespace RaceCon.GuiLayer
 			RibbonContentManager.Instance.Refresh( this );
 		}
 
-		private void btnCMFormatSettings_ItemClick( object sender, ItemClickEventArgs e )
+		internal void btnCMFormatSettings_ItemClick( object sender, ItemClickEventArgs e )
 		{
 			if( mDesigner.SelectedControls.Count == 1 )
 			{

@@ -425,6 +425,29 @@ namespace RaceCon.GuiLayer
             else sheet.stopMeasurement();
         }
 
+        // Recording, rates, element wizard and default size act on the active measurement sheet,
+        // through that sheet's own handlers.
+        private void btnCMRecording_Click(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMMeasurementRecording_ItemClick(sender, e);
+            RefreshRibbon();
+        }
+
+        private void btnCMRates_Click(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMMeasurementRates_ItemClick(sender, e);
+        }
+
+        private void btnCMWizard_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMFormatSettings_ItemClick(sender, e);
+        }
+
+        private void btnCMDefaultSize_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMArrangementDefaultSize_ItemClick(sender, e);
+        }
+
         private void btnRecordingOptions_Click(object sender, ItemClickEventArgs e)
         {
             RcSettings.Default.LastOption = "Recording";
@@ -553,6 +576,28 @@ namespace RaceCon.GuiLayer
         /// The display page of the active display sheet, or null.
         /// </summary>
         private DisplayPage ActiveDisplayPage() => (DocumentsContainer.GetActiveSheet() as BaseSheet)?.BoxElement as DisplayPage;
+
+        private void btnDspFmtWizard_Click(object sender, ItemClickEventArgs e)
+        {
+            if (SelectionController.SelectedElements.getFirstKey() is RaceCon.Model.DisplayElements.XmlDisplayElementBase element &&
+                DocumentsContainer.GetActiveSheet() is Control sheet)
+            {
+                DisplayCtrlSheetDDU8.OpenWizard(element, sheet.RectangleToScreen(sheet.ClientRectangle));
+            }
+        }
+
+        /// <summary>
+        /// The page set list shows the page sets of the active display page's DDU10 display.
+        /// </summary>
+        private void ccDspPageSet_Popup(object sender, EventArgs e)
+        {
+            var group = ActiveDisplayPage()?.getParent<GroupDisplayDDU10>();
+            if (group != null)
+            {
+                ctrlDspPageSet.GroupDisplay = group;
+                ctrlDspPageSet.UpdateOnPopup();
+            }
+        }
 
         private void btnDspPageAdd_Click(object sender, ItemClickEventArgs e)
         {

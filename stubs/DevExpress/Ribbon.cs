@@ -24,6 +24,13 @@ namespace DevExpress.XtraBars.Ribbon
     public enum ShowPageHeadersMode { Default, Show, Hide, ShowOnMultiplePages }
 
     public delegate void RibbonPageChangingEventHandler(object sender, RibbonPageChangingEventArgs e);
+    public delegate void RibbonCustomizationMenuEventHandler(object sender, RibbonCustomizationMenuEventArgs e);
+
+    /// <summary>Asks the handlers whether the ribbon's customization menu may show.</summary>
+    public class RibbonCustomizationMenuEventArgs : EventArgs
+    {
+        public bool ShowCustomizationMenu { get; set; } = true;
+    }
 
     public class RibbonPageChangingEventArgs : CancelEventArgs
     {
@@ -200,7 +207,17 @@ namespace DevExpress.XtraBars.Ribbon
             Dock = DockStyle.Top;
             Controls.Add(pageStrip);
             Controls.Add(headerStrip);
+            headerStrip.MouseUp += OnStripMouseUp;
+            pageStrip.MouseUp += OnStripMouseUp;
             Height = 120;
+        }
+
+        private void OnStripMouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right) return;
+            var args = new RibbonCustomizationMenuEventArgs();
+            ShowCustomizationMenu?.Invoke(this, args);
+            if (args.ShowCustomizationMenu) ContextMenuStrip?.Show((Control)sender, e.Location);
         }
 
         /// <summary>Makes the manager of the ribbon's items.</summary>
@@ -219,7 +236,8 @@ namespace DevExpress.XtraBars.Ribbon
         public Component ApplicationButtonDropDownControl { get; set; }
         public Image ApplicationIcon { get; set; }
         public DefaultBoolean ShowApplicationButton { get; set; }
-        public bool ShowCustomizationMenu { get; set; }
+        /// <summary>Raised on a right click on the ribbon; the menu (this control's ContextMenuStrip) shows unless a handler says no.</summary>
+        public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
         public bool AutoSizeItems { get; set; }
         public BarAndDockingController Controller { get; set; }
         public RibbonControlStyle RibbonStyle { get; set; }

@@ -16,7 +16,7 @@ namespace RaceCon.Model
         /// <summary>
         /// Brings the given ribbon page to the front for the element.
         /// </summary>
-        void Show(GuiLayer.Ribbon.RibbonPageType page, BoxElement element);
+        void Show(RibbonPageType page, BoxElement element);
 
         /// <summary>
         /// Returns whether the project was opened.

@@ -54,7 +54,7 @@ namespace RaceCon.Model.Devices
             return true;
         }
 
-        public sealed override List<ToolStripItem> getCMItems(GuiLayer.Ribbon.RibbonPageType ribbonView)
+        public sealed override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
             List<System.Windows.Forms.ToolStripItem> cmList1 = base.getCMItems(ribbonView);
 

@@ -19,6 +19,17 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
             this.InitializeComponent();
         }
 
+        /// <summary>The main window creates the list empty and sets the display before each popup.</summary>
+        public StyleNavigation() : this(null)
+        {
+        }
+
+        internal GroupDisplayDDU10 GroupDisplay
+        {
+            get => this.groupDisplay;
+            set => this.groupDisplay = value;
+        }
+
         internal void UpdateOnPopup()
         {
             // Iterate over a copy because disposing a control removes it from its parent's
