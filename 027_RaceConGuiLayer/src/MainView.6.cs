@@ -133,7 +133,7 @@ namespace RaceCon.GuiLayer
             //
             DocumentManager.ContainerControl = this;
             DocumentManager.View = DocumentView;
-            DocumentManager.ViewCollection.AddRange(new BaseView[] {
+            DocumentManager.ViewCollection.AddRange(new DevExpress.XtraBars.Docking2010.Views.BaseView[] {
             DocumentView});
             //
             // DocumentView

@@ -1,3 +1,5 @@
+using DisplayCtrl.GuiLayer.UserControls.Style;
+
 namespace RaceCon.GuiLayer
 {
   sealed partial class MainView

@@ -257,7 +257,7 @@ namespace RaceCon.GuiLayer
             // The status button switches between working offline and connecting the devices.
             mBox.WorkOffline = !mBox.WorkOffline;
             SetWorkOffline(mBox.WorkOffline);
-            if (!mBox.WorkOffline) forceConnectingDevices();
+            if (!mBox.WorkOffline) forceConnectingDevices(false);
         }
 
         private void SetWorkOffline(bool workOffline)
@@ -507,7 +507,7 @@ namespace RaceCon.GuiLayer
         private bool addDevicesByUser(IEnumerable<BoxElements> supportedDevices)
         {
             var supported = supportedDevices.ToList();
-            var devices = new DeviceTBProvider().ToolDataCategories.SelectMany(category => category.ToolDataItems)
+            var devices = new DeviceTBProvider().ToolDataRoot.ToolDataCategories.SelectMany(category => category.ToolDataItems)
                 .Where(item => item.Item is ToolBoxDevice device && supported.Contains(device.Type)).ToList();
             using (var wizard = new WizardNewDevice(devices))
             {
@@ -554,7 +554,7 @@ namespace RaceCon.GuiLayer
                 var link = new LinkLabel { Text = $"{i + 1} {Path.GetFileName(file)}", Dock = DockStyle.Top, AutoSize = false, Height = 22, Tag = file };
                 link.LinkClicked += (s, a) =>
                 {
-                    rbnMain.HideApplicationButtonContentControl();
+                    applicationMenu.HidePopup();
                     openProject((string)((Control)s).Tag, true);
                 };
                 new ToolTip().SetToolTip(link, file);

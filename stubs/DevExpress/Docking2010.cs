@@ -450,5 +450,8 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     public class Document : BaseDocument
     {
         public Document() { }
+
+        /// <summary>The look of the document's tab header (a PageAppearance); it holds what is set.</summary>
+        public object Appearance { get; } = new DevExpress.XtraTab.PageAppearance();
     }
 }

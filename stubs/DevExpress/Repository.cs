@@ -241,6 +241,7 @@ namespace DevExpress.XtraEditors.Repository
     {
         public string Caption { get; set; }
         public CheckStyles CheckStyle { get; set; }
+        public bool AllowFocused { get; set; } = true;
 
         public event EventHandler CheckedChanged;
         internal void RaiseCheckedChanged(object editor) => CheckedChanged?.Invoke(editor, EventArgs.Empty);

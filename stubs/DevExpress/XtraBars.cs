@@ -359,6 +359,7 @@ namespace DevExpress.XtraBars
         public event EventHandler CloseUp;
 
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
+        public bool ContainsItem(BarItem item) => ItemLinks.Cast<BarItemLink>().Any(l => l.Item == item);
         public void AddItems(BarItem[] items) { foreach (var i in items) ItemLinks.Add(i); }
         public void ClearLinks() => ItemLinks.Clear();
 
