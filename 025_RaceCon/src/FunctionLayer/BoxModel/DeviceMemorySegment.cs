@@ -5,6 +5,7 @@ using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FileWriter;
 using RaceCon.Model;
+using CalcChecksumType = RaceCon.Model.CalcChecksumType;
 
 namespace RaceCon.FunctionLayer.BoxModel
 {
