@@ -408,7 +408,12 @@ namespace RaceCon.Model.Devices
         public A2LAddressCalcType CCPAddressCalcType => mCCPAddressCalcType;
 
         [XmlIgnore, Browsable(false)]
-        public virtual string CurrentMeasuringMediaStr => mCurrentMeasuringMedia.ToString();
+        public virtual string CurrentMeasuringMediaStr
+        {
+            get => mCurrentMeasuringMedia.ToString();
+            // The settings sheet sets it by name through CmdValueChanged.
+            set => mCurrentMeasuringMedia = (MediaTypes)Enum.Parse(typeof(MediaTypes), value);
+        }
 
         [XmlIgnore, Browsable(false)]
         public bool IsDiscoverable => this is IDiscoverable;
