@@ -257,7 +257,7 @@ namespace RaceCon.GuiLayer
             // The status button switches between working offline and connecting the devices.
             mBox.WorkOffline = !mBox.WorkOffline;
             SetWorkOffline(mBox.WorkOffline);
-            if (!mBox.WorkOffline) forceConnectingDevices();
+            if (!mBox.WorkOffline) forceConnectingDevices(false);
         }
 
         private void SetWorkOffline(bool workOffline)
@@ -425,6 +425,29 @@ namespace RaceCon.GuiLayer
             else sheet.stopMeasurement();
         }
 
+        // Recording, rates, element wizard and default size act on the active measurement sheet,
+        // through that sheet's own handlers.
+        private void btnCMRecording_Click(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMMeasurementRecording_ItemClick(sender, e);
+            RefreshRibbon();
+        }
+
+        private void btnCMRates_Click(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMMeasurementRates_ItemClick(sender, e);
+        }
+
+        private void btnCMWizard_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMFormatSettings_ItemClick(sender, e);
+        }
+
+        private void btnCMDefaultSize_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            (DocumentsContainer.GetActiveSheet() as NORREFENMeasurementSheet)?.btnCMArrangementDefaultSize_ItemClick(sender, e);
+        }
+
         private void btnRecordingOptions_Click(object sender, ItemClickEventArgs e)
         {
             RcSettings.Default.LastOption = "Recording";
@@ -484,7 +507,7 @@ namespace RaceCon.GuiLayer
         private bool addDevicesByUser(IEnumerable<BoxElements> supportedDevices)
         {
             var supported = supportedDevices.ToList();
-            var devices = new DeviceTBProvider().ToolDataCategories.SelectMany(category => category.ToolDataItems)
+            var devices = new DeviceTBProvider().ToolDataRoot.ToolDataCategories.SelectMany(category => category.ToolDataItems)
                 .Where(item => item.Item is ToolBoxDevice device && supported.Contains(device.Type)).ToList();
             using (var wizard = new WizardNewDevice(devices))
             {
@@ -531,7 +554,7 @@ namespace RaceCon.GuiLayer
                 var link = new LinkLabel { Text = $"{i + 1} {Path.GetFileName(file)}", Dock = DockStyle.Top, AutoSize = false, Height = 22, Tag = file };
                 link.LinkClicked += (s, a) =>
                 {
-                    rbnMain.HideApplicationButtonContentControl();
+                    applicationMenu.HidePopup();
                     openProject((string)((Control)s).Tag, true);
                 };
                 new ToolTip().SetToolTip(link, file);
@@ -553,6 +576,28 @@ namespace RaceCon.GuiLayer
         /// The display page of the active display sheet, or null.
         /// </summary>
         private DisplayPage ActiveDisplayPage() => (DocumentsContainer.GetActiveSheet() as BaseSheet)?.BoxElement as DisplayPage;
+
+        private void btnDspFmtWizard_Click(object sender, ItemClickEventArgs e)
+        {
+            if (SelectionController.SelectedElements.getFirstKey() is RaceCon.Model.DisplayElements.XmlDisplayElementBase element &&
+                DocumentsContainer.GetActiveSheet() is Control sheet)
+            {
+                DisplayCtrlSheetDDU8.OpenWizard(element, sheet.RectangleToScreen(sheet.ClientRectangle));
+            }
+        }
+
+        /// <summary>
+        /// The page set list shows the page sets of the active display page's DDU10 display.
+        /// </summary>
+        private void ccDspPageSet_Popup(object sender, EventArgs e)
+        {
+            var group = ActiveDisplayPage()?.getParent<GroupDisplayDDU10>();
+            if (group != null)
+            {
+                ctrlDspPageSet.GroupDisplay = group;
+                ctrlDspPageSet.UpdateOnPopup();
+            }
+        }
 
         private void btnDspPageAdd_Click(object sender, ItemClickEventArgs e)
         {

@@ -6,6 +6,8 @@ using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Model.Devices;
+using RaceCon.Common.DLPToXML;
+using RaceCon.Core.Variables;
 
 namespace RaceCon.Model.Signals
 {
@@ -134,6 +136,160 @@ namespace RaceCon.Model.Signals
         public virtual double GetMaxPhys() => Max;
 
         internal virtual RaceCon.A2L.DataTypes getDataType(UserChannel channel) => default;
+
+        private double mRangeMin = float.MinValue;
+        private double mRangeMax = float.MaxValue;
+
+        /// <summary>
+        /// Physical range of the computed value, unbounded (the float range, as the channels mark
+        /// it) until set; sources with a range of their own override it or GetMinPhys/GetMaxPhys.
+        /// </summary>
+        [XmlIgnore]
+        public override double Min
+        {
+            get => mRangeMin;
+            set => SetValue(ref mRangeMin, value, DeviceConfigPart.SensorConfig);
+        }
+
+        [XmlIgnore]
+        public override double Max
+        {
+            get => mRangeMax;
+            set => SetValue(ref mRangeMax, value, DeviceConfigPart.SensorConfig);
+        }
+
+        /// <summary>The wizard that edits the source; null for a source that has none.</summary>
+        public virtual RaceCon.GuiLayer.WizardMeasurementSourceBase getWizard(BoxElement be) => null;
+
+        /// <summary>Takes what the source's wizard edited; a source without a wizard has nothing to take.</summary>
+        internal virtual void updateFromWizard(WizardData wizardData)
+        {
+        }
+
+        /// <summary>
+        /// The source's characteristics: one for each template of its evaluation module in the
+        /// platform's description ("Axx_0D_..."); the size is what they take together.
+        /// </summary>
+        internal virtual CharacteristicDynamicList CreateCharacteristics(Platform logger, out uint sensorSizeInBytes, List<BoxElement> channelCache = null)
+        {
+            string prefix = getPrefix(getEvaluationModule(logger, getParent<Pin>()));
+            var list = new CharacteristicDynamicList(logger.getA2LTemplates(prefix).Keys
+                .Select(name => new CharacteristicDynamic(this, name)).ToList());
+            sensorSizeInBytes = (uint)list.Values.Sum(c => (long)c.getDataWidthInBytes());
+            return list;
+        }
+
+        /// <summary>Names (after the module prefix) of the parameters that several sources share.</summary>
+        protected internal const string ParAdjVal = "ADJ_VAL";
+        protected internal const string ParCurve = "CURVE";
+        protected internal const string ParMax = "MAX";
+
+        /// <summary>The description file's data type of an input or output type.</summary>
+        public static RaceCon.A2L.DataTypes toDataType(InputDataTypes type)
+        {
+            switch (type)
+            {
+                case InputDataTypes.SBYTE: return RaceCon.A2L.DataTypes.SBYTE;
+                case InputDataTypes.UBYTE: return RaceCon.A2L.DataTypes.BYTE;
+                case InputDataTypes.SSHORT: return RaceCon.A2L.DataTypes.SWORD;
+                case InputDataTypes.USHORT: return RaceCon.A2L.DataTypes.WORD;
+                case InputDataTypes.SLONG: return RaceCon.A2L.DataTypes.SLONG;
+                case InputDataTypes.ULONG: return RaceCon.A2L.DataTypes.LONG;
+                default: return RaceCon.A2L.DataTypes.FLOAT32;
+            }
+        }
+
+        /// <summary>The math output types share the numbers of the input types.</summary>
+        public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
+
+        /// <summary>
+        /// The source's entry in the platform's evaluation configuration: its module, index, name,
+        /// the hardware channel of its pin and its adjustment index; the sources add their type,
+        /// inputs and parameters.
+        /// </summary>
+        protected internal virtual AWMConfig.AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, AWMConfig.hwConfig> configDict, IList<BoxElement> inputChannels)
+        {
+            var awm = new AWMConfig.AWM
+            {
+                awm_type = getEvaluationModule(platform, pin),
+                vc_idx = idx,
+                name = Name,
+                config = new AWMConfig.AWM.Config { unit = Unit, fact = 1.0f, adjIndex = CalibIndex == 65535 ? -1 : CalibIndex },
+            };
+            if (pin != null && configDict != null && configDict.TryGetValue(pin, out AWMConfig.hwConfig hw))
+            {
+                awm.config.hwChannelIdx = hw.hwChannelIdx;
+            }
+            return awm;
+        }
+
+        /// <summary>
+        /// Sets the output coefficients (physical to raw, as Coeffs holds them) and the entry's
+        /// raw-to-physical factor and offset: forced quantization takes the given factor and offset,
+        /// a float output the standard coefficients, an integer output the 1-2-5 step that maps
+        /// Min..Max onto the type's range.
+        /// </summary>
+        protected void CalcAndSetOutputCoeffs(AWMConfig.AWM awm, InputDataTypes type, double min, double max,
+            bool forceQuantization = false, double qFactor = 1.0, double qOffset = 0.0)
+        {
+            double[] coeffs = (double[])RaceCon.Common.ECC.StandardCoeffs.Clone();
+            if (forceQuantization && qFactor != 0.0)
+            {
+                coeffs[1] = 1.0 / qFactor;
+                coeffs[2] = -qOffset / qFactor;
+            }
+            else if (type != InputDataTypes.FLOAT)
+            {
+                coeffs = RaceCon.Model.Extensions.CalculateQuantization(min, max,
+                    CalcOutputType.GetInternalMinValue(type), CalcOutputType.GetInternalMaxValue(type), 1.0);
+            }
+            mCoeffs = coeffs;
+            if (awm?.config != null && coeffs[1] != 0.0)
+            {
+                awm.config.fact = (float)(coeffs[5] / coeffs[1]);
+                awm.config.offs = (float)(-coeffs[2] / coeffs[1]);
+            }
+        }
+
+        /// <summary>Adds a numeric parameter of the evaluation.</summary>
+        protected static void AddVariableParameter(AWMConfig.AWM awm, string name, double value) =>
+            awm.parameter.Add(new AWMConfig.AWM.Parameter(name, value));
+
+        /// <summary>Adds a parameter that is a value or, when it references one, a variable by name.</summary>
+        protected static void AddVariableParameter(AWMConfig.AWM awm, string name, ValueOrVariableReference value)
+        {
+            ChannelVariable variable = value?.GetChannelVariableOrNullIfExplicit();
+            awm.parameter.Add(variable != null
+                ? new AWMConfig.AWM.Parameter(name, variable.Name)
+                : new AWMConfig.AWM.Parameter(name, value?.GetExplicitValueOrVariableInitialValue() ?? 0.0));
+        }
+
+        /// <summary>The channel that carries the computed value: what is measured of the source.</summary>
+        protected Channel getOutputChannel() => mChildElements.OfType<Channel>().FirstOrDefault();
+
+        [XmlIgnore, Browsable(false)]
+        public override uint Address
+        {
+            get => getOutputChannel()?.Address ?? 0;
+            set
+            {
+                Channel channel = getOutputChannel();
+                if (channel != null)
+                {
+                    channel.Address = value;
+                }
+            }
+        }
+
+        public override uint getDataWidthInBytes() => getOutputChannel()?.getDataWidthInBytes() ?? 0;
+
+        public override MeasurementStartMode getMode() => getOutputChannel()?.getMode() ?? MeasurementStartMode.NotSupported;
+
+        internal override double AddSample(byte[] data, ref int offset, bool changeEndianess, ref DateTime ts, bool isMasterTimestamp = false)
+        {
+            Channel channel = getOutputChannel();
+            return channel == null ? double.NaN : channel.AddSample(data, ref offset, changeEndianess, ref ts, isMasterTimestamp);
+        }
 
         /// <summary>Inverts rational function coefficients in place (physical to raw becomes raw to physical).</summary>
         public static void inverseCoeffs(double[] coeffs)

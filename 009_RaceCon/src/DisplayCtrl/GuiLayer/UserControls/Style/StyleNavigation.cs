@@ -13,10 +13,26 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
 {
     public sealed partial class StyleNavigation : UserControl
     {
+        /// <summary>The form the main window's designer creates.</summary>
+        public StyleNavigation() : this(null)
+        {
+        }
+
         public StyleNavigation(GroupDisplayDDU10 _groupDisplay) : base()
         {
             this.groupDisplay = _groupDisplay;
             this.InitializeComponent();
+        }
+
+        /// <summary>The main window creates the list empty and sets the display before each popup.</summary>
+        public StyleNavigation() : this(null)
+        {
+        }
+
+        internal GroupDisplayDDU10 GroupDisplay
+        {
+            get => this.groupDisplay;
+            set => this.groupDisplay = value;
         }
 
         internal void UpdateOnPopup()
