@@ -16,6 +16,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Layout;
 using GardeVik.Dialogs.TaskDialog;
+using RaceCon.Licensing;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.DeviceLayer;

@@ -58,7 +58,7 @@ namespace RaceCon.GuiLayer
 
         private void btnCMAlign_Click(object sender, ItemClickEventArgs e)
         {
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is NORREFENMeasurementSheet pg))
+            if (!(DocumentsContainer.GetActiveSheet() is NORREFENMeasurementSheet pg))
                 return;
 
             // All designer changes inside this block are wrapped as one undoable step named after
@@ -82,7 +82,7 @@ namespace RaceCon.GuiLayer
 
         private void btnCMSize_Click(object sender, ItemClickEventArgs e)
         {
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is NORREFENMeasurementSheet pg))
+            if (!(DocumentsContainer.GetActiveSheet() is NORREFENMeasurementSheet pg))
                 return;
 
             using (new NorrefenCmdStackWrapper(pg.Designer.SelectedControls, e.Item.Caption))
@@ -98,7 +98,7 @@ namespace RaceCon.GuiLayer
 
         private void btnCMSpace_Click(object sender, ItemClickEventArgs e)
         {
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is NORREFENMeasurementSheet pg))
+            if (!(DocumentsContainer.GetActiveSheet() is NORREFENMeasurementSheet pg))
                 return;
 
             using (new NorrefenCmdStackWrapper(pg.Designer.SelectedControls, e.Item.Caption))
@@ -124,7 +124,7 @@ namespace RaceCon.GuiLayer
 
         private void btnCMArrangement_Click(object sender, ItemClickEventArgs e)
         {
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is NORREFENMeasurementSheet pg))
+            if (!(DocumentsContainer.GetActiveSheet() is NORREFENMeasurementSheet pg))
                 return;
             var controls = pg.Designer.SelectedControls;
             // Bring to front and bring forward move toward the front; the other two commands move
@@ -138,7 +138,7 @@ namespace RaceCon.GuiLayer
 
         private void btnCMCopyTo_Click(object sender, ItemClickEventArgs e)
         {
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is NORREFENMeasurementSheet sheet))
+            if (!(DocumentsContainer.GetActiveSheet() is NORREFENMeasurementSheet sheet))
                 return;
 
             if (!(SelectionController.SelectedElements.getFirstKey() is MeasurementElement mel))
@@ -184,7 +184,7 @@ namespace RaceCon.GuiLayer
 
             // All other logging commands act on the active logging sheet and are ignored when
             // another kind of sheet is active.
-            if (!(Extensions.GetActiveSheet(DocumentsContainer) is LoggingSheet sheet))
+            if (!(DocumentsContainer.GetActiveSheet() is LoggingSheet sheet))
                 return;
 
             if (e.Item == btnLogRecRename)
@@ -263,7 +263,7 @@ namespace RaceCon.GuiLayer
             {
                 // Export needs the active sheet's measurement page; with no such sheet nothing is
                 // exported.
-                if (!((Extensions.GetActiveSheet(DocumentsContainer) as BaseSheet)?.BoxElement is MeasurementPage sheet))
+                if (!((DocumentsContainer.GetActiveSheet() as BaseSheet)?.BoxElement is MeasurementPage sheet))
                     return;
                 e5.OnParameterExport(sheet);
             }
@@ -317,7 +317,7 @@ namespace RaceCon.GuiLayer
                 RcSettings.Default.DisplayShowGrid = !RcSettings.Default.DisplayShowGrid;
                 // The grid is drawn by the sheet, so it is repainted at once; the other settings
                 // are toggled without a repaint here.
-                Extensions.GetActiveSheet(DocumentsContainer)?.Invalidate();
+                DocumentsContainer.GetActiveSheet()?.Invalidate();
             }
             else if (e.Item == btnDspPageSnapToGrid)
                 RcSettings.Default.Snap2Grid = !RcSettings.Default.Snap2Grid;

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraNavBar;
+using RaceCon.Licensing;
 using RaceCon.A2L;
 using RaceCon.Api;
 using RaceCon.Common;

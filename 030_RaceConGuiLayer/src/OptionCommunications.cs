@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using RaceCon.Licensing;
 using RaceCon.Common;
 using RaceCon.Model.Devices;
 

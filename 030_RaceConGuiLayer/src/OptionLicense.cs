@@ -9,6 +9,7 @@ namespace RaceCon.GuiLayer
    using System.Windows.Forms;
    using Common;
    using GardeVik;
+   using Licensing;
    using Properties = App.Properties;
 
    internal sealed partial class OptionLicense : UserControl, IOptionView

@@ -1,5 +1,6 @@
 using App.Properties;
 using RaceCon.Common;
+using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
