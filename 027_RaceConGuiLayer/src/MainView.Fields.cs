@@ -296,6 +296,26 @@ namespace RaceCon.GuiLayer
         internal DevExpress.XtraBars.BarStaticItem bsiErrorNotification;
         internal DevExpress.XtraBars.BarSubItem bsiFaultMemoryStatus;
         internal DevExpress.XtraBars.BarStaticItem bsiSelectionContext;
+
+        /// <summary>Ends the window title while the project has unsaved changes.</summary>
+        private const string MODEL_CHANGED_INDICATOR = "*";
+
+        // Settings read by the idle loop and the status bar; their PropertyChanged cases keep them current.
+        private int checkMemoryTimeSec = RcSettings.Default.CheckMemoryTimeSec;
+        private bool statusDisplaySelectionContext = RcSettings.Default.StatusDisplaySelectionContext;
+        private bool statusDisplayFaults = RcSettings.Default.StatusDisplayFaults;
+
+        // Requests that the idle loop collapses into one status bar or ribbon update.
+        private bool isUpdateSelectionContextNeeded;
+        private bool isUpdateRibbonNeeded;
+
+        /// <summary>The toolbox visibility stored per ribbon page; every page starts visible.</summary>
+        internal readonly System.Collections.Generic.Dictionary<RibbonPageType, DevExpress.XtraBars.Docking.DockVisibility> dpToolboxVisibility =
+            System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Cast<RibbonPageType>(Enum.GetValues(typeof(RibbonPageType))),
+                page => page, page => DevExpress.XtraBars.Docking.DockVisibility.Visible);
+
+        /// <summary>The ribbon page shown now.</summary>
+        public RibbonPageType CurrentPageType => GetPageType(rbnMain.SelectedPage?.Name);
         internal DevExpress.XtraBars.BarStaticItem bsiCANIndicator;
         internal DevExpress.XtraBars.BarStaticItem bsiLANIndicator;
         internal DevExpress.XtraBars.Ribbon.RibbonPage pagTools;

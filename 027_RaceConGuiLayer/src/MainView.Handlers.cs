@@ -111,13 +111,22 @@ namespace RaceCon.GuiLayer
                 return;
             }
             UpdateTitle();
-            RefreshRibbon();
+            isUpdateRibbonNeeded = true;
         }
 
         void IBoxElementObserver.Select(object sender, BoxElementSet boxElementSet, SelectionChangeMode selectionChangeMode)
         {
             RibbonManager.Handle(boxElementSet);
-            UpdateSelectionContextInStatusBar();
+            isUpdateSelectionContextNeeded = true;
+        }
+
+        /// <summary>
+        /// Shows the selection's path and icon in the status bar.
+        /// </summary>
+        private void bv(string text, Image image = null)
+        {
+            bsiSelectionContext.Caption = text ?? string.Empty;
+            bsiSelectionContext.Glyph = image;
         }
 
         #endregion
