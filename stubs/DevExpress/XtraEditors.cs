@@ -247,6 +247,7 @@ namespace DevExpress.XtraEditors
         internal virtual object ParseText(string text) => text;
 
         public override void SelectAll() => box.SelectAll();
+        public void Select(int start, int length) => box.Select(start, length);
         public int SelectionStart { get => box.SelectionStart; set => box.SelectionStart = value; }
         public int SelectionLength { get => box.SelectionLength; set => box.SelectionLength = value; }
         public string SelectedText { get => box.SelectedText; set => box.SelectedText = value; }
