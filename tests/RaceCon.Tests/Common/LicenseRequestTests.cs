@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using RaceCon.Common.Licensing;
 using RaceCon.Licensing;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
 using Xunit;
 
 namespace RaceCon.Tests.Common

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using RaceCon.Common.Licensing;
 using RaceCon.Licensing;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
 using Xunit;
 
 namespace RaceCon.Tests.Common
