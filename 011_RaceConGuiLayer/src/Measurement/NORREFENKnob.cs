@@ -66,7 +66,7 @@ namespace RaceCon.GuiLayer.Measurement
         /// </summary>
         public ToolStripMenuItem[] getElementAlternatives ()
         {
-            var itemKnob = new ToolStripMenuItem("Value", RaceCon.App.Properties.Resources.muv_element_01_16x16, onMeasurementElementChange);
+            var itemKnob = new ToolStripMenuItem("Value", App.Properties.Resources.muv_element_01_16x16, onMeasurementElementChange);
             itemKnob.Tag = typeof(MeasurementNumericUpDownElement);
             return new ToolStripMenuItem[] { itemKnob };
         }

@@ -44,7 +44,7 @@ namespace RaceCon.GuiLayer
         public DDUXMLNumericWizard(XmlDisplayNumericElement element)
         {
             InitializeComponent();
-            this.HeaderImage = RaceCon.App.Properties.Resources.numeric_48;
+            this.HeaderImage = App.Properties.Resources.numeric_48;
 
             mElement = element;
             // The clone is the snapshot of the original values. Edits go straight into mElement so
@@ -235,7 +235,7 @@ namespace RaceCon.GuiLayer
             // any changes?
             if (list.Count == 0) return;
             // add command list to global command stack
-            CmdStack.add(new CmdActionList(list, string.Format(RaceCon.App.Properties.Resources.strDisplayElementChanged, mElement.Name)));
+            CmdStack.add(new CmdActionList(list, string.Format(App.Properties.Resources.strDisplayElementChanged, mElement.Name)));
         }
 
         #region « control events »

@@ -52,8 +52,8 @@ namespace RaceCon.GuiLayer
                 // The header image argument is null, so this device is shown without a header
                 // image.
                 var lt4 = new ToolBoxDevice(BoxElements.LT4, new CanModuleLT4(),
-                    RaceCon.App.Properties.Resources.strLT4Name,
-                    RaceCon.App.Properties.Resources.strEMLT4Description,
+                    App.Properties.Resources.strLT4Name,
+                    App.Properties.Resources.strEMLT4Description,
                     null);
                 // Icon position 19 is em_lt4 in both icon arrays.
                 categoryCanModules.ToolDataItems.Add(new ToolDataItem(lt4, lt4.Name, 19));
@@ -78,9 +78,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDLP)
             {
                 var c60 = new ToolBoxDevice(BoxElements.C60, new PlatformLoggerC60(),
-                    RaceCon.App.Properties.Resources.strC60Name,
-                    RaceCon.App.Properties.Resources.strC60Description,
-                    RaceCon.App.Properties.Resources.c60_hdr);
+                    App.Properties.Resources.strC60Name,
+                    App.Properties.Resources.strC60Description,
+                    App.Properties.Resources.c60_hdr);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(c60, c60.Name, 13));
             }
 
@@ -88,9 +88,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseC65)
             {
                 var c65 = new ToolBoxDevice(BoxElements.C65, new PlatformLoggerC65(),
-                    RaceCon.App.Properties.Resources.strC65Name,
-                    RaceCon.App.Properties.Resources.strNoDevDesc,
-                    RaceCon.App.Properties.Resources.c60_hdr);
+                    App.Properties.Resources.strC65Name,
+                    App.Properties.Resources.strNoDevDesc,
+                    App.Properties.Resources.c60_hdr);
                 // The C65 reuses the C60 header image and icon position 13, and shows the generic
                 // strNoDevDesc text instead of a device-specific description.
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(c65, c65.Name, 13));
@@ -100,9 +100,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseC70)
             {
                 var c70 = new ToolBoxDevice(BoxElements.C70, new PlatformLoggerC70(),
-                    RaceCon.App.Properties.Resources.strC70Name,
-                    RaceCon.App.Properties.Resources.strNoDevDesc,
-                    RaceCon.App.Properties.Resources.c50_hdr);
+                    App.Properties.Resources.strC70Name,
+                    App.Properties.Resources.strNoDevDesc,
+                    App.Properties.Resources.c50_hdr);
                 // Position 14 is the c50 icon. The C70 shares it and the c50 header image with the
                 // C50 and C80.
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(c70, c70.Name, 14));
@@ -112,9 +112,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseC80)
             {
                 var c80 = new ToolBoxDevice(BoxElements.C80, new PlatformLoggerC80(),
-                    RaceCon.App.Properties.Resources.strC80Name,
-                    RaceCon.App.Properties.Resources.strNoDevDesc,
-                    RaceCon.App.Properties.Resources.c50_hdr);
+                    App.Properties.Resources.strC80Name,
+                    App.Properties.Resources.strNoDevDesc,
+                    App.Properties.Resources.c50_hdr);
                 // The C80 uses icon position 13 (c60) together with the c50 header image, so its
                 // toolbox icon and its header image come from different devices.
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(c80, c80.Name, 13));
@@ -124,9 +124,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseC50)
             {
                 var c50 = new ToolBoxDevice(BoxElements.C50, new PlatformLoggerC50(),
-                    RaceCon.App.Properties.Resources.strC50Name,
-                    RaceCon.App.Properties.Resources.strC50Description,
-                    RaceCon.App.Properties.Resources.c50_hdr);
+                    App.Properties.Resources.strC50Name,
+                    App.Properties.Resources.strC50Description,
+                    App.Properties.Resources.c50_hdr);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(c50, c50.Name, 14));
             }
 
@@ -134,9 +134,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseM60)
             {
                 var M60 = new ToolBoxDevice(BoxElements.M60, new M60(),
-                    RaceCon.App.Properties.Resources.strM60Name,
-                    RaceCon.App.Properties.Resources.strM60Description,
-                    RaceCon.App.Properties.Resources.m60_hdr);
+                    App.Properties.Resources.strM60Name,
+                    App.Properties.Resources.strM60Description,
+                    App.Properties.Resources.m60_hdr);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(M60, M60.Name, 15));
             }
 
@@ -144,9 +144,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMSI60)
             {
                 var MSI60 = new ToolBoxDevice(BoxElements.MSI60, new MSI60(),
-                    RaceCon.App.Properties.Resources.strMSI60Name,
-                    RaceCon.App.Properties.Resources.strMSI60NoDescription,
-                    RaceCon.App.Properties.Resources.msi60_hdr);
+                    App.Properties.Resources.strMSI60Name,
+                    App.Properties.Resources.strMSI60NoDescription,
+                    App.Properties.Resources.msi60_hdr);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(MSI60, MSI60.Name, 16));
             }
 
@@ -154,8 +154,8 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseBT60)
             {
                 var bt60 = new ToolBoxDevice(BoxElements.BT60, new DeviceBT60(), 
-                    RaceCon.App.Properties.Resources.strBT60Name,
-                    RaceCon.App.Properties.Resources.strBT60Description,
+                    App.Properties.Resources.strBT60Name,
+                    App.Properties.Resources.strBT60Description,
                     null);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(bt60, bt60.Name, 17));
             }
@@ -167,9 +167,9 @@ namespace RaceCon.GuiLayer
                 // element, and the header image is the same 48x48 telemetry image that fills
                 // position 18 of mLargeImages.
                 var FM40 = new ToolBoxDevice(BoxElements.Telemetry, new TelemetryFM40(),
-                    RaceCon.App.Properties.Resources.strFM40Name,
-                    RaceCon.App.Properties.Resources.strTelemetryDescription,
-                    RaceCon.App.Properties.Resources.Telemetrie_48x48);
+                    App.Properties.Resources.strFM40Name,
+                    App.Properties.Resources.strTelemetryDescription,
+                    App.Properties.Resources.Telemetrie_48x48);
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(FM40, FM40.Name, 18));
             }
 
@@ -177,9 +177,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseCG65)
             {
                 var cg65 = new ToolBoxDevice(BoxElements.CG65, new DeviceCG65(),
-                    RaceCon.App.Properties.Resources.strCG65Name,
-                    RaceCon.App.Properties.Resources.strCG65Description,
-                    RaceCon.App.Properties.Resources.cg65_48x48_3D);
+                    App.Properties.Resources.strCG65Name,
+                    App.Properties.Resources.strCG65Description,
+                    App.Properties.Resources.cg65_48x48_3D);
                 // Position 24 is cg65 in both icon arrays.
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(cg65, cg65.Name, 24));
             }
@@ -188,9 +188,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseCG3)
             {
                 var cg3 = new ToolBoxDevice(BoxElements.CG3, new DeviceCG3(),
-                    RaceCon.App.Properties.Resources.strCG3Name,
-                    RaceCon.App.Properties.Resources.strCG3Desc,
-                    RaceCon.App.Properties.Resources.CG3_hdr);
+                    App.Properties.Resources.strCG3Name,
+                    App.Properties.Resources.strCG3Desc,
+                    App.Properties.Resources.CG3_hdr);
                 // Position 31 is the last entry of both icon arrays (CG3_16 and CG3_48).
                 categoryLoggingSystems.ToolDataItems.Add(new ToolDataItem(cg3, cg3.Name, 31));
             }
@@ -222,9 +222,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicensePBX90OEM)
             {
                 var PBX90 = new ToolBoxDevice(BoxElements.PBX90, new DevicePBX90OEM(),
-                    RaceCon.App.Properties.Resources.strPBX90Name,
-                    RaceCon.App.Properties.Resources.strPBX90OEM,
-                    RaceCon.App.Properties.Resources.PBX90_48x48_3D);
+                    App.Properties.Resources.strPBX90Name,
+                    App.Properties.Resources.strPBX90OEM,
+                    App.Properties.Resources.PBX90_48x48_3D);
                 // Position 20 is PBX90 in both icon arrays.
                 categoryMathModules.ToolDataItems.Add(new ToolDataItem(PBX90, PBX90.Name, 20));
             }
@@ -234,9 +234,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicensePBX190)
             {
                 var PBX190 = new ToolBoxDevice(BoxElements.PBX190, new DevicePBX190(),
-                    RaceCon.App.Properties.Resources.strPBX190Name,
-                    RaceCon.App.Properties.Resources.strPBX190,
-                    RaceCon.App.Properties.Resources.PBX190_48x48_3D);
+                    App.Properties.Resources.strPBX190Name,
+                    App.Properties.Resources.strPBX190,
+                    App.Properties.Resources.PBX190_48x48_3D);
                 // Position 23 is PBX190 in both icon arrays.
                 categoryMathModules.ToolDataItems.Add(new ToolDataItem(PBX190, PBX190.Name, 23));
             }
@@ -261,9 +261,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS3Sport)
             {
                 var MS3SPORT = new ToolBoxDevice(BoxElements.MS3Sport, new DeviceMS3Sport(),
-                    RaceCon.App.Properties.Resources.strMS3SportName,
-                    RaceCon.App.Properties.Resources.strMS3SportDescription,
-                    RaceCon.App.Properties.Resources.ms3_sport_hdr);
+                    App.Properties.Resources.strMS3SportName,
+                    App.Properties.Resources.strMS3SportDescription,
+                    App.Properties.Resources.ms3_sport_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS3SPORT, MS3SPORT.Name, 2));
             }
 
@@ -271,9 +271,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS4Sport)
             {
                 var MS4SPORT = new ToolBoxDevice(BoxElements.MS4Sport, new DeviceMS4Sport(),
-                    RaceCon.App.Properties.Resources.strMS4SportName,
-                    RaceCon.App.Properties.Resources.strMS4SportDescription,
-                    RaceCon.App.Properties.Resources.ms4_sport_hdr);
+                    App.Properties.Resources.strMS4SportName,
+                    App.Properties.Resources.strMS4SportDescription,
+                    App.Properties.Resources.ms4_sport_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS4SPORT, MS4SPORT.Name, 3));
             }
 
@@ -281,9 +281,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS46)
             {
                 var ms46 = new ToolBoxDevice(BoxElements.MS46, new DeviceMS46(),
-                        RaceCon.App.Properties.Resources.strMS46Name,
-                        RaceCon.App.Properties.Resources.strMS46Description,
-                    RaceCon.App.Properties.Resources.MS4_6_48x48_3D);
+                        App.Properties.Resources.strMS46Name,
+                        App.Properties.Resources.strMS46Description,
+                    App.Properties.Resources.MS4_6_48x48_3D);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(ms46, ms46.Name, 25));
             }
 
@@ -291,9 +291,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS15Sport)
             {
                 var MS15SPORT = new ToolBoxDevice(BoxElements.MS15Sport, new DeviceMS15Sport(),
-                    RaceCon.App.Properties.Resources.strMS15SportName,
-                    RaceCon.App.Properties.Resources.strMS15SportDescription,
-                    RaceCon.App.Properties.Resources.ms15sport_hdr);
+                    App.Properties.Resources.strMS15SportName,
+                    App.Properties.Resources.strMS15SportDescription,
+                    App.Properties.Resources.ms15sport_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS15SPORT, MS15SPORT.Name, 4));
             }
 
@@ -301,9 +301,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS15)
             {
                 var MS15 = new ToolBoxDevice(BoxElements.MS15, new DeviceMS15(),
-                    RaceCon.App.Properties.Resources.strMS151Name,
-                    RaceCon.App.Properties.Resources.strMS15Description,
-                    RaceCon.App.Properties.Resources.ms15_hdr);
+                    App.Properties.Resources.strMS151Name,
+                    App.Properties.Resources.strMS15Description,
+                    App.Properties.Resources.ms15_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS15, MS15.Name, 5));
             }
 
@@ -314,9 +314,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS15_2)
             {
                 var MS15 = new ToolBoxDevice(BoxElements.MS15, new DeviceMS15(),
-                    RaceCon.App.Properties.Resources.strMS152Name,
-                    RaceCon.App.Properties.Resources.strMS15_2Description,
-                    RaceCon.App.Properties.Resources.ms15_hdr);
+                    App.Properties.Resources.strMS152Name,
+                    App.Properties.Resources.strMS15_2Description,
+                    App.Properties.Resources.ms15_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS15, MS15.Name, 5));
             }
 
@@ -324,9 +324,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS50)
             {
                 var MS50 = new ToolBoxDevice(BoxElements.MS50, new DeviceMS50(),
-                    RaceCon.App.Properties.Resources.strMS50Name,
-                    RaceCon.App.Properties.Resources.strMS50Description,
-                    RaceCon.App.Properties.Resources.ms5_hdr);
+                    App.Properties.Resources.strMS50Name,
+                    App.Properties.Resources.strMS50Description,
+                    App.Properties.Resources.ms5_hdr);
                 // Position 6 is the ms5 icon. The MS58 and the PDB also use it.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS50, MS50.Name, 6));
             }
@@ -335,9 +335,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS51)
             {
                 var MS51 = new ToolBoxDevice(BoxElements.MS51, new DeviceMS51(),
-                    RaceCon.App.Properties.Resources.strMS51Name,
-                    RaceCon.App.Properties.Resources.strMS51Description,
-                    RaceCon.App.Properties.Resources.ms51_hdr);
+                    App.Properties.Resources.strMS51Name,
+                    App.Properties.Resources.strMS51Description,
+                    App.Properties.Resources.ms51_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS51, MS51.Name, 7));
             }
 
@@ -345,9 +345,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS52)
             {
                 var MS52 = new ToolBoxDevice(BoxElements.MS52, new DeviceMS52(),
-                    RaceCon.App.Properties.Resources.strMS52Name,
-                    RaceCon.App.Properties.Resources.strMS52Description,
-                    RaceCon.App.Properties.Resources.ms52_hdr);
+                    App.Properties.Resources.strMS52Name,
+                    App.Properties.Resources.strMS52Description,
+                    App.Properties.Resources.ms52_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS52, MS52.Name, 8));
             }
 
@@ -355,9 +355,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS55)
             {
                 var MS55 = new ToolBoxDevice(BoxElements.MS55, new DeviceMS55(),
-                    RaceCon.App.Properties.Resources.strMS55Name,
-                    RaceCon.App.Properties.Resources.strMS55Description,
-                    RaceCon.App.Properties.Resources.ms52_hdr);
+                    App.Properties.Resources.strMS55Name,
+                    App.Properties.Resources.strMS55Description,
+                    App.Properties.Resources.ms52_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS55, MS55.Name, 9));
             }
 
@@ -365,9 +365,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS56)
             {
                 var MS56 = new ToolBoxDevice(BoxElements.MS56, new DeviceMS56(),
-                    RaceCon.App.Properties.Resources.strMS56Name,
-                    RaceCon.App.Properties.Resources.strMS56Description,
-                    RaceCon.App.Properties.Resources.ms56_hdr);
+                    App.Properties.Resources.strMS56Name,
+                    App.Properties.Resources.strMS56Description,
+                    App.Properties.Resources.ms56_hdr);
                 // The MS55, MS56 and MS6 all share icon position 9 (ms56). The MS55 pairs it with
                 // the ms52 header image.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS56, MS56.Name, 9));
@@ -377,9 +377,9 @@ namespace RaceCon.GuiLayer
                     || LicenseProperties.LicenseMS6)
             {
                 var MS6 = new ToolBoxDevice(BoxElements.MS6, new DeviceMS6(),
-                        RaceCon.App.Properties.Resources.strMS6Name,
-                        RaceCon.App.Properties.Resources.strMS6Description,
-                        RaceCon.App.Properties.Resources.ms56_hdr);
+                        App.Properties.Resources.strMS6Name,
+                        App.Properties.Resources.strMS6Description,
+                        App.Properties.Resources.ms56_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS6, MS6.Name, 9));
             }
 
@@ -387,9 +387,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS7)
             {
                 var MS7 = new ToolBoxDevice(BoxElements.MS7, new DeviceMS7(),
-                    RaceCon.App.Properties.Resources.strMS7Name,
-                    RaceCon.App.Properties.Resources.strMS7Description,
-                    RaceCon.App.Properties.Resources.ms7_4_hdr);
+                    App.Properties.Resources.strMS7Name,
+                    App.Properties.Resources.strMS7Description,
+                    App.Properties.Resources.ms7_4_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS7, MS7.Name, 22));
             }
 
@@ -398,9 +398,9 @@ namespace RaceCon.GuiLayer
             {
                 // The variable is named MS5, but it holds the MS58 device.
                 var MS5 = new ToolBoxDevice(BoxElements.MS58, new DeviceMS58(),
-                    RaceCon.App.Properties.Resources.strMS58Name,
-                    RaceCon.App.Properties.Resources.strMS58Description,
-                    RaceCon.App.Properties.Resources.ms5_hdr);
+                    App.Properties.Resources.strMS58Name,
+                    App.Properties.Resources.strMS58Description,
+                    App.Properties.Resources.ms5_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS5, MS5.Name, 6));
             }
 
@@ -408,9 +408,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS24)
             {
                 var MS24 = new ToolBoxDevice(BoxElements.MS24, new DeviceMS24(),
-                    RaceCon.App.Properties.Resources.strMS24Name,
-                    RaceCon.App.Properties.Resources.strMS24Description,
-                    RaceCon.App.Properties.Resources.ms24_hdr);
+                    App.Properties.Resources.strMS24Name,
+                    App.Properties.Resources.strMS24Description,
+                    App.Properties.Resources.ms24_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS24, MS24.Name, 10));
             }
 
@@ -418,9 +418,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS24IP)
             {
                 var MS24IP = new ToolBoxDevice(BoxElements.MS24IP, new DeviceMS24IP(),
-                    RaceCon.App.Properties.Resources.strMS24IPName,
-                    RaceCon.App.Properties.Resources.strMS24Description,
-                    RaceCon.App.Properties.Resources.ms24_hdr);
+                    App.Properties.Resources.strMS24IPName,
+                    App.Properties.Resources.strMS24Description,
+                    App.Properties.Resources.ms24_hdr);
                 // The MS24IP and the VCU reuse the MS24 description or header image and icon
                 // position 10.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS24IP, MS24IP.Name, 10));
@@ -430,9 +430,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseVCU)
             {
                 var VCU = new ToolBoxDevice(BoxElements.VCU, new DeviceVCU(),
-                    RaceCon.App.Properties.Resources.strVCUName,
-                    RaceCon.App.Properties.Resources.strVCUDescription,
-                    RaceCon.App.Properties.Resources.ms24_hdr);
+                    App.Properties.Resources.strVCUName,
+                    App.Properties.Resources.strVCUDescription,
+                    App.Properties.Resources.ms24_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(VCU, VCU.Name, 10));
             }
 
@@ -440,9 +440,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMS25Sport)
             {
                 var MS25SPORT = new ToolBoxDevice(BoxElements.MS25Sport, new DeviceMS25Sport(),
-                    RaceCon.App.Properties.Resources.strMS25SportName,
-                    RaceCon.App.Properties.Resources.strMS25SportDescription,
-                    RaceCon.App.Properties.Resources.MS25SPORT_48x48_3D);
+                    App.Properties.Resources.strMS25SportName,
+                    App.Properties.Resources.strMS25SportDescription,
+                    App.Properties.Resources.MS25SPORT_48x48_3D);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MS25SPORT, MS25SPORT.Name, 21));
             }
             
@@ -452,8 +452,8 @@ namespace RaceCon.GuiLayer
                 // The header image argument is null, and icon position 6 (ms5) is shared with the
                 // MS50 and MS58.
                 var PDB = new ToolBoxDevice(BoxElements.PDBDevice, new DevicePDB(),
-                    RaceCon.App.Properties.Resources.strPDBName,
-                    RaceCon.App.Properties.Resources.strPDBDescription,
+                    App.Properties.Resources.strPDBName,
+                    App.Properties.Resources.strPDBDescription,
                     null);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(PDB, PDB.Name, 6));
             }
@@ -462,9 +462,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicensePSU_F1)
             {
                 var PSU_F1 = new ToolBoxDevice(BoxElements.PSU_F1, new DevicePSU_F1(),
-                    RaceCon.App.Properties.Resources.strPSUF1Name,
-                    RaceCon.App.Properties.Resources.strPSU_F1Description,
-                    RaceCon.App.Properties.Resources.psu_f1_hdr);
+                    App.Properties.Resources.strPSUF1Name,
+                    App.Properties.Resources.strPSU_F1Description,
+                    App.Properties.Resources.psu_f1_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(PSU_F1, PSU_F1.Name, 11));
             }
             
@@ -472,9 +472,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicensePSU)
             {
                 var PSU = new ToolBoxDevice(BoxElements.PSU, new DevicePSU(),
-                    RaceCon.App.Properties.Resources.strPSUName,
-                    RaceCon.App.Properties.Resources.strPSUDescription,
-                    RaceCon.App.Properties.Resources.psu_hdr);
+                    App.Properties.Resources.strPSUName,
+                    App.Properties.Resources.strPSUDescription,
+                    App.Properties.Resources.psu_hdr);
                 // Position 30 is psu in both icon arrays, separate from position 11 used for the
                 // PSU_F1.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(PSU, PSU.Name, 30));
@@ -483,8 +483,8 @@ namespace RaceCon.GuiLayer
             if (isMaster || LicenseProperties.LicenseBypassECU)
             {
                 var bypassEcu = new ToolBoxDevice(BoxElements.BypassECU, new BypassECU(),
-                    RaceCon.App.Properties.Resources.strBypassECUName,
-                    RaceCon.App.Properties.Resources.strBypassECUDescription,
+                    App.Properties.Resources.strBypassECUName,
+                    App.Properties.Resources.strBypassECUDescription,
                     null);
                 // Position 13 is the c60 icon from the logger set. The bypass ECU has no header
                 // image because null is passed.
@@ -495,9 +495,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseED350)
             {
                 var ED350 = new ToolBoxDevice(BoxElements.ED350, new DeviceED350(),
-                    RaceCon.App.Properties.Resources.strED350Name,
-                    RaceCon.App.Properties.Resources.strNoDevDesc,
-                    RaceCon.App.Properties.Resources.CustomECU_hdr);
+                    App.Properties.Resources.strED350Name,
+                    App.Properties.Resources.strNoDevDesc,
+                    App.Properties.Resources.CustomECU_hdr);
                 // The ED350, the custom ECU and the simulation device all share the CustomECU
                 // header image and icon position 12.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(ED350, ED350.Name, 12));
@@ -506,9 +506,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseMCU4)
             {
                 var MCU4 = new ToolBoxDevice(BoxElements.MCU4, new DeviceMCU4(),
-                    RaceCon.App.Properties.Resources.strMCU4Name,
-                    RaceCon.App.Properties.Resources.strMCU4Description,
-                    RaceCon.App.Properties.Resources.mcu4_hdr);
+                    App.Properties.Resources.strMCU4Name,
+                    App.Properties.Resources.strMCU4Description,
+                    App.Properties.Resources.mcu4_hdr);
                 // Position 29 is mcu4 in both icon arrays.
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(MCU4, MCU4.Name, 29));
             }
@@ -517,9 +517,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseCustomECU)
             {
                 var customECU = new ToolBoxDevice(BoxElements.CustomEcu, new CustomEcu(),
-                    RaceCon.App.Properties.Resources.strCustomECUName,
-                    RaceCon.App.Properties.Resources.strCustomECUDescription,
-                    RaceCon.App.Properties.Resources.CustomECU_hdr);
+                    App.Properties.Resources.strCustomECUName,
+                    App.Properties.Resources.strCustomECUDescription,
+                    App.Properties.Resources.CustomECU_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(customECU, customECU.Name, 12));
             }
 
@@ -527,9 +527,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseSimDevice)
             {
                 var simDevice = new ToolBoxDevice(BoxElements.SimDevice, new SimDevice(),
-                    RaceCon.App.Properties.Resources.strSimDeviceName,
-                    RaceCon.App.Properties.Resources.strSimDeviceDescription,
-                    RaceCon.App.Properties.Resources.CustomECU_hdr);
+                    App.Properties.Resources.strSimDeviceName,
+                    App.Properties.Resources.strSimDeviceDescription,
+                    App.Properties.Resources.CustomECU_hdr);
                 categoryECUs.ToolDataItems.Add(new ToolDataItem(simDevice, simDevice.Name, 12));
             }
 
@@ -555,9 +555,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDU7)
             {
                 device = new ToolBoxDevice(BoxElements.DDU7, new PlatformLoggerDDU7(),
-                    RaceCon.App.Properties.Resources.strDDU7Name,
-                    RaceCon.App.Properties.Resources.strDDU7Description,
-                    RaceCon.App.Properties.Resources.ddu7_hdr);
+                    App.Properties.Resources.strDDU7Name,
+                    App.Properties.Resources.strDDU7Description,
+                    App.Properties.Resources.ddu7_hdr);
                 // Position 0 is ddu9_16 in the small array but ddu7_48 in the large array. The
                 // DDU7, DDUS2Plus and DDU9 all use position 0.
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 0));
@@ -567,9 +567,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDU8)
             {
                 device = new ToolBoxDevice(BoxElements.DDU8, new PlatformLoggerDDU8(),
-                    RaceCon.App.Properties.Resources.strDDU8Name,
-                    RaceCon.App.Properties.Resources.strDDU8Description,
-                    RaceCon.App.Properties.Resources.ddu8_hdr);
+                    App.Properties.Resources.strDDU8Name,
+                    App.Properties.Resources.strDDU8Description,
+                    App.Properties.Resources.ddu8_hdr);
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 1));
             }
 
@@ -577,9 +577,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDUS2Plus)
             {
                 device = new ToolBoxDevice(BoxElements.DDUS2Plus, new DDUS2Plus(),
-                    RaceCon.App.Properties.Resources.strDDUS2Plus,
-                    RaceCon.App.Properties.Resources.strDDUS2PlusDescription,
-                    RaceCon.App.Properties.Resources.ddu7_hdr);
+                    App.Properties.Resources.strDDUS2Plus,
+                    App.Properties.Resources.strDDUS2PlusDescription,
+                    App.Properties.Resources.ddu7_hdr);
                 // The DDUS2Plus uses the DDU7 header image.
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 0));
             }
@@ -588,9 +588,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDU9)
             {
                 device = new ToolBoxDevice(BoxElements.DDU9, new DDU9(),
-                    RaceCon.App.Properties.Resources.strDDU9Name,
-                    RaceCon.App.Properties.Resources.strDDU9Description,
-                    RaceCon.App.Properties.Resources.ddu7_hdr);
+                    App.Properties.Resources.strDDU9Name,
+                    App.Properties.Resources.strDDU9Description,
+                    App.Properties.Resources.ddu7_hdr);
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 0));
             }
 
@@ -598,9 +598,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseCASM3)
             {
                 device = new ToolBoxDevice(BoxElements.CASM3, new CASM3(),
-                    RaceCon.App.Properties.Resources.strCASM3Name,
-                    RaceCon.App.Properties.Resources.strCASM3Description,
-                    RaceCon.App.Properties.Resources.CASM_3_132x3);
+                    App.Properties.Resources.strCASM3Name,
+                    App.Properties.Resources.strCASM3Description,
+                    App.Properties.Resources.CASM_3_132x3);
                 // Position 27 is CAS_M3 in both icon arrays. The header image is a separate
                 // CASM_3_132x3 resource.
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 27));
@@ -610,9 +610,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDU10)
             {
                 device = new ToolBoxDevice(BoxElements.DDU10, new DDU10(),
-                    RaceCon.App.Properties.Resources.strDDU10Name,
-                    RaceCon.App.Properties.Resources.strDDU10Description,
-                    RaceCon.App.Properties.Resources.ddu10_hdr);
+                    App.Properties.Resources.strDDU10Name,
+                    App.Properties.Resources.strDDU10Description,
+                    App.Properties.Resources.ddu10_hdr);
                 // Position 26 is ddu10 in both icon arrays.
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 26));
             }
@@ -621,9 +621,9 @@ namespace RaceCon.GuiLayer
                 || LicenseProperties.LicenseDDU11)
             {
                 device = new ToolBoxDevice(BoxElements.DDU11, new DDU11(),
-                    RaceCon.App.Properties.Resources.strDDU11Name,
-                    RaceCon.App.Properties.Resources.strDDU11Description,
-                    RaceCon.App.Properties.Resources.ddu11_hdr);
+                    App.Properties.Resources.strDDU11Name,
+                    App.Properties.Resources.strDDU11Description,
+                    App.Properties.Resources.ddu11_hdr);
                 // Position 28 is ddu11 in both icon arrays.
                 categoryDisplays.ToolDataItems.Add(new ToolDataItem(device, device.Name, 28));
             }
@@ -641,7 +641,7 @@ namespace RaceCon.GuiLayer
         {
             // The provider name comes from the application resources, so it follows the resource
             // lookup rather than a fixed string.
-            get { return RaceCon.App.Properties.Resources.strProviderDevices; }
+            get { return App.Properties.Resources.strProviderDevices; }
         }
 
         /// <summary>
@@ -653,38 +653,38 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private static readonly System.Drawing.Image[] mSmallImages = new[]
         {
-            RaceCon.App.Properties.Resources.ddu9_16,
-            RaceCon.App.Properties.Resources.ddu8_16,
-            RaceCon.App.Properties.Resources.ms31_16,
-            RaceCon.App.Properties.Resources.ms40_16,
-            RaceCon.App.Properties.Resources.ms15sport_16,
-            RaceCon.App.Properties.Resources.ms15_16,
-            RaceCon.App.Properties.Resources.ms5_16,
-            RaceCon.App.Properties.Resources.ms51_16,
-            RaceCon.App.Properties.Resources.ms52_16,
-            RaceCon.App.Properties.Resources.ms56_16,
-            RaceCon.App.Properties.Resources.ms24_16,
-            RaceCon.App.Properties.Resources.psu_f1_16,
-            RaceCon.App.Properties.Resources.CustomECU_16,
-            RaceCon.App.Properties.Resources.c60_16,
-            RaceCon.App.Properties.Resources.c50_16,
-            RaceCon.App.Properties.Resources.m60_16,
-            RaceCon.App.Properties.Resources.msi60_16,
-            RaceCon.App.Properties.Resources.bt55_16,
-            RaceCon.App.Properties.Resources.Telemetrie_16x16,
-            RaceCon.App.Properties.Resources.em_lt4_16,
-            RaceCon.App.Properties.Resources.PBX90_16x16,
-            RaceCon.App.Properties.Resources.MS25SPORT_16x16,
-            RaceCon.App.Properties.Resources.ms7_4_16,
-            RaceCon.App.Properties.Resources.PBX190_16x16,
-            RaceCon.App.Properties.Resources.cg65_16x16,
-            RaceCon.App.Properties.Resources.MS4_6_16x16,
-            RaceCon.App.Properties.Resources.ddu10_16x16,
-            RaceCon.App.Properties.Resources.CAS_M3_16x16,
-            RaceCon.App.Properties.Resources.ddu11_16x16,
-            RaceCon.App.Properties.Resources.mcu4_16,
-            RaceCon.App.Properties.Resources.psu_16,
-            RaceCon.App.Properties.Resources.CG3_16
+            App.Properties.Resources.ddu9_16,
+            App.Properties.Resources.ddu8_16,
+            App.Properties.Resources.ms31_16,
+            App.Properties.Resources.ms40_16,
+            App.Properties.Resources.ms15sport_16,
+            App.Properties.Resources.ms15_16,
+            App.Properties.Resources.ms5_16,
+            App.Properties.Resources.ms51_16,
+            App.Properties.Resources.ms52_16,
+            App.Properties.Resources.ms56_16,
+            App.Properties.Resources.ms24_16,
+            App.Properties.Resources.psu_f1_16,
+            App.Properties.Resources.CustomECU_16,
+            App.Properties.Resources.c60_16,
+            App.Properties.Resources.c50_16,
+            App.Properties.Resources.m60_16,
+            App.Properties.Resources.msi60_16,
+            App.Properties.Resources.bt55_16,
+            App.Properties.Resources.Telemetrie_16x16,
+            App.Properties.Resources.em_lt4_16,
+            App.Properties.Resources.PBX90_16x16,
+            App.Properties.Resources.MS25SPORT_16x16,
+            App.Properties.Resources.ms7_4_16,
+            App.Properties.Resources.PBX190_16x16,
+            App.Properties.Resources.cg65_16x16,
+            App.Properties.Resources.MS4_6_16x16,
+            App.Properties.Resources.ddu10_16x16,
+            App.Properties.Resources.CAS_M3_16x16,
+            App.Properties.Resources.ddu11_16x16,
+            App.Properties.Resources.mcu4_16,
+            App.Properties.Resources.psu_16,
+            App.Properties.Resources.CG3_16
         };
 
         /// <summary>
@@ -694,38 +694,38 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private static readonly System.Drawing.Image[] mLargeImages = new[]
         {
-            RaceCon.App.Properties.Resources.ddu7_48,
-            RaceCon.App.Properties.Resources.ddu8_48,
-            RaceCon.App.Properties.Resources.ms31_48,
-            RaceCon.App.Properties.Resources.ms40_48,
-            RaceCon.App.Properties.Resources.ms15sport_48,
-            RaceCon.App.Properties.Resources.ms15_48,
-            RaceCon.App.Properties.Resources.ms5_48,
-            RaceCon.App.Properties.Resources.ms51_48,
-            RaceCon.App.Properties.Resources.ms52_48,
-            RaceCon.App.Properties.Resources.ms56_48,
-            RaceCon.App.Properties.Resources.ms24_48,
-            RaceCon.App.Properties.Resources.psu_f1_48,
-            RaceCon.App.Properties.Resources.CustomECU_48,
-            RaceCon.App.Properties.Resources.c60_48,
-            RaceCon.App.Properties.Resources.c50_48,
-            RaceCon.App.Properties.Resources.m60_48,
-            RaceCon.App.Properties.Resources.msi60_48,
-            RaceCon.App.Properties.Resources.bt55_48,
-            RaceCon.App.Properties.Resources.Telemetrie_48x48,
-            RaceCon.App.Properties.Resources.em_lt4_48,
-            RaceCon.App.Properties.Resources.PBX90_48x48_3D,
-            RaceCon.App.Properties.Resources.MS25SPORT_48x48_3D,
-            RaceCon.App.Properties.Resources.ms7_4_48,
-            RaceCon.App.Properties.Resources.PBX190_48x48_3D,
-            RaceCon.App.Properties.Resources.cg65_48x48_3D,
-            RaceCon.App.Properties.Resources.MS4_6_48x48_3D,
-            RaceCon.App.Properties.Resources.ddu10_48x48,
-            RaceCon.App.Properties.Resources.CAS_M3_48x48,
-            RaceCon.App.Properties.Resources.ddu11_48x48,
-            RaceCon.App.Properties.Resources.mcu4_48,
-            RaceCon.App.Properties.Resources.psu_48,
-            RaceCon.App.Properties.Resources.CG3_48
+            App.Properties.Resources.ddu7_48,
+            App.Properties.Resources.ddu8_48,
+            App.Properties.Resources.ms31_48,
+            App.Properties.Resources.ms40_48,
+            App.Properties.Resources.ms15sport_48,
+            App.Properties.Resources.ms15_48,
+            App.Properties.Resources.ms5_48,
+            App.Properties.Resources.ms51_48,
+            App.Properties.Resources.ms52_48,
+            App.Properties.Resources.ms56_48,
+            App.Properties.Resources.ms24_48,
+            App.Properties.Resources.psu_f1_48,
+            App.Properties.Resources.CustomECU_48,
+            App.Properties.Resources.c60_48,
+            App.Properties.Resources.c50_48,
+            App.Properties.Resources.m60_48,
+            App.Properties.Resources.msi60_48,
+            App.Properties.Resources.bt55_48,
+            App.Properties.Resources.Telemetrie_48x48,
+            App.Properties.Resources.em_lt4_48,
+            App.Properties.Resources.PBX90_48x48_3D,
+            App.Properties.Resources.MS25SPORT_48x48_3D,
+            App.Properties.Resources.ms7_4_48,
+            App.Properties.Resources.PBX190_48x48_3D,
+            App.Properties.Resources.cg65_48x48_3D,
+            App.Properties.Resources.MS4_6_48x48_3D,
+            App.Properties.Resources.ddu10_48x48,
+            App.Properties.Resources.CAS_M3_48x48,
+            App.Properties.Resources.ddu11_48x48,
+            App.Properties.Resources.mcu4_48,
+            App.Properties.Resources.psu_48,
+            App.Properties.Resources.CG3_48
         };
 
         /// <summary>

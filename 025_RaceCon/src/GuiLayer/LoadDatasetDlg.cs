@@ -42,9 +42,9 @@ namespace RaceCon.GuiLayer
         public LoadDatasetDlg(DatasetManager dataManager, Ecu ecu)
           : this()
         {
-            this.Text = RaceCon.App.Properties.Resources.strActivateDataset;
-            HeaderText = string.Format(RaceCon.App.Properties.Resources.strActivateDatasetTitle, ecu);
-            DescriptionText = RaceCon.App.Properties.Resources.strActivateDatasetDesc;
+            this.Text = App.Properties.Resources.strActivateDataset;
+            HeaderText = string.Format(App.Properties.Resources.strActivateDatasetTitle, ecu);
+            DescriptionText = App.Properties.Resources.strActivateDatasetDesc;
             Buttons = ButtonsType.OK | ButtonsType.Cancel;
             DisabledButtons = true;
             foreach (Dataset dataset in dataManager.Datasets)
@@ -147,7 +147,7 @@ namespace RaceCon.GuiLayer
                     // filter code builds the same string so filter entries match the displayed
                     // text.
                     if (ds.IsActive)
-                        e.Value = RaceCon.App.Properties.Resources.strCurrent;
+                        e.Value = App.Properties.Resources.strCurrent;
                     else
                         e.Value = string.Format("{0:d} {1:t}", ds.CreationTime, ds.CreationTime);
                     break;
@@ -240,7 +240,7 @@ namespace RaceCon.GuiLayer
                         break;
                     case 1: //Creation Time
                         DateTime creationTime = dataset.CreationTime;
-                        string stringCreationTime = dataset.IsActive ? RaceCon.App.Properties.Resources.strCurrent : string.Format("{0:d} {1:t}", creationTime, creationTime);
+                        string stringCreationTime = dataset.IsActive ? App.Properties.Resources.strCurrent : string.Format("{0:d} {1:t}", creationTime, creationTime);
                         // The key is the displayed date string, the value the real DateTime.
                         e.FilterContents[stringCreationTime] = creationTime;
                         break;
@@ -287,7 +287,7 @@ namespace RaceCon.GuiLayer
                             break;
                         case 1: //Creation Time
                             DateTime creationTime = a2l.CreationTime;
-                            string stringCreationTime = a2l.IsActive ? RaceCon.App.Properties.Resources.strCurrent : string.Format("{0:d} {1:t}", creationTime, creationTime);
+                            string stringCreationTime = a2l.IsActive ? App.Properties.Resources.strCurrent : string.Format("{0:d} {1:t}", creationTime, creationTime);
                             if (col.isFiltered(stringCreationTime))
                                 lstDataset.RemoveAt(j);
                             break;

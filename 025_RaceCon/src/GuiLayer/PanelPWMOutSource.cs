@@ -110,8 +110,8 @@ namespace RaceCon.GuiLayer
             }
             if (this.getInputChannel() == null)
             {
-                this.errTip.ToolTipTitle = RaceCon.App.Properties.Resources.strInvalidValue;
-                this.errTip.Show(RaceCon.App.Properties.Resources.strNoInputSelected, this.cmbInputChannel, 0, this.cmbInputChannel.Height + 5);
+                this.errTip.ToolTipTitle = App.Properties.Resources.strInvalidValue;
+                this.errTip.Show(App.Properties.Resources.strNoInputSelected, this.cmbInputChannel, 0, this.cmbInputChannel.Height + 5);
                 return false;
             }
             this.errTip.RemoveAll();
@@ -235,7 +235,7 @@ namespace RaceCon.GuiLayer
                         // value does not count as a duplicate.
                         if ((bsSamplingPoints.DataSource as SamplingPointListType).containsXValue(newValue, e.RowIndex))
                         {
-                            this.errTip.ToolTipTitle = RaceCon.App.Properties.Resources.strInvalidValue;
+                            this.errTip.ToolTipTitle = App.Properties.Resources.strInvalidValue;
                             this.errTip.Show("The x values must be unique! (Press ESC to cancel)", this.dgvSamplingPoints.EditingControl, this.dgvSamplingPoints.EditingControl.Left, this.dgvSamplingPoints.EditingControl.Bottom);
                             e.Cancel = true;
                         }
@@ -243,7 +243,7 @@ namespace RaceCon.GuiLayer
                 }
                 catch (Exception)
                 {
-                    this.errTip.ToolTipTitle = RaceCon.App.Properties.Resources.strInvalidValue;
+                    this.errTip.ToolTipTitle = App.Properties.Resources.strInvalidValue;
                     this.errTip.Show("You have to enter a floating point number! (Press ESC to cancel)", this.dgvSamplingPoints.EditingControl, this.dgvSamplingPoints.EditingControl.Left, this.dgvSamplingPoints.EditingControl.Bottom);
                     e.Cancel = true;
                 }
@@ -536,8 +536,8 @@ namespace RaceCon.GuiLayer
                 // if user input is changed show message box otherwise return silently
                 if (!samplingPointList.Equals(dbSamplingPointList) && TaskDialog.MessageBox(this,
                     Application.ProductName,
-                    RaceCon.App.Properties.Resources.strCancelQuery,
-                    RaceCon.App.Properties.Resources.strAdjustmentsLost,
+                    App.Properties.Resources.strCancelQuery,
+                    App.Properties.Resources.strAdjustmentsLost,
                                               TaskDialogButtons.YesNo, SysIcons.Warning, false) == DialogResult.No)
                 {
                     return false;

@@ -119,7 +119,7 @@ namespace RaceCon.Model.Devices
             if (canAddRecording())
             {
                 dropDown.Insert(0, new ToolStripSeparator());
-                dropDown.Insert(0, new ToolStripMenuItem("Add recording", RaceCon.App.Properties.Resources.LogRecAdd, onAddRecording));
+                dropDown.Insert(0, new ToolStripMenuItem("Add recording", App.Properties.Resources.LogRecAdd, onAddRecording));
             }
 
             return dropDown;

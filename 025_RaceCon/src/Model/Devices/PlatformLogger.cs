@@ -820,7 +820,7 @@ namespace RaceCon.Model.Devices
             if (remoteFileService == null)
             {
                 MessageModel.AddLogMessage(RaceCon.GuiLayer.LogLevel.Error, "Remote file service has not been configured");
-                errMsg = string.Format(RaceCon.App.Properties.Resources.strConnErr, mName);
+                errMsg = string.Format(App.Properties.Resources.strConnErr, mName);
             }
             else
             {
@@ -828,7 +828,7 @@ namespace RaceCon.Model.Devices
                 var result = remoteFileService.Connect(WinDCPUser);
                 if (!result.IsSuccess)
                 {
-                    errMsg = string.Format(RaceCon.App.Properties.Resources.strConnErr, mName);
+                    errMsg = string.Format(App.Properties.Resources.strConnErr, mName);
                 }
                 else
                 {
@@ -848,8 +848,8 @@ namespace RaceCon.Model.Devices
                                     != GuiLayer.TaskDialog.MessageBox(
                                         GuiLayer.TaskDialog.MainFormHandle,
                                         Application.ProductName,
-                                        RaceCon.App.Properties.Resources.strDeleteRecordingDataQueryMain,
-                                        RaceCon.App.Properties.Resources.strDeleteRecordingDataQueryDesc,
+                                        App.Properties.Resources.strDeleteRecordingDataQueryMain,
+                                        App.Properties.Resources.strDeleteRecordingDataQueryDesc,
                                         GuiLayer.TaskDialogButtons.None,
                                         GuiLayer.SysIcons.Information))
                                 {
@@ -867,16 +867,16 @@ namespace RaceCon.Model.Devices
                                     }
                                 }
 
-                                MessageModel.AddLogMessage(LogLevel.Message, string.Format(RaceCon.App.Properties.Resources.strDeleteRecordingDataSuccess, count, files.Count), this);
+                                MessageModel.AddLogMessage(LogLevel.Message, string.Format(App.Properties.Resources.strDeleteRecordingDataSuccess, count, files.Count), this);
                             }
                             else
                             {
-                                MessageModel.AddLogMessage(LogLevel.Message, RaceCon.App.Properties.Resources.strDeleteRecordingDataPartEmpty, this);
+                                MessageModel.AddLogMessage(LogLevel.Message, App.Properties.Resources.strDeleteRecordingDataPartEmpty, this);
                             }
                         }
                         else
                         {
-                            errMsg = string.Format(RaceCon.App.Properties.Resources.strDeleteRecordingDataFailedToChangeDir, mName);
+                            errMsg = string.Format(App.Properties.Resources.strDeleteRecordingDataFailedToChangeDir, mName);
                         }
                     }
                     finally
@@ -896,8 +896,8 @@ namespace RaceCon.Model.Devices
                 GuiLayer.TaskDialog.MessageBox(
                     GuiLayer.TaskDialog.MainFormHandle,
                     Application.ProductName,
-                    string.Format(RaceCon.App.Properties.Resources.strDeleteRecordingDataFailed, mName),
-                    string.Format(RaceCon.App.Properties.Resources.strDetailsLine, errMsg),
+                    string.Format(App.Properties.Resources.strDeleteRecordingDataFailed, mName),
+                    string.Format(App.Properties.Resources.strDetailsLine, errMsg),
                     GuiLayer.TaskDialogButtons.OK,
                     GuiLayer.SysIcons.Error);
             }

@@ -23,7 +23,7 @@ namespace RaceCon.Model.Devices
 		/// <returns></returns>
 		public static string getDisplayTypeName()
 		{
-			return RaceCon.App.Properties.Resources.strC60Name;
+			return App.Properties.Resources.strC60Name;
 		}
 		#endregion Public Statics
 
@@ -80,7 +80,7 @@ namespace RaceCon.Model.Devices
 				// An exception is returned only when the DLP license is absent; null means there
 				// is no licensing issue.
 				return !LicenseVerifier.LicenseProperties.LicenseDLP
-					? new RcLicenseException(this, string.Format(RaceCon.App.Properties.Resources.strDeviceLicenseException, getTypeName()))
+					? new RcLicenseException(this, string.Format(App.Properties.Resources.strDeviceLicenseException, getTypeName()))
 					: null;
 			}
 		}
@@ -100,7 +100,7 @@ namespace RaceCon.Model.Devices
 		/// <returns></returns>
 		public override Image getImageRibbonLarge()
 		{
-			return RaceCon.App.Properties.Resources.rcfl_device_c60_up_32px;
+			return App.Properties.Resources.rcfl_device_c60_up_32px;
 		}
 		#endregion Overrides
 	}

@@ -419,7 +419,7 @@ namespace RaceCon.Model.MeasurementElements
         public static string getDisplayTypeName()
         {
             // get name from resources.
-            return RaceCon.App.Properties.Resources.strMuVCircularGauge;
+            return App.Properties.Resources.strMuVCircularGauge;
         }
         private static ColorSegmentCollection fromColorSegmentArray( sColorSegment[] segments )
         {
@@ -571,7 +571,7 @@ namespace RaceCon.Model.MeasurementElements
         /// <returns>name.</returns>
         public override string GetDeleteMessageName()
         {
-            return RaceCon.App.Properties.Resources.strMuVCircularGauge + " (" + Name + ")";
+            return App.Properties.Resources.strMuVCircularGauge + " (" + Name + ")";
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace RaceCon.Model.MeasurementElements
         public static string getDisplayTypeName()
         {
             // get name from resources.
-            return RaceCon.App.Properties.Resources.strMuVHorzGauge;
+            return App.Properties.Resources.strMuVHorzGauge;
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace RaceCon.Model.MeasurementElements
         /// <returns>name.</returns>
         public override string GetDeleteMessageName()
         {
-            return RaceCon.App.Properties.Resources.strMuVHorzGauge + " (" + Name + ")";
+            return App.Properties.Resources.strMuVHorzGauge + " (" + Name + ")";
         }
 
         /// <summary>
