@@ -610,7 +610,7 @@ namespace RaceCon.GuiLayer
 
         internal void UpdateTitle()
         {
-            string license = LicenseProperties.IsMasterLicense ? " - " + App.Properties.Resources.strMasterLicense : string.Empty;
+            string license = LicenseVerifier.LicenseProperties.IsMasterLicense ? " - " + App.Properties.Resources.strMasterLicense : string.Empty;
             string rcversion = Application.ProductName + " V" + Application.ProductVersion + license;
 
             string title = App.Properties.Resources.strNewProject;

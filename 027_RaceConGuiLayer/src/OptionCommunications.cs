@@ -1,6 +1,5 @@
 using GardeVik;
 using RaceCon.Common;
-using RaceCon.Common.Licensing;
 using System;
 using System.ComponentModel;
 using System.Drawing;

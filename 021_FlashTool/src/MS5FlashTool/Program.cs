@@ -8,7 +8,6 @@ using Common.Logging;
 using GardeVik.Win32;
 
 using RaceCon.Common;
-using RaceCon.Common.Licensing;
 using RaceCon.Common.GuiLayer;
 using RaceCon.GuiLayer;
 using ApplicationPaths = RaceCon.Common.ApplicationPaths;

@@ -11,7 +11,6 @@ using Common.Logging;
 
 using RaceCon.Common;
 using RaceCon.Common.GuiLayer;
-using RaceCon.Common.Licensing;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model;

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.Common.GuiLayer;
-using RaceCon.Common.Licensing;
 using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.Cpal;
 using Common.Logging;

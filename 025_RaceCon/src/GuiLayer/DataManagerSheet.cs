@@ -919,7 +919,7 @@ namespace RaceCon.GuiLayer
                 return;
 
             // check whether it is a valid file to be written to.
-            if (!RaceCon.Licensing.LicenseVerifier.isAllowedDataFile( dlg.FileName, true ))
+            if (!RaceCon.Common.LicenseVerifier.isAllowedDataFile( dlg.FileName, true ))
                 return;
 
             // The path is lowercased before saving and logging, so the written file name and the
@@ -1010,7 +1010,7 @@ namespace RaceCon.GuiLayer
             // Check whether it is a valid file to be written to.
             try
             {
-                if (!RaceCon.Licensing.LicenseVerifier.isAllowedDataFile( dlg.FileName, true ))
+                if (!RaceCon.Common.LicenseVerifier.isAllowedDataFile( dlg.FileName, true ))
                     return;
 
                 // The chosen file name is lowercased here too, as in the HEX export.

@@ -291,12 +291,12 @@ namespace RaceCon.Model
 
         private static bool BlockVisibilitySetting()
         {
-            return LicenseProperties.IsMasterLicense || LicenseProperties.ChangeDataVisibility;
+            return LicenseVerifier.LicenseProperties.IsMasterLicense || LicenseVerifier.LicenseProperties.ChangeDataVisibility;
         }
 
         private static bool BlockProtectionSetting()
         {
-            return LicenseProperties.IsMasterLicense || LicenseProperties.BypassProtection;
+            return LicenseVerifier.LicenseProperties.IsMasterLicense || LicenseVerifier.LicenseProperties.BypassProtection;
         }
 
         private static void AddCompuMethodToModule(A2LCompuMethod a2lCompuMethod, Characteristic characteristic, Module norrefenModule)

@@ -12,7 +12,6 @@ using DevExpress.XtraEditors;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Common.Interfaces;
-using RaceCon.Common.Licensing;
 using RaceCon.DeviceLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.GuiLayer.MultipleElementAlign;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using Crypt;
 using RaceCon.Common;
-using RaceCon.Common.Licensing;
 namespace RaceCon.FileWriter
 {
     /// <summary>

@@ -757,8 +757,10 @@ namespace RaceCon.GuiLayer.Ribbon
         }
     }
 }
-namespace RaceCon.Licensing
+namespace RaceCon.Common
 {
+    using RaceCon.Licensing;
+
     #region LicenseVerifier
     public class LicenseVerifier : Common.Licensing.LicenseVerifier
     {
@@ -832,12 +834,12 @@ namespace RaceCon.Licensing
                     {
                         if (useBlockingGUI)
                         {
-                            GuiLayer.TaskDialog.MessageBox(GuiLayer.TaskDialog.MainFormHandle
+                            RaceCon.GuiLayer.TaskDialog.MessageBox(RaceCon.GuiLayer.TaskDialog.MainFormHandle
                                 , App.Properties.Resources.strLicenseViolation
                                 , string.Format(App.Properties.Resources.strDataFileSourceWrongExtMain, Path.GetFileName(filename))
                                 , App.Properties.Resources.strDataFileWrongExtDesc
-                                , GuiLayer.TaskDialogButtons.OK
-                                , GuiLayer.SysIcons.Error);
+                                , RaceCon.GuiLayer.TaskDialogButtons.OK
+                                , RaceCon.GuiLayer.SysIcons.Error);
                         }
                         return false;
                     }
@@ -848,12 +850,12 @@ namespace RaceCon.Licensing
             // message.
             if (useBlockingGUI && !bIsAllowed)
             {
-                GuiLayer.TaskDialog.MessageBox(GuiLayer.TaskDialog.MainFormHandle
+                RaceCon.GuiLayer.TaskDialog.MessageBox(RaceCon.GuiLayer.TaskDialog.MainFormHandle
                     , App.Properties.Resources.strLicenseViolation
                     , failText
                     , string.Empty
-                    , GuiLayer.TaskDialogButtons.OK
-                    , GuiLayer.SysIcons.Error);
+                    , RaceCon.GuiLayer.TaskDialogButtons.OK
+                    , RaceCon.GuiLayer.SysIcons.Error);
             }
 
             return bIsAllowed;

@@ -34,6 +34,11 @@ namespace RaceCon.GuiLayer
         {
             get { return mToolDataRoot; }
         }
+
+        /// <summary>
+        /// The licence in use, which decides the tools a provider offers.
+        /// </summary>
+        protected static Licensing.LicenseProperties LicenseProperties => Common.LicenseVerifier.LicenseProperties;
     }
 
     /// <summary>

@@ -504,6 +504,9 @@ namespace RaceCon.Model.Devices
         /// <summary>Throws the device's license exception when its license is missing.</summary>
         protected internal virtual Exception LicenseIssueException => null;
 
+        /// <summary>The licence in use, which decides the device types and rights granted.</summary>
+        protected static LicenseProperties LicenseProperties => LicenseVerifier.LicenseProperties;
+
         public void CheckLicense()
         {
             Exception licenseIssue = LicenseIssueException;

@@ -7,7 +7,6 @@ namespace RaceCon.Model.Devices {
 
     using RaceCon.Api;
     using RaceCon.Common;
-    using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

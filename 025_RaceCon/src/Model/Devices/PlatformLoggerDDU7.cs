@@ -5,7 +5,6 @@ namespace RaceCon.Model.Devices {
     using App.Properties;
 
     using RaceCon.Common;
-    using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
 
 

@@ -9,7 +9,6 @@ namespace RaceCon.Model.Devices {
     using log4net;
 
     using RaceCon.Common;
-    using RaceCon.Common.Licensing;
     using static RaceCon.Core.ProgramArchive.Validation;
     using RaceCon.Licensing;
 

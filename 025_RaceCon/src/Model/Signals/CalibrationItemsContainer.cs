@@ -1,5 +1,4 @@
 using RaceCon.Common;
-using RaceCon.Common.Licensing;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
 using System.Collections.Generic;

@@ -80,7 +80,7 @@ namespace TorleTo.Logger {
         {
             get
             {
-                var lic = RaceCon.Licensing.LicenseVerifier.LicenseProperties;
+                var lic = RaceCon.Common.LicenseVerifier.LicenseProperties;
                 // A master license covers every device; otherwise a missing VCU license gives an
                 // exception, and null means the device is licensed.
                 if (lic.IsMasterLicense) return null;
