@@ -1081,7 +1081,7 @@ namespace RaceCon.Model
         /// A master licence sees everything when checkLicense is true. Otherwise the role
         /// controller is asked without impersonation.
         /// </summary>
-        public bool isDataVisible(bool checkLicense)
+        public bool isDataVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {
@@ -1091,7 +1091,7 @@ namespace RaceCon.Model
             return LicenseRolesController.IsDataVisible(this, false);
         }
 
-        public bool isObjectVisible(bool checkLicense)
+        public bool isObjectVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {
@@ -2058,7 +2058,7 @@ namespace RaceCon.Model
         /// unique only after insertion so the new siblings count in the check. The added
         /// notification is sent once at the end for the whole batch.
         /// </summary>
-        public virtual void AddBoxElement(BoxElement[] elements, bool isFromImport, int index = -1)
+        public virtual void AddBoxElement(BoxElement[] elements, bool isFromImport = false, int index = -1)
         {
             BoxElement[] addedElements = new BoxElement[elements.Length];
             for (int i = 0; i < elements.Length; i++)
@@ -2110,7 +2110,7 @@ namespace RaceCon.Model
             }
         }
 
-        public void AddBoxElement(BoxElement element, bool isFromImport, int index = -1)
+        public void AddBoxElement(BoxElement element, bool isFromImport = false, int index = -1)
         {
             AddBoxElement(new[] { element }, isFromImport, index);
         }

@@ -102,7 +102,7 @@ namespace RaceCon.Model.Devices
         /// </summary>
         /// <returns>List of all context menu items.</returns>
         [CoverageExclude]
-        public override System.Collections.Generic.List<System.Windows.Forms.ToolStripItem> getCMItems(RaceCon.GuiLayer.Ribbon.RibbonPageType ribbonView)
+        public override System.Collections.Generic.List<System.Windows.Forms.ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
             var ret = base.getCMItems(ribbonView);
 

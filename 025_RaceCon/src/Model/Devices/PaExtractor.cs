@@ -46,7 +46,7 @@ namespace RaceCon.Model.Devices
         /// <param name="tempProgramArchive">Path to copied, temporary pst file</param>
         /// <param name="fileUsage">Filetypes for archive</param>
         /// <returns>Validity and, if present, DeviceDescription</returns>
-        internal static Core.ProgramArchive.Validation.ValidationResult CopyProgramArchiveToTempFolder(string programArchive, out string tempProgramArchive, FileExtensions fileUsage, Version currentRaceConVersion = null)
+        internal static ValidationResult CopyProgramArchiveToTempFolder(string programArchive, out string tempProgramArchive, FileExtensions fileUsage, Version currentRaceConVersion = null)
         {
             // The version can be passed in for testing; defaults to the running application's
             // ProductVersion, which must parse as a Version.
@@ -58,7 +58,7 @@ namespace RaceCon.Model.Devices
             // File exist?
             if (String.IsNullOrEmpty(programArchive) || !File.Exists(programArchive))
             {
-                return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationDoesNotExist);
+                return ValidationResult.Error(App.Properties.Resources.strValidationDoesNotExist);
             }
 
             // Encryption is found from the file content, not its extension.
@@ -72,11 +72,11 @@ namespace RaceCon.Model.Devices
                     // Encryption violation?
                     if (!isEncrypted && fileUsage.HasFlag(FileExtensions.Archive_encrypted_Legacy) && !fileUsage.HasFlag(FileExtensions.Archive))
                     {
-                        return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
+                        return ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
                     }
                     else if (isEncrypted && fileUsage.HasFlag(FileExtensions.Archive) && !fileUsage.HasFlag(FileExtensions.Archive_encrypted_Legacy))
                     {
-                        return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
+                        return ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
                     }
                     break;
                 // Any other extension is handled as an A2L file with the same rules on the A2L
@@ -85,11 +85,11 @@ namespace RaceCon.Model.Devices
                     // Encryption violation?
                     if (!isEncrypted && fileUsage.HasFlag(FileExtensions.A2l_encrypted_Legacy) && !fileUsage.HasFlag(FileExtensions.A2l))
                     {
-                        return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
+                        return ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
                     }
                     else if (isEncrypted && fileUsage.HasFlag(FileExtensions.A2l) && !fileUsage.HasFlag(FileExtensions.A2l_encrypted_Legacy))
                     {
-                        return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
+                        return ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
                     }
                     break;
             }
@@ -101,7 +101,7 @@ namespace RaceCon.Model.Devices
                 if (!Crypt.Cryptographer.DecryptFile(programArchive, tempProgramArchive))
                 {
                     RcLogger.Error(typeof(PaExtractor), "Unable to decrypt the encrypted program archive \"" + programArchive + "\"");
-                    return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
+                    return ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
                 }
             }
             else
@@ -110,7 +110,7 @@ namespace RaceCon.Model.Devices
                 if (!result.IsSuccess)
                 {
                     RcLogger.Error(typeof(PaExtractor), "Unable to copy the program archive \"" + programArchive + "\" into the temporary folder: " + result.Message);
-                    return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
+                    return ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
                 }
             }
 
@@ -118,7 +118,7 @@ namespace RaceCon.Model.Devices
             if (!File.Exists(tempProgramArchive))
             {
                 RcLogger.ErrorFormat(typeof(PaExtractor), "File {0} does not exist!", tempProgramArchive);
-                return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
+                return ValidationResult.Error(App.Properties.Resources.strValidationUnexpectedError);
             }
 
             // Check for DeviceDescription
@@ -132,7 +132,7 @@ namespace RaceCon.Model.Devices
                     if (zipEntry == null)
                     {
                         // No DeviceDescription.xml is accepted: valid, but without a description.
-                        return Core.ProgramArchive.Validation.ValidationResult.Valid();
+                        return ValidationResult.Valid();
                     }
 
                     // Read the DeviceDescription
@@ -154,17 +154,17 @@ namespace RaceCon.Model.Devices
                                 // rejected.
                                 if(reqVersion.Revision != 0 || reqVersion.Build != 0)
                                 {
-                                    return Core.ProgramArchive.Validation.ValidationResult.Error(deviceDescription.RequiredRaceConVersion + " is not a valid RequiredRaceConVersion. RequiredRaceConVersion can have up to 2 numbers (major and minor). Build and patch must be 0.");
+                                    return ValidationResult.Error(deviceDescription.RequiredRaceConVersion + " is not a valid RequiredRaceConVersion. RequiredRaceConVersion can have up to 2 numbers (major and minor). Build and patch must be 0.");
                                 }
 
                                 if (currentRaceConVersion < reqVersion)
                                 {
-                                    return Core.ProgramArchive.Validation.ValidationResult.Error("Selected PST requires RaceCon " + deviceDescription.RequiredRaceConVersion + " and later. Please use a different PST.");
+                                    return ValidationResult.Error("Selected PST requires RaceCon " + deviceDescription.RequiredRaceConVersion + " and later. Please use a different PST.");
                                 }
                             }
                             else
                             {
-                                return Core.ProgramArchive.Validation.ValidationResult.Error(deviceDescription.RequiredRaceConVersion + " is not a valid RequiredRaceConVersion");
+                                return ValidationResult.Error(deviceDescription.RequiredRaceConVersion + " is not a valid RequiredRaceConVersion");
                             }
                         }
 
@@ -175,7 +175,7 @@ namespace RaceCon.Model.Devices
                             // rejected.
                             if (String.IsNullOrEmpty(deviceDescription.SuggestedRaceConVersionWarningMessage))
                             {
-                                return Core.ProgramArchive.Validation.ValidationResult.Error("SuggestedRaceConVersionWarningMessage is not set (separate XML node under DeviceDescription). Please set it.");
+                                return ValidationResult.Error("SuggestedRaceConVersionWarningMessage is not set (separate XML node under DeviceDescription). Please set it.");
                             }
                             else if (Version.TryParse(deviceDescription.SuggestedRaceConVersion, out var suggVersion))
                             {
@@ -183,16 +183,16 @@ namespace RaceCon.Model.Devices
                                 {
                                     // A lower suggested version still returns Valid, but this
                                     // result has a warning and no device description.
-                                    return Core.ProgramArchive.Validation.ValidationResult.Valid(warningMessage: deviceDescription.SuggestedRaceConVersionWarningMessage);
+                                    return ValidationResult.Valid(warningMessage: deviceDescription.SuggestedRaceConVersionWarningMessage);
                                 }
                             }
                             else
                             {
-                                return Core.ProgramArchive.Validation.ValidationResult.Error(deviceDescription.SuggestedRaceConVersion + " is not a valid SuggestedRaceConVersion");
+                                return ValidationResult.Error(deviceDescription.SuggestedRaceConVersion + " is not a valid SuggestedRaceConVersion");
                             }
                         }
 
-                        return Core.ProgramArchive.Validation.ValidationResult.Valid(deviceDescription);
+                        return ValidationResult.Valid(deviceDescription);
                     }
                 }
             }
@@ -200,7 +200,7 @@ namespace RaceCon.Model.Devices
             {
                 string errmsg = App.Properties.Resources.strDescInvalid;
                 RcLogger.Error(typeof(PaExtractor), errmsg, ex);
-                return Core.ProgramArchive.Validation.ValidationResult.Error(errmsg);
+                return ValidationResult.Error(errmsg);
             }
         }
 
@@ -308,7 +308,7 @@ namespace RaceCon.Model.Devices
         /// <param name="programArchive"></param>
         /// <param name="fileUsage"></param>
         /// <returns></returns>
-        internal Core.ProgramArchive.Validation.ValidationResult Extract(string programArchive, FileExtensions fileUsage)
+        internal ValidationResult Extract(string programArchive, FileExtensions fileUsage)
         {
             // Without target and device path, files go to a temporary directory.
             return Extract(programArchive, string.Empty, string.Empty, string.Empty, fileUsage);
@@ -320,7 +320,7 @@ namespace RaceCon.Model.Devices
         /// <param name="programArchive"></param>
         /// <param name="dataPath"></param>
         /// <returns></returns>
-        internal Core.ProgramArchive.Validation.ValidationResult Extract(string programArchive, string dataPath, FileExtensions fileUsage)
+        internal ValidationResult Extract(string programArchive, string dataPath, FileExtensions fileUsage)
         {
             return Extract(programArchive, dataPath, string.Empty, string.Empty, fileUsage);
         }
@@ -334,7 +334,7 @@ namespace RaceCon.Model.Devices
         /// <param name="devicePath">Sub-Path(from starting backslash) to extract to (\MS6, \MS7, \PPM2)</param>
         /// <param name="category">Validation settings</param>
         /// <returns></returns>
-        internal Core.ProgramArchive.Validation.ValidationResult Extract(string programArchive, string dataPath, string targetPath, string devicePath, FileTypeCategory category = FileTypeCategory.ProgramArchive)
+        internal ValidationResult Extract(string programArchive, string dataPath, string targetPath, string devicePath, FileTypeCategory category = FileTypeCategory.ProgramArchive)
         {
             // The allowed file types come from the licence for the given category.
             return Extract(programArchive, dataPath, targetPath, devicePath, Common.LicenseVerifier.computeAllowedDataFileTypes(category));
@@ -344,7 +344,7 @@ namespace RaceCon.Model.Devices
         /// Returns the validation result on failure. On success the file properties hold the
         /// extracted paths; empty means not found. The temporary copy is always deleted.
         /// </summary>
-        private Core.ProgramArchive.Validation.ValidationResult Extract(string programArchive, string dataPath, string targetPath, string devicePath, FileExtensions fileUsage)
+        private ValidationResult Extract(string programArchive, string dataPath, string targetPath, string devicePath, FileExtensions fileUsage)
         {
             // Path to temporary copy
             string tempProgramArchive = null;
@@ -484,7 +484,7 @@ namespace RaceCon.Model.Devices
                         System.IO.File.SetAttributes(file, FileAttributes.Normal);
                     }
 
-                    return Core.ProgramArchive.Validation.ValidationResult.Valid(valResult.DeviceDescription);
+                    return ValidationResult.Valid(valResult.DeviceDescription);
                 }
             }
             catch (Exception ex)
@@ -493,7 +493,7 @@ namespace RaceCon.Model.Devices
                 // of thrown.
                 string errmsg = string.Format(App.Properties.Resources.strErrorExtractArchive, ex.Message);
                 MessageModel.AddLogMessage(LogLevel.Error, errmsg);
-                return Core.ProgramArchive.Validation.ValidationResult.Error(errmsg);
+                return ValidationResult.Error(errmsg);
             }
             finally
             {

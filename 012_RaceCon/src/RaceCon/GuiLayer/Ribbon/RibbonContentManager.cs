@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
+using RaceCon.Model;
 
 namespace RaceCon.GuiLayer.Ribbon
 {

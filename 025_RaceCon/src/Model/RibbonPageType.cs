@@ -1,4 +1,4 @@
-namespace RaceCon.GuiLayer.Ribbon
+namespace RaceCon.Model
 {
   /// <summary>
   /// Identifies a ribbon page; None means no page.
