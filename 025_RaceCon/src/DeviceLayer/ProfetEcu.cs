@@ -109,7 +109,7 @@ namespace RaceCon.DeviceLayer
                 // Type.GetType returns null rather than throwing for an unknown DeviceType, so the
                 // wrapper can still be built with a null Type; only a malformed type name or load
                 // failure reaches the catch.
-                var type = Type.GetType("RaceCon.Model.Devices." + ecuIpAddress.DeviceType + ",RaceCon.Core");
+                var type = Type.GetType("RaceCon.Model.Devices." + ecuIpAddress.DeviceType);
                 return new ProfetEcu(ecuIpAddress, type);
             }
             catch (Exception ex)

@@ -611,7 +611,7 @@ namespace RaceCon.GuiLayer {
 		/// </summary>
 		private Type getCurrentTypeForAppConfigurationPaths(KWPFwFlash.EcuType ecuFlashDialogType) {
 			if(ecuFlashDialogType == KWPFwFlash.EcuType.MS15) {
-				return System.Type.GetType("RaceCon.Model.Devices.DeviceMS15,RaceCon.Core");
+				return System.Type.GetType("RaceCon.Model.Devices.DeviceMS15");
 			}
 			return null;
 		}
