@@ -105,15 +105,19 @@ namespace RaceCon.Model
 	#region A2L memory segments for ECU programming
 
 	/// <summary>
-	/// This is an immutable memory segment description, except for Address, which can be changed
-	/// after construction.
+	/// A memory segment description: the reader fills it in, and a device may move its Address
+	/// (its PID in the top byte) in place.
 	/// </summary>
-	public struct A2LMemorySegment
+	public sealed class A2LMemorySegment
 	{
+		public A2LMemorySegment()
+		{
+		}
+
 		public A2LMemorySegment(
 			string name, string description,
 			A2LPrgType prgType, A2LMemoryType memoryType, A2LAttribute attribute,
-			uint address, uint size, int[] offset, uint userData) : this()
+			uint address, uint size, int[] offset, uint userData)
 		{
 			mName = name;
 			mDescription = description;
@@ -128,40 +132,41 @@ namespace RaceCon.Model
 			mUserData = userData;
 		}
 
-		private readonly string mName;
+		private string mName;
 		public string Name
 		{
 			get { return mName; }
+			set { mName = value; }
 		}
 
-		private readonly string mDescription;
+		private string mDescription;
 		public string Description
 		{
 			get { return mDescription; }
+			set { mDescription = value; }
 		}
 
-		private readonly A2LPrgType mPrgType;
+		private A2LPrgType mPrgType;
 		public A2LPrgType PrgType
 		{
 			get { return mPrgType; }
+			set { mPrgType = value; }
 		}
 
-		private readonly A2LMemoryType mMemoryType;
+		private A2LMemoryType mMemoryType;
 		public A2LMemoryType MemoryType
 		{
 			get { return mMemoryType; }
+			set { mMemoryType = value; }
 		}
 
-		private readonly A2LAttribute mAttribute;
+		private A2LAttribute mAttribute;
 		public A2LAttribute Attribute
 		{
 			get { return mAttribute; }
+			set { mAttribute = value; }
 		}
 
-		/// <summary>
-		/// This is the only writable field. Because A2LMemorySegment is a struct, setting Address
-		/// on a copy, such as a value read out of the dictionary, does not change the stored entry.
-		/// </summary>
 		private uint mAddress;
 		public uint Address
 		{
@@ -169,22 +174,25 @@ namespace RaceCon.Model
 			set { mAddress = value; }
 		}
 
-		private readonly uint mSize;
+		private uint mSize;
 		public uint Size
 		{
 			get { return mSize; }
+			set { mSize = value; }
 		}
 
-		private readonly int[] mOffset;
+		private int[] mOffset;
 		public int[] Offset
 		{
 			get { return mOffset; }
+			set { mOffset = value; }
 		}
 
-		private readonly uint mUserData;
+		private uint mUserData;
 		public uint UserData
 		{
 			get { return mUserData; }
+			set { mUserData = value; }
 		}
 	}
 

@@ -273,7 +273,7 @@ namespace RaceCon.Model
 			// In expert mode the display name gets a WP or RP prefix. Otherwise the prefix is
 			// empty, so the Contains test is always true and the name is used as it is.
 			var datasetNameIncludes = isUserInterfaceExpert ?
-				(dataset.DevicePage == DevicePage.Working ? "WP" : "RP") :
+				(dataset.DevicePage == DevicePage.WorkPage ? "WP" : "RP") :
 				string.Empty;
 
 			// The base memory is written to a randomly named temp hex file for the requested page,
@@ -458,7 +458,7 @@ namespace RaceCon.Model
 				Cursor.Current = Cursors.WaitCursor;
 				// The page is chosen from the project description text. "WP" means Working, and
 				// anything else writes the Reference page.
-				datasetForSaving.Device.setDataFromXDataset(savingParance.Description == "WP" ? DevicePage.Working : DevicePage.Reference, xdataset.Module.Characteristics);
+				datasetForSaving.Device.setDataFromXDataset(savingParance.Description == "WP" ? DevicePage.WorkPage : DevicePage.RefPage, xdataset.Module.Characteristics);
 
 				// Clearing Dirty marks the comparer dataset as saved once its values have reached
 				// the device.
@@ -496,7 +496,7 @@ namespace RaceCon.Model
 					{
 						RcLogger.Info(logType, $"Building active xDataset for {dataset.Device}...");
 						var xdataset = XDataSetConverter.Create(dataset.Device, dataset.Name, dataset.Description, dataset.DevicePage,
-							dataset.DevicePage == DevicePage.Reference);
+							dataset.DevicePage == DevicePage.RefPage);
 						RcLogger.Info(logType, $"Finished building active xDataset for {dataset.Device}...");
 
 						// Load active datasets into comparer.

@@ -55,7 +55,7 @@ namespace RaceCon.Model
         {
             // Every working page must go through this key rule, because lookups compute refAddress
             // | mWorkpageKeyPart to find the partner page.
-            uint key = segment.PageKind == DevicePage.MappingWorkingPage ? segment.Address | mWorkpageKeyPart : segment.Address;
+            uint key = segment.PageKind == DevicePage.WorkPage ? segment.Address | mWorkpageKeyPart : segment.Address;
             deviceMemory[key] = segment;
         }
 
@@ -80,16 +80,16 @@ namespace RaceCon.Model
                 }
                 switch (memSeg.PrgType)
                 {
-                    case A2LPrgType.Data:
+                    case A2LPrgType.DATA:
                         romSegments.Add(memSeg);
                         break;
-                    case A2LPrgType.Code:
-                    case A2LPrgType.Reserved:
+                    case A2LPrgType.CODE:
+                    case A2LPrgType.RESERVED:
                         // Code segments become code pages only when isPPM1 is set; reserved
                         // segments always do.
-                        if (memSeg.PrgType == A2LPrgType.Reserved || isPPM1)
+                        if (memSeg.PrgType == A2LPrgType.RESERVED || isPPM1)
                         {
-                            DeviceMemorySegment deviceMemSeg = new DeviceMemorySegment(memSeg, DevicePage.CodePage);
+                            DeviceMemorySegment deviceMemSeg = new DeviceMemorySegment(memSeg, DevicePage.CalibPage);
                             deviceMemory[deviceMemSeg.Address] = deviceMemSeg;
                         }
                         break;
@@ -103,17 +103,17 @@ namespace RaceCon.Model
                     case A2LMemoryType.EPROM:
                     case A2LMemoryType.FLASH:
                     case A2LMemoryType.ROM:
-                        refPage = new DeviceMemorySegment(memSeg, DevicePage.MappingReferencePage);
+                        refPage = new DeviceMemorySegment(memSeg, DevicePage.RefPage);
                         deviceMemory[refPage.Address] = refPage;
                         break;
                 }
             }
             // Snapshot taken first because addSegment changes the dictionary, which must not
             // happen while it is being enumerated.
-            List<DeviceMemorySegment> tmpRefSegments = deviceMemory.Values.Where(x => x.PageKind == DevicePage.MappingReferencePage).ToList();
+            List<DeviceMemorySegment> tmpRefSegments = deviceMemory.Values.Where(x => x.PageKind == DevicePage.RefPage).ToList();
             foreach (DeviceMemorySegment deviceMemSeg in tmpRefSegments)
             {
-                addSegment(new DeviceMemorySegment(deviceMemSeg, DevicePage.MappingWorkingPage));
+                addSegment(new DeviceMemorySegment(deviceMemSeg, DevicePage.WorkPage));
             }
        }
 
@@ -222,7 +222,7 @@ namespace RaceCon.Model
                             // Pids 0x31..0x3F try the address without its top byte, except on
                             // working pages; pids 0x28..0x2F let the device map the address.
                             if (pid >= 0x31 && pid <= 0x3F &&
-                                targetSegment.PageKind != DevicePage.MappingWorkingPage)
+                                targetSegment.PageKind != DevicePage.WorkPage)
                             {
                                 address = targetSegment.Address & 0xFFFFFF;  // convert to general ELF PPID (0x31-0x3F)
                                 isValid = dataFile.getDataBytes(address, (uint)targetSegment.Data.Length, out data);
@@ -245,7 +245,7 @@ namespace RaceCon.Model
             }
             if (!anyPageInitialized)
             { // WPRP missing, try RPRP -> WPRP ( because pids supports only single page )
-                DeviceMemorySegment[] refSegments = getPages(DevicePage.MappingReferencePage);
+                DeviceMemorySegment[] refSegments = getPages(DevicePage.RefPage);
                 bool anyPageInit = false;
                 for (int i = refSegments.Length - 1; i >= 0; i--)
                 {
@@ -268,9 +268,9 @@ namespace RaceCon.Model
             }
             // Only for a combined ref+work request: a page valid on one side is copied to its
             // invalid partner, so both pages of a pair end up holding the same data.
-            if (anyPageInitialized && pagesToInitialize == DevicePage.RefWorkPage)
+            if (anyPageInitialized && pagesToInitialize == DevicePage.UpDownLoad)
             { // limit data range from rpage
-                DeviceMemorySegment[] refPages = getPages(DevicePage.MappingReferencePage);
+                DeviceMemorySegment[] refPages = getPages(DevicePage.RefPage);
                 for (int i = refPages.Length - 1; i >= 0; i--)
                 {
                     DeviceMemorySegment refSegment = refPages[i];
@@ -302,7 +302,7 @@ namespace RaceCon.Model
             for (int i = baseMemory.Segments.Length - 1; i >= 0; i--)
             {
                 DeviceMemorySegment dataSegment = baseMemory.Segments[i];
-                uint key = dataSegment.PageKind == DevicePage.MappingWorkingPage ? dataSegment.Address | mWorkpageKeyPart : dataSegment.Address;
+                uint key = dataSegment.PageKind == DevicePage.WorkPage ? dataSegment.Address | mWorkpageKeyPart : dataSegment.Address;
 
                 if (deviceMemory.TryGetValue(key, out DeviceMemorySegment targetSegment))
                 {
@@ -313,7 +313,7 @@ namespace RaceCon.Model
             }
             if (anyPageInitialized)
             { // limit data range from rpage
-                DeviceMemorySegment[] refPages = getPages(DevicePage.MappingReferencePage);
+                DeviceMemorySegment[] refPages = getPages(DevicePage.RefPage);
                 for (int i = refPages.Length - 1; i >= 0; i--)
                 {
                     DeviceMemorySegment refSegment = refPages[i];
@@ -364,7 +364,7 @@ namespace RaceCon.Model
                 {
                     switch (segment.PageKind)
                     {
-                        case DevicePage.MappingReferencePage:
+                        case DevicePage.RefPage:
                             MemorySegment memSeg = new MemorySegment(segment.Address, segment.Data);
                             result.MemorySegmentList.Add(memSeg);
                             break;
@@ -400,9 +400,9 @@ namespace RaceCon.Model
                 {
                     switch (pair.PageKind)
                     {
-                        case DevicePage.MappingReferencePage:
-                        case DevicePage.MappingWorkingPage:
-                        case DevicePage.CodePage:
+                        case DevicePage.RefPage:
+                        case DevicePage.WorkPage:
+                        case DevicePage.CalibPage:
                             list.Add(pair);
                             break;
                     }
@@ -452,7 +452,7 @@ namespace RaceCon.Model
         {
             foreach (DeviceMemorySegment segment in deviceMemory.Values)
             {
-                if (segment.PageKind == pageKind || segment.PageKind == DevicePage.CodePage)
+                if (segment.PageKind == pageKind || segment.PageKind == DevicePage.CalibPage)
                 {
                     if (segment.contains(address))
                     {
@@ -495,7 +495,7 @@ namespace RaceCon.Model
             }
             segment.setData(address, data);
             // Code page writes are still applied, but they report false.
-            return segment.PageKind != DevicePage.CodePage; // true for refpage and workpage
+            return segment.PageKind != DevicePage.CalibPage; // true for refpage and workpage
         }
 
 
@@ -519,19 +519,19 @@ namespace RaceCon.Model
         /// </summary>
         public bool copyPage2Page(DevicePage src, DevicePage dst)
         {
-            if ((src != DevicePage.MappingWorkingPage || dst != DevicePage.MappingReferencePage) &&
-                (dst != DevicePage.MappingWorkingPage || src != DevicePage.MappingReferencePage))
+            if ((src != DevicePage.WorkPage || dst != DevicePage.RefPage) &&
+                (dst != DevicePage.WorkPage || src != DevicePage.RefPage))
             {
                 throw new ArgumentException(string.Format("src={0} and dst={1} not supported", src, dst));
             }
             bool result = false;
-            DeviceMemorySegment[] segments = getPages(DevicePage.MappingReferencePage);
+            DeviceMemorySegment[] segments = getPages(DevicePage.RefPage);
             for (int i = segments.Length - 1; i >= 0; i--)
             {
                 DeviceMemorySegment rPage = segments[i];
                 DeviceMemorySegment wPage = deviceMemory[rPage.Address | mWorkpageKeyPart];
-                DeviceMemorySegment srcSegment = (src == DevicePage.MappingReferencePage) ? rPage : wPage;
-                DeviceMemorySegment dstSegment = (src == DevicePage.MappingReferencePage) ? wPage : rPage;
+                DeviceMemorySegment srcSegment = (src == DevicePage.RefPage) ? rPage : wPage;
+                DeviceMemorySegment dstSegment = (src == DevicePage.RefPage) ? wPage : rPage;
                 if (srcSegment.Address != dstSegment.Address)
                 {
                     throw new ApplicationException();
@@ -609,8 +609,8 @@ namespace RaceCon.Model
             {
                 switch (segment.PageKind)
                 {
-                    case DevicePage.MappingWorkingPage:
-                    case DevicePage.MappingReferencePage:
+                    case DevicePage.WorkPage:
+                    case DevicePage.RefPage:
                         if (segment.IsDataValid)
                         {
                             return true;
@@ -623,7 +623,7 @@ namespace RaceCon.Model
 
         public bool isDataValid(uint address)
         {
-            DeviceMemorySegment segment = getSegment(DevicePage.MappingReferencePage, address);
+            DeviceMemorySegment segment = getSegment(DevicePage.RefPage, address);
             if (segment == null)
             {
                 return false;
@@ -635,8 +635,8 @@ namespace RaceCon.Model
         {
             // Relies on both lists being in address order and each reference page having a working
             // partner, so entries pair up by index.
-            uint[] valuesWorkPage = getChecksums(DevicePage.MappingWorkingPage, CalcChecksumType.ActualAddress);
-            uint[] valuesRefPage = getChecksums(DevicePage.MappingReferencePage, CalcChecksumType.ActualAddress);
+            uint[] valuesWorkPage = getChecksums(DevicePage.WorkPage, CalcChecksumType.Crc32);
+            uint[] valuesRefPage = getChecksums(DevicePage.RefPage, CalcChecksumType.Crc32);
             return Conversion.memCmp(valuesWorkPage, valuesRefPage) != 0;
         }
 
@@ -682,15 +682,15 @@ namespace RaceCon.Model
             {
                 switch (segment.PageKind)
                 {
-                    case DevicePage.MappingReferencePage:
+                    case DevicePage.RefPage:
                         if (!addRefPage)
                             continue;
                         break;
-                    case DevicePage.MappingWorkingPage:
+                    case DevicePage.WorkPage:
                         if (!addWorkPage)
                             continue;
                         break;
-                    case DevicePage.CodePage:
+                    case DevicePage.CalibPage:
                         if (!addCalibPage)
                             continue;
                         break;

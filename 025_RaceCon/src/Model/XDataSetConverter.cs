@@ -98,7 +98,7 @@ namespace RaceCon.Model
             };
             // The project description records which page the values were read from: "WP" for the
             // working page, "RP" for the reference page.
-            project.Description = page == DevicePage.WP ? "WP" : "RP";
+            project.Description = page == DevicePage.WorkPage ? "WP" : "RP";
             // Adding the tick count gives each call its own project name, so a data set named
             // "Base" becomes something like "Base_5249000000". DisplayName below keeps the plain
             // name.
@@ -186,7 +186,7 @@ namespace RaceCon.Model
 
             // The page decides whether working-page or reference-page values are exported. The
             // same choice is repeated for every axis.
-            var characteristicValue = devicePage == DevicePage.WP ? characteristic.ValueWP : characteristic.ValueRP;
+            var characteristicValue = devicePage == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
             var values = characteristicValue.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
             var compuMethodVerbal = characteristic.getA2LCompuMethod() as A2LCompuMethodVerbal;
             switch (type)
@@ -492,7 +492,7 @@ namespace RaceCon.Model
                 UpperLimit = a2lAxisPoints.Max
             };
 
-            var characteristicValue = devicePage == DevicePage.WP ? characteristic.ValueWP : characteristic.ValueRP;
+            var characteristicValue = devicePage == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
             // Axis index 0 selects X; any other index selects Y.
             var axisPts = axisIndex == 0 ? characteristicValue.getAxisPtsX(ValueObjectFormat.Physical) : characteristicValue.getAxisPtsY(ValueObjectFormat.Physical);
             norrefenAxisPoints.Value = ToObjectArray(axisPts, a2lAxisDescription.RefCompuMethod);
@@ -558,7 +558,7 @@ namespace RaceCon.Model
                 UpperLimit = Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimit, dataType, compuMethod, characteristic.ByteOrder)
             };
 
-            var characteristicValue = devicePage == DevicePage.WP ? characteristic.ValueWP : characteristic.ValueRP;
+            var characteristicValue = devicePage == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
             var axisPts = axisIndex == 0 ? characteristicValue.getAxisPtsX(ValueObjectFormat.Physical) : characteristicValue.getAxisPtsY(ValueObjectFormat.Physical);
             // Axis values go through the same verbal lookup as characteristic values, so verbal
             // axes hold text.

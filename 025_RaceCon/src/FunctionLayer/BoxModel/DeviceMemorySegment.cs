@@ -17,7 +17,7 @@ namespace RaceCon.FunctionLayer.BoxModel
         private uint mAddress;
         private byte[] mData;
         private bool mIsDataValid;
-        private DevicePage mPageKind = DevicePage.INIT_PAGE;
+        private DevicePage mPageKind = DevicePage.NotSet;
         private int mVersion;
         internal static int mCurrentSegmentVersion = 1;
 
@@ -53,8 +53,8 @@ namespace RaceCon.FunctionLayer.BoxModel
 
         public DeviceMemorySegment(DeviceMemorySegment srcSeg, DevicePage dstPage)
         {
-            // Only INIT_PAGE and WORK_PAGE are accepted as destinations.
-            if ((dstPage != DevicePage.INIT_PAGE) && (dstPage != DevicePage.WORK_PAGE))
+            // Only an unset page and the work page are accepted as destinations.
+            if ((dstPage != DevicePage.NotSet) && (dstPage != DevicePage.WorkPage))
             {
                 throw new ArgumentException("page is not a allowed page");
             }
