@@ -65,6 +65,23 @@ namespace RaceCon.Model.Signals
             set => SetValue(ref mOffTime, value, DeviceConfigPart.SensorConfig);
         }
 
+        /// <summary>The output behaviour of the evaluation entry, with the on and off times it uses.</summary>
+        protected void addOutputMode(RaceCon.Common.DLPToXML.AWMConfig.AWM awm)
+        {
+            awm.outputMode = new RaceCon.Common.DLPToXML.AWMConfig.AWM.ConditionOutput
+            {
+                value = (RaceCon.Common.DLPToXML.AWMConfig.AWM.ConditionOutput.OutType)(int)OutputType,
+            };
+            if (OutputType == OutputTypes.Blink || OutputType == OutputTypes.Puls)
+            {
+                AddVariableParameter(awm, ParOnTime, OnTime);
+            }
+            if (OutputType == OutputTypes.Blink)
+            {
+                AddVariableParameter(awm, ParOffTime, OffTime);
+            }
+        }
+
         /// <summary>The condition as a readable formula.</summary>
         internal abstract string getFormula();
     }
