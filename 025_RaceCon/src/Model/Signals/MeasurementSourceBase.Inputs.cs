@@ -17,6 +17,37 @@ namespace RaceCon.Model.Signals
     /// </summary>
     public abstract partial class MeasurementSourceBase
     {
+        /// <summary>
+        /// The platform's evaluation modules, as the sources return them from getEvaluationModule
+        /// (the prefix "Axx_0D_" names module 13). MultipointAdj (3) and ConditionalFunction (11)
+        /// take numbers no other source uses: the callers give none.
+        /// </summary>
+        public enum ModulIds
+        {
+            SensOffset = 1,
+            CharCurve = 2,
+            MultipointAdj = 3,
+            GroupAdjustment = 4,
+            Velocity = 5,
+            Revolution = 6,
+            SpeedCalculated = 7,
+            LapTrigger = 8,
+            PwmOut = 9,
+            FuelConsumption = 10,
+            ConditionalFunction = 11,
+            ConditionEvaluation = 12,
+            ConditionCombination = 13,
+            GearLookup = 14,
+            Hysteresis = 15,
+            Math = 16,
+            CharCurveFrequency = 18,
+            PLGroupAdjustment = 19,
+            PLGroupAdjustmentChannel = 20,
+            DisplaySwitch = 21,
+            Timer = 22,
+            GpsTrigger = 23,
+        }
+
         /// <summary>Adds a numeric parameter given as float or integer (written as float).</summary>
         protected static void AddVariableParameter(AWMConfig.AWM awm, string name, float value) =>
             AddVariableParameter(awm, name, (double)value);
