@@ -1091,6 +1091,11 @@ namespace RaceCon.Model
             return LicenseRolesController.IsDataVisible(this, false);
         }
 
+        /// <summary>Visibility with the licence checked.</summary>
+        public bool isDataVisible() => isDataVisible(true);
+
+        public bool isObjectVisible() => isObjectVisible(true);
+
         public bool isObjectVisible(bool checkLicense)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
@@ -1886,6 +1891,9 @@ namespace RaceCon.Model
                 return result;
             }
 
+            /// <summary>The direct child of type T with that name.</summary>
+            public T find<T>(string nodeName) where T : BoxElement => find<T>(nodeName, false);
+
             public T find<T>(string nodeName, bool recursive) where T : BoxElement
             {
                 return find<T>(nodeName, false, recursive);
@@ -2113,6 +2121,12 @@ namespace RaceCon.Model
         public void AddBoxElement(BoxElement element, bool isFromImport, int index = -1)
         {
             AddBoxElement(new[] { element }, isFromImport, index);
+        }
+
+        /// <summary>Adds the elements at the end, as the user or the program adds them (not from an import).</summary>
+        public void AddBoxElement(params BoxElement[] elements)
+        {
+            AddBoxElement(elements, false);
         }
 
         /// <summary>

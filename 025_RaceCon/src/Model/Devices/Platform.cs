@@ -118,7 +118,7 @@ namespace RaceCon.Model.Devices
         /// prefix, filtered ones the filtered suffix, around the given prefix and suffix. Null when
         /// the module has no such output.
         /// </summary>
-        public BCOutput getOutputChannel(int evaluationModule, ChannelType type, string suffix, string prefix)
+        public BCOutput getOutputChannel(int evaluationModule, ChannelType type, string suffix, string prefix = null)
         {
             bool raw = type == ChannelType.Raw || type == ChannelType.RawFiltered;
             bool filtered = type == ChannelType.PhysicalFiltered || type == ChannelType.RawFiltered;

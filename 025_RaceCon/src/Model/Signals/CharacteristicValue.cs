@@ -60,7 +60,7 @@ namespace RaceCon.Model.Signals
 
             private bool isFloat() => dataType().StartsWith("FLOAT", StringComparison.Ordinal);
 
-            private string dataType() => mOwner.getA2LRecordLayout()?.FncValues?.DataType.ToString() ?? "FLOAT64";
+            private string dataType() => mOwner.getA2LRecordLayout()?.FncValues.DataType.ToString() ?? "FLOAT64";
 
             private int elementSize() => Math.Max(1, mOwner.getSize() / Count);
 

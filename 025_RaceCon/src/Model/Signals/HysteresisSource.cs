@@ -372,7 +372,7 @@ namespace RaceCon.Model.Signals
 				htmlRepresentation.Append("</td>");
 
 				htmlRepresentation.Append("<td valign=\"top\">");
-				getHTMLPropertiesRepresentation(htmlRepresentation);
+				getHTMLPropertiesRepresentation(htmlRepresentation, false);
 				htmlRepresentation.Append("</td>");
 
 				htmlRepresentation.Append("</tr>");

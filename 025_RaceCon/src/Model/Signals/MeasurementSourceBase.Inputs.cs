@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using RaceCon.Common;
 using RaceCon.Common.DLPToXML;
@@ -46,6 +47,29 @@ namespace RaceCon.Model.Signals
             DisplaySwitch = 21,
             Timer = 22,
             GpsTrigger = 23,
+        }
+
+        /// <summary>Size of an input channel reference and of an output channel in a source's diagram.</summary>
+        protected static readonly Size InChannel = new Size(140, 50);
+        protected static readonly Size OutChannel = new Size(150, 50);
+
+        private protected MeasurementSourceBase(bool doNotCreateId)
+            : base(doNotCreateId)
+        {
+        }
+
+        /// <summary>
+        /// The board channel code of the pin the source is evaluated on (controller in the high
+        /// byte, channel in the low byte); sources fed by a board input of their own override it.
+        /// </summary>
+        internal virtual ushort GetBoardChannelType(Pin pin) => pin?.plGetBoardChannelType() ?? 0;
+
+        /// <summary>
+        /// Brings the source's channels in line with the platform's new description; a source
+        /// whose channels don't depend on it has nothing to do.
+        /// </summary>
+        internal virtual void resynchronizeChannelsFromNewECC(Platform logger)
+        {
         }
 
         /// <summary>Adds a numeric parameter given as float or integer (written as float).</summary>

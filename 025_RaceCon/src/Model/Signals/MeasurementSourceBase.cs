@@ -103,7 +103,7 @@ namespace RaceCon.Model.Signals
         public bool IsMarkedAsActive { get; set; } = true;
 
         [Browsable(false)]
-        public virtual bool UseWithGroupAdjustment => false;
+        public virtual bool UseWithGroupAdjustment { get => false; set { } }
 
         [XmlIgnore, Browsable(false)]
         public virtual Size CollapsedSize => new Size(574, 40);
@@ -119,7 +119,7 @@ namespace RaceCon.Model.Signals
         public static string getPrefix(int evaluationModule) => $"Axx_{evaluationModule:X2}_";
 
         /// <summary>Evaluation module of the platform that computes the source.</summary>
-        public virtual int getEvaluationModule(Platform logger, Pin pin) => -1;
+        public virtual int getEvaluationModule(Platform logger, Pin pin = null) => -1;
 
         /// <summary>The platform (or ECU) that computes the source.</summary>
         public virtual Ecu getLoggerDevice() => getParent<Ecu>();

@@ -13,7 +13,6 @@ using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals.Transformations;
-using RcLogger = RaceCon.Common.RcLogger;
 
 namespace RaceCon.Model.Signals
 {

@@ -323,7 +323,7 @@ namespace RaceCon.Model.Signals
          } // End of if
          htmlRepresentation.Append("</td>");
          htmlRepresentation.Append("<td valign=\"top\">");
-         getHTMLPropertiesRepresentation(htmlRepresentation);
+         getHTMLPropertiesRepresentation(htmlRepresentation, false);
          htmlRepresentation.Append("</td>");
          htmlRepresentation.Append("</tr>");
 
