@@ -1224,6 +1224,9 @@ namespace RaceCon.Model
         //------------------------------------------------------------
         //--- indicates that one or more objects within the config has been changed
         //------------------------------------------------------------
+        /// <summary>Every part of the device's configuration changed.</summary>
+        public void deviceConfigurationChanged() => deviceConfigurationChanged(DeviceConfigPart.All);
+
         public virtual void deviceConfigurationChanged(DeviceConfigPart configParts)
         {
             // These notifications bubble up to the root. Subclasses override them to react at
@@ -2286,6 +2289,8 @@ namespace RaceCon.Model
                 }
             }
         }
+
+        public void changedBoxElementValue(BoxElement element) => changedBoxElementValue(new[] { element });
 
         public virtual void changedBoxElementValue(BoxElement[] elements)
         {
