@@ -193,7 +193,7 @@ public abstract class AnalogInputSource : MeasurementSource
         set { SetValue( ref mOffset, value, DeviceConfigPart.SensorConfig ); }
     }
 
-    protected void CreateChannels(BoxElement parent, TransformationItem physConnector, TransformationItem rawConnector )
+    protected void CreateChannels(BoxElement parent, TransformationItem physConnector, TransformationItem rawConnector = null)
     {
         Platform logger = parent.getDevice() as Platform;
         int eva = getEvaluationModule(logger, parent as Pin);

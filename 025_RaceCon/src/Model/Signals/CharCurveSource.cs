@@ -374,7 +374,7 @@ namespace RaceCon.Model.Signals
             htmlRepresentation.Append("<td valign=\"top\">");
             if (!UnitTestDetector.IsRunningFromUnitTest)
             {
-                htmlRepresentation.Append(BoxElement.getHTMLImageRepresentation(getImageFile()));
+                htmlRepresentation.Append(BoxElement.getHTMLImageRepresentation(getImageFile(), string.Empty));
             }
 
             htmlRepresentation.Append("</td>");

@@ -9,6 +9,7 @@ using RaceCon.Model.Signals.Transformations;
 
 namespace RaceCon.Model.Signals
 {
+    using Unit = RaceCon.Common.ECC.Unit;
     /// <summary>
     /// Values the sensor wizard collects and carries between pages; the copy constructor passes the
     /// selection on.
