@@ -222,12 +222,12 @@ namespace RaceCon.Model.Signals
                 return;
             }
             address = forImport ? channel.getRecordingAddress() : channel.Address;
-            type = toInputDataType(channel.DataType);
+            type = dataTypeToInputDataType(channel.DataType);
             conv = (double[])(channel.Coeffs ?? ECC.StandardCoeffs).Clone();
         }
 
         /// <summary>The input type of a description file's data type (64-bit types are read as float).</summary>
-        public static InputDataTypes toInputDataType(RaceCon.A2L.DataTypes type)
+        public static InputDataTypes dataTypeToInputDataType(RaceCon.A2L.DataTypes type)
         {
             switch (type)
             {
