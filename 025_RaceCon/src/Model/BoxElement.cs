@@ -1091,11 +1091,6 @@ namespace RaceCon.Model
             return LicenseRolesController.IsDataVisible(this, false);
         }
 
-        /// <summary>Visibility with the licence checked.</summary>
-        public bool isDataVisible() => isDataVisible(true);
-
-        public bool isObjectVisible() => isObjectVisible(true);
-
         public bool isObjectVisible(bool checkLicense)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
