@@ -18,7 +18,7 @@ namespace RaceCon.Model.Signals
         {
             // Display properties come from the base channel, with fixed defaults when none is set;
             // most setters ignore input.
-            get => BaseChannel?.DataType ?? DataTypes.Byte;
+            get => BaseChannel?.DataType ?? DataTypes.BYTE;
             set { }
         }
 

@@ -410,7 +410,7 @@ namespace RaceCon.Model.Signals
                 isSigned = input.isSigned();
                 // Float output needs both target support and an IEEE float input type; any other
                 // input is treated as an integer.
-                isFloat = isFloatSupport && (input.DataType == DataTypes.FLOAT32_IEEE || input.DataType == DataTypes.FLOAT64_IEEE);
+                isFloat = isFloatSupport && (input.DataType == DataTypes.FLOAT32 || input.DataType == DataTypes.FLOAT64);
             }
         }
 

@@ -80,7 +80,7 @@ namespace RaceCon.Model.Signals
         private static bool FloatCheck(CanMessage message, CanOutChannel canOut, IList<string> infoMessages)
         {
             if (canOut.SourceType == CANOutType.Linked && !canOut.ForceQuantization
-                && canOut.getRefElement<Channel>()?.DataType == DataTypes.FLOAT32_IEEE)
+                && canOut.getRefElement<Channel>()?.DataType == DataTypes.FLOAT32)
             {
                 infoMessages.Add(string.Format(RcResource.strCanOutCheckFloats,
                     canOut.getLogMessageName(), message.getLogMessageName()));

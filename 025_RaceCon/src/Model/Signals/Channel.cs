@@ -93,31 +93,31 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       internal static byte getMaskedBitCount(DataTypes dataType, ulong bitmask) {
          byte bits;
          switch (dataType) {
-            case DataTypes.Int64:
-            case DataTypes.UInt64:
-            case DataTypes.Double:
+            case DataTypes.A_INT64:
+            case DataTypes.A_UINT64:
+            case DataTypes.FLOAT64:
                bits = 64;
                if (bitmask == ulong.MaxValue) {
                   return bits;
                }
                break;
-            case DataTypes.Int32:
-            case DataTypes.UInt32:
-            case DataTypes.Float:
+            case DataTypes.SLONG:
+            case DataTypes.LONG:
+            case DataTypes.FLOAT32:
                bits = 32;
                if (bitmask == uint.MaxValue) {
                   return bits;
                }
                break;
-            case DataTypes.Int16:
-            case DataTypes.UInt16:
+            case DataTypes.SWORD:
+            case DataTypes.WORD:
                bits = 16;
                if (bitmask == ushort.MaxValue) {
                   return bits;
                }
                break;
-            case DataTypes.Int8:
-            case DataTypes.UInt8:
+            case DataTypes.SBYTE:
+            case DataTypes.BYTE:
                bits = 8;
                if (bitmask == byte.MaxValue) {
                   return bits;
@@ -204,17 +204,17 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
                return ((long)rawValue).ToString();
             case ValueObjectType.Hex: {
                switch (DataType) {
-                  case DataTypes.Int8:
-                  case DataTypes.UInt8:
+                  case DataTypes.SBYTE:
+                  case DataTypes.BYTE:
                      return Conversion.toHex((long)rawValue, 2);
-                  case DataTypes.Int16:
-                  case DataTypes.UInt16:
+                  case DataTypes.SWORD:
+                  case DataTypes.WORD:
                      return Conversion.toHex((long)rawValue, 4);
-                  case DataTypes.Int32:
-                  case DataTypes.UInt32:
-                  case DataTypes.Float:
+                  case DataTypes.SLONG:
+                  case DataTypes.LONG:
+                  case DataTypes.FLOAT32:
                      return Conversion.toHex((long)rawValue, 8);
-                  case DataTypes.Double:
+                  case DataTypes.FLOAT64:
                      // Here the hex text of a Float or Double is the integer part of the value,
                      // not its IEEE bit pattern. The four-argument overload formats the bit
                      // pattern.
@@ -259,25 +259,25 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
                break;
             case ValueObjectType.Hex: {
                switch (DataType) {
-                  case DataTypes.Int8:
-                  case DataTypes.UInt8:
+                  case DataTypes.SBYTE:
+                  case DataTypes.BYTE:
                      stringValue = Conversion.toHex((long)doubleValue, 2);
                      break;
-                  case DataTypes.Int16:
-                  case DataTypes.UInt16:
+                  case DataTypes.SWORD:
+                  case DataTypes.WORD:
                      stringValue = Conversion.toHex((long)doubleValue, 4);
                      break;
-                  case DataTypes.Int32:
-                  case DataTypes.UInt32:
+                  case DataTypes.SLONG:
+                  case DataTypes.LONG:
                      stringValue = Conversion.toHex((long)doubleValue, 8);
                      break;
-                  case DataTypes.Float:
+                  case DataTypes.FLOAT32:
                      // For Float and Double, hex and binary show the IEEE bit pattern of the
                      // value, for example 1.0f gives 3F800000.
                      var rawFloat32 = BitConverter.ToInt32(BitConverter.GetBytes((float)doubleValue), 0);
                      stringValue = Conversion.toHex(rawFloat32, 8);
                      break;
-                  case DataTypes.Double:
+                  case DataTypes.FLOAT64:
                      var rawFloat64 = BitConverter.ToInt64(BitConverter.GetBytes((double)doubleValue), 0);
                      stringValue = Conversion.toHex(rawFloat64, 16);
                      break;
@@ -288,12 +288,12 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
 
             case ValueObjectType.Binary: {
                switch (DataType) {
-                  case DataTypes.Float: {
+                  case DataTypes.FLOAT32: {
                      var rawFloat32 = BitConverter.ToUInt32(BitConverter.GetBytes((float)doubleValue), 0);
                      stringValue = Conversion.toBinary(rawFloat32, (uint)DataType.GetDataWidthInBits());
                      break;
                   }
-                  case DataTypes.Double: {
+                  case DataTypes.FLOAT64: {
                      ulong rawFloat64 = BitConverter.ToUInt64(BitConverter.GetBytes((double)doubleValue), 0);
                      stringValue = Conversion.toBinary(rawFloat64, (uint)DataType.GetDataWidthInBits());
                      break;
@@ -450,50 +450,50 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
          }
 
          switch (type) {
-            case DataTypes.UInt8:
+            case DataTypes.BYTE:
                raw = data[localOffset];
                valueInData = AddBitmask(0xFF);
                break;
-            case DataTypes.Int8:
+            case DataTypes.SBYTE:
                // Signed types are sign extended into the long first. For a masked value the cast
                // to ulong keeps the high ones, and the mask cuts them off again, so masked fields
                // always come out unsigned.
                raw = (sbyte)data[localOffset];
                valueInData = AddBitmask(0xFF);
                break;
-            case DataTypes.UInt16:
+            case DataTypes.WORD:
                raw = (ushort)BitConverter.ToInt16(data, localOffset);
                valueInData = AddBitmask(0xFFFF);
                break;
-            case DataTypes.Int16:
+            case DataTypes.SWORD:
                raw = BitConverter.ToInt16(data, localOffset);
                valueInData = AddBitmask(0xFFFF);
                break;
-            case DataTypes.UInt32:
+            case DataTypes.LONG:
                raw = (uint)BitConverter.ToInt32(data, localOffset);
                valueInData = AddBitmask(0xFFFFFFFF);
                break;
-            case DataTypes.Int32:
+            case DataTypes.SLONG:
                raw = BitConverter.ToInt32(data, localOffset);
                valueInData = AddBitmask(0xFFFFFFFF);
                break;
-            case DataTypes.Int64:
+            case DataTypes.A_INT64:
                raw = BitConverter.ToInt64(data, localOffset);
                valueInData = AddBitmask(ulong.MaxValue);
                break;
-            case DataTypes.UInt64:
+            case DataTypes.A_UINT64:
                raw = BitConverter.ToInt64(data, localOffset);
                // The ulong cast turns values above long.MaxValue into large positive doubles
                // instead of negative ones.
                valueInData = (ulong)AddBitmask(ulong.MaxValue);
                break;
-            case DataTypes.Float:
+            case DataTypes.FLOAT32:
                raw = (uint)BitConverter.ToInt32(data, localOffset);
                // Float bits are masked as an integer and only then reinterpreted, so a mask
                // applies to the IEEE bit pattern, not to the numeric value.
                valueInData = BitConverter.ToSingle(BitConverter.GetBytes((uint)AddBitmask(0xFFFFFFFF)), 0);
                break;
-            case DataTypes.Double:
+            case DataTypes.FLOAT64:
                raw = BitConverter.ToInt64(data, localOffset);
                // The limit passed here is 0xFFFFFFFF, not the 64-bit maximum, so a mask between 32
                // and 64 bits wide on a Double still counts as narrow and is applied.
@@ -685,22 +685,22 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
             mask >>= 1;
          }
          switch (DataType) {
-            case DataTypes.UInt8:
-            case DataTypes.UInt16:
-            case DataTypes.UInt32:
-            case DataTypes.UInt64:
+            case DataTypes.BYTE:
+            case DataTypes.WORD:
+            case DataTypes.LONG:
+            case DataTypes.A_UINT64:
                max = mask;
                min = 0;
                break;
-            case DataTypes.Int8:
-            case DataTypes.Int16:
-            case DataTypes.Int32:
-            case DataTypes.Int64:
+            case DataTypes.SBYTE:
+            case DataTypes.SWORD:
+            case DataTypes.SLONG:
+            case DataTypes.A_INT64:
                max = mask >> 1;
                min = max - mask;
                break;
-            case DataTypes.Float:
-            case DataTypes.Double:
+            case DataTypes.FLOAT32:
+            case DataTypes.FLOAT64:
                max = Max;
                min = Min;
                break;
@@ -733,8 +733,8 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
             sb.Append(description + "\n\n");
          }
          switch (channel.DataType) {
-            case DataTypes.Float:
-            case DataTypes.Double:
+            case DataTypes.FLOAT32:
+            case DataTypes.FLOAT64:
                break;
             default:
                sb.Append("Quantisation:\t" + channel.Quantisation + "\n");
@@ -854,19 +854,19 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
 
       public virtual ulong getBitmask() {
          switch (DataType) {
-            case DataTypes.Int8:
-            case DataTypes.UInt8:
+            case DataTypes.SBYTE:
+            case DataTypes.BYTE:
                return byte.MaxValue;
-            case DataTypes.Int16:
-            case DataTypes.UInt16:
+            case DataTypes.SWORD:
+            case DataTypes.WORD:
                return ushort.MaxValue;
-            case DataTypes.Int32:
-            case DataTypes.Float:
-            case DataTypes.UInt32:
+            case DataTypes.SLONG:
+            case DataTypes.FLOAT32:
+            case DataTypes.LONG:
                return uint.MaxValue;
-            case DataTypes.Int64:
-            case DataTypes.Double:
-            case DataTypes.UInt64:
+            case DataTypes.A_INT64:
+            case DataTypes.FLOAT64:
+            case DataTypes.A_UINT64:
                return ulong.MaxValue;
             default:
                throw new NotSupportedException(DataType.ToString());
@@ -951,7 +951,7 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       #endregion
       #endregion
       public bool isSigned() {
-         return DataType == DataTypes.Int8 || DataType == DataTypes.Int16 || DataType == DataTypes.Int32 || DataType == DataTypes.Float || DataType == DataTypes.Int64 || DataType == DataTypes.Double;
+         return DataType == DataTypes.SBYTE || DataType == DataTypes.SWORD || DataType == DataTypes.SLONG || DataType == DataTypes.FLOAT32 || DataType == DataTypes.A_INT64 || DataType == DataTypes.FLOAT64;
       }
 
       protected internal void appendMeasrateTooltipText(StringBuilder sb) {

@@ -211,7 +211,7 @@ namespace RaceCon.Model.Signals
                 A2LMeasurement a2lMeas = this.getA2LMeasurement();
                 // Without a measurement the data type falls back to UBYTE, which also narrows the
                 // bitmask to one byte.
-                return a2lMeas?.DataType ?? DataTypes.UBYTE;
+                return a2lMeas?.DataType ?? DataTypes.BYTE;
             }
             set { }
         }
@@ -394,15 +394,15 @@ namespace RaceCon.Model.Signals
             ulong value = getA2LMeasurement()?.Bitmask ?? ulong.MaxValue;
             switch (DataType)
             {
-                case DataTypes.UBYTE:
+                case DataTypes.BYTE:
                 case DataTypes.SBYTE:
                     return (byte)value;
-                case DataTypes.UWORD:
+                case DataTypes.WORD:
                 case DataTypes.SWORD:
                     return (ushort)value;
-                case DataTypes.ULONG:
+                case DataTypes.LONG:
                 case DataTypes.SLONG:
-                case DataTypes.FLOAT32_IEEE:
+                case DataTypes.FLOAT32:
                     return (uint)value;
                 default:
                     return value;
@@ -447,7 +447,7 @@ namespace RaceCon.Model.Signals
             }
             // The conversion method is told whether the raw type is a float, so that integer types
             // can be handled differently from IEEE 754 values.
-            bool isIEEE754 = this.DataType == DataTypes.FLOAT32_IEEE || (DataType == DataTypes.FLOAT64_IEEE);
+            bool isIEEE754 = this.DataType == DataTypes.FLOAT32 || (DataType == DataTypes.FLOAT64);
             return a2lCompuMethod.ToRaw(physicalValue, isIEEE754);
         }
         /// <summary>

@@ -28,7 +28,7 @@ namespace RaceCon.Model.Signals
 		internal static DataTypes GetDataType(DBCFile.SignalType signalType, BitOrByteType bitOrByte, byte dataLength)
 		{
 			if (signalType == DBCFile.SignalType.Float)
-				return DataTypes.FLOAT32_IEEE;
+				return DataTypes.FLOAT32;
 			else
 				return getDataType(signalType == DBCFile.SignalType.Signed, bitOrByte, dataLength);
 		}
@@ -46,11 +46,11 @@ namespace RaceCon.Model.Signals
 			dataLengthBit = bitOrByte == BitOrByteType.BIT ? dataLength : dataLength * 8;
 
 			if (dataLengthBit > 16)
-				dataType = DataTypes.UDWORD;
+				dataType = DataTypes.LONG;
 			else if (dataLengthBit > 8)
-				dataType = DataTypes.UWORD;
+				dataType = DataTypes.WORD;
 			else
-				dataType = DataTypes.UBYTE;
+				dataType = DataTypes.BYTE;
 
 			// This relies on each signed member directly following its unsigned counterpart in
 			// DataTypes.
@@ -131,15 +131,15 @@ namespace RaceCon.Model.Signals
 			{
 				case 1:
 					mConfig.dataLength = 1;
-					mDataType = DataTypes.UBYTE;
+					mDataType = DataTypes.BYTE;
 					break;
 				case 2:
 					mConfig.dataLength = 2;
-					mDataType = DataTypes.UWORD;
+					mDataType = DataTypes.WORD;
 					break;
 				case 3:
 					mConfig.dataLength = 4;
-					mDataType = DataTypes.UDWORD;
+					mDataType = DataTypes.LONG;
 					break;
 				case 32769:
 					mConfig.dataLength = 1;
@@ -151,7 +151,7 @@ namespace RaceCon.Model.Signals
 					break;
 				case 32771:
 					mConfig.dataLength = 4;
-					mDataType = DataTypes.SDWORD;
+					mDataType = DataTypes.SLONG;
 					break;
 			}
 		}
@@ -523,8 +523,8 @@ namespace RaceCon.Model.Signals
 			double offset, factor;
 			switch (DataType)
 			{
-				case DataTypes.FLOAT32_IEEE:
-				case DataTypes.FLOAT64_IEEE:
+				case DataTypes.FLOAT32:
+				case DataTypes.FLOAT64:
 					break;
 				default:
 					sbTemp.Append("Quantisation:\t" + Quantisation + "\n");
@@ -636,7 +636,7 @@ namespace RaceCon.Model.Signals
 
 			if (versionLastWritten <= mRCVersion2_5_4828_04)
 			{
-				if (mDataType != DataTypes.FLOAT32_IEEE)
+				if (mDataType != DataTypes.FLOAT32)
 				{
 					// Types saved by older versions are recomputed from sign and width; float
 					// types are left as they are.
@@ -1227,9 +1227,9 @@ namespace RaceCon.Model.Signals
 				{
 					case DataTypes.SBYTE:
 					case DataTypes.SWORD:
-					case DataTypes.SDWORD:
-					case DataTypes.FLOAT32_IEEE:
-					case DataTypes.FLOAT64_IEEE:
+					case DataTypes.SLONG:
+					case DataTypes.FLOAT32:
+					case DataTypes.FLOAT64:
 						return true;
 					default:
 						return false;

@@ -160,7 +160,7 @@ namespace RaceCon.Model.Signals
         {
             // Fixed at SingleFloat whatever is assigned; the empty setter lets shared code that
             // sets the property run without effect.
-            get { return DataTypes.SingleFloat; }
+            get { return DataTypes.FLOAT32; }
             set { }
         }
 

@@ -252,7 +252,7 @@ namespace RaceCon.Model.Signals
         public override double toRaw(double physicalValue)
         {
             // 64-bit data types get the conversion's 64-bit raw path.
-            return compuMethod.ToRaw(physicalValue, mDataType == DataTypes.Uint64 || mDataType == DataTypes.Sint64);
+            return compuMethod.ToRaw(physicalValue, mDataType == DataTypes.FLOAT32 || mDataType == DataTypes.FLOAT64);
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace RaceCon.Model.Signals
 		/// </summary>
 		private static DataTypes getDataType(string strDataType, int byteSize)
 		{
-			var dtype = DataTypes.UINT;
+			var dtype = DataTypes.WORD;
 
 			switch (strDataType)
 			{
@@ -46,7 +46,7 @@ namespace RaceCon.Model.Signals
 							dtype = DataTypes.FLOAT64;
 							break;
 						default:
-							dtype = DataTypes.FLOAT;
+							dtype = DataTypes.FLOAT32;
 							break;
 					}
 					break;
@@ -54,16 +54,16 @@ namespace RaceCon.Model.Signals
 					switch (byteSize)
 					{
 						case 1:
-							dtype = DataTypes.CHAR;
+							dtype = DataTypes.SBYTE;
 							break;
 						case 2:
-							dtype = DataTypes.INT;
+							dtype = DataTypes.SWORD;
 							break;
 						case 4:
-							dtype = DataTypes.LONG;
+							dtype = DataTypes.SLONG;
 							break;
 						default:
-							dtype = DataTypes.INT;
+							dtype = DataTypes.SWORD;
 							break;
 					}
 					break;
@@ -71,16 +71,16 @@ namespace RaceCon.Model.Signals
 					switch (byteSize)
 					{
 						case 1:
-							dtype = DataTypes.UCHAR;
+							dtype = DataTypes.BYTE;
 							break;
 						case 2:
-							dtype = DataTypes.UINT;
+							dtype = DataTypes.WORD;
 							break;
 						case 4:
-							dtype = DataTypes.ULONG;
+							dtype = DataTypes.LONG;
 							break;
 						default:
-							dtype = DataTypes.UINT;
+							dtype = DataTypes.WORD;
 							break;
 					}
 					break;

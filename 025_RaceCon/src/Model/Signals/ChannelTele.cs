@@ -32,7 +32,7 @@ namespace RaceCon.Model.Signals
 
 		public override DataTypes DataType
 		{
-			get { return A2L.DataTypes.ULONG; }
+			get { return A2L.DataTypes.LONG; }
 			set { }
 		}
 

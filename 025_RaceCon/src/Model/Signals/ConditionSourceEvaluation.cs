@@ -230,22 +230,22 @@ namespace RaceCon.Model.Signals
                 if (inputChannel != null) {
                     physicalValueTemp2 = inputChannel.toRaw(physicalValue);
                     switch (inputChannel.DataType) {
-                        case DataTypes.unsigned8:
-                        case DataTypes.signed8:
+                        case DataTypes.BYTE:
+                        case DataTypes.SBYTE:
                             // Casting to the unsigned type of the same width keeps only the low
                             // bits, so a negative raw value for a signed channel becomes its two's
                             // complement pattern, e.g. -1 on a signed8 channel becomes 255.
                             physicalValueTemp2 = (byte)physicalValueTemp2;
                             break;
-                        case DataTypes.unsigned16:
-                        case DataTypes.signed16:
+                        case DataTypes.WORD:
+                        case DataTypes.SWORD:
                             physicalValueTemp2 = (UInt16)physicalValueTemp2;
                             break;
-                        case DataTypes.unsigned32:
-                        case DataTypes.signed32:
+                        case DataTypes.LONG:
+                        case DataTypes.SLONG:
                             physicalValueTemp2 = (UInt32)physicalValueTemp2;
                             break;
-                        case DataTypes.float32:
+                        case DataTypes.FLOAT32:
                             // Float channels are compared by bit pattern, so the float's IEEE 754
                             // bits are reinterpreted as an unsigned integer rather than converted
                             // numerically, e.g. 1.0f becomes 0x3F800000.

@@ -292,7 +292,7 @@ namespace RaceCon.Model.Signals
     /// <returns></returns>
     internal override DataTypes getDataType(UserChannel channel)
     {
-      return DataTypes.UInt16;
+      return DataTypes.WORD;
     }
 
     /// <summary>

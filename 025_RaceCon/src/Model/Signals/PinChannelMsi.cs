@@ -229,7 +229,7 @@ namespace RaceCon.Model.Signals
                 {
                     case ChannelType.Raw:
                     case ChannelType.RawFiltered:
-                        return DataTypes.SIGNED16;
+                        return DataTypes.SWORD;
                     case ChannelType.Physical:
                     case ChannelType.PhysicalFiltered:
                         MeasurementSourceBase measSource = this.getParent<MeasurementSourceBase>();
@@ -246,17 +246,17 @@ namespace RaceCon.Model.Signals
                                     // The sign of the lower range limit decides between the signed
                                     // and unsigned variant. For example, a range starting at -5
                                     // gives SIGNED8 and one starting at 0 gives UNSIGNED8.
-                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SIGNED8 : DataTypes.UNSIGNED8;
+                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SBYTE : DataTypes.BYTE;
                                 case 2: //uint16
                                 case 3: //rt_uword (for whatever reason, this is 6 in syspar but is handled as UWORD in Winpars...)
-                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SIGNED16 : DataTypes.UNSIGNED16;
+                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SWORD : DataTypes.WORD;
                                 case 4: //int32
-                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SIGNED32 : DataTypes.UNSIGNED32;
+                                    return (baseChannel.PhysValueRangeFrom < 0) ? DataTypes.SLONG : DataTypes.LONG;
                                 case 5: //float
-                                    return DataTypes.FLOAT32IEEE;
+                                    return DataTypes.FLOAT32;
                                 default:
                                     // Unlisted default-type codes are treated as 16-bit signed.
-                                    return DataTypes.SIGNED16;
+                                    return DataTypes.SWORD;
                             }
                         }
                         break;
@@ -267,7 +267,7 @@ namespace RaceCon.Model.Signals
                 }
                 // Fallback when a physical channel has no measurement source, or an Other channel
                 // has no base channel yet.
-                return DataTypes.SIGNED16;
+                return DataTypes.SWORD;
             }
             set
             {
@@ -638,8 +638,8 @@ namespace RaceCon.Model.Signals
             switch (DataType)
             {
                 // Float channels always show three decimals, regardless of Format.
-                case DataTypes.IEEE32:
-                case DataTypes.FLOAT32IEEE:
+                case DataTypes.FLOAT32:
+                case DataTypes.FLOAT32:
                     return 3;
             }
             var match = mFormatMatcher.Match(Format);
@@ -664,8 +664,8 @@ namespace RaceCon.Model.Signals
                 tmp.Append(Description + "\n\n");
             switch (DataType)
             {
-                case DataTypes.IEEE32:
-                case DataTypes.FLOAT32IEEE:
+                case DataTypes.FLOAT32:
+                case DataTypes.FLOAT32:
                     break;
                 default:
                     tmp.Append("Quantisation:\t" + Quantisation + "\n");

@@ -144,7 +144,7 @@ namespace RaceCon.Model.Signals
 		{
 			var outType = getDirectBoxElement<OutputDataType>();
 			if (outType == null)
-				return DataTypes.FLOAT;
+				return DataTypes.FLOAT32;
 			// OutputType values sit one below the matching InputDataTypes values, hence the +1;
 			// with no OutputDataType element the channel is reported as FLOAT.
 			return toDataType((InputDataTypes)((int)outType.OutputType + 1));

@@ -232,7 +232,7 @@ namespace RaceCon.Model.Signals
 
         internal override DataTypes getDataType(UserChannel channel)
         {
-            return DataTypes.real32;
+            return DataTypes.FLOAT32;
         }
 
         public override WizardMeasurementSourceBase getWizard(BoxElement be)

@@ -138,13 +138,13 @@ namespace RaceCon.Model.Signals
             OutputDataType outputDataType = getDirectBoxElement<OutputDataType>();
             if (outputDataType == null)
             {
-                return DataTypes.A_UWORD;
+                return DataTypes.WORD;
             }
             switch (outputDataType.OutputType)
             {
-                case OutputDataTypes.SBYTE: return DataTypes.A_UBYTE;
-                case OutputDataTypes.SSHORT: return DataTypes.A_UWORD;
-                case OutputDataTypes.SLONG: return DataTypes.A_ULONG;
+                case OutputDataTypes.SBYTE: return DataTypes.BYTE;
+                case OutputDataTypes.SSHORT: return DataTypes.WORD;
+                case OutputDataTypes.SLONG: return DataTypes.LONG;
                 default: throw new System.NotSupportedException(outputDataType.OutputType.ToString());
             }
         }
