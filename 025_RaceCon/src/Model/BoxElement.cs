@@ -1219,6 +1219,9 @@ namespace RaceCon.Model
         //------------------------------------------------------------
         //--- indicates that one or more objects within the config has been changed
         //------------------------------------------------------------
+        /// <summary>Every part of the device's configuration changed.</summary>
+        public void deviceConfigurationChanged() => deviceConfigurationChanged(DeviceConfigPart.All);
+
         public virtual void deviceConfigurationChanged(DeviceConfigPart configParts)
         {
             // These notifications bubble up to the root. Subclasses override them to react at
@@ -1886,6 +1889,9 @@ namespace RaceCon.Model
                 return result;
             }
 
+            /// <summary>The direct child of type T with that name.</summary>
+            public T find<T>(string nodeName) where T : BoxElement => find<T>(nodeName, false);
+
             public T find<T>(string nodeName, bool recursive) where T : BoxElement
             {
                 return find<T>(nodeName, false, recursive);
@@ -2115,6 +2121,12 @@ namespace RaceCon.Model
             AddBoxElement(new[] { element }, isFromImport, index);
         }
 
+        /// <summary>Adds the elements at the end, as the user or the program adds them (not from an import).</summary>
+        public void AddBoxElement(params BoxElement[] elements)
+        {
+            AddBoxElement(elements, false);
+        }
+
         /// <summary>
         /// Detaches each element from its old parent (with notification) and inserts it here. An
         /// out-of-range index appends. Every element uses the same index, so a batch ends up in
@@ -2272,6 +2284,8 @@ namespace RaceCon.Model
                 }
             }
         }
+
+        public void changedBoxElementValue(BoxElement element) => changedBoxElementValue(new[] { element });
 
         public virtual void changedBoxElementValue(BoxElement[] elements)
         {
