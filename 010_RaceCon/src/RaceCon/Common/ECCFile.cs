@@ -70,7 +70,9 @@ namespace RaceCon.Common
         public enum BoolType
         {
             False,
-            True
+            True,
+            // the other names the callers use; the files keep False and True
+            [XmlIgnore] FALSE = False, [XmlIgnore] TRUE = True, [XmlIgnore] Yes = True,
         }
 
         public enum ConfigParameterType

@@ -67,12 +67,12 @@ namespace RaceCon.Model.Devices
 
         public void onWriteCalibrationDataToECU(object sender, EventArgs e)
         {
-            onWriteCalibrationDataToECU();
+            onWriteDataToECU(sender, e);
         }
 
         public void onReadCalibrationDataFromECU(object sender, EventArgs e)
         {
-            onReadCalibrationDataFromECU();
+            onReadDataFromECU(sender, e);
         }
 
         #endregion

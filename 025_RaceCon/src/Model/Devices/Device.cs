@@ -35,7 +35,7 @@ namespace RaceCon.Model.Devices
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement
+    public abstract partial class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.

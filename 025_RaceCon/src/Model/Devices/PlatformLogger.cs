@@ -38,6 +38,14 @@ namespace RaceCon.Model.Devices
         private const string MAXFILECNT_CHAR_NAME = "MEAS_MAXFILECNT_PART";
 
         internal const string strCharTELEMETRY_MODE = "TELEMETRY_MODE";
+        private const string OUTINGCTR_MODE = "OUTINGCTR_MODE";
+        private const string FILEFRAGMENTATION_SIZE = "FILEFRAGMENTATION_SIZE";
+        private const string FILEFRAGMENTATION_TIME = "FILEFRAGMENTATION_TIME";
+        private protected const string DISPLAY_SWITCH = "DISPLAY_SWITCH";
+
+        /// <summary>The work page value of the named characteristic among the merged ones; null when it is not there.</summary>
+        private static double? GetECUValue(IEnumerable<Characteristic> values, string name) =>
+            values?.FirstOrDefault(c => c.A2LName == name)?.ValueWP.getValues() as double?;
         internal const string strCharTELE_UDP_PORT = "TELE_UDP_PORT";
         internal const string strCharTELE_UDP_IP = "TELE_UDP_IP";
 
@@ -124,7 +132,7 @@ namespace RaceCon.Model.Devices
         /// <param name="e"></param>
         public void onWriteCalibrationDataToECU(object sender, EventArgs e)
         {
-            this.onWriteCalibrationDataToECU();
+            this.onWriteDataToECU(sender, e);
         }
 
         /// <summary>
@@ -134,7 +142,7 @@ namespace RaceCon.Model.Devices
         /// <param name="e"></param>
         public void onReadCalibrationDataFromECU(object sender, EventArgs e)
         {
-            this.onReadCalibrationDataFromECU();
+            this.onReadDataFromECU(sender, e);
         }
 
 		/// <summary>
@@ -384,7 +392,7 @@ namespace RaceCon.Model.Devices
                     return mA2LDataProvider?.A2lConstants?.ContainsKey(StrSecondStblConstant) ?? false;
                 }
 
-                return dlp.Features.Logger?.Stbl2Av == BoolType.True;
+                return dlp.Features.Logger?.Stbl2Av == ECC.BoolType.True;
             }
         }
 
@@ -709,7 +717,7 @@ namespace RaceCon.Model.Devices
             {
                 // This holds for a DLP that declares DCP storage, or for a C60 that has no display
                 // group.
-                return (ECU as DLP)?.Features.Logger?.HST_DCP_store == BoolType.True
+                return (ECU as DLP)?.Features.Logger?.HST_DCP_store == ECC.BoolType.True
                     || (this is PlatformLoggerC60 && getDirectBoxElement<GroupDisplay>() == null);
             }
         }

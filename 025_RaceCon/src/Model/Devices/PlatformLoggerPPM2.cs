@@ -285,7 +285,7 @@ namespace RaceCon.Model.Devices
                     return false;
                 }
 
-                return logger.EventLogging == DLP.BoolType.TRUE;
+                return logger.EventLogging == BoolType.TRUE;
             }
         }
 
@@ -658,7 +658,7 @@ namespace RaceCon.Model.Devices
         /// <returns>True if possible, false if not</returns>
         public sealed override bool isPepSupported()
         {
-            return ECU.PepAuthEnabled == DLP.BoolType.TRUE;
+            return ECU.PepAuthEnabled == BoolType.TRUE;
         }
 
         /// <summary>
