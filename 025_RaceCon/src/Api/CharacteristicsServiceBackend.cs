@@ -74,7 +74,7 @@ public class CharacteristicsServiceBackend : CharacteristicService.ICharacterist
                         result.Values = new([doubleValue]);
                         yield return result;
                         continue;
-                    case A2LCharacteristicType.VALUE_BLK:
+                    case A2LCharacteristicType.VAL_BLK:
                         var valBlk = data as double[];
                         // A characteristic whose data or axes cannot be read as double arrays is
                         // skipped without a message, so callers see fewer entries instead of an
@@ -173,9 +173,9 @@ public class CharacteristicsServiceBackend : CharacteristicService.ICharacterist
         }
         return device.ActivePage switch
         {
-            FunctionLayer.BoxModel.DevicePage.Work => Result<DevicePage, string>.Success(DevicePage.Work),
-            FunctionLayer.BoxModel.DevicePage.Ref => Result<DevicePage, string>.Success(DevicePage.Ref),
-            FunctionLayer.BoxModel.DevicePage.Diagnosis => Result<DevicePage, string>.Success(DevicePage.Diagnosis),
+            FunctionLayer.BoxModel.DevicePage.WorkPage => Result<DevicePage, string>.Success(DevicePage.WorkPage),
+            FunctionLayer.BoxModel.DevicePage.RefPage => Result<DevicePage, string>.Success(DevicePage.RefPage),
+            FunctionLayer.BoxModel.DevicePage.CalibPage => Result<DevicePage, string>.Success(DevicePage.CalibPage),
             _ => Result<DevicePage, string>.Error($"Unknown device page {device.ActivePage} for device '{deviceName}'"),
         };
     }
@@ -285,7 +285,7 @@ public class CharacteristicsServiceBackend : CharacteristicService.ICharacterist
 
             // When the device is at least Ready, calibration pages are uploaded first. Otherwise
             // the export uses whatever is in local memory.
-            if (device.ConnectionState >= ConnectionState.Ready)
+            if (device.ConnectionState >= ConnectionState.Connected)
             {
                 // Device is connected, so fresh calibration data is uploaded before exporting to ensure that the exported file contains the latest values.
                 device.uploadCalibrationPagesToLocalMemory();

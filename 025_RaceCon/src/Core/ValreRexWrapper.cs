@@ -6,7 +6,7 @@ namespace RaceCon.Core
 
   public static class ValreRexWrapper
   {
-    public static A2LDataProvider Create(string fileName, DeviceConfigurationType requiredIfTypes = DeviceConfigurationType.None, A2LContent content = A2LContent.All, bool maskAddressMSB = false)
+    public static A2LDataProvider Create(string fileName, DeviceConfigurationType requiredIfTypes = DeviceConfigurationType.NONE, A2LContent content = A2LContent.All, bool maskAddressMSB = false)
     {
       // Runs before the factory reads the file, so any description left in the temporary folder is
       // already encrypted when it is loaded.

@@ -159,7 +159,7 @@ namespace RaceCon.DeviceLayer
             BfsApi.PartIOResult result;
             byte cardCnt = 0;
             if ((result = mBfsApi.partIO_init(ref cardCnt, CardSize64 > SizeThatExceed2GB)) !=
-                BfsApi.PartIOResult.PARTIO_RESULT_OK)
+                BfsApi.PartIOResult.OK)
             {
                 return false;
             }
@@ -283,7 +283,7 @@ namespace RaceCon.DeviceLayer
                     partInfos[i].StartSector = nextSector;
                     partInfos[i].Length = (UInt32) (mPartitionSizes[i]/512);
                     BfsApi.PartIOResult ret;
-                    if ((ret = mBfsApi.partIO_setPartitionInfo(ref partInfos[i], 0)) != BfsApi.PartIOResult.PARTIO_RESULT_OK)
+                    if ((ret = mBfsApi.partIO_setPartitionInfo(ref partInfos[i], 0)) != BfsApi.PartIOResult.OK)
                     {
                         RcLogger.Error(logType,
                             string.Format("setPartitionInfo cmd ({0}) failed for partition {1}", ret, i + 1));
@@ -347,7 +347,7 @@ namespace RaceCon.DeviceLayer
                     bootSector.segments[1].numblocks = (partInfos[i + 1].Length/32) - bootSector.segments[1].startblock;
 
                     BfsApi.InfoResult result;
-                    if ((result = mBfsApi.format(volume, ref bootSector)) != BfsApi.InfoResult.INFO_RESULT_OK)
+                    if ((result = mBfsApi.format(volume, ref bootSector)) != BfsApi.InfoResult.OK)
                     {
                         RcLogger.Error(logType, string.Format("format cmd ({0}) failed for {1}", result, logDir[i]));
                         notifyOnError(uint.MaxValue);

@@ -74,13 +74,13 @@ namespace RaceCon.DeviceLayer
     public int PortCount
     {
       // ELRONEX_Box has one port; every other type is reported with 8.
-      get { return Type == CANConfiguration.HWType.ELRONEX_Box ? 1 : 8; }
+      get { return Type == CANConfiguration.HWType.ELRONEXBox ? 1 : 8; }
     }
 
     public bool CanUseFD
     {
       // Relies on enum order: every type declared after ELRONEX_Box counts as FD-capable.
-      get { return Type > CANConfiguration.HWType.ELRONEX_Box; }
+      get { return Type > CANConfiguration.HWType.ELRONEXBox; }
     }
 
     public bool HasClients
@@ -114,7 +114,7 @@ namespace RaceCon.DeviceLayer
         // Default settings are written back to the stored settings on first use. The array is
         // indexed by (int)Type, so entry order must match HWType order.
         cfg = new[] {
-          new CANConfiguration { Type = CANConfiguration.HWType.ELRONEX_Box, DataRate = 1000000 },
+          new CANConfiguration { Type = CANConfiguration.HWType.ELRONEXBox, DataRate = 1000000 },
           new CANConfiguration { Type = CANConfiguration.HWType.UCAN, DataRate = 1000000 }
         };
         RcSettings.Default.CANCfg = cfg;
@@ -136,7 +136,7 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public static CANDevice Get(CANConfiguration.HWType type)
     {
-      if (type == CANConfiguration.HWType.NONE) throw new ArgumentException();
+      if (type == CANConfiguration.HWType.None) throw new ArgumentException();
       // Devices is indexed by the HWType value, so its order must match the enum. It stays null if
       // the static constructor failed.
       return Devices[(int)type];

@@ -17,6 +17,11 @@ using System.Threading;
 using RaceCon.DeviceLayer.Cpal;
 using static RaceCon.DeviceLayer.Cpal.Wrapper;
 using static RaceCon.DeviceLayer.CcpWrapper;
+using CCPRetVal = RaceCon.DeviceLayer.CcpWrapper.CCPRetVal;
+using CMDResult = RaceCon.DeviceLayer.CcpWrapper.CMDResult;
+using ResourceType = RaceCon.DeviceLayer.CcpWrapper.ResourceType;
+using tCcpDaqObj = RaceCon.DeviceLayer.CcpWrapper.tCcpDaqObj;
+using tCcpCmdObjAck = RaceCon.DeviceLayer.CcpWrapper.tCcpCmdObjAck;
 
 namespace RaceCon.DeviceLayer
 {
@@ -58,7 +63,7 @@ namespace RaceCon.DeviceLayer
         return false;
       lock (mReadWriteLockObject)
       {
-        if (mDevice.CCPAddressCalcType == CCPAddressCalcTypeEnum.XCPStyle)
+        if (mDevice.CCPAddressCalcType == A2LAddressCalcType.UseWPAddress)
           address = getLocalAddress(address);
         CCPRetVal retVal = CcpApi_SetMemTransAddr(mCCP, ref ackObj, 0x00, 0x00, (changeEndianess ? Conversion.changeEndianess(address) : address));
         TransferErrorCode = (uint)retVal;
@@ -83,7 +88,7 @@ namespace RaceCon.DeviceLayer
 
       lock (mReadWriteLockObject)
       {
-        if (mDevice.CCPAddressCalcType == CCPAddressCalcTypeEnum.XCPStyle)
+        if (mDevice.CCPAddressCalcType == A2LAddressCalcType.UseWPAddress)
           address = getLocalAddress(address);
         CCPRetVal retVal = CcpApi_SetMemTransAddr(mCCP, ref ackObj, 0x00, 0x00, (changeEndianess ? Conversion.changeEndianess(address + offset) : address + offset));
         TransferErrorCode = (uint)retVal;
@@ -106,15 +111,15 @@ namespace RaceCon.DeviceLayer
       var oldActivePage = mActivePage;
       try
       {
-        var result = QueryChecksums(DevicePage.CalibrationPage, mCalibrationPageSegments, mDeviceConfiguration.RefPage.AddressExtension, mDeviceConfiguration.ByteOrder, CalibCheckSums);
+        var result = QueryChecksums(DevicePage.CalibPage, mCalibrationPageSegments, mDeviceConfiguration.RefPage.AddressExtension, mDeviceConfiguration.ByteOrder, CalibCheckSums);
         if (!result.IsSuccess)
           return result;
 
-        result = QueryChecksums(DevicePage.ReferencePage, mRefPageSegments, mDeviceConfiguration.RefPage.AddressExtension, mDeviceConfiguration.ByteOrder, RPCheckSums);
+        result = QueryChecksums(DevicePage.RefPage, mRefPageSegments, mDeviceConfiguration.RefPage.AddressExtension, mDeviceConfiguration.ByteOrder, RPCheckSums);
         if (!result.IsSuccess)
           return result;
 
-        result = QueryChecksums(DevicePage.WorkingPage, mWorkPageSegments, mDeviceConfiguration.WorkPage.AddressExtension, mDeviceConfiguration.ByteOrder, WPCheckSums);
+        result = QueryChecksums(DevicePage.WorkPage, mWorkPageSegments, mDeviceConfiguration.WorkPage.AddressExtension, mDeviceConfiguration.ByteOrder, WPCheckSums);
         if (!result.IsSuccess)
           return result;
 
@@ -137,7 +142,7 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public sealed override TransferResult CopyRef2Work()
     {
-      if (!checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.FULL_COPY, LogLevel.Error))
+      if (!checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.MOVE, LogLevel.Error))
         return TransferResult.Error(uint.MaxValue, "CCP Command MOVE (0x19) not available.");
 
       var oldActivePage = mActivePage;
@@ -194,7 +199,7 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public sealed override TransferResult CopyWork2Ref()
     {
-      if (!checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.FULL_COPY, LogLevel.Error))
+      if (!checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.MOVE, LogLevel.Error))
         return TransferResult.Error(uint.MaxValue, "CCP Command MOVE (0x19) not available.");
 
       if (config == null)
@@ -247,10 +252,10 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public sealed override TransferResult Switch2Page(DevicePage page)
     {
-      if (page > DevicePage.ReferencePage)
+      if (page > DevicePage.RefPage)
         throw new ArgumentException(page.ToString());
 
-      if (DevicePage.WorkingPage == page)
+      if (DevicePage.WorkPage == page)
         return Switch2Page(mDeviceConfiguration.WorkPage);
       else
         return Switch2Page(mDeviceConfiguration.RefPage);
@@ -869,7 +874,7 @@ namespace RaceCon.DeviceLayer
         // switch pages...
         if (ret)
         {
-          if (Model.sPage.InitByType.First == mDeviceConfiguration.WorkPage.InitBy)
+          if (Model.sPage.InitByType.Tool == mDeviceConfiguration.WorkPage.InitBy)
           {
             if (ret && (CopyRef2Work()).IsSuccess == false)
             {
@@ -923,7 +928,7 @@ namespace RaceCon.DeviceLayer
       BaseMemory.ReduceToDefinedPage(devicePage, ref memSegAddress, ref length);
 
       uint deviceAddress = memSegAddress;
-      if (page == DevicePage.WorkingPage && mDevice.CCPAddressCalcType == CCPAddressCalcTypeEnum.XCPStyle)
+      if (page == DevicePage.WorkPage && mDevice.CCPAddressCalcType == A2LAddressCalcType.UseWPAddress)
         deviceAddress = getLocalAddress(memSegAddress);
 
       RcLogger.Info(logger, string.Format("{0}: Downloading to {1:X8}, length {2:X}", mDevice, deviceAddress, length));
@@ -984,7 +989,7 @@ namespace RaceCon.DeviceLayer
     protected sealed override bool uploadMemorySegment(DevicePage page, DeviceMemorySegment memSeg, uint completeProgressValue, ref uint actualProgressValue)
     {
       uint deviceAddress = memSeg.Address;
-      if (page == DevicePage.WorkingPage && mDevice.CCPAddressCalcType == CCPAddressCalcTypeEnum.XCPStyle)
+      if (page == DevicePage.WorkPage && mDevice.CCPAddressCalcType == A2LAddressCalcType.UseWPAddress)
         deviceAddress = getLocalAddress(deviceAddress);
 
       uint length = (uint)memSeg.Data.Length;
@@ -1073,7 +1078,7 @@ namespace RaceCon.DeviceLayer
       lock (mDAQList)
       {
         // Byte swapping is needed for every byte order other than LSB.
-        bool swapNeeded = (this.config.ByteOrder != ByteOrders.LSB);
+        bool swapNeeded = (this.config.ByteOrder != ByteOrders.LittleEndian);
         for (int i = 0; i < count; i++)
         {
           tCcpDaqObj daqObj = (tCcpDaqObj)Marshal.PtrToStructure(pCcpDaqObj, typeof(tCcpDaqObj));
@@ -1154,7 +1159,7 @@ namespace RaceCon.DeviceLayer
     {
       uint destinationAddress = 0xFFFFFFFF;
       int offset = 0;
-      bool downloadCommandAvailable = checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.DOWNLOAD6_ELEMENT);
+      bool downloadCommandAvailable = checkForOptionalCmd(RaceCon.A2L.CCPConfiguration.CmdCodes.DNLOAD_6);
       byte[] data = new byte[6];
       // Only a full 6-byte chunk uses the 6-byte download; a shorter final chunk uses the normal
       // download with its length.
@@ -1268,18 +1273,18 @@ namespace RaceCon.DeviceLayer
       {
         switch (page)
         {
-          case DevicePage.ReferencePage:
+          case DevicePage.RefPage:
             memPage = mDeviceConfiguration.RefPage;
             TransferResult switchResult = Switch2RefPage();
             if (!switchResult.IsSuccess)
               return switchResult;
             break;
-          case DevicePage.CalibrationPage:
+          case DevicePage.CalibPage:
             switchResult = Switch2RefPage();
             if (!switchResult.IsSuccess)
               return switchResult;
             break;
-          case DevicePage.WorkingPage:
+          case DevicePage.WorkPage:
             memPage = mDeviceConfiguration.RefPage;
             switchResult = Switch2WorkPage();
             if (!switchResult.IsSuccess)
@@ -1296,14 +1301,14 @@ namespace RaceCon.DeviceLayer
           if(memPage.Length>0)
             BaseMemory.ReduceToDefinedPage(memPage, ref addr, ref length);
 
-          if (mDevice.CCPAddressCalcType == CCPAddressCalcTypeEnum.XCPStyle)
+          if (mDevice.CCPAddressCalcType == A2LAddressCalcType.UseWPAddress)
             addr = getLocalAddress(addr);
 
-          CCPRetVal retVal = CcpApi_SetMemTransAddr(mCCP, ref ackObj, 0x00, addressExtension, (byteOrder == ByteOrders.MSB ? Conversion.changeEndianess(addr) : addr));
+          CCPRetVal retVal = CcpApi_SetMemTransAddr(mCCP, ref ackObj, 0x00, addressExtension, (byteOrder == ByteOrders.BigEndian ? Conversion.changeEndianess(addr) : addr));
           if ((TransferErrorCode = (uint)retVal) != 0)
             return TransferResult.Error(TransferErrorCode, "Unable to set the memory transfer address on the device.");
 
-          retVal = CcpApi_BuildChecksum(mCCP, ref ackObj, (byteOrder == ByteOrders.MSB ? Conversion.changeEndianess(length) : length));
+          retVal = CcpApi_BuildChecksum(mCCP, ref ackObj, (byteOrder == ByteOrders.BigEndian ? Conversion.changeEndianess(length) : length));
           if ((TransferErrorCode = (uint)retVal) != 0)
             return TransferResult.Error(TransferErrorCode, string.Format("Unable to the checksums for the {0} page on the device.", page));
 
@@ -1312,11 +1317,11 @@ namespace RaceCon.DeviceLayer
           {
             case 0x02:
               checksums[i] = BitConverter.ToUInt16(ackObj.btDataAr, 1);
-              checksums[i] = (byteOrder == ByteOrders.MSB) ? Conversion.changeEndianess((ushort)checksums[i]) : checksums[i];
+              checksums[i] = (byteOrder == ByteOrders.BigEndian) ? Conversion.changeEndianess((ushort)checksums[i]) : checksums[i];
               break;
             case 0x04:
               checksums[i] = BitConverter.ToUInt32(ackObj.btDataAr, 1);
-              checksums[i] = (byteOrder == ByteOrders.MSB) ? Conversion.changeEndianess(checksums[i]) : checksums[i];
+              checksums[i] = (byteOrder == ByteOrders.BigEndian) ? Conversion.changeEndianess(checksums[i]) : checksums[i];
               break;
           }
           RcLogger.Info(logger, String.Format("{0}: QueryChecksums on {1} ({2:X}/{3:X}): Checksum: {4:X}", mDevice, page, addr, length, checksums[i]));

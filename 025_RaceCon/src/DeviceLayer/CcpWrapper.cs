@@ -382,4 +382,14 @@ namespace RaceCon.DeviceLayer
         ESIB_GETJUSTAGE_ADDRESS = 0x0101,
         ESIB_GETJUSTAGE_SIZE = 0x0102
     };
+
+    /// <summary>
+    /// Services beside DIAG that go through the same diagnostic call. PEP_APPLY makes the data
+    /// written after a PEP write service take effect; its number is this build's choice, in the
+    /// gap of the PIN administration block.
+    /// </summary>
+    public enum DIAG_S : ushort
+    {
+        PEP_APPLY = 0x8081
+    }
 }

@@ -153,7 +153,7 @@ namespace RaceCon.DeviceLayer
             mErrorCodeCb = errorCodeCallback;
         }
 
-        public override Common.CANConfiguration.HWType Type => Common.CANConfiguration.HWType.kElronexBox;
+        public override Common.CANConfiguration.HWType Type => Common.CANConfiguration.HWType.ELRONEXBox;
 
         private protected override string USBDeviceID => @"USB\\\\\\\\VID_103A&";
 

@@ -336,7 +336,7 @@ namespace RaceCon.DeviceLayer
              || address >= mDeviceConfiguration.RefPage.Address + mDeviceConfiguration.RefPage.Length)
                 return address;
             // RP is mmapped to WP => must be transferred to WP and requires mode RAM only
-            if (mActivePage == DevicePage.reference)
+            if (mActivePage == DevicePage.RefPage)
                 return address;
             // Device has a paged architecture => must be transferred to reference page
             // Translate RP symbol addresses from memory with RAM page and A2L hex assumption:
@@ -371,11 +371,11 @@ namespace RaceCon.DeviceLayer
                     System.Collections.Generic.List<DeviceMemorySegment> rpSegs;
                     // Progress total is the size of all three segment lists, even those not
                     // selected for transfer.
-                    uint completeProgressValue = downUploadData.Memory.getSegsList(DevicePage.reference, out rpSegs);
+                    uint completeProgressValue = downUploadData.Memory.getSegsList(DevicePage.RefPage, out rpSegs);
                     System.Collections.Generic.List<DeviceMemorySegment> wpSegs;
-                    completeProgressValue += downUploadData.Memory.getSegsList(DevicePage.work, out wpSegs);
+                    completeProgressValue += downUploadData.Memory.getSegsList(DevicePage.WorkPage, out wpSegs);
                     System.Collections.Generic.List<DeviceMemorySegment> calibSegs;
-                    completeProgressValue += downUploadData.Memory.getSegsList(DevicePage.ram, out calibSegs);
+                    completeProgressValue += downUploadData.Memory.getSegsList(DevicePage.CalibPage, out calibSegs);
 
                     mStopTransferThread.Reset();
                     uint currentProgressValue = 0;
@@ -391,7 +391,7 @@ namespace RaceCon.DeviceLayer
 
                         foreach (DeviceMemorySegment memSeg in wpSegs)
                         {
-                            if (!uploadMemorySegment(DevicePage.work, memSeg, completeProgressValue, ref currentProgressValue))
+                            if (!uploadMemorySegment(DevicePage.WorkPage, memSeg, completeProgressValue, ref currentProgressValue))
                                 return;
                         }
                     }
@@ -402,7 +402,7 @@ namespace RaceCon.DeviceLayer
                         {
                             // Calibration segments are uploaded on whatever page is active at this
                             // point, with no page switch.
-                            if (!uploadMemorySegment(DevicePage.work, memSeg, completeProgressValue, ref currentProgressValue))
+                            if (!uploadMemorySegment(DevicePage.WorkPage, memSeg, completeProgressValue, ref currentProgressValue))
                                 return;
                         }
                     }
@@ -418,7 +418,7 @@ namespace RaceCon.DeviceLayer
 
                         foreach (DeviceMemorySegment memSeg in rpSegs)
                         {
-                            if (!uploadMemorySegment(DevicePage.reference, memSeg, completeProgressValue, ref currentProgressValue))
+                            if (!uploadMemorySegment(DevicePage.RefPage, memSeg, completeProgressValue, ref currentProgressValue))
                                 return;
                         }
                     }
@@ -458,12 +458,12 @@ namespace RaceCon.DeviceLayer
                     // Determine total size of work page and RAM page segments
                     uint completeProgressValue = 0;
                     System.Collections.Generic.List<DeviceMemorySegment> rpSegs;
-                    uint rpProgressValue = downUploadData.Memory.getSegsList(DevicePage.reference, out rpSegs);
+                    uint rpProgressValue = downUploadData.Memory.getSegsList(DevicePage.RefPage, out rpSegs);
                     if (mDeviceConfiguration != null)
                         rpProgressValue = Math.Min(rpProgressValue, mDeviceConfiguration.RefPage.Length);
                     completeProgressValue += rpProgressValue;
                     System.Collections.Generic.List<DeviceMemorySegment> wpSegs;
-                    uint wpProgressValue = downUploadData.Memory.getSegsList(DevicePage.work, out wpSegs);
+                    uint wpProgressValue = downUploadData.Memory.getSegsList(DevicePage.WorkPage, out wpSegs);
                     if (mDeviceConfiguration != null)
                         wpProgressValue = Math.Min(wpProgressValue, mDeviceConfiguration.RefPage.Length);
                     completeProgressValue += wpProgressValue;
@@ -487,7 +487,7 @@ namespace RaceCon.DeviceLayer
                         completeProgressValue += 1; // +1 for CopyWork2Ref
                         foreach (DeviceMemorySegment memSeg in rpSegs)
                         {
-                            if (!downloadMemorySegment(DevicePage.work, memSeg, completeProgressValue, ref currentProgressValue))
+                            if (!downloadMemorySegment(DevicePage.WorkPage, memSeg, completeProgressValue, ref currentProgressValue))
                             {
                                 this.TransferErrorCode = uint.MaxValue;
                                 return;
@@ -532,7 +532,7 @@ namespace RaceCon.DeviceLayer
 
                         foreach (DeviceMemorySegment memSeg in wpSegs)
                         {
-                            if (!downloadMemorySegment(DevicePage.work, memSeg, completeProgressValue, ref currentProgressValue))
+                            if (!downloadMemorySegment(DevicePage.WorkPage, memSeg, completeProgressValue, ref currentProgressValue))
                             {
                                 this.TransferErrorCode = uint.MaxValue;
                                 return;
@@ -839,18 +839,18 @@ namespace RaceCon.DeviceLayer
             try
             {
             // Check if there is anything to Synchronize
-                var specSegs = device.DeviceMemory.getPages(DevicePage.reference).Where(x => x.IsDataValid).ToArray();
+                var specSegs = device.DeviceMemory.getPages(DevicePage.RefPage).Where(x => x.IsDataValid).ToArray();
                 if (specSegs.Length == 0)
                     return true;
 
-                var allStandardSegs = new List<DeviceMemorySegment>() { new DeviceMemorySegment(device.DeviceMemory.getSegment(DevicePage.work), DevicePage.reference) };
+                var allStandardSegs = new List<DeviceMemorySegment>() { new DeviceMemorySegment(device.DeviceMemory.getSegment(DevicePage.WorkPage), DevicePage.RefPage) };
                 var workPage = new BaseMemory(specSegs);
 
             // Save data to a temporary hex file
             string path2DataFile = Path.Combine(ApplicationPaths.GetTemporaryDirectory(), device.Name + "_Data.hex");
             // The data is written to a temporary hex file named after the device, so each sync
             // overwrites the previous one.
-            workPage.save2File(path2DataFile, DevicePage.reference, device.A2LDataProvider.Module.ModPar.Epk, 16);
+            workPage.save2File(path2DataFile, DevicePage.RefPage, device.A2LDataProvider.Module.ModPar.Epk, 16);
 
             // Feature meas sheets dwnld automatically
             if (RcSettings.Default.ShCreateMeasSheetsAutomatically)
@@ -1046,8 +1046,8 @@ namespace RaceCon.DeviceLayer
                 TsSize = (int)config.TimestampSize;
                 // With absolute IDs the ODT number space is shared, so the limit is 251 regardless
                 // of what the source or device reports.
-                MaxODT = (byte)((config.IDField != XCPConfiguration.IDFieldType.Absolut) ? Math.Min(source.MaxODTs, deviceDAQInfo.MaxODT) : 251);
-                if (config.IDField == XCPConfiguration.IDFieldType.Absolut)
+                MaxODT = (byte)((config.IDField != XCPConfiguration.IDFieldType.ABSOLUTE) ? Math.Min(source.MaxODTs, deviceDAQInfo.MaxODT) : 251);
+                if (config.IDField == XCPConfiguration.IDFieldType.ABSOLUTE)
                     MaxODT = Math.Min((byte)251, MaxODT);
                 Number = source.DaqNumber;
                 EventChannel = source.EventChannelNumber;
@@ -1112,7 +1112,7 @@ namespace RaceCon.DeviceLayer
                 // On non-CAN media each ODT frame loses one PID byte and the ID field. Only the
                 // first ODT of a DAQ also carries the timestamp. CAN ODTs use the fixed 7-byte CCP
                 // layout.
-                ODT newODT = (type != MediaTypes.CAN) ? new ODT(MaxODTEntries, MaxDTO - 1 - IDFieldSize - ((ODTs.Count == 0) ? TsSize : 0)) : new ODT();
+                ODT newODT = (type != MediaTypes.XCPonCAN) ? new ODT(MaxODTEntries, MaxDTO - 1 - IDFieldSize - ((ODTs.Count == 0) ? TsSize : 0)) : new ODT();
                 // A negative reduceBytes is the overflow of an overlapping measurement from the
                 // previous ODT. The new ODT starts with those bytes already used and counted as
                 // one entry.
@@ -1142,7 +1142,7 @@ namespace RaceCon.DeviceLayer
                           ? (MaxODT - DAQList.CountAbsoluteODTs) > 0
                           : (i + 1) < MaxODT));
                     // On CAN a measurement is never split across two ODTs.
-                    var allowOverlap = dynamicAlloc && type != MediaTypes.CAN;
+                    var allowOverlap = dynamicAlloc && type != MediaTypes.XCPonCAN;
                     if (odt.AddMeasurement(measurement, allowOverlap))
                     {
                         measurement.LastValidRawValue = double.NaN;
@@ -1195,7 +1195,7 @@ namespace RaceCon.DeviceLayer
                     Add(daq);
                     // Only absolute-ID MX lists are indexed by CAN ID, so several DAQs may share
                     // one ID.
-                    if (config.IDField == XCPConfiguration.IDFieldType.Absolut && config.Media == MediaTypes.MX)
+                    if (config.IDField == XCPConfiguration.IDFieldType.ABSOLUTE && config.Media == MediaTypes.XCPonCAN)
                     {
                         IList<DAQ> daqs;
                         if (!CANID2Daq.TryGetValue(src.CANId, out daqs))
@@ -1287,7 +1287,7 @@ namespace RaceCon.DeviceLayer
                 // The estimate exists only for XCP on MX media with a configured maximum load.
                 // Every other setup returns -1 so callers can tell it apart from a real load.
                 if ((Config is XCPConfiguration) == false
-                    || Config.Media != MediaTypes.MX // Only works for MediaTypes.MX
+                    || Config.Media != MediaTypes.XCPonCAN // Only works for MediaTypes.XCPonCAN
                     || Config.MaxBusLoad == uint.MaxValue)
                 {
                     return -1;
@@ -1425,7 +1425,7 @@ namespace RaceCon.DeviceLayer
                 RecordingType recordingFormat = (RecordingType)RcSettings.Default.RecordingFormat;
                 switch (recordingFormat)
                 {
-                    case RecordingType.BMS:
+                    case RecordingType.bin:
                         BMSXMLFile fileSchema = new BMSXMLFile(Application.ProductName, RcSettings.Default.RecordingComment);
 
                         for (int i = 0; i < recordingDevices.Count; i++)
@@ -1450,7 +1450,7 @@ namespace RaceCon.DeviceLayer
                         fileSchema.FileBase.MasterBlock = new BMSXMLFile.MASTERBLOCK("Master");
                         // Master time channel counts milliseconds: a 32-bit integer scaled by
                         // 0.001 to give seconds.
-                        BMSXMLFile.CHANNEL tsChn = new BMSXMLFile.CHANNEL("xtime", "s", BMSXMLFile.CHANNEL_TYPE.INT, 32) { Quantization = new BMSXMLFile.QUANTISATION(0.001, 0.0) };
+                        BMSXMLFile.CHANNEL tsChn = new BMSXMLFile.CHANNEL("xtime", "s", BMSXMLFile.CHANNEL_TYPE.UNSIGNED, 32) { Quantization = new BMSXMLFile.QUANTISATION(0.001, 0.0) };
                         fileSchema.FileBase.MasterBlock.Channels.Add(tsChn);
                         string xmlSchema = fileSchema.serialize();
                         if (!BMSFileWriterWrapper.Instance.SetSchema(writer, xmlSchema))
@@ -1469,7 +1469,7 @@ namespace RaceCon.DeviceLayer
                             return false;
                         }
                         break;
-                    case RecordingType.MDF3:
+                    case RecordingType.mdf:
                         mRecordingSync.Recording = new RecordingMDF(destinationPath, projectName, sheetName, url);
                         break;
                 }
@@ -1515,19 +1515,19 @@ namespace RaceCon.DeviceLayer
         {
             switch (dataType)
             {
-                case DataTypes.uint_t:
-                case DataTypes.ulong_t:
-                case DataTypes.ubyte_t:
-                    return BMSXMLFile.CHANNEL_TYPE.INT;
+                case DataTypes.WORD:
+                case DataTypes.LONG:
+                case DataTypes.BYTE:
+                    return BMSXMLFile.CHANNEL_TYPE.UNSIGNED;
 
-                case DataTypes.sint_t:
-                case DataTypes.slong_t:
-                case DataTypes.sbyte_t:
-                    return BMSXMLFile.CHANNEL_TYPE.SIGNED_INT;
+                case DataTypes.SWORD:
+                case DataTypes.SLONG:
+                case DataTypes.SBYTE:
+                    return BMSXMLFile.CHANNEL_TYPE.SIGNED;
 
-                case DataTypes.float_t:
+                case DataTypes.FLOAT32:
                 default:
-                    return BMSXMLFile.CHANNEL_TYPE.REAL;
+                    return BMSXMLFile.CHANNEL_TYPE.FLOAT;
             }
         }
 

@@ -42,10 +42,10 @@ namespace RaceCon.DeviceLayer
             IDataProvider provider;
             switch (config.Media)
             {
-                case MediaTypes.UDP:
+                case MediaTypes.XCPonUDP:
                     provider = new UdpProvider(config);
                     break;
-                case MediaTypes.CAN:
+                case MediaTypes.XCPonCAN:
                     provider = new CANProvider(config);
                     break;
                 default:
@@ -60,9 +60,9 @@ namespace RaceCon.DeviceLayer
         public override TransferResult Switch2Page(DevicePage page)
         {
             // Only Work and Ref are allowed here; any later enum value is rejected.
-            if (page > DevicePage.Ref)
+            if (page > DevicePage.RefPage)
                 throw new ArgumentException(page.ToString());
-            return Switch2Page(page == DevicePage.Work ? config.WorkPage : config.RefPage);
+            return Switch2Page(page == DevicePage.WorkPage ? config.WorkPage : config.RefPage);
         }
 
         public override TransferResult Switch2WorkPage() => Switch2Page(config.WorkPage);
@@ -74,7 +74,7 @@ namespace RaceCon.DeviceLayer
 
         private bool CheckHardwareConfig()
         {
-            if (config.Media != MediaTypes.CAN)
+            if (config.Media != MediaTypes.XCPonCAN)
                 return true;
             var strRates = CANDevice.ToBaudrateStr(config.Baudrate, config.CANFd?.DataBaudrate ?? 0);
             void LogMsg() => MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strCANMisConfigured, mDevice, strRates, Resources.strCfgCANAdapter), mDevice);
@@ -213,10 +213,10 @@ namespace RaceCon.DeviceLayer
             try
             {
                 TransferResult transferResult;
-                transferResult = QueryChecksums(DevicePage.Ref, mRefPageSegments, config.RefPage.AddressExtension, RPCheckSums);
+                transferResult = QueryChecksums(DevicePage.RefPage, mRefPageSegments, config.RefPage.AddressExtension, RPCheckSums);
                 if (!transferResult.IsSuccess)
                     return transferResult;
-                transferResult = QueryChecksums(DevicePage.Work, mWorkPageSegments, config.WorkPage.AddressExtension, WPCheckSums);
+                transferResult = QueryChecksums(DevicePage.WorkPage, mWorkPageSegments, config.WorkPage.AddressExtension, WPCheckSums);
                 if (!transferResult.IsSuccess)
                     return transferResult;
 
@@ -226,7 +226,7 @@ namespace RaceCon.DeviceLayer
                     MessageModel.AddLogMessage(LogLevel.Message, Resources.strDataDiffersOnECU, mDevice);
                 // The calibration segments are checked on the work page but with the reference
                 // page address extension.
-                return QueryChecksums(DevicePage.ByPass, mCalibrationPageSegments, config.RefPage.AddressExtension, CalibCheckSums);
+                return QueryChecksums(DevicePage.CalibPage, mCalibrationPageSegments, config.RefPage.AddressExtension, CalibCheckSums);
             }
             finally
             {
@@ -282,7 +282,7 @@ namespace RaceCon.DeviceLayer
                 var workPage = config.WorkPage;
                 if (mFreezeSupported)
                 {
-                    var cmdResult = xcp.SetSegmentMode(PAGProperties.Freeze, workPage.SegmentNumber);
+                    var cmdResult = xcp.SetSegmentMode(PAGProperties.FREEZE_SUPPORTED, workPage.SegmentNumber);
                     if (cmdResult != CMDResult.OK)
                     {
                         TransferErrorCode = (uint)cmdResult;
@@ -322,11 +322,11 @@ namespace RaceCon.DeviceLayer
                     }
                     // Freeze mode is reset only after the store has finished; the result of this
                     // reset is ignored.
-                    xcp.SetSegmentMode(PAGProperties.None, workPage.SegmentNumber);
+                    xcp.SetSegmentMode(PAGProperties.NONE, workPage.SegmentNumber);
                 }
                 else
                 {
-                    if (!IsAllowedCmd(XCPConfiguration.CmdCodes.CC_COPY_CAL_PAGE, LogLevel.Error))
+                    if (!IsAllowedCmd(XCPConfiguration.CmdCodes.COPY_CAL_PAGE, LogLevel.Error))
                     {
                         return TransferResult.Error(uint.MaxValue, "XCP Command COPY_CAL_PAGE (0xE4) not available.");
                     }
@@ -349,7 +349,7 @@ namespace RaceCon.DeviceLayer
 
         public sealed override TransferResult CopyRef2Work()
         {
-            if (HasPageSupport && IsAllowedCmd(XCPConfiguration.CmdCodes.CC_COPY_CAL_PAGE))
+            if (HasPageSupport && IsAllowedCmd(XCPConfiguration.CmdCodes.COPY_CAL_PAGE))
             {
                 var refPage = config.RefPage;
                 var workPage = config.WorkPage;
@@ -370,12 +370,12 @@ namespace RaceCon.DeviceLayer
             {
                 if (mSetDateTimeAvailable != FeatureAvailability.Available || DeviceState != DeviceState.Connected)
                     return false;
-                var cmdResult = CmdDiagService(DIAG.SetDateTime, out RespGetMsdInfo _, out byte[] _, null, false);
+                var cmdResult = CmdDiagService(DIAG.SET_DATE_TIME, out RespGetMsdInfo _, out byte[] _, null, false);
                 if (cmdResult != CMDResult.OK)
                 {
                     // A positive error code means the device rejected the service, so the feature
                     // is marked unavailable; negative codes leave it untested to retry later.
-                    mSetDateTimeAvailable = cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.NotTested;
+                    mSetDateTimeAvailable = cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.Unknown;
                     return false;
                 }
 
@@ -385,14 +385,14 @@ namespace RaceCon.DeviceLayer
                 var data = BitConverter.GetBytes(((uint)ts.TotalSeconds).changeEndianess());
                 if (xcp.WriteData(data, uint.MaxValue) != CMDResult.OK)
                     return mDevice.HandleTransferError(TransferResult.Error(TransferErrorCode, Resources.strWriteToDevFailed)).IsSuccess;
-                return CmdDiagService(DIAG.SetTimeMarker, out RespGetMsdInfo _, out byte[] _, null, false) == CMDResult.OK;
+                return CmdDiagService(DIAG.SET_DONE, out RespGetMsdInfo _, out byte[] _, null, false) == CMDResult.OK;
             }
         }
 
         public sealed override DateTime getDateTime()
         {
             if (mSetDateTimeAvailable != FeatureAvailability.Available || DeviceState != DeviceState.Connected
-                || CmdDiagService(DIAG.GetDateTime, out RespGetMsdInfo _, out byte[] data) != CMDResult.OK
+                || CmdDiagService(DIAG.GET_DATE_TIME, out RespGetMsdInfo _, out byte[] data) != CMDResult.OK
                 || data == null || data.Length < 4)
             {
                 return DateTime.MinValue;
@@ -406,7 +406,7 @@ namespace RaceCon.DeviceLayer
         {
             if (mFaultMemReadAvailable != FeatureAvailability.Available || DeviceState != DeviceState.Connected)
                 return false;
-            var res = CmdDiagService(DIAG.ClearDtc, out RespGetMsdInfo _, out byte[] _);
+            var res = CmdDiagService(DIAG.FAULT_MEM_CLEAR, out RespGetMsdInfo _, out byte[] _);
             if (res != CMDResult.OK)
             {
                 MessageModel.AddLogMessage(LogLevel.Warning, Resources.strClearFaultMemoryFailed, mDevice);
@@ -482,7 +482,7 @@ namespace RaceCon.DeviceLayer
             // media the whole segment is one chunk and always sent.
             while (remainInSegment > 0)
             {
-                if (config.Media == MediaTypes.CAN)
+                if (config.Media == MediaTypes.XCPonCAN)
                 {
                     chunkLen = Math.Min(remainInSegment, XCPUpDownGranularity);
                     writeData = IsChecksumDiff(memSeg, address, chunkLen, out cmdResult);
@@ -542,7 +542,7 @@ namespace RaceCon.DeviceLayer
             };
             while (remainInSegment > 0)
             {
-                if (config.Media == MediaTypes.CAN)
+                if (config.Media == MediaTypes.XCPonCAN)
                 {
                     chunkLen = Math.Min(remainInSegment, XCPUpDownGranularity);
                     // The same checksum check is used for upload: a chunk that already matches the
@@ -594,9 +594,9 @@ namespace RaceCon.DeviceLayer
 
         private protected void ReadDeviceProperties()
         {
-            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.CC_USER_CMD))
+            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.USER_CMD))
                 return;
-            var cmdResult = CmdDiagService(DIAG.GetProtocolInfo, out mDeviceData.MSDVersion);
+            var cmdResult = CmdDiagService(DIAG.GET_MSD_VERSION, out mDeviceData.MSDVersion);
             // A version shorter than three characters cannot hold "major.minor", so the other
             // properties are not read.
             if (cmdResult != CMDResult.OK || mDeviceData.MSDVersion.Length < 3)
@@ -606,15 +606,15 @@ namespace RaceCon.DeviceLayer
                 return;
             int.TryParse(vers[0], out mMajorVersion);
             int.TryParse(vers[1], out mMinorVersion);
-            CmdDiagService(DIAG.GetEcuIdentProdNo, out mDeviceData.EPK);
-            CmdDiagService(DIAG.GetEcuIdentSwNo, out mDeviceData.BNumber);
-            CmdDiagService(DIAG.GetEcuIdentSerialNo, out mDeviceData.Serial);
-            CmdDiagService(DIAG.GetEcuIdentSwName, out mDeviceData.ProgVersionName);
-            CmdDiagService(DIAG.GetEcuIdentyIdName, out mDeviceData.DataVersionName);
-            CmdDiagService(DIAG.GetVersionInfo, out mDeviceData.Info);
-            if (CmdDiagService(DIAG.GetMaxTemperature, out RespGetMsdInfo _, out byte[] data) == CMDResult.OK && data != null && data.Length != 0)
+            CmdDiagService(DIAG.GET_EPK, out mDeviceData.EPK);
+            CmdDiagService(DIAG.GET_B_NUMBER, out mDeviceData.BNumber);
+            CmdDiagService(DIAG.GET_SERIAL, out mDeviceData.Serial);
+            CmdDiagService(DIAG.GET_PRGVERSION, out mDeviceData.ProgVersionName);
+            CmdDiagService(DIAG.GET_DATAVERSION, out mDeviceData.DataVersionName);
+            CmdDiagService(DIAG.GET_INFO, out mDeviceData.Info);
+            if (CmdDiagService(DIAG.GET_MAX_TEMPERATURE, out RespGetMsdInfo _, out byte[] data) == CMDResult.OK && data != null && data.Length != 0)
                 mDeviceData.MaxTemperature = (data[0] - 40).ToString();
-            if (CmdDiagService(DIAG.GetOperatingTime, out RespGetMsdInfo _, out data) == CMDResult.OK && data != null && data.Length >= 4)
+            if (CmdDiagService(DIAG.GET_LIFETIME, out RespGetMsdInfo _, out data) == CMDResult.OK && data != null && data.Length >= 4)
             {
                 // Operating time arrives in seconds in host byte order, unlike date and time; e.g.
                 // 36000 is shown as "10.0" hours.
@@ -623,17 +623,17 @@ namespace RaceCon.DeviceLayer
             }
             // Feature probes depend on the protocol version read above: date/time from 1.6, DTC
             // version from 1.7, MIL state and fault memory from 1.4.
-            if ((mSetDateTimeAvailable == FeatureAvailability.NotTested && mMajorVersion == 1 && mMinorVersion >= 6)
+            if ((mSetDateTimeAvailable == FeatureAvailability.Unknown && mMajorVersion == 1 && mMinorVersion >= 6)
                 || mMajorVersion > 1)
             {
-                cmdResult = CmdDiagService(DIAG.GetDateTime, out RespGetMsdInfo _, out byte[] _);//check for support
-                mSetDateTimeAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.NotTested;
+                cmdResult = CmdDiagService(DIAG.GET_DATE_TIME, out RespGetMsdInfo _, out byte[] _);//check for support
+                mSetDateTimeAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.Unknown;
             }
             if ((mMajorVersion == 1 && mMinorVersion >= 7) || mMajorVersion > 1)
             {
-                if (mFaultMemVersionAvailable == FeatureAvailability.NotTested)
+                if (mFaultMemVersionAvailable == FeatureAvailability.Unknown)
                 {
-                    cmdResult = CmdDiagService(DIAG.GetDtcVersion, out RespGetMsdInfo _, out data);
+                    cmdResult = CmdDiagService(DIAG.FAULT_MEM_VER, out RespGetMsdInfo _, out data);
                     if (cmdResult == CMDResult.OK && data != null && data.Length != 0)
                     {
                         mFaultMemVersionAvailable = FeatureAvailability.Available;
@@ -641,21 +641,21 @@ namespace RaceCon.DeviceLayer
                     }
                     else
                     {
-                        mFaultMemVersionAvailable = cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.NotTested;
+                        mFaultMemVersionAvailable = cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.Unknown;
                     }
                 }
             }
             if ((mMajorVersion == 1 && mMinorVersion >= 4) || mMajorVersion > 1)
             {
-                if (mMILStateAvailable == FeatureAvailability.NotTested)
+                if (mMILStateAvailable == FeatureAvailability.Unknown)
                 {
-                    cmdResult = CmdDiagService(DIAG.GetDtcState, out RespGetMsdInfo _, out byte[] _);//check for support
-                    mMILStateAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.NotTested;
+                    cmdResult = CmdDiagService(DIAG.GET_MIL_STATE, out RespGetMsdInfo _, out byte[] _);//check for support
+                    mMILStateAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.Unknown;
                 }
-                if (mFaultMemReadAvailable == FeatureAvailability.NotTested)
+                if (mFaultMemReadAvailable == FeatureAvailability.Unknown)
                 {
-                    cmdResult = CmdDiagService(DIAG.GetDtcStatus, out RespGetMsdInfo _, out byte[] _);//check for support
-                    mFaultMemReadAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.NotTested;
+                    cmdResult = CmdDiagService(DIAG.FAULT_MEM_READ, out RespGetMsdInfo _, out byte[] _);//check for support
+                    mFaultMemReadAvailable = cmdResult == CMDResult.OK ? FeatureAvailability.Available : cmdResult > 0 ? FeatureAvailability.NotAvailable : FeatureAvailability.Unknown;
                 }
             }
         }
@@ -698,7 +698,7 @@ namespace RaceCon.DeviceLayer
         #region protected method
         private protected sealed override uint getLocalAddress(uint address)
         {
-            var page = mActivePage == DevicePage.Ref ? config.RefPage : config.WorkPage;
+            var page = mActivePage == DevicePage.RefPage ? config.RefPage : config.WorkPage;
             address = base.getLocalAddress(address);
             return config.AddressMaps.Translate(address, page.SegmentNumber, page.PageNumber);
         }
@@ -753,7 +753,7 @@ namespace RaceCon.DeviceLayer
             byte[] faultMemBuffer = null;
             lock (mReadWriteLockObject)
             {
-                var cmdResult = CmdDiagService(DIAG.GetDtcStatus, out RespGetMsdInfo response, out byte[] _, null, false);
+                var cmdResult = CmdDiagService(DIAG.FAULT_MEM_READ, out RespGetMsdInfo response, out byte[] _, null, false);
                 if (cmdResult != CMDResult.OK)
                     return;
                 faultCnt = response.DataLen;
@@ -795,7 +795,7 @@ namespace RaceCon.DeviceLayer
             }
             if (mMILStateAvailable != FeatureAvailability.Available)
                 return xcp.IsConnected;
-            if (CmdDiagService(DIAG.GetDtcState, out RespGetMsdInfo _, out byte[] data) != CMDResult.OK || data == null || data.Length < 1)
+            if (CmdDiagService(DIAG.GET_MIL_STATE, out RespGetMsdInfo _, out byte[] data) != CMDResult.OK || data == null || data.Length < 1)
                 return xcp.IsConnected;
             mMILState = (MILStateType)data[0];
             getFaultMemory();
@@ -835,7 +835,7 @@ namespace RaceCon.DeviceLayer
                 {
                     data.AddRange(cmdData);
                 }
-                var res = xcp.Send(out response, XCPConfiguration.CmdCodes.CC_USER_CMD, data, -1, 0, false);
+                var res = xcp.Send(out response, XCPConfiguration.CmdCodes.USER_CMD, data, -1, 0, false);
                 if (res == CMDResult.OK && response.DataLen > 0 && autoUpload)
                 {
                     uploadedData = new byte[response.DataLen];
@@ -860,7 +860,7 @@ namespace RaceCon.DeviceLayer
 
         private protected bool getEPK()
         {
-            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.CC_GET_ID))
+            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.GET_ID))
                 return true;
             Identification = string.Empty;
             // The ID is requested only when the A2L module defines an EPK; Identification is
@@ -880,7 +880,7 @@ namespace RaceCon.DeviceLayer
 
         private protected void initDAQ()
         {
-            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.CC_GET_DAQ_LIST_INFO))
+            if (!IsAllowedCmd(XCPConfiguration.CmdCodes.GET_DAQ_LIST_INFO))
                 return;
             // Stops at the first failed query; only lists with the DAQ property are kept.
             for (UInt16 i = 0; i < config.MaxDAQ; ++i)
@@ -943,7 +943,7 @@ namespace RaceCon.DeviceLayer
             }
             // With relative identification every list starts at ODT 0; only absolute
             // identification uses the first PID reported by the device.
-            daq.FirstODT = config.IDField == XCPConfiguration.IDFieldType.Absolute ? response.FirstPID : 0;
+            daq.FirstODT = config.IDField == XCPConfiguration.IDFieldType.ABSOLUTE ? response.FirstPID : 0;
             return true;
         }
 
@@ -979,7 +979,7 @@ namespace RaceCon.DeviceLayer
                 return;
             }
             // Errors from START_STOP_DAQ_LIST are not reported here.
-            if (e.Cmd == XCPConfiguration.CmdCodes.CC_START_STOP_DAQ_LIST)
+            if (e.Cmd == XCPConfiguration.CmdCodes.START_STOP_DAQ_LIST)
                 return;
             var msg = new StringBuilder($"{string.Format(Resources.strXcpCmdFailed, e.Cmd, e.Result, GetDescription(e.Result))}");
             if (e.AdditionalData?.Count > 0)
@@ -1007,18 +1007,18 @@ namespace RaceCon.DeviceLayer
                 byte odtNo = f.Data[offset++];
                 switch (config.IDField)
                 {
-                    case XCPConfiguration.IDFieldType.Relative_ODT_DAQ8:
+                    case XCPConfiguration.IDFieldType.RELATIVE_BYTE:
                         daqNo = f.Data[offset++];
                         mDAQList.DaqNumber2Daq.TryGetValue(daqNo, out daq);
                         break;
-                    case XCPConfiguration.IDFieldType.Relative_ODT_DAQ16:
+                    case XCPConfiguration.IDFieldType.RELATIVE_WORD:
                         daqNo = BitConverter.ToUInt16(f.Data, offset);
                         if (changeEndianess)
                             daqNo = daqNo.changeEndianess();
                         offset += 2;
                         mDAQList.DaqNumber2Daq.TryGetValue(daqNo, out daq);
                         break;
-                    case XCPConfiguration.IDFieldType.Relative_ODT_DAQ16_Aligned:
+                    case XCPConfiguration.IDFieldType.RELATIVE_WORD_ALIGNED:
                         daqNo = BitConverter.ToUInt16(f.Data, offset);
                         if (changeEndianess)
                             daqNo = daqNo.changeEndianess();
@@ -1027,7 +1027,7 @@ namespace RaceCon.DeviceLayer
                         offset += 3;
                         mDAQList.DaqNumber2Daq.TryGetValue(daqNo, out daq);
                         break;
-                    case XCPConfiguration.IDFieldType.Absolute:
+                    case XCPConfiguration.IDFieldType.ABSOLUTE:
                         if (!mDAQList.CANID2Daq.TryGetValue(f.CanID, out IList<DAQ> dqs))
                             return;
                         // With absolute identification the PID is looked up in the range
@@ -1054,13 +1054,13 @@ namespace RaceCon.DeviceLayer
                     ulong tsCurrentTime, tsticks;
                     switch (config.TimestampSize)
                     {
-                        case TimestampSize._16:
+                        case TimestampSize.SIZE_WORD:
                             var ts16 = BitConverter.ToUInt16(f.Data, offset);
                             if (changeEndianess)
                                 ts16 = ts16.changeEndianess();
                             tsCurrentTime = ts16;
                             break;
-                        case TimestampSize._32:
+                        case TimestampSize.SIZE_DWORD:
                             var ts32 = BitConverter.ToUInt32(f.Data, offset);
                             if (changeEndianess)
                                 ts32 = ts32.changeEndianess();
@@ -1123,11 +1123,11 @@ namespace RaceCon.DeviceLayer
         {
             CMDResult cmdResult;
             byte fixDAQ;
-            if (config.DAQType == XCPConfiguration.DAQ_TYPE.Dynamic)
+            if (config.DAQType == XCPConfiguration.DAQ_TYPE.DYNAMIC)
             {
-                if (!IsAllowedCmd(XCPConfiguration.CmdCodes.CC_ALLOC_DAQ)
-                    || !IsAllowedCmd(XCPConfiguration.CmdCodes.CC_ALLOC_ODT)
-                    || !IsAllowedCmd(XCPConfiguration.CmdCodes.CC_ALLOC_ODT_ENTRY))
+                if (!IsAllowedCmd(XCPConfiguration.CmdCodes.ALLOC_DAQ)
+                    || !IsAllowedCmd(XCPConfiguration.CmdCodes.ALLOC_ODT)
+                    || !IsAllowedCmd(XCPConfiguration.CmdCodes.ALLOC_ODT_ENTRY))
                 {
                     MessageModel.AddLogMessage(LogLevel.Error, Resources.strUnableInitDaqListOnDevice, mDevice);
                     return false;
@@ -1301,7 +1301,7 @@ namespace RaceCon.DeviceLayer
             }
             // For absolute identification each DAQ list uses a block of PIDs, so the running
             // offset moves on by its ODT count.
-            if (config.IDField == XCPConfiguration.IDFieldType.Absolute)
+            if (config.IDField == XCPConfiguration.IDFieldType.ABSOLUTE)
                 odtOffset += (byte)daq.ODTs.Count;
             // First() throws if no DAQ source has this event channel; RateIdx is the index of that
             // source in the configured list.
@@ -1320,13 +1320,13 @@ namespace RaceCon.DeviceLayer
                 return TransferResult.Success();
             switch (page)
             {
-                case DevicePage.Ref:
+                case DevicePage.RefPage:
                     var transferResult = Switch2RefPage();
                     if (!transferResult.IsSuccess)
                         return transferResult;
                     break;
-                case DevicePage.Work:
-                case DevicePage.ByPass:
+                case DevicePage.WorkPage:
+                case DevicePage.CalibPage:
                     transferResult = Switch2WorkPage();
                     if (!transferResult.IsSuccess)
                         return transferResult;
@@ -1381,7 +1381,7 @@ namespace RaceCon.DeviceLayer
             xcp.BlockMode.MinST = config.BlockMode.MinST;
             xcp.BlockMode.QueueSize = config.BlockMode.QueueSize;
             xcp.BlockMode.Incremental = config.CANIdCmdIncremental;
-            if (useMBM && IsAllowedCmd(XCPConfiguration.CmdCodes.CC_GET_COMM_MODE_INFO))
+            if (useMBM && IsAllowedCmd(XCPConfiguration.CmdCodes.GET_COMM_MODE_INFO))
             {
                 var cmdResult = xcp.GetCommModeInfo(out RespGetCommModeInfo commModeInfo);
                 if (cmdResult != CMDResult.OK)
@@ -1403,7 +1403,7 @@ namespace RaceCon.DeviceLayer
             }
             if (useMBM)
             {
-                if (IsAllowedCmd(XCPConfiguration.CmdCodes.CC_DOWNLOAD_NEXT))
+                if (IsAllowedCmd(XCPConfiguration.CmdCodes.DOWNLOAD_NEXT))
                     xcp.BlockMode.Mode |= ComModePgm.MasterBlockMode;
                 else
                     MessageModel.AddLogMessage(LogLevel.Warning, Resources.strMBFail, mDevice);

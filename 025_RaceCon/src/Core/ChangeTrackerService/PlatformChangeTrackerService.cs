@@ -64,10 +64,10 @@ namespace RaceCon.Core.ChangeTrackerService
 
       // The sync state is only recomputed while the device is at least ConnectedLockedActive;
       // below that the connection state is left untouched.
-      if (this.Device.ConnectionState >= ConnectionState.ConnectedLockedActive)
+      if (this.Device.ConnectionState >= ConnectionState.ConnectedLockedConfiguration)
       {
         // Update sync flag
-        this.Device.setConnState(deviceSync.ComputeAndCheckConfigState(false) == SyncType.Sync ? ConnectionState.ConnectedLockedConfig : ConnectionState.ConnectedLockedConfigInSync);
+        this.Device.setConnState(deviceSync.ComputeAndCheckConfigState(false) == SyncType.Sync ? ConnectionState.Connected : ConnectionState.ConnectedLockedConfiguration);
       }
 
       // Notify dependent devices that their configuration would change but may be in sync

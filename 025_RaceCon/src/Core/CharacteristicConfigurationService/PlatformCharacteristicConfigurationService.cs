@@ -194,7 +194,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 // The reference page is made an exact copy of the working page only after every
                 // table has been written. Any step that writes later than this would leave the two
                 // pages different.
-                Device.copyPage2Page(DevicePage.WorkingPage, DevicePage.ReferencePage);
+                Device.copyPage2Page(DevicePage.WorkPage, DevicePage.RefPage);
                 return true;
             }
             catch (DLSConfigurationException dlsEx)
@@ -503,7 +503,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
 
                             case XCPMasterDevice xcpMaster:
                                 masterName = App.Properties.Resources.strXCP;
-                                if (xcpMaster.Media == A2L.MediaTypes.CAN)
+                                if (xcpMaster.Media == A2L.MediaTypes.XCPonCAN)
                                 {
                                     if (cb == null || cb.IsDisabled)
                                     {
@@ -555,7 +555,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
             {
                 // AT #5
                 var hardwareUnitConfig = new byte[charCfg.Number];
-                Device.DeviceMemory.setData(DevicePage.WorkingPage, Device.BuildDeviceAddress(charCfg.Address),
+                Device.DeviceMemory.setData(DevicePage.WorkPage, Device.BuildDeviceAddress(charCfg.Address),
                     hardwareUnitConfig);
             }
 
@@ -784,8 +784,8 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 var format = (ushort)(bitOrByte == BitOrByteType.BIT ? dataLength : dataLength * 8);
                 switch (dataType)
                 {
-                    case A2L.DataTypes.FLOAT32_IEEE:
-                    case A2L.DataTypes.FLOAT64_IEEE:
+                    case A2L.DataTypes.FLOAT32:
+                    case A2L.DataTypes.FLOAT64:
                         format |= (ushort)(CanInDataFormat.Signed | CanInDataFormat.Float);
                         break;
                     case A2L.DataTypes.SBYTE:
@@ -795,7 +795,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                         break;
                 }
 
-                if (byteOrder == ByteOrders.Motorola)
+                if (byteOrder == ByteOrders.BigEndian)
                 {
                     format |= (ushort)CanInDataFormat.BigEndian;
                 }
@@ -858,7 +858,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
 
                     int format = GetDataFormat(multiplexerCfg.ByteOrder, multiplexerCfg.DataType, multiplexerCfg.BitOrByte, multiplexerCfg.DataLength);
                     cfgMats[Ch_data_format].Values[currentConfigIndex] = format;
-                    cfgMats[Ch_RZ_type].Values[currentConfigIndex] = (int)CanSignalTypes.MultiplexerMarker; // Muxer marker
+                    cfgMats[Ch_RZ_type].Values[currentConfigIndex] = (int)CanSignalTypes.MultiplexerSignal; // Muxer marker
 
                     multiplexerInfoWritten = true;
                     currentConfigIndex++;
@@ -1012,14 +1012,14 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 {
                     case BitOrByteType.BYTE:
                         // In byte mode the length stays in bytes, and 256 marks Motorola order.
-                        length |= (ushort)((channelCan.ByteOrder == ByteOrders.Motorola ? CanInDataFormat.BigEndian : 0));
+                        length |= (ushort)((channelCan.ByteOrder == ByteOrders.BigEndian ? CanInDataFormat.BigEndian : 0));
                         break;
                     case BitOrByteType.BIT:
                         // In bit mode, bit 12 of the start marks a bit position, bit 10 of the
                         // length marks a bit length, and bit 9 marks Motorola order.
                         start |= (1 << 12);
                         length |= (1 << 10);
-                        length |= (ushort)(channelCan.ByteOrder == ByteOrders.Motorola ? (1 << 9) : 0);
+                        length |= (ushort)(channelCan.ByteOrder == ByteOrders.BigEndian ? (1 << 9) : 0);
                         break;
                     default:
                         break;
@@ -1155,7 +1155,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
 
                             byte bitlen = multiplexerCfg.getBitLength();
 
-                            cfgMats[Ch_data_format].Values[entryCount] = (ushort)(bitlen | (multiplexerCfg.ByteOrder == ByteOrders.Motorola ? 0x100 : 0));
+                            cfgMats[Ch_data_format].Values[entryCount] = (ushort)(bitlen | (multiplexerCfg.ByteOrder == ByteOrders.BigEndian ? 0x100 : 0));
                             // The data type code depends on bit length: over 16 bits gives 5, over
                             // 8 bits gives 3, otherwise 1.
                             cfgMats[Ch_data_type].Values[entryCount] = (ushort)((bitlen > 16) ? 5 : (bitlen > 8 ? 3 : 1));
@@ -1222,7 +1222,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                         // The format combines length, 0x40 for a signed source, 0x80 for a
                         // Motorola source and 0x100 for Motorola output. For example, a 16-bit
                         // signed Intel signal gives 16 | 0x40 = 80.
-                        cfgMats[Ch_data_format].Values[entryCount] = (ushort)(length | (sign ? 0x40 : 0) | (byteorder_motorola ? 0x80 : 0) | (item.ByteOrder == ByteOrders.Motorola ? 0x100 : 0));
+                        cfgMats[Ch_data_format].Values[entryCount] = (ushort)(length | (sign ? 0x40 : 0) | (byteorder_motorola ? 0x80 : 0) | (item.ByteOrder == ByteOrders.BigEndian ? 0x100 : 0));
 
                         entryCount++;
                     }

@@ -161,7 +161,7 @@ internal sealed class KWPFirmwareUpdateService : DialogBasedFirmwareUpdateServic
                 return false;
             }
 
-            device.DeviceMemory.initializeFromData(device, df, DevicePage.AllSegments, (byte)device.MsiType);
+            device.DeviceMemory.initializeFromData(device, df, DevicePage.WorkPage | DevicePage.RefPage | DevicePage.CalibPage, (byte)device.MsiType);
             // Signals that the device's values have changed after the memory was reloaded.
             device.changedBoxElementValue(device);
         }

@@ -321,15 +321,15 @@ namespace RaceCon.Core.RemoteFileConfiguration
                 {
                     //SystemLogger
                     time_master =
-                        Device.getVehicle().SystemLogger == this.Device ? ECC.BoolType.TRUE : ECC.BoolType.FALSE,
+                        Device.getVehicle().SystemLogger == this.Device ? ECC.BoolType.True : ECC.BoolType.False,
                     laptrigger_master =
                         Device.getVehicle().getDirectBoxElement<LapTrigger>()?.ConfigDevice == this.Device
-                            ? ECC.BoolType.TRUE
-                            : ECC.BoolType.FALSE,
+                            ? ECC.BoolType.True
+                            : ECC.BoolType.False,
                     fuelcons_master =
                         Device.getVehicle().getDirectBoxElement<FuelConsumption>()?.ConfigDevice == this.Device
-                            ? ECC.BoolType.TRUE
-                            : ECC.BoolType.FALSE,
+                            ? ECC.BoolType.True
+                            : ECC.BoolType.False,
                 }
             };
 
@@ -539,7 +539,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                             chIdx = chIndex++,
                             sBit = mc.getStartBit(),
                             len = mc.getBitLength(),
-                            bigEndian = mc.ByteOrder == A2L.ByteOrders.INTEL,
+                            bigEndian = mc.ByteOrder == A2L.ByteOrders.LittleEndian,
                             RCType = Can.RCTYPE.Multi,
                             outType = mc.DataType,
                         } );
@@ -551,7 +551,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                         chIdx = chIndex++,
                         sBit = signal.getStartBit(),
                         len = signal.getBitLength(),
-                        bigEndian = signal.ByteOrder == A2L.ByteOrders.INTEL,
+                        bigEndian = signal.ByteOrder == A2L.ByteOrders.LittleEndian,
                         timeout = signal.Timeout,
                         RCType = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? Can.RCTYPE.IfMulti : Can.RCTYPE.Normal,
                         RCValue = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? signal.MultiplexerValue : -1,
@@ -658,7 +658,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                                 chIdx = chIdx++,
                                 sBit = mc.getStartBit(),
                                 len = mcLen,
-                                bigEndian = mc.ByteOrder == A2L.ByteOrders.INTEL,
+                                bigEndian = mc.ByteOrder == A2L.ByteOrders.LittleEndian,
                                 RCType = Can.RCTYPE.Multi,
                             } );
                         }
@@ -666,7 +666,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 
                     var sBit = signal.getStartBit();
                     var len = signal.getBitLength();
-                    bool bigEndian = signal.ByteOrder == A2L.ByteOrders.INTEL;
+                    bool bigEndian = signal.ByteOrder == A2L.ByteOrders.LittleEndian;
 
                     Can.CANOUT.OutBase oSignal;
                     switch ( signal.SourceType )

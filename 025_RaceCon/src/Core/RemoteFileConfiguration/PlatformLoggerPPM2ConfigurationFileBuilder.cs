@@ -37,7 +37,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 			{
 				// A missing event feature counts as zero, which disables the event file.
 				var maxEvents = ((Common.MS6DeviceDescription.ECU) Device.DLP).Features.Events?.Count ?? 0;
-				var enaEvents = ((Common.MS6DeviceDescription.ECU) Device.DLP).Features.Logger?.EventLogging == Common.ECC.BoolType.@true;
+				var enaEvents = ((Common.MS6DeviceDescription.ECU) Device.DLP).Features.Logger?.EventLogging == Common.ECC.BoolType.True;
 				if(!enaEvents || maxEvents == 0)
 					return;
 				var eventContainer = Device.getDirectBoxElement<EventContainer>();

@@ -126,7 +126,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
             // SSH as the logger's remote shell selects SFTP/SSH. A missing description or logger
             // gives false, which falls back to FTP/Telnet.
-            var isppm4 = deviceDescription?.getLogger()?.RemoteShell == MS6DeviceDescription.RemoteShellType.SSH;
+            var isppm4 = deviceDescription?.getLogger()?.RemoteShell == MS6DeviceDescription.RemoteShellType.Ssh;
             if (isppm4)
             {
                 var dataService = new Core.RemoteFileConfiguration.SftpRemoteFileService(IpAddress);
