@@ -2,6 +2,7 @@ using RaceCon.Common;
 
 using System.Linq;
 using Microsoft.IO;
+using RaceCon.Licensing;
 
 namespace RaceCon.Core
 {

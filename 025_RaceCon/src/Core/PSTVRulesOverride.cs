@@ -5,6 +5,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
+using RaceCon.Licensing;
 
 namespace RaceCon.Core
 {

@@ -21,6 +21,15 @@ namespace RaceCon.DeviceLayer
     /// </summary>
     public sealed class BFSDevice : MemoryDevice
     {
+        /// <summary>
+        /// Progress sequences of the card; the value is the last step a sequence reports (the card
+        /// format reports steps 0 to 4, and 4 on every failure).
+        /// </summary>
+        private enum DataEvent
+        {
+            FormatSequence = 4
+        }
+
         #region static members
 
         /// <summary>

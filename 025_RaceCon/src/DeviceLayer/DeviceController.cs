@@ -103,7 +103,7 @@ namespace RaceCon.DeviceLayer
         private protected readonly Model.Devices.Device mDevice = null;
         private protected ConnectionState mConnectionState = ConnectionState.Offline;
 
-        private DeviceState mDeviceState = DeviceState.Offline;
+        private DeviceState mDeviceState = DeviceState.Unknown;
         private uint mTransferErrorCode = 0;
 
         /// <summary>This variable retries the number of times when the connection to the device is lost.</summary>

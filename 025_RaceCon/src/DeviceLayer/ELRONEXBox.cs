@@ -166,7 +166,7 @@ namespace RaceCon.DeviceLayer
             lock (Sync)
             {
                 //dll registered?
-                if(DeviceState == DeviceState.Initialized)
+                if(DeviceState == DeviceState.Unknown)
                 {
                     // The registry check runs only once, on the move from Initialized to
                     // Registered; later opens skip it.

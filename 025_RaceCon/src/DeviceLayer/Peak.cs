@@ -65,7 +65,7 @@ namespace RaceCon.DeviceLayer
             {
                 // The first open moves the device from InUse to Registered and builds the driver
                 // wrapper; later opens skip this and reuse the same wrapper.
-                if (DeviceState == DeviceState.InUse)
+                if (DeviceState == DeviceState.Unknown)
                 {
                     if (!IsInstalled())
                     {

@@ -6,6 +6,7 @@ using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using App.Properties;
+using RaceCon.Licensing;
 
 namespace RaceCon.DeviceLayer;
 

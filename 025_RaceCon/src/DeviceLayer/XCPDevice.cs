@@ -15,6 +15,7 @@ using RaceCon.A2L;
 using RaceCon.Model.Devices;
 using App.Properties;
 using System.Runtime.CompilerServices;
+using RaceCon.Licensing;
 
 namespace RaceCon.DeviceLayer
 {
@@ -669,7 +670,7 @@ namespace RaceCon.DeviceLayer
             // so we just wait until the next check if we actually need to
             // reconnect after this transfer has finished.
             if (!Monitor.TryEnter(mReadWriteLockObject))
-                return DeviceState < DeviceState.Reconnecting;
+                return DeviceState < DeviceState.Transferring;
 
             try
             {
@@ -686,7 +687,7 @@ namespace RaceCon.DeviceLayer
                 }
                 // Reconnect is tried only below the Reconnecting state; while connected this
                 // checks the link.
-                return deviceState < DeviceState.Reconnecting && connect(false);
+                return deviceState < DeviceState.Transferring && connect(false);
             }
             finally
             {

@@ -18,11 +18,11 @@ namespace RaceCon.Common
 
         #region Byte order and memory
 
-        public static ushort changeEndianess(ushort value) => (ushort)((value >> 8) | (value << 8));
+        public static ushort changeEndianess(this ushort value) => (ushort)((value >> 8) | (value << 8));
 
         public static short changeEndianess(short value) => (short)changeEndianess((ushort)value);
 
-        public static uint changeEndianess(uint value) =>
+        public static uint changeEndianess(this uint value) =>
             (value >> 24) | ((value >> 8) & 0xFF00) | ((value << 8) & 0xFF0000) | (value << 24);
 
         public static int changeEndianess(int value) => (int)changeEndianess((uint)value);
