@@ -185,6 +185,11 @@ namespace RaceCon
         }
 
         /// <summary>
+        /// The text of the value's Description attribute, or its name (EnumDesc.GetDescription).
+        /// </summary>
+        public static string GetDescription(this Enum value) => EnumDesc.GetDescription(value);
+
+        /// <summary>
         /// Returns the index of the first element in the collection that satisfies the given predicate or -1 if none does.
         /// </summary>
         public static int FindIndex<T>(this ComboBox.ObjectCollection collection, Predicate<T> predicate)

@@ -1166,6 +1166,8 @@ namespace GardeVik
 			ButtonFinish = Finish,
 			applyButton = Apply,
 			HelpButton = Help, ButtonHelp = Help,
+			ButtonOK = Ok, Button1 = Ok, Button2 = Cancel, Button3 = Help, Retry = Customized1,
+			LEFT = Back, RIGHT = Next, Save = Finish, Custom1 = Customized1, Custom2 = Customized2, Extra = Customized1,
 		}
 		#endregion Enumerations
 	}

@@ -331,11 +331,11 @@ namespace RaceCon.GuiLayer
 
 		private void DDUXMLAlarmIconWizard_ButtonClicked(object sender, EventArgs e)
 		{
-			// Each dialog button carries its ButtonsType in Tag. Save commits the edits, while
+			// Each dialog button carries its ButtonsType in Tag. OK commits the edits, while
 			// Cancel and Close both revert them.
 			switch ((ButtonsType)(sender as Button).Tag)
 			{
-				case ButtonsType.Save:
+				case ButtonsType.OK:
 					{
 						setElementChanges(false);
 						break;

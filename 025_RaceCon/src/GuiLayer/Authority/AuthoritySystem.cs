@@ -1106,7 +1106,7 @@ namespace RaceCon.GuiLayer.Authority
         /// </summary>
         public void Unlock()
         {
-            var isDeviceConnected = mDevice.ConnectionState >= ConnectionStates.DEVICE_CONNECTED;
+            var isDeviceConnected = mDevice.ConnectionState >= ConnectionState.ConnectedFailsafe;
 
             if (doUnlock(mEcuStatus.LockedSections))
             {

@@ -93,7 +93,7 @@ namespace RaceCon.GuiLayer.Authority
             // device or one without an authority system shows an empty list rather than stale
             // features.
             ctrlFeatures.clearFeatures();
-            if (device.ConnectionState == RaceCon.Model.ConnectionState.Disconnected)
+            if (device.ConnectionState == RaceCon.Model.ConnectionState.Offline)
                 return;
 
             var authority = device.getAuthoritySystem();
@@ -117,8 +117,8 @@ namespace RaceCon.GuiLayer.Authority
                     feature.Name,
                     feature.LongName,
                     feature.Status == RaceCon.DeviceLayer.ResultGetFeatureInfoByPEP.sFeature.States.Activated ?
-                             FeaturesCtrl.States.Checked :
-                             FeaturesCtrl.States.Unchecked
+                             FeaturesCtrl.States.Unlocked :
+                             FeaturesCtrl.States.Locked
                 );
             }
         }
