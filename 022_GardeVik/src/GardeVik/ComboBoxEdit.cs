@@ -806,7 +806,7 @@ namespace GardeVik
         {
             fillItemList(items, mClickListItems);
         }
-        public void fillItemList(List<object> items, ClickListItem[] clickItemList)
+        public void fillItemList(List<object> items, params ClickListItem[] clickItemList)
         {
             mClickListItems = clickItemList;
             // An existing ChannelEditor is updated in place. This keeps the converter and avoids

@@ -20,7 +20,7 @@ namespace GardeVik
         /// <summary>
         /// Returns the first parent of the given type.
         /// </summary>
-        public static T getParent<T>(Control childControl)
+        public static T getParent<T>(this Control childControl)
             where T : Control
         {
             // The search starts at the parent, so the control itself is never returned.
@@ -42,7 +42,7 @@ namespace GardeVik
         /// <summary>
         /// Returns the first child of the given type.
         /// </summary>
-        public static T getChild<T>(Control parentControl, Boolean recursive = true)
+        public static T getChild<T>(this Control parentControl, Boolean recursive = true)
             where T : Control
         {
             // Children are scanned from last to first, depth first, and the first match found is

@@ -1,6 +1,7 @@
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
 using DevExpress.XtraTab;
 using GardeVik;
+using RaceCon.GuiLayer.DocView;
 using System.Windows.Forms;
 
 namespace RaceCon.GuiLayer

@@ -17,7 +17,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using ByteOrders = RaceCon.Model.ByteOrders;
+using ByteOrders = RaceCon.A2L.ByteOrders;
 
 #endregion
 
@@ -52,7 +52,7 @@ namespace RaceCon.GuiLayer
          public double Min, Max;
          public uint Timeout;
          public double DefaultValue;
-         public Unit Unit;
+         public ECC.Unit Unit;
          public UnitGroup UnitGroup;
          public DBCFile.SignalType Type;
          public string MeasSheet;
@@ -194,9 +194,9 @@ namespace RaceCon.GuiLayer
             case DataTypes.FLOAT32:
             case DataTypes.FLOAT64:
                return DBCFile.SignalType.Float;
-            case DataTypes.UBYTE:
-            case DataTypes.UWORD:
-            case DataTypes.ULONG:
+            case DataTypes.BYTE:
+            case DataTypes.WORD:
+            case DataTypes.LONG:
             case DataTypes.A_UINT64:
                return DBCFile.SignalType.Unsigned;
             case DataTypes.SBYTE:
@@ -268,7 +268,7 @@ namespace RaceCon.GuiLayer
             signal.Flags &= ~CANMsgCtrl.SignalFlags.ByteAligned;
             }
 
-         if (bo == ByteOrders.INTEL)
+         if (bo == ByteOrders.LittleEndian)
             {
             signal.Flags |= CANMsgCtrl.SignalFlags.LittleEndian;
             }

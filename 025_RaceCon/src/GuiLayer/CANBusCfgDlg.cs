@@ -104,9 +104,9 @@ namespace RaceCon.GuiLayer
         {
             var devCtrl = mDevice.GetDeviceController();
             var xcp = devCtrl as XCPDevice;
-            // Programming needs an XCP controller and a connection state past INITIALIZED;
+            // Programming needs an XCP controller and a connection state past Offline;
             // anything else is refused before any change is made.
-            if (xcp == null || mDevice.ConnectionState <= ConnectionState.INITIALIZED)
+            if (xcp == null || mDevice.ConnectionState <= ConnectionState.Offline)
             {
                 MessageBox.Show(this, string.Format(App.Properties.Resources.strPSUErr, mDevice.Name), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -114,7 +114,7 @@ namespace RaceCon.GuiLayer
 
             // The configuration image is written at the address of the first memory segment marked
             // as code; without one there is nowhere to write.
-            var codeMemSeg = this.mDevice.A2LDataProvider.MemorySegments.Values.FirstOrDefault(x => x.PrgType == A2L.A2LPrgType.PRG_CODE);
+            var codeMemSeg = this.mDevice.A2LDataProvider.MemorySegments.Values.FirstOrDefault(x => x.PrgType == A2L.A2LPrgType.CODE);
             if (codeMemSeg == null)
             {
                 MessageBox.Show(this, string.Format(App.Properties.Resources.strPSUCsErr, mDevice), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -17,7 +17,7 @@ using System.Windows.Forms;
 using Signal = GardeVik.CANMsgCtrl.Signal;
 using SignalEventArgs = GardeVik.CANMsgCtrl.SignalEventArgs;
 using SignalFlags = GardeVik.CANMsgCtrl.SignalFlags;
-using ByteOrders = RaceCon.Model.ByteOrders;
+using ByteOrders = RaceCon.A2L.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {
@@ -538,7 +538,7 @@ namespace RaceCon.GuiLayer
                                        channel.MultiplexerConfig == null ? -1 : channel.MultiplexerValue, flags, canin);
             if (canin.IsProtected)
             {
-                signal.Flags |= SignalFlags.InactiveSymbol;
+                signal.Flags |= SignalFlags.Inactive;
             }
 
             return signal;
@@ -627,7 +627,7 @@ namespace RaceCon.GuiLayer
                 // The multiplexer is shown inactive as soon as any multiplexed signal is inactive.
                 if (signals.Any(x => x.IsInactive && (x.MuxValue >= 0)))
                 {
-                    sig.Flags |= SignalFlags.InactiveSymbol;
+                    sig.Flags |= SignalFlags.Inactive;
                 }
 
                 signals.Insert(0, sig);
@@ -1203,7 +1203,7 @@ namespace RaceCon.GuiLayer
             BeginInvoke(new Action(() =>
             {
                 CANDevice device = CANDevice.GetActive();
-                if (device?.DeviceState < ConnectionState.Connecting)
+                if (device?.DeviceState < DeviceState.Opened)
                 {
                     ResetOnlineValues();
                 }

@@ -11,7 +11,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using Message = GardeVik.CANMsgCtrl.Signal;
 using SignalFlags = GardeVik.CANMsgCtrl.SignalFlags;
-using ByteOrders = RaceCon.Model.ByteOrders;
+using ByteOrders = RaceCon.A2L.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {
@@ -246,7 +246,7 @@ namespace RaceCon.GuiLayer
                 answer ??= false;
 
                 if (answer.Value)
-                    cmdList.Add(new CmdRemoveNode(m, m.Parent, ownRedoStep: false));
+                    cmdList.Add(new CmdRemoveNode(m, m.Parent));
             }
 
             // At this point cmdList holds only the removals added above, so a non-zero count means
@@ -270,7 +270,7 @@ namespace RaceCon.GuiLayer
                 string.Format(Resources.strQueryDeleteEmptyCanOut, CanMessage.CanIdToHexStr(rawCANId), name)))
             {
                 if (mMsg != null)
-                    cmdList.Add(new CmdRemoveNode(mMsg, mMsg.Parent, ownRedoStep: false));
+                    cmdList.Add(new CmdRemoveNode(mMsg, mMsg.Parent));
 
                 return true;
             }
@@ -433,14 +433,14 @@ namespace RaceCon.GuiLayer
 
 
             //rows itself
-            rowsToDelete.ForEach(x => cmdList.Add(new CmdRemoveNode(x, x.Parent, ownRedoStep: false)));
+            rowsToDelete.ForEach(x => cmdList.Add(new CmdRemoveNode(x, x.Parent)));
 
             // Channels in a row that is being removed get no separate remove command. Only the row
             // removal is issued for them.
             childOutChannelsToDelete.RemoveWhere(x => rowsToDelete.Contains(x.Parent));
             // All is used only to run the action for each element. The lambda always returns true,
             // so every remaining channel is visited.
-            childOutChannelsToDelete.All(x => { cmdList.Add(new CmdRemoveNode(x, x.Parent, ownRedoStep: false)); return true; });
+            childOutChannelsToDelete.All(x => { cmdList.Add(new CmdRemoveNode(x, x.Parent)); return true; });
             return cmdList;
         }
 
@@ -450,7 +450,7 @@ namespace RaceCon.GuiLayer
 
             var tag = (CanOut)signal.Tag;
             // Any MuxValue of 0 or more means the signal is placed in a multiplexer row.
-            var signalType = signal.MuxValue >= 0 ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.PhysicalSignal;
+            var signalType = signal.MuxValue >= 0 ? CanBus.CanSignalTypes.MultiplexedSignal : CanBus.CanSignalTypes.Signal;
             var representation = signal.IsByteAligned ? BitOrByteType.BYTE : BitOrByteType.BIT;
             // In byte representation the stored start and length are in bytes. For example, bit
             // start 16 with length 16 is stored as start 2 and length 2.
@@ -774,7 +774,7 @@ namespace RaceCon.GuiLayer
 
             // An existing FD message moved to a bus without FD support fails validation. No error
             // mark is set for this case.
-            var execptionFD = mMsg != null && mMsg.FrameType > FrameType.Classic && !(GetBus().Parent as CanBus).IsFDSupported;
+            var execptionFD = mMsg != null && mMsg.FrameType > FrameType.CAN20 && !(GetBus().Parent as CanBus).IsFDSupported;
 
             var isValidated = string.IsNullOrEmpty(epr.GetError(tbName))
                 && string.IsNullOrEmpty(epr.GetError(chkExtended))
@@ -950,7 +950,7 @@ namespace RaceCon.GuiLayer
         void btnAdd_Click(object sender, EventArgs e)
         {
             this.SuspendDrawing();
-            var flags = SignalFlags.LittleEndian | SignalFlags.IsSelected;
+            var flags = SignalFlags.LittleEndian | SignalFlags.Selected;
             byte len = 8;
             // -2 marks the new signal as the multiplexer and -1 as unmultiplexed.
             var mux = sender == tsmiAddMux ? -2 : -1;
@@ -1006,7 +1006,7 @@ namespace RaceCon.GuiLayer
             UpdateAfterCtrlChange(signal);
 
             // Only the newly added signal stays selected.
-            ctrlMsg.Signals.ForEach(x => x.Flags &= ~SignalFlags.IsSelected);
+            ctrlMsg.Signals.ForEach(x => x.Flags &= ~SignalFlags.Selected);
 
             ctrlMsg.AddSignals(new[] { signal }, false);
             UpdateSignalList(lbSignals, ctrlMsg.Signals, true);

@@ -5,7 +5,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using static RaceCon.Model.Signals.CanBus;
-using ByteOrders = RaceCon.Model.ByteOrders;
+using ByteOrders = RaceCon.A2L.ByteOrders;
 
 namespace RaceCon.GuiLayer
 {
@@ -22,18 +22,18 @@ namespace RaceCon.GuiLayer
         public CanChannelDummy(CanOutChannel canOut)
         {
             BaseChannel = canOut;
-            SourceType = canOut.SourceType;
+            SourceType = (CANOutChannelSourceType)canOut.SourceType;
             Name = canOut.Name;
             Representation = canOut.Representation;
             SignalType = canOut.SignalType;
-            StartPosition = canOut.StartPosition;
+            StartPosition = (byte)canOut.StartPosition;
             DataLength = canOut.DataLength;
             ByteOrder = canOut.ByteOrder;
             ConstValue = canOut.ConstValue;
             ChecksumId = canOut.ChecksumId;
             CounterStart = canOut.CounterStart;
             CounterEnd = canOut.CounterEnd;
-            RightShift = canOut.RightShift;
+            RightShift = (byte)canOut.RightShift;
 
             Signed = canOut.Signed;
             LinkedChannel = canOut.LinkedChannel;
@@ -167,8 +167,8 @@ namespace RaceCon.GuiLayer
         [SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods")]
         private void GetCommonChanges(IList<ICmd> cmdList, CanOutChannel canOut)
         {
-            if (SourceType != canOut.SourceType)
-                cmdList.Add(new CmdValueChanged(canOut, "SourceType", canOut.SourceType, SourceType));
+            if ((CANOutType)SourceType != canOut.SourceType)
+                cmdList.Add(new CmdValueChanged(canOut, "SourceType", canOut.SourceType, (CANOutType)SourceType));
             if (Name != canOut.Name)
                 cmdList.Add(new CmdValueChanged(canOut, "Name", canOut.Name, Name));
             if (Representation != canOut.Representation)

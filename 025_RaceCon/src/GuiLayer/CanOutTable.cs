@@ -10,6 +10,7 @@ namespace RaceCon.GuiLayer
     using System.Windows.Forms;
     using RaceCon.A2L;
     using global::Common.Logging;
+    using RcLogger = RaceCon.Common.RcLogger;
     using GardeVik;
     using RaceCon.Common;
     using RaceCon.Model.Signals;
@@ -68,10 +69,10 @@ namespace RaceCon.GuiLayer
                 return;
             }
             var tableRow = this.Rows[col.RowIndex];
-            // Despite the name, BIG_ENDIAN here means bit indices run left to right within a byte.
+            // Despite the name, BigEndian here means bit indices run left to right within a byte.
             // Any other order mirrors the bit inside the byte. Example: column 2, slot 1 gives 17
-            // for BIG_ENDIAN and 2*8+6 = 22 otherwise.
-            bool isLSB = canOut.ByteOrder == ByteOrders.BIG_ENDIAN;
+            // for BigEndian and 2*8+6 = 22 otherwise.
+            bool isLSB = canOut.ByteOrder == ByteOrders.BigEndian;
             int position = col.ColumnIndex * 8 + (isLSB ? bitPos : 7 - bitPos);
 
             // Offset is fixed on the first DragOver as the distance between the grab point and the
@@ -210,7 +211,7 @@ namespace RaceCon.GuiLayer
                     int length = this.mDragData.Representation == BitOrByteType.BIT ? this.mDragData.Length : this.mDragData.Length * 8;
                     // The preview passes null for bits, so it never claims slots in CellData.
                     // Collision checks during the drag therefore see only the real elements.
-                    if (overlaps((byte)(e.ColumnIndex * 8), 8, ByteOrders.BIG_ENDIAN, (byte)start, (byte)length, this.mDragData.ByteOrder))
+                    if (CanInCheck.overlaps((byte)(e.ColumnIndex * 8), 8, ByteOrders.BigEndian, (byte)start, (byte)length, this.mDragData.ByteOrder))
                     {
                         var type = this.mDragData.IsMultiplexedSignal ? CanSignalTypes.MultiplexedSignal : CanSignalTypes.Signal;
                         if (this.mDragData.Representation == BitOrByteType.BYTE)
@@ -535,8 +536,8 @@ namespace RaceCon.GuiLayer
                     image = null;
                     break;
                 default:
-                    rowIndex = channel.getDisplayName();
-                    image = channel.getImageSmall2D();
+                    rowIndex = ((CanChannelDummy)channel).getDisplayName();
+                    image = ((CanChannelDummy)channel).getImageSmall2D();
                     break;
             }
             this.drawByteRepresentation(channel.SignalType, channel.ByteOrder, channel == this.mSelectedElement,
@@ -555,8 +556,8 @@ namespace RaceCon.GuiLayer
                     image = null;
                     break;
                 default:
-                    rowIndex = channel.getDisplayName();
-                    image = channel.getImageSmall2D();
+                    rowIndex = ((CanChannelDummy)channel).getDisplayName();
+                    image = ((CanChannelDummy)channel).getImageSmall2D();
                     break;
             }
             this.drawBitRepresentation(channel.SignalType, channel.ByteOrder, channel == this.mSelectedElement,
@@ -595,7 +596,7 @@ namespace RaceCon.GuiLayer
             {
                 // Fill at alpha 25 over the full-strength colour used for the outline.
                 var color = selected ? mColorSelected : 
-                    (byteOrder == ByteOrders.BIG_ENDIAN ? mColorBigEndian : mColorLittleEndian);
+                    (byteOrder == ByteOrders.BigEndian ? mColorBigEndian : mColorLittleEndian);
                 using (Brush mBackBrush = new SolidBrush(Color.FromArgb(25, color)))
                 {
                     e.Graphics.FillRectangle(mBackBrush, r);
@@ -701,12 +702,12 @@ namespace RaceCon.GuiLayer
             rect.Inflate(-1, -1);
             rect.Offset(-1, -1);
 
-            // Same inverted naming as in OnDragOver: BIG_ENDIAN means left-to-right bit slots.
-            bool isLittleEndian = byteOrder == ByteOrders.BIG_ENDIAN;
+            // Same inverted naming as in OnDragOver: BigEndian means left-to-right bit slots.
+            bool isLittleEndian = byteOrder == ByteOrders.BigEndian;
             int localBitStart = e.ColumnIndex == byteFirst ? (bitStart % 8) : 0;
             int localBitEnd = e.ColumnIndex == byteLast ? (bitEnd % 8) : 7;
-            // Local bit range inside this byte, mirrored when the order is not BIG_ENDIAN.
-            // Example: non-BIG_ENDIAN bits 2..4 occupy slots 3..5.
+            // Local bit range inside this byte, mirrored when the order is not BigEndian.
+            // Example: non-BigEndian bits 2..4 occupy slots 3..5.
             int leftBit = isLittleEndian ? localBitStart : (7 - localBitEnd);
             int rightBit = isLittleEndian ? localBitEnd : (7 - localBitStart);
 
@@ -872,7 +873,7 @@ namespace RaceCon.GuiLayer
         {
             var size = canOut.BitLength;
             // Extends length one bit at a time until canOut's full BitLength is reached, bit 63 is
-            // passed, or a bit owned by another element is hit. The non-BIG_ENDIAN order maps a
+            // passed, or a bit owned by another element is hit. The non-BigEndian order maps a
             // logical bit to its mirrored slot.
             for (int leftCol = position + 1; leftCol < 64 && length < size; leftCol++)
             {

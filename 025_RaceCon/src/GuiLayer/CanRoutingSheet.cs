@@ -88,7 +88,7 @@ namespace RaceCon.GuiLayer
 
             if (Parent != null)
                 Parent.Padding = new Padding(0);
-            BackColor = BoschColors.getDefaultBackgroundColor();
+            BackColor = IxdalinColors.getDefaultBackgroundColor();
 
             Padding = new Padding(SystemInformation.VerticalScrollBarWidth, SystemInformation.HorizontalScrollBarHeight,
                                   SystemInformation.VerticalScrollBarWidth, SystemInformation.HorizontalScrollBarHeight);
@@ -332,7 +332,7 @@ namespace RaceCon.GuiLayer
                                         {
                                             ColIdx.CanIdIn or ColIdx.CanIdOut => valueId,
                                             _ => exFlag,
-                                        }, string.Format(Resources.strCRChangedId, 1 + entry.getParentIndex(),
+                                        }, string.Format(Resources.strCRChangedId, 1 + entry.getParentIndex<CanRoutingElement>(),
                                                           entry.getDevice())));
         }
 
@@ -379,7 +379,7 @@ namespace RaceCon.GuiLayer
                     }
 
                     // The message shows the 1-based position of the rule within its parent.
-                    cmdChanges.Add(new CmdValueChanged(entry, colIdx.ToString(), oldBusValue, busValue, string.Format(Resources.strCRChangedBus, 1 + entry.getParentIndex(), entry.getDevice())));
+                    cmdChanges.Add(new CmdValueChanged(entry, colIdx.ToString(), oldBusValue, busValue, string.Format(Resources.strCRChangedBus, 1 + entry.getParentIndex<CanRoutingElement>(), entry.getDevice())));
                     break;
                 default:
                     throw new ArgumentException();

@@ -15,7 +15,7 @@ namespace RaceCon.GuiLayer
     {
         public CanRowDummy(CanRow baseRow)
         {
-            RowCounterValue = baseRow.RowCounterValue;
+            RowCounterValue = (uint)baseRow.RowCounterValue;
             BaseRow = baseRow;
             CanChannels = new List<CanChannelDummy>();
             // Only direct children are copied, in the order getDirectBoxElementList returns them.

@@ -1,5 +1,7 @@
 namespace RaceCon.GuiLayer;
 
+using System;
+using System.IO;
 using DeviceLayer;
 using Common;
 using Properties = global::App.Properties;

@@ -52,7 +52,7 @@ namespace RaceCon.GuiLayer
                 IpAddress = ((Device)mDevice).IPAddress;
                 // Matches on the exact runtime type, so derived or variant device classes miss and
                 // fall into the check below.
-                cmbEcuType.SelectedIndex = allEcus.FindIndex(x => x.Type == mDevice.GetType());
+                cmbEcuType.SelectedIndex = Array.FindIndex(allEcus, x => x.Type == mDevice.GetType());
                 if (cmbEcuType.SelectedIndex == -1)
                 {
                     // Any type whose name contains "MS24_" is mapped to the entry named "MS24"; if

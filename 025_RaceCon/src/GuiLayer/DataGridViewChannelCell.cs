@@ -48,8 +48,8 @@ namespace RaceCon.GuiLayer
                 {
                     // The parent combination is passed when listing channels for the row.
                     List<object> channels = new List<object>(condRow.Logger.getAvailableInputBooleanChannels(
-                        AvailableChannelsMode.AllButMasterDeviceChannels, showUnavailable: false, allowDuplicates: true
-                        , parentCombination: condRow.Combination).ToArray());
+                        AvailableChannelsMode.AllButMasterDeviceChannels, false, true
+                        , condRow.Combination).ToArray());
                     cbxEditor.fillItemList(channels, btns.ToArray());
                     cbxEditor.SelectedItem = Value;
                 }
@@ -117,8 +117,8 @@ namespace RaceCon.GuiLayer
                         if (DataGridView.EditingControl is ComboBoxEdit cbxEditor)
                         {
                             List<object> channels = new List<object>(row.Logger.getAvailableInputBooleanChannels(
-                                AvailableChannelsMode.AllButMasterDeviceChannels, showUnavailable: false, allowDuplicates: true
-                                , parentCombination: row.Combination).ToArray());
+                                AvailableChannelsMode.AllButMasterDeviceChannels, false, true
+                                , row.Combination).ToArray());
                             // Reloads without the add buttons.
                             cbxEditor.fillItemList(channels);
                             cbxEditor.SelectedItem = newSource;
@@ -144,8 +144,8 @@ namespace RaceCon.GuiLayer
                         if (DataGridView.EditingControl is ComboBoxEdit cbxEditor)
                         {
                             List<object> channels = new List<object>(row.Logger.getAvailableInputBooleanChannels(
-                                AvailableChannelsMode.AllButMasterDeviceChannels, showUnavailable: false, allowDuplicates: true
-                                , parentCombination: row.Combination).ToArray());
+                                AvailableChannelsMode.AllButMasterDeviceChannels, false, true
+                                , row.Combination).ToArray());
                             cbxEditor.fillItemList(channels);
                             cbxEditor.SelectedItem = newSource;
                         }

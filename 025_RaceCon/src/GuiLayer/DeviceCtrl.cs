@@ -119,7 +119,7 @@ namespace RaceCon.GuiLayer
                         sbText.AppendLine(String.Format("- Device state ({0}):\t{1}", dc, connectionState));
 
                     // Program data is queried only once the device is at least online.
-                    if (dev.ConnectionState >= ConnectionState.Online)
+                    if (dev.ConnectionState >= ConnectionState.ConnectedLocked)
                     {
                         BoxElement.DeviceDataType ddt = dev.getDeviceData();
                         if (ddt != null)

@@ -754,6 +754,7 @@ namespace RaceCon.Model
         public virtual Image getImageSmall2D()
         {
             Bitmap image = App.Properties.Resources.empty_16;
+            image.Tag = RaceCon.GuiLayer.RCImageList.EmptyImageTag;
             return image;
         }
 
@@ -1081,7 +1082,7 @@ namespace RaceCon.Model
         /// A master licence sees everything when checkLicense is true. Otherwise the role
         /// controller is asked without impersonation.
         /// </summary>
-        public bool isDataVisible(bool checkLicense)
+        public bool isDataVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {
@@ -1091,7 +1092,7 @@ namespace RaceCon.Model
             return LicenseRolesController.IsDataVisible(this, false);
         }
 
-        public bool isObjectVisible(bool checkLicense)
+        public bool isObjectVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {

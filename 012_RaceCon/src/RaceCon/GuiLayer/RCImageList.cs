@@ -13,6 +13,11 @@ namespace RaceCon.GuiLayer
     public static class RCImageList
     {
         public static ImageList Instance;
+
+        /// <summary>
+        /// Tag of the empty placeholder image that elements without an icon of their own show.
+        /// </summary>
+        public static readonly object EmptyImageTag = new object();
         private static readonly Dictionary<string, int> mKeyToIndexMap;
 
         static RCImageList()
@@ -99,7 +104,7 @@ namespace RaceCon.GuiLayer
             }
         }
 
-        public static void updateImages (TreeNodeCollection elementColl, HashSet<Image> imageSet)
+        public static void updateImages (TreeNodeCollection elementColl, HashSet<Image> imageSet = null)
         {
             bool isAllComplete = false;
             if (imageSet == null)

@@ -892,6 +892,11 @@ namespace RaceCon.Model.Signals
                 this.Factor = rcSignal.Factor;
                 this.Offset = rcSignal.Offset;
             }
+
+            /// <summary>
+            /// A copy for editing; every property is a value, so the shallow copy is complete.
+            /// </summary>
+            public object Clone() => MemberwiseClone();
             #endregion
 
             #region ICanOutElement
