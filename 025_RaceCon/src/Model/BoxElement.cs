@@ -754,6 +754,7 @@ namespace RaceCon.Model
         public virtual Image getImageSmall2D()
         {
             Bitmap image = App.Properties.Resources.empty_16;
+            image.Tag = RaceCon.GuiLayer.RCImageList.EmptyImageTag;
             return image;
         }
 
