@@ -918,8 +918,8 @@ namespace RaceCon.GuiLayer.Measurement
                 // Following may be moved to a general ColorDescribedElement type that contains all as discussed, when it's time.
                 case "TitleVisible":
                 case "TitleBarVisible":
-                    valueOld = ((MeasurementElementTitled)element).TitleBarVisible;
-                    ((MeasurementElementTitled)element).TitleBarVisible = (bool)valueNew;
+                    valueOld = ((MeasurementElementTitled)element).TitleVisible;
+                    ((MeasurementElementTitled)element).TitleVisible = (bool)valueNew;
                     return true;
                 case "Title":
                     valueOld = ((MeasurementElementTitled)element).Title;
@@ -931,13 +931,13 @@ namespace RaceCon.GuiLayer.Measurement
                     return true;
                 case "TitleForeColor":
                 case "ForeColorTitleBar":
-                    valueOld = ((MeasurementElementTitled)element).ForeColorTitleBar;
-                    ((MeasurementElementTitled)element).ForeColorTitleBar = (Color)valueNew;
+                    valueOld = ((MeasurementElementTitled)element).TitleForeColor;
+                    ((MeasurementElementTitled)element).TitleForeColor = (Color)valueNew;
                     return true;
                 case "TitleBackColor":
                 case "BackColorTitleBar":
-                    valueOld = ((MeasurementElementTitled)element).BackColorTitleBar;
-                    ((MeasurementElementTitled)element).BackColorTitleBar = (Color)valueNew;
+                    valueOld = ((MeasurementElementTitled)element).TitleBackColor;
+                    ((MeasurementElementTitled)element).TitleBackColor = (Color)valueNew;
                     return true;
                 default:
                     return false;

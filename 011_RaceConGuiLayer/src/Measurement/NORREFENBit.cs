@@ -166,11 +166,11 @@ namespace RaceCon.GuiLayer.Measurement
             // The element's GlowAlpha is narrowed to a byte here, so values outside 0 to 255 wrap
             // rather than clamp.
             bitField.GlowAlpha = (byte)element.GlowAlpha;
-            bitField.TitleVisible = element.TitleBarVisible;
+            bitField.TitleVisible = element.TitleVisible;
             bitField.Title = element.Title;
             bitField.TitleFont = element.TitleFont;
-            bitField.TitleForeColor = element.ForeColorTitleBar;
-            bitField.TitleBackColor = element.BackColorTitleBar;
+            bitField.TitleForeColor = element.TitleForeColor;
+            bitField.TitleBackColor = element.TitleBackColor;
             // ResetState comes last so the control recomputes its display only after all
             // properties, including Bit and BitPerRow, hold their new values.
             bitField.ResetState();

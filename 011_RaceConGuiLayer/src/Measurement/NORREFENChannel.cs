@@ -157,7 +157,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // locked in design mode; the value field is always read-only because it shows live
                 // data.
                 numeric.DescriptionReadOnly = this.mMeasurementElement.IsProtected() || this.mMeasurementElement.getParent<MeasurementPage>().isDesignModeLocked();
-                numeric.DecimalPlaces = (byte)me.DecimalCount;
+                numeric.DecimalPlaces = (byte)me.DecimalPlaces;
                 numeric.DescriptionTextAlignment = me.TextAlign;
                 numeric.UnitTextAlignment = me.UnitTextAlignment;
                 numeric.TextAlignment = (System.Windows.Forms.HorizontalAlignment)me.TextAlignment;
@@ -230,8 +230,8 @@ namespace RaceCon.GuiLayer.Measurement
                 // Convert is used rather than a direct cast.
                 case ("DecimalPlaces"):
                 {
-                    valueOld = me.DecimalCount;
-                    me.DecimalCount = Convert.ToUInt32(valueNew);
+                    valueOld = me.DecimalPlaces;
+                    me.DecimalPlaces = Convert.ToUInt32(valueNew);
                     return true;
                 }
                 // The control's DescriptionTextAlignment and the element's TextAlign name the same

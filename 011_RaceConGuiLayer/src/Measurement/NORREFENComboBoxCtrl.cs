@@ -226,10 +226,10 @@ namespace RaceCon.GuiLayer.Measurement
                     ec.Format                                = (ValueObjectType)valueNew;
                     break;
                 case "DecimalPlaces":
-                    valueOld                                 = ec.DecimalCount;
+                    valueOld                                 = ec.DecimalPlaces;
                     // Convert.ToUInt32 accepts any numeric boxed type, but it throws for negative
                     // values or values that are too large.
-                    ec.DecimalCount                          = Convert.ToUInt32(valueNew);
+                    ec.DecimalPlaces                          = Convert.ToUInt32(valueNew);
                     break;
                 case "Increment":
                     valueOld                                 = ec.Increment;

@@ -46,11 +46,11 @@ namespace RaceCon.GuiLayer.Measurement
 
             container.PanelBackColor        = ec.BackColor;
             container.PanelForeColor        = ec.ForeColor;
-            container.TitleVisible          = ec.TitleBarVisible;
+            container.TitleVisible          = ec.TitleVisible;
             container.Title                 = ec.Title;
             container.TitleFont             = ec.TitleFont;
-            container.TitleForeColor        = ec.ForeColorTitleBar;
-            container.TitleBackColor        = ec.BackColorTitleBar;
+            container.TitleForeColor        = ec.TitleForeColor;
+            container.TitleBackColor        = ec.TitleBackColor;
         }
 
         /// <summary>

@@ -91,8 +91,8 @@ namespace RaceCon.GuiLayer.Measurement
             ctrl.TextAlignment = measurementElement.TextAlignment;
             ctrl.Title = measurementElement.Title;
             ctrl.TitleFont = measurementElement.TitleFont;
-            ctrl.TitleForeColor = measurementElement.ForeColorTitleBar;
-            ctrl.TitleBackColor = measurementElement.BackColorTitleBar;
+            ctrl.TitleForeColor = measurementElement.TitleForeColor;
+            ctrl.TitleBackColor = measurementElement.TitleBackColor;
         }
 
         /// <summary>

@@ -554,10 +554,10 @@ namespace RaceCon.GuiLayer.Measurement
 
             // The title bar of the linear control is driven by the element's title bar settings.
             // Its visibility, font, colours and text are copied together.
-            gaugectrl.TitleVisible = meas.TitleBarVisible;
+            gaugectrl.TitleVisible = meas.TitleVisible;
             gaugectrl.TitleFont = meas.TitleFont;
-            gaugectrl.TitleForeColor = meas.ForeColorTitleBar;
-            gaugectrl.TitleBackColor = meas.BackColorTitleBar;
+            gaugectrl.TitleForeColor = meas.TitleForeColor;
+            gaugectrl.TitleBackColor = meas.TitleBackColor;
             gaugectrl.Title = meas.Title;
         }
 

@@ -35,11 +35,11 @@ namespace RaceCon.GuiLayer.Measurement
             // base values stay as they are.
             if (pictureBox == null || measurementImageElement == null) return;
 
-            pictureBox.TitleVisible = measurementImageElement.TitleBarVisible;
+            pictureBox.TitleVisible = measurementImageElement.TitleVisible;
             pictureBox.Title = measurementImageElement.Title;
             pictureBox.TitleFont = measurementImageElement.TitleFont;
-            pictureBox.TitleForeColor = measurementImageElement.ForeColorTitleBar;
-            pictureBox.TitleBackColor = measurementImageElement.BackColorTitleBar;
+            pictureBox.TitleForeColor = measurementImageElement.TitleForeColor;
+            pictureBox.TitleBackColor = measurementImageElement.TitleBackColor;
             pictureBox.Image = measurementImageElement.Image;
             pictureBox.SizeMode = measurementImageElement.SizeMode;
             // This cast assumes the element's border values line up with the Windows Forms
@@ -70,8 +70,8 @@ namespace RaceCon.GuiLayer.Measurement
                 // either spelling updates the same value.
                 case "TitleBarVisible":
                 case "TitleVisible":
-                    valueOld = measurementImage.TitleBarVisible;
-                    measurementImage.TitleBarVisible = (bool)valueNew;
+                    valueOld = measurementImage.TitleVisible;
+                    measurementImage.TitleVisible = (bool)valueNew;
                     break;
 
                 case "Title":
@@ -86,14 +86,14 @@ namespace RaceCon.GuiLayer.Measurement
 
                 case "ForeColorTitleBar":
                 case "TitleForeColor":
-                    valueOld = measurementImage.ForeColorTitleBar;
-                    measurementImage.ForeColorTitleBar = (Color)valueNew;
+                    valueOld = measurementImage.TitleForeColor;
+                    measurementImage.TitleForeColor = (Color)valueNew;
                     break;
 
                 case "BackColorTitleBar":
                 case "TitleBackColor":
-                    valueOld = measurementImage.BackColorTitleBar;
-                    measurementImage.BackColorTitleBar = (Color)valueNew;
+                    valueOld = measurementImage.TitleBackColor;
+                    measurementImage.TitleBackColor = (Color)valueNew;
                     break;
 
                 case "Image":

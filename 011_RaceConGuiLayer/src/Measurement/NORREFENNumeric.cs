@@ -151,8 +151,8 @@ namespace RaceCon.GuiLayer.Measurement
             if (dmd != null && mel != null) {
                 // Decimals is narrowed to a byte. Under the default unchecked context a stored 256
                 // becomes 0 and 257 becomes 1.
-                dmd.DecimalPlaces = (byte)mel.Decimals;
-                dmd.NumberOfSegments = mel.Digits;
+                dmd.DecimalPlaces = (byte)mel.DecimalPlaces;
+                dmd.NumberOfSegments = mel.NumberOfSegments;
                 dmd.ColorScheme = mel.ColorScheme;
                 dmd.TextAlignment = mel.TextAlignment;
                 dmd.SegmentShape = mel.SegmentShape;
@@ -168,11 +168,11 @@ namespace RaceCon.GuiLayer.Measurement
 
                 // These title settings are only copied here. The property switches below do not
                 // handle them.
-                dmd.TitleVisible = mel.TitleBarVisible;
+                dmd.TitleVisible = mel.TitleVisible;
                 dmd.Title = mel.Title;
                 dmd.TitleFont = mel.TitleFont;
-                dmd.TitleForeColor = mel.ForeColorTitleBar;
-                dmd.TitleBackColor = mel.BackColorTitleBar;
+                dmd.TitleForeColor = mel.TitleForeColor;
+                dmd.TitleBackColor = mel.TitleBackColor;
 
                 // Assigning the default scheme first makes the next line a real change of value.
                 // That way the element's scheme is applied again even when the display already
@@ -200,17 +200,17 @@ namespace RaceCon.GuiLayer.Measurement
                 case "DecimalPlaces": {
                         // The previous value goes back through valueOld before it is overwritten,
                         // so the caller can restore it.
-                        valueOld = mel.Decimals;
+                        valueOld = mel.DecimalPlaces;
                         // Convert.ToUInt32 accepts any convertible number, so a boxed int 3 works
                         // here. The other cases unbox and need the exact boxed type.
-                        mel.Decimals = Convert.ToUInt32(valueNew);
+                        mel.DecimalPlaces = Convert.ToUInt32(valueNew);
                         return true;
                     }
                 case "NumberOfSegments": {
-                        valueOld = mel.Digits;
+                        valueOld = mel.NumberOfSegments;
                         // Unboxing needs a boxed uint. A boxed int throws InvalidCastException,
                         // unlike the DecimalPlaces case.
-                        mel.Digits = (uint)valueNew;
+                        mel.NumberOfSegments = (uint)valueNew;
                         return true;
                     }
                 case "ColorScheme": {

@@ -117,7 +117,7 @@ namespace RaceCon.GuiLayer.Measurement
             norrefenCtrl.UnitTextAlignment = me.UnitTextAlignment;
             norrefenCtrl.TextAlignment = me.TextAlignment;
             norrefenCtrl.Format = (ValueObjectTypes)me.Format;
-            norrefenCtrl.DecimalPlaces = (int)me.DecimalCount;
+            norrefenCtrl.DecimalPlaces = (int)me.DecimalPlaces;
             norrefenCtrl.Increment = me.Increment;
             norrefenCtrl.Unit = me.Unit;
             // The unit is shown only for physical format; updateFromCharacteristicValue reapplies
@@ -206,10 +206,10 @@ namespace RaceCon.GuiLayer.Measurement
                     me.Format = (ValueObjectType)valueNew;
                     return true;
                 case "DecimalPlaces":
-                    valueOld = me.DecimalCount;
+                    valueOld = me.DecimalPlaces;
                     // Convert.ToUInt32 accepts any numeric boxed type, unlike a direct cast; a
                     // negative value throws.
-                    me.DecimalCount = Convert.ToUInt32(valueNew);
+                    me.DecimalPlaces = Convert.ToUInt32(valueNew);
                     return true;
                 case "Increment":
                     valueOld = me.Increment;

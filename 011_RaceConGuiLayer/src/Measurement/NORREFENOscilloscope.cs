@@ -408,11 +408,11 @@ namespace RaceCon.GuiLayer.Measurement
             a2l.ShowLegend = norrefenElement.ShowLegend;
             a2l.LegendOpacity = norrefenElement.LegendOpacity;
             a2l.XAxisScaleInterval = norrefenElement.ScaleXInterval;
-            a2l.TitleVisible = norrefenElement.TitleBarVisible;
+            a2l.TitleVisible = norrefenElement.TitleVisible;
             a2l.Title = norrefenElement.Title;
             a2l.TitleFont = norrefenElement.TitleFont;
-            a2l.TitleForeColor = norrefenElement.ForeColorTitleBar;
-            a2l.TitleBackColor = norrefenElement.BackColorTitleBar;
+            a2l.TitleForeColor = norrefenElement.TitleForeColor;
+            a2l.TitleBackColor = norrefenElement.TitleBackColor;
 
             // The axis is assigned after all channels exist. An AxisIndex of -1 leaves the
             // control's axis as it is, and equal values are not rewritten.

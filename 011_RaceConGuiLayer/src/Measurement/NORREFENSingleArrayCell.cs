@@ -164,7 +164,7 @@ namespace RaceCon.GuiLayer.Measurement
       // The cell only displays a value, so the control is always made read-only regardless of the
       // stored settings.
       num.ReadOnly = true;
-      num.DecimalPlaces = (byte)sac.DecimalCount;
+      num.DecimalPlaces = (byte)sac.DecimalPlaces;
       num.DescriptionTextAlignment = sac.TextAlign;
       num.UnitTextAlignment = sac.UnitTextAlignment;
       num.TextAlignment = sac.TextAlignment;
@@ -245,9 +245,9 @@ namespace RaceCon.GuiLayer.Measurement
         // Both the control's name and the model's name map to the same model property, so a change
         // coming from either side lands here.
         case "DecimalCount":
-          valueOld = num.DecimalCount;
-          // Convert.ToInt32 accepts the byte value that the control side uses as well as an int.
-          num.DecimalCount = Convert.ToInt32 (valueNew);
+          valueOld = num.DecimalPlaces;
+          // Convert.ToUInt32 accepts the byte value that the control side uses as well as an int.
+          num.DecimalPlaces = Convert.ToUInt32(valueNew);
           break;
         //  TextAuswahl
         case "DescriptionTextAlignment":

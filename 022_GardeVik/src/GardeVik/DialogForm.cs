@@ -574,6 +574,14 @@ namespace GardeVik
 				mButtonCounter++;
 			}
 
+			if ((mButtons & ButtonsType.Customized3) > 0)
+			{
+				var mBtnCustom3 = CreateButton(ref rightLocation, ref leftLocation, string.Empty, ButtonsType.Customized3, mButtonClicked,
+					!mDisabledButtons, int.MaxValue - mButtonCounter, "btnDlgCustom3");
+				pnlBottom.Controls.Add(mBtnCustom3);
+				mButtonCounter++;
+			}
+
 			// Add the apply button to the bottom panel. Equivalent to okay or close button.
 			if (mBtnApply != null)
 			{
@@ -1149,6 +1157,7 @@ namespace GardeVik
 			Customized1  = 1 << 10,
 			Customized2  = 1 << 11,
 			Help         = 1 << 12,
+			Customized3  = 1 << 13,
 			OkCancel     = Ok | Cancel,
 			OkCancelHelp = OkCancel | Help,
 			OkCancelApply = OkCancel | Apply,
@@ -1166,6 +1175,11 @@ namespace GardeVik
 			ButtonFinish = Finish,
 			applyButton = Apply,
 			HelpButton = Help, ButtonHelp = Help,
+			// The flash, app and sensor box dialogs' own buttons.
+			Flash = Ok,
+			EcuIdent = Customized1, ECUIdent = Customized1, EcuInfo = Customized1, ECUInfo = Customized1, Other = Customized1, NewButton1 = Customized1, Refresh = Customized1, Continue = Customized1, OpenInBrowser = Customized1,
+			ViewApps = Customized2, Platform = Customized2, ReadoutECU = Customized2, Remove = Customized2,
+			ShowConsoleOutput = Customized3, Autostart = Customized3,
 		}
 		#endregion Enumerations
 	}

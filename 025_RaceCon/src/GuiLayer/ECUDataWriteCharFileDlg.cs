@@ -158,19 +158,19 @@ namespace RaceCon.GuiLayer
           switch (value.Type)
           {
             case CharFileValueType.Value:
-              typeMatches = characteristic.Type == A2LCharacteristicType.Value;
+              typeMatches = characteristic.Type == A2LCharacteristicType.VALUE;
               break;
             case CharFileValueType.ValueBlock:
-              typeMatches = characteristic.Type == A2LCharacteristicType.ValBlk || characteristic.Type == A2LCharacteristicType.Ascii;
+              typeMatches = characteristic.Type == A2LCharacteristicType.VAL_BLK || characteristic.Type == A2LCharacteristicType.ASCII;
               break;
             case CharFileValueType.String:
-              typeMatches = characteristic.Type == A2LCharacteristicType.Ascii;
+              typeMatches = characteristic.Type == A2LCharacteristicType.ASCII;
               break;
             case CharFileValueType.Curve:
-              typeMatches = characteristic.Type == A2LCharacteristicType.Curve;
+              typeMatches = characteristic.Type == A2LCharacteristicType.CURVE;
               break;
             case CharFileValueType.Map:
-              typeMatches = characteristic.Type == A2LCharacteristicType.Map;
+              typeMatches = characteristic.Type == A2LCharacteristicType.MAP;
               break;
           }
           if (!typeMatches)

@@ -13,6 +13,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer
 {

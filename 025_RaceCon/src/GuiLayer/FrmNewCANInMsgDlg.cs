@@ -87,17 +87,17 @@ namespace RaceCon.GuiLayer
                     switch (config.DataType)
                     {
                         // A single byte has no byte order, so no swap is needed.
-                        case (DataTypes.UBYTE): rawvalue = (byte)rawvalue; break; // Nothing to do
+                        case (DataTypes.BYTE): rawvalue = (byte)rawvalue; break; // Nothing to do
                         case (DataTypes.SBYTE): rawvalue = (sbyte)rawvalue; break; // Nothing to do
                         // The width-specific cast drops the bits above the type before any swap.
                         // It also sign-extends the signed types when assigned back to long.
-                        case (DataTypes.UWORD): rawvalue = ((ushort)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
+                        case (DataTypes.WORD): rawvalue = ((ushort)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
                         case (DataTypes.SWORD): rawvalue = ((short)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
-                        case (DataTypes.ULWORD): rawvalue = ((uint)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
+                        case (DataTypes.LONG): rawvalue = ((uint)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
                         // FLOAT is kept as its 32-bit integer pattern here.
                         // ExtractAndDisplayValues turns it into a float afterwards.
-                        case (DataTypes.FLOAT): rawvalue = ((uint)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
-                        case (DataTypes.SLWORD): rawvalue = ((int)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
+                        case (DataTypes.FLOAT32): rawvalue = ((uint)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
+                        case (DataTypes.SLONG): rawvalue = ((int)rawvalue).ChangeEndianessIfNecessary(config.ByteOrder, ByteOrders.BigEndian); break;
                     }
                     break;
 
@@ -156,17 +156,17 @@ namespace RaceCon.GuiLayer
                     // 4-bit field reading 0b1111 becomes -1.
                     switch (config.DataType)
                     {
-                        case (DataTypes.UBYTE): rawvalue = ((byte)endianessCorrectedValue); break; // Nothing to do
+                        case (DataTypes.BYTE): rawvalue = ((byte)endianessCorrectedValue); break; // Nothing to do
                         // The sbyte cast happens after sign completion, so the long result carries
                         // the sign.
                         case (DataTypes.SBYTE): endianessCorrectedValue = (byte)endianessCorrectedValue; rawvalue = (sbyte)CompleteSignedValue(endianessCorrectedValue, config.DataLength); break; // Mask lowest 8 bits
-                        case (DataTypes.UWORD): rawvalue = ((ushort)endianessCorrectedValue); break; // Nothing to do
+                        case (DataTypes.WORD): rawvalue = ((ushort)endianessCorrectedValue); break; // Nothing to do
                         case (DataTypes.SWORD): endianessCorrectedValue = (ushort)endianessCorrectedValue; rawvalue = (short)CompleteSignedValue(endianessCorrectedValue, config.DataLength); break; // Mask lowest 16 bits
-                        case (DataTypes.ULWORD): rawvalue = ((uint)endianessCorrectedValue); break; // Nothing to do
-                        case (DataTypes.SLWORD): endianessCorrectedValue = (uint)endianessCorrectedValue; rawvalue = (int)CompleteSignedValue(endianessCorrectedValue, config.DataLength); break; // Mask lowest 32 bits
+                        case (DataTypes.LONG): rawvalue = ((uint)endianessCorrectedValue); break; // Nothing to do
+                        case (DataTypes.SLONG): endianessCorrectedValue = (uint)endianessCorrectedValue; rawvalue = (int)CompleteSignedValue(endianessCorrectedValue, config.DataLength); break; // Mask lowest 32 bits
                         // Bit-mode FLOAT is truncated to 32 bits and stored unsigned. It is later
                         // read back as an IEEE single-precision bit pattern.
-                        case (DataTypes.FLOAT): rawvalue = (uint)CompleteSignedValue((uint)endianessCorrectedValue, config.DataLength); break;
+                        case (DataTypes.FLOAT32): rawvalue = (uint)CompleteSignedValue((uint)endianessCorrectedValue, config.DataLength); break;
                     }
                     break;
                 default:
@@ -202,16 +202,15 @@ namespace RaceCon.GuiLayer
         {
             switch (dataType)
             {
-                case DataTypes.FLOAT:
-                case DataTypes.STRING:
+                case DataTypes.FLOAT32:
                     return 2;
-                case DataTypes.UBYTE:
-                case DataTypes.UWORD:
-                case DataTypes.ULWORD:
+                case DataTypes.BYTE:
+                case DataTypes.WORD:
+                case DataTypes.LONG:
                     return 0;
                 case DataTypes.SBYTE:
                 case DataTypes.SWORD:
-                case DataTypes.SLWORD:
+                case DataTypes.SLONG:
                     return 1;
                 default:
                     throw new NotSupportedException(dataType.ToString());
@@ -709,7 +708,7 @@ namespace RaceCon.GuiLayer
                     // reads the control without running validation.
                     if (muxValue != (long)nudMultiplexerValue.Value)
                     {
-                        if (config.DataType == DataTypes.FLOAT)
+                        if (config.DataType == DataTypes.FLOAT32)
                         {
                             DisplayingOfMeasuredValueRaw((float)nudDefaultValue.ValueNoValidation);
                         }
@@ -757,7 +756,7 @@ namespace RaceCon.GuiLayer
 
             // For FLOAT the low 4 bytes of the raw value are reinterpreted as an IEEE
             // single-precision bit pattern rather than converted numerically.
-            if (config.DataType == DataTypes.FLOAT)
+            if (config.DataType == DataTypes.FLOAT32)
             {
                 float resultFloat = BitConverter.ToSingle(BitConverter.GetBytes(rawvalue), 0);
                 DisplayingOfMeasuredValueRaw(resultFloat);

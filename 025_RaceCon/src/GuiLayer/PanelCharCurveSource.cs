@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using ZedGraph;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer
 {

@@ -14,6 +14,7 @@ using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;
 using NORREFEN.Ixdalin.Controls.UpDown;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer {
     /// <summary>

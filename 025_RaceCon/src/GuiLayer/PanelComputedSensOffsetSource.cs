@@ -13,6 +13,7 @@ using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 using ZedGraph;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer {
     /// <summary>

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using static RaceCon.Common.ECC;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer
 {

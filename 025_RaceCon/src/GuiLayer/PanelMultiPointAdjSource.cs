@@ -14,6 +14,7 @@ using TaskDialog = RaceCon.GuiLayer.TaskDialog;
 using ZedGraph;
 using RaceCon.Model.Signals.Transformations;
 using GardeVik;
+using Unit = RaceCon.Common.ECC.Unit;
 
 namespace RaceCon.GuiLayer
 {

@@ -1,6 +1,7 @@
 using static RaceCon.FileWriter.CharFile;
 using RaceCon.Model;
 using static RaceCon.Model.ElementFilter;
+using RaceCon.Model.Devices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,18 +12,18 @@ namespace RaceCon.GuiLayer
     public static class ParFileImportControllerExtensions
     {
         /// <summary>
-        /// The enum order decides the split: states ordered below SOFTWAREVERSION count as
-        /// importable, SOFTWAREVERSION and every state after it block import.
+        /// The enum order decides the split: states ordered below InvalidValue count as
+        /// importable, InvalidValue and every state after it block import.
         /// </summary>
         public static IEnumerable<BaseValue> OnlyWithoutError(this IEnumerable<BaseValue> xs) 
-            => xs.Where(x => x.FirstErrorState < ValidationState.SOFTWAREVERSION);
+            => xs.Where(x => x.FirstErrorState < Ecu.CharValueState.InvalidValue);
 
         /// <summary>
         /// Exact complement of OnlyWithoutError, so each value lands in exactly one of the two sets
         /// built by AddAll.
         /// </summary>
         public static IEnumerable<BaseValue> OnlyWithError(this IEnumerable<BaseValue> xs)
-            => xs.Where(x => x.FirstErrorState >= ValidationState.SOFTWAREVERSION);
+            => xs.Where(x => x.FirstErrorState >= Ecu.CharValueState.InvalidValue);
     }
 
     public class ParFileImportController

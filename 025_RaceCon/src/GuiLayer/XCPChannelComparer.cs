@@ -77,28 +77,28 @@ namespace RaceCon.GuiLayer
                     // pattern, so an SBYTE of -1 becomes 255 and ranks above 1.
                     switch(channelDataType1)
                     {
-                        case ChannelDataType.SBYTE:
+                        case RaceCon.A2L.DataTypes.SBYTE:
                             val01 = (byte)x.DefaultValue;
                             break;
-                        case ChannelDataType.BYTE:
+                        case RaceCon.A2L.DataTypes.BYTE:
                             val01 = (byte)x.DefaultValue;
                             break;
-                        case ChannelDataType.SWORD:
+                        case RaceCon.A2L.DataTypes.SWORD:
                             val01 = (UInt16)x.DefaultValue;
                             break;
-                        case ChannelDataType.WORD:
+                        case RaceCon.A2L.DataTypes.WORD:
                             val01 = (UInt16)x.DefaultValue;
                             break;
-                        case ChannelDataType.SLONG:
+                        case RaceCon.A2L.DataTypes.SLONG:
                             val01 = (UInt32)x.DefaultValue;
                             break;
-                        case ChannelDataType.LONG:
+                        case RaceCon.A2L.DataTypes.LONG:
                             val01 = (UInt32)x.DefaultValue;
                             break;
-                        case ChannelDataType.FLOAT32:
+                        case RaceCon.A2L.DataTypes.FLOAT32:
                             val01 = (UInt32)x.DefaultValue;
                             break;
-                        case ChannelDataType.FLOAT64:
+                        case RaceCon.A2L.DataTypes.FLOAT64:
                             val01 = (UInt64)x.DefaultValue;
                             break;
                     }
@@ -108,28 +108,28 @@ namespace RaceCon.GuiLayer
                     var channelDataType2 = y.DataType;
                     switch (channelDataType2)
                     {
-                        case ChannelDataType.SBYTE:
+                        case RaceCon.A2L.DataTypes.SBYTE:
                             val02 = (byte)y.DefaultValue;
                             break;
-                        case ChannelDataType.BYTE:
+                        case RaceCon.A2L.DataTypes.BYTE:
                             val02 = (byte)y.DefaultValue;
                             break;
-                        case ChannelDataType.SWORD:
+                        case RaceCon.A2L.DataTypes.SWORD:
                             val02 = (UInt16)y.DefaultValue;
                             break;
-                        case ChannelDataType.WORD:
+                        case RaceCon.A2L.DataTypes.WORD:
                             val02 = (UInt16)y.DefaultValue;
                             break;
-                        case ChannelDataType.SLONG:
+                        case RaceCon.A2L.DataTypes.SLONG:
                             val02 = (UInt32)y.DefaultValue;
                             break;
-                        case ChannelDataType.LONG:
+                        case RaceCon.A2L.DataTypes.LONG:
                             val02 = (UInt32)y.DefaultValue;
                             break;
-                        case ChannelDataType.FLOAT32:
+                        case RaceCon.A2L.DataTypes.FLOAT32:
                             val02 = (UInt32)y.DefaultValue;
                             break;
-                        case ChannelDataType.FLOAT64:
+                        case RaceCon.A2L.DataTypes.FLOAT64:
                             val02 = (UInt64)y.DefaultValue;
                             break;
                     }

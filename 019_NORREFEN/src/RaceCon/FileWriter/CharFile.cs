@@ -11,7 +11,7 @@ using System.Diagnostics;
 
 namespace RaceCon.FileWriter
 {
-    public sealed class CharFile
+    public sealed partial class CharFile
     {
         public enum ValueType
         {
@@ -826,7 +826,7 @@ namespace RaceCon.FileWriter
         /// this assembly are read-only. The derived type sets mType in its constructor, and the
         /// parser switches on it.
         /// </summary>
-        public abstract class BaseValue
+        public abstract partial class BaseValue
         {
             public abstract bool IsValueValid { get; }
             internal abstract string toDCMString();

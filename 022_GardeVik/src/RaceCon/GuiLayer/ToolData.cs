@@ -203,6 +203,11 @@ namespace RaceCon.GuiLayer
             mImageIndex = imageIndex;
         }
 
+        public ToolDataItem(IToolboxItem item, string name, int imageIndex)
+            : this(item, name, imageIndex, null, false)
+        {
+        }
+
         public ToolDataItem(IToolboxItem item, string name, int imageIndex, Bitmap screenShot, bool mayBeEdited)
             : base(name, mayBeEdited)
         {

@@ -35,7 +35,7 @@ namespace RaceCon.Model.Devices
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement
+    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement, ISystemOverviewElement
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.
@@ -847,6 +847,13 @@ namespace RaceCon.Model.Devices
         }
 
         public void initScreenLocation(Point location) => mScreenLocation = location;
+
+        /// <summary>
+        /// Heading of the device's picture in the system overview; the overview turns it in
+        /// 90-degree steps.
+        /// </summary>
+        [Browsable(false)]
+        public DirectionType Direction { get; set; } = DirectionType.North;
 
         public virtual bool HasSystemOverviewRepresentation => true;
 

@@ -1623,6 +1623,11 @@ namespace RaceCon.GuiLayer.Ribbon
             return createButton<T>(caption,null,null);
         }
 
+        public T CreateButton<T>(string caption, Image imageSmall) where T : BarItem
+        {
+            return CreateButton<T>(caption, imageSmall, null, 0);
+        }
+
         /// <summary>
         /// Erstellt einen BarButton mit allem (außer10)
         /// </summary>
