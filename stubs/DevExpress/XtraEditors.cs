@@ -507,6 +507,39 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>A combo box editor: EditValue is the chosen item of Properties.Items, or the typed text when the style allows typing.</summary>
+    public class ComboBoxEdit : BaseEdit
+    {
+        private readonly ComboBox box = new ComboBox { Dock = DockStyle.Fill };
+        public ComboBoxEdit()
+        {
+            box.DropDown += (s, e) => UpdateView();
+            box.SelectedIndexChanged += (s, e) => SetValueFromView(box.SelectedItem);
+            box.TextChanged += (s, e) => { if (box.DropDownStyle == ComboBoxStyle.DropDown && box.SelectedIndex < 0) SetValueFromView(box.Text); };
+            Controls.Add(box);
+            Height = box.PreferredHeight;
+        }
+        internal override RepositoryItem CreateRepositoryItem() => new RepositoryItemComboBox();
+        public new RepositoryItemComboBox Properties => (RepositoryItemComboBox)base.Properties;
+        public object SelectedItem { get => EditValue; set => EditValue = value; }
+        public int SelectedIndex { get => Properties.Items.IndexOf(EditValue); set => EditValue = value < 0 ? null : Properties.Items[value]; }
+        public event EventHandler SelectedIndexChanged;
+        protected override void OnEditValueChanged()
+        {
+            base.OnEditValueChanged();
+            SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+            Properties.RaiseSelectedIndexChanged(this);
+        }
+        internal override void UpdateView()
+        {
+            box.DropDownStyle = Properties.TextEditStyle == TextEditStyles.Standard ? ComboBoxStyle.DropDown : ComboBoxStyle.DropDownList;
+            box.Items.Clear();
+            foreach (var i in Properties.Items) box.Items.Add(i);
+            if (EditValue != null && box.Items.Contains(EditValue)) box.SelectedItem = EditValue;
+            else if (box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = Convert.ToString(EditValue, CultureInfo.InvariantCulture);
+        }
+    }
+
     /// <summary>A check box editor: EditValue is a bool.</summary>
     public class CheckEdit : BaseEdit
     {

@@ -24,6 +24,7 @@ using DraroTorRaceCon.DDUXEditor.Communication;
 using DraroTorRaceCon.DDUXEditor.Interfaces;
 using DraroTorRaceCon.DDUXEditor.Model;
 using DraroTorRaceCon.DDUXEditor.Model.Types;
+using ChannelType = DraroTorRaceCon.DDUXEditor.Model.Types.ChannelType;
 
 using wyDay.Controls;
 

@@ -73,6 +73,45 @@ namespace DisplayCtrl.GuiLayer.SBEngine
             AlphaFormat = AC_SRC_ALPHA,
             SourceConstantAlpha = 255
         };
+        /// <summary>
+        /// Starts an engine instance on the device's gapp file and runs it on its own task. The
+        /// engine draws into a memory device context of screenBounds' size; every finished redraw
+        /// is blended with the program's own overlay and handed out. When the engine cannot be
+        /// created, the renderer stays without instance and every command answers as the
+        /// communication object does without one.
+        /// </summary>
+        public SbEngineRenderer(IDeviceGappSource device, string gappsourceFile, Rectangle screenBounds)
+        {
+            ScreenBounds = screenBounds;
+            renderer = new CrankApiV1_2(device);
+
+            sbEngineInstance = GrApplicationCreate(gappsourceFile);
+            if (sbEngineInstance == IntPtr.Zero)
+            {
+                RcLogger.Error(this, $"SBEngine instance for {gappsourceFile} could not be created.");
+                return;
+            }
+
+            sbBitmap = new Bitmap(screenBounds.Width, screenBounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            rcBitmap = new Bitmap(screenBounds.Width, screenBounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            blendBitmap = new Bitmap(screenBounds.Width, screenBounds.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+            // The engine renders into this memory context, which holds sbBitmap for the renderer's
+            // lifetime.
+            sbHDC = Interop.CreateCompatibleDC(IntPtr.Zero);
+            Interop.SelectObject(sbHDC, sbBitmap.GetHbitmap());
+            GrSetGraphicHandle(sbEngineInstance, SBEngineDebugCmd.MapSharedData, "hdc", sbHDC);
+
+            // The delegates are kept in fields so the native side never calls a collected one.
+            mPaintCb = SbEnginePaintListener;
+            mEventListener = SbEngineEventListener;
+            GrRegisterRedrawCb(sbEngineInstance, mPaintCb, IntPtr.Zero);
+            GrApplicationAddEventListener(sbEngineInstance, "gre.redraw", mEventListener, IntPtr.Zero);
+            GrApplicationAddEventListener(sbEngineInstance, "gre.redraw.complete", mEventListener, IntPtr.Zero);
+
+            renderer.SetInstanceHandle(sbEngineInstance);
+            SbEnginethread = Task.Run(RunApplication);
+        }
+
         public Rectangle ScreenBounds { get; }
         /// <summary>
         /// Only the index overload of ShowScreen updates this value; showing a screen by name

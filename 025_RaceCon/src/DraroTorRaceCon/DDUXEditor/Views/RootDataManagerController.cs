@@ -8,6 +8,8 @@ namespace DraroTorRaceCon.DDUXEditor.Views {
     using DLL.Views.Dynamic;
     using Interfaces;
     using Unity;
+    using Unity.Injection;
+    using Unity.Lifetime;
     using Model;
     using RaceCon.Common;
     using RaceCon.GuiLayer;

@@ -10,6 +10,8 @@ namespace DraroTorRaceCon.DDUXEditor.Views
     using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
     using Interfaces;
     using Unity;
+    using Unity.Injection;
+    using Unity.Lifetime;
     using Model;
     using Model.Types;
     using System.Linq;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using RaceCon.Model.Devices;
 using RaceCon.Model;
 using RaceCon.Common;
+using RaceCon.GuiLayer;
 using App.Properties;
 
 namespace DisplayCtrl.GuiLayer.UserControls.Style

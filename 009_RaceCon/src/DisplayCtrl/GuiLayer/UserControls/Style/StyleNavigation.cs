@@ -24,11 +24,6 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
             this.InitializeComponent();
         }
 
-        /// <summary>The main window creates the list empty and sets the display before each popup.</summary>
-        public StyleNavigation() : this(null)
-        {
-        }
-
         internal GroupDisplayDDU10 GroupDisplay
         {
             get => this.groupDisplay;
@@ -128,7 +123,7 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
             // command.
             if (null == newStyle)
             {
-                CmdStack.add(new CmdAddNode(this.groupDisplay, new DisplayStyle((RaceCon.Model.Signals.IPlatform)this.groupDisplay.Parent, newName), string.Format(App.Properties.Resources.strPageSetAddedNewPageSet, newName)), true);
+                CmdStack.add(new CmdAddNode(this.groupDisplay, new DisplayStyle((Platform)this.groupDisplay.Parent, newName), string.Format(App.Properties.Resources.strPageSetAddedNewPageSet, newName)), true);
             }
             else
             {

@@ -6,6 +6,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 
 	using DraroTorRaceCon.DDUXEditor.Model;
 	using DraroTorRaceCon.DDUXEditor.Model.Types;
+	using ChannelType = DraroTorRaceCon.DDUXEditor.Model.Types.ChannelType;
 
 	using RaceCon.Common;
 	using RaceCon.GuiLayer;

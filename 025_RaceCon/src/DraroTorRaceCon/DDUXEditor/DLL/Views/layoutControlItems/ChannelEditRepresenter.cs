@@ -7,6 +7,7 @@ using RaceCon.Model;
 using RaceCon.Model.Signals;
 using DraroTorRaceCon.DDUXEditor.DLL.Views;
 using DraroTorRaceCon.DDUXEditor.Views.Utilities;
+using ChannelType = DraroTorRaceCon.DDUXEditor.Model.Types.ChannelType;
 
 namespace DraroTorRaceCon.DDUXEditor.DLL.views.layoutControlItems
 {
