@@ -51,6 +51,13 @@ namespace RaceCon.Model
 
         public string VersionLastWritten { get; set; }
 
+        /// <summary>
+        /// Brings the elements of a project written by an older version up to date after loading or
+        /// importing it; true when any element changed.
+        /// </summary>
+        public bool checkProjectLoadState(bool calledFromImport) =>
+            CheckProjectLoadState(new Licensing.ApplicationVersion(VersionLastWritten), null, calledFromImport);
+
         public string LicenseNameReference { get; set; }
 
         public string LicenseVisibilityRolesA2L { get; set; }

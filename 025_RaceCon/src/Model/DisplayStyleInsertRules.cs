@@ -11,7 +11,7 @@ namespace RaceCon.Model
             var pageType = page.GetDisplayPageType();
 
             // Only DDU10 or untyped pages fit into a display style.
-            if ((pageType != DisplayPageBase.DisplayPageType.DDU10) && (pageType != DisplayPageBase.DisplayPageType.Undefined))
+            if ((pageType != DisplayPageBase.DisplayPageType.DDU10) && (pageType != DisplayPageBase.DisplayPageType.Unknown))
             {
                 return ImportReturnType.Error();
             }

@@ -62,7 +62,7 @@ namespace RaceCon.Model
             DisplayPageBase.DisplayPageType importType = importPage.GetDisplayPageType();
 
             if ((importType != DisplayPageBase.DisplayPageType.Classic) &&
-                (importType != DisplayPageBase.DisplayPageType.Undefined))
+                (importType != DisplayPageBase.DisplayPageType.Unknown))
             {
                 return ImportReturnType.Error();
             }

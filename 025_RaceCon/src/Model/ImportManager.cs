@@ -470,7 +470,7 @@ namespace RaceCon.Model
 
             var elementsToImport = importData
                 .GetAllOperationNodes()
-                .Where(n => n.OperationNodeType != ImportVisitorData.OperationNodeType.NoOperation);
+                .Where(n => n.OperationNodeType != ImportVisitorData.OperationNodeType.Normal);
 
             IDisposable suppressRestorePreviousLinksToken = null;
             IDisposable suppressNotifyModelObserversToken = null;
@@ -1044,7 +1044,7 @@ namespace RaceCon.Model
         {
             var allNodes = importData
                 .GetAllOperationNodes()
-                .Where(node => node.OperationNodeType != ImportVisitorData.OperationNodeType.NoOperation)
+                .Where(node => node.OperationNodeType != ImportVisitorData.OperationNodeType.Normal)
                 .ToDictionary(node => node.Target, ReferenceEqualityComparer<object>.Comparer);
 
             var opNode = new[] {elementToRemove}.Concat(elementToRemove.GetAncestors())

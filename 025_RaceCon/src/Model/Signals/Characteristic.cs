@@ -53,6 +53,11 @@ namespace RaceCon.Model.Signals
             return getA2LCharacteristic()?.RefCompuMethod ?? A2LCompuMethod.Default;
         }
 
+        /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
+        public bool isVerbalConversion() => getA2LCompuMethod().Type == RaceCon.A2L.A2LCompuMethodType.TAB_VERB;
+
+        public bool IsVerbal => isVerbalConversion();
+
         public virtual A2LRecordLayout getA2LRecordLayout()
         {
             return getA2LCharacteristic()?.RefRecordLayout ?? A2LRecordLayout.Default;
