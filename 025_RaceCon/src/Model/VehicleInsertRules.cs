@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
@@ -12,6 +13,12 @@ namespace RaceCon.Model
     {
         /// <summary>True when a logger of the vehicle can compute a sensor of type <typeparamref name="T"/>.</summary>
         public bool VehicleHasSensorSupport<T>() where T : VehicleMeasurementSource => Target.GetLoggersSupporting<T>().Any();
+
+        /// <summary>The vehicle's direct children of type <typeparamref name="T"/> once the insertion is done.</summary>
+        public IEnumerable<T> GetDirectElementsInFinalTree<T>() => Data.GetDirectChildrenInFinalTree(Target).OfType<T>();
+
+        /// <summary>True when the vehicle holds no <typeparamref name="T"/> once the insertion is done.</summary>
+        public bool VehicleDoesNotHave<T>() => !GetDirectElementsInFinalTree<T>().Any();
 
         protected override ImportReturnType Delegate(IImportElement element) => ImportReturnType.FromBoolean(element is Device);
 
