@@ -19,7 +19,7 @@ namespace RaceCon.Model.Devices
     /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
     /// archive.
     /// </summary>
-    public abstract class Platform : EcuArchiveBased
+    public abstract class Platform : EcuArchiveBased, IDeviceDynConfig
     {
         private ECC mBaseConfig;
         private string mEccFilename = string.Empty;
@@ -356,6 +356,120 @@ namespace RaceCon.Model.Devices
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
+
+        /// <summary>
+        /// Whether the sensors among the elements (and below them) still fit the evaluation modules
+        /// of the base configuration, counted with the sensors configured here; the configuration
+        /// file builder refuses the same excess. A refusal names the first module over its maximum
+        /// when showMessage is set. Pasted copies (fromPaste) are counted like new sensors.
+        /// </summary>
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        {
+            List<MeasurementSourceBase> configured = getConfiguredSensors(false, false);
+            var counts = configured.GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>())).ToDictionary(g => g.Key, g => g.Count());
+            var added = elements.Where(e => e != null)
+                .SelectMany(e => e.getBoxElementList<MeasurementSourceBase>().Prepend(e as MeasurementSourceBase))
+                .Where(s => s != null && !configured.Contains(s))
+                .Distinct();
+            foreach (MeasurementSourceBase sensor in added)
+            {
+                int module = sensor.getEvaluationModule(this, sensor.getParent<Pin>());
+                if (module < 0)
+                {
+                    continue;
+                }
+                counts[module] = counts.TryGetValue(module, out int count) ? count + 1 : 1;
+                int max = GetEvalModuleMaxCount(module);
+                if (counts[module] > max)
+                {
+                    if (showMessage)
+                    {
+                        RaceCon.GuiLayer.TaskDialog.MessageBox(string.Format(App.Properties.Resources.strCountExceededMax, sensor.getTypeName(), counts[module], max));
+                    }
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Adds a new source without pin (a condition to the conditional channels, any other to the
+        /// math channels) through the command stack, so it can be undone.
+        /// </summary>
+        /// <param name="parent">The form the new source is asked for from.</param>
+        /// <returns>The new source; null when the platform has no room or no container for it.</returns>
+        public T addPinlessSource<T>(System.Windows.Forms.Form parent) where T : PinLessMeasurementSource
+        {
+            var source = (T)Activator.CreateInstance(typeof(T));
+            PinLessSourceContainer container = typeof(ConditionSourceBase).IsAssignableFrom(typeof(T))
+                ? (PinLessSourceContainer)getBoxElementList<ConditionSourceContainer>().FirstOrDefault()
+                : getBoxElementList<MathSourceContainer>().FirstOrDefault();
+            if (container == null || !CanAddSensors(new BoxElement[] { source }, false, true))
+            {
+                return null;
+            }
+            CmdStack.add(new CmdAddNode(container, source));
+            return source;
+        }
+
+        #endregion
+
+        #region available channels
+
+        /// <summary>
+        /// The channels a source of this platform can take as input: the platform's channels and,
+        /// when asked, those of the vehicle's engine controller, without the channels of
+        /// currentSensor itself (no source reads itself) and, unless asked, without invisible ones.
+        /// AllButMasterDeviceChannels leaves out the channels of the master devices;
+        /// AllAddMacrosAndChars adds the macros and characteristics.
+        /// </summary>
+        public List<BoxElement> getAvailableInputChannels(AvailableChannelsMode mode = AvailableChannelsMode.All, bool includeInvisibleObjects = false,
+            bool includeEngineController = true, MeasurementSourceBase currentSensor = null)
+        {
+            IEnumerable<Channel> channels = getBoxElementList<Channel>();
+            BoxElement engineController = GetEngineController();
+            if (includeEngineController && engineController != null && engineController != this)
+            {
+                channels = channels.Concat(engineController.getBoxElementList<Channel>());
+            }
+            if (mode == AvailableChannelsMode.AllButMasterDeviceChannels)
+            {
+                channels = channels.Where(c => c.getParent<MasterDeviceGroup>() == null);
+            }
+            if (currentSensor != null)
+            {
+                channels = channels.Where(c => c.getParent<MeasurementSourceBase>() != currentSensor);
+            }
+            IEnumerable<BoxElement> result = channels;
+            if (mode == AvailableChannelsMode.AllAddMacrosAndChars)
+            {
+                result = result.Concat(getBoxElementList<Macro>()).Concat(getBoxElementList<Characteristic>());
+            }
+            if (!includeInvisibleObjects)
+            {
+                result = result.Where(e => e.isObjectVisible());
+            }
+            return result.Distinct().ToList();
+        }
+
+        /// <summary>
+        /// The channels a logging group can record: the input channels, without those the group
+        /// already records when removeUsedChannels is set.
+        /// </summary>
+        public List<BoxElement> getAvailableRecordableChannels(bool includeInvisibleObjects, BoxElement loggingGroup, BoxElement loggingChannel,
+            bool samplingModeSynchro, bool removeUsedChannels)
+        {
+            List<BoxElement> channels = getAvailableInputChannels(AvailableChannelsMode.All, includeInvisibleObjects, true, null);
+            if (removeUsedChannels && loggingGroup != null)
+            {
+                var used = new HashSet<BoxElement>(loggingGroup.getBoxElementList<LoggingChannelBase>()
+                    .Where(c => c != loggingChannel)
+                    .Select(c => (BoxElement)c.getLinkedChannel())
+                    .Where(c => c != null));
+                channels.RemoveAll(used.Contains);
+            }
+            return channels;
+        }
 
         #endregion
 
