@@ -2160,6 +2160,8 @@ namespace RaceCon.Model
             movedToBoxElement(elements);
         }
 
+        public void removeBoxElement(BoxElement element) => removeBoxElement(new[] { element });
+
         /// <summary>
         /// Links are removed while the parent is still set. Resources are freed only after
         /// observers have been told about the removal.
@@ -2296,6 +2298,8 @@ namespace RaceCon.Model
             }
         }
 
+        public void changedBoxElementValueNoDB(BoxElement element) => changedBoxElementValueNoDB(new[] { element });
+
         public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
         {
             if (Parent != null)
@@ -2305,6 +2309,8 @@ namespace RaceCon.Model
             }
         }
 
+
+        public void changedBoxElementName(BoxElement element) => changedBoxElementName(new[] { element });
 
         public virtual void changedBoxElementName(BoxElement[] elements)
         {

@@ -161,7 +161,7 @@ namespace RaceCon.Model.Signals
         [XmlIgnore]
         public override A2LDataTypes DataType
         {
-            get { return A2LDataTypes.FLOAT32_IEEE; }
+            get { return A2LDataTypes.FLOAT32; }
 
             set { }     // not settable
         }

@@ -638,7 +638,7 @@ namespace RaceCon.Model.Signals
             switch (DataType)
             {
                 // Float channels always show three decimals, regardless of Format.
-                case DataTypes.FLOAT32:
+                case DataTypes.FLOAT64:
                 case DataTypes.FLOAT32:
                     return 3;
             }
@@ -664,7 +664,7 @@ namespace RaceCon.Model.Signals
                 tmp.Append(Description + "\n\n");
             switch (DataType)
             {
-                case DataTypes.FLOAT32:
+                case DataTypes.FLOAT64:
                 case DataTypes.FLOAT32:
                     break;
                 default:
