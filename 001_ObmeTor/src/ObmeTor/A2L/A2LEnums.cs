@@ -537,6 +537,10 @@ namespace RaceCon.A2L
 		/// </summary>
 		[Description("64 Bit signed")]
 		A_INT64,
+		/// <summary>
+		/// Not known (-1, as the A2L enums mark it)
+		/// </summary>
+		Unknown = -1,
 	};
 	/// <summary>
 	/// Designators in autosar-like A2L files.

@@ -211,7 +211,7 @@ namespace RaceCon.Model.Signals
                 A2LMeasurement a2lMeas = this.getA2LMeasurement();
                 // Without a measurement the data type falls back to UBYTE, which also narrows the
                 // bitmask to one byte.
-                return a2lMeas?.DataType ?? DataTypes.BYTE;
+                return (DataTypes?)a2lMeas?.DataType ?? DataTypes.BYTE;
             }
             set { }
         }
