@@ -22,6 +22,12 @@ namespace RaceCon.Model
             mFormat = format;
         }
 
+        /// <summary>As the description file gives it, with the method's name (which nothing reads).</summary>
+        public A2LCompuMethodRational(double[] coeffs, string unit, string format, string name)
+            : this(coeffs, unit, format)
+        {
+        }
+
         public override string Unit
         {
             get

@@ -152,6 +152,7 @@ namespace RaceCon.Licensing
         ObjectInvisible = 2,
         // the names the model and the licence roles use for the same states
         Full = Visible,
+        NotProtected = Visible,
         Yes = Visible,
         DataNotLicensed = DataInvisible,
         DataOnly = DataInvisible,

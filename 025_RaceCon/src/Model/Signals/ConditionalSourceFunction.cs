@@ -177,7 +177,7 @@ namespace RaceCon.Model.Signals
         }
 
 
-        public override List<ToolStripItem> getCMItems(GuiLayer.Ribbon.RibbonPageType ribbonView)
+        public override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
             List<ToolStripItem> items = new List<ToolStripItem>();
             this.getBasicCMItems(

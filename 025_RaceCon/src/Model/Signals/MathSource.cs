@@ -180,7 +180,7 @@ namespace RaceCon.Model.Signals
             CmdStack.add(new CmdPasteNode(Parent, elements), true);
         }
 
-        public override List<ToolStripItem> getCMItems(RaceCon.GuiLayer.Ribbon.RibbonPageType ribbonView)
+        public override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
             List<ToolStripItem> items = new List<ToolStripItem>();
 
