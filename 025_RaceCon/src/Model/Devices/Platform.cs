@@ -159,6 +159,16 @@ namespace RaceCon.Model.Devices
         public CharacteristicECU findCharacteristicECU(string a2lName) =>
             getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
 
+        /// <summary>
+        /// Runs the device function behind a macro characteristic: writes setValue (which starts
+        /// it), then resetValue (which re-arms it). False when the characteristic is missing or
+        /// read only or a value can't be written.
+        /// </summary>
+        public bool runMacro(Characteristic characteristic, double setValue, double resetValue = 0.0) =>
+            characteristic != null && !characteristic.isReadOnly()
+            && characteristic.writeValue(setValue, ValueObjectFormat.Raw)
+            && characteristic.writeValue(resetValue, ValueObjectFormat.Raw);
+
         #endregion
 
         #region capabilities

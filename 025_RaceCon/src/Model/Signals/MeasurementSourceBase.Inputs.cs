@@ -72,6 +72,19 @@ namespace RaceCon.Model.Signals
         {
         }
 
+        /// <summary>
+        /// Runs the macro macroName of the source's module ("MACRO_LAP_SET" is the characteristic
+        /// "Axx_08_MACRO_LAP_SET" of the list) on the platform; found tells whether the list holds it.
+        /// </summary>
+        protected internal bool runMacro(Platform platform, CharacteristicDynamicList list, string macroName,
+            double setValue, double resetValue, out bool found)
+        {
+            CharacteristicDynamic macro = list.find(getPrefix(getEvaluationModule(platform, getParent<Pin>())) + macroName)
+                ?? list.find(macroName);
+            found = macro != null;
+            return found && platform.runMacro(macro, setValue, resetValue);
+        }
+
         /// <summary>Adds a numeric parameter given as float or integer (written as float).</summary>
         protected static void AddVariableParameter(AWMConfig.AWM awm, string name, float value) =>
             AddVariableParameter(awm, name, (double)value);
