@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using RaceCon.A2L;
 
 namespace RaceCon.Model.Signals
 {
