@@ -139,6 +139,37 @@ namespace RaceCon.Model.Devices
                 : string.Empty;
         }
 
+        /// <summary>
+        /// Whether the platform's evaluation modules have room for the sources among the elements
+        /// (and below them) beside the sources it evaluates already: each module takes at most
+        /// the instances its description gives. A refusal is logged when showMessage is set.
+        /// </summary>
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        {
+            var counts = getConfiguredSensors(false, false)
+                .GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>()))
+                .ToDictionary(g => g.Key, g => g.Count());
+            foreach (MeasurementSourceBase source in elements.SelectMany(e => e is MeasurementSourceBase own
+                         ? new[] { own } : e.getBoxElementList<MeasurementSourceBase>().ToArray()))
+            {
+                int module = source.getEvaluationModule(this, source.getParent<Pin>());
+                counts.TryGetValue(module, out int count);
+                counts[module] = ++count;
+                int max = GetEvalModuleMaxCount(module);
+                if (count > max)
+                {
+                    if (showMessage)
+                    {
+                        string text = string.Format(App.Properties.Resources.strCountExceededMax, source.getTypeName(), count, max);
+                        MessageModel.AddLogMessage(LogLevel.Error,
+                            fromPaste ? string.Format(App.Properties.Resources.strCannotPasteDueToLimit, text) : text, this);
+                    }
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
             BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
                 ? module.MaxInstances

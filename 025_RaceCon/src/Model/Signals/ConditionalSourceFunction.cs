@@ -292,7 +292,7 @@ namespace RaceCon.Model.Signals
         public void SetChannelReferencesFromSource(Platform logger, string formula, Type channelRefType)
         {
             var availableChannels = logger.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, true, true);
-            var availableMathConstants = logger.getBox().MathConstants;
+            var availableMathConstants = ((Box)logger.getBox()).MathConstants;
 
             List<MathSourceChannelModel> referencedChannelModels;
             string errorStr;
@@ -356,7 +356,7 @@ namespace RaceCon.Model.Signals
             // getUpnString fills this fixed 200-entry buffer in place.
             double[] upnIf = new double[200];
             List<string> measurementSourceVehicleSignalNames = MathSourceModelConverter.getVehicleSourceChannelNames(container);
-            var availableMathConstants = platform.getBox().MathConstants;
+            var availableMathConstants = ((Box)platform.getBox()).MathConstants;
             string outErrorStr;
             // A compile error is only logged. The parameter is still added with whatever the
             // buffer holds, and the configuration build goes on.
@@ -406,7 +406,7 @@ namespace RaceCon.Model.Signals
             // filled in place by getUpnString, and then written back.
             double[] upnIf = cd.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, throwNonNumerical: true) as double[];
             List<string> measurementSourceVehicleSignalNames = MathSourceModelConverter.getVehicleSourceChannelNames(getParent<MathSourceContainer>());
-            var availableMathConstants = logger.getBox().MathConstants;
+            var availableMathConstants = ((Box)logger.getBox()).MathConstants;
             string errorStr;
             if (!MathSourceModule.getUpnString(Name, formulaStrings, 0, true, out List<MathSourceChannelModel> referencedChannels, measurementSourceVehicleSignalNames, upnIf, out bool containsNegativeConstants, out errorStr, channelCache, availableMathConstants))
                 MessageModel.AddLogMessage(LogLevel.Error, String.Format(Resources.strFormulaError, errorStr), this, false);

@@ -237,7 +237,7 @@ namespace RaceCon.Model.Signals
             IMainView mainView = Application.OpenForms["MainView"] as IMainView;
             if (mainView != null)
             {
-                mainView.CreateOrOpenView(newSource); // need this because the view opens and inits the composite connector, could not find another way so far
+                mainView.CreateOrOpenView<MeasurementSourceBase>(newSource); // need this because the view opens and inits the composite connector, could not find another way so far
             }
         }
 
