@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -120,6 +121,45 @@ namespace RaceCon.Common
         {
             ulong bits = digits >= 16 ? (ulong)value : (ulong)value & BuildBitmask(digits * 4);
             return "0x" + bits.ToString("X" + digits);
+        }
+
+        /// <summary>
+        /// The value as digits hexadecimal digits, with "0x" in front when prefix is set.
+        /// </summary>
+        public static string toHex(long value, uint digits, bool prefix) =>
+            prefix ? toHex(value, (int)digits) : toHex(value, (int)digits).Substring(2);
+
+        /// <summary>Random numbers of the simulated values.</summary>
+        public static readonly Random Rnd = new Random();
+
+        /// <summary>
+        /// Lines of "label:\tvalue" text (tool tips) with their values in one column: the first tab
+        /// of each line becomes the spaces that bring its value to the column after the longest
+        /// label.
+        /// </summary>
+        public static string addStandardTabsstops(string text)
+        {
+            string[] lines = text.Split('\n');
+            int column = lines.Select(l => l.IndexOf('\t')).DefaultIfEmpty(-1).Max() + 2;
+            return string.Join("\n", lines.Select(l => l.IndexOf('\t') is int tab && tab >= 0
+                ? l.Substring(0, tab).PadRight(column) + l.Substring(tab + 1)
+                : l));
+        }
+
+        /// <summary>
+        /// The comma separated functions, perLine of them on a line; the further lines start with a
+        /// tab, under the first.
+        /// </summary>
+        public static string getMultiLinedFunctions(string functions, int perLine)
+        {
+            string[] names = (functions ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(f => f.Trim()).ToArray();
+            var lines = new List<string>();
+            for (int i = 0; i < names.Length; i += perLine)
+            {
+                lines.Add(string.Join(", ", names.Skip(i).Take(perLine)));
+            }
+            return string.Join(",\n\t", lines);
         }
 
         /// <summary>

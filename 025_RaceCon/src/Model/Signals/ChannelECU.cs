@@ -56,7 +56,7 @@ namespace RaceCon.Model.Signals
 			// the device base plus 8. If there is no device, the result is 0.
 			get
 			{
-				uint address = getDevice()?.BuildDeviceAddress(getA2LMeasurement()?.EcuAddress ?? 0) ?? uint.MinValue;
+				uint address = getDevice()?.BuildDeviceAddress(getA2LMeasurement()?.Address ?? 0) ?? uint.MinValue;
 				if (A2LIndex > 0)
 				{
 					address += getDataWidthInBytes() * (uint)(A2LIndex - 1);
@@ -74,7 +74,7 @@ namespace RaceCon.Model.Signals
 			// Taken from the measurement entry. Assignments are ignored.
 			get
 			{
-				return getA2LMeasurement().ByteOrder;
+				return getA2LMeasurement().Byteorder;
 			}
 			set
 			{ }

@@ -220,7 +220,7 @@ namespace RaceCon.Model.Signals
 
         public uint GetA2LAddress()
         {
-            uint address = getA2LMeasurement()?.EcuAddress ?? 0;
+            uint address = getA2LMeasurement()?.Address ?? 0;
 
             if (A2LIndex > 0)
             {
