@@ -2161,6 +2161,8 @@ namespace RaceCon.Model
             movedToBoxElement(elements);
         }
 
+        public void removeBoxElement(BoxElement element) => removeBoxElement(new[] { element });
+
         /// <summary>
         /// Links are removed while the parent is still set. Resources are freed only after
         /// observers have been told about the removal.
@@ -2297,6 +2299,8 @@ namespace RaceCon.Model
             }
         }
 
+        public void changedBoxElementValueNoDB(BoxElement element) => changedBoxElementValueNoDB(new[] { element });
+
         public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
         {
             if (Parent != null)
@@ -2306,6 +2310,8 @@ namespace RaceCon.Model
             }
         }
 
+
+        public void changedBoxElementName(BoxElement element) => changedBoxElementName(new[] { element });
 
         public virtual void changedBoxElementName(BoxElement[] elements)
         {
