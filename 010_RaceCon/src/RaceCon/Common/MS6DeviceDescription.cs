@@ -1444,7 +1444,10 @@ namespace RaceCon.Common
         {
             EngECU,
             ECU,
-            DLP
+            DLP,
+            // the names the device factories give the same types; the files keep the ones above
+            [XmlIgnore] MASTER = EngECU, [XmlIgnore] DL = EngECU, [XmlIgnore] EVC = EngECU, [XmlIgnore] VCI = EngECU,
+            [XmlIgnore] engine = EngECU, [XmlIgnore] LPI = DLP,
         }
 
         [Flags]
@@ -1486,6 +1489,7 @@ namespace RaceCon.Common
         {
             Telnet,
             Ssh,
+            [XmlIgnore] SSH = Ssh,
         }
 
         public enum DiscoverTypes : byte
@@ -1494,6 +1498,8 @@ namespace RaceCon.Common
             /// The message is a generic discover message, this message is send to all devices.
             /// </summary>
             All = 0x00,
+            /// <summary>No device type of its own: the generic message.</summary>
+            [XmlIgnore] None = All, [XmlIgnore] NONE = All,
             MS52 = 0x1,
             MS51 = 0x2,
             MS50 = 0x3,

@@ -101,6 +101,13 @@ namespace RaceCon.Licensing
         DeviceDescription = ProgramArchive_All,
         MS6 = ProgramArchive_All,
         AdminFiles = ProgramArchive_All,
+        Shared = ProgramArchive_All,
+        PST_EDS_DCP_A2L_SGO_ECC = ProgramArchive_All,
+        PBXFiles = ProgramArchive_All,
+        ProgramArchivePBX90O = ProgramArchive_All,
+        Unknown = ProgramArchive_All,
+        DcpOnly = ProgramArchive_All,
+        A2lMain = ProgramArchive_A2L_Only,
         /// <summary>
         /// 4294967295 sets only bits 0-31, so a value with any bit from 32 upward is not contained
         /// in All.

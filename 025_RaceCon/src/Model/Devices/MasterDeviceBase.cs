@@ -251,17 +251,17 @@ namespace RaceCon.Model.Devices
             dlg.Title = App.Properties.Resources.strPleaseSelectRequiredFile;
             dlg.CheckFileExists = true;
             dlg.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
-            // When the licence allows neither A2LJson nor A2VJson, no filter is set and the dialog
+            // When the licence allows neither A2L nor A2V, no filter is set and the dialog
             // keeps whatever filter GetOpenFileDlg provides.
-            if (FileUsage.HasFlag(FileExtensions.A2LJson) && FileUsage.HasFlag(FileExtensions.A2VJson))
+            if (FileUsage.HasFlag(FileExtensions.A2L) && FileUsage.HasFlag(FileExtensions.A2V))
             {
                 dlg.Filter = App.Properties.Resources.strA2LA2VFileFilter;
             }
-            else if (FileUsage.HasFlag(FileExtensions.A2LJson))
+            else if (FileUsage.HasFlag(FileExtensions.A2L))
             {
                 dlg.Filter = App.Properties.Resources.strA2LFileFilter;
             }
-            else if (FileUsage.HasFlag(FileExtensions.A2VJson))
+            else if (FileUsage.HasFlag(FileExtensions.A2V))
             {
                 dlg.Filter = App.Properties.Resources.strA2VFileFilter;
             }
@@ -270,14 +270,14 @@ namespace RaceCon.Model.Devices
                 ApplicationPaths.AppLastConfigFilePath = dlg.FileName;
                 bool isValidFile = Crypt.Cryptographer.IsEncrypted(dlg.FileName);
                 // Unencrypted files are accepted only when the licence allows at least one of
-                // AcxfZip, A2LJson or EccZip; otherwise the user is told and nothing changes.
-                if (!isValidFile && !FileUsage.HasFlag(FileExtensions.AcxfZip) && !FileUsage.HasFlag(FileExtensions.A2LJson) && !FileUsage.HasFlag(FileExtensions.EccZip))
+                // HEX, A2L or S19; otherwise the user is told and nothing changes.
+                if (!isValidFile && !FileUsage.HasFlag(FileExtensions.HEX) && !FileUsage.HasFlag(FileExtensions.A2L) && !FileUsage.HasFlag(FileExtensions.S19))
                 {
                     TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, App.Properties.Resources.strLicensePreventUnencryptedFiles,
                         String.Empty, TaskDialogButtons.OK, SysIcons.Information);
                     return;
                 }
-                else if (isValidFile && !FileUsage.HasFlag(FileExtensions.A2LZip) && !FileUsage.HasFlag(FileExtensions.A2VJson) && !FileUsage.HasFlag(FileExtensions.AcxfJson))
+                else if (isValidFile && !FileUsage.HasFlag(FileExtensions.HEXV) && !FileUsage.HasFlag(FileExtensions.A2V) && !FileUsage.HasFlag(FileExtensions.S19V))
                 {
                     TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, App.Properties.Resources.strLicensePreventEncryptedFiles,
                         String.Empty, TaskDialogButtons.OK, SysIcons.Information);

@@ -300,13 +300,13 @@ namespace RaceCon.Model.Devices
       bool flag = Cryptographer.IsEncrypted(openFileDlg.FileName);
       // The license decides by file content rather than extension. An unencrypted file needs Hex,
       // A2L or S19 usage, and an encrypted one needs Hxv, A2V or S1V.
-      if (!flag && !fileExtensions.HasFlag(FileExtensions.Hex) && !fileExtensions.HasFlag(FileExtensions.A2L) && !fileExtensions.HasFlag(FileExtensions.S19))
+      if (!flag && !fileExtensions.HasFlag(FileExtensions.HEX) && !fileExtensions.HasFlag(FileExtensions.A2L) && !fileExtensions.HasFlag(FileExtensions.S19))
       {
         TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strLicensePreventUnencryptedFiles, string.Empty, TaskDialogButtons.OK, SysIcons.Information, false);
       }
       else
       {
-        if (flag && !fileExtensions.HasFlag(FileExtensions.Hxv) && !fileExtensions.HasFlag(FileExtensions.A2V) && !fileExtensions.HasFlag(FileExtensions.S1V))
+        if (flag && !fileExtensions.HasFlag(FileExtensions.HEXV) && !fileExtensions.HasFlag(FileExtensions.A2V) && !fileExtensions.HasFlag(FileExtensions.S19V))
         {
           TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strLicensePreventEncryptedFiles, string.Empty, TaskDialogButtons.OK, SysIcons.Information, false);
         }

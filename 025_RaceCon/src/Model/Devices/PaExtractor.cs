@@ -70,11 +70,11 @@ namespace RaceCon.Model.Devices
                 case ".pst":
                 case ".psv":
                     // Encryption violation?
-                    if (!isEncrypted && fileUsage.HasFlag(FileExtensions.Archive_encrypted_Legacy) && !fileUsage.HasFlag(FileExtensions.Archive))
+                    if (!isEncrypted && fileUsage.HasFlag(FileExtensions.PSV) && !fileUsage.HasFlag(FileExtensions.PST))
                     {
                         return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
                     }
-                    else if (isEncrypted && fileUsage.HasFlag(FileExtensions.Archive) && !fileUsage.HasFlag(FileExtensions.Archive_encrypted_Legacy))
+                    else if (isEncrypted && fileUsage.HasFlag(FileExtensions.PST) && !fileUsage.HasFlag(FileExtensions.PSV))
                     {
                         return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
                     }
@@ -83,11 +83,11 @@ namespace RaceCon.Model.Devices
                 // flags.
                 default:
                     // Encryption violation?
-                    if (!isEncrypted && fileUsage.HasFlag(FileExtensions.A2l_encrypted_Legacy) && !fileUsage.HasFlag(FileExtensions.A2l))
+                    if (!isEncrypted && fileUsage.HasFlag(FileExtensions.A2V) && !fileUsage.HasFlag(FileExtensions.A2L))
                     {
                         return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionRequired);
                     }
-                    else if (isEncrypted && fileUsage.HasFlag(FileExtensions.A2l) && !fileUsage.HasFlag(FileExtensions.A2l_encrypted_Legacy))
+                    else if (isEncrypted && fileUsage.HasFlag(FileExtensions.A2L) && !fileUsage.HasFlag(FileExtensions.A2V))
                     {
                         return Core.ProgramArchive.Validation.ValidationResult.Error(App.Properties.Resources.strValidationEncryptionNotAllowed);
                     }

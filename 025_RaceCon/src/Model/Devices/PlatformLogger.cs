@@ -408,7 +408,7 @@ namespace RaceCon.Model.Devices
         /// </remarks>
         [XmlIgnore]
         [System.ComponentModel.Browsable(false)]
-        [System.ComponentModel.DefaultValue(RecordingFormats.WinDarabIStick)]
+        [System.ComponentModel.DefaultValue(RecordingFormats.WinDarabV6)]
         [Print("Recording format")]
         [System.ComponentModel.Description("The Recording format for WinDARAB")]
         public RecordingFormats RecordingFormat
@@ -418,7 +418,7 @@ namespace RaceCon.Model.Devices
                 // A license that forces either stick format takes precedence over the
                 // password-based choice below.
                 var forceRecordingFormat = LicenseVerifier.LicenseProperties.ForceRecordingFormat;
-                if (forceRecordingFormat is RecordingFormats.WinDarabIStick or RecordingFormats.WinDarabIStickPlus)
+                if (forceRecordingFormat is RecordingFormats.WinDarabV6 or RecordingFormats.WinDarabV7)
                 {
                     return forceRecordingFormat;
                 }
@@ -427,11 +427,11 @@ namespace RaceCon.Model.Devices
                 // Any recording with a password switches the format to the Plus variant.
                 if (loggingContainers.Any(x => !string.IsNullOrEmpty(x.Password)))
                 {
-                    return RecordingFormats.WinDarabIStickPlus;
+                    return RecordingFormats.WinDarabV7;
                 }
                 else
                 {
-                    return RecordingFormats.WinDarabIStick;
+                    return RecordingFormats.WinDarabV6;
                 }
             }
         }
