@@ -754,6 +754,7 @@ namespace RaceCon.Model
         public virtual Image getImageSmall2D()
         {
             Bitmap image = App.Properties.Resources.empty_16;
+            image.Tag = RaceCon.GuiLayer.RCImageList.EmptyImageTag;
             return image;
         }
 
@@ -1081,7 +1082,7 @@ namespace RaceCon.Model
         /// A master licence sees everything when checkLicense is true. Otherwise the role
         /// controller is asked without impersonation.
         /// </summary>
-        public bool isDataVisible(bool checkLicense)
+        public bool isDataVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {
@@ -1091,7 +1092,7 @@ namespace RaceCon.Model
             return LicenseRolesController.IsDataVisible(this, false);
         }
 
-        public bool isObjectVisible(bool checkLicense)
+        public bool isObjectVisible(bool checkLicense = true)
         {
             if (checkLicense && LicenseVerifier.LicenseProperties.IsMasterLicense)
             {
@@ -1219,6 +1220,9 @@ namespace RaceCon.Model
         //------------------------------------------------------------
         //--- indicates that one or more objects within the config has been changed
         //------------------------------------------------------------
+        /// <summary>Every part of the device's configuration changed.</summary>
+        public void deviceConfigurationChanged() => deviceConfigurationChanged(DeviceConfigPart.All);
+
         public virtual void deviceConfigurationChanged(DeviceConfigPart configParts)
         {
             // These notifications bubble up to the root. Subclasses override them to react at
@@ -1886,6 +1890,9 @@ namespace RaceCon.Model
                 return result;
             }
 
+            /// <summary>The direct child of type T with that name.</summary>
+            public T find<T>(string nodeName) where T : BoxElement => find<T>(nodeName, false);
+
             public T find<T>(string nodeName, bool recursive) where T : BoxElement
             {
                 return find<T>(nodeName, false, recursive);
@@ -2058,7 +2065,7 @@ namespace RaceCon.Model
         /// unique only after insertion so the new siblings count in the check. The added
         /// notification is sent once at the end for the whole batch.
         /// </summary>
-        public virtual void AddBoxElement(BoxElement[] elements, bool isFromImport, int index = -1)
+        public virtual void AddBoxElement(BoxElement[] elements, bool isFromImport = false, int index = -1)
         {
             BoxElement[] addedElements = new BoxElement[elements.Length];
             for (int i = 0; i < elements.Length; i++)
@@ -2110,9 +2117,15 @@ namespace RaceCon.Model
             }
         }
 
-        public void AddBoxElement(BoxElement element, bool isFromImport, int index = -1)
+        public void AddBoxElement(BoxElement element, bool isFromImport = false, int index = -1)
         {
             AddBoxElement(new[] { element }, isFromImport, index);
+        }
+
+        /// <summary>Adds the elements at the end, as the user or the program adds them (not from an import).</summary>
+        public void AddBoxElement(params BoxElement[] elements)
+        {
+            AddBoxElement(elements, false);
         }
 
         /// <summary>
@@ -2272,6 +2285,8 @@ namespace RaceCon.Model
                 }
             }
         }
+
+        public void changedBoxElementValue(BoxElement element) => changedBoxElementValue(new[] { element });
 
         public virtual void changedBoxElementValue(BoxElement[] elements)
         {

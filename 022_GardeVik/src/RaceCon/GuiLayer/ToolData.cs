@@ -34,6 +34,11 @@ namespace RaceCon.GuiLayer
         {
             get { return mToolDataRoot; }
         }
+
+        /// <summary>
+        /// The licence in use, which decides the tools a provider offers.
+        /// </summary>
+        protected static Licensing.LicenseProperties LicenseProperties => Common.LicenseVerifier.LicenseProperties;
     }
 
     /// <summary>
@@ -201,6 +206,11 @@ namespace RaceCon.GuiLayer
             : base(name, mayBeEdited)
         {
             mImageIndex = imageIndex;
+        }
+
+        public ToolDataItem(IToolboxItem item, string name, int imageIndex)
+            : this(item, name, imageIndex, null, false)
+        {
         }
 
         public ToolDataItem(IToolboxItem item, string name, int imageIndex, Bitmap screenShot, bool mayBeEdited)

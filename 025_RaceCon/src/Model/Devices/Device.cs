@@ -35,7 +35,7 @@ namespace RaceCon.Model.Devices
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract partial class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement
+    public abstract partial class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement, ISystemOverviewElement
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.
@@ -504,6 +504,9 @@ namespace RaceCon.Model.Devices
         /// <summary>Throws the device's license exception when its license is missing.</summary>
         protected internal virtual Exception LicenseIssueException => null;
 
+        /// <summary>The licence in use, which decides the device types and rights granted.</summary>
+        protected static LicenseProperties LicenseProperties => LicenseVerifier.LicenseProperties;
+
         public void CheckLicense()
         {
             Exception licenseIssue = LicenseIssueException;
@@ -847,6 +850,13 @@ namespace RaceCon.Model.Devices
         }
 
         public void initScreenLocation(Point location) => mScreenLocation = location;
+
+        /// <summary>
+        /// Heading of the device's picture in the system overview; the overview turns it in
+        /// 90-degree steps.
+        /// </summary>
+        [Browsable(false)]
+        public DirectionType Direction { get; set; } = DirectionType.North;
 
         public virtual bool HasSystemOverviewRepresentation => true;
 
