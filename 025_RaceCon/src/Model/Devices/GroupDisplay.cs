@@ -16,6 +16,12 @@ namespace RaceCon.Model.Devices
     public class GroupDisplay : BoxElement, IDisplayPageHandler, IImportElement
     {
         /// <summary>
+        /// The CAN ids that a display on a PPM1 platform keeps for itself, so CAN channels may not
+        /// use them. The devices name no ids, so none is kept.
+        /// </summary>
+        public static readonly uint[] PPM1ReservedCanIds = new uint[0];
+
+        /// <summary>
         /// Editor geometry per display type (indexed by <see cref="DisplayTypes"/>): pixel size,
         /// snap grid and the factor from editor to display pixels. The sizes are those the device
         /// code states: 800x600 for DDU7, 800x480 for DDU10 (its device resolution) and the
