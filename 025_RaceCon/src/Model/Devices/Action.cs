@@ -1340,7 +1340,7 @@ namespace RaceCon.Model.Devices
       // generate the complete file name from it's pattern
       if (!string.IsNullOrEmpty(pattern))
       {
-        var trText = BoxElement.mBox.ProjectName;
+        var trText = ((Box)BoxElement.mBox).ProjectName;
         return PatternGenerator.createFilenameFromPattern(pattern, ref fileCount, ext, trText, sheet, epk);
       }
 

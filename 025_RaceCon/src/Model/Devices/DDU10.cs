@@ -79,7 +79,7 @@ namespace RaceCon.Model.Devices
             // file, e.g. "car.a2l" becomes "DLP\car.TOOLBOX".
             if (!string.IsNullOrEmpty(ex.ToolboxXml) && File.Exists(ex.ToolboxXml))
             {
-                var projectFilesPath = mBox.ExpandedFilesPath;
+                var projectFilesPath = ((Box)mBox).ExpandedFilesPath;
                 var destinationDirectoryDlp = Path.Combine(projectFilesPath, "DLP");
                 var destinationPath = Path.Combine(destinationDirectoryDlp, Path.GetFileNameWithoutExtension(mA2lFilename) + ".TOOLBOX");
                 IOOperationResult ioResult = IOOperation.SaveFileMove(ex.ToolboxXml, destinationPath);
@@ -119,7 +119,7 @@ namespace RaceCon.Model.Devices
                 {
                     DevicePath = Guid.NewGuid();
                 }
-                return Path.Combine(mBox.ExpandedFilesPath, "DLP", DevicePath.ToString(), "display");
+                return Path.Combine(((Box)mBox).ExpandedFilesPath, "DLP", DevicePath.ToString(), "display");
             }
         }
 
@@ -132,7 +132,7 @@ namespace RaceCon.Model.Devices
                 {
                     DevicePath = Guid.NewGuid();
                 }
-                return Path.Combine(mBox.ExpandedFilesPath, "DLP", DevicePath.ToString(), "plugins");
+                return Path.Combine(((Box)mBox).ExpandedFilesPath, "DLP", DevicePath.ToString(), "plugins");
             }
         }
 
@@ -227,7 +227,7 @@ namespace RaceCon.Model.Devices
             {
                 if (!string.IsNullOrEmpty(toolboxXmlPath) && File.Exists(toolboxXmlPath))
                 {
-                    var projectFilesPath = mBox.ExpandedFilesPath;
+                    var projectFilesPath = ((Box)mBox).ExpandedFilesPath;
                     var destinationDirectoryDlp = Path.Combine(projectFilesPath, "DLP");
                     var destinationPath = Path.Combine(destinationDirectoryDlp, Path.GetFileNameWithoutExtension(mA2lFilename) + ".TOOLBOX");
                     IOOperationResult ioResult = IOOperation.SaveFileMove(toolboxXmlPath, destinationPath);
@@ -490,7 +490,7 @@ namespace RaceCon.Model.Devices
             string path;
             if (additionalPath == null)
             {
-                var projectFilesPath = mBox.ExpandedFilesPath;
+                var projectFilesPath = ((Box)mBox).ExpandedFilesPath;
                 path = Path.Combine(projectFilesPath, fileName);
             }
             else
@@ -620,7 +620,7 @@ namespace RaceCon.Model.Devices
                 // In this case file sets up fine , no need to repair folders.
                 if (splitParts.ElementAtOrDefault(1) is var projectPart && projectPart != null)
                 {
-                    string target = mBox.ExpandedFilesPath;
+                    string target = ((Box)mBox).ExpandedFilesPath;
                     string pluginsDirAlreadyFixed;
                     string displayDirAlreadyFixed;
                     string pluginsTargetDir;

@@ -91,7 +91,7 @@ namespace RaceCon.Model.Devices
 				{
 					// Each recording gets its position among the children as its index, counting
 					// from 0.
-					mChildElements.Add(new LoggingContainer(mChildElements.Count, target, recording.Type, recording.Name) { Parent = this });
+					mChildElements.Add(new LoggingContainer(mChildElements.Count, target, (RecType)recording.Type, recording.Name) { Parent = this });
 				}
 			}
 			else
@@ -186,10 +186,10 @@ namespace RaceCon.Model.Devices
             {
 				// Alternates recording types: the first recording, or one following a first that
 				// isn't M01, becomes M01, and otherwise M2.
-				type = recordings.Count == 0 || recordings[0].DatFile != RecType.DatFile_m01 ? RecType.DatFile_m01 : RecType.DatFile_m2;
+				type = recordings.Count == 0 || recordings[0].DatFile != RecType.DatFile_m01 ? RecType.DatFile_m01 : RecType.DatFile_m02;
 				// The name comes from the description's recording of that type, or the default
 				// new-recording name if there is none.
-				name = dlp?.Features.Logger.GetRecording(type)?.Name ?? App.Properties.Resources.strNewRecording;
+				name = dlp?.Features.Logger.GetRecording((MS6DeviceDescription.RECORDINGTYPE)type)?.Name ?? App.Properties.Resources.strNewRecording;
             }
 
 			var recording = new LoggingContainer(recordings.Count, target, type, name);
@@ -229,7 +229,7 @@ namespace RaceCon.Model.Devices
 
 			var available = recording == null
 				? logger.GetCombinedRates()
-				: logger.GetRecording(recording.DatFile)?.GetCombinedRates() ?? logger.GetCombinedRates();
+				: logger.GetRecording((MS6DeviceDescription.RECORDINGTYPE)recording.DatFile)?.GetCombinedRates() ?? logger.GetCombinedRates();
 			if ((uint)available <= 0)
 			{
 				return myrates;

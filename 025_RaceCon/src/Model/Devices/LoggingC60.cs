@@ -52,7 +52,7 @@ namespace RaceCon.Model.Devices
             if (IsProtected())
                 return;
 
-            using (LoggingChannelC60Dlg dlg = new LoggingChannelC60Dlg(isMeasurementOpen: false, parent: this))
+            using (LoggingChannelC60Dlg dlg = new LoggingChannelC60Dlg(flatView: false, loggingGroup: this))
             {
                 if (dlg.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     return;
@@ -67,21 +67,21 @@ namespace RaceCon.Model.Devices
 
                 if (dlg.RefChannel.getDevice() is MasterDeviceBase)
                 {
-                    lc = new LoggingChannelC60Master(refChannel: dlg.RefChannel, rateType: rateType, trueRateType: trueRateType, logged: dlg.Logged);
+                    lc = new LoggingChannelC60Master(channel: dlg.RefChannel, rateType: rateType, trueRateType: trueRateType, logged: dlg.Logged);
                     // Master-device channels get their rate string applied only after the command
                     // list has run. See the end of this method.
                     resetNewRateStringOf_LC_master = true;
                 }
                 else
                 {
-                    lc = new LoggingChannelC60(refChannel: dlg.RefChannel, rateType: rateType, trueRateType: trueRateType, logged: dlg.Logged);
+                    lc = new LoggingChannelC60(channel: dlg.RefChannel, rateType: rateType, trueRateType: trueRateType, logged: dlg.Logged);
                 }
-                lCmds.Add(new CmdAddNode(buildingBlock: this, added: lc, index: -1));
-                lCmds.Add(new CmdAddLink(first: lc, second: dlg.RefChannel, oldLinkedChannel: null));
+                lCmds.Add(new CmdAddNode(parent: this, elementToAdd: lc, insertIndex: -1));
+                lCmds.Add(new CmdAddLink(source: lc, target: dlg.RefChannel));
                 if (dlg.Condition != null)
                 {
                     var sensorCondition = lc.getDirectBoxElement<LoggingChannelC60.LCConditionRef>();
-                    lCmds.Add(new CmdAddLink(first: sensorCondition, second: dlg.Condition, null));
+                    lCmds.Add(new CmdAddLink(source: sensorCondition, target: dlg.Condition, null));
                     lCmds.AddRange(dlg.Condition.SetPretriggerValue(lc, dlg.Pretrigger));
                 }
 
@@ -89,7 +89,7 @@ namespace RaceCon.Model.Devices
                 var teleMode = dlg.TeleMode;
                 if (teleMode != lc.TeleMode)
                 {
-                    lCmds.Add(new CmdValueChanged(buildingBlock: lc, propertyName: nameof(LoggingChannelC60.TeleMode), oldValue: lc.TeleMode, newValue: teleMode));
+                    lCmds.Add(new CmdValueChanged(changedObject: lc, propertyName: nameof(LoggingChannelC60.TeleMode), oldValue: lc.TeleMode, newValue: teleMode));
                 }
 
                 var cmd = new CmdActionList(lCmds, String.Format(Resources.strNewRecChn, lc.Name));
@@ -180,7 +180,7 @@ namespace RaceCon.Model.Devices
 
                 // Reordering moves the dragged group to this group's current index in the
                 // container.
-                CmdStack.add(new CmdIndexChanged(lg, cont.ChildElements.IndexOf(lg), cont.ChildElements.IndexOf(this)), userCmd: true);
+                CmdStack.add(new CmdIndexChanged(lg, cont.ChildElements.IndexOf(lg), cont.ChildElements.IndexOf(this)), execute: true);
                 return;
             }
 
@@ -191,7 +191,7 @@ namespace RaceCon.Model.Devices
                 var commands = new List<ICmd>();
 
                 // unique references without MDF profile group
-                var supportedChannels = (getDevice() as Platform).getAvailableRecordableChannels(isDroppedFromGui: true, src: this, oldSrc: null, onlyDexLdfChannels: false, getMDFProfileChannels: true).ToHashSet<object>(ReferenceEqualityComparer<object>.Comparer);
+                var supportedChannels = (getDevice() as Platform).getAvailableRecordableChannels(includeInvisibleObjects: true, loggingGroup: this, loggingChannel: null, samplingModeSynchro: false, removeUsedChannels: true).ToHashSet<object>(ReferenceEqualityComparer<object>.Comparer);
                 foreach (var channel in set.getElements<Channel>())
                 {
                     if (!supportedChannels.Contains(channel))
@@ -206,21 +206,21 @@ namespace RaceCon.Model.Devices
                         // Get first master rate for new calibration channel.
                         var lastUsedRate = !channelMaster.RateStr.Equals(Resources.strNotSet)
                             ? channelMaster.RateStr
-                            : mb?.GetAvailableMasterRates(sort: false)[0] ?? channelMaster.RateStr;
+                            : mb?.GetAvailableMasterRates(includeNotSet: false)[0] ?? channelMaster.RateStr;
 
                         SamplingRateTypesLog rate = SamplingRate.getSamplingRateType(lastUsedRate);
-                        lastAddedChannel = new LoggingChannelC60Master(refChannel: channel, rateType: rate, trueRateType: rate, logged: true);
+                        lastAddedChannel = new LoggingChannelC60Master(channel: channel, rateType: rate, trueRateType: rate, logged: true);
                         // The chosen rate is also written back to the source channel as part of
                         // the same undoable step.
-                        commands.Add(new CmdValueChanged(buildingBlock: channelMaster, propertyName: nameof(channelMaster.RateStr), oldValue: channelMaster.RateStr, newValue: lastUsedRate));
+                        commands.Add(new CmdValueChanged(changedObject: channelMaster, propertyName: nameof(channelMaster.RateStr), oldValue: channelMaster.RateStr, newValue: lastUsedRate));
                     }
                     else
                     {
-                        lastAddedChannel = new LoggingChannelC60(refChannel: channel);
+                        lastAddedChannel = new LoggingChannelC60(channel: channel);
                     }
 
-                    commands.Add(new CmdAddNode(buildingBlock: this, added: lastAddedChannel, index: -1));
-                    commands.Add(new CmdAddLink(first: lastAddedChannel, second: channel, oldLinkedChannel: null));
+                    commands.Add(new CmdAddNode(parent: this, elementToAdd: lastAddedChannel, insertIndex: -1));
+                    commands.Add(new CmdAddLink(source: lastAddedChannel, target: channel));
                 }
                 if (commands.Count > 0)
                 {
@@ -243,7 +243,7 @@ namespace RaceCon.Model.Devices
                     // With the two bracket commands, fewer than 4 commands means exactly one
                     // channel was added (2 plus 2), so the singular title is used.
                     var cmdAdd = new CmdActionList(commands, (commands.Count < 4) ? String.Format(Resources.strNewRecChn, lastAddedChannel.Name) : String.Format(Resources.strNewRecChns));
-                    CmdStack.add(cmd: cmdAdd, userCmd: true);
+                    CmdStack.add(command: cmdAdd, execute: true);
                 }
                 announceFailedChannels(notAddedChannels: cantAddChannels);
             }
@@ -257,19 +257,19 @@ namespace RaceCon.Model.Devices
                     if (lc.getParent<LoggingContainer>() == container)
                     {
                         if (lc.getParent<LoggingGroupC60>() != this)
-                            commands.Add(new CmdMoveNode(newParent: this, moving: lc, newIndex: -1));
+                            commands.Add(new CmdMoveNode(newParent: this, elementToMove: lc, dstIdx: -1));
                     }
                     else if (this.canAdd(lc.LinkedChannel))
                     {
-                        commands.Add(new CmdMoveNode(newParent: this, moving: lc, newIndex: -1));
+                        commands.Add(new CmdMoveNode(newParent: this, elementToMove: lc, dstIdx: -1));
                         // Channels moved in from another container may need rates that fall back
                         // to ones the new container supports.
-                        commands.AddRange(lc.TestForFallbackRates(newContainer: container));
+                        commands.AddRange(lc.TestForFallbackRates(lc: container));
                     }
                 }
                 var allCommands = new CmdActionList(commands, string.Format(Resources.strMoveRecChns, this.mName));
                 // This is pushed even when no commands were collected.
-                CmdStack.add(allCommands, userCmd: true);
+                CmdStack.add(allCommands, execute: true);
             }
         }
 
@@ -355,7 +355,7 @@ namespace RaceCon.Model.Devices
                 PasteChannelRates(device != null, loggingChannel, rate, trueRate, commands, resetLoggingChannelMaster_RateString);
 
                 // Set logged flag
-                commands.Add(new CmdValueChanged(buildingBlock: loggingChannel, propertyName: nameof(LoggingChannelC60.Logged), oldValue: loggingChannel.Logged, newValue: logged));
+                commands.Add(new CmdValueChanged(changedObject: loggingChannel, propertyName: nameof(LoggingChannelC60.Logged), oldValue: loggingChannel.Logged, newValue: logged));
 
                 // set condition
                 i += 2; // skip 2 unused columns
@@ -376,7 +376,7 @@ namespace RaceCon.Model.Devices
                     var pasteTeleMode = (TeleModes)channelParam[i++];
                     if (loggingChannel.TeleMode != pasteTeleMode)
                     {
-                        commands.Add(new CmdValueChanged(buildingBlock: loggingChannel, propertyName: nameof(LoggingChannelC60.TeleMode), oldValue: loggingChannel.TeleMode, newValue: pasteTeleMode));
+                        commands.Add(new CmdValueChanged(changedObject: loggingChannel, propertyName: nameof(LoggingChannelC60.TeleMode), oldValue: loggingChannel.TeleMode, newValue: pasteTeleMode));
                     }
                 }
             }
@@ -429,7 +429,7 @@ namespace RaceCon.Model.Devices
                 // undo steps.
                 if (rateRedFactor != lc.RateRedFactor)
                 {
-                    commands.Add(new CmdValueChanged(buildingBlock: lc, propertyName: nameof(LoggingChannelC60.RateRedFactor), oldValue: lc.RateRedFactor, newValue: rateRedFactor));
+                    commands.Add(new CmdValueChanged(changedObject: lc, propertyName: nameof(LoggingChannelC60.RateRedFactor), oldValue: lc.RateRedFactor, newValue: rateRedFactor));
                 }
                 resetRateToMasterChannel[lc as LoggingChannelC60Master] = rate; // maybe not always normed
             }
@@ -438,12 +438,12 @@ namespace RaceCon.Model.Devices
                 rateType = SamplingRate.getSamplingRateType(rate);
                 // For non-master channels, the rate command is always added, even when the value
                 // is unchanged.
-                commands.Add(new CmdValueChanged(buildingBlock: lc, propertyName: nameof(LoggingChannelC60.RateTypeLog), oldValue: lc.RateTypeLog, newValue: rateType));
+                commands.Add(new CmdValueChanged(changedObject: lc, propertyName: nameof(LoggingChannelC60.RateTypeLog), oldValue: lc.RateTypeLog, newValue: rateType));
 
                 if (!string.IsNullOrEmpty(trueRate))
                 {
                     SamplingRateTypesLog trueRateType = SamplingRate.getSamplingRateType(trueRate);
-                    commands.Add(new CmdValueChanged(buildingBlock: lc, propertyName: nameof(LoggingChannelC60.TrueRateTypeLog), oldValue: lc.TrueRateTypeLog, newValue: trueRateType));
+                    commands.Add(new CmdValueChanged(changedObject: lc, propertyName: nameof(LoggingChannelC60.TrueRateTypeLog), oldValue: lc.TrueRateTypeLog, newValue: trueRateType));
                 }
             }
         }
@@ -518,7 +518,7 @@ namespace RaceCon.Model.Devices
             if (IsProtected())
                 return;
 
-            using (LoggingChannelC40Dlg dlg = new LoggingChannelC40Dlg(isMeasurementOpen: false, parent: this))
+            using (LoggingChannelC40Dlg dlg = new LoggingChannelC40Dlg(flatView: false, loggingGroup: this))
             {
                 if (dlg.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     return;
@@ -529,13 +529,13 @@ namespace RaceCon.Model.Devices
                 TelemetryFM40 telemetry = getParent<PlatformLogger>().GetTelemetry(createIfNotExisting: false);
                 // Without telemetry the previous mode counts as None, so any selected mode other
                 // than None produces a change command.
-                TeleModes oldTeleMode = telemetry?.GetTeleMode(channel: dlg.RefChannel, defaultValue: TeleModes.Slow) ?? TeleModes.None;
+                TeleModes oldTeleMode = telemetry?.GetTeleMode(src: dlg.RefChannel, fallbackMode: TeleModes.Slow) ?? TeleModes.None;
 
-                cmds.Add(new CmdAddNode(buildingBlock: this, added: lc, index: -1));
-                cmds.Add(new CmdAddLink(first: lc, second: dlg.RefChannel, oldLinkedChannel: null));
+                cmds.Add(new CmdAddNode(parent: this, elementToAdd: lc, insertIndex: -1));
+                cmds.Add(new CmdAddLink(source: lc, target: dlg.RefChannel));
                 if (dlg.TeleMode != oldTeleMode)
                 {
-                    cmds.Add(new CmdValueChanged(buildingBlock: lc, propertyName: nameof(LoggingChannelC40.TeleMode), oldValue: oldTeleMode, newValue: dlg.TeleMode));
+                    cmds.Add(new CmdValueChanged(changedObject: lc, propertyName: nameof(LoggingChannelC40.TeleMode), oldValue: oldTeleMode, newValue: dlg.TeleMode));
                 }
                 var cmd = new CmdActionList(cmds, String.Format(Resources.strNewRecChn, lc.Name));
                 CmdStack.add(cmd, true);
@@ -594,7 +594,7 @@ namespace RaceCon.Model.Devices
                 var cantAddChannels = new List<Channel>();
                 LoggingChannelC40 lastAddedChannel = null;
                 var commands = new List<ICmd>();
-                var supportedChannels = (getDevice() as Platform).getAvailableRecordableChannels(isDroppedFromGui: true, src: this, oldSrc: null, onlyDexLdfChannels: false, getMDFProfileChannels: false);
+                var supportedChannels = (getDevice() as Platform).getAvailableRecordableChannels(includeInvisibleObjects: true, loggingGroup: this, loggingChannel: null, samplingModeSynchro: false, removeUsedChannels: false);
                 foreach (Channel channel in set.getElements<Channel>())
                 {
                     if (supportedChannels.Contains(channel))
@@ -607,8 +607,8 @@ namespace RaceCon.Model.Devices
                             continue;
                         }
                         lastAddedChannel = new LoggingChannelC40(channel);
-                        commands.Add(new CmdAddNode(buildingBlock: this, added: lastAddedChannel, index: -1));
-                        commands.Add(new CmdAddLink(first: lastAddedChannel, second: channel, oldLinkedChannel: null));
+                        commands.Add(new CmdAddNode(parent: this, elementToAdd: lastAddedChannel, insertIndex: -1));
+                        commands.Add(new CmdAddLink(source: lastAddedChannel, target: channel));
                     }
                 }
                 if (commands.Count > 0)
@@ -634,19 +634,19 @@ namespace RaceCon.Model.Devices
                     {
                         // within view
                         if (lc.getParent<LoggingGroupC60ECU>() != this)
-                            commands.Add(new CmdMoveNode(newParent: this, moving: lc, newIndex: -1));
+                            commands.Add(new CmdMoveNode(newParent: this, elementToMove: lc, dstIdx: -1));
                     }
                     else
                     {
                         // Element comes from external: Can occur only with a defect
                         if (this.canAdd(lc.LinkedChannel))
                         {
-                            commands.Add(new CmdMoveNode(newParent: this, moving: lc, newIndex: -1));
+                            commands.Add(new CmdMoveNode(newParent: this, elementToMove: lc, dstIdx: -1));
                         }
                     }
                 }
-                var allCommands = new CmdActionList(cmds: commands, name: String.Format(Resources.strMoveRecChns, this.mName));
-                CmdStack.add(cmd: allCommands, userCmd: true);
+                var allCommands = new CmdActionList(commands: commands, description: String.Format(Resources.strMoveRecChns, this.mName));
+                CmdStack.add(command: allCommands, execute: true);
             }
         }
 
@@ -715,7 +715,7 @@ namespace RaceCon.Model.Devices
                 // set Tele mode
                 var pasteTeleMode = (TeleModes)channelParam[9];
                 // The tele mode command is added unconditionally, even when the mode is unchanged.
-                commands.Add(new CmdValueChanged(buildingBlock: loggingChannel, propertyName: nameof(LoggingChannelC40.TeleMode), oldValue: loggingChannel.TeleMode, newValue: pasteTeleMode));
+                commands.Add(new CmdValueChanged(changedObject: loggingChannel, propertyName: nameof(LoggingChannelC40.TeleMode), oldValue: loggingChannel.TeleMode, newValue: pasteTeleMode));
             }
 
             // add the commands to the stack
@@ -852,7 +852,7 @@ namespace RaceCon.Model.Devices
             var container = getParent<PlatformLogger>();
             // Engine-speed-based rates need the mean engine speed and synchros per revolution of
             // the enclosing PlatformLogger. Both are passed as null when no such parent exists.
-            return SamplingRate.GetFrequency(rateType: rateType, platformMeanEngineSpeed: container?.MeanEngineSpeed, synchroPerRevolution: container?.SynchrosPerRotation);
+            return SamplingRate.GetFrequency(rate: rateType, engineSpeed: (int?)container?.MeanEngineSpeed, synchrosPerRotation: container?.SynchrosPerRotation);
         }
 
 

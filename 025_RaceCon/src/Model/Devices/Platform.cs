@@ -19,7 +19,7 @@ namespace RaceCon.Model.Devices
     /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
     /// archive.
     /// </summary>
-    public abstract class Platform : EcuArchiveBased
+    public abstract partial class Platform : EcuArchiveBased
     {
         private ECC mBaseConfig;
         private string mEccFilename = string.Empty;

@@ -43,6 +43,26 @@ namespace RaceCon.Model.Devices
         private const string FILEFRAGMENTATION_TIME = "FILEFRAGMENTATION_TIME";
         private protected const string DISPLAY_SWITCH = "DISPLAY_SWITCH";
 
+        /// <summary>
+        /// The telemetry that sends this logger's data; with createIfNotExisting a new one is added
+        /// to the vehicle for this logger when there is none.
+        /// </summary>
+        public TelemetryFM40 GetTelemetry(bool createIfNotExisting)
+        {
+            Vehicle vehicle = getVehicle();
+            TelemetryFM40 telemetry = vehicle?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.Logger == this);
+            if (telemetry == null && createIfNotExisting && vehicle != null)
+            {
+                telemetry = new TelemetryFM40();
+                vehicle.AddBoxElement(telemetry);
+                telemetry.Logger = this;
+            }
+            return telemetry;
+        }
+
+        /// <summary>Whether the logger takes pretrigger values: its description's DCP compatibility is 2.5 or higher.</summary>
+        public bool IsPreTriggerSupported() => (ECU as DLP)?.Features.Logger?.DcpCompat >= LOGGER.SupportsPreTrigger;
+
         /// <summary>The work page value of the named characteristic among the merged ones; null when it is not there.</summary>
         private static double? GetECUValue(IEnumerable<Characteristic> values, string name) =>
             values?.FirstOrDefault(c => c.A2LName == name)?.ValueWP.getValues() as double?;
@@ -827,7 +847,7 @@ namespace RaceCon.Model.Devices
             IRemoteFileService remoteFileService = this.RemoteFileService;
             if (remoteFileService == null)
             {
-                MessageModel.AddLogMessage(RaceCon.GuiLayer.LogLevel.Error, "Remote file service has not been configured");
+                MessageModel.AddLogMessage(LogLevel.Error, "Remote file service has not been configured");
                 errMsg = string.Format(App.Properties.Resources.strConnErr, mName);
             }
             else

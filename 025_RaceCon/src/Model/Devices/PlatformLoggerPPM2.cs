@@ -997,7 +997,7 @@ namespace RaceCon.Model.Devices
                 if (newDef.Recordings != null) // Multi recording
                 {
                     // Remove non existing recording names
-                    var removedRecordings = logConts.Where(x => newDef.GetRecording(x.DatFile) == null);
+                    var removedRecordings = logConts.Where(x => newDef.GetRecording((MS6DeviceDescription.RECORDINGTYPE)x.DatFile) == null);
                     foreach (LoggingContainer logCont in removedRecordings)
                     {
                         toRemove.Add(logCont);

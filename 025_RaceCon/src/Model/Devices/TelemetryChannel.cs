@@ -312,6 +312,9 @@ namespace RaceCon.Model.Devices
             GPSLatitude,
             [Description("GPS Longitude")]
             GPSLongitude,
+            // a plain channel of a telemetry group (no special type), under the callers' other names
+            [XmlIgnore] Html = None,
+            [XmlIgnore] NotDefined = None,
         }
 
         #region GUI Interface

@@ -997,8 +997,8 @@ namespace RaceCon.Model.Devices
       string wdServerFolder = null;
       switch (FolderMode)
       {
-        case WDServerFolderMode.DatPath:
-          wdServerFolder = BoxElement.mBox?.OpenProjectFileName;
+        case WDServerFolderMode.ProjectPath:
+          wdServerFolder = ((Box)BoxElement.mBox)?.OpenProjectFileName;
           if (!string.IsNullOrEmpty(wdServerFolder))
           {
             wdServerFolder = Path.GetDirectoryName(wdServerFolder);
