@@ -54,7 +54,7 @@ namespace RaceCon.FileWriter {
                 if (srcLimits != null && ecu?.IsMeasByNameSource() == true) {
                     // The caller's limits are combined via Min with the ECU's own measure-by-name
                     // limits.
-                    Limits = srcLimits.Min(ecu.ECU?.DataloggingLimits?.MeasByNameLimits);
+                    Limits = srcLimits.Min(ecu.ECU?.DataloggingLimits.MeasByNameLimits);
                     MBNSize = (channel.GetMbnName().Length + 1);
                 }
             }

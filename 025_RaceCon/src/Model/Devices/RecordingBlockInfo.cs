@@ -192,7 +192,7 @@ namespace RaceCon.Model.Devices
                         {
                             // The effective limit is the smaller of the sink limit and the source
                             // ECU limit.
-                            recLim = rcLim.Min(dev.ECU.DataloggingLimits?.MeasByNameLimits);
+                            recLim = rcLim.Min(dev.ECU.DataloggingLimits.MeasByNameLimits);
                         }
 
                         recSrc = new RecordingSource(recChannel.getParent<LoggingContainer>(), chSrc, dev, recChannel.RateTypeLog,
