@@ -115,7 +115,7 @@ namespace RaceCon.DeviceLayer
         // indexed by (int)Type, so entry order must match HWType order.
         cfg = new[] {
           new CANConfiguration { Type = CANConfiguration.HWType.ELRONEXBox, DataRate = 1000000 },
-          new CANConfiguration { Type = CANConfiguration.HWType.UCAN, DataRate = 1000000 }
+          new CANConfiguration { Type = CANConfiguration.HWType.Peak, DataRate = 1000000 }
         };
         RcSettings.Default.CANCfg = cfg;
       }
@@ -430,6 +430,8 @@ namespace RaceCon.DeviceLayer
     //  https://de.mathworks.com/help/vdiag/ug/can-xl-pdu-format.html?lang=en
     public record CANFrame
     {
+      /// <summary>Bit of Id that marks an extended (29-bit) identifier.</summary>
+      public const uint extendedId = 0x80000000u;
       public readonly CANDevice Source;
       public readonly uint Id;
       public readonly FrameType Type;
@@ -479,7 +481,7 @@ namespace RaceCon.DeviceLayer
       /// <summary>
       /// Bit 31 of Id marks an extended identifier; RawId drops it, so 0x80000123 shows as 123.
       /// </summary>
-      public bool IsExtendedId => (Id & 0x80000000u) != 0;
+      public bool IsExtendedId => (Id & extendedId) != 0;
       public uint RawId => Id & 0x7FFFFFFFu;
       public string StrId => RawId.ToString("X");
       public string StrData => BitConverter.ToString(Data);

@@ -186,37 +186,37 @@ namespace RaceCon.DeviceLayer
         }
 
         /// <summary>
-        /// Converts from <see cref="BoxElementType"/> to <see cref="DiscoverProtocol.DeviceTypes"/>.
+        /// Converts from <see cref="BoxElementType"/> to <see cref="MS6DeviceDescription.DiscoverTypes"/>.
         /// </summary>
         /// <param name="devType">Device type of device.</param>
-        internal static DiscoverProtocol.DeviceTypes ConvertBoxElementTypeToDiscoverType(
+        internal static MS6DeviceDescription.DiscoverTypes ConvertBoxElementTypeToDiscoverType(
             BoxElementType devType)
         {
             // Both display types map to the same discover type.
             if ((devType & BoxElementType.DDU9) == BoxElementType.DDU9 ||
                 (devType & BoxElementType.DDU10) == BoxElementType.DDU10)
             {
-                return DiscoverProtocol.DeviceTypes.Display;
+                return MS6DeviceDescription.DiscoverTypes.Display;
             }
 
             if ((devType & BoxElementType.M60) == BoxElementType.M60)
             {
-                return DiscoverProtocol.DeviceTypes.M60;
+                return MS6DeviceDescription.DiscoverTypes.M60;
             }
 
             if ((devType & BoxElementType.MSI60) == BoxElementType.MSI60)
             {
-                return DiscoverProtocol.DeviceTypes.MSI60;
+                return MS6DeviceDescription.DiscoverTypes.MSI60;
             }
 
             if ((devType & BoxElementType.CG65) == BoxElementType.CG65)
             {
-                return DiscoverProtocol.DeviceTypes.CG65;
+                return MS6DeviceDescription.DiscoverTypes.CAN_Gateway;
             }
 
             if ((devType & BoxElementType.PlatformLoggerC80) == BoxElementType.PlatformLoggerC80)
             {
-                return DiscoverProtocol.DeviceTypes.Logger;
+                return MS6DeviceDescription.DiscoverTypes.Logger;
             }
 
             throw new NotSupportedException($"Device type {devType} has currently no" +

@@ -100,6 +100,11 @@ namespace RaceCon.DeviceLayer
             mHost = host;
         }
 
+        /// <summary>For a session whose host is given to Connect.</summary>
+        public FTPApiSocket() : this(null)
+        {
+        }
+
         /// <summary>
         /// Builds a timestamp from a listing's month, day and time-or-year field. A four-character
         /// field is taken as a year with midnight as the time. A five-character "HH:MM" field keeps
@@ -1463,14 +1468,14 @@ namespace RaceCon.DeviceLayer
                         var fileData = memoryStream.ToArray();
                         if (!UploadFileToEcu(partition, devFilePath, fileData))
                         {
-                            return Result.Error((App.Properties.Resources.strErrorUploadTitle, string.Format(App.Properties.Resources.strErrorUpload, Path.GetFileName(zipedFile.FileName), data.Ecu.Name)));
+                            return Result<Unit, (string remoteFileName, string message)>.Error((App.Properties.Resources.strErrorUploadTitle, string.Format(App.Properties.Resources.strErrorUpload, Path.GetFileName(zipedFile.FileName), data.Ecu.Name)));
                         }
                     }
                 }
                 catch (Exception e)
                 {
                     RcLogger.Error(this, "Error extracting clone file", e);
-                    return Result.Error((App.Properties.Resources.strErrorExtractTitle, string.Format(App.Properties.Resources.strErrorExtract, Path.GetFileName(zipedFile.FileName), data.FileName)));
+                    return Result<Unit, (string remoteFileName, string message)>.Error((App.Properties.Resources.strErrorExtractTitle, string.Format(App.Properties.Resources.strErrorExtract, Path.GetFileName(zipedFile.FileName), data.FileName)));
                 }
                 // Progress counts archive entries, so it reaches 100 after the last entry. An
                 // archive with no entries makes no call here.

@@ -275,7 +275,7 @@ namespace RaceCon.DeviceLayer
 
             lock (mUdpSync)
             {
-                mAdapter = IPHelperAPI.GetBoschNetworkAdapter(ref mCurrentLocalIP);
+                mAdapter = IPHelperAPI.GetIxdalinNetworkAdapter(out mCurrentLocalIP);
             }
 
             NetworkChange.NetworkAvailabilityChanged += NetworkChange_NetworkAvailabilityChanged;
@@ -446,7 +446,7 @@ namespace RaceCon.DeviceLayer
                         if (now - lastSend > DiscoverProtUpdateInterval)
                         {
                             IPEndPoint endPoint = new IPEndPoint(IPAddress.Parse(DiscoverProtAddress), DiscoverProtPort);
-                            byte[] sendData = DiscoverProtocol.Packet.CreateGetID(MS6DeviceDescription.DiscoverTypes.None)
+                            byte[] sendData = DiscoverProtocol.Packet.CreateGetID(MS6DeviceDescription.DiscoverTypes.All)
                                 .GetBytes();
                             udpConnection.Send(sendData, sendData.Length, endPoint);
                             lastSend = now;
@@ -497,7 +497,7 @@ namespace RaceCon.DeviceLayer
         {
             lock(mUdpSync)
             {
-                mAdapter = IPHelperAPI.GetBoschNetworkAdapter(ref mCurrentLocalIP);
+                mAdapter = IPHelperAPI.GetIxdalinNetworkAdapter(out mCurrentLocalIP);
             }
 
             // Raised outside the lock so handlers can query IsNetworkOnline without deadlocking.

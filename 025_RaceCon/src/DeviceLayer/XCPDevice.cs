@@ -35,7 +35,7 @@ namespace RaceCon.DeviceLayer
         private static readonly Type logger = typeof(XCPDevice);
 
         private protected XCPConfiguration config => mDeviceConfiguration as XCPConfiguration;
-        private protected bool HasPageSupport => mConnect != null && (mConnect.Resource & XCPResource.CAL_PAG) > 0;
+        private protected bool HasPageSupport => mConnect != null && (mConnect.Resource & XCP.ResourceType.CAL_PAG) > 0;
 
         protected internal XCPDevice(Model.Devices.Device device, DeviceConfiguration deviceConfiguration, string seedFile, MeasurementRefDict measurementDict, UInt64[] refPageSegments, UInt64[] workPageSegments, UInt64[] calibrationPageSegments)
             : base(device, deviceConfiguration, seedFile, measurementDict, refPageSegments, workPageSegments, calibrationPageSegments)
@@ -757,7 +757,7 @@ namespace RaceCon.DeviceLayer
                 var cmdResult = CmdDiagService(DIAG.FAULT_MEM_READ, out RespGetMsdInfo response, out byte[] _, null, false);
                 if (cmdResult != CMDResult.OK)
                     return;
-                faultCnt = response.DataLen;
+                faultCnt = (int)response.DataLen;
                 if (faultCnt == 0)
                 {
                     setFaultBuffer(faultCnt, faultMemBuffer);
@@ -866,7 +866,7 @@ namespace RaceCon.DeviceLayer
             Identification = string.Empty;
             // The ID is requested only when the A2L module defines an EPK; Identification is
             // cleared first either way.
-            if (string.IsNullOrEmpty(mDevice?.GetA2LModule().ModPar?.Epk))
+            if (string.IsNullOrEmpty(mDevice?.GetA2LModule().ModPar.Epk))
                 return true;
             lock (mReadWriteLockObject)
             {
@@ -1367,7 +1367,7 @@ namespace RaceCon.DeviceLayer
 
         private protected bool GetBlockModes(RespConnect response)
         {
-            var useSBM = (config.BlockMode.Support & TransferModes.SBM) > 0;
+            var useSBM = (config.BlockMode.Support & XCPConfiguration.BMType.Slave) > 0;
             // Slave asked for SBM, but not supported?
             if (useSBM && (response.CommModeBasic & CommModeBasic.SlaveBlockMode) == 0)
             {
@@ -1376,7 +1376,7 @@ namespace RaceCon.DeviceLayer
             }
             if (useSBM)
                 xcp.BlockMode.Mode |= ComModePgm.SlaveBlockMode;
-            var useMBM = (config.BlockMode.Support & TransferModes.MBM) > 0;
+            var useMBM = (config.BlockMode.Support & XCPConfiguration.BMType.Master) > 0;
             xcp.BlockMode.MaxCTO = xcp.MaxCTO;
             xcp.BlockMode.MaxBS = config.BlockMode.MaxBS;
             xcp.BlockMode.MinST = config.BlockMode.MinST;

@@ -920,6 +920,17 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::RaceCon.Common.CANConfiguration[] CANCfg {
+            get {
+                return ((global::RaceCon.Common.CANConfiguration[])(this["CANCfg"]));
+            }
+            set {
+                this["CANCfg"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("1000")]
         public int DiscoverProtUpdateInterval {
             get {

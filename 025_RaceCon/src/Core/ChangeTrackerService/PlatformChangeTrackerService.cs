@@ -67,7 +67,7 @@ namespace RaceCon.Core.ChangeTrackerService
       if (this.Device.ConnectionState >= ConnectionState.ConnectedLockedConfiguration)
       {
         // Update sync flag
-        this.Device.setConnState(deviceSync.ComputeAndCheckConfigState(false) == SyncType.Sync ? ConnectionState.Connected : ConnectionState.ConnectedLockedConfiguration);
+        this.Device.setConnState(deviceSync.ComputeAndCheckConfigState(false) == RaceCon.Model.Devices.Device.ConfigurationState.Synchronous ? ConnectionState.Connected : ConnectionState.ConnectedLockedConfiguration);
       }
 
       // Notify dependent devices that their configuration would change but may be in sync

@@ -6,6 +6,7 @@ using RaceCon.Common;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.LicenseRoles;
+using ValidationResult = Common.ValidationResult;
 
 namespace RaceCon.Core.LicenseRoles;
 

@@ -65,7 +65,7 @@ namespace RaceCon.Core.ProgramArchive
                     // has no discoverable device here and the host address differs from its own.
                     if (deviceDescription.Devices?.Count() < 1
                         || options.DLPPartRequired && logger == null
-                        || deviceDescription.Devices.Any(x => x.PID == 35) && !deviceDescription.Devices.Any(x => x.DeviceType == MS6DeviceDescription.DEVICETYPE.MS600)
+                        || deviceDescription.Devices.Any(x => x.PID == 35) && !deviceDescription.Devices.Any(x => x.DeviceType == MS6DeviceDescription.DEVICETYPE.ECU)
                         || existing?.Parent != null && deviceDescription.GetDiscoverableDevice() == null && deviceDescription.HostIP != existing.IPAddress)
                         return ValidationResult.Error(Resources.strDescInvalid);
                     if (options.CheckDcpCompatibility && logger != null)
@@ -218,8 +218,8 @@ namespace RaceCon.Core.ProgramArchive
             switch (ecuDef?.DeviceType)
             {
                 case null:
-                case MS6DeviceDescription.DEVICETYPE.MS600:
-                case MS6DeviceDescription.DEVICETYPE.MSDIAG:
+                case MS6DeviceDescription.DEVICETYPE.ECU:
+                case MS6DeviceDescription.DEVICETYPE.EngECU:
                     if (options.ValidateA2L)
                     {
                         // When ValidateA2L is set but no A2L entry was found, zipEntry1 is null

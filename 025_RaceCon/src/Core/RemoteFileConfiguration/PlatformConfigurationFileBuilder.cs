@@ -540,7 +540,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                             sBit = mc.getStartBit(),
                             len = mc.getBitLength(),
                             bigEndian = mc.ByteOrder == A2L.ByteOrders.LittleEndian,
-                            RCType = Can.RCTYPE.Multi,
+                            RCType = Can.RCTYPE.MUX,
                             outType = mc.DataType,
                         } );
                     }
@@ -553,7 +553,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                         len = signal.getBitLength(),
                         bigEndian = signal.ByteOrder == A2L.ByteOrders.LittleEndian,
                         timeout = signal.Timeout,
-                        RCType = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? Can.RCTYPE.IfMulti : Can.RCTYPE.Normal,
+                        RCType = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? Can.RCTYPE.MSIG : Can.RCTYPE.SIG,
                         RCValue = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? signal.MultiplexerValue : -1,
                         outType = signal.DataType
                     };
@@ -659,7 +659,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                                 sBit = mc.getStartBit(),
                                 len = mcLen,
                                 bigEndian = mc.ByteOrder == A2L.ByteOrders.LittleEndian,
-                                RCType = Can.RCTYPE.Multi,
+                                RCType = Can.RCTYPE.MUX,
                             } );
                         }
                     }
@@ -726,7 +726,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     oSignal.len = len;
                     oSignal.bigEndian = bigEndian;
                     oSignal.rightShift = signal.RightShift;
-                    oSignal.RCType = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? Can.RCTYPE.IfMulti : Can.RCTYPE.Normal;
+                    oSignal.RCType = signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ? Can.RCTYPE.MSIG : Can.RCTYPE.SIG;
                     oSignal.RCValue = ( signal.SignalType == CanBus.CanSignalTypes.MultiplexedSignal ) ? row.RowCounterValue : -1;
                 }
             }

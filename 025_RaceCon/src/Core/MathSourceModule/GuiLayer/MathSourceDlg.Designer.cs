@@ -111,7 +111,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
             this.BackColor = SystemColors.Control;
-            this.Buttons = ButtonsType.Apply | ButtonsType.Cancel | ButtonsType.UserDefined1 | ButtonsType.UserDefined2;
+            this.Buttons = ButtonsType.Apply | ButtonsType.Cancel | ButtonsType.Customized1 | ButtonsType.Customized2;
             this.ClientSize = new Size(704, 571);
             this.Controls.Add(this.tlpMain);
             this.DescriptionText = "Define the math channel's general properties and it's calculation rule.";

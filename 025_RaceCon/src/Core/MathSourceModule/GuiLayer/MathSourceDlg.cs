@@ -114,15 +114,15 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                 case MathSourceDlg.WizardPages.Formula:
                     this.tlpMain.Controls.Add(this.ctrlMathExpression, 0, 2);
                     this.tlpMain.SetColumnSpan(this.ctrlMathExpression, 2);
-                    this.SetButtonState(ButtonsType.UserDefined1, RcSettings.Default.UserInterfaceExpert);
-                    this.SetButtonState(ButtonsType.UserDefined2, false);
+                    this.SetButtonState(ButtonsType.Customized1, RcSettings.Default.UserInterfaceExpert);
+                    this.SetButtonState(ButtonsType.Customized2, false);
                     break;
 
                 case MathSourceDlg.WizardPages.Output:
                     this.tlpMain.Controls.Add(this.ctrlMathOutput, 0, 2);
                     this.tlpMain.SetColumnSpan(this.ctrlMathOutput, 2);
-                    this.SetButtonState(ButtonsType.UserDefined1, false);
-                    this.SetButtonState(ButtonsType.UserDefined2, true);
+                    this.SetButtonState(ButtonsType.Customized1, false);
+                    this.SetButtonState(ButtonsType.Customized2, true);
                     break;
             }
 
@@ -322,7 +322,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
 
             switch (tag)
             {
-                case ButtonsType.UserDefined2:    // Back button
+                case ButtonsType.Customized2:    // Back button
                     {
                         switch (this.mCurrentPage)
                         {
@@ -331,11 +331,11 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                                 break;
                         }
 
-                        this.SetButtonState(ButtonsType.UserDefined1, true);   // OK button is switched to 'NEXT'
+                        this.SetButtonState(ButtonsType.Customized1, true);   // OK button is switched to 'NEXT'
                     }
                     break;
 
-                case ButtonsType.UserDefined1:   // Next button
+                case ButtonsType.Customized1:   // Next button
                     {
                         switch (this.mCurrentPage)
                         {
@@ -349,7 +349,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                                     this.setWizardPage(MathSourceDlg.WizardPages.Output);
                                     // The Back button is enabled only after the formula check
                                     // passed and the Output page is shown.
-                                    this.SetButtonState(ButtonsType.UserDefined2, true);   // Back button
+                                    this.SetButtonState(ButtonsType.Customized2, true);   // Back button
                                 }
                                 break;
                         }
