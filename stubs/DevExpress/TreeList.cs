@@ -292,6 +292,7 @@ namespace DevExpress.XtraTreeList
         public void MakeNodeVisible(TreeListNode node) => node?.view?.EnsureVisible();
         public void SelectNode(TreeListNode node) => Selection.Add(node);
         public void BestFitColumns() { foreach (var c in Columns) c.BestFit(); header.Invalidate(); view.Invalidate(); }
+        public void BestFitColumns(bool applyAutoWidth) => BestFitColumns();
         public void EndCurrentEdit() { }
         public void BeginUpdate() { updateCount++; view.BeginUpdate(); }
         public void EndUpdate() { if (updateCount > 0) { updateCount--; view.EndUpdate(); view.Invalidate(); } }

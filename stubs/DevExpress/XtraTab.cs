@@ -306,6 +306,7 @@ namespace DevExpress.XtraTab.ViewInfo
         internal PageViewInfoCollection(IEnumerable<BaseTabPageViewInfo> items) { this.items = items.ToList(); }
         public int Count => items.Count;
         public BaseTabPageViewInfo this[int index] => items[index];
+        public BaseTabPageViewInfo this[XtraTabPage page] => items.FirstOrDefault(i => ReferenceEquals(i.Page, page));
         public IEnumerator<BaseTabPageViewInfo> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
     }

@@ -317,6 +317,13 @@ namespace GardeVik
         #region Public function
 
         /// <summary>
+        /// Stops painting until EndUpdate, so a re-sort or refill repaints once.
+        /// </summary>
+        public void BeginUpdate() => this.SuspendDrawing();
+
+        public void EndUpdate() => this.ResumeDrawing();
+
+        /// <summary>
         /// Keyboard navigation for the host. Returns false on an empty grid. Without Shift the
         /// selection collapses to one row, starting from the first selected row (-1 when none).
         /// Shift+Up/Down extends the selection from its top or bottom edge.
@@ -425,7 +432,7 @@ namespace GardeVik
         /// null when nothing maps. The offset is the topmost selected row minus the first displayed
         /// row; for example, 120 - 110 gives 10. setSelectedItems uses it to restore the view.
         /// </summary>
-        public IList<T> getSelectedItems<T>(IList<T> displayedItems, out int offset)
+        public List<T> getSelectedItems<T>(IList<T> displayedItems, out int offset)
         {
             offset = -1;
             var selectedRow = Rows.GetFirstRow(DataGridViewElementStates.Selected);

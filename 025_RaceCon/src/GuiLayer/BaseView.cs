@@ -223,7 +223,7 @@ namespace RaceCon.GuiLayer
                 tabControl.SelectedTabPage = bTabPage;
                 return tSheet;
             }
-            if (Win32.Interop.areUserObjectsExceeded())
+            if (GardeVik.Win32.Interop.areUserObjectsExceeded())
             {
                 MessageModel.AddLogMessage(LogLevel.Error, App.Properties.Resources.strGUIResourcesExhausted);
                 return null;

@@ -387,7 +387,7 @@ namespace RaceCon.GuiLayer
 
         private void bTest_Click(object sender, EventArgs e)
         {
-            Cpal.T_CAN_DATA msg;
+            DeviceLayer.Cpal.T_CAN_DATA msg;
             // This uses the first selected item. Test is disabled whenever there is no selection.
             CANSendCfgData.buildCANMessage(lvDefinedMessages.SelectedItems[0].Tag as CANSendCfgData.CANData, out msg);
             CANDevice.Instance.writeMessage(ref msg);

@@ -181,7 +181,7 @@ namespace RaceCon.GuiLayer {
             if (channel.IsProtected(false) || !channel.isDataVisible(true)) {
                 return;
             }
-            this.displayedChannels[e.RowIndex].onEditConfiguration(sender, e);
+            this.displayedChannels[e.RowIndex].EditConfiguration(sender, e);
         }
 
 
@@ -190,7 +190,7 @@ namespace RaceCon.GuiLayer {
             if (idx < 0 || idx >= displayedChannels.Count) {
                 return;
             }
-            this.displayedChannels[idx].onEditConfiguration(sender, e);
+            this.displayedChannels[idx].EditConfiguration(sender, e);
         }
 
         protected override Point ScrollToControl(Control activeControl) {
@@ -348,7 +348,7 @@ namespace RaceCon.GuiLayer {
             ChannelCCP channel = displayedChannels[e.RowIndex];
             bool isDataVisible = channel.isDataVisible(false);
             bool readOnly = channel.IsProtected(true) || !isDataVisible;
-            bool visibilityStateRestricted = (channel.getVisibilityState() == Licensing.VisibilityState.restricted);
+            bool visibilityStateRestricted = (channel.getVisibilityState() == Licensing.VisibilityState.DataInvisible);
 
             // When a channel's data is not visible, only its name (column 0) is shown and every
             // other column is left blank.
@@ -1086,24 +1086,24 @@ namespace RaceCon.GuiLayer {
                         UInt64 valX = 0;
                         UInt64 valY = 0;
                         switch (x.DataType) {
-                            case ChannelDataType.SBYTE: valX = (Byte)x.DefaultValue; break;
-                            case ChannelDataType.BYTE: valX = (Byte)x.DefaultValue; break;
-                            case ChannelDataType.SWORD: valX = (UInt16)x.DefaultValue; break;
-                            case ChannelDataType.WORD: valX = (UInt16)x.DefaultValue; break;
-                            case ChannelDataType.SLONG: valX = (UInt32)x.DefaultValue; break;
-                            case ChannelDataType.LONG: valX = (UInt32)x.DefaultValue; break;
-                            case ChannelDataType.FLOAT32: valX = (UInt32)x.DefaultValue; break;
-                            case ChannelDataType.FLOAT64: valX = (UInt64)x.DefaultValue; break;
+                            case A2L.DataTypes.SBYTE: valX = (Byte)x.DefaultValue; break;
+                            case A2L.DataTypes.BYTE: valX = (Byte)x.DefaultValue; break;
+                            case A2L.DataTypes.SWORD: valX = (UInt16)x.DefaultValue; break;
+                            case A2L.DataTypes.WORD: valX = (UInt16)x.DefaultValue; break;
+                            case A2L.DataTypes.SLONG: valX = (UInt32)x.DefaultValue; break;
+                            case A2L.DataTypes.LONG: valX = (UInt32)x.DefaultValue; break;
+                            case A2L.DataTypes.FLOAT32: valX = (UInt32)x.DefaultValue; break;
+                            case A2L.DataTypes.FLOAT64: valX = (UInt64)x.DefaultValue; break;
                         }
                         switch (y.DataType) {
-                            case ChannelDataType.SBYTE: valY = (Byte)y.DefaultValue; break;
-                            case ChannelDataType.BYTE: valY = (Byte)y.DefaultValue; break;
-                            case ChannelDataType.SWORD: valY = (UInt16)y.DefaultValue; break;
-                            case ChannelDataType.WORD: valY = (UInt16)y.DefaultValue; break;
-                            case ChannelDataType.SLONG: valY = (UInt32)y.DefaultValue; break;
-                            case ChannelDataType.LONG: valY = (UInt32)y.DefaultValue; break;
-                            case ChannelDataType.FLOAT32: valY = (UInt32)y.DefaultValue; break;
-                            case ChannelDataType.FLOAT64: valY = (UInt64)y.DefaultValue; break;
+                            case A2L.DataTypes.SBYTE: valY = (Byte)y.DefaultValue; break;
+                            case A2L.DataTypes.BYTE: valY = (Byte)y.DefaultValue; break;
+                            case A2L.DataTypes.SWORD: valY = (UInt16)y.DefaultValue; break;
+                            case A2L.DataTypes.WORD: valY = (UInt16)y.DefaultValue; break;
+                            case A2L.DataTypes.SLONG: valY = (UInt32)y.DefaultValue; break;
+                            case A2L.DataTypes.LONG: valY = (UInt32)y.DefaultValue; break;
+                            case A2L.DataTypes.FLOAT32: valY = (UInt32)y.DefaultValue; break;
+                            case A2L.DataTypes.FLOAT64: valY = (UInt64)y.DefaultValue; break;
                         }
                         res = (valX < valY ? -1 : (valX > valY ? 1 : 0));
                         break;

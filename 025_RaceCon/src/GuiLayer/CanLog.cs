@@ -20,6 +20,7 @@ using GardeVik;
 using DevExpress.XtraBars.Ribbon;
 using RaceCon.Model;
 using App.Properties;
+using ApplicationPaths = RaceCon.Common.ApplicationPaths;
 
 namespace RaceCon.GuiLayer
 {

@@ -206,8 +206,8 @@ namespace RaceCon.GuiLayer
         bool showValueInfo = true;
         switch (tempChar.CharacteristicType)
         {
-          case CharacteristicTypes.CURVE:
-          case CharacteristicTypes.MAP:
+          case CharacteristicTypes.Curve:
+          case CharacteristicTypes.Map:
             var xAxis = tempChar.XAxisDescription;
             string inputQuantity;
             if (xAxis != null)
@@ -223,7 +223,7 @@ namespace RaceCon.GuiLayer
                 tooltipBuilder.Append("X-Axis channel:\t" + inputQuantity + "\n");
               }
             }
-            if (tempChar.CharacteristicType == CharacteristicTypes.MAP)
+            if (tempChar.CharacteristicType == CharacteristicTypes.Map)
             {
               var yAxis = tempChar.YAxisDescription;
               if (yAxis != null)
@@ -241,8 +241,8 @@ namespace RaceCon.GuiLayer
             tooltipBuilder.Append('\n');
             break;
 
-          case CharacteristicTypes.VALUE:
-          case CharacteristicTypes.VAL_BLK:
+          case CharacteristicTypes.Value:
+          case CharacteristicTypes.ValueBlock:
             break;
 
           default:
@@ -267,7 +267,7 @@ namespace RaceCon.GuiLayer
             {
               tooltipBuilder.AppendFormat("Quantisation:\t{0}\n", quantisation.ToString(CultureInfo.CurrentCulture) + "/inc");
             }
-            if (calculation.ConversionType == ConversionTypes.RatFunc)
+            if (calculation.ConversionType == ConversionTypes.RationalFunction)
             {
               tooltipBuilder.AppendFormat("Soft limits:\t{0}\n", tempChar.LowerLimit.ToString(CultureInfo.CurrentCulture) + App.Properties.Resources.str3Dots + tempChar.UpperLimit.ToString(CultureInfo.CurrentCulture));
               double hardLower = 0, hardUpper = 0;
@@ -289,7 +289,7 @@ namespace RaceCon.GuiLayer
           tooltipBuilder.AppendFormat("CompuMethod:\t{0}\n", tempChar.Conversion);
         }
         if (tempChar.CharacteristicType != CharacteristicTypes.ASCII &&
-            calculation != null && calculation.ConversionType == ConversionTypes.RatFunc)
+            calculation != null && calculation.ConversionType == ConversionTypes.RationalFunction)
         {
           tooltipBuilder.AppendFormat("Format:\t\t{0}\n", tempChar.Format);
           tooltipBuilder.AppendFormat("Conversion:\t{0}\n", calculation.ToString(tempChar.Name));
@@ -303,7 +303,7 @@ namespace RaceCon.GuiLayer
         if (tempChar.Value != null)
         {
           if (tempChar.CharacteristicType == CharacteristicTypes.ASCII ||
-              tempChar.CharacteristicType == CharacteristicTypes.VAL_BLK)
+              tempChar.CharacteristicType == CharacteristicTypes.ValueBlock)
           {
             // A Number of 0 falls back to the matrix dimension. If the count is still 0 or less,
             // the line is left out.
@@ -318,7 +318,7 @@ namespace RaceCon.GuiLayer
             }
           }
         }
-        Refresh refresh = tempChar.MaxRefresh;
+        MaxRefresh refresh = tempChar.MaxRefresh;
         if (refresh != null)
         {
           tooltipBuilder.AppendFormat("Adaptive rate:\t{0} [{1}]\n", refresh.Rate, refresh.ScalingUnit);

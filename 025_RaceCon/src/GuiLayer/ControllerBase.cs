@@ -45,7 +45,7 @@ namespace RaceCon.GuiLayer
 
             EcuArchiveBased device = null;
 
-            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFile);
+            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles);
             PaExtractor extractor = new PaExtractor();
 
             ValidationResult validationResult = null;
@@ -294,10 +294,10 @@ namespace RaceCon.GuiLayer
                                                     });
                     additionalDevices.AddRange(devices);
                 }
-                // The first part whose type ranks below LOGGER becomes the main device. If there
+                // The first part whose type ranks below DLP (the logger) becomes the main device. If there
                 // is none, the first part is used. With no parts at all, the result is null and
                 // the list stays empty.
-                var device = additionalDevices.FirstOrDefault(x => x.ECU.DeviceType < MS6DeviceDescription.DEVICETYPE.LOGGER) ??
+                var device = additionalDevices.FirstOrDefault(x => x.ECU.DeviceType < MS6DeviceDescription.DEVICETYPE.DLP) ??
                              additionalDevices.FirstOrDefault();
                 // The main device is removed so it is not added twice. Remove on a null device
                 // removes nothing.
@@ -383,7 +383,7 @@ namespace RaceCon.GuiLayer
                 {
                     switch (deviceDesc.DeviceType)
                     {
-                        case MS6DeviceDescription.DEVICETYPE.LOGGER:
+                        case MS6DeviceDescription.DEVICETYPE.DLP:
                             additionalDevices.Add(DeviceMS6.CreateDevicePart(hostIP, deviceDesc, path, commonDeviceGUID, wizard.OutingCounterMode));
                             break;
                         default:
@@ -435,7 +435,7 @@ namespace RaceCon.GuiLayer
                 {
                     switch (deviceDesc.DeviceType)
                     {
-                        case MS6DeviceDescription.DEVICETYPE.LOGGER:
+                        case MS6DeviceDescription.DEVICETYPE.DLP:
                             additionalDevices.Add(DeviceMS7.CreateDevicePart(hostIP, deviceDesc, path, commonDeviceGUID, wizard.OutingCounterMode));
                             break;
                         default:
@@ -485,10 +485,10 @@ namespace RaceCon.GuiLayer
                 {
                     switch (deviceDesc.DeviceType)
                     {
-                        // Only ECU and MASTER entries are built. Other entry types are logged as a
+                        // Only ECU and EngECU (master) entries are built. Other entry types are logged as a
                         // warning and skipped.
                         case MS6DeviceDescription.DEVICETYPE.ECU:
-                        case MS6DeviceDescription.DEVICETYPE.MASTER:
+                        case MS6DeviceDescription.DEVICETYPE.EngECU:
                             // MS24 uses the PPM2 part type, and every other ms24Type uses the IP
                             // part type.
                             additionalDevices.Add((ms24Type == BoxElements.MS24) ? (Device)DeviceMS24PPM2.CreateDevicePart(hostIP, deviceDesc, path, commonDeviceGUID) 
@@ -643,7 +643,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private Device ShowEcuPstDialog<T>(BoxElements deviceType, string name)
         {
-            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFile);
+            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles);
 
             using (PstSelectionDlg dlg = new PstSelectionDlg(typeof(T), name, licensedFileTypes))
             {
@@ -666,7 +666,7 @@ namespace RaceCon.GuiLayer
 
         private Device CreateDDUS2Plus(string name)
         {
-            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFile);
+            FileExtensions licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles);
 
             using (PstSelectionDlg dlg = new PstSelectionDlg(typeof(DDUS2Plus), name, licensedFileTypes))
             {
@@ -981,7 +981,7 @@ namespace RaceCon.GuiLayer
                         break;
                     case BoxElements.M60:
                     case BoxElements.MSI60:
-                        licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFile);
+                        licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles);
                         // The sensor-box creators open their dialogs here, not in helper methods,
                         // so a cancel returns false directly.
                         using (PlatformSensorBoxWizard dlg = new PlatformSensorBoxWizard(tbxDevice.Type, vehicle, licensedFileTypes))
@@ -1052,7 +1052,7 @@ namespace RaceCon.GuiLayer
                                 return false;
                             Cursor.Current = Cursors.WaitCursor;
 
-                            licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFile);
+                            licensedFileTypes = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles);
 
                             Platform pl;
                             

@@ -112,7 +112,7 @@ namespace RaceCon.GuiLayer
             // A limit deco holds either an alphanumeric or a bar graph decoration. The first
             // non-null one carries the border style, and the combo handlers must pick it the same
             // way.
-            BaseDecoType deco = mElement.LowerLimitDeco.AlphaNumDeco ?? mElement.LowerLimitDeco.BarGraphDeco;
+            BaseDecoType deco = (BaseDecoType)mElement.LowerLimitDeco.AlphaNumDeco ?? mElement.LowerLimitDeco.BarGraphDeco;
             cbxLowerBorderStyle.SelectedItem = EnumDesc.GetDescription(deco.style);
             // The handler is attached after the first selection is set, so showing the stored
             // style does not write it back as an edit.
@@ -151,7 +151,7 @@ namespace RaceCon.GuiLayer
             nudUpperHyst.TextChanged += nudUpperHyst_ValueChanged;
             nudLowerHyst.TextChanged += nudLowerHyst_ValueChanged;
 
-            deco = mElement.UpperLimitDeco.AlphaNumDeco ?? mElement.UpperLimitDeco.BarGraphDeco;
+            deco = (BaseDecoType)mElement.UpperLimitDeco.AlphaNumDeco ?? mElement.UpperLimitDeco.BarGraphDeco;
             cbxUpperBorderStyle.SelectedItem = EnumDesc.GetDescription(deco.style);
             // Same order as the lower combo: select first, then listen.
             cbxUpperBorderStyle.SelectedIndexChanged += cbxUpperBorderStyle_SelectedIndexChanged;
@@ -302,7 +302,7 @@ namespace RaceCon.GuiLayer
             // StyleType value.
             StyleType style = (StyleType)EnumDesc.GetValue(typeof(StyleType),
                     cbxUpperBorderStyle.SelectedItem.ToString());
-            BaseDecoType deco = mElement.UpperLimitDeco.AlphaNumDeco ?? mElement.UpperLimitDeco.BarGraphDeco;
+            BaseDecoType deco = (BaseDecoType)mElement.UpperLimitDeco.AlphaNumDeco ?? mElement.UpperLimitDeco.BarGraphDeco;
             if(deco.style != style)
                 deco.style = style;
         }
@@ -310,7 +310,7 @@ namespace RaceCon.GuiLayer
         {
             StyleType style = (StyleType)EnumDesc.GetValue(typeof(StyleType),
                     cbxLowerBorderStyle.SelectedItem.ToString());
-            BaseDecoType deco = mElement.LowerLimitDeco.AlphaNumDeco ?? mElement.LowerLimitDeco.BarGraphDeco;
+            BaseDecoType deco = (BaseDecoType)mElement.LowerLimitDeco.AlphaNumDeco ?? mElement.LowerLimitDeco.BarGraphDeco;
             if(deco.style != style)
                 deco.style = style;
         }

@@ -939,14 +939,14 @@ namespace RaceCon.GuiLayer
                 {
                     // Active/Current dataset, create from current memory
                     BaseMemory bm = dataset.Device.DeviceMemory.CreateBaseMemory( false, true, true );
-                    success = bm.save2File( filename, DevicePage.OriginalPage, 16 );
+                    success = bm.save2File( filename, DevicePage.OriginalPage, dataset.Device.A2LDataProvider.Module.ModPar.Epk, 16 );
                 }
                 else
                 {
                     // Deserialize the binary from the files
                     String[] bins = dataset.GetBinFiles();
                     BaseMemory bm = BaseMemory.deserialize( bins[0] );
-                    success = bm.save2File( filename, DevicePage.OriginalPage, 16 );
+                    success = bm.save2File( filename, DevicePage.OriginalPage, dataset.Device.A2LDataProvider.Module.ModPar.Epk, 16 );
                 }
 
                 if (success)

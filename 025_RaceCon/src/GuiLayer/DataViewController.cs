@@ -206,7 +206,7 @@ namespace RaceCon.GuiLayer
                         // users elsewhere in the tree are counted.
                         if (!ReferenceEquals(e.Parent, element.Parent))
                         {
-                            var device = e.getDevice();
+                            BoxElement device = e.getDevice();
                             if (device == null)
                             {
                                 // Elements that have no device are attributed to their enclosing
@@ -695,7 +695,7 @@ namespace RaceCon.GuiLayer
             foreach (var value in dataPanelModelSet)
             {
                 var element = GetBoxElement(value.Key);
-                boxElementSet.Add(element);
+                boxElementSet.Add(element, null);
             }
             return boxElementSet;
         }

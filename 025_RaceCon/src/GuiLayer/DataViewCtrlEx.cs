@@ -165,7 +165,7 @@ namespace RaceCon.GuiLayer
             cmbFunction.Items.Add(Resources.strVariablesWithoutFunctionReference);
             cmbFunction.SelectedIndex = 0;
             dgvDataView.CreateOrResetContextMenu(cmsMain_Opening);
-            RenderManager.Instance.ApplyFlatRenderer(tlpTop, strictColors: true);
+            RenderManager.Instance.ApplyFlatRenderer(tlpTop);
             dgvDataView.MapReturnToDoubleClick = false;
             (dgvDataView.Columns[3] as FilteredTextBoxColumn).FilterEnabled = false;
             tsTypeFilter.SuspendLayout();
@@ -175,7 +175,7 @@ namespace RaceCon.GuiLayer
             // shows only the types present in the current data.
             for (var filterType = FilterElementType.Channel;
                 (int)filterType <= (int)FilterElementType.MenuChannel;
-                filterType <<= 1)
+                filterType = (FilterElementType)((int)filterType << 1))
             {
                 var (name, bitmap) = FilterTypes[filterType];
                 var tsb = new ToolStripButton(text: null, bitmap, (sender, e) =>
@@ -644,7 +644,7 @@ namespace RaceCon.GuiLayer
                 }
                 var first = DisplayedElements.FirstOrDefault(x => GetName(x).Equals(tbSearch.Text))
                             ?? DisplayedElements.First();
-                dgvDataView.setSelectedItems(DisplayedElements, new[] { first });
+                dgvDataView.setSelectedItems(DisplayedElements, new[] { first }, -1);
             }
         }
 

@@ -89,7 +89,7 @@ namespace RaceCon.GuiLayer
                 ISystemOverviewElement dev = devs[i];
                 // Every element shown here must be a BoxElement, or the cast throws.
                 BoxElement boxDev = (BoxElement)dev;
-                if (boxDev.Protected)
+                if (boxDev.IsProtected())
                 {
                     isProt = true;
                 }
@@ -163,7 +163,7 @@ namespace RaceCon.GuiLayer
                 {
                     // Only the four wheel positions from FrontLeft to RearRight have their own
                     // description. Any other value shows the default text.
-                    string msiPosDesc = device.MsiType >= MsiType.Msi_FrontLeft && device.MsiType <= MsiType.Msi_RearRight ? EnumDesc.GetDescription(device.MsiType) : App.Properties.Resources.strDefault;
+                    string msiPosDesc = device.MsiType >= DevicePids.M60_FL && device.MsiType <= DevicePids.M60_RR ? EnumDesc.GetDescription(device.MsiType) : App.Properties.Resources.strDefault;
 
                     sbText.AppendLine("- Location:\t" + msiPosDesc);
                 }
@@ -381,7 +381,7 @@ namespace RaceCon.GuiLayer
                     if (dev.ConnectionState >= ConnectionState.Connected && auth != null && auth.AtLeastOnePinExists)
                     {
                         e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                        Image featState = auth.EcuStatus.LockedSections != ProtSection.None ? App.Properties.Resources.FeatLocked : App.Properties.Resources.FeatUnlocked;
+                        Image featState = auth.EcuStatus.LockedSections != ProtSections.None ? App.Properties.Resources.FeatLocked : App.Properties.Resources.FeatUnlocked;
                         Size imgSzMove = new Size(mMaxMove, mMaxMove);
                         // The badge is scaled into an mMaxMove-sized square, 20x20, whatever the
                         // size of its source image.

@@ -188,7 +188,7 @@ namespace RaceCon.Model
 
         public override DocumentType getDocumentType() => DocumentType.Unknown;
 
-        public override void changedBoxElementValue(BoxElement[] elements)
+        public override void changedBoxElementValue(params BoxElement[] elements)
         {
             IsDirty = true;
             if (!NotificationsSuppressed)

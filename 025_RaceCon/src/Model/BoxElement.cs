@@ -2274,7 +2274,7 @@ namespace RaceCon.Model
             }
         }
 
-        public virtual void changedBoxElementValue(BoxElement[] elements)
+        public virtual void changedBoxElementValue(params BoxElement[] elements)
         {
             if (Parent != null)
             {
@@ -2283,7 +2283,7 @@ namespace RaceCon.Model
             }
         }
 
-        public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
+        public virtual void changedBoxElementValueNoDB(params BoxElement[] elements)
         {
             if (Parent != null)
             {

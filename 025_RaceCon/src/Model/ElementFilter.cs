@@ -337,7 +337,7 @@ namespace RaceCon.Model
             return builder;
         }
 
-        public static FilterElementType GetTypeFilter(ToolStrip toolStrip)
+        public static FilterElementType GetTypeFilter(this ToolStrip toolStrip)
         {
             return toolStrip.Items.Cast<object>()
                 .Where(i => (i is ToolStripButton) && (i as ToolStripButton).Checked && (i as ToolStripButton).Tag is FilterElementType)

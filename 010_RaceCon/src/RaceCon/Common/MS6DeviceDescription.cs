@@ -1430,6 +1430,10 @@ namespace RaceCon.Common
             _640x480 = 0x00,
             [System.ComponentModel.Description("800x480")]
             _800x480 = 0x01,
+            [System.ComponentModel.Description("800x600")]
+            _800x600 = 0x02,
+            [System.ComponentModel.Description("1280x1024")]
+            _1280x1024 = 0x04,
         }
 
         public enum RECORDINGTYPE

@@ -186,6 +186,27 @@ namespace RaceCon.Common
         #region Text
 
         /// <summary>
+        /// Expands each tab to spaces up to the next standard tab stop (every 8 columns, counted
+        /// from the start of its line), for tool tips, which do not expand tabs themselves.
+        /// </summary>
+        public static string addStandardTabsstops(string text)
+        {
+            var sb = new StringBuilder(text.Length);
+            int column = 0;
+            foreach (char c in text)
+            {
+                if (c == '\t')
+                {
+                    do { sb.Append(' '); column++; } while (column % 8 != 0);
+                    continue;
+                }
+                sb.Append(c);
+                column = (c == '\n' || c == '\r') ? 0 : column + 1;
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
         /// The bytes as ASCII text, with '.' for every byte that is no printable character.
         /// </summary>
         public static string BuildAscii(byte[] data)

@@ -4,6 +4,10 @@ namespace RaceCon.Core.DataPanel
 {
     public sealed class DataPanelModelSet : Dictionary<DataPanelModel, object?>
     {
+        public DataPanelModelSet()
+        {
+        }
+
         public DataPanelModelSet(IList<DataPanelModel> dataPanelModels)
         {
             foreach (var dataPanelModel in dataPanelModels)

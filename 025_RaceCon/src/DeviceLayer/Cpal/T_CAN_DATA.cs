@@ -45,5 +45,17 @@ namespace RaceCon.DeviceLayer.Cpal
         public string StrData => string.Join(" ", Bytes.Select(b => b.ToString("X2")));
 
         public string StrAsciiData => new string(Bytes.Select(b => b >= 0x20 && b < 0x7F ? (char)b : '.').ToArray());
+
+        /// <summary>
+        /// One CAN log line in the columns of the log file's header (Kind;Date;Time;Protocol;Id;Ex;
+        /// Data;ASCII;Sender), joined by the separator. The date is the day the line is written.
+        /// </summary>
+        public string toString(string separator)
+        {
+            bool isTx = (Kind & T_CANKIND.TX) != 0;
+            return string.Join(separator, isTx ? "TX" : "RX", DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture),
+                StrTimestamp, StrProtocol, StrId, IsExtendedId ? "X" : string.Empty, StrData, StrAsciiData,
+                isTx ? System.Windows.Forms.Application.ProductName : string.Empty);
+        }
     }
 }
