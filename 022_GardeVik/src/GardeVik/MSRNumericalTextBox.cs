@@ -38,12 +38,5 @@ namespace GardeVik
             value = double.NaN;
             return false;
         }
-
-        public bool getValue(out float value)
-        {
-            var isNumber = getValue(out double number);
-            value = (float)number;
-            return isNumber;
-        }
     }
 }

@@ -281,8 +281,8 @@ namespace RaceCon.GuiLayer
 
         private void nudUpperLimit_ValueChanged(object sender, EventArgs e)
         {
-            float newVal;
-            ((GardeVik.MSRNumericalTextBox)sender).getValue(out newVal);
+            ((GardeVik.MSRNumericalTextBox)sender).getValue(out double number);
+            float newVal = (float)number;
             // The value is written only when it differs, so text edits that parse to the same
             // number leave the deco untouched.
             if(mElement.UpperLimitDeco.Limit != newVal)
@@ -290,8 +290,8 @@ namespace RaceCon.GuiLayer
         }
         private void nudLowerLimit_ValueChanged(object sender, EventArgs e)
         {
-            float newVal;
-            ((GardeVik.MSRNumericalTextBox)sender).getValue(out newVal);
+            ((GardeVik.MSRNumericalTextBox)sender).getValue(out double number);
+            float newVal = (float)number;
             if(mElement.LowerLimitDeco.Limit != newVal)
                 mElement.LowerLimitDeco.Limit = newVal;
         }
@@ -317,15 +317,15 @@ namespace RaceCon.GuiLayer
 
         private void nudUpperHyst_ValueChanged(object sender, EventArgs e)
         {
-            float newVal;
-            ((GardeVik.MSRNumericalTextBox)sender).getValue(out newVal);
+            ((GardeVik.MSRNumericalTextBox)sender).getValue(out double number);
+            float newVal = (float)number;
             if(mElement.UpperLimitDeco.hyst != newVal)
                 mElement.UpperLimitDeco.hyst = newVal;
         }
         private void nudLowerHyst_ValueChanged(object sender, EventArgs e)
         {
-            float newVal;
-            ((GardeVik.MSRNumericalTextBox)sender).getValue(out newVal);
+            ((GardeVik.MSRNumericalTextBox)sender).getValue(out double number);
+            float newVal = (float)number;
             if(mElement.LowerLimitDeco.hyst != newVal)
                 mElement.LowerLimitDeco.hyst = newVal;
         }
