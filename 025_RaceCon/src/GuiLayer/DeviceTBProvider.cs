@@ -133,7 +133,7 @@ namespace RaceCon.GuiLayer
             if (isMaster
                 || LicenseProperties.LicenseM60)
             {
-                var M60 = new ToolBoxDevice(BoxElements.M60, new M60(),
+                var M60 = new ToolBoxDevice(BoxElements.M60, new Model.Devices.M60(),
                     App.Properties.Resources.strM60Name,
                     App.Properties.Resources.strM60Description,
                     App.Properties.Resources.m60_hdr);
@@ -143,7 +143,7 @@ namespace RaceCon.GuiLayer
             if (isMaster
                 || LicenseProperties.LicenseMSI60)
             {
-                var MSI60 = new ToolBoxDevice(BoxElements.MSI60, new MSI60(),
+                var MSI60 = new ToolBoxDevice(BoxElements.MSI60, new Model.Devices.MSI60(),
                     App.Properties.Resources.strMSI60Name,
                     App.Properties.Resources.strMSI60NoDescription,
                     App.Properties.Resources.msi60_hdr);
