@@ -2299,9 +2299,7 @@ namespace RaceCon.Model
             }
         }
 
-        public void changedBoxElementValueNoDB(BoxElement element) => changedBoxElementValueNoDB(new[] { element });
-
-        public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
+        public virtual void changedBoxElementValueNoDB(params BoxElement[] elements)
         {
             if (Parent != null)
             {
