@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using RaceCon.A2L;
 using RaceCon.Common;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model;
@@ -44,7 +45,7 @@ namespace RaceCon.GuiLayer
 					action.Operator = (ActionWriteCell.CellOperatorType) EnumDesc.GetValue<ActionWriteCell.CellOperatorType>(((string) actionWriteCellDlg.cmbOperator.SelectedItem));
 					switch (action.ValueType)
 					{
-						case ActionWriteCell.VALUE_TYPE.Variable:
+						case ActionWriteCell.VALUE_TYPE.VARIABLE:
 							action.OperatorVariable = actionWriteCellDlg.cmbVariables.SelectedItem as IDragDropType;
 							break;
 
@@ -160,7 +161,7 @@ namespace RaceCon.GuiLayer
 						validInput = true;
 						switch(ValueType)
 						{
-							case ActionWriteCell.VALUE_TYPE.Variable:
+							case ActionWriteCell.VALUE_TYPE.VARIABLE:
 								validInput = cmbVariables.SelectedItem != null;
 								if (validInput == false)
 								{
@@ -175,35 +176,35 @@ namespace RaceCon.GuiLayer
 						double value = 0;
 						switch (ValueType)
 						{
-							case ActionWriteCell.VALUE_TYPE.Percent:
+							case ActionWriteCell.VALUE_TYPE.PERCENT:
 
 								if ((validInput = Parsers.TryParse(txtValue.Text, out value)) == false)
 								{
 									mErrorProvider.SetError(txtValue, Properties.Resources.strSetValidPercentageValue);
 								}
 								break;
-							case ActionWriteCell.VALUE_TYPE.Physical:
+							case ActionWriteCell.VALUE_TYPE.PHYSICAL:
 
 								if ((validInput = Parsers.TryParse(txtValue.Text, out value)) == false)
 								{
 									mErrorProvider.SetError(txtValue, Properties.Resources.strSetValidPhysicalValue);
 								}
 								break;
-							case ActionWriteCell.VALUE_TYPE.Decimal:
+							case ActionWriteCell.VALUE_TYPE.INTEGER:
 
 								if ((validInput = Parsers.TryParseDecimal(txtValue.Text, out value)) == false)
 								{
 									mErrorProvider.SetError(txtValue, Properties.Resources.strSetValidDecimalValue);
 								}
 								break;
-							case ActionWriteCell.VALUE_TYPE.Hexadecimal:
+							case ActionWriteCell.VALUE_TYPE.HEX:
 
 								if ((validInput = Parsers.TryParseHex(txtValue.Text, out value)) == false)
 								{
 									mErrorProvider.SetError(txtValue, Properties.Resources.strSetValidHexValue);
 								}
 								break;
-							case ActionWriteCell.VALUE_TYPE.Variable:
+							case ActionWriteCell.VALUE_TYPE.VARIABLE:
 								validInput = cmbVariables.SelectedItem != null;
 								if (validInput == false)
 								{
@@ -215,13 +216,13 @@ namespace RaceCon.GuiLayer
 						// divisor is not checked here.
 						switch (OperatorType)
 						{
-							case ActionWriteCell.CellOperatorType.Div:
+							case ActionWriteCell.CellOperatorType.Divide:
 								switch (ValueType)
 								{
-									case ActionWriteCell.VALUE_TYPE.Percent:
-									case ActionWriteCell.VALUE_TYPE.Physical:
-									case ActionWriteCell.VALUE_TYPE.Decimal:
-									case ActionWriteCell.VALUE_TYPE.Hexadecimal:
+									case ActionWriteCell.VALUE_TYPE.PERCENT:
+									case ActionWriteCell.VALUE_TYPE.PHYSICAL:
+									case ActionWriteCell.VALUE_TYPE.INTEGER:
+									case ActionWriteCell.VALUE_TYPE.HEX:
 										if (value == 0)
 										{
 											validInput = false;
@@ -316,19 +317,19 @@ namespace RaceCon.GuiLayer
 				{
 					switch (ValueType)
 					{
-						case ActionWriteCell.VALUE_TYPE.Percent:
+						case ActionWriteCell.VALUE_TYPE.PERCENT:
 							Parsers.TryParse(txtValue.Text, out value);
 							break;
-						case ActionWriteCell.VALUE_TYPE.Physical:
+						case ActionWriteCell.VALUE_TYPE.PHYSICAL:
 							Parsers.TryParse(txtValue.Text, out value);
 							// Physical values are stored as raw, so the stored action value is
 							// always raw for this type.
 							value = A2LCompuMethod.ToRaw(value, true);
 							break;
-						case ActionWriteCell.VALUE_TYPE.Decimal:
+						case ActionWriteCell.VALUE_TYPE.INTEGER:
 							Parsers.TryParseDecimal(txtValue.Text, out value);
 							break;
-						case ActionWriteCell.VALUE_TYPE.Hexadecimal:
+						case ActionWriteCell.VALUE_TYPE.HEX:
 							Parsers.TryParseHex(txtValue.Text, out value);
 							break;
 					}
@@ -382,27 +383,27 @@ namespace RaceCon.GuiLayer
 				{
 					case ChannelDataType.Float32IEEE:
 					case ChannelDataType.Float64IEEE:
-						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Decimal));
-						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Hexadecimal));
+						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.INTEGER));
+						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.HEX));
 						break;
 				}
 
 				if (A2LCompuMethodVerbal != null)
 				{
 					// if the value is a string then only 'physical values' may be set
-					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Decimal));
-					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Hexadecimal));
-					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Percent));
+					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.INTEGER));
+					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.HEX));
+					cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.PERCENT));
 
 					// only the 'Set Value' may be used
 					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Add));
-					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Div));
-					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Mult));
-					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Sub));
+					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Divide));
+					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Multiply));
+					cmbOperator.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.CellOperatorType.Subtract));
 
 					// check if CompuMethod of variable is identical to CompuMethod of characteristic, show warning otherwise
 					A2LCompuMethod A2LCompuMethod = null;
-					if (cmbVariables.SelectedItem != null && vType == ActionWriteCell.VALUE_TYPE.Variable)
+					if (cmbVariables.SelectedItem != null && vType == ActionWriteCell.VALUE_TYPE.VARIABLE)
 					{
 						object item = cmbVariables.SelectedItem;
 						Characteristic c = item as Characteristic;
@@ -433,9 +434,9 @@ namespace RaceCon.GuiLayer
 					{
 						case ActionWriteCell.CellOperatorType.BitAnd:
 						case ActionWriteCell.CellOperatorType.BitOr:
-							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Decimal));
-							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Hexadecimal));
-							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Percent));
+							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.INTEGER));
+							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.HEX));
+							cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.PERCENT));
 							break;
 					}
 				}
@@ -445,7 +446,7 @@ namespace RaceCon.GuiLayer
 				cmbValueType.Enabled = true;
 				switch (vType)
 				{
-					case ActionWriteCell.VALUE_TYPE.Variable:
+					case ActionWriteCell.VALUE_TYPE.VARIABLE:
 						lblValue.Visible = false;
 						txtValue.Visible = false;
 						lblVariable.Visible = true;
@@ -468,7 +469,7 @@ namespace RaceCon.GuiLayer
 							cmbVerbalValues.Visible = true;
 							txtValue.Visible = false;
 							// Verbal cells are always written as Physical values.
-							cmbValueType.SelectedItem = EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.Physical);
+							cmbValueType.SelectedItem = EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.PHYSICAL);
 						}
 						else
 						{
@@ -497,14 +498,14 @@ namespace RaceCon.GuiLayer
 
 			switch (ValueType)
 			{
-				case ActionWriteCell.VALUE_TYPE.Percent:
+				case ActionWriteCell.VALUE_TYPE.PERCENT:
 					mToolTip.SetToolTip(txtValue, Properties.Resources.strMacroActionTTEnterDecValue);
 					// Text is always rebuilt from the action's stored value, not from what was
 					// typed, so switching type discards unsaved input.
 					txtValue.Text = Action.OperatorValue.ToString("f2");
 					break;
 
-				case ActionWriteCell.VALUE_TYPE.Physical:
+				case ActionWriteCell.VALUE_TYPE.PHYSICAL:
 					mToolTip.SetToolTip(txtValue, Properties.Resources.strMacroActionTTEnterPhysValue);
 					A2LCompuMethod A2LCompuMethod = cmbCharacteristics.SelectedItem is Characteristic ? (((Characteristic)cmbCharacteristics.SelectedItem)).getA2LCompuMethod() : A2LCompuMethod.Default;
 					// The stored raw value is shown as physical, rounded to the compu method's
@@ -512,12 +513,12 @@ namespace RaceCon.GuiLayer
 					txtValue.Text = Conversion.toRoundedFormattedString(A2LCompuMethod.ToPhysical(Action.OperatorValue), A2LCompuMethod.Format);
 					break;
 
-				case ActionWriteCell.VALUE_TYPE.Decimal:
+				case ActionWriteCell.VALUE_TYPE.INTEGER:
 					mToolTip.SetToolTip(txtValue, Properties.Resources.strMacroActionTTEnterDecValue);
 					txtValue.Text = Action.OperatorValue.ToString("G0");
 					break;
 
-				case ActionWriteCell.VALUE_TYPE.Hexadecimal:
+				case ActionWriteCell.VALUE_TYPE.HEX:
 					mToolTip.SetToolTip(txtValue, Properties.Resources.strMacroActionTTEnterHexValue);
 					// Convert.ToInt64 rounds to the nearest whole number, so a fractional value is
 					// shown in hex without its fraction.
@@ -533,17 +534,17 @@ namespace RaceCon.GuiLayer
 		{
 			switch (ValueType)
 			{
-				case ActionWriteCell.VALUE_TYPE.Percent:
-				case ActionWriteCell.VALUE_TYPE.Physical:
+				case ActionWriteCell.VALUE_TYPE.PERCENT:
+				case ActionWriteCell.VALUE_TYPE.PHYSICAL:
 					// Filters single keystrokes only: pasted text is not checked, and "-" or "."
 					// may still appear in the wrong place, so the parsers on OK remain the real
 					// check. "\b" lets Backspace through.
 					e.Handled = VALID_PHYS_INPUT_CHARS.IndexOf(e.KeyChar.ToString(System.Globalization.CultureInfo.InvariantCulture).ToLower(), StringComparison.Ordinal) == -1;
 					break;
-				case ActionWriteCell.VALUE_TYPE.Decimal:
+				case ActionWriteCell.VALUE_TYPE.INTEGER:
 					e.Handled = VALID_DECIMAL_INPUT_CHARS.IndexOf(e.KeyChar.ToString(System.Globalization.CultureInfo.InvariantCulture).ToLower(), StringComparison.Ordinal) == -1;
 					break;
-				case ActionWriteCell.VALUE_TYPE.Hexadecimal:
+				case ActionWriteCell.VALUE_TYPE.HEX:
 					// Input is lower-cased first, so A to F are accepted as well.
 					e.Handled = VALID_HEX_INPUT_CHARS.IndexOf(e.KeyChar.ToString(System.Globalization.CultureInfo.InvariantCulture).ToLower(), StringComparison.Ordinal) == -1;
 					break;

@@ -92,7 +92,7 @@ namespace RaceCon.GuiLayer
 
       // Image index 2 selects the Bosch sensor icon in both image arrays.
       AddMeasurementSourceToCategory(
-        new BoschSensorSource(PinType.Analog | PinType.AnalogDual | PinType.Digital | PinType.Frequency | PinType.LVDT, "Bosch Wizard", "Wizard for selecting a Bosch sensor."),
+        new IxdalinSensorSource(PinType.Analog | PinType.AnalogDual | PinType.Digital | PinType.Frequency | PinType.LVDT, "Bosch Wizard", "Wizard for selecting a Bosch sensor."),
         2, category);
       AddMeasurementSourceToCategory(
         new CustomSensorSource(PinType.Analog | PinType.AnalogDual | PinType.Frequency | PinType.LVDT, "Customized Sensor", "Wizard for creating a custom sensor."),

@@ -100,7 +100,7 @@ namespace RaceCon.GuiLayer
       base.InitPanel();
 
       SensorWizardData wizardData = WizardData as SensorWizardData;
-      BoschSensor boschSensor = wizardData.IxdalinSensor;
+      IxdalinSensor boschSensor = wizardData.IxdalinSensor;
 
       txtSensorCategory.Text = boschSensor.Category.Name;
       txtSensorGroup.Text = boschSensor.Family.Name;
@@ -174,12 +174,12 @@ namespace RaceCon.GuiLayer
             // Tag4 marks only the frequency char-curve entry as PinType.Frequency, so this branch
             // runs only for that choice. Both char-curve entries share CharCurveSourceWizardData,
             // and the flag is the only way to tell them apart.
-            charCurveWizardData.XAxisUnit = RaceCon.Common.XAxisUnits.FrequencyHz.GetDescription();
+            charCurveWizardData.XAxisUnit = RaceCon.Common.XAxisUnits.Hz.GetDescription();
             charCurveWizardData.Max = 10000;
           }
           else
           {
-            charCurveWizardData.XAxisUnit = RaceCon.Common.XAxisUnits.Voltage.GetDescription(); 
+            charCurveWizardData.XAxisUnit = RaceCon.Common.XAxisUnits.mV.GetDescription(); 
             charCurveWizardData.Max = 5000;
           }
           // Min and Max must be set before the list below is rebuilt, because the two default

@@ -71,18 +71,18 @@ namespace RaceCon.GuiLayer
             // Exactly one of the three per-unit lists is seeded from a clone of the wizard data,
             // so edits on this page do not touch the stored list until BeforePanelLeave writes it
             // back.
-            if (this.CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Ohm))
+            if (this.CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.ohm))
             {
-                activeSetValue = EnumDesc.GetDescription(XAxisUnits.Ohm);
+                activeSetValue = EnumDesc.GetDescription(XAxisUnits.ohm);
                 this.mSamplingPointListOhm = this.CharCurveSourceWizardData.SamplingPointList.Clone() as SamplingPointListType;
                 this.bsSamplingPoints.DataSource = this.mSamplingPointListOhm;
                 // Ohm and millivolt inputs can convert into each other but not into Hz, so Hz is
                 // removed from the choices in these two cases.
                 this.cmbXAxisUnit.Items.Remove(EnumDesc.GetDescription(XAxisUnits.Hz));
             }
-            else if (this.CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Millivolt))
+            else if (this.CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.mV))
             {
-                activeSetValue = EnumDesc.GetDescription(XAxisUnits.Millivolt);
+                activeSetValue = EnumDesc.GetDescription(XAxisUnits.mV);
                 this.mSamplingPointListMv = this.CharCurveSourceWizardData.SamplingPointList.Clone() as SamplingPointListType;
                 this.bsSamplingPoints.DataSource = this.mSamplingPointListMv;
                 this.cmbXAxisUnit.Items.Remove(EnumDesc.GetDescription(XAxisUnits.Hz));
@@ -218,9 +218,9 @@ namespace RaceCon.GuiLayer
         {
             get
             {
-                if (this.cmbXAxisUnit.SelectedItem.ToString() == EnumDesc.GetDescription(XAxisUnits.Ohm))
+                if (this.cmbXAxisUnit.SelectedItem.ToString() == EnumDesc.GetDescription(XAxisUnits.ohm))
                 {
-                    return XAxisUnits.Ohm;
+                    return XAxisUnits.ohm;
                 }
                 else if (this.cmbXAxisUnit.SelectedItem.ToString() == EnumDesc.GetDescription(XAxisUnits.Hz))
                 {
@@ -228,7 +228,7 @@ namespace RaceCon.GuiLayer
                 }
                 else
                 {
-                    return XAxisUnits.Millivolt;
+                    return XAxisUnits.mV;
                 }
             }
         }
@@ -259,7 +259,7 @@ namespace RaceCon.GuiLayer
             PinPullUp.valueTokOhm(this.CharCurveSourceWizardData.PullUpValue, out pullUpVal_ohm);
             switch (this.CurrentXAxisUnit)
             {
-                case XAxisUnits.Millivolt:
+                case XAxisUnits.mV:
                     // Conversion always derives the target list from the other of the mV/ohm pair,
                     // so switching mV to ohm to mV regenerates each list from the latest edits
                     // instead of keeping a stale copy. Only the list for the active unit is cloned
@@ -271,7 +271,7 @@ namespace RaceCon.GuiLayer
                         this.bsSamplingPoints.DataSource = this.mSamplingPointListMv;
                     }
                     break;
-                case XAxisUnits.Ohm:
+                case XAxisUnits.ohm:
                     if (!curSampPointList.Equals(this.mSamplingPointListOhm))
                     {
                         this.mSamplingPointListOhm = this.mSamplingPointListMv.getNewSamplingPointListOhm(pullUpVal_ohm,
@@ -681,12 +681,12 @@ namespace RaceCon.GuiLayer
         /// </summary>
         protected virtual SamplingPointListType GetSamplingPointList()
         {
-            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Ohm))
+            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.ohm))
             {
                 return mSamplingPointListOhm.Clone() as SamplingPointListType;
             }
 
-            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Millivolt))
+            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.mV))
             {
                 return mSamplingPointListMv.Clone() as SamplingPointListType;
             }
@@ -705,12 +705,12 @@ namespace RaceCon.GuiLayer
             // a half-updated list.
             this.dgvSamplingPoints.DataSource = null;
 
-            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Ohm))
+            if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.ohm))
             {
                 this.mSamplingPointListOhm = targetList;
                 this.bsSamplingPoints.DataSource = this.mSamplingPointListOhm;
             }
-            else if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.Millivolt))
+            else if (CharCurveSourceWizardData.XAxisUnit == EnumDesc.GetDescription(XAxisUnits.mV))
             {
                 this.mSamplingPointListMv = new SamplingPointListType(targetList.ToArray());
                 this.bsSamplingPoints.DataSource = this.mSamplingPointListMv;

@@ -63,12 +63,12 @@ namespace RaceCon.GuiLayer
                     // that handler having run for the current selection.
                     if (this.mIsFrequencyType)
                     {
-                        cc.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.Hertz);
+                        cc.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.Hz);
                         cc.Max = 10000;
                     }
                     else
                     {
-                        cc.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.Millivolt);
+                        cc.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.mV);
                         cc.Max = 5000;
                     }
                     cc.Min = 0;

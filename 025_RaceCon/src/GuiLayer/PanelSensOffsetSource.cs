@@ -61,7 +61,7 @@ namespace RaceCon.GuiLayer
             this.cmbYAxisUnitGroup.Items.Clear();
             this.cmbYAxisUnitGroup.Items.AddRange(Units.getSortedUnitGroups());
             this.zedGraph.GraphPane.Title.Text = string.Empty;
-            this.zedGraph.GraphPane.XAxis.Title.Text = EnumDesc.GetDescription(XAxisUnits.Voltage);
+            this.zedGraph.GraphPane.XAxis.Title.Text = EnumDesc.GetDescription(XAxisUnits.mV);
             this.zedGraph.GraphPane.YAxis.Title.Text = strYAxisUnitDesc;
             this.zedGraph.GraphPane.XAxis.MajorGrid.IsVisible = this.zedGraph.GraphPane.YAxis.MajorGrid.IsVisible = true;
             this.zedGraph.GraphPane.YAxis.MajorGrid.IsZeroLine = false;
@@ -72,11 +72,11 @@ namespace RaceCon.GuiLayer
             // the group's default unit, so the stored unit has to be set afterwards to win.
             this.cmbYAxisUnitGroup.SelectedItem = this.SensOffsetSourceWizardData.UnitGroup;
             this.cmbYAxisUnit.SelectedItem = this.SensOffsetSourceWizardData.Unit;
-            this.lblSensUnit.Text = EnumDesc.GetDescription(XAxisUnits.Voltage) + " / " + strYAxisUnitDesc;
+            this.lblSensUnit.Text = EnumDesc.GetDescription(XAxisUnits.mV) + " / " + strYAxisUnitDesc;
             // Setting these values raises ValueChanged, which redraws the graph with the range
             // that was just set.
             this.nudSensitivity.Value = (decimal)this.SensOffsetSourceWizardData.SensitivityValue;
-            this.lblOffsUnit.Text = EnumDesc.GetDescription(XAxisUnits.Voltage);
+            this.lblOffsUnit.Text = EnumDesc.GetDescription(XAxisUnits.mV);
             this.nudOffset.Value = (decimal)this.SensOffsetSourceWizardData.OffsetValue;
         }
 
@@ -110,7 +110,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         public override void BeforePanelLeave(LeaveAction action, System.ComponentModel.CancelEventArgs e) 
         {
-            this.SensOffsetSourceWizardData.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.Voltage);
+            this.SensOffsetSourceWizardData.XAxisUnit = EnumDesc.GetDescription(XAxisUnits.mV);
             this.SensOffsetSourceWizardData.UnitGroup = this.cmbYAxisUnitGroup.SelectedItem as UnitGroup;
             this.SensOffsetSourceWizardData.Unit = this.cmbYAxisUnit.SelectedItem as RaceCon.Common.ECC.Unit;
             this.SensOffsetSourceWizardData.SensitivityValue = (double) this.nudSensitivity.Value;
@@ -171,7 +171,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         protected virtual void updateYAxisUnit() 
         {
-            this.lblSensUnit.Text = EnumDesc.GetDescription(XAxisUnits.Voltage) + " / " + this.cmbYAxisUnit.SelectedItem;
+            this.lblSensUnit.Text = EnumDesc.GetDescription(XAxisUnits.mV) + " / " + this.cmbYAxisUnit.SelectedItem;
             this.zedGraph.GraphPane.YAxis.Title.Text = this.cmbYAxisUnit.SelectedItem.ToString();
         }
 

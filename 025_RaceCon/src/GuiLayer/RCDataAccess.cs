@@ -424,7 +424,7 @@ namespace RaceCon.GuiLayer
 					foreach (var entry in this) {
 						mSensorList.Add(entry.Value);
 					}
-					mSensorList.Sort(new IxdalinSensorComparer());
+					mSensorList.Sort(new BoschSensorComparer());
 				}
 				return mSensorList;
 			}
@@ -542,7 +542,7 @@ namespace RaceCon.GuiLayer
 							mSensorList.Add(sensorEntry.Value);
 						}
 					}
-					mSensorList.Sort(new IxdalinSensorComparer());
+					mSensorList.Sort(new BoschSensorComparer());
 				}
 				return mSensorList;
 			}

@@ -41,8 +41,8 @@ namespace RaceCon.GuiLayer
             this.Text = "Ixdalin Sensor Wizard";
             this.HeaderImage = wizardData.MeasSource.getImageSmall3D();
 
-            var panelSensor = new PanelIxdalinSensor();
-            var panelSensorType = new PanelIxdalinSensorType(this.Controller);
+            var panelSensor = new PanelBoschSensor();
+            var panelSensorType = new PanelBoschSensorType(this.Controller);
             var panelCharCurveSource = new PanelCharCurveSource();
             var panelMultiPointAdjSource = new PanelMultiPointAdjSource();
             var panelSensOffsetSource = new PanelSensOffsetSource();
@@ -52,19 +52,19 @@ namespace RaceCon.GuiLayer
             var panelGroupAdjustmentSource = new PanelGroupAdjustmentSource();
 
             // panel navigation
-            panelSensorType.NavigatePreviousTarget = typeof(PanelIxdalinSensor).ToString();
+            panelSensorType.NavigatePreviousTarget = typeof(PanelBoschSensor).ToString();
             // Navigation targets are panel type names, so every target named here must also be
             // registered with the controller below. Using typeof keeps the strings in step if a
             // panel class is renamed.
-            panelCharCurveSource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
+            panelCharCurveSource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
             panelCharCurveSource.NavigateNextTarget = typeof(PanelAnalogSource).ToString();
-            panelMultiPointAdjSource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
+            panelMultiPointAdjSource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
             panelMultiPointAdjSource.NavigateNextTarget = typeof(PanelAnalogSource).ToString();
-            panelSensOffsetSource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
+            panelSensOffsetSource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
             panelSensOffsetSource.NavigateNextTarget = typeof(PanelAnalogSource).ToString();
-            panelRevolutionSource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
-            panelVelocitySource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
-            panelGroupAdjustmentSource.NavigatePreviousTarget = typeof(PanelIxdalinSensorType).ToString();
+            panelRevolutionSource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
+            panelVelocitySource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
+            panelGroupAdjustmentSource.NavigatePreviousTarget = typeof(PanelBoschSensorType).ToString();
 
             // Every panel that is the target of a navigation link must be registered here, or that
             // link leads nowhere.

@@ -52,5 +52,9 @@ namespace RaceCon.Common
         ohm = 1,
         [Description("Hz")]
         Hz = 2,
+        [Description("V")]
+        V = 3,
+        [Description("WEG")]
+        WEGSignal = 4,
     }
 }
