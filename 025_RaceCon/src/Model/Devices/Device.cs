@@ -35,7 +35,7 @@ namespace RaceCon.Model.Devices
     /// its description files, its calibration memory, its communication controller and the state
     /// of the connection to it.
     /// </summary>
-    public abstract class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement, ISystemOverviewElement
+    public abstract partial class Device : BoxElement, IDevice, IDeviceControllerObserver, IDisposable, IImportElement, ISystemOverviewElement
     {
         /// <summary>
         /// Hardware type ids written to the logger's ECU_TYPE characteristic.
@@ -503,6 +503,9 @@ namespace RaceCon.Model.Devices
 
         /// <summary>Throws the device's license exception when its license is missing.</summary>
         protected internal virtual Exception LicenseIssueException => null;
+
+        /// <summary>The licence in use, which decides the device types and rights granted.</summary>
+        protected static LicenseProperties LicenseProperties => LicenseVerifier.LicenseProperties;
 
         public void CheckLicense()
         {
