@@ -82,18 +82,18 @@ namespace RaceCon.GuiLayer {
             // if something on a macro changed, we must refresh the filter contents
             if (boxElement is Macro && boxElement.isChild(macroContainer)) {
                 switch (action) {
-                    case BoxElementAction.add:
+                    case BoxElementAction.Added:
                         mForceFilterUpdate = true;
                         break;
-                    case BoxElementAction.protectedchange:
-                    case BoxElementAction.visibilitychange:
+                    case BoxElementAction.Shown:
+                    case BoxElementAction.Hidden:
                         mForceFilterUpdate = true;
                         break;
-                    case BoxElementAction.delete:
+                    case BoxElementAction.Removed:
                         mForceFilterUpdate = true;
                         break;
-                    case BoxElementAction.namechange:
-                    case BoxElementAction.valuechange:
+                    case BoxElementAction.NameChanged:
+                    case BoxElementAction.ValueChanged:
                         mForceFilterUpdate = true;
                         break;
                 }
@@ -103,8 +103,9 @@ namespace RaceCon.GuiLayer {
             // re-evaluate the toolbar and grid enable state at once, not on idle.
             if (Equals(macroContainer, boxElement) || macroContainer.isChild(boxElement)) {
                 switch (action) {
-                    case BoxElementAction.protectedchange:
-                    case BoxElementAction.visibilitychange: {
+                    case BoxElementAction.ValueChanged:
+                    case BoxElementAction.Hidden:
+                    case BoxElementAction.Shown: {
                         UpdateUiOnProtectionAndVisibleState(macroContainer.IsProtected());
                         break;
                     }
@@ -134,7 +135,7 @@ namespace RaceCon.GuiLayer {
         /// virtual grid asks for cell values only from the new list.
         /// </summary>
         private void DgvMacrosFilterUpdate(object sender, EventArgs e) {
-            mSources = BoxElement.removeInvisibleObjectsForGUI<Macro>(VisibilityType.visible, macroContainer.getDirectBoxElementList<Macro>());
+            mSources = BoxElement.removeInvisibleObjectsForGUI<Macro>(VisibilityType.None, macroContainer.getDirectBoxElementList<Macro>());
 
             var filteredMacros = new List<Macro>(mSources);
 
@@ -224,7 +225,7 @@ namespace RaceCon.GuiLayer {
             }
 
             var isDisabled = entry.IsProtected(true) || !visible;
-            var isHidden = entry.getVisibilityState() == RaceCon.Licensing.VisibilityState.hidden;
+            var isHidden = entry.getVisibilityState() == RaceCon.Licensing.VisibilityState.ObjectInvisible;
             // Gray, meaning protected or not visible, takes priority over red, meaning hidden.
             var fontColor = isDisabled ? SystemColors.GrayText : isHidden ? Color.Red : SystemColors.WindowText;
 

@@ -277,16 +277,16 @@ namespace RaceCon.GuiLayer
 		private static void toggleFormat()
 		{
 			List<ICmd> cmds = new List<ICmd>();
-			// Verbal is only the caption fallback. When nothing qualifies, the method returns
+			// Physical is only the caption fallback. When nothing qualifies, the method returns
 			// before using it.
-			ValueObjectType newFormat = ValueObjectType.Verbal;
+			ValueObjectType newFormat = ValueObjectType.Physical;
 
 			foreach( BoxElement element in SelectionController.SelectedElements.Keys )
 			{
 				MeasurementElementFormat formatElement = element as MeasurementElementFormat;
 				if( formatElement != null )
 				{
-					// The cycle is Hex to Decimal to Binary to Verbal and back to Hex. Each
+					// The cycle is Hex to Decimal to Binary to Physical and back to Hex. Each
 					// element advances from its own current format.
 					switch( formatElement.Format )
 					{
@@ -297,9 +297,9 @@ namespace RaceCon.GuiLayer
 							newFormat = ValueObjectType.Binary;
 							break;
 						case ValueObjectType.Binary:
-							newFormat = ValueObjectType.Verbal;
+							newFormat = ValueObjectType.Physical;
 							break;
-						case ValueObjectType.Verbal:
+						case ValueObjectType.Physical:
 							newFormat = ValueObjectType.Hex;
 							break;
 						default:
@@ -793,14 +793,14 @@ namespace RaceCon.GuiLayer
 					{
 						case BoxElementAction.Added:
 						case BoxElementAction.Imported:
-						case BoxElementAction.Pasted:
+						case BoxElementAction.MovedTo:
 							onElementAdded( element, true, action == BoxElementAction.Imported );
 							break;
 						case BoxElementAction.Removed:
 							onElementRemoved( element );
 							break;
-						case BoxElementAction.Changed:
-						case BoxElementAction.Reloaded:
+						case BoxElementAction.ValueChanged:
+						case BoxElementAction.NameChanged:
 							OnElementChanged( element );
 							break;
 
@@ -812,7 +812,7 @@ namespace RaceCon.GuiLayer
 
 				// Diff-count and property updates are flagged even while InEvents is set, because
 				// they run later in onIdle.
-				if( action == BoxElementAction.Changed )
+				if( action == BoxElementAction.ValueChanged )
 				{
 					mForceUpdateDiffCount = true;
 
@@ -830,7 +830,7 @@ namespace RaceCon.GuiLayer
 					return;
 				}
 
-				if( BoxElement == element && ( action == BoxElementAction.Changed || action == BoxElementAction.Reloaded ) )
+				if( BoxElement == element && ( action == BoxElementAction.ValueChanged || action == BoxElementAction.NameChanged ) )
 				{
 					// The page's own change refreshes the sheet and designer back colour.
 					BackColor = mDesigner.BackColor = ( BoxElement as MeasurementPage ).BackColor;
@@ -2089,7 +2089,7 @@ namespace RaceCon.GuiLayer
 					switchFormat( ValueObjectType.Decimal );
 					return true;
 				case Keys.Control | Keys.W:
-					switchFormat( ValueObjectType.Verbal );
+					switchFormat( ValueObjectType.Physical );
 					return true;
 				case Keys.Control | Keys.T:
 					toggleFormat();
@@ -2734,7 +2734,7 @@ namespace RaceCon.GuiLayer
 				{
 					// Chart elements are pushed through ElementUpdate so new rates reach them, and
 					// then their pending-rate flag is cleared.
-					ElementUpdate( mes, RaceCon.Model.BoxElementAction.Changed );
+					ElementUpdate( mes, RaceCon.Model.BoxElementAction.ValueChanged );
 					mes.IsDesiredMeasurementRateChanged = false;
 				}
 			}

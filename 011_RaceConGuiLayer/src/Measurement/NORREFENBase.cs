@@ -89,16 +89,16 @@ namespace RaceCon.GuiLayer.Measurement
         {
             switch (format)
             {
-                case ValueObjectType.BIT:
+                case ValueObjectType.Binary:
                     return ValueObjectTypes.BIT;
-                case ValueObjectType.PHYS:
+                case ValueObjectType.Physical:
                     return ValueObjectTypes.PHYS;
-                case ValueObjectType.RAW:
+                case ValueObjectType.Decimal:
                     return ValueObjectTypes.RAW;
-                case ValueObjectType.UNDEFINED:
+                case ValueObjectType.Ascii:
                     return ValueObjectTypes.UNDEFINED;
                 // HEX has no counterpart in ValueObjectTypes and throws just like unknown values.
-                case ValueObjectType.HEX:
+                case ValueObjectType.Hex:
                 default:
                     throw new NotSupportedException($"type {format}");
             }
@@ -109,13 +109,13 @@ namespace RaceCon.GuiLayer.Measurement
             switch (format)
             {
                 case ValueObjectTypes.BIT:
-                    return ValueObjectType.BIT;
+                    return ValueObjectType.Binary;
                 case ValueObjectTypes.PHYS:
-                    return ValueObjectType.PHYS;
+                    return ValueObjectType.Physical;
                 case ValueObjectTypes.RAW:
-                    return ValueObjectType.RAW;
+                    return ValueObjectType.Decimal;
                 case ValueObjectTypes.UNDEFINED:
-                    return ValueObjectType.UNDEFINED;
+                    return ValueObjectType.Ascii;
                 default:
                     throw new NotSupportedException($"type {format}");
             }
@@ -821,7 +821,7 @@ namespace RaceCon.GuiLayer.Measurement
         {
             // Only elements marked ToBeRemoved are hidden. All other visibility states show the
             // control.
-            mNORREFENControl.Visible = (mMeasurementElement.Visibility != VisibilityState.ToBeRemoved);
+            mNORREFENControl.Visible = (mMeasurementElement.getVisibilityState() != VisibilityState.ObjectInvisible);
 
             // If contained in a measurement element group, it's parent container is responsible for positioning and size
             if (!(mNORREFENControl.Parent is NORREFEN.Ixdalin.Controls.MeasurementList))
@@ -966,7 +966,7 @@ namespace RaceCon.GuiLayer.Measurement
                     valueOld = ctrl.Visible;
                     // valueNew here is a VisibilityState, but the old value is stored as a bool
                     // from ctrl.Visible.
-                    ctrl.Visible = ((VisibilityState)valueNew != VisibilityState.ToBeRemoved);
+                    ctrl.Visible = ((VisibilityState)valueNew != VisibilityState.ObjectInvisible);
                     return true;
                 case "Location":
                     valueOld = ctrl.Location;
@@ -1511,7 +1511,7 @@ namespace RaceCon.GuiLayer.Measurement
             }
 
             var norrefenSheet = mSheet as NORREFENMeasurementSheet;
-            norrefenSheet?.ElementUpdate(meChart, BoxElementAction.Updated);
+            norrefenSheet?.ElementUpdate(meChart, BoxElementAction.ValueChanged);
 
             // Modification of rate is done!
             meChart.IsDesiredMeasurementRateChanged = false;

@@ -194,7 +194,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // compares against raw values, so the limits set above are overwritten with the
                 // linked channel's toRaw conversion. Without a linked Channel they stay in
                 // physical units.
-                if (me.Format != ValueObjectType.NUM)
+                if (me.Format != ValueObjectType.Physical)
                 {
                     Channel lnk = mMeasurementElement.getLinkedDragDropElement() as Channel;
                     if (lnk != null)

@@ -396,7 +396,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // selection stay as they are.
                 if(cm != null)
                 {
-                    string valueStr = characteristic.getValueObject(ValueObjectType.Default) as string;
+                    string valueStr = characteristic.getValueObject(ValueObjectType.Physical) as string;
                     int index = 0;
                     int selectedIndex = -1;
                     // If several entries have the same text, the last match wins. If nothing

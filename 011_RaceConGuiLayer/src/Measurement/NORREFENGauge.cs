@@ -336,8 +336,8 @@ namespace RaceCon.GuiLayer.Measurement
                 // The decimal count from the channel format is cast to int for the call.
                 channelType.getValueObject(
                     channelType.isVerbalConversion()
-                        ? ValueObjectType.ConvertedWithVerbal
-                        : ValueObjectType.ConvertedWithUnit, (int) channelType.getFormatValueDecimalCount(),
+                        ? ValueObjectType.Physical
+                        : ValueObjectType.Physical, (int) channelType.getFormatValueDecimalCount(),
                     out double pMeas, out _);
 
                 // A circular gauge element is backed by the Gauge control, and every other element

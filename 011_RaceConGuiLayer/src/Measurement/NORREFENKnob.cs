@@ -548,12 +548,12 @@ namespace RaceCon.GuiLayer.Measurement
                 // double.
                 if (verbCM != null)
                 {
-                    double val = verbCM.ToRaw((string)characteristic.getValueObject(ValueObjectType.Actual));
+                    double val = verbCM.ToRaw((string)characteristic.getValueObject(ValueObjectType.Physical));
                     knob.Value = (val);
                 }
                 else
                 {
-                    var val = (double)characteristic.getValueObject(ValueObjectType.Actual);
+                    var val = (double)characteristic.getValueObject(ValueObjectType.Physical);
                     knob.Value = (val);
                 }
 

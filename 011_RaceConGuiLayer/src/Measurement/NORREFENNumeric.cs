@@ -382,7 +382,7 @@ namespace RaceCon.GuiLayer.Measurement
                     // The display's own decimal places go to the source, so the value comes back
                     // at the precision that will be shown. Sources with verbal conversion give
                     // their converted value; all others give the raw one.
-                    ddsrc.getValueObject(ddsrc.isVerbalConversion() ? ValueObjectType.Converted : ValueObjectType.Unconverted, (int)dmd.DecimalPlaces,
+                    ddsrc.getValueObject(ddsrc.isVerbalConversion() ? ValueObjectType.Physical : ValueObjectType.Decimal, (int)dmd.DecimalPlaces,
                         out value, out unit);
                     dmd.Value = value;
                 }

@@ -602,7 +602,7 @@ namespace RaceCon.GuiLayer.Measurement
             // raw or verbal values are stepped by the characteristic itself in raw units.
             if (ctrl.Format == ValueObjectTypes.PHYSICAL && !elem.isVerbalConversion())
             {
-                double value = (double)elem.getValueObject(ValueObjectType.PHYSICAL);
+                double value = (double)elem.getValueObject(ValueObjectType.Physical);
                 // The current value is rounded before stepping so accumulated floating-point noise
                 // does not carry into the written value; the result is then clamped to Maximum
                 // rather than rejected.
@@ -639,7 +639,7 @@ namespace RaceCon.GuiLayer.Measurement
 
             if (ctrl.Format == ValueObjectTypes.PHYSICAL && !elem.isVerbalConversion())
             {
-                double value = (double)elem.getValueObject(ValueObjectType.PHYSICAL);
+                double value = (double)elem.getValueObject(ValueObjectType.Physical);
                 // Same rounding as in incrementValue, with the result clamped to Minimum instead
                 // of rejected.
                 value = this.RoundToQualifiedDecimalPlaces(value, ctrl.Increment);

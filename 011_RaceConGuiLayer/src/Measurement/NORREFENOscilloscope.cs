@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
@@ -10,8 +11,6 @@ using Oscilloscope = NORREFEN.Ixdalin.Controls.Oscilloscope;
 using App.Properties;
 using DevExpress.XtraBars;
 using RaceCon.Common;
-using RaceCon.Contracts;
-using RaceCon.Contracts.GuiLayer.Ribbon;
 using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
@@ -68,7 +67,7 @@ namespace RaceCon.GuiLayer.Measurement
                 {
                     // A channel whose reference could not be restored is logged and left out of
                     // the start-time search. It stays in ChartMeasurements.
-                    MessageModel.AddLogMessage(LogLevel.Info, String.Format("Unable to restore a channel reference of the Measurement Element \"{0}\".",
+                    MessageModel.AddLogMessage(LogLevel.Message, String.Format("Unable to restore a channel reference of the Measurement Element \"{0}\".",
                                                                             me.Name ?? Resources.strUnknown), me);
                 }
             }
@@ -128,7 +127,7 @@ namespace RaceCon.GuiLayer.Measurement
             MeasurementZGChartElement oscElement = mMeasurementElement as MeasurementZGChartElement;
             // An element with more than one channel offers no alternative types, so the menu is
             // empty.
-            if (oscElement.ChartMeasurements.Count > 1)
+            if (oscElement.ChartMeasurements.Count() > 1)
             {
                 return new ToolStripMenuItem[] { };
             }
@@ -304,9 +303,9 @@ namespace RaceCon.GuiLayer.Measurement
 
             // First pass: make sure each linked measurement has a control channel, then copy the
             // stored per-channel settings onto it.
-            for (int i = 0; i < norrefenElement.ChartMeasurements.Count; i++)
+            for (int i = 0; i < norrefenElement.ChartMeasurements.Count(); i++)
             {
-                MeasurementZGChartElement.ChartMeasurement cm = norrefenElement.ChartMeasurements[i];
+                MeasurementZGChartElement.ChartMeasurement cm = norrefenElement.ChartMeasurements.ElementAt(i);
                 if ((cm != null) && (cm.Measurement != null))
                 {
                     String name = ((IExtendedA2lName)cm.Measurement).getExtendedA2lName();
@@ -387,15 +386,15 @@ namespace RaceCon.GuiLayer.Measurement
             a2l.ScaleLineLength = norrefenElement.ScaleLineLength;
             a2l.ScaleSubLineLength = norrefenElement.ScaleSubLineLength;
             a2l.ScaleThickness = norrefenElement.ScaleThickness;
-            a2l.XAxisScaleBrush = norrefenElement.ScaleXBrush;
-            a2l.XAxisScaleName = norrefenElement.ScaleXName;
-            a2l.XAxisScaleNameFontSize = norrefenElement.ScaleXNameFontSize;
-            a2l.XAxisScaleSegments = norrefenElement.ScaleXSegments;
-            a2l.XAxisScaleSubSegments = norrefenElement.ScaleXSubSegments;
-            a2l.XAxisScaleUnit = norrefenElement.ScaleXUnit;
-            a2l.XAxisScaleUnitFontSize = norrefenElement.ScaleXUnitFontSize;
-            a2l.YAxisScaleSegments = norrefenElement.ScaleYSegments;
-            a2l.YAxisScaleSubSegments = norrefenElement.ScaleYSubSegments;
+            a2l.XAxisScaleBrush = norrefenElement.XAxisScaleBrush;
+            a2l.XAxisScaleName = norrefenElement.XAxisScaleName;
+            a2l.XAxisScaleNameFontSize = norrefenElement.XAxisScaleNameFontSize;
+            a2l.XAxisScaleSegments = norrefenElement.XAxisScaleSegments;
+            a2l.XAxisScaleSubSegments = norrefenElement.XAxisScaleSubSegments;
+            a2l.XAxisScaleUnit = norrefenElement.XAxisScaleUnit;
+            a2l.XAxisScaleUnitFontSize = norrefenElement.XAxisScaleUnitFontSize;
+            a2l.YAxisScaleSegments = norrefenElement.YAxisScaleSegments;
+            a2l.YAxisScaleSubSegments = norrefenElement.YAxisScaleSubSegments;
             a2l.ScopeBackground = norrefenElement.ScopeBackground;
             a2l.ScopeGridBrush = norrefenElement.ScopeGridBrush;
             a2l.LegendBackground = norrefenElement.LegendBackground;
@@ -407,7 +406,7 @@ namespace RaceCon.GuiLayer.Measurement
             a2l.PlotStyle = norrefenElement.PlotStyle;
             a2l.ShowLegend = norrefenElement.ShowLegend;
             a2l.LegendOpacity = norrefenElement.LegendOpacity;
-            a2l.XAxisScaleInterval = norrefenElement.ScaleXInterval;
+            a2l.XAxisScaleInterval = norrefenElement.XAxisScaleInterval;
             a2l.TitleVisible = norrefenElement.TitleVisible;
             a2l.Title = norrefenElement.Title;
             a2l.TitleFont = norrefenElement.TitleFont;
@@ -416,9 +415,9 @@ namespace RaceCon.GuiLayer.Measurement
 
             // The axis is assigned after all channels exist. An AxisIndex of -1 leaves the
             // control's axis as it is, and equal values are not rewritten.
-            for (int index = 0; index < norrefenElement.ChartMeasurements.Count; index++)
+            for (int index = 0; index < norrefenElement.ChartMeasurements.Count(); index++)
             {
-                MeasurementZGChartElement.ChartMeasurement channelRepresenter = norrefenElement.ChartMeasurements[index];
+                MeasurementZGChartElement.ChartMeasurement channelRepresenter = norrefenElement.ChartMeasurements.ElementAt(index);
                 IChannelMeasurement channel = channelRepresenter.Measurement;
                 if (channel != null)
                 {
@@ -526,53 +525,53 @@ namespace RaceCon.GuiLayer.Measurement
                     return true;
                 case "ScaleXBrush":
                 case "XAxisScaleBrush":
-                    valueOld = oscElement.ScaleXBrush;
-                    oscElement.ScaleXBrush = (Color)valueNew;
+                    valueOld = oscElement.XAxisScaleBrush;
+                    oscElement.XAxisScaleBrush = (Color)valueNew;
                     return true;
                 case "ScaleXInterval":
                 case "XAxisScaleInterval":
-                    valueOld = oscElement.ScaleXInterval;
-                    oscElement.ScaleXInterval = (double)valueNew;
+                    valueOld = oscElement.XAxisScaleInterval;
+                    oscElement.XAxisScaleInterval = (double)valueNew;
                     return true;
                 case "ScaleXName":
                 case "XAxisScaleName":
-                    valueOld = oscElement.ScaleXName;
-                    oscElement.ScaleXName = (String)valueNew;
+                    valueOld = oscElement.XAxisScaleName;
+                    oscElement.XAxisScaleName = (String)valueNew;
                     return true;
                 case "ScaleXNameFontSize":
                 case "XAxisScaleNameFontSize":
-                    valueOld = oscElement.ScaleXNameFontSize;
-                    oscElement.ScaleXNameFontSize = (double)valueNew;
+                    valueOld = oscElement.XAxisScaleNameFontSize;
+                    oscElement.XAxisScaleNameFontSize = (double)valueNew;
                     return true;
                 case "ScaleXSegments":
                 case "XAxisScaleSegments":
-                    valueOld = oscElement.ScaleXSegments;
-                    oscElement.ScaleXSegments = (int)valueNew;
+                    valueOld = oscElement.XAxisScaleSegments;
+                    oscElement.XAxisScaleSegments = (int)valueNew;
                     return true;
                 case "ScaleXSubSegments":
                 case "XAxisScaleSubSegments":
-                    valueOld = oscElement.ScaleXSubSegments;
-                    oscElement.ScaleXSubSegments = (int)valueNew;
+                    valueOld = oscElement.XAxisScaleSubSegments;
+                    oscElement.XAxisScaleSubSegments = (int)valueNew;
                     return true;
                 case "ScaleXUnit":
                 case "XAxisScaleUnit":
-                    valueOld = oscElement.ScaleXUnit;
-                    oscElement.ScaleXUnit = (String)valueNew;
+                    valueOld = oscElement.XAxisScaleUnit;
+                    oscElement.XAxisScaleUnit = (String)valueNew;
                     return true;
                 case "ScaleXUnitFontSize":
                 case "XAxisScaleUnitFontSize":
-                    valueOld = oscElement.ScaleXUnitFontSize;
-                    oscElement.ScaleXUnitFontSize = (double)valueNew;
+                    valueOld = oscElement.XAxisScaleUnitFontSize;
+                    oscElement.XAxisScaleUnitFontSize = (double)valueNew;
                     return true;
                 case "ScaleYSegments":
                 case "YAxisScaleSegments":
-                    valueOld = oscElement.ScaleYSegments;
-                    oscElement.ScaleYSegments = (int)valueNew;
+                    valueOld = oscElement.YAxisScaleSegments;
+                    oscElement.YAxisScaleSegments = (int)valueNew;
                     return true;
                 case "ScaleYSubSegments":
                 case "YAxisScaleSubSegments":
-                    valueOld = oscElement.ScaleYSubSegments;
-                    oscElement.ScaleYSubSegments = (int)valueNew;
+                    valueOld = oscElement.YAxisScaleSubSegments;
+                    oscElement.YAxisScaleSubSegments = (int)valueNew;
                     return true;
                 case "ScopeBackground":
                     valueOld = oscElement.ScopeBackground;
@@ -834,9 +833,9 @@ namespace RaceCon.GuiLayer.Measurement
                 // a channel's start.
                 DateTime start = mStartRunningTime;
                 bool isAdded = false;
-                for (int index = 0; index < oscElement.ChartMeasurements.Count; index++)
+                for (int index = 0; index < oscElement.ChartMeasurements.Count(); index++)
                 {
-                    IChannelMeasurement channel = oscElement.ChartMeasurements[index].Measurement;
+                    IChannelMeasurement channel = oscElement.ChartMeasurements.ElementAt(index).Measurement;
                     if (channel != null)
                     {
                         Channel norrefenChannel = getNORREFENChannel(channel);
@@ -892,7 +891,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                 // Red whenever the element has any chart measurement, linked or not. None only
                 // when the list is empty.
-                if (0 < oscElement.ChartMeasurements.Count)
+                if (0 < oscElement.ChartMeasurements.Count())
                 {
                     a2l.MeasurementStateType = MeasurementStateTypes.Red;
                 }
@@ -926,9 +925,9 @@ namespace RaceCon.GuiLayer.Measurement
                 return false;
             }
 
-            for (int i = 0; i < oscElement.ChartMeasurements.Count; i++)
+            for (int i = 0; i < oscElement.ChartMeasurements.Count(); i++)
             {
-                MeasurementZGChartElement.ChartMeasurement cm = oscElement.ChartMeasurements[i];
+                MeasurementZGChartElement.ChartMeasurement cm = oscElement.ChartMeasurements.ElementAt(i);
                 IChannelMeasurement channel = cm.Measurement;
                 if (channel != null)
                 {
@@ -998,9 +997,9 @@ namespace RaceCon.GuiLayer.Measurement
             MeasurementZGChartElement oscElement = mMeasurementElement as MeasurementZGChartElement;
             // The search runs backwards, so with duplicate measurements the last matching entry is
             // returned.
-            for (int i = oscElement.ChartMeasurements.Count - 1; i >= 0; i--)
+            for (int i = oscElement.ChartMeasurements.Count() - 1; i >= 0; i--)
             {
-                MeasurementZGChartElement.ChartMeasurement cm = oscElement.ChartMeasurements[i];
+                MeasurementZGChartElement.ChartMeasurement cm = oscElement.ChartMeasurements.ElementAt(i);
                 if (channel == cm.Measurement)
                 {
                     return cm;
@@ -1025,7 +1024,7 @@ namespace RaceCon.GuiLayer.Measurement
 
             // The lookup goes by the measurement in the Tag. A null Tag or a non-chart element
             // gives null.
-            return oscElement.ChartMeasurements.find(channel);
+            return oscElement.ChartMeasurements.FirstOrDefault(x => Equals(x.Measurement, channel));
         }
 
         private bool setPropertyCTRL(Channel channel, String name, Object valueNew, ref Object valueOld)
@@ -1296,10 +1295,10 @@ namespace RaceCon.GuiLayer.Measurement
             private void clearOSCI(List<ICmd> commandList)
             {
                 MeasurementZGChartElement element = (MeasurementZGChartElement)NorrefenBase.MeasurementElement;
-                for (int i = 0; i < element.ChartMeasurements.Count; i++)
+                for (int i = 0; i < element.ChartMeasurements.Count(); i++)
                 {
                     // Only measurements that are IDragDropChannelType get a remove-link command.
-                    IDragDropChannelType test = element.ChartMeasurements[i].Measurement as IDragDropChannelType;
+                    IDragDropChannelType test = element.ChartMeasurements.ElementAt(i).Measurement as IDragDropChannelType;
                     if (test != null)
                     {
                         commandList.Add(new CmdRemoveLink(element, test as BoxElement));

@@ -196,7 +196,7 @@ namespace RaceCon.GuiLayer.Measurement
       num.AlarmHighColor = sac.AlarmHighColor;
       num.AlarmLowColor = sac.AlarmLowColor;
 
-      if (sac.Format != ValueObjectType.Dez)
+      if (sac.Format != ValueObjectType.Physical)
       {
         // Only a Channel can convert to raw. With any other linked source, or none, the physical
         // limits set above stay in place.

@@ -103,7 +103,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private void addDependencyElement(BoxElement element)
         {
-            if (element.getVisibilityType() == VisibilityType.Hidden
+            if (element.getVisibilityType() == VisibilityType.None
                 || !element.showInImportGui()
                 || !element.isObjectVisible(true))
                 return;
@@ -128,7 +128,7 @@ namespace RaceCon.GuiLayer
                 
                 // The same three visibility rules as the root; a filtered child drops its whole
                 // subtree from the tree.
-                if (ch.getVisibilityType() == VisibilityType.Hidden
+                if (ch.getVisibilityType() == VisibilityType.None
                     || !ch.showInImportGui()
                     || !ch.isObjectVisible(true))
                     continue;

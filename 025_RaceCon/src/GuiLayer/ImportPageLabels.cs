@@ -227,7 +227,7 @@ namespace RaceCon.GuiLayer {
                     var dev = Element;
                     // Walks up past elements whose visibility type is the default value to reach
                     // the first one that has its own icon.
-                    while (dev != null && dev.getVisibilityType() == default(VisibilityTypes))
+                    while (dev != null && dev.getVisibilityType() == default(VisibilityType))
                         dev = dev.Parent;
                     return ((IImageListObject)dev)?.SmallImage;
                 }

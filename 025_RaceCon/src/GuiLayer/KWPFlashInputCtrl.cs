@@ -292,11 +292,11 @@ namespace RaceCon.GuiLayer {
 			openFile.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
 			// The filter follows the allowed file kinds: both, A2L only or A2V only; with neither
 			// flag set the dialog keeps its default filter.
-			if(fileUsage.HasFlag(FileExtensions.A2LFile) && fileUsage.HasFlag(FileExtensions.A2VFile)) {
+			if(fileUsage.HasFlag(FileExtensions.A2L) && fileUsage.HasFlag(FileExtensions.A2V)) {
 				openFile.Filter = App.Properties.Resources.strA2LA2VFileFilter;
-			} else if(fileUsage.HasFlag(FileExtensions.A2LFile)) {
+			} else if(fileUsage.HasFlag(FileExtensions.A2L)) {
 				openFile.Filter = App.Properties.Resources.strA2LFileFilter;
-			} else if(fileUsage.HasFlag(FileExtensions.A2VFile)){
+			} else if(fileUsage.HasFlag(FileExtensions.A2V)){
 				openFile.Filter = App.Properties.Resources.strA2VFileFilter;
 			}
 			openFile.CheckFileExists = true;
@@ -309,12 +309,12 @@ namespace RaceCon.GuiLayer {
 				// Is this a plain txt file?
 				bool isEncrypted = Cryptographer.IsEncrypted(openFile.FileName);
 				// Are we allowed to load plain txt files to RaceCon at all?
-				if(!isEncrypted && !fileUsage.HasFlag(FileExtensions.FWOnlyFiles) && !fileUsage.HasFlag(FileExtensions.A2LFile) && !fileUsage.HasFlag(FileExtensions.DataFiles)) {
+				if(!isEncrypted && !fileUsage.HasFlag(FileExtensions.PRG) && !fileUsage.HasFlag(FileExtensions.A2L) && !fileUsage.HasFlag(FileExtensions.DataFilesUnencrypted)) {
 					TaskDialog.MessageBox(this, Application.ProductName, App.Properties.Resources.strLicensePreventUnencryptedFiles, string.Empty, TaskDialogButtons.OK, SysIcons.Information);
 					return;
 				} 
 				// If so, is this encrypted, does it fall into one of the cirtegories we are allowed to load plain txt to?
-				if(isEncrypted && !fileUsage.HasFlag(FileExtensions.EncryptedA2L) && !fileUsage.HasFlag(FileExtensions.A2VFile) && !fileUsage.HasFlag(FileExtensions.EncryptedFWOnlyFile)) {
+				if(isEncrypted && !fileUsage.HasFlag(FileExtensions.A2V) && !fileUsage.HasFlag(FileExtensions.A2V) && !fileUsage.HasFlag(FileExtensions.PRV)) {
 					TaskDialog.MessageBox(this, Application.ProductName, App.Properties.Resources.strLicensePreventEncryptedFiles, string.Empty, TaskDialogButtons.OK, SysIcons.Information);
 					return;
 				}

@@ -94,13 +94,13 @@ namespace RaceCon.GuiLayer
 
             // The filter follows the PST/PSTV licence flags; with neither flag set, the dialog
             // keeps its default filter.
-            if (fileUsage.HasFlag(FileExtensions.PST) && fileUsage.HasFlag(FileExtensions.PSTV))
+            if (fileUsage.HasFlag(FileExtensions.PST) && fileUsage.HasFlag(FileExtensions.PSV))
                 // Filter PST and PSTV
                 openDlg.Filter = App.Properties.Resources.strPSTPSVFileFilter;
             else if (fileUsage.HasFlag(FileExtensions.PST))
                 // Filter PST
                 openDlg.Filter = App.Properties.Resources.strPSTFileFilter;
-            else if (fileUsage.HasFlag(FileExtensions.PSTV))
+            else if (fileUsage.HasFlag(FileExtensions.PSV))
                 // Filter PSTV
                 openDlg.Filter = App.Properties.Resources.strPSVFileFilter;
 
@@ -118,8 +118,8 @@ namespace RaceCon.GuiLayer
             bool encrypted = Cryptographer.IsEncrypted(openDlg.FileName);
 
             // Check if file is not encrypted and license allows unencrypted files
-            if (!encrypted && !fileUsage.HasFlag(FileExtensions.Ident) &&
-                !fileUsage.HasFlag(FileExtensions.IdentEditable) && !fileUsage.HasFlag(FileExtensions.PST))
+            if (!encrypted && !fileUsage.HasFlag(FileExtensions.PST) &&
+                !fileUsage.HasFlag(FileExtensions.PRG) && !fileUsage.HasFlag(FileExtensions.PST))
             {
                 // Failure message "unencrypted archives not allowed"
                 TaskDialog.MessageBox(this, Application.ProductName, App.Properties.Resources.strLicensePreventUnencryptedFiles, String.Empty,
@@ -129,8 +129,8 @@ namespace RaceCon.GuiLayer
                 return;
             }
             // Check if file is encrypted and license is restricted
-            if (encrypted && !fileUsage.HasFlag(FileExtensions.ReadOnly) &&
-                !fileUsage.HasFlag(FileExtensions.ReadOnlyCompressed) && !fileUsage.HasFlag(FileExtensions.PSTV))
+            if (encrypted && !fileUsage.HasFlag(FileExtensions.PSV) &&
+                !fileUsage.HasFlag(FileExtensions.PRV) && !fileUsage.HasFlag(FileExtensions.PSV))
             {
                 // An encrypted archive needs at least one of ReadOnly, ReadOnlyCompressed or PSTV
                 // in the licence flags.

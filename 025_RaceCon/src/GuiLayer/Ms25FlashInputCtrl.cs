@@ -53,12 +53,12 @@ namespace RaceCon.GuiLayer
             ofd.FileName = txtPstFile.Text;
             ofd.CheckFileExists = true;
             ofd.Title = Resources.strSelectFirmwareArchive;
-            if (fileUsage.HasFlag(FileExtensions.ProgramArchivePermanent)
-                && fileUsage.HasFlag(FileExtensions.ProgramArchiveVolatile))
+            if (fileUsage.HasFlag(FileExtensions.PST)
+                && fileUsage.HasFlag(FileExtensions.PSV))
                 ofd.Filter = Resources.strPSTPSVFileFilter;
-            else if (fileUsage.HasFlag(FileExtensions.ProgramArchivePermanent))
+            else if (fileUsage.HasFlag(FileExtensions.PST))
                 ofd.Filter = Resources.strPSTFileFilter;
-            else if (fileUsage.HasFlag(FileExtensions.ProgramArchiveVolatile))
+            else if (fileUsage.HasFlag(FileExtensions.PSV))
                 ofd.Filter = Resources.strPSVFileFilter;
 
             ofd.CheckFileExists = true;

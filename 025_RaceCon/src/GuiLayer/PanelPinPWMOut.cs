@@ -115,7 +115,7 @@ namespace RaceCon.GuiLayer
 
                // Pins in the Demo visibility state are drawn red; Color.Empty keeps the default
                // colour.
-               Color foreColor = pin.getVisibilityState() == VisibilityState.Demo ? Color.Red : Color.Empty;
+               Color foreColor = pin.getVisibilityState() == VisibilityState.DataNotLicensed ? Color.Red : Color.Empty;
                // The image shows whether the pin already has a measurement source, and the Pin
                // object goes into Tag so the selection can be mapped back.
                ImageItem item = new ImageItem(pinName.ToString(), null, new[] { measuringSources.Count > 0 ? App.Properties.Resources.elronex_offline : App.Properties.Resources.elronex_online }, pin, foreColor, Color.Empty);

@@ -223,7 +223,7 @@ namespace RaceCon.GuiLayer
 				saveDlg.Title = "Save Parameter File";
 				saveDlg.InitialDirectory = ApplicationPaths.AppLastExportFilePath;
 				saveDlg.FileName = "New Parameter File";
-				saveDlg.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.ParameterFile, out Int32 parameterFileEntryIndex);
+				saveDlg.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.ParameterFiles_All, out Int32 parameterFileEntryIndex);
 				// A stored filter index at or past the parameter file entry falls back to zero.
 				saveDlg.FilterIndex = RcSettings.Default.ParameterFileFilterIndex < parameterFileEntryIndex ? RcSettings.Default.ParameterFileFilterIndex : 0;
 				saveDlg.OverwritePrompt = true;
@@ -382,7 +382,7 @@ namespace RaceCon.GuiLayer
 			ListViewItem item = new ListViewItem(new[]
 				{characteristic.Name, characteristic.Description}) { Tag = characteristic, ImageIndex = imageIndex, StateImageIndex = imageIndex };
 
-			Boolean isHighSecurity = characteristic.getVisibilityState() == VisibilityState.HighVisibility;
+			Boolean isHighSecurity = characteristic.getVisibilityState() == VisibilityState.NotLicensed;
 			if (colored)
 			{
 				item.ForeColor = mSelectedFileCharacteristics.ContainsKey(characteristic)

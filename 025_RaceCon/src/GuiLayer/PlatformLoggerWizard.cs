@@ -157,11 +157,11 @@ namespace RaceCon.GuiLayer
 
             // Both flags select the combined filter. If neither flag is set, no filter is assigned
             // and the dialog keeps its own.
-            if (fileUsage.HasFlag(FileExtensions.PstCalibrationArchive) && fileUsage.HasFlag(FileExtensions.PsvMeasurementSetup))
+            if (fileUsage.HasFlag(FileExtensions.PST) && fileUsage.HasFlag(FileExtensions.PSV))
                 dlg.Filter = Resources.strPSTPSVFileFilter;
-            else if (fileUsage.HasFlag(FileExtensions.PstCalibrationArchive))
+            else if (fileUsage.HasFlag(FileExtensions.PST))
                 dlg.Filter = Resources.strPSTFileFilter;
-            else if (fileUsage.HasFlag(FileExtensions.PsvMeasurementSetup)) 
+            else if (fileUsage.HasFlag(FileExtensions.PSV)) 
                 dlg.Filter = Resources.strPSVFileFilter;
         }
 

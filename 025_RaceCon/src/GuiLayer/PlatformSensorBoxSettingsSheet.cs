@@ -67,8 +67,8 @@ namespace RaceCon.GuiLayer
             {
                 switch (action)
                 {
-                    case BoxElementAction.ChangedChilds:
-                    case BoxElementAction.ChangedProperty:
+                    case BoxElementAction.Added:
+                    case BoxElementAction.ValueChanged:
                         mUpdateControls = true;
                         break;
                 }

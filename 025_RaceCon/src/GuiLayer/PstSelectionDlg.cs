@@ -39,29 +39,29 @@ namespace RaceCon.GuiLayer
             // dialog gets no filter.
             if(ecuType.IsSubclassOf(typeof(RaceCon.Model.Devices.DeviceMS5x)))
             {
-                if (fileUsage.HasFlag(FileExtensions.pstFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.a2vFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.a2lFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.vaFileLocation)
+                if (fileUsage.HasFlag(FileExtensions.PST)
+                    && fileUsage.HasFlag(FileExtensions.A2V)
+                    && fileUsage.HasFlag(FileExtensions.A2L)
+                    && fileUsage.HasFlag(FileExtensions.PSV)
                     )
                     this.mFilter = App.Properties.Resources.strPSTPSVA2LA2VFileFilter;
-                else if(fileUsage.HasFlag(FileExtensions.a2vFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.vaFileLocation)
+                else if(fileUsage.HasFlag(FileExtensions.A2V)
+                    && fileUsage.HasFlag(FileExtensions.PSV)
                     )
                     this.mFilter = App.Properties.Resources.strPSVA2VFileFilter;
-                else if (fileUsage.HasFlag(FileExtensions.pstFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.a2lFileLocation))
+                else if (fileUsage.HasFlag(FileExtensions.PST)
+                    && fileUsage.HasFlag(FileExtensions.A2L))
                     this.mFilter = App.Properties.Resources.strPSTA2lFileFilter;
             }
             else
             {
-                if (fileUsage.HasFlag(FileExtensions.pstFileLocation)
-                    && fileUsage.HasFlag(FileExtensions.a2vFileLocation)
+                if (fileUsage.HasFlag(FileExtensions.PST)
+                    && fileUsage.HasFlag(FileExtensions.A2V)
                     )
                     this.mFilter = App.Properties.Resources.strPSTPSVFileFilter;
-                else if (fileUsage.HasFlag(FileExtensions.pstFileLocation))
+                else if (fileUsage.HasFlag(FileExtensions.PST))
                     this.mFilter = App.Properties.Resources.strPSTFileFilter;
-                else if (fileUsage.HasFlag(FileExtensions.a2vFileLocation))
+                else if (fileUsage.HasFlag(FileExtensions.A2V))
                     this.mFilter = App.Properties.Resources.strPSVFileFilter;
             }
         }

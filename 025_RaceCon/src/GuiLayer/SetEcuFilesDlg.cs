@@ -166,7 +166,7 @@ namespace RaceCon.GuiLayer
             ofd.Title = Resources.strPleaseSelectRequiredFile;
             ofd.InitialDirectory = ApplicationPaths.GetLastConfigFilePath(mEcuType);
             // The discarded out value is not needed here; only the filter string is used.
-            ofd.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.A2L, out int _, FilterIncludes.FilesOnly);
+            ofd.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.ProgramArchive_A2L_Only, out int _, RaceCon.Common.FilterIncludes.DefaultFilters);
             ofd.CheckFileExists = true;
 
             if (ofd.ShowDialog(this) != DialogResult.OK) return;
@@ -178,12 +178,12 @@ namespace RaceCon.GuiLayer
                 // Encryption state decides which licence rule applies below.
                 bool isEncryptedFile = Cryptographer.IsEncrypted(ofd.FileName);
 
-                var targetCommandLicense = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.A2L);
+                var targetCommandLicense = LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.ProgramArchive_A2L_Only);
 
                 // A2L file type allows file overwrite but does not allow original (unencrypted) file to be loaded
                 // while it allows encrypted files with encryption license
                 if (targetCommandLicense.HasFlag(FileExtensions.A2L)
-                    && !targetCommandLicense.HasFlag(FileExtensions.Encrypted)
+                    && !targetCommandLicense.HasFlag(FileExtensions.A2V)
                     && !isEncryptedFile)
                 {
                     TaskDialog.MessageBox(this, Application.ProductName, Resources.strLicensePreventUnencryptedFiles,
@@ -191,7 +191,7 @@ namespace RaceCon.GuiLayer
                     return;
                 }
                 // A2L file type that does not allow file overwrite but does allow encrypted file (original file) access
-                else if (targetCommandLicense.HasFlag(FileExtensions.Encrypted)
+                else if (targetCommandLicense.HasFlag(FileExtensions.A2V)
                          && !targetCommandLicense.HasFlag(FileExtensions.A2L)
                          && isEncryptedFile)
                 {
@@ -221,7 +221,7 @@ namespace RaceCon.GuiLayer
             OpenFileDialog ofd = ApplicationPaths.GetOpenFileDlg();
             ofd.Title = Resources.strPleaseSelectRequiredFile;
             ofd.InitialDirectory = ApplicationPaths.GetLastConfigFilePath(mEcuType);
-            ofd.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.s19, out int _, FilterIncludes.FilesOnly);
+            ofd.Filter = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.DataFiles, out int _, RaceCon.Common.FilterIncludes.DefaultFilters);
             ofd.CheckFileExists = true;
             
             if (ofd.ShowDialog(this) != DialogResult.OK) return;

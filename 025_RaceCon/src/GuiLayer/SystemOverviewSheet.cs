@@ -47,7 +47,7 @@ namespace RaceCon.GuiLayer
          for (int i = 0; i < deviceList.Count; i++)
          {
             Device device = deviceList[i];
-            if (device.getVisibilityType(true) != fbvShow.Hide)
+            if (device.getVisibilityType(true) != VisibilityType.None)
             {
                addDevice(device);
             }
@@ -103,7 +103,7 @@ namespace RaceCon.GuiLayer
          RaceCon.Model.BoxElement element,
          BoxElementAction action)
       {
-         if (element is ISystemOverviewElement && element.getVisibilityType(true) != fbvShow.Hide)
+         if (element is ISystemOverviewElement && element.getVisibilityType(true) != VisibilityType.None)
          {
             Device device = element as Device;
             switch (action)

@@ -267,7 +267,7 @@ namespace RaceCon.GuiLayer
             // to each other.
             bool visible = displayedChannel.isDataVisible(false);
             bool readOnly = displayedChannel.IsProtected(true) || !visible;            
-            bool useRed = displayedChannel.getVisibilityState() == Licensing.VisibilityState.HasNoValidLicense;
+            bool useRed = displayedChannel.getVisibilityState() == Licensing.VisibilityState.NotLicensed;
 
             // Channels whose data is not visible show their name only. All other columns stay
             // empty.
