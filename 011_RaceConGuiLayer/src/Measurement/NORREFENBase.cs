@@ -577,7 +577,7 @@ namespace RaceCon.GuiLayer.Measurement
             // State rule: no linked source gives Disconnected. The state is Valid when the
             // measured value is valid while the sheet is measuring, or when a characteristic is
             // polling. Otherwise it is Invalid.
-            var measState = (mCurrentlyLinkedSource != null) ? ((mCurrentlyLinkedSource.isMeasuredValueValid() && mSheet.MeasurementActive) || (charMeas != null && charMeas.getMode() == MeasurementStartMode.Polling)  ? MeasurementStateTypes.Valid : MeasurementStateTypes.Invalid) : MeasurementStateTypes.Disconnected;
+            var measState = (mCurrentlyLinkedSource != null) ? ((mCurrentlyLinkedSource.isMeasuredValueValid() && mSheet.MeasurementActive) || (charMeas != null && charMeas.getMode() == MeasurementStartMode.StartAutomatic)  ? MeasurementStateTypes.Valid : MeasurementStateTypes.Invalid) : MeasurementStateTypes.Disconnected;
 
             // The control is only updated when the state changes. mStateSet forces the first call
             // through, even if the state equals the initial Invalid.

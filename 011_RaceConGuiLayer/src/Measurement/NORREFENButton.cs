@@ -84,7 +84,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // Macros that do not start in Measurement mode are always shown as valid.
                 // Measurement-mode macros are valid only while their value is valid and the sheet
                 // is actively measuring.
-                bool isValid = mode != RaceCon.Model.MeasurementStartMode.Measurement
+                bool isValid = mode != RaceCon.Model.MeasurementStartMode.StartAutomatic
                     || (macroSource.isMeasuredValueValid() && mSheet.MeasurementActive);
                 button.MeasurementStateType = isValid
                     ? NORREFEN.Ixdalin.Controls.MeasurementStateTypes.Valid

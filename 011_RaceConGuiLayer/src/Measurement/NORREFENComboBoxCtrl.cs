@@ -107,7 +107,7 @@ namespace RaceCon.GuiLayer.Measurement
                 double hUpperlimit = Double.MaxValue;
                 // The limits start at the full double range, so if this call leaves them unchanged
                 // the alarms never trigger.
-                ch.getHardLimits(mConvertToDisplayUnit: true, forceDisplayValue: ValueRequestType.NATURAL, refMin: ref hLowerlimit, refMax: ref hUpperlimit);
+                ch.getHardLimits(mConvertToDisplayUnit: true, forceDisplayValue: ValueRequestType.FncValues, refMin: ref hLowerlimit, refMax: ref hUpperlimit);
 
                 ctrlColl.HardLimitBlinking   = true;
                 ctrlColl.AlarmLow            = hLowerlimit;
@@ -145,7 +145,7 @@ namespace RaceCon.GuiLayer.Measurement
                 {
                     // The minimum and maximum are read only to detect format errors. The control
                     // range below is set from the hard limits instead.
-                    ch.getMinMax(false, ValueRequestType.NATURAL, out minimum, out maximum);
+                    ch.getMinMax(false, ValueRequestType.FncValues, out minimum, out maximum);
                 }
                 catch(A2LException a2lex)
                 {
@@ -412,7 +412,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                     //write the value and select the item
                     Characteristic.CharacteristicValue cc = characteristic.CurrentValue;
-                    double fDoubleVal = (double)cc.getValues(ValueObjectFormat.Raw, ValueRequestType.NATURAL);
+                    double fDoubleVal = (double)cc.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues);
 
                     string strDisplayVal;
                     double fDisplayVal;
@@ -428,7 +428,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                     Characteristic.CharacteristicValue refValue = characteristic.RefValue;
                     double fRefDoubleVal = (double)refValue.getValues(ValueObjectFormat.Raw,
-                        ValueRequestType.NATURAL);
+                        ValueRequestType.FncValues);
 
                     // The comparison is made on raw values, so only an exact match counts as
                     // equal. Otherwise the arrow shows whether the current value is above or below
@@ -467,7 +467,7 @@ namespace RaceCon.GuiLayer.Measurement
                 //match pattern for ICharacteristicMeasurement
                 ICharacteristicMeasurement icmeas = mCurrentlyLinkedSource as ICharacteristicMeasurement;
                 if(mCurrentlyLinkedSource != null && mCurrentlyLinkedSource.isMeasuredValueValid() &&
-                    icmeas != null && icmeas.getMode() != MeasurementStartMode.OFF)
+                    icmeas != null && icmeas.getMode() != MeasurementStartMode.NotSupported)
                 {
                     updateFromCharacteristicValue(mCurrentlyLinkedSource as IDragDropCharacteristicType, false);
                 }
@@ -605,7 +605,7 @@ namespace RaceCon.GuiLayer.Measurement
         /// </summary>
         protected void removeNotFittingSource(BoxElement linkedElement)
         {
-            MessageModel.AddLogMessage(LogLevel.WARN, String.Format(Resources.strRemoveSourceCharMsg, linkedElement.getLogMessageName()), mMeasurementElement);
+            MessageModel.AddLogMessage(LogLevel.Warning, String.Format(Resources.strRemoveSourceCharMsg, linkedElement.getLogMessageName()), mMeasurementElement);
             BoxElement.mBox.removeLink(linkedElement, mMeasurementElement);
         }
     }

@@ -1,4 +1,5 @@
 using NORREFEN.Ixdalin.Controls;
+using RaceCon.A2L;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
@@ -187,9 +188,9 @@ namespace RaceCon.GuiLayer.Measurement
             {
                 double lower = 0;
                 double upper = 0;
-                // The value request type is RaceCon, and both limits stay 0 unless getHardLimits
+                // The limits of the function values; both stay 0 unless getHardLimits
                 // sets them.
-                drCharacteristic.getHardLimits(true, ValueRequestType.RaceCon, ref lower, ref upper);
+                drCharacteristic.getHardLimits(true, ValueRequestType.FncValues, ref lower, ref upper);
                 meKnob.Minimum = lower;
                 meKnob.Maximum = upper;
                 knob.HardMin = meKnob.Minimum;
@@ -583,7 +584,7 @@ namespace RaceCon.GuiLayer.Measurement
             {
                 ICharacteristicMeasurement meas = mCurrentlyLinkedSource as ICharacteristicMeasurement;
                 if (mCurrentlyLinkedSource != null && mCurrentlyLinkedSource.isMeasuredValueValid() &&
-                    meas != null && meas.getMode() != MeasurementStartMode.Off)
+                    meas != null && meas.getMode() != MeasurementStartMode.NotSupported)
                 {
                     updateFromCharacteristicValue(mCurrentlyLinkedSource as IDragDropCharacteristicType, false);
                 }
@@ -637,7 +638,7 @@ namespace RaceCon.GuiLayer.Measurement
                 // Verbal conversions are written in formatted form, and all others in raw form.
                 if (source.isVerbalConversion())
                 {
-                    source.writeValue(e.NewValue, ValueObjectFormat.Formatted);
+                    source.writeValue(e.NewValue, ValueObjectFormat.Physical);
                 }
                 else
                 {

@@ -10,12 +10,12 @@ namespace RaceCon.GuiLayer.Measurement
     using NORREFEN.Ixdalin.Designer;
     using global::App.Properties;
     using RaceCon.Common;
-    using RaceCon.Common.GuiInterface;
+    using RaceCon.A2L;
     using RaceCon.GuiLayer.Ribbon;
     using RaceCon.Model;
     using RaceCon.Model.MeasurementElements;
     using RaceCon.Model.Signals;
-    using RaceCon.Model.Signals.Characteristic;
+    using static RaceCon.Model.Signals.Characteristic;
 
     internal sealed class NORREFENNumericUpDown : NORREFENCommonContainer, ISupportsElementChanging, IACXCharacteristic
     {
@@ -366,7 +366,7 @@ namespace RaceCon.GuiLayer.Measurement
                             if (characteristic.isDataValid())
                             {
                                 CharacteristicValue val = characteristic.CurrentValue;
-                                double value = (double)val.getValues(ValueObjectFormat.PHYS, default(ValueRequestType), true);
+                                double value = (double)val.getValues(ValueObjectFormat.Physical, default(ValueRequestType), true);
                                 double mValue;
                                 string mString;
                                 CharacteristicValue.toRoundedFormattedString(value, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out mValue, out mString);
@@ -379,7 +379,7 @@ namespace RaceCon.GuiLayer.Measurement
                                 double mValue2;
                                 string mString2;
                                 CharacteristicValue refVal = characteristic.RefValue;
-                                double refValue = (double)refVal.getValues(ValueObjectFormat.PHYS, default(ValueRequestType), true);
+                                double refValue = (double)refVal.getValues(ValueObjectFormat.Physical, default(ValueRequestType), true);
                                 CharacteristicValue.toRoundedFormattedString(refValue, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out mValue2, out mString2);
                                 // The marker compares the rounded values, so a difference hidden
                                 // by the display precision shows no indicator. Down means the
@@ -429,7 +429,7 @@ namespace RaceCon.GuiLayer.Measurement
                 {
                     switch (measurement.getMode())
                     {
-                        case MeasurementStartMode.STOP:
+                        case MeasurementStartMode.NotSupported:
                             break;
                         default:
                             if (this.mCurrentlyLinkedSource.isMeasuredValueValid())

@@ -168,7 +168,7 @@ namespace RaceCon.GuiLayer.Measurement
       num.DescriptionTextAlignment = sac.TextAlign;
       num.UnitTextAlignment = sac.UnitTextAlignment;
       num.TextAlignment = sac.TextAlignment;
-      num.Format = (ValueObjectTypes)sac.Format;
+      num.Format = getNORREFENDisplayFormat(sac.Format);
       num.Description = sac.Title;
       num.Unit = sac.Unit;
       num.Font = sac.Font;
@@ -507,7 +507,7 @@ namespace RaceCon.GuiLayer.Measurement
 
         // The latest physical values of the whole array are fetched. ArrayIndex selects a single
         // element and must lie inside this array.
-        double[] values = (double[])characteristic.CurrentValue.getValues (ValueObjectFormat.Phys, ValueRequestType.Latest, true);
+        double[] values = (double[])characteristic.CurrentValue.getValues (ValueObjectFormat.Physical, ValueRequestType.FncValues, true);
 
         MeasurementSingleArrayCell msac = mMeasurementElement as MeasurementSingleArrayCell;
         RaceCon.Model.Signals.Characteristic.CharacteristicValue.toRoundedFormattedString (
@@ -543,7 +543,7 @@ namespace RaceCon.GuiLayer.Measurement
         {
           // The display is refreshed only while a measurement mode other than None is active and
           // the measured value is valid. Otherwise it keeps its last content.
-          if ((meas.getMode () != RaceCon.Model.MeasurementStartMode.None)
+          if ((meas.getMode () != RaceCon.Model.MeasurementStartMode.NotSupported)
               && mCurrentlyLinkedSource.isMeasuredValueValid ())
             updateFromCharacteristicValue (mCurrentlyLinkedSource as RaceCon.Model.Signals.IDragDropCharacteristicType, false);
         }

@@ -280,7 +280,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                 // Values are pulled only when the linked source is a characteristic measurement
                 // whose mode is not Off and whose measured value is valid.
-                if (mCurrentlyLinkedSource != null && calMon != null && calMon.getMode() != MeasurementStartMode.Off)
+                if (mCurrentlyLinkedSource != null && calMon != null && calMon.getMode() != MeasurementStartMode.NotSupported)
                 {
                     if (mCurrentlyLinkedSource.isMeasuredValueValid())
                     {

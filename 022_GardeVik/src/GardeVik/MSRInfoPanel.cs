@@ -62,6 +62,17 @@ namespace GardeVik
             set { mTextPadding = value; Invalidate(); }
         }
 
+        /// <summary>
+        /// Shows a message with its icon; without a text the panel is cleared and hidden.
+        /// </summary>
+        public void SetInfoPanel(string text = null, Image icon = null)
+        {
+            Text = text ?? string.Empty;
+            InfoIcon = icon;
+            ShowInfoIcon = icon != null;
+            Visible = !string.IsNullOrEmpty(text);
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

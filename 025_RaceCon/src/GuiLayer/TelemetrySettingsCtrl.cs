@@ -1,5 +1,6 @@
 using Common;
 using GardeVik;
+using RaceCon.Core;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model;
@@ -371,7 +372,7 @@ namespace RaceCon.GuiLayer
 			ComboBoxEdit cbi = (ComboBoxEdit)sender;
 			TelemetryChannel.ChannelTypes type = (TelemetryChannel.ChannelTypes)cbi.Tag;
 			// Lap number is the only discrete channel. All other special channels are continuous.
-			TeleModes mode = type == TelemetryChannel.ChannelTypes.LapNo ? TeleModes.Discrete : TeleModes.Continuous;
+			TeleModes mode = type == TelemetryChannel.ChannelTypes.LapNo ? TeleModes.Slow : TeleModes.Fast;
 
 			// Find existing telemetry channel
 			TelemetryChannel tc = tele.GetSpecialChannel(type);
@@ -828,7 +829,7 @@ namespace RaceCon.GuiLayer
 				if (keyValue.Value.SelectedItem is Channel channel)
 				{
 					TelemetryChannel.ChannelTypes type = keyValue.Key;
-					TeleModes mode = type == TelemetryChannel.ChannelTypes.LapNo ? TeleModes.Discrete : TeleModes.Continuous;
+					TeleModes mode = type == TelemetryChannel.ChannelTypes.LapNo ? TeleModes.Slow : TeleModes.Fast;
 					TelemetryChannel teleChannel = new TelemetryChannel(type, mode, channel);
 					channels.Add(teleChannel);
 					// Links are registered for the new channels here because no command stack is
