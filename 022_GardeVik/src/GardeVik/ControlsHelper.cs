@@ -20,7 +20,7 @@ namespace GardeVik
         /// <summary>
         /// Returns the first parent of the given type.
         /// </summary>
-        public static T getParent<T>(Control childControl)
+        public static T getParent<T>(this Control childControl)
             where T : Control
         {
             // The search starts at the parent, so the control itself is never returned.
@@ -42,7 +42,7 @@ namespace GardeVik
         /// <summary>
         /// Returns the first child of the given type.
         /// </summary>
-        public static T getChild<T>(Control parentControl, Boolean recursive = true)
+        public static T getChild<T>(this Control parentControl, Boolean recursive = true)
             where T : Control
         {
             // Children are scanned from last to first, depth first, and the first match found is
@@ -91,7 +91,7 @@ namespace GardeVik
             }
         }
 
-        public static void BeginInvoke<T>(Control ctrl, T args, EventHandler<T> handler)
+        public static void BeginInvoke<T>(this Control ctrl, T args, EventHandler<T> handler)
             where T : EventArgs
         {
             // Queues the handler on the control's UI thread with the control as sender; it returns
@@ -99,7 +99,7 @@ namespace GardeVik
             ctrl.BeginInvoke(handler, ctrl, args);
         }
 
-        public static void BeginInvoke(Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
+        public static void BeginInvoke(this Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
         {
             ctrl.BeginInvoke(handler, ctrl, args);
         }

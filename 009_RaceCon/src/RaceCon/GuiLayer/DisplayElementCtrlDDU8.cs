@@ -721,7 +721,7 @@ namespace RaceCon.GuiLayer
 				}
 				else
 				{
-					Element.OnPaint(e2, channel, XmlDisplayElementBase.DecoStyleType.Normal, mDisplayFactor);
+					Element.OnPaint(e2, channel, XmlDisplayElementBase.DecoStyleType.Standard, mDisplayFactor);
 				}
 			}
 

@@ -132,6 +132,15 @@ namespace RaceCon.GuiLayer
 			dgvDisplayElements.Invalidate();
 		}
 
+		/// <summary>
+		/// One row per element of the page; without a page the grid shows no columns and no rows.
+		/// </summary>
+		private void EnableColumns()
+		{
+			clmName.Visible = clmVisible.Visible = Page != null;
+			dgvDisplayElements.RowCount = Page?.ChildElements.Count ?? 0;
+		}
+
 		private void Reselect(IList<BoxElement> elements)
 		{
 			// The handler is detached while rows are selected in code, so the selection is not

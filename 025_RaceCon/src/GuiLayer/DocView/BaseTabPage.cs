@@ -171,7 +171,7 @@ namespace RaceCon.GuiLayer.DocView
       return null;
     }
 
-    public BaseTabSheet GetSheet(bool lastSheet)
+    public BaseTabSheet GetSheet(bool lastSheet = true)
     {
       return GetSheet(this, lastSheet);
     }

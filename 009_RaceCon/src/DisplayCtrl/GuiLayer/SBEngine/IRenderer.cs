@@ -8,7 +8,7 @@ namespace DisplayCtrl.GuiLayer.SBEngine
     /// The display host's renderer: the engine commands, and the finished frames of the screen it
     /// shows.
     /// </summary>
-    public interface IRenderer : IRendererCommunication
+    public interface IRenderer : IRendererCommunication, IDisposable
     {
         event EventHandler<SBEngineDrawingFinishedArgs> SbEngineDrawingFinishedEvent;
 
