@@ -153,7 +153,7 @@ namespace RaceCon.DeviceLayer
             mErrorCodeCb = errorCodeCallback;
         }
 
-        public override Common.CANConfiguration.HWType Type => Common.CANConfiguration.HWType.kElronexBox;
+        public override Common.CANConfiguration.HWType Type => Common.CANConfiguration.HWType.ELRONEXBox;
 
         private protected override string USBDeviceID => @"USB\\\\\\\\VID_103A&";
 
@@ -166,7 +166,7 @@ namespace RaceCon.DeviceLayer
             lock (Sync)
             {
                 //dll registered?
-                if(DeviceState == DeviceState.Initialized)
+                if(DeviceState == DeviceState.Unknown)
                 {
                     // The registry check runs only once, on the move from Initialized to
                     // Registered; later opens skip it.
