@@ -91,7 +91,7 @@ namespace GardeVik
             }
         }
 
-        public static void BeginInvoke<T>(Control ctrl, T args, EventHandler<T> handler)
+        public static void BeginInvoke<T>(this Control ctrl, T args, EventHandler<T> handler)
             where T : EventArgs
         {
             // Queues the handler on the control's UI thread with the control as sender; it returns
@@ -99,7 +99,7 @@ namespace GardeVik
             ctrl.BeginInvoke(handler, ctrl, args);
         }
 
-        public static void BeginInvoke(Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
+        public static void BeginInvoke(this Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
         {
             ctrl.BeginInvoke(handler, ctrl, args);
         }
