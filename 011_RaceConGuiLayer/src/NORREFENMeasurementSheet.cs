@@ -2557,7 +2557,7 @@ namespace RaceCon.GuiLayer
 		/// This maps the controls' z-order onto the model's child index. Index 0 means front and
 		/// the last index means back.
 		/// </summary>
-		private void SendControlsToBackOrFront( ICollection<Control> controls, Control parentNorrefenControl, BoxElement parentBoxElement, bool toFront, string description, bool useCmdStack = true )
+		internal void SendControlsToBackOrFront( ICollection<Control> controls, Control parentNorrefenControl, BoxElement parentBoxElement, bool toFront, string description, bool useCmdStack = true )
 		{
 			if( controls != null && controls.Count > 0 )
 			{

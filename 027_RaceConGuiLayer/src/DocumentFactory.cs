@@ -83,7 +83,7 @@ namespace RaceCon.GuiLayer {
                 return null;
 
             //Instructions have no documents, so traverse to the parent until we find documents
-            while ((boxElement.getDocumentType() & DocumentType.Document) == 0) {
+            while ((boxElement.getDocumentType() & DocumentType.TabbedDocument) == 0) {
                 // Walks up to the nearest ancestor that has its own document. The search and the
                 // new view then both use that ancestor, not the element passed in.
                 boxElement = boxElement.Parent;
@@ -123,7 +123,7 @@ namespace RaceCon.GuiLayer {
             for (int i = 0; i < boxElements.Count; i++) {
                 BoxElement element = boxElements[i];
                 //Instructions have no documents, so traverse to the parent until we find documents
-                while ((element.getDocumentType() & DocumentType.Document) == 0) {
+                while ((element.getDocumentType() & DocumentType.TabbedDocument) == 0) {
                     element = element.Parent;
                 }
                 documentElements[i] = element;
@@ -157,7 +157,7 @@ namespace RaceCon.GuiLayer {
                 BoxElement documentElement = viewElement;
                 // The document is looked up under the nearest ancestor that has a document, but
                 // the predicate chooses the sheet inside it.
-                while ((documentElement.getDocumentType() & DocumentType.Document) == 0)
+                while ((documentElement.getDocumentType() & DocumentType.TabbedDocument) == 0)
                     documentElement = documentElement.Parent;
 
                 // Only an already open view is used. No document is created, so false also means
@@ -260,7 +260,7 @@ namespace RaceCon.GuiLayer {
                 } catch (Exception ex) {
                     // A failure here is logged and not rethrown, so the new view is still
                     // activated and returned.
-                    Logging.getLogger(Logging.Category.General).Error("Something is wrong with the dock manager state file", ex);
+                    RcLogger.Error(typeof(DocumentFactory), "Something is wrong with the dock manager state file", ex);
                 }
 
                 targetView.Controller?.Activate(view);

@@ -1,4 +1,5 @@
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -9,6 +10,7 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraBars;
 using GardeVik.Dialogs.TaskDialog;
 using RaceCon.Common;
+using RaceCon.Licensing;
 using GardeVik;
 using App.Properties;
 using RaceCon.Model;
@@ -76,7 +78,7 @@ namespace RaceCon.GuiLayer
             DocumentFactory.CreateOrOpenSheet<BaseViewController, DisplayView, BaseSheet>(mModel, menu, DocumentView, null, true);
         }
 
-        public void CreateAndOpenMathSourceContainerSheet(MathSourceContainer mathSourceContainer, PinLessMeasurementSource mathSource)
+        public void CreateAndOpenMathSourceContainerSheet(MathSourceContainer mathSourceContainer, PinLessMeasurementSource mathSource = null)
         {
             RaceCon.Model.Devices.Platform pl = mathSourceContainer.getDevice() as RaceCon.Model.Devices.Platform;
             // Platforms needing the older archive format get no sheet here, and the element is not
@@ -103,7 +105,7 @@ namespace RaceCon.GuiLayer
             }
         }
 
-        public void CreateAndOpenConditionSourceContainerSheet(ConditionSourceContainer conditionSourceContainer, ConditionSourceBase conditionSource)
+        public void CreateAndOpenConditionSourceContainerSheet(ConditionSourceContainer conditionSourceContainer, ConditionSourceBase conditionSource = null)
         {
             RaceCon.Model.Devices.Platform pl = conditionSourceContainer.getDevice() as RaceCon.Model.Devices.Platform;
             if (pl != null && pl.requiresV21Archive())
@@ -424,7 +426,7 @@ namespace RaceCon.GuiLayer
                 // and no project is loaded.
                 switch (appStartQu)
                 {
-                    case AppStartQuestionOnEmergency.Open: // try to load the project
+                    case AppStartQuestionOnEmergency.Load: // try to load the project
                         // A recovered project is marked dirty so the user is asked to save it
                         // under a real name, and it is not added to the recently used list.
                         if (openProject(emergencyFile, false))
@@ -433,7 +435,7 @@ namespace RaceCon.GuiLayer
                             mModel.IsDirty = true;
                         }
                         break;
-                    case AppStartQuestionOnEmergency.Delete: // delete emergency project
+                    case AppStartQuestionOnEmergency.Discard: // delete emergency project
                         IOOperation.SaveFileDelete(emergencyFile);
                         break;
                 }
@@ -610,7 +612,7 @@ namespace RaceCon.GuiLayer
 
         internal void UpdateTitle()
         {
-            string license = LicenseProperties.IsMasterLicense ? " - " + App.Properties.Resources.strMasterLicense : string.Empty;
+            string license = LicenseVerifier.LicenseProperties.IsMasterLicense ? " - " + App.Properties.Resources.strMasterLicense : string.Empty;
             string rcversion = Application.ProductName + " V" + Application.ProductVersion + license;
 
             string title = App.Properties.Resources.strNewProject;

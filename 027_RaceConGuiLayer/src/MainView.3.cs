@@ -1,4 +1,5 @@
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -50,11 +51,11 @@ namespace RaceCon.GuiLayer
             // refreshes the indicator below.
             switch (devCan.DeviceState)
             {
-                case DeviceState.OnlineDevice:
-                    MessageModel.AddLogMessage(LogLevel.Information, string.Format(App.Properties.Resources.strConnected, devCan));
+                case DeviceState.Opened:
+                    MessageModel.AddLogMessage(LogLevel.Message, string.Format(App.Properties.Resources.strConnected, devCan));
                     break;
-                case DeviceState.Device:
-                    MessageModel.AddLogMessage(LogLevel.Information, string.Format(App.Properties.Resources.strDisconnectedFrom, devCan));
+                case DeviceState.Registered:
+                    MessageModel.AddLogMessage(LogLevel.Message, string.Format(App.Properties.Resources.strDisconnectedFrom, devCan));
                     break;
 
             }
@@ -64,7 +65,7 @@ namespace RaceCon.GuiLayer
             // above are written straight away, before the indicator changes.
             BeginInvoke(new Action(() =>
             {
-            	bsiCANIndicator.Glyph = devCan.DeviceState == DeviceState.OnlineDevice ?
+            	bsiCANIndicator.Glyph = devCan.DeviceState == DeviceState.Opened ?
                     App.Properties.Resources.MSAonline : App.Properties.Resources.MSAoffline;
                 bsiCANIndicator.Hint = devCan.Description;
             }));
@@ -288,7 +289,7 @@ namespace RaceCon.GuiLayer
                 case "UserInterfaceExpert":
                     // When expert mode is turned off, every device is moved back to its basic
                     // page.
-                    if (!RcSettings.Default.UserInterfaceExpert) mBox.forceDevicesToPage(DevicePage.Basic);
+                    if (!RcSettings.Default.UserInterfaceExpert) mBox.forceDevicesToPage(DevicePage.WorkPage);
                     break;
                 case "CANCfg":
                     CANDevice.ChangeConfig();
@@ -728,7 +729,7 @@ namespace RaceCon.GuiLayer
         {
             RcLogger.Info(this, "UpdateFirmwareKWP");
 
-            using (var dlg = new KWPFlashDlg(new FlashDevice(null), KWPFwFlash.EcuType.ME42, new PSTVRulesOverrideController().FileUsageWithOverride))
+            using (var dlg = new KWPFlashDlg(new FlashDevice(null), KWPFwFlash.EcuType.MS3_4, new PSTVRulesOverrideController().FileUsageWithOverride))
             {
                 // lock all devices during flash process (e.g. PPEI)
                 showFlashDialog(dlg);
@@ -749,7 +750,7 @@ namespace RaceCon.GuiLayer
         {
             RcLogger.Info(this, "UpdateFirmwareMS15");
 
-            using (var dlg = new KWPFlashDlg(new FlashDevice(null), KWPFwFlash.EcuType.MED15, new PSTVRulesOverrideController().FileUsageWithOverride))
+            using (var dlg = new KWPFlashDlg(new FlashDevice(null), KWPFwFlash.EcuType.MS15, new PSTVRulesOverrideController().FileUsageWithOverride))
             {
                 // lock all devices during flash process (e.g. PPEI)
                 showFlashDialog(dlg);

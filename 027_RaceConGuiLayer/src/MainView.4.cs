@@ -120,8 +120,8 @@ namespace RaceCon.GuiLayer
             var listCmds = new List<ICmd>();
             // The state comes from the clicked button: btnVisible, btnObjectInvisible, or
             // otherwise DataInvisible.
-            var state = e.Item == btnVisible ? FormsVisibility.DataAndObjectVisible :
-                        e.Item == btnObjectInvisible ? FormsVisibility.InvisibleToOthers : FormsVisibility.DataInvisible;
+            var state = e.Item == btnVisible ? FormsVisibility.Visible :
+                        e.Item == btnObjectInvisible ? FormsVisibility.ObjectInvisible : FormsVisibility.DataInvisible;
             var lrc = BoxElement.LicenseRolesController;
             foreach ( var element in RaceCon.Model.SelectionController.SelectedElements.keysToList( ) )
             {
@@ -143,13 +143,13 @@ namespace RaceCon.GuiLayer
                                                TaskDialogButtons.Ok, SysIcons.Error );
                         switch (state)
                         {
-                            case FormsVisibility.DataAndObjectVisible:
+                            case FormsVisibility.Visible:
                                 btnVisible.Checked = false;
                                 break;
                             case FormsVisibility.DataInvisible:
                                 btnDataInvisible.Checked = false;
                                 break;
-                            case FormsVisibility.InvisibleToOthers:
+                            case FormsVisibility.ObjectInvisible:
                                 btnObjectInvisible.Checked = false;
                                 break;
                         }
@@ -162,13 +162,13 @@ namespace RaceCon.GuiLayer
             // the ribbon reflects the requested state.
             switch (state)
             {
-                case FormsVisibility.DataAndObjectVisible:
+                case FormsVisibility.Visible:
                     btnVisible.Checked = true;
                     break;
                 case FormsVisibility.DataInvisible:
                     btnDataInvisible.Checked = true;
                     break;
-                case FormsVisibility.InvisibleToOthers:
+                case FormsVisibility.ObjectInvisible:
                     btnObjectInvisible.Checked = true;
                     break;
             }
@@ -261,7 +261,7 @@ namespace RaceCon.GuiLayer
                 direction= direction < 0 ? direction + 360 : direction >= 360 ? direction - 360 : direction;
                 
                 var newDirection = (DirectionType) direction;
-                var cmd = new CmdValueChanged(device, "Direction", device.Direction, newDirection);
+                var cmd = new CmdValueChanged((BoxElement)device, "Direction", device.Direction, newDirection);
                 CmdStack.add(cmd, true);
                 // Only the first selected device on the sheet is rotated, because the loop stops
                 // after one command.
@@ -278,12 +278,12 @@ namespace RaceCon.GuiLayer
                 return;
 
             // Any item not listed falls through to SuperSize.
-            var newVal = e.Item == bciDspFmtFSTiny? FontSize.Tiny :
-                         e.Item == bciDspFmtFSSmall? FontSize.Small :
-                         e.Item == bciDspFmtFSNormal? FontSize.Normal :
-                         e.Item == bciDspFmtFSLarge? FontSize.Large :
-                         e.Item == bciDspFmtFSXLarge? FontSize.XLarge :
-                         e.Item == bciDspFmtFSXXLarge? FontSize.XXLarge : FontSize.SuperSize;
+            var newVal = e.Item == bciDspFmtFSTiny? FontSize.tiny :
+                         e.Item == bciDspFmtFSSmall? FontSize.small :
+                         e.Item == bciDspFmtFSNormal? FontSize.normal :
+                         e.Item == bciDspFmtFSLarge? FontSize.large :
+                         e.Item == bciDspFmtFSXLarge? FontSize.extralarge :
+                         e.Item == bciDspFmtFSXXLarge? FontSize.xxlarge : FontSize.xxxlarge;
             // An unchanged value returns early, so that no empty entry lands on the undo stack.
             if ( f.FontSize.Equals( newVal ) )
                 return;       
@@ -314,9 +314,9 @@ namespace RaceCon.GuiLayer
                 return;
 
             // Any item not listed falls through to SingleLineBlackPoly.
-            var newVal = e.Item == bciDspFmtNone? StyleType.None :
-                         e.Item == bciDspFmtSingleLine? StyleType.StandardSingleLine : e.Item == bciDspFmtDoubleLine? StyleType.DoubleLinePoly :
-                         e.Item == bciDspFmtHorzSingleLine? StyleType.SingleLineLightPoly : StyleType.SingleLineBlackPoly;
+            var newVal = e.Item == bciDspFmtNone? StyleType.none :
+                         e.Item == bciDspFmtSingleLine? StyleType.single_line : e.Item == bciDspFmtDoubleLine? StyleType.double_line :
+                         e.Item == bciDspFmtHorzSingleLine? StyleType.single_top : StyleType.single_side;
             if ( f.BorderStyle.Equals( newVal ) )
                 return;
 
@@ -440,7 +440,7 @@ namespace RaceCon.GuiLayer
             var decoType = lower? f.LowerLimitDeco : f.UpperLimitDeco;
             // A limit decoration carries either an alphanumeric or a bargraph part. Whichever
             // exists is edited, with alphanumeric preferred.
-            var deco = decoType?.AlphaNumDeco ?? decoType?.BarGraphDeco;
+            var deco = (BaseDecoType)decoType?.AlphaNumDeco ?? decoType?.BarGraphDeco;
             
             if (deco == null)
                 return;
@@ -454,7 +454,7 @@ namespace RaceCon.GuiLayer
             // The decoration is cloned and edited as a copy, so the old object stays untouched as
             // the undo value and the change goes through the command only.
             var newType = (DecoULType)((DecoType)decoType).Clone( );
-            deco = newType.AlphaNumDeco ?? newType.BarGraphDeco;
+            deco = (BaseDecoType)newType.AlphaNumDeco ?? newType.BarGraphDeco;
             var newColorType = new ColorType( newCol );
             if (back)
             {
@@ -490,13 +490,13 @@ namespace RaceCon.GuiLayer
 
             // Any item not in the lower set is treated as an upper-limit item.
             var lower = e.Item == bciDspFmtLwrNone || e.Item == bciDspFmtLwrSingleLine || e.Item == bciDspFmtLwrDoubleLine || e.Item == bciDspFmtLwrHSingleLine || e.Item == bciDspFmtLwrVSingleLine;
-            var newStyle = e.Item == bciDspFmtLwrNone || e.Item == btnDspFmtUprNone ? StyleType.None :
-                           e.Item == bciDspFmtLwrSingleLine || e.Item == btnDspFmtUprSingleLine ? StyleType.StandardSingleLine :
-                           e.Item == bciDspFmtLwrDoubleLine || e.Item == btnDspFmtUprDoubleLine ? StyleType.DoubleLinePoly :
-                           e.Item == bciDspFmtLwrHSingleLine || e.Item == btnDspFmtUprHSingleLine ? StyleType.SingleLineLightPoly : StyleType.SingleLineBlackPoly;
+            var newStyle = e.Item == bciDspFmtLwrNone || e.Item == btnDspFmtUprNone ? StyleType.none :
+                           e.Item == bciDspFmtLwrSingleLine || e.Item == btnDspFmtUprSingleLine ? StyleType.single_line :
+                           e.Item == bciDspFmtLwrDoubleLine || e.Item == btnDspFmtUprDoubleLine ? StyleType.double_line :
+                           e.Item == bciDspFmtLwrHSingleLine || e.Item == btnDspFmtUprHSingleLine ? StyleType.single_top : StyleType.single_side;
 
             var decoType = lower? f.LowerLimitDeco : f.UpperLimitDeco;
-            var deco = decoType?.AlphaNumDeco ?? decoType?.BarGraphDeco;
+            var deco = (BaseDecoType)decoType?.AlphaNumDeco ?? decoType?.BarGraphDeco;
             
             // A missing decoration or an unchanged style leaves the stack untouched.
             if (deco == null || deco.style.Equals( newStyle ) )
@@ -504,7 +504,7 @@ namespace RaceCon.GuiLayer
             // The decoration is cloned for the same reason as in the colour handler: the original
             // stays as the undo state.
             var newType = (DecoULType)((DecoType)decoType).Clone( );
-            deco = newType.AlphaNumDeco ?? newType.BarGraphDeco;
+            deco = (BaseDecoType)newType.AlphaNumDeco ?? newType.BarGraphDeco;
             deco.style = newStyle;
             var cmd = lower ? new CmdValueChanged( f, "LowerLimitDeco", decoType, newType ) :
                               new CmdValueChanged( f, "UpperLimitDeco", decoType, newType );

@@ -358,7 +358,7 @@ namespace RaceCon.GuiLayer
             this.bsiErrorNotification.Name = "bsiErrorNotification";
             toolTipTitleItem6.Text = ".";
             toolTipItem6.LeftIndent = 6;
-            toolTipItem6.Text = Properties.Resources.strAnErrorNeedsYourAttentionDescription;
+            toolTipItem6.Text = App.Properties.Resources.strAnErrorNeedsYourAttentionDescription;
             superToolTip6.Items.Add(toolTipTitleItem6);
             superToolTip6.Items.Add(toolTipItem6);
             this.bsiErrorNotification.SuperTip = superToolTip6;

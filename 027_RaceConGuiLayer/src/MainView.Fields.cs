@@ -1,4 +1,5 @@
 using System;
+using RaceCon.GuiLayer.Ribbon;
 using System.IO;
 using System.Windows.Forms;
 using RaceCon.Common;
@@ -463,6 +464,7 @@ namespace RaceCon.GuiLayer
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+            IsInitialized = true;
             if (checkAndLoadEmergencyProject())
             {
                 return;

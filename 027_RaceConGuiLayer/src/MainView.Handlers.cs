@@ -137,7 +137,7 @@ namespace RaceCon.GuiLayer
 
         public int LogMessageId { get; private set; }
 
-        void INotificationHandler.HandleNotification(IEnumerable<LogMessage> errors)
+        public void HandleNotification(IEnumerable<LogMessage> errors)
         {
             var last = errors?.LastOrDefault();
             // Without errors, or with notifications switched off, the window returns to its

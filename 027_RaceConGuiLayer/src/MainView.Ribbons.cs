@@ -13,6 +13,7 @@ using RaceCon.Common;
 using App.Properties;
 using RaceCon.GuiLayer.Measurement;
 using RaceCon.Model;
+using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.MeasurementElements;
@@ -133,7 +134,9 @@ namespace RaceCon.GuiLayer
             // Single-step moves are bring forward and send backward; the other two go all the way
             // to the front or back.
             var st = e.Item == btnCMBringForward || e.Item == btnCMSendBackward;
-            pg.SendControlsToBackOrFront(controls, pg.BoxElement, bto, st);
+            // The sheet moves the controls all the way; it has no single-step move (st).
+            pg.SendControlsToBackOrFront(controls, null, pg.BoxElement, bto,
+                bto ? Resources.strMeasurementElementBringToFront : Resources.strMeasurementElementSendToBack);
         }
 
         private void btnCMCopyTo_Click(object sender, ItemClickEventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing.Imaging;
@@ -66,7 +67,7 @@ namespace RaceCon.GuiLayer
 
         void IBoxElementObserver.Update(BoxElement element, BoxElementAction action)
         {
-            if (action == BoxElementAction.ADDED)
+            if (action == BoxElementAction.Added)
             {
                 // Only elements added under a vehicle measurement source are opened at once.
                 if (element?.Parent is VehicleMeasurementSource)
@@ -77,7 +78,7 @@ namespace RaceCon.GuiLayer
 
             // Added or changed elements reopen the matching document only when the ribbon already
             // shows the page that fits them.
-            if (action == BoxElementAction.ADDED || action == BoxElementAction.CHANGED)
+            if (action == BoxElementAction.Added || action == BoxElementAction.ValueChanged)
             {
                 var pageType = mView.RibbonManager.CurrentPage;
 
@@ -288,7 +289,7 @@ namespace RaceCon.GuiLayer
                 var content = "Migration of " + System.IO.Path.GetFileName(filename) + " to version " +
                               Application.ProductVersion + " was cancelled or failed.";
                 HandleException("Migration to version V2.1 was cancelled!", content);
-                MessageModel.AddLogMessage(LogLevel.INFO, content);
+                MessageModel.AddLogMessage(LogLevel.Message, content);
             }
             catch (A2LException exc)
             {
@@ -492,7 +493,7 @@ namespace RaceCon.GuiLayer
             try
             {
                 RcLogger.Info(this, "Print project " + OpenProjectFileName + "...");
-                mView.UpdateProgramStatusText("Preparing Print Data...", LogLevel.INFO);
+                mView.UpdateProgramStatusText("Preparing Print Data...", LogLevel.Message);
                 mView.SetupProgramStatusBar(100, 10);
 
                 if (!System.IO.Directory.Exists(BoxElement.mPrintDirPath))
@@ -762,7 +763,7 @@ namespace RaceCon.GuiLayer
                     // Nothing is tried while the box works offline or while Ecu.DisableTryConnect
                     // is set; WaitOne(0) only samples that event and never blocks. The continue
                     // still waits a full poll period before the next check.
-                    if (Model.Box.WorkOffline || Ecu.DisableTryConnect.WaitOne(0))
+                    if (((Box)Model.Box).WorkOffline || Ecu.DisableTryConnect.WaitOne(0))
                         continue;
 
                     var listEcuSeenByAdmin =

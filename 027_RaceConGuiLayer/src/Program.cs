@@ -14,6 +14,7 @@ using ObmeTor.GuiLayer;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using MessageModel = RaceCon.Model.MessageModel;
+using LogConfiguration = Common.Logging.LogConfiguration;
 
 namespace RaceCon.GuiLayer
 {
@@ -175,7 +176,7 @@ namespace RaceCon.GuiLayer
       private static void Application_Idle(object sender, EventArgs e)
       {
          //64-bit timer does not have a wraparound issue.
-         if ((Kernel32Imports.GetTickCount64() - mLastIdleTime) > RcSettings.GuiUpdateRate && ! DialogUtils.RunningInDialog)
+         if ((Kernel32Imports.GetTickCount64() - mLastIdleTime) > (ulong)RcSettings.GuiUpdateRate && ! DialogUtils.RunningInDialog)
          {
             mMainView?.onIdle();
 
@@ -281,7 +282,7 @@ namespace RaceCon.GuiLayer
          {
             // License exceptions are reported in the message log, and the application keeps
             // running.
-            MessageModel.AddLogMessage(LogLevel.ERROR, licExc.Message, licExc.BoxElement as BoxElement);
+            MessageModel.AddLogMessage(LogLevel.Error, licExc.Message, licExc.BoxElement as BoxElement);
             return;
          }
 
@@ -342,7 +343,7 @@ namespace RaceCon.GuiLayer
          ex = ex.InnerException ?? ex;
          if (ex is RcLicenseException licExc)
          {
-            MessageModel.AddLogMessage(LogLevel.ERROR, licExc.Message, licExc.BoxElement as BoxElement);
+            MessageModel.AddLogMessage(LogLevel.Error, licExc.Message, licExc.BoxElement as BoxElement);
             return;
          }
 

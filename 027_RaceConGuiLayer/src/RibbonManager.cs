@@ -245,7 +245,7 @@ namespace RaceCon.GuiLayer
             Show(selected);
         }
 
-        public IEnumerable<Device> GetDevices(RibbonPageType page, bool onlyVisible)
+        public IEnumerable<Device> GetDevices(RibbonPageType page, bool onlyVisible = false)
         {
             return this.handlers[(int)page].GetDevices(onlyVisible);
         }
@@ -1460,13 +1460,13 @@ namespace RaceCon.GuiLayer
                     this.mainView.bsiDspFmtFS.Enabled =
                         this.mainView.bsiDspFmtAlignment.Enabled = !isProtected;
 
-                    this.mainView.bciDspFmtFSTiny.Checked = aFontSize == FontSize.Tiny;
-                    this.mainView.bciDspFmtFSSmall.Checked = aFontSize == FontSize.Small;
-                    this.mainView.bciDspFmtFSNormal.Checked = aFontSize == FontSize.Standard;
-                    this.mainView.bciDspFmtFSLarge.Checked = aFontSize == FontSize.Large;
-                    this.mainView.bciDspFmtFSXLarge.Checked = aFontSize == FontSize.XLarge;
-                    this.mainView.bciDspFmtFSXXLarge.Checked = aFontSize == FontSize.XXLarge;
-                    this.mainView.bciDspFmtFSXXXLarge.Checked = aFontSize == FontSize.XXXLarge;
+                    this.mainView.bciDspFmtFSTiny.Checked = aFontSize == FontSize.tiny;
+                    this.mainView.bciDspFmtFSSmall.Checked = aFontSize == FontSize.small;
+                    this.mainView.bciDspFmtFSNormal.Checked = aFontSize == FontSize.normal;
+                    this.mainView.bciDspFmtFSLarge.Checked = aFontSize == FontSize.large;
+                    this.mainView.bciDspFmtFSXLarge.Checked = aFontSize == FontSize.extralarge;
+                    this.mainView.bciDspFmtFSXXLarge.Checked = aFontSize == FontSize.xxlarge;
+                    this.mainView.bciDspFmtFSXXXLarge.Checked = aFontSize == FontSize.xxxlarge;
 
                     this.mainView.bciDspFmtTopLeft.Checked = alignment == ContentAlignment.TopLeft;
                     this.mainView.bciDspFmtTopCenter.Checked = alignment == ContentAlignment.TopCenter;
@@ -1484,13 +1484,13 @@ namespace RaceCon.GuiLayer
                     this.mainView.beiDspFmtBackground.Enabled = this.mainView.beiDspFmtForeground.Enabled =
                         this.mainView.bsiDspFmtBorderStyle.Enabled = !isProtected;
 
-                    this.mainView.bciDspFmtNone.Checked = source.BorderStyle == StyleType.None;
-                    this.mainView.bciDspFmtSingleLine.Checked = source.BorderStyle == StyleType.SimpleLine;
-                    this.mainView.bciDspFmtDoubleLine.Checked = source.BorderStyle == StyleType.DoubleLine;
+                    this.mainView.bciDspFmtNone.Checked = source.BorderStyle == StyleType.none;
+                    this.mainView.bciDspFmtSingleLine.Checked = source.BorderStyle == StyleType.single_line;
+                    this.mainView.bciDspFmtDoubleLine.Checked = source.BorderStyle == StyleType.double_line;
                     this.mainView.bciDspFmtHorzSingleLine.Checked =
-                        source.BorderStyle == StyleType.HorizontalSeparationLine;
+                        source.BorderStyle == StyleType.single_top;
                     this.mainView.bciDspFmtVertSingleLine.Checked =
-                        source.BorderStyle == StyleType.VerticalSeparationLine;
+                        source.BorderStyle == StyleType.single_side;
 
                     this.mainView.beiDspFmtForeground.EditValue = source.ForeGround;
                     this.mainView.beiDspFmtBackground.EditValue = source.BackGround;
@@ -1660,26 +1660,26 @@ namespace RaceCon.GuiLayer
                         case XmlDisplayAlphaNumericElement anElement:
                             lwrForeground.EditValue = lowerDeco.AlphaNumDeco.TextFGCol.ToColor();
                             lwrBackground.EditValue = lowerDeco.AlphaNumDeco.TextBGCol.ToColor();
-                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.AlphaNumDeco.style == StyleType.None;
+                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.AlphaNumDeco.style == StyleType.none;
                             this.mainView.bciDspFmtLwrSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.SimpleLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_line;
                             this.mainView.bciDspFmtLwrDoubleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.DoubleLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.double_line;
                             this.mainView.bciDspFmtLwrHSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.HorizontalSeparationLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_top;
                             this.mainView.bciDspFmtLwrVSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.VerticalSeparationLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_side;
 
                             XmlDisplayAlphaNumericElement.getIntAndDecPlaces(anElement.Format, out places);
                             break;
                         case XmlDisplayBargraphElement bargraphElement:
                             lwrForeground.EditValue = lowerDeco.BarGraphDeco.BarFGCol.ToColor();
                             lwrBackground.EditValue = lowerDeco.BarGraphDeco.BarBGCol.ToColor();
-                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.BarGraphDeco.style == StyleType.None;
-                            this.mainView.bciDspFmtLwrSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.SimpleLine;
-                            this.mainView.bciDspFmtLwrDoubleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.DoubleLine;
-                            this.mainView.bciDspFmtLwrHSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.HorizontalSeparationLine;
-                            this.mainView.bciDspFmtLwrVSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.VerticalSeparationLine;
+                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.BarGraphDeco.style == StyleType.none;
+                            this.mainView.bciDspFmtLwrSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_line;
+                            this.mainView.bciDspFmtLwrDoubleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.double_line;
+                            this.mainView.bciDspFmtLwrHSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_top;
+                            this.mainView.bciDspFmtLwrVSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_side;
                             // The "f" suffix makes the channel format readable by the same parser
                             // that the alphanumeric format uses.
                             if(bargraphElement.LinkedChannel != null) XmlDisplayAlphaNumericElement.getIntAndDecPlaces(bargraphElement.LinkedChannel.Format + "f", out places);
@@ -1705,30 +1705,30 @@ namespace RaceCon.GuiLayer
                         case XmlDisplayAlphaNumericElement anElement1:
                             uprForeground.EditValue = upperDeco.AlphaNumDeco.TextFGCol.ToColor();
                             uprBackground.EditValue = upperDeco.AlphaNumDeco.TextBGCol.ToColor();
-                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.AlphaNumDeco.style == StyleType.None;
+                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.AlphaNumDeco.style == StyleType.none;
                             this.mainView.btnDspFmtUprSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.SimpleLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_line;
                             this.mainView.btnDspFmtUprDoubleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.DoubleLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.double_line;
                             this.mainView.btnDspFmtUprHSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.HorizontalSeparationLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_top;
                             this.mainView.btnDspFmtUprVSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.VerticalSeparationLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_side;
 
                             XmlDisplayAlphaNumericElement.getIntAndDecPlaces(anElement1.Format, out places);
                             break;
                         case XmlDisplayBargraphElement bargraphElement:
                             uprForeground.EditValue = upperDeco.BarGraphDeco.BarFGCol.ToColor();
                             uprBackground.EditValue = upperDeco.BarGraphDeco.BarBGCol.ToColor();
-                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.BarGraphDeco.style == StyleType.None;
+                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.BarGraphDeco.style == StyleType.none;
                             this.mainView.btnDspFmtUprSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.SimpleLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_line;
                             this.mainView.btnDspFmtUprDoubleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.DoubleLine;
+                                upperDeco.BarGraphDeco.style == StyleType.double_line;
                             this.mainView.btnDspFmtUprHSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.HorizontalSeparationLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_top;
                             this.mainView.btnDspFmtUprVSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.VerticalSeparationLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_side;
 
                             if (bargraphElement.LinkedChannel != null)
                                 XmlDisplayAlphaNumericElement.getIntAndDecPlaces(bargraphElement.LinkedChannel.Format + "f", out places);

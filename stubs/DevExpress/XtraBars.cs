@@ -610,6 +610,19 @@ namespace DevExpress.XtraBars
         }
     }
 
+    /// <summary>Closes a drop-down button's popup, whichever kind it is.</summary>
+    public static class DropDownControlExtensions
+    {
+        public static void HidePopup(this Component dropDown)
+        {
+            switch (dropDown)
+            {
+                case PopupMenu menu: menu.HidePopup(); break;
+                case PopupControlContainer container: container.HidePopup(); break;
+            }
+        }
+    }
+
     /// <summary>A context menu of bar items, shown as a ContextMenuStrip.</summary>
     public class PopupMenu : Component
     {

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model
 {

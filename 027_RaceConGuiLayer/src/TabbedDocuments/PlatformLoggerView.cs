@@ -170,7 +170,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (BoxElement.getDirectBoxElement<CanBus>() != null)
             {
                 page = new FixedTabPage(Resources.strCANMessagesSheetName, Resources.channel_can_16);
-                page.Controls.Add(new CANConfigSheet(this, BoxElement) { Dock = DockStyle.Fill });
+                page.Controls.Add(new CANConfigOverviewSheet(this, BoxElement) { Dock = DockStyle.Fill });
                 // With idx of -1, tabs are appended; otherwise the messages tab goes at idx and
                 // the routing tab follows it.
                 tabCtrl.TabPages.Insert(idx < 0 ? tabCtrl.TabPages.Count : idx, page);

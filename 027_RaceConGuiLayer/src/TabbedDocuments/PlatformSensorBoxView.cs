@@ -58,7 +58,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             // either container exists.
             if (channelList != null || canChannelList != null)
             {
-                CANConfigSheet ctrlCANMessageSheet = new CANConfigSheet(this, BoxElement)
+                CANConfigOverviewSheet ctrlCANMessageSheet = new CANConfigOverviewSheet(this, BoxElement)
                 {
                     Dock = DockStyle.Fill
                 };

@@ -442,7 +442,7 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>Connects unless connecting is disabled; <paramref name="now"/> stamps the attempt.</summary>
-        public void TryToConnect(DateTime now)
+        public void TryToConnect(ulong now)
         {
             if (DisableTryConnect.WaitOne(0) || ConnectionState != ConnectionState.Offline || DeviceController == null)
             {
