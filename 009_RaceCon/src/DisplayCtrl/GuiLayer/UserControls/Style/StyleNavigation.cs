@@ -13,6 +13,11 @@ namespace DisplayCtrl.GuiLayer.UserControls.Style
 {
     public sealed partial class StyleNavigation : UserControl
     {
+        /// <summary>The form the main window's designer creates.</summary>
+        public StyleNavigation() : this(null)
+        {
+        }
+
         public StyleNavigation(GroupDisplayDDU10 _groupDisplay) : base()
         {
             this.groupDisplay = _groupDisplay;
