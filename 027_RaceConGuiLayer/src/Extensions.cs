@@ -1,8 +1,19 @@
+using System;
+using System.Globalization;
 using DevExpress.Utils;
 
 namespace RaceCon.GuiLayer {
     /// <summary>Collection of usefull extension functions for various RaceCon types.</summary>
     internal static class Extensions {
+        /// <summary>The number of decimal places the value has when written out, e.g. 2 for 1.25.</summary>
+        internal static int GetDecimalsCount(this float value) {
+            if (float.IsNaN(value) || float.IsInfinity(value) || Math.Abs(value) > (float)decimal.MaxValue)
+                return 0;
+            string text = ((decimal)value).ToString(CultureInfo.InvariantCulture);
+            int dot = text.IndexOf('.');
+            return dot < 0 ? 0 : text.TrimEnd('0').Length - dot - 1;
+        }
+
         /// <summary>
         /// Items are cleared before adding, so calling this again replaces the content instead of
         /// stacking more items. Each empty or null argument leaves its part out.

@@ -95,25 +95,25 @@ namespace RaceCon.GuiLayer
                         // 0.
                         switch (x.DataType)
                         {
-                            case DataTypes.UBYTE: dvx = (byte  )x.DefaultValue; break;
+                            case DataTypes.BYTE: dvx = (byte  )x.DefaultValue; break;
                             case DataTypes.SBYTE: dvx = (byte  )x.DefaultValue; break;
-                            case DataTypes.UWORD: dvx = (ushort)x.DefaultValue; break;
+                            case DataTypes.WORD: dvx = (ushort)x.DefaultValue; break;
                             case DataTypes.SWORD: dvx = (ushort)x.DefaultValue; break;
-                            case DataTypes.ULONG: dvx = (uint  )x.DefaultValue; break;
+                            case DataTypes.LONG: dvx = (uint  )x.DefaultValue; break;
                             case DataTypes.SLONG: dvx = (uint  )x.DefaultValue; break;
-                            case DataTypes.FLOAT: dvx = (uint  )x.DefaultValue; break;
-                            case DataTypes.ULLONG:dvx = (ulong )x.DefaultValue; break;
+                            case DataTypes.FLOAT32: dvx = (uint  )x.DefaultValue; break;
+                            case DataTypes.A_UINT64:dvx = (ulong )x.DefaultValue; break;
                         }
                         switch (y.DataType)
                         {
-                            case DataTypes.UBYTE: dvy = (byte  )y.DefaultValue; break;
+                            case DataTypes.BYTE: dvy = (byte  )y.DefaultValue; break;
                             case DataTypes.SBYTE: dvy = (byte  )y.DefaultValue; break;
-                            case DataTypes.UWORD: dvy = (ushort)y.DefaultValue; break;
+                            case DataTypes.WORD: dvy = (ushort)y.DefaultValue; break;
                             case DataTypes.SWORD: dvy = (ushort)y.DefaultValue; break;
-                            case DataTypes.ULONG: dvy = (uint  )y.DefaultValue; break;
+                            case DataTypes.LONG: dvy = (uint  )y.DefaultValue; break;
                             case DataTypes.SLONG: dvy = (uint  )y.DefaultValue; break;
-                            case DataTypes.FLOAT: dvy = (uint  )y.DefaultValue; break;
-                            case DataTypes.ULLONG:dvy = (ulong )y.DefaultValue; break;
+                            case DataTypes.FLOAT32: dvy = (uint  )y.DefaultValue; break;
+                            case DataTypes.A_UINT64:dvy = (ulong )y.DefaultValue; break;
                         }
                         // The comparison is written out instead of using subtraction, because a
                         // subtraction of two ulong values cannot be turned into an int sign
@@ -220,7 +220,7 @@ namespace RaceCon.GuiLayer
             pnlHeader.HeaderImage = BoxElement.getImageSmall3D();
 
             // hide unused controls when media is DAQ
-            if (device.Media == MediaTypes.DAQ)
+            if (device.Media == MediaTypes.XCPonUDP)
             {
                 lblCANBus.Visible = cmbCANBus.Visible = false;
             }
@@ -693,7 +693,7 @@ namespace RaceCon.GuiLayer
 
         private void FillConditionCombobox(object sender, EventArgs e)
         {
-            var boolinput = new List<object>(platform.getAvailableInputBooleanChannels().Cast<object>());
+            var boolinput = new List<object>(platform.getAvailableInputBooleanChannels(AvailableChannelsMode.All).Cast<object>());
             // The empty string at index 0 lets the user pick no condition.
             boolinput.Insert(0, string.Empty);
 

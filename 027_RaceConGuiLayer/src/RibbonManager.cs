@@ -526,12 +526,12 @@ namespace RaceCon.GuiLayer
                     // Statistics sheets are matched on their HSL-rate flag as well as their
                     // element, so the sheet that was open before is the one reopened, not its
                     // sibling.
-                    case StatisticsSheetBOSCH statisticSheet:
+                    case StatisticsSheetIXDALIN statisticSheet:
                     {
                         var forHslRates = statisticSheet.ForHslRates;
                         return DelayWithElement2(viewParentElement, parElement,
                             (ve, se) => this.mainView.TryToOpenSheet(viewType, ve,
-                                s => s is StatisticsSheetBOSCH stat && Equals(stat.BoxElement, se) &&
+                                s => s is StatisticsSheetIXDALIN stat && Equals(stat.BoxElement, se) &&
                                      stat.ForHslRates == forHslRates));
                     }
                     // Other sheets are matched by sheet type and by the element they show, inside
@@ -1134,19 +1134,19 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(13)
             {
-                BoxElements.Logger,
-                BoxElements.LoggerData,
-                BoxElements.LoggerChannel,
-                BoxElements.LoggerChannelEvent,
-                BoxElements.LoggerChannelEventX,
-                BoxElements.PLSensorBox,
-                BoxElements.GroupDisplayDDU10,
-                BoxElements.GroupDisplayDDU11,
-                BoxElements.GroupDisplayDDU12,
-                BoxElements.GroupDisplayDDU7,
-                BoxElements.EDC17CP44,
-                BoxElements.EDC17,
-                BoxElements.TelemetryFM40
+                BoxElements.C50,
+                BoxElements.C60,
+                BoxElements.C65,
+                BoxElements.C70,
+                BoxElements.C80,
+                BoxElements.MSI60,
+                BoxElements.DDU10,
+                BoxElements.DDU11,
+                BoxElements.DDU9,
+                BoxElements.DDU7,
+                BoxElements.MS55,
+                BoxElements.MS56,
+                BoxElements.Telemetry
             };
 
             internal override void ResetLayout()
@@ -1614,8 +1614,8 @@ namespace RaceCon.GuiLayer
                 if (SelectionController.SelectedElements.getFirstKey() is XmlDisplayElementBase element)
                 {
                     this.ctrlChannels.fillChannelList(
-                        ((Platform) element.getDevice()).getAvailableInputChannels(AvailableChannelsMode.AbleToDisplay,
-                            false, true).ToArray(), ((SingleRefChannel) element).LinkedChannel);
+                        ((IDeviceDynConfig) element.getDevice()).getAvailableInputChannels(AvailableChannelsMode.All,
+                            false, true, null).ToArray(), ((SingleRefChannel) element).LinkedChannel);
                 }
             }
 
@@ -2061,13 +2061,13 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(7)
             {
-                BoxElements.CasmM3,
-                BoxElements.GroupDisplayDDU7,
-                BoxElements.GroupDisplayDDU8,
-                BoxElements.GroupDisplayDDU10,
-                BoxElements.GroupDisplayDDU11,
-                BoxElements.GroupDisplayDDU12,
-                BoxElements.CasmEdge
+                BoxElements.CASM3,
+                BoxElements.DDU7,
+                BoxElements.DDU8,
+                BoxElements.DDU10,
+                BoxElements.DDU11,
+                BoxElements.DDU9,
+                BoxElements.DDUS2Plus
             };
 
             /// <summary>
@@ -2299,7 +2299,7 @@ namespace RaceCon.GuiLayer
                 this.mainView.btnCMDataRP2WP.Enabled = ecu.AllowCopyRP2WP;
                 // Glyphs show the page differences only past ConnectionReady. Red means connected
                 // and the page differs; green covers every other case in that range.
-                if (ecu.ConnectionState > ConnectionState.ConnectionReady)
+                if (ecu.ConnectionState > ConnectionState.ConnectedLockedConfiguration)
                 {
                     bool connected = ecu.ConnectionState == ConnectionState.Connected;
                     bool wpDiff = ecu.IsPageDiffering(DevicePage.Working);
@@ -2530,30 +2530,30 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(24)
             {
-                BoxElements.PLSensorBox,
-                BoxElements.ECU,
-                BoxElements.MC55,
-                BoxElements.ME58,
-                BoxElements.EmbeddedLogger,
-                BoxElements.GeneralLogger,
-                BoxElements.ME57,
-                BoxElements.ME10,
-                BoxElements.CASMRXBX,
-                BoxElements.MEV9BX,
-                BoxElements.MEV9BXModified,
-                BoxElements.ME17,
-                BoxElements.MEV10,
-                BoxElements.ME11,
-                BoxElements.MC15,
-                BoxElements.EDC17CP44,
-                BoxElements.EDC17,
-                BoxElements.EDC17CP45,
-                BoxElements.EDC17MP1,
-                BoxElements.MC17,
-                BoxElements.Platform,
-                BoxElements.PBX90OEM,
+                BoxElements.MSI60,
+                BoxElements.CustomEcu,
+                BoxElements.MS15,
+                BoxElements.MS58,
+                BoxElements.C60,
+                BoxElements.C50,
+                BoxElements.MS15Sport,
+                BoxElements.MS3Sport,
+                BoxElements.MS4Sport,
+                BoxElements.MS50,
+                BoxElements.MS51,
+                BoxElements.MS52,
+                BoxElements.MS24,
+                BoxElements.MS24IP,
+                BoxElements.MS25Sport,
+                BoxElements.MS55,
+                BoxElements.MS56,
+                BoxElements.MS6,
+                BoxElements.MS7,
+                BoxElements.MS46,
+                BoxElements.C65,
+                BoxElements.PBX90,
                 BoxElements.PBX190,
-                BoxElements.TelemetryFM40
+                BoxElements.Telemetry
             };
 
             /// <summary>

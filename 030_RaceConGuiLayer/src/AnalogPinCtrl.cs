@@ -188,21 +188,21 @@ namespace RaceCon.GuiLayer
                 // both fields stay null.
                 switch (pin.Type)
                 {
-                    case ChannelType.CT_U_PHYSICAL:
+                    case ChannelType.Physical:
                         mPhysicalChannel = pin;
-                        mRawChannel = this.mSensor.GetPinChannel(ChannelType.CT_U_RAW);
+                        mRawChannel = this.mSensor.GetPinChannel(ChannelType.Raw);
                         break;
-                    case ChannelType.CT_I_PHYSICAL:
+                    case ChannelType.PhysicalFiltered:
                         mPhysicalChannel = pin;
-                        mRawChannel = this.mSensor.GetPinChannel(ChannelType.CT_I_RAW);
+                        mRawChannel = this.mSensor.GetPinChannel(ChannelType.RawFiltered);
                         break;
-                    case ChannelType.CT_U_RAW:
+                    case ChannelType.Raw:
                         mRawChannel = pin;
-                        mPhysicalChannel = this.mSensor.GetPinChannel(ChannelType.CT_U_PHYSICAL);
+                        mPhysicalChannel = this.mSensor.GetPinChannel(ChannelType.Physical);
                         break;
-                    case ChannelType.CT_I_RAW:
+                    case ChannelType.RawFiltered:
                         mRawChannel = pin;
-                        mPhysicalChannel = this.mSensor.GetPinChannel(ChannelType.CT_I_PHYSICAL);
+                        mPhysicalChannel = this.mSensor.GetPinChannel(ChannelType.PhysicalFiltered);
                         break;
                 }
             }
@@ -349,7 +349,7 @@ namespace RaceCon.GuiLayer
                 if (mPLCalibrationValues != null && this.mSensor.CalibIndex != ushort.MaxValue)
                 {
                     mPLCalibrationValues.requestOnlineValue();
-                    double[] arrCalibVal = mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.RaceCon, ValueRequestType.ForceRefresh, true, null) as double[];
+                    double[] arrCalibVal = mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, true, null) as double[];
                     // The logged value is the offset slot (CalibIndex*7), not a multipoint slot.
                     // An empty array at this point would make the indexing throw, because the
                     // result of the cast is not null-checked.
@@ -484,14 +484,14 @@ namespace RaceCon.GuiLayer
             {
                 return 0.0;
             }
-            ushort index = this.mSensor.CalibIndex;
+            ushort index = (ushort)this.mSensor.CalibIndex;
             // A CalibIndex of ushort.MaxValue means that the sensor has no calibration slot, so no
             // offset is applied.
             if (index == ushort.MaxValue)
             {
                 return 0.0;
             }
-            var values = this.mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.RaceCon, ValueRequestType.ForceRefresh, true, null) as double[];
+            var values = this.mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, true, null) as double[];
             if (values != null)
             {
                 // The calibration table holds seven doubles per sensor: slot 0 is the offset read
@@ -519,12 +519,12 @@ namespace RaceCon.GuiLayer
             {
                 return 0.0;
             }
-            ushort index = this.mSensor.CalibIndex;
+            ushort index = (ushort)this.mSensor.CalibIndex;
             if (index == ushort.MaxValue)
             {
                 return 0.0;
             }
-            var values = this.mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.RaceCon, ValueRequestType.ForceRefresh, true, null) as double[];
+            var values = this.mPLCalibrationValues.ValueWP.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, true, null) as double[];
             if (values != null)
             {
                 // This skips the offset at slot 0 of the sensor's block, so point 0 reads slot 1.
@@ -594,7 +594,7 @@ namespace RaceCon.GuiLayer
                 SamplingPoint smPoint = this.mCurve.SamplingPoints[i];
                 // Sampling points given in Ohm are converted to voltage over the raw range, so
                 // they share the X axis with the raw value.
-                double xValue = this.mSensor.XAxisUnit == "Ohm" ? Units.convert(XAxisUnits.Resistance_kOhm, XAxisUnits.Voltage_mV, pintPullUpValue, this.mXAxisRange, smPoint.XValue) : smPoint.XValue;
+                double xValue = this.mSensor.XAxisUnit == "Ohm" ? Units.convert(XAxisUnits.ohm, XAxisUnits.mV, pintPullUpValue, this.mXAxisRange, smPoint.XValue) : smPoint.XValue;
                 // A conversion that yields infinity (for example, a resistance that divides to an
                 // infinite voltage) is skipped. This leaves the point slot at that index
                 // unchanged.

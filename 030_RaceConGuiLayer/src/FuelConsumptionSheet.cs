@@ -180,10 +180,10 @@ namespace RaceCon.GuiLayer
 
 		private List<object> GetChannels()
 		{
-			var platform = fuel.ConfigDevice as Platform;
+			var platform = fuel.ConfigDevice as IDeviceDynConfig;
 			// A device that is not a Platform offers no channels, so the list is empty rather than
 			// null.
-			IEnumerable<object> channels = platform?.getAvailableInputChannels(AvailableChannelsMode.LtEvent, false, true, fuel).Cast<object>();
+			IEnumerable<object> channels = platform?.getAvailableInputChannels(AvailableChannelsMode.LapTrigger, false, true, fuel).Cast<object>();
 			if (channels == null)
 				channels = new List<object>();
 			return channels.ToList();
@@ -461,9 +461,9 @@ namespace RaceCon.GuiLayer
 				if (tlpMain.Enabled)
 				{
 					// The target consumption is used only in Target mode.
-					nudTargetLapCons.Enabled = lblTarget.Enabled = lblTargetUnit.Enabled = fuel.LapRemainingMode == LapRemainingModeType.Target;
+					nudTargetLapCons.Enabled = lblTarget.Enabled = lblTargetUnit.Enabled = fuel.LapRemainingMode == LapRemainingModeType.TargetLapCons;
 					cmbResetSignal.Enabled = lblResetSignal.Enabled =
-						cmbResetLevel.Enabled = lblResetThreshold.Enabled = (fuel.ResetMode == ResetModeType.External);
+						cmbResetLevel.Enabled = lblResetThreshold.Enabled = (fuel.ResetMode == ResetModeType.BySignalSource);
 					// The release threshold applies only when an external reset signal is active
 					// and the model reports the threshold as used. The spinner then shows its
 					// disabled text.
@@ -490,7 +490,7 @@ namespace RaceCon.GuiLayer
 				mErrorProvider.SetError(cmbInput, App.Properties.Resources.strFuelConsSelFuelChn);
 
 			// A reset signal is required only for external reset.
-			if (fuel.ResetMode == ResetModeType.External && cmbResetSignal.SelectedItem == null)
+			if (fuel.ResetMode == ResetModeType.BySignalSource && cmbResetSignal.SelectedItem == null)
 				mErrorProvider.SetError(cmbResetSignal, App.Properties.Resources.strFuelConsSelFuelSig);
 		}
 

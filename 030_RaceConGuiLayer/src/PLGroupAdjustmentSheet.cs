@@ -84,7 +84,7 @@ namespace RaceCon.GuiLayer
 						mAdjustableSensors.Clear();
 						mDisplayedAdjustableSensors.Clear();
 
-						List<MeasurementSourceBase> sensors = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.CONFIG_VIEW, platformDevice.getConfiguredSensors(false, false));
+						List<MeasurementSourceBase> sensors = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectView, platformDevice.getConfiguredSensors(false, false));
 						// Walks the list from last to first, so mAdjustableSensors holds the
 						// sensors in reverse of the order getConfiguredSensors returns them; the
 						// grid re-sorts them through mChannelComparer before display anyway.
@@ -124,7 +124,7 @@ namespace RaceCon.GuiLayer
 					// Manual adjustment is offered only while the device is connected and the
 					// group holds at least one active sensor. btnAdjustNow_Click checks the
 					// connection again, because the state can change between idle ticks.
-					btnAdjustNow.Enabled = (platformDevice.ConnectionState == ConnectionState.CONNECTED) && gaSource.containsActiveSensors();
+					btnAdjustNow.Enabled = (platformDevice.ConnectionState == ConnectionState.Connected) && gaSource.containsActiveSensors();
 				}
 			}
 			finally
@@ -250,7 +250,7 @@ namespace RaceCon.GuiLayer
 
 		private List<object> GetInputChannelItems()
 		{
-			List<object> channels = platformDevice != null ? new List<object>(platformDevice.getAvailableInputBooleanChannels(AvailableChannelsMode.CONDITIONS, false, true, gaSource)) : new List<object>();
+			List<object> channels = platformDevice != null ? new List<object>(platformDevice.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, true, gaSource)) : new List<object>();
 
 			// add "channelless" input
 			channels.Insert(0, string.Empty);
@@ -312,16 +312,16 @@ namespace RaceCon.GuiLayer
 			{
 				Platform device = (Platform)gaSource.getDevice();
 
-				if (device.ConnectionState != ConnectionState.CONNECTED)
+				if (device.ConnectionState != ConnectionState.Connected)
 				{
-					MessageModel.AddLogMessage(LogLevel.ERROR, string.Format(Resources.strExMacroDevNotReadyMsg, gaSource.getLogMessageName()), device);
+					MessageModel.AddLogMessage(LogLevel.Error, string.Format(Resources.strExMacroDevNotReadyMsg, gaSource.getLogMessageName()), device);
 					return;
 				}
 
 				// check writable active page
 				if (device.ActivePage != DevicePage.PAGE_1)
 				{
-					MessageModel.AddLogMessage(LogLevel.WARN, string.Format(Resources.strRpNotWriteableMsg, gaSource.getLogMessageName()), device);
+					MessageModel.AddLogMessage(LogLevel.Warning, string.Format(Resources.strRpNotWriteableMsg, gaSource.getLogMessageName()), device);
 					return;
 				}
 
@@ -330,7 +330,7 @@ namespace RaceCon.GuiLayer
 				var cds = new CharacteristicDynamicList(gaSource.getDirectBoxElementList<CharacteristicDynamic>());
 				bool success = gaSource.runMacro(platformDevice, cds, "ACTION_CELL", 1, 0, out _);
 
-				MessageModel.AddLogMessage(success ? LogLevel.INFO : LogLevel.WARN, string.Format(success ? Resources.strExecuteGroupAdjustmentMacroSuccessful : Resources.strExecuteGroupAdjustmentMacroFailed, device.getLogMessageName()), gaSource);
+				MessageModel.AddLogMessage(success ? LogLevel.Message : LogLevel.Warning, string.Format(success ? Resources.strExecuteGroupAdjustmentMacroSuccessful : Resources.strExecuteGroupAdjustmentMacroFailed, device.getLogMessageName()), gaSource);
 			}
 			finally
 			{

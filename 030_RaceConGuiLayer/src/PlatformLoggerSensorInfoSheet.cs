@@ -152,9 +152,9 @@ namespace RaceCon.GuiLayer
 
                                     switch (tChannel.Type)
                                     {
-                                        case ChannelType.Analog:
-                                        case ChannelType.Digital:
-                                        case ChannelType.Verbalisation:
+                                        case ChannelType.Physical:
+                                        case ChannelType.PhysicalFiltered:
+                                        case ChannelType.Other:
                                         {
                                             //exclude virtual channels
                                             if (!(tParent == null || tParent is VehicleMeasurementSource
@@ -201,9 +201,9 @@ namespace RaceCon.GuiLayer
 
                                     switch (tChannel.Type)
                                     {
-                                        case ChannelType.Analog:
-                                        case ChannelType.Digital:
-                                        case ChannelType.Verbalisation:
+                                        case ChannelType.Physical:
+                                        case ChannelType.PhysicalFiltered:
+                                        case ChannelType.Other:
                                         {
                                             //exclude virtual channels
                                             if (!(tParent == null || tParent is VehicleMeasurementSource
@@ -644,7 +644,7 @@ namespace RaceCon.GuiLayer
         private void dgvChannels_FilterUpdate(object sender, EventArgs e)
         {
             // Update displayed channels
-            List<PinChannelMsi> tChannels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.GUI,
+            List<PinChannelMsi> tChannels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView,
                                                                                     this.BoxElement
                                                                                     .getBoxElementList<PinChannelMsi>());
             this.mChannels.Clear();
@@ -655,9 +655,9 @@ namespace RaceCon.GuiLayer
                 // Types other than Analog, Digital and Verbalisation have no case and are skipped.
                 switch (tChannel.Type)
                 {
-                    case ChannelType.Analog:
-                    case ChannelType.Digital:
-                    case ChannelType.Verbalisation:
+                    case ChannelType.Physical:
+                    case ChannelType.PhysicalFiltered:
+                    case ChannelType.Other:
                     {
                         //exclude virtual channels
                         MeasurementSourceBase tParent = tChannel.Parent as MeasurementSourceBase;

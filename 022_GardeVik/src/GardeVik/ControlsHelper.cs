@@ -126,7 +126,7 @@ namespace GardeVik
             return controlList.FirstOrDefault(x => x.Focused);
         }
 
-        public static T GetEnumValue<T>(ComboBox cmb)
+        public static T GetEnumValue<T>(this ComboBox cmb)
             where T : Enum
         {
             // A combo box with no selection passes null on to EnumDesc.GetValue.

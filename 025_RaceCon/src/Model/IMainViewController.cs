@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model
 {

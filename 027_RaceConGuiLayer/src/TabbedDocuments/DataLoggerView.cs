@@ -44,7 +44,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
                 // The second statistics tab only appears when the logger offers at least one of
                 // these rates; with none of them set, the AND result is zero and the tab is
                 // skipped.
-                if((availableRates & (SamplingRateTypesLog.Rate10Hz | SamplingRateTypesLog.Rate20Hz | SamplingRateTypesLog.Rate50Hz | SamplingRateTypesLog.Rate100Hz | SamplingRateTypesLog.Rate200Hz | SamplingRateTypesLog.Rate500Hz | SamplingRateTypesLog.RateAsync | SamplingRateTypesLog.RateResidualBus | SamplingRateTypesLog.RateSyncABE)) > 0) {
+                if((availableRates & SamplingRateTypesLog.RatesHsl) > 0) {
                     fixedTabPage = new LoggerTabPage(Resources.strHSLStats, Resources.Statistics);
                     fixedTabPage.Controls.Add(new StatisticsSheetIXDALIN(this, logger, true) { Dock = DockStyle.Fill });
                     ctrl.TabPages.Add(fixedTabPage);
