@@ -133,20 +133,6 @@ namespace RaceCon.Common
         public static readonly Random Rnd = new Random();
 
         /// <summary>
-        /// Lines of "label:\tvalue" text (tool tips) with their values in one column: the first tab
-        /// of each line becomes the spaces that bring its value to the column after the longest
-        /// label.
-        /// </summary>
-        public static string addStandardTabsstops(string text)
-        {
-            string[] lines = text.Split('\n');
-            int column = lines.Select(l => l.IndexOf('\t')).DefaultIfEmpty(-1).Max() + 2;
-            return string.Join("\n", lines.Select(l => l.IndexOf('\t') is int tab && tab >= 0
-                ? l.Substring(0, tab).PadRight(column) + l.Substring(tab + 1)
-                : l));
-        }
-
-        /// <summary>
         /// The comma separated functions, perLine of them on a line; the further lines start with a
         /// tab, under the first.
         /// </summary>
