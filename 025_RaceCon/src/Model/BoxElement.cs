@@ -2161,6 +2161,8 @@ namespace RaceCon.Model
             movedToBoxElement(elements);
         }
 
+        public void removeBoxElement(BoxElement element) => removeBoxElement(new[] { element });
+
         /// <summary>
         /// Links are removed while the parent is still set. Resources are freed only after
         /// observers have been told about the removal.
@@ -2297,7 +2299,7 @@ namespace RaceCon.Model
             }
         }
 
-        public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
+        public virtual void changedBoxElementValueNoDB(params BoxElement[] elements)
         {
             if (Parent != null)
             {
@@ -2306,6 +2308,8 @@ namespace RaceCon.Model
             }
         }
 
+
+        public void changedBoxElementName(BoxElement element) => changedBoxElementName(new[] { element });
 
         public virtual void changedBoxElementName(BoxElement[] elements)
         {

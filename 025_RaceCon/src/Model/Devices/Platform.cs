@@ -19,7 +19,7 @@ namespace RaceCon.Model.Devices
     /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
     /// archive.
     /// </summary>
-    public abstract class Platform : EcuArchiveBased, IDeviceDynConfig
+    public abstract partial class Platform : EcuArchiveBased
     {
         private ECC mBaseConfig;
         private string mEccFilename = string.Empty;
@@ -139,6 +139,37 @@ namespace RaceCon.Model.Devices
                 : string.Empty;
         }
 
+        /// <summary>
+        /// Whether the platform's evaluation modules have room for the sources among the elements
+        /// (and below them) beside the sources it evaluates already: each module takes at most
+        /// the instances its description gives. A refusal is logged when showMessage is set.
+        /// </summary>
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        {
+            var counts = getConfiguredSensors(false, false)
+                .GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>()))
+                .ToDictionary(g => g.Key, g => g.Count());
+            foreach (MeasurementSourceBase source in elements.SelectMany(e => e is MeasurementSourceBase own
+                         ? new[] { own } : e.getBoxElementList<MeasurementSourceBase>().ToArray()))
+            {
+                int module = source.getEvaluationModule(this, source.getParent<Pin>());
+                counts.TryGetValue(module, out int count);
+                counts[module] = ++count;
+                int max = GetEvalModuleMaxCount(module);
+                if (count > max)
+                {
+                    if (showMessage)
+                    {
+                        string text = string.Format(App.Properties.Resources.strCountExceededMax, source.getTypeName(), count, max);
+                        MessageModel.AddLogMessage(LogLevel.Error,
+                            fromPaste ? string.Format(App.Properties.Resources.strCannotPasteDueToLimit, text) : text, this);
+                    }
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
             BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
                 ? module.MaxInstances
@@ -158,6 +189,16 @@ namespace RaceCon.Model.Devices
         /// <summary>The calibration item of the platform with the given description name.</summary>
         public CharacteristicECU findCharacteristicECU(string a2lName) =>
             getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
+
+        /// <summary>
+        /// Runs the device function behind a macro characteristic: writes setValue (which starts
+        /// it), then resetValue (which re-arms it). False when the characteristic is missing or
+        /// read only or a value can't be written.
+        /// </summary>
+        public bool runMacro(Characteristic characteristic, double setValue, double resetValue = 0.0) =>
+            characteristic != null && !characteristic.isReadOnly()
+            && characteristic.writeValue(setValue, ValueObjectFormat.Raw)
+            && characteristic.writeValue(resetValue, ValueObjectFormat.Raw);
 
         #endregion
 
@@ -358,41 +399,6 @@ namespace RaceCon.Model.Devices
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
         /// <summary>
-        /// Whether the sensors among the elements (and below them) still fit the evaluation modules
-        /// of the base configuration, counted with the sensors configured here; the configuration
-        /// file builder refuses the same excess. A refusal names the first module over its maximum
-        /// when showMessage is set. Pasted copies (fromPaste) are counted like new sensors.
-        /// </summary>
-        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
-        {
-            List<MeasurementSourceBase> configured = getConfiguredSensors(false, false);
-            var counts = configured.GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>())).ToDictionary(g => g.Key, g => g.Count());
-            var added = elements.Where(e => e != null)
-                .SelectMany(e => e.getBoxElementList<MeasurementSourceBase>().Prepend(e as MeasurementSourceBase))
-                .Where(s => s != null && !configured.Contains(s))
-                .Distinct();
-            foreach (MeasurementSourceBase sensor in added)
-            {
-                int module = sensor.getEvaluationModule(this, sensor.getParent<Pin>());
-                if (module < 0)
-                {
-                    continue;
-                }
-                counts[module] = counts.TryGetValue(module, out int count) ? count + 1 : 1;
-                int max = GetEvalModuleMaxCount(module);
-                if (counts[module] > max)
-                {
-                    if (showMessage)
-                    {
-                        RaceCon.GuiLayer.TaskDialog.MessageBox(string.Format(App.Properties.Resources.strCountExceededMax, sensor.getTypeName(), counts[module], max));
-                    }
-                    return false;
-                }
-            }
-            return true;
-        }
-
-        /// <summary>
         /// Adds a new source without pin (a condition to the conditional channels, any other to the
         /// math channels) through the command stack, so it can be undone.
         /// </summary>
@@ -410,65 +416,6 @@ namespace RaceCon.Model.Devices
             }
             CmdStack.add(new CmdAddNode(container, source));
             return source;
-        }
-
-        #endregion
-
-        #region available channels
-
-        /// <summary>
-        /// The channels a source of this platform can take as input: the platform's channels and,
-        /// when asked, those of the vehicle's engine controller, without the channels of
-        /// currentSensor itself (no source reads itself) and, unless asked, without invisible ones.
-        /// AllButMasterDeviceChannels leaves out the channels of the master devices;
-        /// AllAddMacrosAndChars adds the macros and characteristics.
-        /// </summary>
-        public List<BoxElement> getAvailableInputChannels(AvailableChannelsMode mode = AvailableChannelsMode.All, bool includeInvisibleObjects = false,
-            bool includeEngineController = true, MeasurementSourceBase currentSensor = null)
-        {
-            IEnumerable<Channel> channels = getBoxElementList<Channel>();
-            BoxElement engineController = GetEngineController();
-            if (includeEngineController && engineController != null && engineController != this)
-            {
-                channels = channels.Concat(engineController.getBoxElementList<Channel>());
-            }
-            if (mode == AvailableChannelsMode.AllButMasterDeviceChannels)
-            {
-                channels = channels.Where(c => c.getParent<MasterDeviceGroup>() == null);
-            }
-            if (currentSensor != null)
-            {
-                channels = channels.Where(c => c.getParent<MeasurementSourceBase>() != currentSensor);
-            }
-            IEnumerable<BoxElement> result = channels;
-            if (mode == AvailableChannelsMode.AllAddMacrosAndChars)
-            {
-                result = result.Concat(getBoxElementList<Macro>()).Concat(getBoxElementList<Characteristic>());
-            }
-            if (!includeInvisibleObjects)
-            {
-                result = result.Where(e => e.isObjectVisible());
-            }
-            return result.Distinct().ToList();
-        }
-
-        /// <summary>
-        /// The channels a logging group can record: the input channels, without those the group
-        /// already records when removeUsedChannels is set.
-        /// </summary>
-        public List<BoxElement> getAvailableRecordableChannels(bool includeInvisibleObjects, BoxElement loggingGroup, BoxElement loggingChannel,
-            bool samplingModeSynchro, bool removeUsedChannels)
-        {
-            List<BoxElement> channels = getAvailableInputChannels(AvailableChannelsMode.All, includeInvisibleObjects, true, null);
-            if (removeUsedChannels && loggingGroup != null)
-            {
-                var used = new HashSet<BoxElement>(loggingGroup.getBoxElementList<LoggingChannelBase>()
-                    .Where(c => c != loggingChannel)
-                    .Select(c => (BoxElement)c.getLinkedChannel())
-                    .Where(c => c != null));
-                channels.RemoveAll(used.Contains);
-            }
-            return channels;
         }
 
         #endregion
