@@ -13,19 +13,20 @@ namespace RaceCon.Model
         private string mFormat;
 
         public A2LCompuMethodRational(double[] coeffs, string unit, string format)
+            : this(coeffs, unit, format, string.Empty)
         {
-            mMethodType = A2LCompuMethodType.Rational;
+        }
+
+        /// <summary>As the description file gives it, with the method's name.</summary>
+        public A2LCompuMethodRational(double[] coeffs, string unit, string format, string name)
+            : base(name)
+        {
+            mMethodType = A2LCompuMethodType.RAT_FUNC;
             // Keeps a copy of the coefficients, so later changes to the caller's array have no
             // effect. The array must hold at least six elements.
             Coeffs = coeffs.Clone() as double[];
             mUnit = unit;
             mFormat = format;
-        }
-
-        /// <summary>As the description file gives it, with the method's name (which nothing reads).</summary>
-        public A2LCompuMethodRational(double[] coeffs, string unit, string format, string name)
-            : this(coeffs, unit, format)
-        {
         }
 
         public override string Unit

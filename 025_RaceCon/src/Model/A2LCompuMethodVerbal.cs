@@ -26,8 +26,16 @@ namespace RaceCon.Model
 
         public A2LCompuMethodVerbal(Dictionary<long, string> verbsDict, string unit, string compuTab, string format,
                                     string defaultValue)
+            : this(verbsDict, unit, compuTab, format, defaultValue, string.Empty)
         {
-            mMethodType = A2LCompuMethodType.Verbal;
+        }
+
+        /// <summary>As the description file gives it, with the method's name.</summary>
+        public A2LCompuMethodVerbal(Dictionary<long, string> verbsDict, string unit, string compuTab, string format,
+                                    string defaultValue, string name)
+            : base(name)
+        {
+            mMethodType = A2LCompuMethodType.TAB_VERB;
             // The caller's dictionary is kept, not copied, so changes made outside this class show
             // up here.
             mVerbsDict = verbsDict;

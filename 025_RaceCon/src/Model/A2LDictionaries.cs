@@ -441,7 +441,7 @@ namespace RaceCon.Model
 		{
 			// UNKNOWN is kept for any request type not listed below, and it ends in
 			// NotSupportedException.
-			A2LDataType dataType = A2LDataType.UNKNOWN;
+			DataTypes dataType = DataTypes.Unknown;
 			switch (type)
 			{
 				case A2LRequestType.FncValues:
@@ -467,22 +467,18 @@ namespace RaceCon.Model
 			}
 			switch (dataType)
 			{
-				case A2LDataType.UBYTE:
-				case A2LDataType.SBYTE:
+				case DataTypes.BYTE:
+				case DataTypes.SBYTE:
 					return 1;
-				case A2LDataType.UWORD:
-				case A2LDataType.SWORD:
+				case DataTypes.WORD:
+				case DataTypes.SWORD:
 					return 2;
-				case A2LDataType.ULONG:
-				case A2LDataType.SLONG:
-				case A2LDataType.FLOAT32_IEEE:
+				case DataTypes.LONG:
+				case DataTypes.SLONG:
+				case DataTypes.FLOAT32:
 					return 4;
-				case A2LDataType.FLOAT64_IEEE:
+				case DataTypes.FLOAT64:
 					return 8;
-				// STRING counts as 1 byte per character, so this returns the size of one element,
-				// not the length of the string.
-				case A2LDataType.STRING:
-					return 1;
 				// Any unmapped data type throws instead of returning a length.
 				default:
 					throw new NotSupportedException(dataType.ToString());
@@ -498,7 +494,7 @@ namespace RaceCon.Model
 		{
 			// This is the same request-to-part selection as in GetSingleValueLength. Both switches
 			// must be kept in step.
-			A2LDataType dataType = A2LDataType.UNKNOWN;
+			DataTypes dataType = DataTypes.Unknown;
 			switch (type)
 			{
 				case A2LRequestType.FncValues:
@@ -521,26 +517,23 @@ namespace RaceCon.Model
 			}
 			switch (dataType)
 			{
-				case A2LDataType.SBYTE:
+				case DataTypes.SBYTE:
 					return ChannelDataType.SBYTE;
-				case A2LDataType.UBYTE:
+				case DataTypes.BYTE:
 					// The unsigned A2L types map to ChannelDataType names without a U prefix.
 					return ChannelDataType.BYTE;
-				case A2LDataType.SWORD:
+				case DataTypes.SWORD:
 					return ChannelDataType.SWORD;
-				case A2LDataType.UWORD:
+				case DataTypes.WORD:
 					return ChannelDataType.WORD;
-				case A2LDataType.SLONG:
+				case DataTypes.SLONG:
 					return ChannelDataType.SLONG;
-				case A2LDataType.ULONG:
+				case DataTypes.LONG:
 					return ChannelDataType.LONG;
-				case A2LDataType.FLOAT32_IEEE:
+				case DataTypes.FLOAT32:
 					return ChannelDataType.FLOAT32;
-				case A2LDataType.FLOAT64_IEEE:
+				case DataTypes.FLOAT64:
 					return ChannelDataType.FLOAT64;
-				case A2LDataType.STRING:
-					// STRING is read as a run of bytes, which matches the length of 1 used above.
-					return ChannelDataType.BYTE;
 				default:
 					throw new NotSupportedException(string.Format("requested type: {0}", dataType));
 			}

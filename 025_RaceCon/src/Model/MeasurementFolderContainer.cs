@@ -11,6 +11,7 @@ using RaceCon.FunctionLayer;
 using RaceCon.FunctionLayer.BoxModel;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.GuiLayer;
 using RaceCon.GuiLayer.Ribbon;

@@ -9,7 +9,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using RaceCon.Common;
-using RaceCon.GuiLayer.RaceController;
 using RaceCon.Licensing;
 
 using GardeVik;

@@ -100,8 +100,34 @@ namespace RaceCon.Model.Signals
 
         public bool isReadOnly() => ReadOnly || IsProtected();
 
+        private double mStepSize;
+
+        /// <summary>
+        /// The increment the controls change the value by, kept with the project; 0 stands for the
+        /// description's step.
+        /// </summary>
         [XmlIgnore, Browsable(false)]
-        public double StepSize => getA2LCharacteristic()?.StepSize ?? 0.0;
+        public double StepSize
+        {
+            get => mStepSize > 0 ? mStepSize : getA2LCharacteristic()?.StepSize ?? 0.0;
+            set => mStepSize = value;
+        }
+
+        /// <summary>StepSize as set, in the project file.</summary>
+        [XmlElement(nameof(StepSize)), Browsable(false), DefaultValue(0.0)]
+        public double StepSizeSet
+        {
+            get => mStepSize;
+            set => mStepSize = value;
+        }
+
+        /// <summary>The increment of the X axis values, kept with the project.</summary>
+        [Browsable(false), DefaultValue(0.0)]
+        public double StepSizeX { get; set; }
+
+        /// <summary>The increment of the Y axis values, kept with the project.</summary>
+        [Browsable(false), DefaultValue(0.0)]
+        public double StepSizeY { get; set; }
 
         [XmlIgnore, Browsable(false)]
         public virtual string ConversionStr

@@ -9,13 +9,13 @@ namespace RaceCon.FunctionLayer.BoxModel.Utils
         {
             switch (dataType)
             {
-                case A2L.DataTypes.INT8: return DisplayDataType.SINT8;
-                case A2L.DataTypes.UINT8: return DisplayDataType.UINT8;
-                case A2L.DataTypes.INT16: return DisplayDataType.SINT16;
-                case A2L.DataTypes.UINT16: return DisplayDataType.UINT16;
-                case A2L.DataTypes.INT32: return DisplayDataType.SINT32;
-                case A2L.DataTypes.UINT32: return DisplayDataType.UINT32;
-                case A2L.DataTypes.FLOAT: return DisplayDataType.FLOAT;
+                case A2L.DataTypes.SBYTE: return DisplayDataType.SINT8;
+                case A2L.DataTypes.BYTE: return DisplayDataType.UINT8;
+                case A2L.DataTypes.SWORD: return DisplayDataType.SINT16;
+                case A2L.DataTypes.WORD: return DisplayDataType.UINT16;
+                case A2L.DataTypes.SLONG: return DisplayDataType.SINT32;
+                case A2L.DataTypes.LONG: return DisplayDataType.UINT32;
+                case A2L.DataTypes.FLOAT32: return DisplayDataType.FLOAT;
                 default: throw new NotSupportedException(dataType.ToString());
             }
         }
