@@ -391,6 +391,39 @@ namespace RaceCon.Model
 		public A2LFunctionValue FncValues
 		{
 			get { return mFncValues; }
+			set { mFncValues = value; }
+		}
+
+		/// <summary>
+		/// The name the description gives the layout.
+		/// </summary>
+		public string Name { get; set; }
+
+		/// <summary>
+		/// The X and Y axis point layouts, as the reader lists them; a missing one has position 0.
+		/// </summary>
+		public A2LAxisPtsRecordLayout[] AxisPts
+		{
+			get { return new[] { mAxisPtsX, mAxisPtsY }; }
+			set
+			{
+				mAxisPtsX = value.Length > 0 ? value[0] : default(A2LAxisPtsRecordLayout);
+				mAxisPtsY = value.Length > 1 ? value[1] : default(A2LAxisPtsRecordLayout);
+			}
+		}
+
+		/// <summary>
+		/// Where the X and Y numbers of axis points stand, as the reader lists them; a missing one
+		/// has position 0.
+		/// </summary>
+		public A2LAblDataType[] NoAxisPts
+		{
+			get { return new[] { mNoAxisPtsX, mNoAxisPtsY }; }
+			set
+			{
+				mNoAxisPtsX = value.Length > 0 ? value[0] : default(A2LAblDataType);
+				mNoAxisPtsY = value.Length > 1 ? value[1] : default(A2LAblDataType);
+			}
 		}
 
 		/// <summary>

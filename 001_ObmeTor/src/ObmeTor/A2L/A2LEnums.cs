@@ -411,6 +411,11 @@ namespace RaceCon.A2L
 		/// Request z-axis points without counter(not yet supported).
 		/// </summary>
 		ZAxisNo,
+		// the names the data set converter asks the record layout's parts by
+		AxisPtsX = XAxis,
+		AxisPtsY = YAxis,
+		NoAxisPtsX = XAxisNo,
+		NoAxisPtsY = YAxisNo,
 	};
 	/// <summary>
 	/// Memory type

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using ObmeTor.GuiLayer;
 using System.Linq;
 
 using App.Properties;

@@ -2,6 +2,7 @@ namespace RaceCon.Model.Devices
 {
   using System;
   using RaceCon.Core;
+  using ObmeTor.GuiLayer;
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.Drawing;

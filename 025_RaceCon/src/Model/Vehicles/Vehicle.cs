@@ -1,5 +1,6 @@
 using App.Properties;
 using DevExpress.XtraBars;
+using ObmeTor.GuiLayer;
 using RaceCon.Api;
 using RaceCon.Common;
 using static RaceCon.Common.MS6DeviceDescription;
@@ -69,7 +70,7 @@ namespace RaceCon.Model.Vehicles
                     sheetElements.AddRange(platformSensorSignals);
 
                     List<ChannelCan> canChannels = platform.getBoxElementList<ChannelCan>()
-                        .Where(x => x.getVisibilityType() != VisibilityType.Hidden && !string.IsNullOrEmpty(x.MeasSheet)).ToList();
+                        .Where(x => x.getVisibilityType() != VisibilityType.None && !string.IsNullOrEmpty(x.MeasSheet)).ToList();
                     sheetElements.AddRange(canChannels);
                 }
                 // When no element names a sheet, nothing is changed and no undo entry is pushed.
@@ -504,7 +505,7 @@ namespace RaceCon.Model.Vehicles
                 // Update dataset if needed
                 if (element is Ecu theEcu)
                 {
-                    getDirectBoxElement<DatasetManager>()?.UpdateDatasetOfDevice(theEcu);
+                    getDirectBoxElement<DatasetManager>()?.UpdateDatasetOfDevice(theEcu, true);
                 }
 
                 // This tests the whole removed batch, not just the current element, so the
