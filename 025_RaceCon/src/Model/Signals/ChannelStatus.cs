@@ -306,7 +306,7 @@ namespace RaceCon.Model.Signals
 		/// <summary>
 		/// NONE when the element is not a Characteristic.
 		/// </summary>
-		public A2LCharacteristicType CharacteristicType => (this.BoxElement as Characteristic)?.Type ?? A2LCharacteristicType.NONE;
+		public A2LCharacteristicType CharacteristicType => (this.BoxElement as Characteristic)?.Type ?? A2LCharacteristicType.Unknown;
 
         /// <summary>
         /// Element count from the characteristic's type: the Number field for blocks and strings,
@@ -323,13 +323,13 @@ namespace RaceCon.Model.Signals
 					arraySize = characteristic.Number;
 					break;
 				case A2LCharacteristicType.CURVE:
-					arraySize = (UInt16)characteristic.getAxisDescription(0).MaxAxisPoints;
+					arraySize = (UInt16)characteristic.getA2LAxisDescription(0).MaxAxisPoints;
 					break;
 				case A2LCharacteristicType.MAP:
-					arraySize = (UInt16)(characteristic.getAxisDescription(0).MaxAxisPoints * characteristic.getAxisDescription(1).MaxAxisPoints);
+					arraySize = (UInt16)(characteristic.getA2LAxisDescription(0).MaxAxisPoints * characteristic.getA2LAxisDescription(1).MaxAxisPoints);
 					break;
 				case A2LCharacteristicType.CUBOID:
-					arraySize = (UInt16)(characteristic.getAxisDescription(0).MaxAxisPoints * characteristic.getAxisDescription(1).MaxAxisPoints * characteristic.getAxisDescription(2).MaxAxisPoints);
+					arraySize = (UInt16)(characteristic.getA2LAxisDescription(0).MaxAxisPoints * characteristic.getA2LAxisDescription(1).MaxAxisPoints * characteristic.getA2LAxisDescription(2).MaxAxisPoints);
 					break;
 			}
 

@@ -15,6 +15,8 @@ using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {
+    using DataTypes = RaceCon.A2L.DataTypes;
+    using ByteOrders = RaceCon.A2L.ByteOrders;
     /// <summary>
     /// Adjustable value read from the unit's description file by name.
     /// </summary>

@@ -14,6 +14,8 @@ using RaceCon.GuiLayer.Ribbon;
 
 namespace RaceCon.Model.Signals
 {
+    using DataTypes = RaceCon.A2L.DataTypes;
+    using ByteOrders = RaceCon.A2L.ByteOrders;
     /// <summary>
     /// Value defined by the user with address, data type, factor and offset, stored in the project
     /// instead of the description file.
@@ -120,7 +122,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        [DefaultValue(DataTypes.Unsigned8)]
+        [DefaultValue(DataTypes.BYTE)]
         public override DataTypes DataType
         {
             get
