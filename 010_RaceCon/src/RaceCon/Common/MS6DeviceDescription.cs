@@ -1430,6 +1430,10 @@ namespace RaceCon.Common
             _640x480 = 0x00,
             [System.ComponentModel.Description("800x480")]
             _800x480 = 0x01,
+            [System.ComponentModel.Description("800x600")]
+            _800x600 = 0x02,
+            [System.ComponentModel.Description("1280x1024")]
+            _1280x1024 = 0x04,
         }
 
         public enum RECORDINGTYPE
@@ -1444,7 +1448,10 @@ namespace RaceCon.Common
         {
             EngECU,
             ECU,
-            DLP
+            DLP,
+            // the names the device factories give the same types; the files keep the ones above
+            [XmlIgnore] MASTER = EngECU, [XmlIgnore] DL = EngECU, [XmlIgnore] EVC = EngECU, [XmlIgnore] VCI = EngECU,
+            [XmlIgnore] engine = EngECU, [XmlIgnore] LPI = DLP,
         }
 
         [Flags]
@@ -1486,6 +1493,7 @@ namespace RaceCon.Common
         {
             Telnet,
             Ssh,
+            [XmlIgnore] SSH = Ssh,
         }
 
         public enum DiscoverTypes : byte
@@ -1494,6 +1502,8 @@ namespace RaceCon.Common
             /// The message is a generic discover message, this message is send to all devices.
             /// </summary>
             All = 0x00,
+            /// <summary>No device type of its own: the generic message.</summary>
+            [XmlIgnore] None = All, [XmlIgnore] NONE = All,
             MS52 = 0x1,
             MS51 = 0x2,
             MS50 = 0x3,

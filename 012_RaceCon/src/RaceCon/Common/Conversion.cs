@@ -133,20 +133,6 @@ namespace RaceCon.Common
         public static readonly Random Rnd = new Random();
 
         /// <summary>
-        /// Lines of "label:\tvalue" text (tool tips) with their values in one column: the first tab
-        /// of each line becomes the spaces that bring its value to the column after the longest
-        /// label.
-        /// </summary>
-        public static string addStandardTabsstops(string text)
-        {
-            string[] lines = text.Split('\n');
-            int column = lines.Select(l => l.IndexOf('\t')).DefaultIfEmpty(-1).Max() + 2;
-            return string.Join("\n", lines.Select(l => l.IndexOf('\t') is int tab && tab >= 0
-                ? l.Substring(0, tab).PadRight(column) + l.Substring(tab + 1)
-                : l));
-        }
-
-        /// <summary>
         /// The comma separated functions, perLine of them on a line; the further lines start with a
         /// tab, under the first.
         /// </summary>
@@ -224,6 +210,27 @@ namespace RaceCon.Common
         #endregion
 
         #region Text
+
+        /// <summary>
+        /// Expands each tab to spaces up to the next standard tab stop (every 8 columns, counted
+        /// from the start of its line), for tool tips, which do not expand tabs themselves.
+        /// </summary>
+        public static string addStandardTabsstops(string text)
+        {
+            var sb = new StringBuilder(text.Length);
+            int column = 0;
+            foreach (char c in text)
+            {
+                if (c == '\t')
+                {
+                    do { sb.Append(' '); column++; } while (column % 8 != 0);
+                    continue;
+                }
+                sb.Append(c);
+                column = (c == '\n' || c == '\r') ? 0 : column + 1;
+            }
+            return sb.ToString();
+        }
 
         /// <summary>
         /// The bytes as ASCII text, with '.' for every byte that is no printable character.
