@@ -142,9 +142,9 @@ namespace RaceCon.Model.Devices
         /// <summary>
         /// Whether the platform's evaluation modules have room for the sources among the elements
         /// (and below them) beside the sources it evaluates already: each module takes at most
-        /// the instances its description gives. A refusal is logged when showMessage is set.
+        /// the instances its description gives. A refusal is logged when showdialog is set.
         /// </summary>
-        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showdialog = true)
         {
             var counts = getConfiguredSensors(false, false)
                 .GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>()))
@@ -158,7 +158,7 @@ namespace RaceCon.Model.Devices
                 int max = GetEvalModuleMaxCount(module);
                 if (count > max)
                 {
-                    if (showMessage)
+                    if (showdialog)
                     {
                         string text = string.Format(App.Properties.Resources.strCountExceededMax, source.getTypeName(), count, max);
                         MessageModel.AddLogMessage(LogLevel.Error,

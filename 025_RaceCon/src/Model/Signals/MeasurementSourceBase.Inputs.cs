@@ -85,6 +85,10 @@ namespace RaceCon.Model.Signals
             return found && platform.runMacro(macro, setValue, resetValue);
         }
 
+        /// <summary>The adjustment offset the source applies (0 without one), as the adjustment groups show it.</summary>
+        public double AdjustmentValue =>
+            getDirectBoxElement<AdjustmentOffset>()?.OffsetValue?.GetExplicitValueOrVariableInitialValue() ?? 0.0;
+
         /// <summary>Adds a numeric parameter given as float or integer (written as float).</summary>
         protected static void AddVariableParameter(AWMConfig.AWM awm, string name, float value) =>
             AddVariableParameter(awm, name, (double)value);
