@@ -558,6 +558,9 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
          set { }
       }
 
+      /// <summary>The last measured value as the device gives it (not converted).</summary>
+      public double getRawValue() => getValue(false);
+
       public bool IsBoolean() {
          return getMaskedBitCount(DataType, getBitmask()) == 1;
       }
