@@ -373,7 +373,7 @@ namespace RaceCon.Model
 		public A2LRecordLayout() { }
 
 		/// <summary>
-		/// A layout built this way is read-only, except for AxisPtsX.
+		/// A layout built this way is read-only, except for AxisPtsX and FncValues.
 		/// </summary>
 		public A2LRecordLayout(A2LFunctionValue functionValue, A2LAxisPtsRecordLayout axisPtsX, A2LAxisPtsRecordLayout axisPtsY, A2LAblDataType noAxisPtsX, A2LAblDataType noAxisPtsY)
 		{
@@ -391,6 +391,7 @@ namespace RaceCon.Model
 		public A2LFunctionValue FncValues
 		{
 			get { return mFncValues; }
+			set { mFncValues = value; }
 		}
 
 		/// <summary>
