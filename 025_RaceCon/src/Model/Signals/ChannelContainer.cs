@@ -427,7 +427,7 @@ namespace RaceCon.Model.Signals
                     case ChannelComputation.ComputationType.Alert:
                         // The links are read before removal, so they can be moved to the
                         // always-true condition afterwards.
-                        var linkedElementsBefore = mBox.getDirectLinkedElements(alert);
+                        var linkedElementsBefore = ((Box)mBox).getDirectLinkedElements(alert);
 
                         foreach (var linkedElement in linkedElementsBefore)
                         {
