@@ -76,6 +76,16 @@ namespace RaceCon.Model
         /// <summary>Remembered DBC signal to channel assignments.</summary>
         public List<Signal> DBCSignals { get; set; } = new List<Signal>();
 
+        /// <summary>
+        /// Remembers the channel a DBC signal ("message-signal") was assigned to, in place of an
+        /// earlier assignment of the same signal; the next import suggests it again.
+        /// </summary>
+        public void SetDBCSignal(string name, BoxElement channel)
+        {
+            DBCSignals.RemoveAll(s => s.Name == name);
+            DBCSignals.Add(new Signal { Name = name, Device = channel.getDevice()?.Name, Channel = channel.Name });
+        }
+
         /// <summary>Next id to hand out; written so that ids stay unique after reopening.</summary>
         public sId NextId
         {

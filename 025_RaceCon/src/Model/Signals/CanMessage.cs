@@ -266,7 +266,7 @@ namespace RaceCon.Model.Signals
                 // of the message name and the signal name, joined with "-".
                 BoxElement.mBox.addLink(new Link(lChannel.Id, lLinkedElement.Id));
                 string lCanId = this.mName + "-" + rSignal.Name;
-                BoxElement.mBox.SetDBCSignal(lCanId, lLinkedElement);
+                ((Box)BoxElement.mBox).SetDBCSignal(lCanId, lLinkedElement);
             }
         }
         #endregion
