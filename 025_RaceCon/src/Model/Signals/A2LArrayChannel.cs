@@ -160,7 +160,7 @@ namespace RaceCon.Model.Signals
 
         public sealed override bool getValueObject(ValueObjectType valueType, int decimalPlaces, out double doubleValue, out string stringValue)
         {
-            if (valueType == ValueObjectType.Output)
+            if (valueType == ValueObjectType.Physical)
             {
                 // For verbal conversions the output text is the verbal entry for the raw value
                 // truncated to long; invalid measurements report NaN and the no-entry text.

@@ -224,10 +224,10 @@ namespace RaceCon.Model.Signals
                 A2LCompuMethod cm = getA2LCompuMethod();
                 if (cm != null)
                 {
-                    // For MAP_LIST conversions the text is used as is; in every other conversion
+                    // For verbal (TAB_VERB) conversions the text is used as is; in every other conversion
                     // each "x" is replaced by the channel name, so that letter inside other parts
                     // of the text is replaced too.
-                    return cm.Type == A2LCompuMethodType.MAP_LIST ?
+                    return cm.Type == A2LCompuMethodType.TAB_VERB ?
                         cm.ToString() :
                         cm.ToString().Replace("x", Name);
                 }
@@ -457,7 +457,7 @@ namespace RaceCon.Model.Signals
         /// </summary>
         public sealed override object getValueObject(ValueObjectType valueType)
         {
-            if (valueType == ValueObjectType.Values && getA2LCompuMethod() is A2LCompuMethodVerbal verbalConversion)
+            if (valueType == ValueObjectType.Physical && getA2LCompuMethod() is A2LCompuMethodVerbal verbalConversion)
             {
                 // An invalid measured value is shown as the no-entry text instead of the mapped
                 // text.
@@ -471,7 +471,7 @@ namespace RaceCon.Model.Signals
         }
         public sealed override bool getValueObject(ValueObjectType valueType, int decimalPlaces, out double doubleValue, out string stringValue)
         {
-            if (valueType == ValueObjectType.Values && getA2LCompuMethod() is A2LCompuMethodVerbal verbalConversion)
+            if (valueType == ValueObjectType.Physical && getA2LCompuMethod() is A2LCompuMethodVerbal verbalConversion)
             {
                 doubleValue = double.NaN;
                 stringValue = strNoEntry;

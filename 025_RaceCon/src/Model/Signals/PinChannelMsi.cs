@@ -773,7 +773,7 @@ namespace RaceCon.Model.Signals
         {
             // Only the last value of a bool channel is mapped to its verbal text. A value that is
             // not valid shows the no-entry marker.
-            if (valueType == ValueObjectType.LastValue && getOutputType() == ChannelOutputType.boolean)
+            if (valueType == ValueObjectType.Physical && getOutputType() == ChannelOutputType.boolean)
             {
                 if (!isMeasuredValueValid())
                     return strNoEntry;
