@@ -152,7 +152,7 @@ namespace RaceCon.Model.Signals
         ///     Resets the points to reference value. Does nothing if reference value is not available.
         /// </summary>
         /// <param name="points">Indices of values to be resetted, all if <c>null</c></param>
-        void resetToReferenceValue(IList<Point> points, A2LRequestType comAxis = A2LRequestType.RAW_1);
+        void resetToReferenceValue(IList<Point> points, A2LRequestType comAxis = A2LRequestType.FncValues);
 
         /// <summary>
         /// gets the corresponding A2LAxisDescription
