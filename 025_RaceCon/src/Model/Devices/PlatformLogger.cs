@@ -60,6 +60,12 @@ namespace RaceCon.Model.Devices
             return telemetry;
         }
 
+        /// <summary>
+        /// The conditions a recording may use: 64 from the description's DCP compatibility 2.4 on
+        /// (the level a description without one has), else 32.
+        /// </summary>
+        public int MaxConditionCount => (ECU as DLP)?.Features.Logger?.DcpCompat >= LOGGER.Use64Conditions ? 64 : 32;
+
         /// <summary>Whether the logger takes pretrigger values: its description's DCP compatibility is 2.5 or higher.</summary>
         public bool IsPreTriggerSupported() => (ECU as DLP)?.Features.Logger?.DcpCompat >= LOGGER.SupportsPreTrigger;
 
