@@ -244,7 +244,7 @@ namespace RaceCon.Common
         /// The name with every character that may not stand in an identifier replaced by '_', and
         /// a leading '_' if it starts with a digit.
         /// </summary>
-        public static string BuildValidIdentifier(string name)
+        public static string BuildValidIdentifier(this string name)
         {
             string identifier = Regex.Replace(name ?? string.Empty, @"[^A-Za-z0-9_]", "_");
             return identifier.Length == 0 || char.IsDigit(identifier[0]) ? "_" + identifier : identifier;
@@ -286,7 +286,7 @@ namespace RaceCon.Common
         /// A CSV field: quoted, with inner quotes doubled, when it holds the separator, a quote or
         /// a line break.
         /// </summary>
-        public static string EscapeCSV(string field)
+        public static string EscapeCSV(this string field)
         {
             if (field == null)
             {

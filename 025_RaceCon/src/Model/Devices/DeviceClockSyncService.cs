@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.Core;
 using RaceCon.GuiLayer;
+using RemoteFileConfiguration = RaceCon.Core.RemoteFileConfiguration;
 
 namespace RaceCon.Model.Devices
 {
@@ -40,7 +41,7 @@ namespace RaceCon.Model.Devices
         /// </summary>
         public void CheckAndSyncDeviceTime()
         {
-            if (mDevice.ConnectionState < Device.ConnectionStates.Connected)
+            if (mDevice.ConnectionState < ConnectionState.Connected)
                 return;
 
             DeviceLayer.MeasuringDeviceController measController = mDevice.GetDeviceController() as DeviceLayer.MeasuringDeviceController;
@@ -84,7 +85,7 @@ namespace RaceCon.Model.Devices
 
             // With sync disabled, the check only reports its result and nothing is ever written to
             // the device, not even a missing zone file.
-            if (RcSettings.Default.ClockSyncMode == ClockSyncMode.NeverAutoSync)
+            if (RcSettings.Default.ClockSyncMode == ClockSyncMode.Never)
             {
                 if (deviceTimeInvalid || backWardsSyncNeeded)
                     MessageModel.AddLogMessage(LogLevel.Message, string.Format("Device clock deviates by {0:F0}s from PC clock. Syncronization skipped because of a user option which can be changed in Options/Communications.", deviationSeconds), mDevice, false);
@@ -118,7 +119,7 @@ namespace RaceCon.Model.Devices
 
             bool syncApproved;
 
-            if (RcSettings.Default.ClockSyncMode == ClockSyncMode.AutoSync)
+            if (RcSettings.Default.ClockSyncMode == ClockSyncMode.Always)
             {
                 syncApproved = true;
             }
@@ -156,9 +157,9 @@ namespace RaceCon.Model.Devices
                     syncApproved = (result == DialogResult.Yes);
 
                     // Ticking "never ask again" stores the choice that was made: Yes turns on
-                    // AutoSync and No turns on NeverAutoSync.
+                    // Always and No turns on Never.
                     if (TaskDialog.VerificationChecked)
-                        RcSettings.Default.ClockSyncMode = syncApproved ? ClockSyncMode.AutoSync : ClockSyncMode.NeverAutoSync;
+                        RcSettings.Default.ClockSyncMode = syncApproved ? ClockSyncMode.Always : ClockSyncMode.Never;
                 }
                 finally
                 {
