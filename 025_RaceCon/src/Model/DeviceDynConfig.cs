@@ -214,7 +214,7 @@ namespace RaceCon.Model
 		/// <param name="target"> The target. </param>
 		/// <param name="includeInvisibleObjects"> Include objects not being visible in the GUI (AccLevel). </param>
 		/// <returns> A <see cref="List{T}"/>. </returns>
-		public static List<BoxElement> getAvailableTeleChannels(this IDeviceDynConfig target, bool includeInvisibleObjects)
+		public static List<BoxElement> getAvailableTeleChannels(this IDeviceDynConfig target, bool includeInvisibleObjects = false)
 		{
 			// Returns every input channel except the master device's; no further filter is
 			// applied.

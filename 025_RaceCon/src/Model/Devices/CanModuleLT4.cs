@@ -45,7 +45,7 @@ namespace RaceCon.Model.Devices
         {
             get
             {
-                return SYS_LDL_REV_MEAN;
+                return (int)SYS_LDL_REV_MEAN;
             }
         }
 

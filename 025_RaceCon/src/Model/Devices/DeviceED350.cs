@@ -95,7 +95,7 @@ namespace RaceCon.Model.Devices
         {
             get
             {
-                return SYS_LDL_REV_MAX;
+                return (int)SYS_LDL_REV_MAX;
             }
         }
 

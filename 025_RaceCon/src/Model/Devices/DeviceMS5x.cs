@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
+using System.ComponentModel;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace RaceCon.Model.Devices
 {
@@ -32,6 +35,25 @@ namespace RaceCon.Model.Devices
         {
             mIPAddress = ipAddress;
             setStatusBlockIniFile(iniFile);
+        }
+
+        /// <summary>
+        /// The status block description that came with the ECU's program archive, as a path in the
+        /// project's files; empty when the archive brought none.
+        /// </summary>
+        [Browsable(false)]
+        public string StatusBlockIniFile { get; set; } = string.Empty;
+
+        /// <summary>The text of that status block description; null when there is none.</summary>
+        [XmlIgnore]
+        [Browsable(false)]
+        public string StatusBlockContentOriginal
+        {
+            get
+            {
+                string file = string.IsNullOrEmpty(StatusBlockIniFile) || mBox == null ? null : ((Box)mBox).ExpandedFilesPath + StatusBlockIniFile;
+                return file != null && File.Exists(file) ? File.ReadAllText(file) : null;
+            }
         }
 
         #region Cloning Against DeviceMS5x Itself

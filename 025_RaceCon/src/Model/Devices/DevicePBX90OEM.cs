@@ -377,10 +377,10 @@ namespace RaceCon.Model.Devices
             try
             {
                 // extract new A2L and HEX file
-                Common.ProgramArchive.ValidationResult extractionResult = paExtract.Extract(pstFile, ecuDef.DataPath, FileUsage);
+                var extractionResult = paExtract.Extract(pstFile, ecuDef.DataPath, FileUsage);
                 if (!extractionResult.IsValid)
                 {
-                    GuiLayer.MessageModel.AddLogMessage(Common.LogLevel.Error, string.Format(App.Properties.Resources.strExtractPstError, extractionResult.Message));
+                    MessageModel.AddLogMessage(LogLevel.Error, string.Format(App.Properties.Resources.strExtractPstError, extractionResult.Message));
                     return false;
                 }
 

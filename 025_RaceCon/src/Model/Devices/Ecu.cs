@@ -78,12 +78,16 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public string[] FlashConfigFileNames { get; set; } = new string[1];
 
-        /// <summary>Copies the status block description into the local store for the logger.</summary>
+        /// <summary>Copies the status block description into the local store for the logger or engine controller.</summary>
         protected void setStatusBlockIniFile(string iniFile)
         {
             if (this is IDataLogger logger)
             {
                 logger.StatusBlockIniFile = string.IsNullOrEmpty(iniFile) ? "---" : Path.GetFileName(copyFileToLocalStore(iniFile));
+            }
+            else if (this is DeviceMS5x engineController)
+            {
+                engineController.StatusBlockIniFile = string.IsNullOrEmpty(iniFile) ? string.Empty : copyFileToLocalStore(iniFile);
             }
         }
 

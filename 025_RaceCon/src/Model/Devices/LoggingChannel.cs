@@ -453,7 +453,7 @@ namespace RaceCon.Model.Devices
 
             // for a condition refchannel, the possible c60 rates are restricted. ( see samplingrate text class )
             // first, get original available logging rates sorted by samplingrate
-            var originalRates = getParent<LoggingContainer>().GetAvailableMeasurementRates(LinkedChannel);
+            var originalRates = getParent<LoggingContainer>().GetAvailableMeasurementRates(new[] { LinkedChannel });
             var compatibleRates = SamplingRate.getCompatibleSamplingRateSubset(originalRates, newRate);
 
             // far easier than the description on confluence, but same effect: 

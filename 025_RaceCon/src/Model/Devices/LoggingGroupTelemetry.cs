@@ -341,7 +341,7 @@ namespace RaceCon.Model.Devices
             if (IsProtected())
                 return;
 
-            using (FM40ChannelDlg dlg = new FM40ChannelDlg(null, this))
+            using (FM40ChannelDlg dlg = new FM40ChannelDlg(null, this, false))
             {
                 if (dlg.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     return;

@@ -85,7 +85,7 @@ namespace RaceCon.Model.Devices
             return false;
         }
 
-        public List<string> GetAvailableMasterRates(bool includeNotSet)
+        public List<string> GetAvailableMasterRates(bool includeNotSet = false)
         {
             List<string> rates = new List<string>();
             DeviceConfiguration deviceConf = GetDeviceConfiguration();

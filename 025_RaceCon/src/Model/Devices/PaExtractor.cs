@@ -106,7 +106,7 @@ namespace RaceCon.Model.Devices
             }
             else
             {
-                var result = IOOperation.SaveFileCopy(programArchive, tempProgramArchive, false, dogUseCaseNo: 3);
+                var result = IOOperation.SaveFileCopy(programArchive, tempProgramArchive, false, retries: 3);
                 if (!result.IsSuccess)
                 {
                     RcLogger.Error(typeof(PaExtractor), "Unable to copy the program archive \"" + programArchive + "\" into the temporary folder: " + result.Message);
@@ -183,7 +183,7 @@ namespace RaceCon.Model.Devices
                                 {
                                     // A lower suggested version still returns Valid, but this
                                     // result has a warning and no device description.
-                                    return ValidationResult.Valid(warningMessage: deviceDescription.SuggestedRaceConVersionWarningMessage);
+                                    return ValidationResult.Valid(deviceDescription.SuggestedRaceConVersionWarningMessage);
                                 }
                             }
                             else
@@ -214,7 +214,7 @@ namespace RaceCon.Model.Devices
             if (!String.IsNullOrEmpty(tempProgramArchive))
             {
                 // Any delete failure is only logged, so cleanup never throws from a finally block.
-                var result = IOOperation.SaveFileDelete(tempProgramArchive, dogUseCaseNo: 3);
+                var result = IOOperation.SaveFileDelete(tempProgramArchive, retries: 3);
                 if (!result.IsSuccess)
                 {
                     RcLogger.Error(typeof(PaExtractor), "An error occurred while deleting the temporary program archive \"" + tempProgramArchive + "\": " + result.Message);
@@ -448,7 +448,7 @@ namespace RaceCon.Model.Devices
                     PathToStaticFiles = Path.Combine(destination, StaticFolderName);
                     // Static files are removed first so files dropped from the new archive do not
                     // stay.
-                    IOOperation.SaveDirectoryDelete(PathToStaticFiles, dogUseCaseNo: 3);
+                    IOOperation.SaveDirectoryDelete(PathToStaticFiles, retries: 3);
 
                     // Extract all other files regardless of extension
                     var folderToExtract = "racecon/" + dataPath + "/";

@@ -282,7 +282,7 @@ namespace RaceCon.Model.Devices
                 Add(recSource, recBlockList);
             }
 
-            var lastBlock = recBlockList[^1];
+            var lastBlock = recBlockList[recBlockList.Count - 1];
 
             // When the last block is full, a new block is opened; the new block takes the source
             // without fail because it is empty.
@@ -405,7 +405,7 @@ namespace RaceCon.Model.Devices
                     byteSize += rb.PayloadSize - 4;
                 }
 
-                var dataRateBytes = device.MeanEngineSpeed;
+                var dataRateBytes = (int)device.MeanEngineSpeed;
                 var dataRateRevs = device.SynchrosPerRotation;
 
                 var RateMinKbPerSecond = SamplingRate.GetKbPerSecRate(recSrc.Rate, byteSize, ignoreOverhead ? 0 : GetOverheadSize(recSrc.Rate, item.Value.Count), dataRateBytes, dataRateRevs);

@@ -39,7 +39,7 @@ namespace RaceCon.Model.Devices
         public static SimDevice CreateDevice(string ipAddress, A2LProt.ECU ecuDef, string srcPath, string targetPath)
         {
             PaExtractor ex = new PaExtractor();
-            ex.Extract(srcPath, ecuDef.DataPath, targetPath);
+            ex.Extract(srcPath, ecuDef.DataPath, targetPath, string.Empty);
             SimDevice device = new SimDevice(ecuDef, ipAddress, ex)
             {
                 ProgramArchive = System.IO.Path.GetFileNameWithoutExtension(srcPath)
@@ -75,7 +75,7 @@ namespace RaceCon.Model.Devices
             base((DevicePids)ecuDef.PID, ecuDef, ipAddress, ex, Guid.NewGuid())
         {
             var defaultConfig = this.mA2LDataProvider.DeviceConfigurations.FirstOrDefault(x => x is XCPConfiguration);
-            if (defaultConfig is XCPConfiguration cfg && IPAddress.TryParse(cfg.IPAddress, out var _))
+            if (defaultConfig is XCPConfiguration cfg && System.Net.IPAddress.TryParse(cfg.IPAddress, out var _))
             {
                 this.mIPAddress = cfg.IPAddress;
                 this.mPort = cfg.Port;
@@ -141,7 +141,7 @@ namespace RaceCon.Model.Devices
         public override A2L.DeviceConfiguration GetDeviceConfiguration()
         {
             A2L.DeviceConfiguration dc = base.GetDeviceConfiguration();
-            if (dc is XCPConfiguration cfg && IPAddress.TryParse(this.IPAddress, out var _))
+            if (dc is XCPConfiguration cfg && System.Net.IPAddress.TryParse(this.IPAddress, out var _))
             {
                 cfg.IPAddress = this.IPAddress;
                 cfg.Port = this.mPort;
@@ -168,7 +168,7 @@ namespace RaceCon.Model.Devices
                 bool changed = this.SetValue(ref this.mPort, value);
                 if (changed && BoxElement.IsDeserializing == false)
                 {
-                    this.mBox.checkForIPAddressConflicts();
+                    ((Box)mBox).checkForIPAddressConflicts();
                     this.onSynchronizeWithECU(this, EventArgs.Empty);
                 }
             }

@@ -889,7 +889,7 @@ namespace RaceCon.Model.Devices
         if (!dlg.WDServerFolder.Equals(currentWDServerFolder, StringComparison.OrdinalIgnoreCase))
         {
           string dcpIniFileTarget = Path.Combine(dlg.WDServerFolder, DCPIniFilename);
-          IOOperation.SaveFileCopy(dcpIniFile, dcpIniFileTarget, retryLimit: 3);
+          IOOperation.SaveFileCopy(dcpIniFile, dcpIniFileTarget, retries: 3);
 
           // This version was the last written
           string currentDcpInoFilename = string.Empty;
@@ -907,7 +907,7 @@ namespace RaceCon.Model.Devices
             string targetLogCfgFile = Path.Combine(dlg.WDServerFolder, currentDcpInoFilename);
 
             // Don't care if this fails because if the FM40Filewriter is going to write this file in the next upload then...whohoo
-            IOOperation.SaveFileCopy(currentLogCfgFile, targetLogCfgFile, retryLimit: 3);
+            IOOperation.SaveFileCopy(currentLogCfgFile, targetLogCfgFile, retries: 3);
           }
 
           // The fields are set directly so no logger update or forced version is triggered during
