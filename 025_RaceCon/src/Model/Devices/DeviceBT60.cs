@@ -101,7 +101,7 @@ public class DeviceBT60 : Device
 	public override List<ToolStripItem> getDeviceCMItems()
 	{
 		// Copy, paste and delete entries are removed from the context menu for this device.
-		return removeItemsCopyPasteDelete(getCMItems());
+		return removeItemsCopyPasteDelete(getCMItems(RibbonPageType.None));
 	}
 
 	public override Image getImageRibbonLarge()

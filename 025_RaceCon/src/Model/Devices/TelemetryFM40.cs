@@ -321,9 +321,13 @@ namespace RaceCon.Model.Devices
       return Properties.Resources.Telemetrie_48x48;
     }
 
+    /// <summary>The path with every character a path may not hold replaced by '_'.</summary>
+    private static string EnsureValidPath(string path) =>
+      new string(path.Select(c => Array.IndexOf(Path.GetInvalidPathChars(), c) >= 0 ? '_' : c).ToArray());
+
     public override List<ToolStripItem> getDeviceCMItems()
     {
-      return removeItemsCopyPasteDelete(getCMItems());
+      return removeItemsCopyPasteDelete(getCMItems(RibbonPageType.None));
     }
 
     public override PrintType getPrintType()
@@ -1017,7 +1021,7 @@ namespace RaceCon.Model.Devices
       {
         try
         {
-          string subFolder = Path.Combine(wdServerFolder, Name).EnsureValidPath();
+          string subFolder = EnsureValidPath(Path.Combine(wdServerFolder, Name));
           Directory.CreateDirectory(subFolder);
           wdServerFolder = subFolder;
         }
@@ -1069,7 +1073,7 @@ namespace RaceCon.Model.Devices
       {
         try
         {
-          string subFolder = Path.Combine(path, Name).EnsureValidPath();
+          string subFolder = EnsureValidPath(Path.Combine(path, Name));
           Directory.CreateDirectory(subFolder);
           path = subFolder;
         }
@@ -1193,7 +1197,7 @@ namespace RaceCon.Model.Devices
 
         logFile.TeleInfo.SoftwareID = teleInfo.SoftwareID;
         logFile.TeleInfo.projectCode = AcqInfo.ToHexString(teleInfo.ProjectCode);
-        logFile.TeleInfo.TelemetrieMode = CommType;
+        logFile.TeleInfo.TelemetrieMode = (AcqInfo.TeleInfoType.Type)CommType;
         logFile.TeleInfo.StartCond = atn(StartCondition);
 
         switch (CommType)
