@@ -320,7 +320,7 @@ namespace RaceCon.Model.Devices
 						// The fallback commands run through the stack and the entry is then
 						// dropped, so the correction is applied but cannot be undone on its own.
 						CmdStack.add(new CmdActionList(commands, string.Empty), true);
-						CmdStack.removeLastCommand();
+						CmdStack.removeLastCommand(false);
 					}
 					break;
 			}

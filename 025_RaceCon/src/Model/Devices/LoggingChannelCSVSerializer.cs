@@ -48,7 +48,7 @@ namespace RaceCon.Model.Devices
 			{
 				// Cells are filled only for channels that are both visible and whose data is
 				// visible to the current license roles.
-				var isDataVisible = lrc.IsDataVisible(channel) && lrc.IsVisible(channel);
+				var isDataVisible = lrc.IsDataVisible(channel, true) && lrc.IsVisible(channel);
 				foreach (var col in columnsToDisplay)
 				{
 					sb.Append($"{channel.GetTableValue(col, isDataVisible).EscapeCSV()}{separator}");

@@ -1203,7 +1203,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
                         {
                             parName = null,
                             idx = counter++,
-                            pretrigger = condition.GetPretriggerValue()
+                            pretrigger = (int)condition.GetPretriggerValue()
                         };
 
             if (device?.IsMeasByNameSource() == true)
@@ -1218,7 +1218,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
                 input.adrType = ConfigBase.AdrType.address;
                 input.adr = ConfigBase.ToHexString(addr);
                 input.pid = pid;
-                input.size = condition.getDataWidthInBytes();
+                input.size = (int)condition.getDataWidthInBytes();
             }
 
             result.Condition.Add(input);
@@ -1656,7 +1656,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
                 return;
             }
 
-            foreach (var logger in vehicle.GetAvailableLoggerDevices())
+            foreach (var logger in vehicle.GetAvailableLoggerDevices(false))
             {
                 logger.deviceConfigurationChanged(DeviceConfigPart.RecordingOrDisplayConfig);
             }

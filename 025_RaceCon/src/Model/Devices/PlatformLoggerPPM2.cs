@@ -652,6 +652,21 @@ namespace RaceCon.Model.Devices
             base.recreateResources();
         }
 
+        /// <summary>Extracts the clone data of this logger (loggers with an ECU part clone that instead).</summary>
+        public virtual void onCloneExtract(object sender, EventArgs e) => Ecu.doCloneECU(this, CloneAction.CLONE_EXTRACT);
+
+        /// <summary>Applies clone data to this logger (loggers with an ECU part apply it there instead).</summary>
+        public virtual void onCloneApply(object sender, EventArgs e) => Ecu.doCloneECU(this, CloneAction.CLONE_APPLY);
+
+        /// <summary>Uploads the logger's system log through the upload dialog.</summary>
+        internal virtual void OnUploadSyslog(object sender, EventArgs e)
+        {
+            using (var dlg = new UploadSyslogDlg(this))
+            {
+                dlg.ShowDialog(TaskDialog.MainFormHandle);
+            }
+        }
+
         /// <summary>
         /// Checks if use of pep is possible
         /// </summary>

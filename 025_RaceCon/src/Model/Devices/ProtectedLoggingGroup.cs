@@ -1,6 +1,5 @@
 using RaceCon.Common;
 using RaceCon.GuiLayer;
-using RaceCon.GuiLayer.Telemetry;
 using RaceCon.Model.Signals;
 using System;
 using System.Collections.Generic;

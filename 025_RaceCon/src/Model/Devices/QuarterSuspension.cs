@@ -41,10 +41,10 @@ namespace RaceCon.Model.Devices
                 Signals.Pin pin = null;
                 switch (p.PType)
                 {
-                    case ECC.PinTypes.PIN_ANALOG_INPUT:
+                    case ECC.PinTypes.AnalogQS:
                         pin = new Signals.PinAnalog(p.ID);
                         break;
-                    case ECC.PinTypes.PIN_FREQUENCY_INPUT:
+                    case ECC.PinTypes.FrequencyQS:
                         pin = new Signals.PinFrequency(p.ID);
                         break;
                     default:

@@ -38,7 +38,7 @@ namespace RaceCon.Model.Devices.Events
             // reflect the controller's values at the time GetChangeSet runs, not at construction.
             ChangeSetGenerator = () => GetEditChangeSet().ToList();
             AvailableChannels = parent.getParent<IDeviceDynConfig>()?.
-                getAvailableInputBooleanChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true, targetEvent) ?? Enumerable.Empty<BoxElement>();
+                getAvailableInputBooleanChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true, null).Where(x => x.Parent != targetEvent) ?? Enumerable.Empty<BoxElement>();
 
             ViewTitle = App.Properties.Resources.strEditEventTitle;
             ViewHeader = App.Properties.Resources.strEditEventTitle;
