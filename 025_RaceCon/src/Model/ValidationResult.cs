@@ -2,7 +2,7 @@ using RaceCon.Common;
 
 namespace RaceCon.Model
 {
-    public sealed class ValidationResult
+    public class ValidationResult
     {
         public readonly MS6DeviceDescription DeviceDescription;
         public readonly string Message;

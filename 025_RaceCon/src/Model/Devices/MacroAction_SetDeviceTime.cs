@@ -16,7 +16,7 @@ namespace RaceCon.Model.Devices
     public string TimeStrategy { get; private set; }
     public DateTime TimeForSpecificTime { get; private set; }
 
-    private static readonly PropertyMapper<ActionSetDeviceTime, MacroActionRepresentationSetDeviceTime> actionMapper;
+    private static readonly RaceCon.Common.PropertyMapper<ActionSetDeviceTime, MacroActionRepresentationSetDeviceTime> actionMapper;
     private readonly ActionSetDeviceTime action;
 
     static MacroActionRepresentationSetDeviceTime()
@@ -39,7 +39,7 @@ namespace RaceCon.Model.Devices
           Expression.Property(parsRepresentation, typeof(MacroActionRepresentationSetDeviceTime).GetMethod("get_TimeStrategy")),
           Expression.Convert(Expression.Property(parsRepresentation, typeof(MacroActionRepresentationSetDeviceTime).GetMethod("get_TimeForSpecificTime")), typeof(object))), parsRepresentation);
 
-      actionMapper = new PropertyMapper<ActionSetDeviceTime, MacroActionRepresentationSetDeviceTime>(
+      actionMapper = new RaceCon.Common.PropertyMapper<ActionSetDeviceTime, MacroActionRepresentationSetDeviceTime>(
         actionValueGetter,
         representationValueGetter);
     }

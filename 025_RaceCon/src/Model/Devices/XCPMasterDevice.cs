@@ -216,7 +216,7 @@ namespace RaceCon.Model.Devices
                     break;
             }
             // Motorola byte order is stored as 1 (big endian) and Intel as 0.
-            cfgValues[BIGENDIAN].Values[deviceIdx] = xcpDev.ByteOrder == ByteOrders.Motorola ? 1u : 0u;
+            cfgValues[BIGENDIAN].Values[deviceIdx] = xcpDev.ByteOrder == ByteOrders.BigEndian ? 1u : 0u;
             cfgValues[ACTIVE].Values[deviceIdx] = Active ? 1u : 0u;
             cfgValues[STARTDELAY].Values[deviceIdx] = StartDelayTime;
 
