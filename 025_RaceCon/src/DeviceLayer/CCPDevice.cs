@@ -1511,7 +1511,7 @@ namespace RaceCon.DeviceLayer
         return false;
       if (!unlockECU(ResourceType.DAQ))
         return false;
-      if (!unlockECU(ResourceType.FLASH))
+      if (!unlockECU(ResourceType.PGM))
         return false;
       return true;
     }

@@ -16,7 +16,7 @@ using RaceCon.GuiLayer;
 
 namespace RaceCon.DeviceLayer
 {
-    internal sealed class FTPApiSocket : IRemoteFileService, IRemoteFileService.Connection, IDisposable
+    internal sealed class FTPApiSocket : IRemoteFileService, IRemoteFileService.Connection, IFtpCommandProvider, IDisposable
     {
         private struct FileData
         {
@@ -460,6 +460,17 @@ namespace RaceCon.DeviceLayer
         /// cached content. Directories are removed before files. The first failure stops the whole
         /// run.
         /// </summary>
+        bool IFtpCommandProvider.DeletePath(string dir) => DeletePath(dir);
+
+        List<string> IFtpCommandProvider.GetDirectories() => GetDirectories();
+
+        /// <summary>Empties the current directory; true when nothing is left in it.</summary>
+        bool IFtpCommandProvider.ClearDirectory()
+        {
+            ClearCurrentDirectory();
+            return GetDirectories().Count == 0 && GetFiles().Count == 0;
+        }
+
         public void ClearCurrentDirectory()
         {
             var success = true;

@@ -91,6 +91,20 @@ namespace RaceCon.Common
             return bytes;
         }
 
+        /// <summary>The structure laid out in bytes from offset on.</summary>
+        public static T parseStructure<T>(byte[] bytes, int offset) where T : struct
+        {
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            try
+            {
+                return (T)Marshal.PtrToStructure(handle.AddrOfPinnedObject() + offset, typeof(T));
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
         public static T parseStructure<T>(byte[] bytes) where T : struct
         {
             GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);

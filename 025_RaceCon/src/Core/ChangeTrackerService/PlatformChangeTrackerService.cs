@@ -40,7 +40,7 @@ namespace RaceCon.Core.ChangeTrackerService
       if (this.IsConfigurationCreationRequired == false) return; //everything up to date - no action required
 
       // Update config flag
-      if (mConfigCreationRequired == true || (mConfigPartsRequired & (DeviceConfigPart.Sensors | DeviceConfigPart.CAN | DeviceConfigPart.MasterLinks)) > 0)
+      if (mConfigCreationRequired == true || (mConfigPartsRequired & (DeviceConfigPart.SensorConfig | DeviceConfigPart.CANInConfig | DeviceConfigPart.MasterConfig)) > 0)
       {
         // something relevant changed -> update config
         CharacteristicConfigurationService.ICharacteristicConfigurationService charConfigService = this.Device.CharacteristicConfigurationService;
@@ -122,8 +122,8 @@ namespace RaceCon.Core.ChangeTrackerService
                   device.deviceConfigurationChanged();
                   otherDevices.Remove(device);
                   break;
-                case SingleChannelReference.DeviceConfigurationPart.MeasurementData:
-                case SingleChannelReference.DeviceConfigurationPart.SensorConfig:
+                case SingleChannelReference.DeviceConfigurationPart.Recording:
+                case SingleChannelReference.DeviceConfigurationPart.Display:
                   device.configurationChanged();
                   otherDevices.Remove(device);
                   break;
@@ -148,7 +148,7 @@ namespace RaceCon.Core.ChangeTrackerService
       var resultConfigItems = new List<Channel>();
 
       // Sensor config
-      if ((configParts & DeviceConfigPart.Sensors) > 0)
+      if ((configParts & DeviceConfigPart.SensorConfig) > 0)
       {
         List<MeasurementSourceBase> sensors = this.Device.getConfiguredSensors(false, false);
         for (int i = sensors.Count - 1; i >= 0; i--)
@@ -173,13 +173,13 @@ namespace RaceCon.Core.ChangeTrackerService
       }
 
       // CAN config (mapped on CAN => this may require re-ordering of CAN inputs as well !)
-      if ((configParts & DeviceConfigPart.CAN) > 0)
+      if ((configParts & DeviceConfigPart.CANInConfig) > 0)
       {
         resultConfigItems.AddRange(this.Device.getBoxElementList<ChannelCan>().ToArray());
       }
 
       // Master device links (mapped on CAN => this may require re-ordering of CAN inputs as well !)
-      if ((configParts & DeviceConfigPart.MasterLinks) > 0)
+      if ((configParts & DeviceConfigPart.MasterConfig) > 0)
       {
         var cmdList = this.Device.getBoxElementList<ChannelMasterDevice>();
         for (int i = cmdList.Count - 1; i >= 0; i--)

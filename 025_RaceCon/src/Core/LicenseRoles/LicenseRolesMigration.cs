@@ -87,7 +87,7 @@ namespace RaceCon.Core.LicenseRoles
 
             foreach (var element in BoxElement.enumerate(root))
             {
-                if (element.Visibility_MIGRATION_USE_ONLY == VisibilityState.OEM)
+                if (element.Visibility_MIGRATION_USE_ONLY == VisibilityState.ObjectInvisible)
                 {
                     migrateSuccess = true;
 
@@ -96,16 +96,16 @@ namespace RaceCon.Core.LicenseRoles
 
                     // Resetting the legacy flag to Internal makes a second run of this migration a
                     // no-op for the element.
-                    element.Visibility_MIGRATION_USE_ONLY = VisibilityState.Internal;
+                    element.Visibility_MIGRATION_USE_ONLY = VisibilityState.Visible;
                 }
-                else if (element.Visibility_MIGRATION_USE_ONLY == VisibilityState.Restricted)
+                else if (element.Visibility_MIGRATION_USE_ONLY == VisibilityState.DataInvisible)
                 {
                     migrateSuccess = true;
 
                     // Restricted hid only the data, so the element itself stays visible to all.
                     element.ElementDataVisibleTo = OEMRoleKey;
 
-                    element.Visibility_MIGRATION_USE_ONLY = VisibilityState.Internal;
+                    element.Visibility_MIGRATION_USE_ONLY = VisibilityState.Visible;
                 }
 
                 if (element.Protected_MIGRATION_USE_ONLY)

@@ -52,7 +52,7 @@ public static class VisibilityFile {
         var rolesToIncludeNumber = rolesToInclude.Aggregate(0UL, (l, r) => l | r.Item2);
         var elements = roots.SelectMany(root => Enumerator(root))
             .Distinct(ReferenceEqualityComparer<BoxElement>.Comparer)
-            .Where(be => be.CanChangeVisibility && be.isObjectVisible() && be.getVisibilityType() != VisibilityType.INVIS &&
+            .Where(be => be.CanChangeVisibility && be.isObjectVisible() && be.getVisibilityType() != VisibilityType.None &&
                          (includeVisibleElements || be.ElementVisibleTo != 0 && (~be.ElementVisibleTo & rolesToIncludeNumber) > 0 ||
                           be.ElementDataVisibleTo != 0 && (~be.ElementDataVisibleTo & rolesToIncludeNumber) != 0));
         // The prefix line is written from the common ancestor's full key, and element paths are
@@ -70,9 +70,9 @@ public static class VisibilityFile {
         foreach (var be in elements) {
             IEnumerable<string> Columns(BoxElement element) {
                 yield return Conversion.EscapeCSV(KeySelector(element, root));
-                var never = VisibilityState.NEVER.ToString();
-                var always = VisibilityState.ALWAYS.ToString();
-                var data = VisibilityState.DATA.ToString();
+                var never = VisibilityState.ObjectInvisible.ToString();
+                var always = VisibilityState.Visible.ToString();
+                var data = VisibilityState.DataInvisible.ToString();
                 foreach (var (_, roleNumber) in rolesToInclude) {
                     // A role that cannot see the element is reported as NEVER, even if its data
                     // bit would allow it. DATA means the role sees the element but not its data.
@@ -94,7 +94,7 @@ public static class VisibilityFile {
         IEnumerable<BoxElement> elements = roots
             .SelectMany(root => Enumerator(root))
             .Distinct(ReferenceEqualityComparer<BoxElement>.Comparer)
-            .Where(be => be.CanChangeVisibility && be.isObjectVisible() && be.getVisibilityType() != VisibilityType.INVIS &&
+            .Where(be => be.CanChangeVisibility && be.isObjectVisible() && be.getVisibilityType() != VisibilityType.None &&
                          (includeVisibleElements || (be.ElementVisibleTo != 0 || be.ElementDataVisibleTo != 0)));
         var root = BoxElement.GetCommonAncestor(roots);
         var rootPrefix = KeySelector(root, null);
@@ -106,12 +106,12 @@ public static class VisibilityFile {
         foreach (var be in elements) {
             IEnumerable<string> Columns(BoxElement element) {
                 yield return Conversion.EscapeCSV(KeySelector(element, root));
-                var never = VisibilityState.NEVER.ToString();
-                var always = VisibilityState.ALWAYS.ToString();
-                var data = VisibilityState.DATA.ToString();
+                var never = VisibilityState.ObjectInvisible.ToString();
+                var always = VisibilityState.Visible.ToString();
+                var data = VisibilityState.DataInvisible.ToString();
                 if (!licenseRolesController.IsVisible(element)) {
                     yield return never;
-                } else if (!licenseRolesController.IsDataVisible(element)) {
+                } else if (!licenseRolesController.IsDataVisible(element, true)) {
                     yield return data;
                 } else {
                     yield return always;

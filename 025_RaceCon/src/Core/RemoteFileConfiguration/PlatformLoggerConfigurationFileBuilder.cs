@@ -4,7 +4,7 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Devices.Events;
 using RaceCon.Model.Signals;
-using static RaceCon.Model.Signals.PinCfgXmlDefinition;
+using static RaceCon.Common.PinCfgXmlDefinition;
 using Crc32 = Ionic.Crc.CRC32;
 
 using System;

@@ -238,7 +238,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
             double[] calculatedQuantization = isFloat
                 ? Common.ECC.StandardCoeffs
                 : Extensions.CalculateQuantization((double) MinimumValue, (double) MaximumValue, CalcOutputType.GetInternalMinValue(inputDataType),
-                    CalcOutputType.GetInternalMaxValue(inputDataType));
+                    CalcOutputType.GetInternalMaxValue(inputDataType), CalcOutputType.GetSafetyFactor(inputDataType));
 
             // The offset coeffs[2] cancels, so the step per increment is |c5 / c1|. Example: c5 =
             // 1 and c1 = 4 gives 0.25 per increment.
@@ -349,12 +349,12 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
 
         private static long GetOutputMathMinValue(OutputDataTypeMath dataType)
         {
-            return CalcOutputType.GetInternalMinValue(GetInputDataType(dataType));
+            return (long)CalcOutputType.GetInternalMinValue(GetInputDataType(dataType));
         }
 
         private static long GetOutputMathMaxValue(OutputDataTypeMath dataType)
         {
-            return CalcOutputType.GetInternalMaxValue(GetInputDataType(dataType));
+            return (long)CalcOutputType.GetInternalMaxValue(GetInputDataType(dataType));
         }
 
         private static InputDataTypes GetInputDataType(OutputDataTypeMath dataType)
