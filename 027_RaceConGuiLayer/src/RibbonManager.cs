@@ -245,7 +245,7 @@ namespace RaceCon.GuiLayer
             Show(selected);
         }
 
-        public IEnumerable<Device> GetDevices(RibbonPageType page, bool onlyVisible)
+        public IEnumerable<Device> GetDevices(RibbonPageType page, bool onlyVisible = false)
         {
             return this.handlers[(int)page].GetDevices(onlyVisible);
         }
@@ -526,12 +526,12 @@ namespace RaceCon.GuiLayer
                     // Statistics sheets are matched on their HSL-rate flag as well as their
                     // element, so the sheet that was open before is the one reopened, not its
                     // sibling.
-                    case StatisticsSheetBOSCH statisticSheet:
+                    case StatisticsSheetIXDALIN statisticSheet:
                     {
                         var forHslRates = statisticSheet.ForHslRates;
                         return DelayWithElement2(viewParentElement, parElement,
                             (ve, se) => this.mainView.TryToOpenSheet(viewType, ve,
-                                s => s is StatisticsSheetBOSCH stat && Equals(stat.BoxElement, se) &&
+                                s => s is StatisticsSheetIXDALIN stat && Equals(stat.BoxElement, se) &&
                                      stat.ForHslRates == forHslRates));
                     }
                     // Other sheets are matched by sheet type and by the element they show, inside
@@ -1134,19 +1134,19 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(13)
             {
-                BoxElements.Logger,
-                BoxElements.LoggerData,
-                BoxElements.LoggerChannel,
-                BoxElements.LoggerChannelEvent,
-                BoxElements.LoggerChannelEventX,
-                BoxElements.PLSensorBox,
-                BoxElements.GroupDisplayDDU10,
-                BoxElements.GroupDisplayDDU11,
-                BoxElements.GroupDisplayDDU12,
-                BoxElements.GroupDisplayDDU7,
-                BoxElements.EDC17CP44,
-                BoxElements.EDC17,
-                BoxElements.TelemetryFM40
+                BoxElements.C50,
+                BoxElements.C60,
+                BoxElements.C65,
+                BoxElements.C70,
+                BoxElements.C80,
+                BoxElements.MSI60,
+                BoxElements.DDU10,
+                BoxElements.DDU11,
+                BoxElements.DDU9,
+                BoxElements.DDU7,
+                BoxElements.MS55,
+                BoxElements.MS56,
+                BoxElements.Telemetry
             };
 
             internal override void ResetLayout()
@@ -1460,13 +1460,13 @@ namespace RaceCon.GuiLayer
                     this.mainView.bsiDspFmtFS.Enabled =
                         this.mainView.bsiDspFmtAlignment.Enabled = !isProtected;
 
-                    this.mainView.bciDspFmtFSTiny.Checked = aFontSize == FontSize.Tiny;
-                    this.mainView.bciDspFmtFSSmall.Checked = aFontSize == FontSize.Small;
-                    this.mainView.bciDspFmtFSNormal.Checked = aFontSize == FontSize.Standard;
-                    this.mainView.bciDspFmtFSLarge.Checked = aFontSize == FontSize.Large;
-                    this.mainView.bciDspFmtFSXLarge.Checked = aFontSize == FontSize.XLarge;
-                    this.mainView.bciDspFmtFSXXLarge.Checked = aFontSize == FontSize.XXLarge;
-                    this.mainView.bciDspFmtFSXXXLarge.Checked = aFontSize == FontSize.XXXLarge;
+                    this.mainView.bciDspFmtFSTiny.Checked = aFontSize == FontSize.tiny;
+                    this.mainView.bciDspFmtFSSmall.Checked = aFontSize == FontSize.small;
+                    this.mainView.bciDspFmtFSNormal.Checked = aFontSize == FontSize.normal;
+                    this.mainView.bciDspFmtFSLarge.Checked = aFontSize == FontSize.large;
+                    this.mainView.bciDspFmtFSXLarge.Checked = aFontSize == FontSize.extralarge;
+                    this.mainView.bciDspFmtFSXXLarge.Checked = aFontSize == FontSize.xxlarge;
+                    this.mainView.bciDspFmtFSXXXLarge.Checked = aFontSize == FontSize.xxxlarge;
 
                     this.mainView.bciDspFmtTopLeft.Checked = alignment == ContentAlignment.TopLeft;
                     this.mainView.bciDspFmtTopCenter.Checked = alignment == ContentAlignment.TopCenter;
@@ -1484,13 +1484,13 @@ namespace RaceCon.GuiLayer
                     this.mainView.beiDspFmtBackground.Enabled = this.mainView.beiDspFmtForeground.Enabled =
                         this.mainView.bsiDspFmtBorderStyle.Enabled = !isProtected;
 
-                    this.mainView.bciDspFmtNone.Checked = source.BorderStyle == StyleType.None;
-                    this.mainView.bciDspFmtSingleLine.Checked = source.BorderStyle == StyleType.SimpleLine;
-                    this.mainView.bciDspFmtDoubleLine.Checked = source.BorderStyle == StyleType.DoubleLine;
+                    this.mainView.bciDspFmtNone.Checked = source.BorderStyle == StyleType.none;
+                    this.mainView.bciDspFmtSingleLine.Checked = source.BorderStyle == StyleType.single_line;
+                    this.mainView.bciDspFmtDoubleLine.Checked = source.BorderStyle == StyleType.double_line;
                     this.mainView.bciDspFmtHorzSingleLine.Checked =
-                        source.BorderStyle == StyleType.HorizontalSeparationLine;
+                        source.BorderStyle == StyleType.single_top;
                     this.mainView.bciDspFmtVertSingleLine.Checked =
-                        source.BorderStyle == StyleType.VerticalSeparationLine;
+                        source.BorderStyle == StyleType.single_side;
 
                     this.mainView.beiDspFmtForeground.EditValue = source.ForeGround;
                     this.mainView.beiDspFmtBackground.EditValue = source.BackGround;
@@ -1614,8 +1614,8 @@ namespace RaceCon.GuiLayer
                 if (SelectionController.SelectedElements.getFirstKey() is XmlDisplayElementBase element)
                 {
                     this.ctrlChannels.fillChannelList(
-                        ((Platform) element.getDevice()).getAvailableInputChannels(AvailableChannelsMode.AbleToDisplay,
-                            false, true).ToArray(), ((SingleRefChannel) element).LinkedChannel);
+                        ((IDeviceDynConfig) element.getDevice()).getAvailableInputChannels(AvailableChannelsMode.All,
+                            false, true, null).ToArray(), ((SingleRefChannel) element).LinkedChannel);
                 }
             }
 
@@ -1660,26 +1660,26 @@ namespace RaceCon.GuiLayer
                         case XmlDisplayAlphaNumericElement anElement:
                             lwrForeground.EditValue = lowerDeco.AlphaNumDeco.TextFGCol.ToColor();
                             lwrBackground.EditValue = lowerDeco.AlphaNumDeco.TextBGCol.ToColor();
-                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.AlphaNumDeco.style == StyleType.None;
+                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.AlphaNumDeco.style == StyleType.none;
                             this.mainView.bciDspFmtLwrSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.SimpleLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_line;
                             this.mainView.bciDspFmtLwrDoubleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.DoubleLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.double_line;
                             this.mainView.bciDspFmtLwrHSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.HorizontalSeparationLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_top;
                             this.mainView.bciDspFmtLwrVSingleLine.Checked =
-                                lowerDeco.AlphaNumDeco.style == StyleType.VerticalSeparationLine;
+                                lowerDeco.AlphaNumDeco.style == StyleType.single_side;
 
                             XmlDisplayAlphaNumericElement.getIntAndDecPlaces(anElement.Format, out places);
                             break;
                         case XmlDisplayBargraphElement bargraphElement:
                             lwrForeground.EditValue = lowerDeco.BarGraphDeco.BarFGCol.ToColor();
                             lwrBackground.EditValue = lowerDeco.BarGraphDeco.BarBGCol.ToColor();
-                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.BarGraphDeco.style == StyleType.None;
-                            this.mainView.bciDspFmtLwrSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.SimpleLine;
-                            this.mainView.bciDspFmtLwrDoubleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.DoubleLine;
-                            this.mainView.bciDspFmtLwrHSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.HorizontalSeparationLine;
-                            this.mainView.bciDspFmtLwrVSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.VerticalSeparationLine;
+                            this.mainView.bciDspFmtLwrNone.Checked = lowerDeco.BarGraphDeco.style == StyleType.none;
+                            this.mainView.bciDspFmtLwrSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_line;
+                            this.mainView.bciDspFmtLwrDoubleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.double_line;
+                            this.mainView.bciDspFmtLwrHSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_top;
+                            this.mainView.bciDspFmtLwrVSingleLine.Checked = lowerDeco.BarGraphDeco.style == StyleType.single_side;
                             // The "f" suffix makes the channel format readable by the same parser
                             // that the alphanumeric format uses.
                             if(bargraphElement.LinkedChannel != null) XmlDisplayAlphaNumericElement.getIntAndDecPlaces(bargraphElement.LinkedChannel.Format + "f", out places);
@@ -1705,30 +1705,30 @@ namespace RaceCon.GuiLayer
                         case XmlDisplayAlphaNumericElement anElement1:
                             uprForeground.EditValue = upperDeco.AlphaNumDeco.TextFGCol.ToColor();
                             uprBackground.EditValue = upperDeco.AlphaNumDeco.TextBGCol.ToColor();
-                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.AlphaNumDeco.style == StyleType.None;
+                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.AlphaNumDeco.style == StyleType.none;
                             this.mainView.btnDspFmtUprSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.SimpleLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_line;
                             this.mainView.btnDspFmtUprDoubleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.DoubleLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.double_line;
                             this.mainView.btnDspFmtUprHSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.HorizontalSeparationLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_top;
                             this.mainView.btnDspFmtUprVSingleLine.Checked =
-                                upperDeco.AlphaNumDeco.style == StyleType.VerticalSeparationLine;
+                                upperDeco.AlphaNumDeco.style == StyleType.single_side;
 
                             XmlDisplayAlphaNumericElement.getIntAndDecPlaces(anElement1.Format, out places);
                             break;
                         case XmlDisplayBargraphElement bargraphElement:
                             uprForeground.EditValue = upperDeco.BarGraphDeco.BarFGCol.ToColor();
                             uprBackground.EditValue = upperDeco.BarGraphDeco.BarBGCol.ToColor();
-                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.BarGraphDeco.style == StyleType.None;
+                            this.mainView.btnDspFmtUprNone.Checked = upperDeco.BarGraphDeco.style == StyleType.none;
                             this.mainView.btnDspFmtUprSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.SimpleLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_line;
                             this.mainView.btnDspFmtUprDoubleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.DoubleLine;
+                                upperDeco.BarGraphDeco.style == StyleType.double_line;
                             this.mainView.btnDspFmtUprHSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.HorizontalSeparationLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_top;
                             this.mainView.btnDspFmtUprVSingleLine.Checked =
-                                upperDeco.BarGraphDeco.style == StyleType.VerticalSeparationLine;
+                                upperDeco.BarGraphDeco.style == StyleType.single_side;
 
                             if (bargraphElement.LinkedChannel != null)
                                 XmlDisplayAlphaNumericElement.getIntAndDecPlaces(bargraphElement.LinkedChannel.Format + "f", out places);
@@ -2061,13 +2061,13 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(7)
             {
-                BoxElements.CasmM3,
-                BoxElements.GroupDisplayDDU7,
-                BoxElements.GroupDisplayDDU8,
-                BoxElements.GroupDisplayDDU10,
-                BoxElements.GroupDisplayDDU11,
-                BoxElements.GroupDisplayDDU12,
-                BoxElements.CasmEdge
+                BoxElements.CASM3,
+                BoxElements.DDU7,
+                BoxElements.DDU8,
+                BoxElements.DDU10,
+                BoxElements.DDU11,
+                BoxElements.DDU9,
+                BoxElements.DDUS2Plus
             };
 
             /// <summary>
@@ -2299,7 +2299,7 @@ namespace RaceCon.GuiLayer
                 this.mainView.btnCMDataRP2WP.Enabled = ecu.AllowCopyRP2WP;
                 // Glyphs show the page differences only past ConnectionReady. Red means connected
                 // and the page differs; green covers every other case in that range.
-                if (ecu.ConnectionState > ConnectionState.ConnectionReady)
+                if (ecu.ConnectionState > ConnectionState.ConnectedLockedConfiguration)
                 {
                     bool connected = ecu.ConnectionState == ConnectionState.Connected;
                     bool wpDiff = ecu.IsPageDiffering(DevicePage.Working);
@@ -2530,30 +2530,30 @@ namespace RaceCon.GuiLayer
 
             private static readonly IList<BoxElements> SupportedDevices = new List<BoxElements>(24)
             {
-                BoxElements.PLSensorBox,
-                BoxElements.ECU,
-                BoxElements.MC55,
-                BoxElements.ME58,
-                BoxElements.EmbeddedLogger,
-                BoxElements.GeneralLogger,
-                BoxElements.ME57,
-                BoxElements.ME10,
-                BoxElements.CASMRXBX,
-                BoxElements.MEV9BX,
-                BoxElements.MEV9BXModified,
-                BoxElements.ME17,
-                BoxElements.MEV10,
-                BoxElements.ME11,
-                BoxElements.MC15,
-                BoxElements.EDC17CP44,
-                BoxElements.EDC17,
-                BoxElements.EDC17CP45,
-                BoxElements.EDC17MP1,
-                BoxElements.MC17,
-                BoxElements.Platform,
-                BoxElements.PBX90OEM,
+                BoxElements.MSI60,
+                BoxElements.CustomEcu,
+                BoxElements.MS15,
+                BoxElements.MS58,
+                BoxElements.C60,
+                BoxElements.C50,
+                BoxElements.MS15Sport,
+                BoxElements.MS3Sport,
+                BoxElements.MS4Sport,
+                BoxElements.MS50,
+                BoxElements.MS51,
+                BoxElements.MS52,
+                BoxElements.MS24,
+                BoxElements.MS24IP,
+                BoxElements.MS25Sport,
+                BoxElements.MS55,
+                BoxElements.MS56,
+                BoxElements.MS6,
+                BoxElements.MS7,
+                BoxElements.MS46,
+                BoxElements.C65,
+                BoxElements.PBX90,
                 BoxElements.PBX190,
-                BoxElements.TelemetryFM40
+                BoxElements.Telemetry
             };
 
             /// <summary>

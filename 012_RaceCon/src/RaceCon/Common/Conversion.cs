@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -137,6 +138,31 @@ namespace RaceCon.Common
         }
 
         /// <summary>
+        /// The value as digits hexadecimal digits, with "0x" in front when prefix is set.
+        /// </summary>
+        public static string toHex(long value, uint digits, bool prefix) =>
+            prefix ? toHex(value, (int)digits) : toHex(value, (int)digits).Substring(2);
+
+        /// <summary>Random numbers of the simulated values.</summary>
+        public static readonly Random Rnd = new Random();
+
+        /// <summary>
+        /// The comma separated functions, perLine of them on a line; the further lines start with a
+        /// tab, under the first.
+        /// </summary>
+        public static string getMultiLinedFunctions(string functions, int perLine)
+        {
+            string[] names = (functions ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(f => f.Trim()).ToArray();
+            var lines = new List<string>();
+            for (int i = 0; i < names.Length; i += perLine)
+            {
+                lines.Add(string.Join(", ", names.Skip(i).Take(perLine)));
+            }
+            return string.Join(",\n\t", lines);
+        }
+
+        /// <summary>
         /// The value's low bits as that many binary digits.
         /// </summary>
         public static string toBinary(ulong value, uint bitCount)
@@ -198,6 +224,27 @@ namespace RaceCon.Common
         #endregion
 
         #region Text
+
+        /// <summary>
+        /// Expands each tab to spaces up to the next standard tab stop (every 8 columns, counted
+        /// from the start of its line), for tool tips, which do not expand tabs themselves.
+        /// </summary>
+        public static string addStandardTabsstops(string text)
+        {
+            var sb = new StringBuilder(text.Length);
+            int column = 0;
+            foreach (char c in text)
+            {
+                if (c == '\t')
+                {
+                    do { sb.Append(' '); column++; } while (column % 8 != 0);
+                    continue;
+                }
+                sb.Append(c);
+                column = (c == '\n' || c == '\r') ? 0 : column + 1;
+            }
+            return sb.ToString();
+        }
 
         /// <summary>
         /// The bytes as ASCII text, with '.' for every byte that is no printable character.

@@ -19,7 +19,7 @@ namespace RaceCon.Model.Devices
     /// with the evaluation modules and pins, its sensors, CAN in/out configuration and program
     /// archive.
     /// </summary>
-    public abstract class Platform : EcuArchiveBased
+    public abstract partial class Platform : EcuArchiveBased
     {
         private ECC mBaseConfig;
         private string mEccFilename = string.Empty;
@@ -139,6 +139,37 @@ namespace RaceCon.Model.Devices
                 : string.Empty;
         }
 
+        /// <summary>
+        /// Whether the platform's evaluation modules have room for the sources among the elements
+        /// (and below them) beside the sources it evaluates already: each module takes at most
+        /// the instances its description gives. A refusal is logged when showMessage is set.
+        /// </summary>
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        {
+            var counts = getConfiguredSensors(false, false)
+                .GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>()))
+                .ToDictionary(g => g.Key, g => g.Count());
+            foreach (MeasurementSourceBase source in elements.SelectMany(e => e is MeasurementSourceBase own
+                         ? new[] { own } : e.getBoxElementList<MeasurementSourceBase>().ToArray()))
+            {
+                int module = source.getEvaluationModule(this, source.getParent<Pin>());
+                counts.TryGetValue(module, out int count);
+                counts[module] = ++count;
+                int max = GetEvalModuleMaxCount(module);
+                if (count > max)
+                {
+                    if (showMessage)
+                    {
+                        string text = string.Format(App.Properties.Resources.strCountExceededMax, source.getTypeName(), count, max);
+                        MessageModel.AddLogMessage(LogLevel.Error,
+                            fromPaste ? string.Format(App.Properties.Resources.strCannotPasteDueToLimit, text) : text, this);
+                    }
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
             BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
                 ? module.MaxInstances
@@ -158,6 +189,16 @@ namespace RaceCon.Model.Devices
         /// <summary>The calibration item of the platform with the given description name.</summary>
         public CharacteristicECU findCharacteristicECU(string a2lName) =>
             getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
+
+        /// <summary>
+        /// Runs the device function behind a macro characteristic: writes setValue (which starts
+        /// it), then resetValue (which re-arms it). False when the characteristic is missing or
+        /// read only or a value can't be written.
+        /// </summary>
+        public bool runMacro(Characteristic characteristic, double setValue, double resetValue = 0.0) =>
+            characteristic != null && !characteristic.isReadOnly()
+            && characteristic.writeValue(setValue, ValueObjectFormat.Raw)
+            && characteristic.writeValue(resetValue, ValueObjectFormat.Raw);
 
         #endregion
 
