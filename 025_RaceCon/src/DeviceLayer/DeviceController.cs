@@ -293,7 +293,7 @@ namespace RaceCon.DeviceLayer
                                 mainView = (mainViewFromOpenForm != null && mainViewFromOpenForm.IsInitialized ? mainViewFromOpenForm : null);
                             }
 
-                            if (mainView == null || BoxElement.mBox.WorkOffline || IsExclusiveConnectionAvailable() == false)
+                            if (mainView == null || Box.Instance.WorkOffline || IsExclusiveConnectionAvailable() == false)
                             {
                                 return false;
                             }

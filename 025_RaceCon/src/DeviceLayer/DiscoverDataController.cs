@@ -114,17 +114,16 @@ namespace RaceCon.DeviceLayer
         }
 
         /// <summary>
-        /// Uses the <see cref="MS6DeviceDescription.Discover"/> address data to edit the
+        /// Uses the <see cref="MS6DeviceDescription.ECU.DiscoverType"/> address data to edit the
         /// corresponding data-entry.
         /// </summary>
         /// <param name="beType">Device type of device.</param>
-        /// <param name="discover"><see cref="MS6DeviceDescription.Discover"/> element containing new
+        /// <param name="discover"><see cref="MS6DeviceDescription.ECU.DiscoverType"/> element containing new
         /// PID and IPs</param>
         public static void SetDeviceDescriptionDiscoverData(BoxElementType beType,
-            MS6DeviceDescription.Discover discover)
+            MS6DeviceDescription.ECU.DiscoverType discover)
         {
-            Dictionary<byte, MS6DeviceDescription.Address>.ValueCollection addresses =
-                discover?.AddressesDict?.Values;
+            List<MS6DeviceDescription.ECU.DiscoverType.Address> addresses = discover?.Addresses;
             // A missing discover element or address map leaves the current data unchanged.
             if (addresses == null)
             {
@@ -134,7 +133,7 @@ namespace RaceCon.DeviceLayer
             // A new list replaces the entry, so a shared default list is never modified.
             List<DiscoverDeviceData> dataway = new List<DiscoverDeviceData>();
 
-            foreach (MS6DeviceDescription.Address addr in addresses)
+            foreach (MS6DeviceDescription.ECU.DiscoverType.Address addr in addresses)
             {
                 var ddd = new DiscoverDeviceData((PhysicalPlatformSensorBox.InstallLocations)addr.PID, addr.IP);
                 dataway.Add(ddd);

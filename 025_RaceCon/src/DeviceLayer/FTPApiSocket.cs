@@ -460,6 +460,14 @@ namespace RaceCon.DeviceLayer
         /// cached content. Directories are removed before files. The first failure stops the whole
         /// run.
         /// </summary>
+        string IFtpCommandProvider.CurrentDirectory
+        {
+            get => CurrentDirectory;
+            set => ChangeDirectory(value);
+        }
+
+        bool IFtpCommandProvider.PutFile(string strLocalFile, string strRemoteFile) => PutFile(strLocalFile, strRemoteFile);
+
         bool IFtpCommandProvider.DeletePath(string dir) => DeletePath(dir);
 
         List<string> IFtpCommandProvider.GetDirectories() => GetDirectories();

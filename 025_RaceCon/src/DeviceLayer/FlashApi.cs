@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 
 using RaceCon.Common;
+using Common.Logging;
 
 namespace RaceCon.DeviceLayer
 {

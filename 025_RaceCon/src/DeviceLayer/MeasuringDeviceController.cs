@@ -644,7 +644,7 @@ namespace RaceCon.DeviceLayer
 
         private protected void setFaultBuffer(int sizeOrCount, byte[] buffer)
         {
-            List<SingleFault> faults = new List<SingleFault>();
+            List<Model.SingleFault> faults = new List<Model.SingleFault>();
             // From protocol 1.7 the value is the fault count. Older versions pass a byte size in
             // 7-byte records. Example: 21 bytes gives 3 faults.
             int faultCount = (mMajorVersion > 1 || (mMajorVersion == 1 && mMinorVersion >= 7)) ? sizeOrCount : sizeOrCount / 7;
@@ -653,9 +653,9 @@ namespace RaceCon.DeviceLayer
             {
                 // Fault memory version above 0 uses 12-byte records, otherwise 7. SingleFault
                 // moves offset forward.
-                SingleFault fault = (mFaultMemoryVersion > 0)
-                    ? new SingleFault(12, buffer, mDevice, ref offset)
-                    : new SingleFault(7, buffer, mDevice, ref offset);
+                Model.SingleFault fault = (mFaultMemoryVersion > 0)
+                    ? SingleFaultV17.createFromBuffer(buffer, mDevice, ref offset)
+                    : Model.SingleFault.createFromBuffer(buffer, mDevice, ref offset);
                 // A LocationID of 0 marks an empty slot and is not reported.
                 if (fault.LocationID != 0)
                     faults.Add(fault);
@@ -1535,7 +1535,7 @@ namespace RaceCon.DeviceLayer
         {
             string[] specString = format.TrimStart('%').Split('.');
             if (specString.Length <= 1)
-                return new BMSXMLFile.FORMAT(int.Parse(specString[0]));
+                return new BMSXMLFile.FORMAT(int.Parse(specString[0]), 0);
             return new BMSXMLFile.FORMAT(int.Parse(specString[0]), int.Parse(specString[1]));
         }
 

@@ -239,7 +239,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 return;
             }
 
-            Splash.Fadeout();
+            ObmeTor.GuiLayer.Splash.Fadeout();
 
             if (System.Windows.Forms.DialogResult.Yes == TaskDialog.MessageBox(
                 TaskDialog.MainFormHandle,

@@ -93,7 +93,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                         // unlocked because only an explicit true aborts.
                         if (authoritySystem.EcuStatus?.AreSectionsLocked(ProtSections.CAL) == true)
                         {
-                            TaskDialog.MessageBox(TaskDialog.MainFormHandle, Device.getTypeName(), string.Format(Resources.strWriteToDeviceDeniedMain, Device.Name), string.Format(Resources.strUnlockDeviceDesc, ProtSections.CAL), TaskDialogButtons.Abort, SysIcons.Application_16);
+                            TaskDialog.MessageBox(TaskDialog.MainFormHandle, Device.getTypeName(), string.Format(Resources.strWriteToDeviceDeniedMain, Device.Name), string.Format(Resources.strUnlockDeviceDesc, ProtSections.CAL), TaskDialogButtons.Abort, SysIcons.Application);
                             return false;
                         }
                     }

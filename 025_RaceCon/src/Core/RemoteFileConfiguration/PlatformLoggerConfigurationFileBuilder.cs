@@ -85,7 +85,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 				var errorMessage = new StringBuilder();
 				// On failure the error is logged and the no-check entry is left out, but the files
 				// already added stay in the list.
-				if(!UncheckedFileWriter.WriteUncheckedFile(Box.mBox.ProjectName, fileNoCheckPath, errorMessage))
+				if(!UncheckedFileWriter.WriteUncheckedFile(Box.Instance.ProjectName, fileNoCheckPath, errorMessage))
 				{
 					MessageModel.AddLogMessage(LogLevel.Error, errorMessage.ToString());
 					return;
@@ -103,7 +103,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 			if(lapTrigger?.ConfigDevice != Device)
 				return;
 
-			var pre = MeasurementSourceBase.getPrefix(lapTrigger.getEvaluationModule());
+			var pre = MeasurementSourceBase.getPrefix(lapTrigger.getEvaluationModule(Device, null));
 			// Without this characteristic in the A2L the track file is skipped.
 			if(Device.getA2LCharacteristic(pre + @"GPSTRIG_OVERWRITE") == null)
 				return;
@@ -153,7 +153,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 				var platformLogger = (PlatformLogger) Device;
 
 				foreach(var loggingContainer in recordings)
-					targetFiles.AddRange(loggingContainer.GetRecordingCfg(platformLogger, onlyForChecksums, fileFormat, dcp40Compat, index: trgCfgIndex++));
+					targetFiles.AddRange(loggingContainer.GetRecordingCfg(platformLogger, onlyForChecksums, fileFormat, dcp40Compat, idx: trgCfgIndex++));
 
 				if(!onlyForChecksums && Device.SupportsDcpFileStorage)
 				{
