@@ -2299,7 +2299,7 @@ namespace RaceCon.Model
             }
         }
 
-        public virtual void changedBoxElementValueNoDB(params BoxElement[] elements)
+        public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
         {
             if (Parent != null)
             {

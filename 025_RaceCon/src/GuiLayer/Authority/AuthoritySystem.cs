@@ -509,7 +509,7 @@ namespace RaceCon.GuiLayer.Authority
 
             if (unlockCAL)
             {
-                var arg = new sArgumentUnlockBySAK(XCP.ResourceType.CAL_PAG);
+                var arg = new sArgumentUnlockBySAK(DeviceLayer.XCP.ResourceType.CAL_PAG);
                 var unlock = mDevCon.unlockEcuSectionsBySAK(arg);
                 if (!unlock.IsValid)
                 {
@@ -523,7 +523,7 @@ namespace RaceCon.GuiLayer.Authority
             }
             if (unlockDAQ)
             {
-                var arg = new sArgumentUnlockBySAK(XCP.ResourceType.DAQ);
+                var arg = new sArgumentUnlockBySAK(DeviceLayer.XCP.ResourceType.DAQ);
                 var unlock = mDevCon.unlockEcuSectionsBySAK(arg);
                 if (!unlock.IsValid)
                 {
@@ -537,7 +537,7 @@ namespace RaceCon.GuiLayer.Authority
             }
             if (unlockPGM)
             {
-                var arg = new sArgumentUnlockBySAK(XCP.ResourceType.PGM);
+                var arg = new sArgumentUnlockBySAK(DeviceLayer.XCP.ResourceType.PGM);
                 var unlock = mDevCon.unlockEcuSectionsBySAK(arg);
                 if (!unlock.IsValid)
                 {
