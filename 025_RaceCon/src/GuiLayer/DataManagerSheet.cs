@@ -363,13 +363,13 @@ namespace RaceCon.GuiLayer
 
                 // Overrule by license settings.
                 tsbDatasetExportDCM.Enabled = tsbDatasetExportDCM.Enabled &&
-                                              (LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.DCM_DAT) ||
-                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.ASCII_ROM) ||
-                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.ASCII_CAL));
+                                              (LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.DCM) ||
+                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.DCV) ||
+                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.DCV2));
                 tsbDatasetExportPAR.Enabled = tsbDatasetExportPAR.Enabled &&
-                                              (LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.PAR_ROM) ||
-                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.ASCII_BIN) ||
-                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.BIN_ASCII));
+                                              (LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.PAR) ||
+                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.PAV) ||
+                                               LicenseVerifier.LicenseProperties.AllowedFileExtensions.HasFlag(FileExtensions.PAV2));
                 // The menu items follow the toolbar buttons, which hold the state after the
                 // license check.
                 tsmiDatasetExortDCM.Enabled = tsbDatasetExportDCM.Enabled;
@@ -914,7 +914,7 @@ namespace RaceCon.GuiLayer
             // GetFirstRow returns -1 when no row is selected. The export buttons are enabled only
             // when exactly one row is selected.
             Dataset dataset = mDisplayedDatasets[dgvDatasets.Rows.GetFirstRow(DataGridViewElementStates.Selected)];
-            dlg.Filter = LicenseVerifier.computeAllowedDataFileFilter( FileTypeCategory.HEX_S19, out number );
+            dlg.Filter = LicenseVerifier.computeAllowedDataFileFilter( FileTypeCategory.DataFiles, out number );
             if (DialogResult.OK != dlg.ShowDialog(this))
                 return;
 
@@ -989,18 +989,18 @@ namespace RaceCon.GuiLayer
             SaveFileDialog dlg = RaceCon.Common.ApplicationPaths.GetSaveFileDlg();
 
             // Derive the file type from the sending control.
-            FileTypeCategory filetype = FileTypeCategory.Character_ASCII;
+            FileTypeCategory filetype = FileTypeCategory.ParameterFiles_All;
             if (sender == tsbDatasetExportDCM || sender == tsmiDatasetExortDCM)
             {
-                filetype = FileTypeCategory.DCM_DAT;
+                filetype = FileTypeCategory.ParameterFiles_DCM_Only;
             }
             else if (sender == tsbDatasetExportPAR || sender == tsmiDatasetExortPAR)
             {
-                filetype = FileTypeCategory.PAR_ROM;
+                filetype = FileTypeCategory.ParameterFiles_PAR_Only;
             }
 
             dlg.InitialDirectory = RaceCon.Common.GuiLayer.ApplicationPaths.AppLastExportFilePath;
-            dlg.Title = filetype.HasFlag(FileTypeCategory.DCM_DAT) ? Resources.strExportDCMTitle : Resources.strExportPARTitle;
+            dlg.Title = filetype.HasFlag(FileTypeCategory.ParameterFiles_DCM_Only) ? Resources.strExportDCMTitle : Resources.strExportPARTitle;
             int number;
             Dataset dataset = mDisplayedDatasets[dgvDatasets.Rows.GetFirstRow(DataGridViewElementStates.Selected)];
             dlg.Filter = LicenseVerifier.computeAllowedDataFileFilter( filetype, out number );
@@ -1024,7 +1024,7 @@ namespace RaceCon.GuiLayer
                     if (dataset.IsActive)
                     {
                         // Export to active/current dataset.
-                        success = dataset.Device.export2CharFile(filetype.HasFlag(FileTypeCategory.DCM_DAT) ? FileType.DCM_DAT : FileType.PAR_ROM, filename, dataset.Description, out parseError);
+                        success = dataset.Device.export2CharFile(filetype.HasFlag(FileTypeCategory.ParameterFiles_DCM_Only) ? FileType.DCM : FileType.PAR, filename, dataset.Description, out parseError);
                     }
                     else
                     {
@@ -1040,7 +1040,7 @@ namespace RaceCon.GuiLayer
                         using (InternalDevice extDevice = new InternalDevice( dataset.A2LRef, dataset.GetBinFiles()[0], dataset.Device?.Name ))
                         {
                             // Export to file containing dataset.
-                            success = extDevice.export2CharFile(filetype.HasFlag(FileTypeCategory.DCM_DAT) ? FileType.DCM_DAT : FileType.PAR_ROM, filename, dataset.Description, out parseError);
+                            success = extDevice.export2CharFile(filetype.HasFlag(FileTypeCategory.ParameterFiles_DCM_Only) ? FileType.DCM : FileType.PAR, filename, dataset.Description, out parseError);
                         }
                     }
 
