@@ -446,7 +446,7 @@ namespace RaceCon.GuiLayer
 
             DataGridViewRow row = dgvDatasets.Rows[e.RowIndex];
             bool isProtected = (device != null && device.IsProtected( true )) || !isAllVisible;
-            bool hasIllegalData = device != null && device.getVisibilityState() == VisibilityState.WriteProtected;
+            bool hasIllegalData = device != null && device.getVisibilityState() == VisibilityState.DataInvisible;
 
             // Set the color appropriately to the visibility, protection state of the dataset.
             //   GrayText  = either not available or is other protected
@@ -1037,7 +1037,7 @@ namespace RaceCon.GuiLayer
                         }
                         // A temporary device is built from the dataset's A2L reference and first
                         // binary file, and it is disposed after the export.
-                        using (InternalDevice extDevice = new InternalDevice( dataset.A2LRef, dataset.GetBinFiles()[0], dataset.Device?.Name ))
+                        using (InternalDevice extDevice = new InternalDevice( dataset.A2LRef, dataset.GetBinFiles()[0], dataset.Device?.Name, dataset.Device?.IsPPM1() ?? false ))
                         {
                             // Export to file containing dataset.
                             success = extDevice.export2CharFile(filetype.HasFlag(FileTypeCategory.ParameterFiles_DCM_Only) ? FileType.DCM : FileType.PAR, filename, dataset.Description, out parseError);
