@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using RaceCon.Model;
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.GTMDI;
+using RaceCon.A2L;
 using RaceCon.Model.Signals;
 using RaceCon.FunctionLayer.BoxModel;
 
@@ -72,7 +72,7 @@ namespace RaceCon.GuiLayer
             for (int i = characteristics.Count - 1; i >= 0; i--)
             {
                 CharacteristicECU chr = (CharacteristicECU)characteristics[i];
-                if (chr.Type != A2LCharacteristicType.CHAR_VALUE)
+                if (chr.Type != A2LCharacteristicType.VALUE)
                 {
                     characteristics.RemoveAt(i);
                 }
@@ -93,7 +93,7 @@ namespace RaceCon.GuiLayer
             // The stored mask is restored only for a value characteristic. This runs after
             // SelectedItem is set, and the selection handler resets the mask to 0, so the order
             // must stay as it is.
-            if (action.LinkedChannel != null && action.LinkedChannel.Type == A2LCharacteristicType.CHAR_VALUE)
+            if (action.LinkedChannel != null && action.LinkedChannel.Type == A2LCharacteristicType.VALUE)
             {
                 this.bitsetControl.Value = action.Bitmask;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using RaceCon.Model.Devices;
-using RaceCon.Model.Devices.GTMDI;
 
 namespace RaceCon.GuiLayer
 {

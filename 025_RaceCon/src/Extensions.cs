@@ -87,6 +87,13 @@ namespace RaceCon
             return Conversion.changeEndianess(value);
         }
 
+        /// <summary>Swaps the bytes of a signed value as its unsigned pattern; the sign follows the swapped bits.</summary>
+        public static short ChangeEndianessIfNecessary(this short value, ByteOrders sourceOrder, ByteOrders destOrder)
+            => (short)((ushort)value).ChangeEndianessIfNecessary(sourceOrder, destOrder);
+
+        public static int ChangeEndianessIfNecessary(this int value, ByteOrders sourceOrder, ByteOrders destOrder)
+            => (int)((uint)value).ChangeEndianessIfNecessary(sourceOrder, destOrder);
+
         /// <summary>
         /// Gets the active sheet of the selected view.
         /// </summary>

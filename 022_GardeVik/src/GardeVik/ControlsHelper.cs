@@ -91,7 +91,7 @@ namespace GardeVik
             }
         }
 
-        public static void BeginInvoke<T>(Control ctrl, T args, EventHandler<T> handler)
+        public static void BeginInvoke<T>(this Control ctrl, T args, EventHandler<T> handler)
             where T : EventArgs
         {
             // Queues the handler on the control's UI thread with the control as sender; it returns
@@ -126,7 +126,7 @@ namespace GardeVik
             return controlList.FirstOrDefault(x => x.Focused);
         }
 
-        public static T GetEnumValue<T>(ComboBox cmb)
+        public static T GetEnumValue<T>(this ComboBox cmb)
             where T : Enum
         {
             // A combo box with no selection passes null on to EnumDesc.GetValue.

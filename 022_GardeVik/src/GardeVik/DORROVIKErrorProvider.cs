@@ -84,6 +84,9 @@ namespace GardeVik
 			mToolTip.ReshowDelay = 0;
 		}
 
+		/// <summary>The form or control whose children show the errors (set in the designer).</summary>
+		public ContainerControl ContainerControl { get; set; }
+
 		// IExtender provider interface
 		public bool CanExtend(object extendee)
 		{

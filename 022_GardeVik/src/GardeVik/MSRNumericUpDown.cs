@@ -22,6 +22,18 @@ namespace GardeVik
         public Label MnemonicControl { get; set; }
 
         /// <summary>
+        /// Takes the limits and decimal places of a description entry and then the value, held
+        /// within those limits.
+        /// </summary>
+        public void SetValueIntoRange(double value, double minimum, double maximum, int decimalPlaces)
+        {
+            DecimalPlaces = decimalPlaces;
+            Minimum = (decimal)minimum;
+            Maximum = (decimal)maximum;
+            Value = (decimal)Math.Max(minimum, Math.Min(maximum, value));
+        }
+
+        /// <summary>
         /// When true, DecimalPlaces grows to show every decimal of the value (up to 10) and
         /// shrinks back to the set DecimalPlaces.
         /// </summary>

@@ -9,5 +9,8 @@ namespace GardeVik
     [ToolboxItem(true)]
     public class MSRTreeView : TreeView
     {
+        /// <summary>Whether the nodes show the state image list's pictures (set in the designer).</summary>
+        [DefaultValue(false)]
+        public bool UseStateImageList { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using DeviceLayer.FlashEcu;
 using FileWriter;
 using Properties = global::App.Properties;
 using System;
+using System.Collections.Generic;
 
 
 /// <summary>

@@ -58,7 +58,7 @@ namespace RaceCon.GuiLayer
             int maxBitPosition = Math.Min(63, bitPosition + length - 1);
             int startRow = bitPosition / 8;
             int endRow = maxBitPosition / 8;
-            bool littleEndian = cfg.ByteOrder == ByteOrders.LITTLE_ENDIAN;
+            bool littleEndian = cfg.ByteOrder == ByteOrders.LittleEndian;
             for (int currentRow = startRow; currentRow <= endRow; currentRow++)
             {
                 int startColumn = currentRow == (bitPosition / 8) ? bitPosition % 8 : 0;
@@ -115,7 +115,7 @@ namespace RaceCon.GuiLayer
                     }
                     for (int i = 0; i < 8; i++)
                     {
-                        dgvBitView.Columns[i].HeaderText = (cfg.ByteOrder == ByteOrders.LITTLE_ENDIAN ? i : 7 - i).ToString();
+                        dgvBitView.Columns[i].HeaderText = (cfg.ByteOrder == ByteOrders.LittleEndian ? i : 7 - i).ToString();
                     }
                     if (muxCfg != null)
                     {

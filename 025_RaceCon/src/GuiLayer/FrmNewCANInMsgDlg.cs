@@ -1051,7 +1051,7 @@ namespace RaceCon.GuiLayer
                             break;
                         case (RepresentationType.BIT):
                             curDataStart = curChannel.DataStart;
-                            curDataEnd = curChannel.DataLength;
+                            curDataEnd = (byte)curChannel.DataLength;
                             break;
                         default:
                             throw new NotImplementedException("Current data representation not implemented here!");
@@ -1093,7 +1093,7 @@ namespace RaceCon.GuiLayer
                                 break;
                             case (RepresentationType.BIT):
                                 muxStart = curMuxConfig.DataStart;
-                                muxEnd = curMuxConfig.DataLength;
+                                muxEnd = (byte)curMuxConfig.DataLength;
                                 break;
                             default:
                                 throw new NotImplementedException("Current data representation not implemented here!");

@@ -438,7 +438,7 @@ namespace RaceCon.GuiLayer
                         default:
                             break;
                     }
-                    var tagOfControl = new TagOfControl(new Action<object, EventArgs>(delegate (object sender, EventArgs e)
+                    var tagOfControl = new TagOfControl(new EventHandler(delegate (object sender, EventArgs e)
                     {
                         if (sender is ComboBox cbe)
                         {

@@ -70,13 +70,13 @@ namespace RaceCon.GuiLayer {
             arrowA.Add(new PointPair(xStateB, yStateA));
             arrowA.Add(new PointPair(xStateB, yStateB));
 
-            LineItem myCurveA = paneHyst.AddCurve("", arrowA, Color.Blue, SymbolType.Empty);
+            LineItem myCurveA = paneHyst.AddCurve("", arrowA, Color.Blue, SymbolType.None);
             myCurveA.Line.Width = 3;
 
             arrowB.Add(new PointPair(xStateB + counterDirectionX * (System.Math.Abs(xStateB - xStateA) / 100d * 25), yStateB));
             arrowB.Add(new PointPair(xStateA, yStateB));
             arrowB.Add(new PointPair(xStateA, yStateA));
-            myCurveA = paneHyst.AddCurve("", arrowB, Color.Red, SymbolType.Empty);
+            myCurveA = paneHyst.AddCurve("", arrowB, Color.Red, SymbolType.None);
             myCurveA.Line.Width = 3;
 
             // The axis scale must be computed before the label offsets are read from it.

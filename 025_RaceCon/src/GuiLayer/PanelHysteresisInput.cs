@@ -293,8 +293,8 @@ namespace RaceCon.GuiLayer
 
             // Values are rounded to 8 places before the decimal to double conversion for the
             // graph.
-            drawState((double)Conversion.round(nudThresholdBA.Value, 8), (double)Conversion.round(nudOutputA.Value, 8),
-                      (double)Conversion.round(nudThresholdAB.Value, 8), (double)Conversion.round(nudOutputB.Value, 8), 
+            drawState((double)Math.Round(nudThresholdBA.Value, 8), (double)Math.Round(nudOutputA.Value, 8),
+                      (double)Math.Round(nudThresholdAB.Value, 8), (double)Math.Round(nudOutputB.Value, 8), 
                       ic.Unit, 
                       cmbUnit.SelectedItem.ToString(), 
                       (DefaultStates)cmbDefaultState.SelectedIndex);

@@ -26,8 +26,8 @@ namespace RaceCon.GuiLayer
 			InitializeComponent();
 			Dock = DockStyle.Fill;
 
-			pnlHeader.BackColor = BoschColors.getDefaultBackgroundColor();
-			tblLayout.BackColor = BoschColors.getBrightBackgroundColor();
+			pnlHeader.BackColor = IxdalinColors.getDefaultBackgroundColor();
+			tblLayout.BackColor = IxdalinColors.getBrightBackgroundColor();
 
 			// Sort power supplies by Id
 			List<QuarterSuspensionPowerSupply> powerSupplies = BoxElement.getDirectBoxElementList<QuarterSuspensionPowerSupply>();

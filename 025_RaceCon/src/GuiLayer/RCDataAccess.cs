@@ -498,7 +498,7 @@ namespace RaceCon.GuiLayer
 					foreach (var entry in this) {
 						mFamilyList.Add(entry.Value);
 					}
-					mFamilyList.Sort(new IxdalinSensorFamilyComparer());
+					mFamilyList.Sort(new BoschSensorFamilyComparer());
 
 					// Add "All" at the beginning of the list and to the dictionary.
 					if (mAddCategoryItem_All && !ContainsKey(IxdalinSensorFamily.mAllEntryName)) {
@@ -670,7 +670,7 @@ namespace RaceCon.GuiLayer
 					foreach (var dirEntry in this) {
 						mCategoryList.Add(dirEntry.Value);
 					}
-					mCategoryList.Sort(new IxdalinSensorCategoryComparer());
+					mCategoryList.Sort(new BoschSensorCategoryComparer());
 
 					// Add "All" at the beginning of the list and to the dictionary.
 					if (mAddCategoryItem_All && !ContainsKey(IxdalinSensorCategory.mAllEntryName)) {

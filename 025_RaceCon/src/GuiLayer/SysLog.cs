@@ -323,7 +323,7 @@ namespace RaceCon.GuiLayer
             InitializeComponent();
             if (DesignMode)
                 return;
-            mLogFilename = Path.Combine(ApplicationPaths.UnversionedAppDataPath, RcSettings.Default.SYSLog);
+            mLogFilename = Path.Combine(RaceCon.Common.ApplicationPaths.UnversionedAppDataPath, RcSettings.Default.SYSLog);
             // This checks the file path as a directory, but only the parent directory is created;
             // CreateDirectory on an existing directory does nothing.
             if (!Directory.Exists(mLogFilename))

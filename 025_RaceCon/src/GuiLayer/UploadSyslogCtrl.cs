@@ -56,7 +56,7 @@ namespace RaceCon.GuiLayer
             // locked only when its type is found past the first entry.
             if (selectedEcu != null)
             {
-                cmbDatalogger.SelectedIndex = devices.FindIndex(x => x.Type == selectedEcu.GetType());
+                cmbDatalogger.SelectedIndex = Array.FindIndex(devices, x => x.Type == selectedEcu.GetType());
                 if (cmbDatalogger.SelectedIndex > 0)
                 {
                     lblLocation.Enabled = btnSelectDevice.Enabled = cmbDatalogger.Enabled = false;

@@ -1,6 +1,7 @@
 using DevExpress.Utils.Frames;
 using GardeVik;
 using App.Properties;
+using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using System.ComponentModel;

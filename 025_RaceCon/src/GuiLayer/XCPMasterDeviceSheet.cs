@@ -247,7 +247,7 @@ namespace RaceCon.GuiLayer
                 cmsChannels.Items.Clear();
                 // The items are rebuilt on every opening to match the channel that is currently
                 // selected.
-                cmsChannels.Items.AddRange(displayedChannels[activeRowIndex].getCMItems(GuiLayer.Ribbon.RibbonPageType.Measurement).ToArray());
+                cmsChannels.Items.AddRange(displayedChannels[activeRowIndex].getCMItems(RibbonPageType.Measurement).ToArray());
                 cmsChannels.removeDuplicateSeparators();
             }
             finally
@@ -322,7 +322,7 @@ namespace RaceCon.GuiLayer
             {
                 // Capture the selected items before sorting, because sorting moves them to new row
                 // indexes. The selection is put back by item afterwards.
-                List<Model.Signals.ChannelXCP> previousSelection = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
+                IList<Model.Signals.ChannelXCP> previousSelection = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
                 dgvChannels.BeginUpdate();
 
                 channelComparer.SetSortIndex(e.ColumnIndex);
@@ -339,7 +339,7 @@ namespace RaceCon.GuiLayer
         private void DgvChannelsSelectionChanged(object sender, EventArgs e)
         {
             bool isWriteable = true;
-            List<Model.Signals.ChannelXCP> selectedChannels = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
+            IList<Model.Signals.ChannelXCP> selectedChannels = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
             if (selectedChannels != null)
             {
                 // One protected or hidden channel is enough to block editing, so the loop stops at
@@ -371,7 +371,7 @@ namespace RaceCon.GuiLayer
         private void DgvChannelsFilterUpdate(object sender, EventArgs e)
         {
             // Keep the selection by item, because the row list is rebuilt from scratch below.
-            List<Model.Signals.ChannelXCP> previousSelection = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
+            IList<Model.Signals.ChannelXCP> previousSelection = dgvChannels.getSelectedItems<Model.Signals.ChannelXCP>(displayedChannels, out int selectedIndex);
             // Reload from the device on every filter update, so channels that were added or
             // removed show up.
             channels = xcpMasterDevice.getDirectBoxElementList<Model.Signals.ChannelXCP>();
@@ -1012,7 +1012,7 @@ namespace RaceCon.GuiLayer
             this.cmbCondition.BackColor = System.Drawing.SystemColors.Window;
             this.cmbCondition.EditingControlDataGridView = null;
             this.cmbCondition.EditingControlFormattedValue = null;
-            this.cmbCondition.EditingControlRowIndex = ((uint)(0u));
+            this.cmbCondition.EditingControlRowIndex = 0;
             this.cmbCondition.EditingControlValueChanged = false;
             this.cmbCondition.Location = new System.Drawing.Point(6, 132);
             this.cmbCondition.MnemonicControl = null;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using RaceCon.Common;
 using App.Properties;
 using RaceCon.Model;
+using RaceCon.Model.Signals;
 using static RaceCon.Model.BoxElement;
 using RaceCon.Model.Devices;
 using static RaceCon.Model.Devices.TelemetryChannel;
