@@ -44,15 +44,6 @@ namespace GardeVik
             InitializeComponent();
         }
 
-        /// <summary>Suspends drawing while rows are rebuilt; EndUpdate draws the grid again.</summary>
-        public void BeginUpdate() => SuspendLayout();
-
-        public void EndUpdate()
-        {
-            ResumeLayout();
-            Invalidate();
-        }
-
         #endregion // Contructor
 
         #region Methods
