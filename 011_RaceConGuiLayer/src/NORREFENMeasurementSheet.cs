@@ -613,7 +613,7 @@ namespace RaceCon.GuiLayer
             //no implementation
         }
 
-        void ICmdStackObserver.actionListStarted( int c )
+        void ICmdStackObserver.actionListStarted()
         {
             // This counts nesting depth rather than being a flag, because action lists can start
             // inside other action lists; only the outermost completion brings it back to zero.
@@ -875,7 +875,7 @@ namespace RaceCon.GuiLayer
 					mDesigner.ReadOnly = (BoxElement as MeasurementPage).isDesignModeLocked(false) || (BoxElement as MeasurementPage).IsProtected(false); 
 				}
 
-				mUpdateTimer.Start();
+				UpdateTimer.Start();
 
 				mSelectedContainer = null;
 				mDesigner.DeselectAll();
@@ -883,7 +883,7 @@ namespace RaceCon.GuiLayer
 			}
 			else
 			{
-				mUpdateTimer.Stop();
+				UpdateTimer.Stop();
 
 				// release NORREFEN instance if resource are low, on changing active control
 				IntPtr currentProcessHandle = Process.GetCurrentProcess().Handle;
@@ -955,7 +955,7 @@ namespace RaceCon.GuiLayer
 			return ((ScrollableControl)this).AutoScrollPosition;
 		}
 
-		protected override void onUpdateTimer( object sender, System.EventArgs e )
+		protected override void onUpdateTimer()
 		{
 			// there is no update required ...
 			if ( !this.isVisible() || (this.TopLevelControl != null && (this.TopLevelControl as Form).WindowState == FormWindowState.Minimized) || ( mDesigner == null ) )
@@ -2819,7 +2819,7 @@ namespace RaceCon.GuiLayer
         private void HandleDeviceControllerChanged( object sender, EventArgs e )
         {
             // restart measurement if device controller has changed
-            bool isMeasuring = mMeasurementActive;
+            bool isMeasuring = MeasurementActive;
             base.stopMeasurement();
             if( isMeasuring )
             {

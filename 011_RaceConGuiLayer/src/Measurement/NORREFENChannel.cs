@@ -10,11 +10,9 @@ using NORREFEN.Ixdalin.Designer.Common.PropertyInterfaces;
 
 using App.Properties;
 using RaceCon.Common;
-using RaceCon.GuiLayer.Common;
 using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
-using RaceCon.Model.PropertyChangeEvent;
 using RaceCon.Model.Signals;
 
 namespace RaceCon.GuiLayer.Measurement

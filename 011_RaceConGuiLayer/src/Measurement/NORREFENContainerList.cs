@@ -10,14 +10,11 @@ namespace RaceCon.GuiLayer.Measurement
     using NORREFEN.Ixdalin.Controls.Configurations;
     using NORREFEN.Ixdalin.Designer;
     using Common;
-    using Common.Signals;
-    using Common.SignalSubscription;
     using DevExpress.XtraEditors;
     using Model;
     using Model.MeasurementElements;
     using Model.Signals;
     using GuiLayer.Ribbon;
-    using Common.DBKeyDisplay;
     using NORREFEN.Ixdalin.Designer.Common;
 
     /// <summary>

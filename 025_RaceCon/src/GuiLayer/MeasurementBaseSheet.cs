@@ -22,7 +22,7 @@ namespace RaceCon.GuiLayer
         /// Timer, used to continuously update the from. 
         /// </summary>
         //
-        private System.Windows.Forms.Timer UpdateTimer = new System.Windows.Forms.Timer
+        protected System.Windows.Forms.Timer UpdateTimer = new System.Windows.Forms.Timer
         {
             Interval = RcSettings.GuiUpdateRate
         };
@@ -292,6 +292,10 @@ namespace RaceCon.GuiLayer
 
         /// the default implementation does nothing.
         protected virtual void onUpdateTimer() { }
+
+        /// <summary>The measurements registered on this sheet that are of type T.</summary>
+        protected T[] getConfiguredMeasurements<T>() where T : class, IMeasurement
+            => MeasurementChannels.Measurements.OfType<T>().ToArray();
 
         //
         //----------------------------------------------------------------
