@@ -66,7 +66,7 @@ namespace RaceCon.GuiLayer
                 var chan = BoxElement as RaceCon.Model.Signals.Channel;
 
                 var dev = BoxElement.getDevice() as RaceCon.Model.IDevice;
-                if (dev == null || dev.ConnectionState != RaceCon.Model.ConnectionState.Online)
+                if (dev == null || dev.ConnectionState != RaceCon.Model.ConnectionState.Connected)
                 {
                     // NaN is shown while the device is missing or not online, so a stale reading
                     // is not left on display.

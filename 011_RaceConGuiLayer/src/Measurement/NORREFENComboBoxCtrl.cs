@@ -1,6 +1,7 @@
 using Common.Logging;
 using System;
 using System.Collections.Generic;
+using RaceCon.A2L;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
 using App.Properties;
@@ -149,7 +150,7 @@ namespace RaceCon.GuiLayer.Measurement
                 }
                 catch(A2LException a2lex)
                 {
-                    NORREFENMessageBox.showWarning(mMeasurementSheet, a2lex.Message, Resources.strA2LFormatErrorHeader);
+                    TaskDialog.MessageBox(mSheet, Application.ProductName, Resources.strA2LFormatErrorHeader, a2lex.Message, RaceCon.GuiLayer.SysIcons.Warning);
                     RcLogger.Error(this, a2lex.Message);
                     // After the warning the characteristic is unlinked, and the method returns
                     // before the control range is set.
@@ -366,14 +367,11 @@ namespace RaceCon.GuiLayer.Measurement
             {
                 var cmb = mNORREFENControl as DescribedComboBox;
 
-                switch(characteristic.Type)
+                switch(characteristic.getA2LCompuMethod() is A2LCompuMethodVerbal)
                 {
-                    case A2LCharacteristicType.VerbalCompuMethod:
+                    case true:
                         break;
-                    case A2LCharacteristicType.Undefined:
-                    case A2LCharacteristicType.Numeric:
-                    case A2LCharacteristicType.NumericCurve:
-                    case A2LCharacteristicType.NoCompuMethod:
+                    case false:
                     // Only verbal characteristics fit this control. Any other type is unlinked
                     // here, and the finally block still resets the flag.
                     default:
@@ -485,7 +483,7 @@ namespace RaceCon.GuiLayer.Measurement
             var cmb = sender as DescribedComboBox;
             if (c != null && cmb!= null)
             {
-                this.ParseEditedText(c, e, CycleType.NONE);
+                this.ParseEditedText(c, e, 0);
             }
         }
 

@@ -1050,8 +1050,8 @@ namespace RaceCon.GuiLayer
                             curDataEnd = (byte)(curChannel.DataLength * 8);
                             break;
                         case (RepresentationType.BIT):
-                            curDataStart = curChannel.DataStart;
-                            curDataEnd = (byte)curChannel.DataLength;
+                            curDataStart = (byte)curChannel.DataStart;
+                            curDataEnd = curChannel.DataLength;
                             break;
                         default:
                             throw new NotImplementedException("Current data representation not implemented here!");
@@ -1092,8 +1092,8 @@ namespace RaceCon.GuiLayer
                                 muxEnd = (byte)(curMuxConfig.DataLength * 8);
                                 break;
                             case (RepresentationType.BIT):
-                                muxStart = curMuxConfig.DataStart;
-                                muxEnd = (byte)curMuxConfig.DataLength;
+                                muxStart = (byte)curMuxConfig.DataStart;
+                                muxEnd = curMuxConfig.DataLength;
                                 break;
                             default:
                                 throw new NotImplementedException("Current data representation not implemented here!");

@@ -376,7 +376,7 @@ namespace RaceCon.GuiLayer
                 PointPairList list = new PointPairList();
                 for (int i = 0; i < multipointAdjValues.Count; i++)
                 {
-                    list.Add(new PointPair(i + 1, multipointAdjValues[i].round(8)));
+                    list.Add(new PointPair(i + 1, Conversion.round(multipointAdjValues[i], 8)));
                 }
                 pane.AddCurve(string.Empty, list, Color.Red, SymbolType.Diamond);
                 list = new PointPairList();

@@ -30,7 +30,7 @@ namespace RaceCon.GuiLayer
 
             // Non-expert users never see forced quantization, but its stored values are still
             // written back on leave.
-            if (!((RcSettings)RcSettings.Default).UserInterfaceExpert)
+            if (!RcSettings.Default.UserInterfaceExpert)
             {
                 this.cbForceQuantization.Visible = this.pnlForceQuantisationValues.Visible = false;
             }

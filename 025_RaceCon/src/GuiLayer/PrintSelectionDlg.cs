@@ -99,7 +99,7 @@ namespace RaceCon.GuiLayer
             for (int i = element.ChildElements.Count - 1; i >= 0; i--)
             {
                 BoxElement childElement = element.ChildElements[i];
-                if (childElement.getPrintType() != PrintTypes.doNotPrint)
+                if (childElement.getPrintType() != PrintType.None)
                 {
                     TreeNode childNode;
                     VisibilityType visType = childElement.getVisibilityType(true);

@@ -786,7 +786,7 @@ namespace RaceCon.GuiLayer
                 // The lock icon is shown only while the device is online or better and has at
                 // least one authority pin. The text and flag are then shifted right by the icon
                 // width.
-                if (device.ConnectionState >= DeviceConnectionState.Online && authSystem != null && authSystem.AtLeastOnePinExists)
+                if (device.ConnectionState >= ConnectionState.Connected && authSystem != null && authSystem.AtLeastOnePinExists)
                 {
                     var img = authSystem.EcuStatus.LockedSections != LockedSections.None ? Resources.DeviceLocked16x16 : Resources.DeviceUnlocked16x16;
                     e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
@@ -799,7 +799,7 @@ namespace RaceCon.GuiLayer
             }
 
             var ecu = element as Model.Devices.Ecu;
-            if (device != null && device.ConnectionState != DeviceConnectionState.Offline)
+            if (device != null && device.ConnectionState != ConnectionState.Offline)
             {
                 if (ecu?.MILState is MILStateType state)
                 {

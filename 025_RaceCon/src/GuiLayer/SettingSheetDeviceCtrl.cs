@@ -306,7 +306,7 @@ namespace RaceCon.GuiLayer
             {
                 // Combo items are enum descriptions; the text is mapped back to the enum value
                 // before comparing.
-                var value = ((String)this.cmbWorkpageAddressCalc.SelectedItem).GetValue<A2LAddressCalcType>();
+                var value = EnumDesc.GetValue<A2LAddressCalcType>((String)this.cmbWorkpageAddressCalc.SelectedItem);
                 if (value != this.mDevice.CCPAddressCalcType)
                 {
                     CmdStack.add(new CmdValueChanged(this.mDevice, "CCPAddressCalcType", this.mDevice.CCPAddressCalcType, value, null));
@@ -374,7 +374,7 @@ namespace RaceCon.GuiLayer
         {
             if (msiType != StrRes.strDefault)
             {
-                return msiType.GetValue<DevicePids>();
+                return EnumDesc.GetValue<DevicePids>(msiType);
             }
 
             return (DevicePids)ecu.PID;

@@ -645,7 +645,7 @@ namespace RaceCon.GuiLayer
             if (device.ScreenLocation != pos)
             {
                RaceCon.Common.CmdStack.add(
-                  new CmdValueChanged((object)(device as RaceCon.Model.BoxElement), "ScreenLocation",
+                  new CmdValueChanged(device as RaceCon.Model.BoxElement, "ScreenLocation",
                      (object)device.ScreenLocation,
                      (object)pos), true);
             }
@@ -892,7 +892,7 @@ namespace RaceCon.GuiLayer
       void removeDevice(Device device)
       {
          var ctrls = new List<DeviceCtrl>();
-         ControlsHelper.getChilds(this, ref ctrls);
+         ControlsHelper.getChilds(this, ctrls);
          for (int i = ctrls.Count - 1; i >= 0; i--)
          {
             var ctrl = ctrls[i];
