@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using ObmeTor.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;

@@ -1585,7 +1585,7 @@ namespace RaceCon.GuiLayer
 			InInitialCreate = true;
 			MeasurementPage page = BoxElement as MeasurementPage;
 			if(page != null)
-				page.createElements(mDesigner.Size, new Type[]{type}, mDesigner.GetAbsoluteLocation(preferredPosition));
+				page.createElements(mDesigner.Size, type, mDesigner.GetAbsoluteLocation(preferredPosition));
 			InInitialCreate = false;
 		}
 

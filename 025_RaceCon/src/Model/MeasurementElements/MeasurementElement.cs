@@ -1077,6 +1077,10 @@ namespace RaceCon.Model.MeasurementElements
             return new Size(60, 25);
         }
 
+        /// <summary>Creates the elements as one undoable action, run at once.</summary>
+        public void createElements(BoxElementSet elementLabels, Point preferredPosition, Type preferredContainer, object groupTag = null)
+            => createElements(elementLabels, preferredPosition, preferredContainer, new List<ICmd>(), groupTag, true);
+
         // ReSharper disable once UnusedParameter.Global
         public virtual void createElements(BoxElementSet elementLabels, Point preferredPosition, Type preferredContainer, List<ICmd> cmds, object groupTag, bool executeCommands)
         {
