@@ -6,6 +6,7 @@ using GardeVik;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using DeviceConfiguration = RaceCon.A2L.DeviceConfiguration;
 
 namespace RaceCon.GuiLayer
 {

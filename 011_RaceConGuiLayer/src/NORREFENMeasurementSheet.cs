@@ -21,6 +21,7 @@ using RaceCon.Common;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer.DocView;
 using RaceCon.GuiLayer.Measurement;
+using ObmeTor.GuiLayer.Ribbon;
 using RaceCon.GuiLayer.Ribbon;
 using RaceCon.Model;
 using RaceCon.Model.Devices;

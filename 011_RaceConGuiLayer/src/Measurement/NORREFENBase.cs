@@ -17,6 +17,7 @@ using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
+using DeviceConfiguration = RaceCon.A2L.DeviceConfiguration;
 
 namespace RaceCon.GuiLayer.Measurement
 {
@@ -1541,7 +1542,7 @@ namespace RaceCon.GuiLayer.Measurement
                 pageElements.Add(me);
 
                 var childCtrls = new List<Control>();
-                ControlsHelper.getChilds<Control>(ctrl, ref childCtrls);
+                ControlsHelper.getChilds<Control>(ctrl, childCtrls);
                 foreach (var childCtrl in childCtrls)
                 {
                     norrefenBase = childCtrl.Tag as NORREFENBase;
