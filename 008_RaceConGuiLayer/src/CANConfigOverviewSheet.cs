@@ -39,7 +39,7 @@ namespace RaceCon.GuiLayer
 
             internal readonly string Name;
 
-            internal readonly byte StartBit;
+            internal readonly ushort StartBit;
 
             internal readonly byte Length;
 
@@ -190,7 +190,7 @@ namespace RaceCon.GuiLayer
                 }
             }
 
-            public byte StartBit
+            public ushort StartBit
             {
                 get
                 {

@@ -319,7 +319,7 @@ namespace RaceCon.GuiLayer
         {
             // A column takes part in filtering only when its Tag is set. Items are removed from
             // the end backwards so RemoveAt does not shift entries still to be checked.
-            mConditionSources = removeInvisibleObjectsForGUI(VisibilityType.DataGridView,
+            mConditionSources = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.DataGridView,
                 BoxElement.getDirectBoxElementList<ConditionSourceBase>());
 
             // Filter conditions:

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using RaceCon.Model;
+using RaceCon.Model.Devices;
 
 namespace RaceCon.GuiLayer
 {
@@ -127,7 +128,7 @@ public void updateStatisticsTable()
       // An out-of-range id stops the scan, so blocks after it are left out of the totals.
       if (telemetryIdx < 0 || telemetryIdx >= 8)
       {
-         MessageModel.AddLogMessage(LogLevel.ERROR, "telemetry block count exceeded");
+         MessageModel.AddLogMessage(LogLevel.Error, "telemetry block count exceeded");
          break;
       }
 

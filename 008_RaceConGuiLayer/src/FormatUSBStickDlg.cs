@@ -111,7 +111,7 @@ namespace RaceCon.GuiLayer
     private void timerUSBStick_Tick( object sender, EventArgs e)
       {
       // waiting ... until device is connected
-      if( mBFSDevice.ConnectionState < DeviceState.Connected)
+      if( mBFSDevice.ConnectionState < ConnectionState.Connected)
         return;
 
       // Size and File System
@@ -129,7 +129,7 @@ namespace RaceCon.GuiLayer
       lblStatus.Text = Resources.strFmtUSBPluggedIn;
 
 
-      MessageModel.AddLogMessage( LogLevel.Info, $@"USB stick inserted ({bfsSize:N0} MB)");
+      MessageModel.AddLogMessage( LogLevel.Message, $@"USB stick inserted ({bfsSize:N0} MB)");
 
       // set result -> not busy
       pbFormatting.Style = ProgressBarStyle.Blocks;
@@ -195,7 +195,7 @@ namespace RaceCon.GuiLayer
       pnlInfo.InfoIcon = Resources.messages;
       pnlInfo.Text = string.Format( Resources.strFmtUSBInfo, cmbMaxFiles.SelectedItem);
 
-      MessageModel.AddLogMessage( LogLevel.Info, pnlInfo.Text);
+      MessageModel.AddLogMessage( LogLevel.Message, pnlInfo.Text);
 
       SetButtonText( DialogForm.ButtonsType.Cancel, Resources.strClose);
       // Apply stays disabled after success; Cancel is renamed to close the dialog.

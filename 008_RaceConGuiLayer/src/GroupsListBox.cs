@@ -5,7 +5,6 @@ namespace RaceCon.GuiLayer
     using System.Linq;
     using System.Drawing;
     using System.Windows.Forms;
-    using GraphicLib = RaceCon.GuiLayer.GraphicLib;
     using App.Properties;
     using Common;
     using Model;
@@ -57,7 +56,7 @@ namespace RaceCon.GuiLayer
                 if (selected)
                 {
                     BoxElement.BoxElementForegroundColor selectedForeground = loggingGroup.GetBoxElementForegroundColor(true);
-                    color = selectedForeground == BoxElement.BoxElementForegroundColor.TreeDefault
+                    color = selectedForeground == BoxElement.BoxElementForegroundColor.Regular
                                 ? SystemColors.HighlightText
                                 : BoxElement.MapBoxElementForegroundColor(selectedForeground);
                 }

@@ -67,12 +67,12 @@ namespace RaceCon.GuiLayer
                         break;
                     case 3: // by value
                         {
-                            Channel v1 = getChannel(x, ChannelType.PHYSICAL);
+                            Channel v1 = getChannel(x, ChannelType.Physical);
                             // Values are compared as their "N" formatted strings, so the order is
                             // textual, not numeric: with two decimals, "10.00" sorts before
                             // "9.00". Invalid values compare as "---".
                             string v1str = v1.isMeasuredValueValid() ? v1.getValue(true).ToString("N") : "---";
-                            Channel v2 = getChannel(y, ChannelType.PHYSICAL);
+                            Channel v2 = getChannel(y, ChannelType.Physical);
                             string v2str = v2.isMeasuredValueValid() ? v2.getValue(true).ToString("N") : "---";
                             val = v1str.CompareTo(v2str);
                         }
@@ -80,9 +80,9 @@ namespace RaceCon.GuiLayer
 
                     case 4: // by bool value
                         {
-                            Channel v1 = getChannel(x, ChannelType.PHYSICAL_LOGIC);
+                            Channel v1 = getChannel(x, ChannelType.Other);
                             string v1str = v1 != null && v1.isMeasuredValueValid() ? v1.getValue(true).ToString("N") : "---";
-                            Channel v2 = getChannel(y, ChannelType.PHYSICAL_LOGIC);
+                            Channel v2 = getChannel(y, ChannelType.Other);
                             string v2str = v2 != null && v2.isMeasuredValueValid() ? v2.getValue(true).ToString("N") : "---";
                             val = v1str.CompareTo(v2str);
                         }
@@ -507,14 +507,14 @@ namespace RaceCon.GuiLayer
                             }
                         case 3:
                             {
-                                Channel v = MathSourceContainerSheet.getChannel(s, ChannelType.PHYSICAL);
+                                Channel v = MathSourceContainerSheet.getChannel(s, ChannelType.Physical);
                                 string vstr = v.isMeasuredValueValid() ? v.getValue(true).ToString("N") : "---";
                                 if (dgC.isFiltered(vstr)) selectedSources.RemoveAt(j);
                                 break;
                             }
                         case 4:
                             {
-                                Channel v = MathSourceContainerSheet.getChannel(s, ChannelType.PHYSICAL_LOGIC);
+                                Channel v = MathSourceContainerSheet.getChannel(s, ChannelType.Other);
                                 // A source without a logic channel is never removed by the
                                 // conditional value filter.
                                 if (v != null)
@@ -582,7 +582,7 @@ namespace RaceCon.GuiLayer
                         }
                     case 3:
                         {
-                            Channel v = MathSourceContainerSheet.getChannel(source, ChannelType.PHYSICAL);
+                            Channel v = MathSourceContainerSheet.getChannel(source, ChannelType.Physical);
                             if (v != null)
                             {
                                 string s = v.isMeasuredValueValid() ? v.getValue(true).ToString("N") : "---";
@@ -592,7 +592,7 @@ namespace RaceCon.GuiLayer
                         }
                     case 4:
                         {
-                            Channel v = MathSourceContainerSheet.getChannel(source, ChannelType.PHYSICAL_LOGIC);
+                            Channel v = MathSourceContainerSheet.getChannel(source, ChannelType.Other);
                             if (v != null)
                             {
                                 string s = v.isMeasuredValueValid() ? v.getValue(true).ToString("N") : "---";
@@ -651,7 +651,7 @@ namespace RaceCon.GuiLayer
                 case 2: e.Value = (isDataVisible && mathSrc is MathSource) ? mathSrc.Description : String.Empty; break;
                 case 3:
                     {
-                        var model = MathSourceContainerSheet.getChannel(mathSrc, ChannelType.PHYSICAL);
+                        var model = MathSourceContainerSheet.getChannel(mathSrc, ChannelType.Physical);
                         e.Value = (model != null && model.isMeasuredValueValid()) ? model.getValue(true).ToString("N") : "---";
                         break;
                     }
@@ -660,7 +660,7 @@ namespace RaceCon.GuiLayer
                         // These defaults apply when the logic channel exists but has no valid
                         // value: "---" with the offline image.
                         e.Value = "---";
-                        var model = MathSourceContainerSheet.getChannel(mathSrc, ChannelType.PHYSICAL_LOGIC);
+                        var model = MathSourceContainerSheet.getChannel(mathSrc, ChannelType.Other);
                         if (model == null) break;
 
                         var cell = row.Cells[e.ColumnIndex] as FilteredTextBoxCell;

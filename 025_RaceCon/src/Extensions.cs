@@ -190,6 +190,23 @@ namespace RaceCon
         public static string GetDescription(this Enum value) => EnumDesc.GetDescription(value);
 
         /// <summary>
+        /// The enum value whose description (or name) is the text (EnumDesc.GetValue).
+        /// </summary>
+        public static T GetValue<T>(this string description) => EnumDesc.GetValue<T>(description);
+
+        /// <summary>
+        /// Returns the index of the first element that satisfies the predicate, or -1 if none does.
+        /// </summary>
+        public static int FindIndex<T>(this IList<T> list, Predicate<T> predicate)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (predicate(list[i])) return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// Returns the index of the first element in the collection that satisfies the given predicate or -1 if none does.
         /// </summary>
         public static int FindIndex<T>(this ComboBox.ObjectCollection collection, Predicate<T> predicate)

@@ -161,6 +161,9 @@ namespace DevExpress.XtraEditors
 
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
         public BorderStyles BorderStyle { get => Properties.BorderStyle; set => Properties.BorderStyle = value; }
+        private static readonly ToolTip toolTips = new ToolTip();
+        /// <summary>The text shown when the mouse rests on the editor.</summary>
+        public string ToolTip { get => toolTips.GetToolTip(this); set => toolTips.SetToolTip(this, value); }
 
         public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;

@@ -104,6 +104,11 @@ namespace GardeVik
             ctrl.BeginInvoke(handler, ctrl, args);
         }
 
+        /// <summary>
+        /// The node and all nodes below it, parents before their children.
+        /// </summary>
+        public static IEnumerable<TreeNode> enumNodes(this TreeNode node) => MSRTreeView.enumNodes(node, -1);
+
         public static String GetMultilineText(String text)
         {
             if(!string.IsNullOrEmpty(text))

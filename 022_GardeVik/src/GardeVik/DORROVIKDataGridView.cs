@@ -303,6 +303,11 @@ namespace GardeVik
         }
 
         /// <summary>
+        /// Whether the grid processes the key (with its modifiers); every key by default.
+        /// </summary>
+        protected virtual bool IsKeyCodeHandled(Keys keyData) => true;
+
+        /// <summary>
         /// Processes a command key.
         /// </summary>
         /// <param name="msg">A <see cref="T:System.Windows.Forms.Message" />, passed by reference, that
@@ -316,6 +321,8 @@ namespace GardeVik
             // While a cell is being edited, every key goes to the base so the editing control
             // handles Escape, Return, Home and End itself.
             if (this.IsCurrentCellInEditMode) return base.ProcessCmdKey(ref msg, keyData);
+            // A key a derived grid leaves alone is not processed here either.
+            if (!this.IsKeyCodeHandled(keyData)) return false;
 
             // Control.ModifierKeys is the live keyboard state. Masking it off maps Shift+Home,
             // Ctrl+End and similar keys onto the plain-key cases below, e.g. Keys.Home |

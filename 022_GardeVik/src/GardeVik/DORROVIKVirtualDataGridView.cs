@@ -425,7 +425,7 @@ namespace GardeVik
         /// null when nothing maps. The offset is the topmost selected row minus the first displayed
         /// row; for example, 120 - 110 gives 10. setSelectedItems uses it to restore the view.
         /// </summary>
-        public IList<T> getSelectedItems<T>(IList<T> displayedItems, out int offset)
+        public List<T> getSelectedItems<T>(IList<T> displayedItems, out int offset)
         {
             offset = -1;
             var selectedRow = Rows.GetFirstRow(DataGridViewElementStates.Selected);
@@ -456,7 +456,7 @@ namespace GardeVik
         /// Restores a selection after a refresh by item equality. displayedItems must hold no
         /// duplicate or null items, because Dictionary.Add throws on both.
         /// </summary>
-        public void setSelectedItems<T>(IList<T> displayedItems, IList<T> selectedItems, int offset)
+        public void setSelectedItems<T>(IList<T> displayedItems, IList<T> selectedItems, int offset = -1)
         {
             this.ClearSelection();
             if (selectedItems == null)

@@ -94,4 +94,16 @@ namespace RaceCon.GuiLayer
 
         public LEDSource.LEDPattern ToPattern() => mPattern.Clone();
     }
+
+    internal static class CollectionExtensions
+    {
+        /// <summary>Inserts the items in their order, the first at index.</summary>
+        public static void InsertRange<T>(this Collection<T> collection, int index, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+            {
+                collection.Insert(index++, item);
+            }
+        }
+    }
 }

@@ -161,7 +161,7 @@ namespace RaceCon.GuiLayer
 					lblDisplayType.Visible = cmbDisplayType.Visible = itemElement?.ChannelToDisplay != null;
 					// Decimal places apply only when a channel is shown and the display type is
 					// Numeric.
-					lblDecimalPlaces.Visible = nudDecimalPlaces.Visible = itemElement?.ChannelToDisplay != null && itemElement.DisplayType == XmlDisplayAlphaNumericElement.UserDisplayMode.Numeric;
+					lblDecimalPlaces.Visible = nudDecimalPlaces.Visible = itemElement?.ChannelToDisplay != null && itemElement.DisplayType == XmlDisplayAlphaNumericElement.UserDisplayMode.value;
 
 					SwitchEditControls(itemElement);
 					break;

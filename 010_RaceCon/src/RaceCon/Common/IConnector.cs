@@ -14,6 +14,11 @@ namespace RaceCon.Common {
         string ConnectorId { get; }
 
         /// <summary>
+        /// Text shown for the connector variant.
+        /// </summary>
+        string Description { get; }
+
+        /// <summary>
         /// Additional connectors used, syntax []'ADDITIONALPIN'{,…}.
         /// </summary>
         string Additional { get; }

@@ -18,11 +18,6 @@ namespace RaceCon.Common
     public static class Extensions
     {
         /// <summary>
-        /// The value's DescriptionAttribute text, or its name when it has none (see EnumDesc).
-        /// </summary>
-        public static string GetDescription(this Enum value) => RaceCon.GuiLayer.EnumDesc.GetDescription(value);
-
-        /// <summary>
         /// Yields the zero-based bit positions set in the enum value, lowest first; for example
         /// 0b1010 yields 1 and 3. A value of zero yields nothing.
         /// </summary>

@@ -580,6 +580,12 @@ namespace RaceCon.Model.DisplayElements
             return new List<BoxElement>();
         }
 
+		/// <summary>
+		/// The name of the property the expression reads, e.g. "VisMode" for () => VisMode.
+		/// </summary>
+		private protected static string GetPropName<T>(System.Linq.Expressions.Expression<Func<T>> property)
+			=> ((System.Linq.Expressions.MemberExpression)property.Body).Member.Name;
+
 		public virtual void SetFormatFromElement(List<ICmd> commands, BoxElement formatBase, bool useCommandStack)
 		{
 			var displayElemBase = formatBase as XmlDisplayElementBase;

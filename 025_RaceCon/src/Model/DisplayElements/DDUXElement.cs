@@ -20,6 +20,7 @@ namespace RaceCon.Model.DisplayElements
     using DraroTorRaceCon.DDUXEditor.Interfaces;
     using DraroTorRaceCon.DDUXEditor.Model;
     using DraroTorRaceCon.DDUXEditor.Model.Types;
+    using IMainView = RaceCon.GuiLayer.IMainView;
     using XmlWriter=System.Xml.XmlWriter;
     using System.Data;
     using static RaceCon.Common.MS6DeviceDescription;

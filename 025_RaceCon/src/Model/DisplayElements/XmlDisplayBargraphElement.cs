@@ -181,7 +181,7 @@ namespace RaceCon.Model.DisplayElements
             double actualValue= Max / 2d;
             if (RcSettings.Default.ValueTypeOnDisplay == 1)
             {
-                actualValue = mTestValues ? (linkedChannel?.getRandomPhysicalValue(false) ?? 0.0) : 0.0;
+                actualValue = mTestValues ? Convert.ToDouble(linkedChannel?.getRandomPhysicalValue(false) ?? 0.0) : 0.0;
             }
 
             // Draw bargraph

@@ -8,6 +8,7 @@ namespace RaceCon.Model.DisplayElements
 
     using RaceCon.Common;
     using RaceCon.DisplayRenderer;
+    using RaceCon.DisplayRenderer.DecoTypes;
     using RaceCon.FileWriter.DDUXMLSupport;
     using RaceCon.GuiLayer;
     using RaceCon.Model.Devices;
@@ -46,7 +47,7 @@ namespace RaceCon.Model.DisplayElements
             mBounds = new Rectangle(Point.Empty, getDefaultSize());
             // The shared default decoration is cloned so that changes to one label do not alter
             // the shared default or other labels.
-            mDeco = (DecoTypes.DecoType)XmlDisplayAlphaNumericElement.mDefaultDeco.Clone();
+            mDeco = (DecoType)XmlDisplayAlphaNumericElement.mDefaultDeco.Clone();
         }
 
         #endregion

@@ -47,6 +47,12 @@ namespace DraroTorRaceCon.DDUXEditor.Model
             mLuaFunction = luaFunction;
         }
 
+        /// <summary>Initializes a property with a value and no Lua function.</summary>
+        public ElementProperty(IComparable value, string propertyName, ToSBEngineDelegate converterToSBEngine, ToDeviceDelegate converterToDevice, ToProjectDelegate converterToXml, FromProjectDelegate converterFromXml)
+           : this(value, propertyName, null, converterToSBEngine, converterToDevice, converterToXml, converterFromXml)
+        {
+        }
+
         //----------------------------
         public override IComparable GetValue => mValue;
         public override MxeEntryFunc GetLuaFunc => mLuaFunction;

@@ -705,8 +705,8 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 			rectCtrl.Minimum = minValues;
 			rectCtrl.Maximum = maxValues;
 
-			RectangleType defaultValue = new RectangleType(x, y, width, height, minValues, maxValues);
-			rectCtrl.Value = defaultValue;
+			RectangleType defaultRect = new RectangleType(x, y, width, height, minValues, maxValues);
+			rectCtrl.Value = defaultRect;
 
 			var tag = new TagOfControl(
 				(sender, e) => ((TagOfControl)rectCtrl.Tag).SetValueHelper(((BoundsEventArgs)e).Bounds, device),
@@ -714,7 +714,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 				entry.MxaType
 			);
 			rectCtrl.Tag = tag;
-			rectCtrl.ValueChanged += tag.DelegateValueChanged;
+			rectCtrl.ValueChanged += tag.DelegateValueChanged.Invoke;
 
 			lcItem.Control = rectCtrl;
 			lcItem.Name = entry.MxaAlias;
