@@ -317,6 +317,13 @@ namespace GardeVik
         #region Public function
 
         /// <summary>
+        /// Stops painting until EndUpdate, so a re-sort or refill repaints once.
+        /// </summary>
+        public void BeginUpdate() => this.SuspendDrawing();
+
+        public void EndUpdate() => this.ResumeDrawing();
+
+        /// <summary>
         /// Keyboard navigation for the host. Returns false on an empty grid. Without Shift the
         /// selection collapses to one row, starting from the first selected row (-1 when none).
         /// Shift+Up/Down extends the selection from its top or bottom edge.

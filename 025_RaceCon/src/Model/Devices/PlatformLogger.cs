@@ -43,6 +43,26 @@ namespace RaceCon.Model.Devices
         private const string FILEFRAGMENTATION_TIME = "FILEFRAGMENTATION_TIME";
         private protected const string DISPLAY_SWITCH = "DISPLAY_SWITCH";
 
+        /// <summary>
+        /// The telemetry that sends this logger's data; with createIfNotExisting a new one is added
+        /// to the vehicle for this logger when there is none.
+        /// </summary>
+        public TelemetryFM40 GetTelemetry(bool createIfNotExisting)
+        {
+            Vehicle vehicle = getVehicle();
+            TelemetryFM40 telemetry = vehicle?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.Logger == this);
+            if (telemetry == null && createIfNotExisting && vehicle != null)
+            {
+                telemetry = new TelemetryFM40();
+                vehicle.AddBoxElement(telemetry);
+                telemetry.Logger = this;
+            }
+            return telemetry;
+        }
+
+        /// <summary>Whether the logger takes pretrigger values: its description's DCP compatibility is 2.5 or higher.</summary>
+        public bool IsPreTriggerSupported() => (ECU as DLP)?.Features.Logger?.DcpCompat >= LOGGER.SupportsPreTrigger;
+
         /// <summary>The work page value of the named characteristic among the merged ones; null when it is not there.</summary>
         private static double? GetECUValue(IEnumerable<Characteristic> values, string name) =>
             values?.FirstOrDefault(c => c.A2LName == name)?.ValueWP.getValues() as double?;
@@ -408,7 +428,7 @@ namespace RaceCon.Model.Devices
         /// </remarks>
         [XmlIgnore]
         [System.ComponentModel.Browsable(false)]
-        [System.ComponentModel.DefaultValue(RecordingFormats.WinDarabIStick)]
+        [System.ComponentModel.DefaultValue(RecordingFormats.WinDarabV6)]
         [Print("Recording format")]
         [System.ComponentModel.Description("The Recording format for WinDARAB")]
         public RecordingFormats RecordingFormat
@@ -418,7 +438,7 @@ namespace RaceCon.Model.Devices
                 // A license that forces either stick format takes precedence over the
                 // password-based choice below.
                 var forceRecordingFormat = LicenseVerifier.LicenseProperties.ForceRecordingFormat;
-                if (forceRecordingFormat is RecordingFormats.WinDarabIStick or RecordingFormats.WinDarabIStickPlus)
+                if (forceRecordingFormat is RecordingFormats.WinDarabV6 or RecordingFormats.WinDarabV7)
                 {
                     return forceRecordingFormat;
                 }
@@ -427,11 +447,11 @@ namespace RaceCon.Model.Devices
                 // Any recording with a password switches the format to the Plus variant.
                 if (loggingContainers.Any(x => !string.IsNullOrEmpty(x.Password)))
                 {
-                    return RecordingFormats.WinDarabIStickPlus;
+                    return RecordingFormats.WinDarabV7;
                 }
                 else
                 {
-                    return RecordingFormats.WinDarabIStick;
+                    return RecordingFormats.WinDarabV6;
                 }
             }
         }
@@ -827,7 +847,7 @@ namespace RaceCon.Model.Devices
             IRemoteFileService remoteFileService = this.RemoteFileService;
             if (remoteFileService == null)
             {
-                MessageModel.AddLogMessage(RaceCon.GuiLayer.LogLevel.Error, "Remote file service has not been configured");
+                MessageModel.AddLogMessage(LogLevel.Error, "Remote file service has not been configured");
                 errMsg = string.Format(App.Properties.Resources.strConnErr, mName);
             }
             else

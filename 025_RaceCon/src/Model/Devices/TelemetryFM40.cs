@@ -1,6 +1,7 @@
 namespace RaceCon.Model.Devices
 {
   using System;
+  using RaceCon.Core;
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.Drawing;
@@ -997,8 +998,8 @@ namespace RaceCon.Model.Devices
       string wdServerFolder = null;
       switch (FolderMode)
       {
-        case WDServerFolderMode.DatPath:
-          wdServerFolder = BoxElement.mBox?.OpenProjectFileName;
+        case WDServerFolderMode.ProjectPath:
+          wdServerFolder = ((Box)BoxElement.mBox)?.OpenProjectFileName;
           if (!string.IsNullOrEmpty(wdServerFolder))
           {
             wdServerFolder = Path.GetDirectoryName(wdServerFolder);
