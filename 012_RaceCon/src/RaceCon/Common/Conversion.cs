@@ -17,11 +17,6 @@ namespace RaceCon.Common
         /// </summary>
         public static readonly char[] mDoubleDelimiter = { '.', ',' };
 
-        /// <summary>
-        /// The random source of the preview and simulated values.
-        /// </summary>
-        public static readonly Random Rnd = new Random();
-
         #region Byte order and memory
 
         public static ushort changeEndianess(this ushort value) => (ushort)((value >> 8) | (value << 8));

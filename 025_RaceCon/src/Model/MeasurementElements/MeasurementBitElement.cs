@@ -551,20 +551,20 @@ namespace RaceCon.Model.MeasurementElements
         {
             switch (channel.DataType)
             {
-                case DataTypes.UWORD:
+                case DataTypes.WORD:
                 case DataTypes.SWORD:
                     // Writes the field directly instead of going through BitCount, so no SetValue
                     // notification is raised.
                     mBitCount = 16;
                     break;
 
-                case DataTypes.ULONG:
+                case DataTypes.LONG:
                 case DataTypes.SLONG:
-                case DataTypes.FLOAT32_IEEE:
+                case DataTypes.FLOAT32:
                     mBitCount = 32;
                     break;
 
-                case DataTypes.FLOAT64_IEEE:
+                case DataTypes.FLOAT64:
                     mBitCount = 64;
                     break;
 

@@ -19,7 +19,7 @@ namespace RaceCon.Model.MeasurementElements
     public sealed class MeasurementCharacteristicElement : MeasurementElement
     {
         private readonly int mHeaderForeColor = System.Drawing.Color.White.ToArgb();
-        private readonly int mHeaderBackColor = GuiLayer.BoschColors.getDarkBackgroundColor().ToArgb();
+        private readonly int mHeaderBackColor = GuiLayer.IxdalinColors.getDarkBackgroundColor().ToArgb();
         private List<RaceCon.Model.Signals.CharacteristicECU> mLinkedCharacteristics = new List<RaceCon.Model.Signals.CharacteristicECU>();
 
         public override DragType[] getSupportedDragDropTypes()
@@ -114,7 +114,7 @@ namespace RaceCon.Model.MeasurementElements
     public sealed class MeasurementMapElement : MeasurementElement
     {
         private readonly int mHeaderForeColor = System.Drawing.Color.White.ToArgb();
-        private readonly int mHeaderBackColor = GuiLayer.BoschColors.getDarkBackgroundColor().ToArgb();
+        private readonly int mHeaderBackColor = GuiLayer.IxdalinColors.getDarkBackgroundColor().ToArgb();
 
         public override DragType[] getSupportedDragDropTypes()
         {
@@ -187,7 +187,7 @@ namespace RaceCon.Model.MeasurementElements
     public class MeasurementValueBlockElement : MeasurementElement
     {
         private readonly int mHeaderForeColor = System.Drawing.Color.White.ToArgb();
-        private readonly int mHeaderBackColor = GuiLayer.BoschColors.getDarkBackgroundColor().ToArgb();
+        private readonly int mHeaderBackColor = GuiLayer.IxdalinColors.getDarkBackgroundColor().ToArgb();
 
         public override DragType[] getSupportedDragDropTypes()
         {

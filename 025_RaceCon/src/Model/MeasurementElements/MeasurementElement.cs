@@ -308,7 +308,7 @@ namespace RaceCon.Model.MeasurementElements
             mTitle = newName;
             // The title keeps the raw name, but the name is made valid for the parent, so the two
             // may differ.
-            mName = BoxElement.GetValidName(newName, this.Parent);
+            mName = GetValidName(newName, this.Parent);
         }
 
         void IToolboxItem.setCategoryIndex(int index)
@@ -1042,7 +1042,7 @@ namespace RaceCon.Model.MeasurementElements
         /// </summary>
         internal void SetNameFromSource(IDragDropType linkedElement, bool createChangedNotification = false)
         {
-            mName = BoxElement.GetValidName(linkedElement.Name, this.Parent);
+            mName = GetValidName(linkedElement.Name, this.Parent);
             if (!IsImport)
             {
                 mDescription = linkedElement.Description;

@@ -670,14 +670,14 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 				ushort maxValue = Convert.ToUInt16(limit.MxaMax);
 				// A missing default for a rectangle side uses its minimum; limit names other than
 				// x, y, width and height are ignored.
-				ushort defaultValue = string.IsNullOrEmpty(limit.MxaValue) ? minValue : Convert.ToUInt16(limit.MxaValue);
+				ushort defaultSide = string.IsNullOrEmpty(limit.MxaValue) ? minValue : Convert.ToUInt16(limit.MxaValue);
 
 				switch (limit.MxaName)
 				{
-					case "x": minValues.X = minValue; maxValues.X = maxValue; defaultValues.X = defaultValue; break;
-					case "width": minValues.Width = minValue; maxValues.Width = maxValue; defaultValues.Width = defaultValue; break;
-					case "y": minValues.Y = minValue; maxValues.Y = maxValue; defaultValues.Y = defaultValue; break;
-					case "height": minValues.Height = minValue; maxValues.Height = maxValue; defaultValues.Height = defaultValue; break;
+					case "x": minValues.X = minValue; maxValues.X = maxValue; defaultValues.X = defaultSide; break;
+					case "width": minValues.Width = minValue; maxValues.Width = maxValue; defaultValues.Width = defaultSide; break;
+					case "y": minValues.Y = minValue; maxValues.Y = maxValue; defaultValues.Y = defaultSide; break;
+					case "height": minValues.Height = minValue; maxValues.Height = maxValue; defaultValues.Height = defaultSide; break;
 				}
 			}
 
@@ -705,8 +705,8 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 			rectCtrl.Minimum = minValues;
 			rectCtrl.Maximum = maxValues;
 
-			RectangleType defaultRect = new RectangleType(x, y, width, height, minValues, maxValues);
-			rectCtrl.Value = defaultRect;
+			RectangleType defaultValue = new RectangleType(x, y, width, height, minValues, maxValues);
+			rectCtrl.Value = defaultValue;
 
 			var tag = new TagOfControl(
 				(sender, e) => ((TagOfControl)rectCtrl.Tag).SetValueHelper(((BoundsEventArgs)e).Bounds, device),
