@@ -670,14 +670,14 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 				ushort maxValue = Convert.ToUInt16(limit.MxaMax);
 				// A missing default for a rectangle side uses its minimum; limit names other than
 				// x, y, width and height are ignored.
-				ushort defaultValue = string.IsNullOrEmpty(limit.MxaValue) ? minValue : Convert.ToUInt16(limit.MxaValue);
+				ushort defaultSide = string.IsNullOrEmpty(limit.MxaValue) ? minValue : Convert.ToUInt16(limit.MxaValue);
 
 				switch (limit.MxaName)
 				{
-					case "x": minValues.X = minValue; maxValues.X = maxValue; defaultValues.X = defaultValue; break;
-					case "width": minValues.Width = minValue; maxValues.Width = maxValue; defaultValues.Width = defaultValue; break;
-					case "y": minValues.Y = minValue; maxValues.Y = maxValue; defaultValues.Y = defaultValue; break;
-					case "height": minValues.Height = minValue; maxValues.Height = maxValue; defaultValues.Height = defaultValue; break;
+					case "x": minValues.X = minValue; maxValues.X = maxValue; defaultValues.X = defaultSide; break;
+					case "width": minValues.Width = minValue; maxValues.Width = maxValue; defaultValues.Width = defaultSide; break;
+					case "y": minValues.Y = minValue; maxValues.Y = maxValue; defaultValues.Y = defaultSide; break;
+					case "height": minValues.Height = minValue; maxValues.Height = maxValue; defaultValues.Height = defaultSide; break;
 				}
 			}
 
@@ -714,7 +714,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 				entry.MxaType
 			);
 			rectCtrl.Tag = tag;
-			rectCtrl.ValueChanged += tag.DelegateValueChanged;
+			rectCtrl.ValueChanged += tag.DelegateValueChanged.Invoke;
 
 			lcItem.Control = rectCtrl;
 			lcItem.Name = entry.MxaAlias;
