@@ -207,9 +207,9 @@ namespace RaceCon.GuiLayer
                 // Not available reports whether the driver is installed. States above Accessible
                 // count as connected, so this relies on the order of DeviceState.
                 lblState.Text = string.Format(Resources.strCANDeviceState,
-                    dev.DeviceState == DeviceState.NotAvailable
+                    dev.DeviceState == DeviceState.Unknown
                         ? dev.IsInstalled() ? "installed." : "not installed!"
-                        : dev.DeviceState > DeviceState.Accessible ? "connected." : "accessible.");
+                        : dev.DeviceState > DeviceState.Registered ? "connected." : "accessible.");
             }
 
             #endregion

@@ -75,7 +75,7 @@ namespace RaceCon.GuiLayer
             RcSettings.Default.ClockSyncMode = newSyncMode;
 
             // clock was just enabled
-            if (newSyncMode == ClockSyncMode.OnConnect && oldSyncMode != newSyncMode)
+            if (newSyncMode == ClockSyncMode.Always && oldSyncMode != newSyncMode)
             {
                 DeviceClockSyncService.SyncAllConnectedDevices();
             }

@@ -99,7 +99,7 @@ namespace GardeVik
             ctrl.BeginInvoke(handler, ctrl, args);
         }
 
-        public static void BeginInvoke(Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
+        public static void BeginInvoke(this Control ctrl, DragEventArgs args, EventHandler<DragEventArgs> handler)
         {
             ctrl.BeginInvoke(handler, ctrl, args);
         }

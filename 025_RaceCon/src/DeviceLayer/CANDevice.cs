@@ -115,7 +115,7 @@ namespace RaceCon.DeviceLayer
         // indexed by (int)Type, so entry order must match HWType order.
         cfg = new[] {
           new CANConfiguration { Type = CANConfiguration.HWType.ELRONEXBox, DataRate = 1000000 },
-          new CANConfiguration { Type = CANConfiguration.HWType.UCAN, DataRate = 1000000 }
+          new CANConfiguration { Type = CANConfiguration.HWType.Peak, DataRate = 1000000 }
         };
         RcSettings.Default.CANCfg = cfg;
       }

@@ -174,6 +174,24 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
+        /// Builds the view's control again, e.g. after ReplaceContent gave the view another
+        /// element, and puts it where the old one was.
+        /// </summary>
+        protected void OnCreate()
+        {
+            Control previous = Control;
+            Control parent = previous?.Parent;
+            Control = InitializeAndGetBaseControl();
+            if (parent != null && Control != null)
+            {
+                parent.Controls.Remove(previous);
+                Control.Dock = DockStyle.Fill;
+                parent.Controls.Add(Control);
+                previous.Dispose();
+            }
+        }
+
+        /// <summary>
         /// Returns an empty array when there is no element. Otherwise it returns the runtime type
         /// of the element only.
         /// </summary>

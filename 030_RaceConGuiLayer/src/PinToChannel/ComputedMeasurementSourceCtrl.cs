@@ -151,19 +151,19 @@ namespace RaceCon.GuiLayer.PinToChannel
             SuspendLayout();
 
             mChControl = new MSRCollapseHeaderControl();
-            mChControl.BackColor = BoschColors.getDefaultBackgroundColor();
+            mChControl.BackColor = IxdalinColors.getDefaultBackgroundColor();
             // With no source, the collapsed height falls back to the full height, so collapsing
             // does not shrink the panel.
             mChControl.CollapsedSize = (mSrc != null) ? mSrc.CollapsedSize.Height : InitialSize.Height;
             mChControl.Dock = DockStyle.Top;
             mChControl.ExpandSize = InitialSize.Height;
-            mChControl.HeaderBackgroundColor = BoschColors.getHeaderBackgroundColor();
+            mChControl.HeaderBackgroundColor = IxdalinColors.getHeaderBackgroundColor();
             mChControl.Text = (mSrc != null) ? mSrc.Name : string.Empty;
             mChControl.HeaderForegroundColor = Color.White;
             mChControl.Location = new Point(0, 0);
             mChControl.Name = "MSRCollapseHeaderControl";
             mChControl.Size = new Size(InitialSize.Width, mChControl.Height);
-            mChControl.TransparentHeaderColor = BoschColors.getDefaultBackgroundColor();
+            mChControl.TransparentHeaderColor = IxdalinColors.getDefaultBackgroundColor();
             mChControl.HideControlsIfCollapsed = true;
             mChControl.IsCollapsible = true;
             mChControl.UseAnimation = false;

@@ -151,7 +151,7 @@ namespace RaceCon.GuiLayer.PinToChannel
                 e.Graphics.DrawString(text, Font, arrowBrush, 43 - size.Width / 2, Height - 13);
 
                 // draw the lower text ctrl
-                if (((InputDual)mInput).SignalType == InputSignal.Current)
+                if (((InputDual)mInput).SignalType == InputSignal.SingleEnded)
                 {
                     // Current inputs draw a ground symbol of three shrinking bars in place of the
                     // lower terminal box.

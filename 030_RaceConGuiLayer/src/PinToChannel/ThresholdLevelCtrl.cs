@@ -77,13 +77,13 @@ namespace RaceCon.GuiLayer.PinToChannel
             int right = Width - 8;
             // At 50 px wide the marker sits at x 37 for rising and x 12 for falling. Width is used
             // where a horizontal value is meant.
-            int top = mThresholdLevel.ThresholdLevelType == ThresholdLevels.Rising ? Width * 3 / 4 : Width / 4;
+            int top = mThresholdLevel.ThresholdLevelType == ThresholdLevels.highActive ? Width * 3 / 4 : Width / 4;
             // At 50 px high the low level is at y 37.
             int bottom = Height * 3 / 4;
             // At 50 px high the high level is at y 12.
             int level = Height / 4;
             // calculate indicator arrow position
-            Point[] points = mThresholdLevel.ThresholdLevelType == ThresholdLevels.Rising
+            Point[] points = mThresholdLevel.ThresholdLevelType == ThresholdLevels.highActive
                     ? new Point[] {
                         new Point(top, level),
                         new Point(top - 6, level + 7),
