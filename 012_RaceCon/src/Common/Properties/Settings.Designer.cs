@@ -438,18 +438,6 @@ namespace Common.Properties {
             }
         }
         
-        /// <summary>The CAN adapters, one per CANConfiguration.HWType in its order; null until CANDevice writes the defaults.</summary>
-        [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public global::RaceCon.Common.CANConfiguration[] CANCfg {
-            get {
-                return ((global::RaceCon.Common.CANConfiguration[])(this["CANCfg"]));
-            }
-            set {
-                this["CANCfg"] = value;
-            }
-        }
-        
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("CanLog.txt")]
