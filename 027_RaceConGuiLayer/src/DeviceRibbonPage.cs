@@ -327,15 +327,15 @@ namespace RaceCon.GuiLayer
          this.rReadFileFrom.Enabled = this.rWriteFileTo.Enabled = this.Ecu is IDeviceDataExchangeSupport;
          // Setting the date requires a measuring controller that reports the feature and a
          // connection that is at least communicating.
-         this.rSetDate.Enabled = (this.Ecu.GetDeviceController() as MeasuringDeviceController)?.SetDateTimeAvailable == true && this.Ecu.ConnectionState >= ConnectionState.COMMUNICATING;
+         this.rSetDate.Enabled = (this.Ecu.GetDeviceController() as MeasuringDeviceController)?.SetDateTimeAvailable == true && this.Ecu.ConnectionState >= ConnectionState.ConnectedFailsafe;
 
          if (this.Ecu is Platform c)
          {
             // Reading the configuration needs a communicating connection plus upload permission;
             // sending needs a stronger state, at least parameterized.
-            bool getCfgEnabled = c.ConnectionState >= ConnectionState.COMMUNICATING && c.IsUploadConfigurationAllowed();
+            bool getCfgEnabled = c.ConnectionState >= ConnectionState.ConnectedFailsafe && c.IsUploadConfigurationAllowed();
 
-            bool sendCfgEnabled = c.ConnectionState >= ConnectionState.PARAMETERIZED;
+            bool sendCfgEnabled = c.ConnectionState >= ConnectionState.ConnectedLockedConfiguration;
 
             this.rGetCfg.Enabled = getCfgEnabled;
             this.rSendCfg.Enabled = sendCfgEnabled;
@@ -350,7 +350,7 @@ namespace RaceCon.GuiLayer
          {
             AuthoritySystem authSys = this.Ecu.getAuthoritySystem();
 
-            if (authSys != null && this.Ecu.ConnectionState >= ConnectionState.COMMUNICATING)
+            if (authSys != null && this.Ecu.ConnectionState >= ConnectionState.ConnectedFailsafe)
             {
                this.rModifyPin.Enabled = this.rModifySuperPin.Enabled = this.rPinEmergencyUnlock.Enabled = true;
 

@@ -18,6 +18,7 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using SingleFault = RaceCon.Model.SingleFault;
+using ConnectionState = RaceCon.Model.ConnectionState;
 
 namespace RaceCon.GuiLayer
 {
@@ -855,7 +856,7 @@ namespace RaceCon.GuiLayer
             // The characteristic is set to 1 to start the macro; the progress bar then follows the
             // diagnostic channel in updateFromData.
             bool success = platform.runMacro(mStartBrokenCableDetection, 1);
-            MessageModel.AddLogMessage(success ? LogLevel.Notice : LogLevel.Error,
+            MessageModel.AddLogMessage(success ? LogLevel.Message : LogLevel.Error,
                 success
                     ? string.Format(App.Properties.Resources.strCableBreakageOk, App.Properties.Resources.strCableBreakage)
                     : string.Format(App.Properties.Resources.strCableBreakageFail, App.Properties.Resources.strCableBreakage),

@@ -278,7 +278,7 @@ namespace RaceCon.GuiLayer
             cmsEvent.Items.Clear();
 
             cmsEvent.Items.Add(new ToolStripMenuItem(Resources.strEventContainerAddEvent, Resources.event_action_add, tsbAdd_Click) { Enabled = !eventContainer.EventCountLimitReached() });
-            cmsEvent.Items.AddRange(selEvts.First().getCMItems().ToArray());
+            cmsEvent.Items.AddRange(selEvts.First().getCMItems(RibbonPageType.SystemConfig).ToArray());
 
             replaceCutCopyHandlerToSupportCopyToExcel(cmsEvent, ProcessMenuHandlerCut, DgvEvents_ProcessCopyToClipboard);
 
@@ -395,7 +395,7 @@ namespace RaceCon.GuiLayer
 
         private void DgvEvents_FilterUpdate(object sender, EventArgs e)
         {
-            Evts = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.NON_READ_ONLY, BoxElement.getDirectBoxElementList<Event>());
+            Evts = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectView, BoxElement.getDirectBoxElementList<Event>());
             var filteredEvents = new List<Event>(Evts);
             for (int i = 0; i < dgvEvents.Columns.Count; ++i)
             {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using App.Properties;
+using RaceCon.Common;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
@@ -22,8 +23,6 @@ namespace RaceCon.GuiLayer
     /// </summary>
     internal sealed partial class MainView : IMainView
     {
-        private IntPtr mWindowHandle;
-
         /// <summary>True once the window is shown and its start action ran.</summary>
         public bool IsInitialized { get; private set; }
 
@@ -37,15 +36,6 @@ namespace RaceCon.GuiLayer
         public DevExpress.XtraBars.Docking.DockManager DockManager => dockManager;
 
         public bool AddPropertiesItemToContextMenu => RibbonManager.AddPropertiesItemToContextMenue;
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            base.OnHandleCreated(e);
-            // Kept for the crash handler, which runs on other threads than the window's.
-            mWindowHandle = Handle;
-        }
-
-        public IntPtr GetMainWindowHandle() => mWindowHandle;
 
         #region Status bar
 

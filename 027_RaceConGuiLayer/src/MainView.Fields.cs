@@ -368,7 +368,7 @@ namespace RaceCon.GuiLayer
         #region Fields
 
         private readonly IBoxModel mModel;
-        private readonly MainViewController mController;
+        internal readonly MainViewController mController;
         private readonly ProjectViewCtrl mCtrlProjectView;
         private readonly DataViewCtrlEx mCtrlDataView;
         private readonly PropertyView mCtrlPropertyView;

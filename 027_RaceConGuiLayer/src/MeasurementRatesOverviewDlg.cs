@@ -52,7 +52,7 @@ namespace RaceCon.GuiLayer
                     }
                     // The rate captions become column captions, so identical rate strings from
                     // different devices share one column.
-                    string[] deviceRates = device.GetDeviceConfiguration()?.GetMeasurementShortRates(false);
+                    string[] deviceRates = (device as Device)?.GetDeviceConfiguration()?.GetMeasurementShortRates(false)?.ToArray();
                     if (deviceRates != null && deviceRates.Length != 0)
                     {
                         foreach (var rate in deviceRates)
@@ -93,7 +93,7 @@ namespace RaceCon.GuiLayer
                             // repeats the lookup and is skipped again.
                             continue; // We can not set a rate without a measuring device device configuration.
                         }
-                        string[] deviceRates = config.GetMeasurementShortRates(false);
+                        string[] deviceRates = config.GetMeasurementShortRates(false).ToArray();
                         if (deviceRates.Length <= 1)
                         {
                             continue; // For a measuring device configuration with max. 1 rate there is no real selection possible.
@@ -237,7 +237,7 @@ namespace RaceCon.GuiLayer
                 {
                     TreeListNode node = tlMeasuredChannels.FocusedNode;
                     Device device = (Device)node.ParentNode.Tag;
-                    string[] deviceRates = device.GetDeviceConfiguration().GetMeasurementShortRates(false);
+                    var deviceRates = device.GetDeviceConfiguration().GetMeasurementShortRates(false).ToList();
                     string newRate = tlMeasuredChannels.FocusedColumn.Caption;
                     // The stored value is the position of the rate in this device's array, i.e.
                     // what the sheet reports as the rate index.

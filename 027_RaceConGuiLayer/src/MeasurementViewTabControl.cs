@@ -59,7 +59,7 @@ namespace RaceCon.GuiLayer
             if (sheet == null || (sheet2 = (y.GetSheet(true) as BaseSheet)) == null)
                 return base.Compare(x, y);
 
-            return sheet.BoxElement.getParentIndex().CompareTo(sheet2.BoxElement.getParentIndex());
+            return sheet.BoxElement.getParentIndex<MeasurementPage>().CompareTo(sheet2.BoxElement.getParentIndex<MeasurementPage>());
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace RaceCon.GuiLayer
                 // Only combinations that include Shift or Control can jump to a sheet, so a plain
                 // letter never switches tabs. The first page in tab order whose shortcut matches
                 // wins.
-                if (page != null && ((e.KeyData & (Keys.Shift | Keys.Control)) > 0) && (page.Shortcut == e.KeyData))
+                if (page != null && ((e.KeyData & (Keys.Shift | Keys.Control)) > 0) && ((Keys)page.Shortcut == e.KeyData))
                 {
                     SelectedTabPage = TabPages[i];
                     return true;

@@ -261,7 +261,7 @@ namespace RaceCon.GuiLayer
             numPhysicalValue.Decimal = decimalCount;
             oChannel.ScaleBrush = System.Windows.Media.Colors.Blue;
 
-            this.addMeasurements(channel);
+            this.addMeasurements(new IMeasurement[] { channel });
 
             this.lblAdjOffsetUnit.Text
                 = this.lblPhysicalUnit.Text
@@ -314,7 +314,7 @@ namespace RaceCon.GuiLayer
                 if (setAdjValue)
                 {
                     double dcvFromGUI = (double)nudAdjOffset.ItemValue.ToValueOrVariableReference();
-                    charAdjOffset.writeValue(dcvFromGUI, ValueObjectFormat.PHYSICAL);
+                    charAdjOffset.writeValue(dcvFromGUI, ValueObjectFormat.Physical);
                 }
 
                 if (!mSensor.startCalibration(out var bReverted, out var error_ecu))

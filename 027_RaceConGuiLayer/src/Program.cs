@@ -456,7 +456,7 @@ namespace RaceCon.GuiLayer
                //add the screen dump
                if (mMainView != null)
                {
-                  using (var bmp = ScreenCapture.Capture(mMainView.GetMainWindowHandle(), mMainView.GetScaledBounds(), mMainView.GetScaleFactor()))
+                  using (var bmp = ScreenCapture.Capture(mMainView.GetScaledBounds()))
                   {
                      string scrFile = Path.Combine(ApplicationPaths.UnversionedAppDataPath, "RCScreenDump.png");
                      bmp.Save(scrFile, System.Drawing.Imaging.ImageFormat.Png);

@@ -84,7 +84,7 @@ namespace RaceCon.GuiLayer
          {
             return;
          }
-         txtDescription.Text = toolBoxDevice.getToolTipText();
+         txtDescription.Text = ((IToolboxItem)toolBoxDevice).getToolTipText();
          picDevice.BackgroundImage = toolBoxDevice.ImageBrochure;
       }
    }

@@ -307,15 +307,15 @@ namespace RaceCon.GuiLayer
             // descriptions added in OnLoad keep the same order and start at zero like the enum.
             switch (cmbDriveShaft.SelectedIndex)
             {
-                case (int)DriveShaftType.FourWheelDrive:
+                case (int)DriveShaftType.FrontWheel:
                     cmbInputFL.Enabled = cmbInputFR.Enabled = false;
                     cmbInputRL.Enabled = cmbInputRR.Enabled = true;
                     break;
-                case (int)DriveShaftType.RearWheelDrive:
+                case (int)DriveShaftType.RearWheel:
                     cmbInputFL.Enabled = cmbInputFR.Enabled = true;
                     cmbInputRL.Enabled = cmbInputRR.Enabled = false;
                     break;
-                case (int)DriveShaftType.FourWheelDriveAbs:
+                case (int)DriveShaftType.FourWheel:
                     cmbInputFL.Enabled = cmbInputFR.Enabled = cmbInputRL.Enabled = cmbInputRR.Enabled = true;
                     break;
             }
@@ -346,22 +346,22 @@ namespace RaceCon.GuiLayer
             }
             // Each wheel check is skipped for the axle whose box updateControls disables in the
             // selected drive shaft mode. With FourWheelDriveAbs all four boxes are required.
-            if (cmbInputFL.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.FourWheelDrive)
+            if (cmbInputFL.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.FrontWheel)
             {
                 mErrorProvider.SetError(cmbInputFL, "Select an input channel for the front left speed.");
                 ret = false;
             }
-            if (cmbInputFR.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.FourWheelDrive)
+            if (cmbInputFR.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.FrontWheel)
             {
                 mErrorProvider.SetError(cmbInputFR, "Select an input channel for the front right speed.");
                 ret = false;
             }
-            if (cmbInputRL.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.RearWheelDrive)
+            if (cmbInputRL.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.RearWheel)
             {
                 mErrorProvider.SetError(cmbInputRL, "Select an input channel for the rear left speed.");
                 ret = false;
             }
-            if (cmbInputRR.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.RearWheelDrive)
+            if (cmbInputRR.SelectedItem == null && cmbDriveShaft.SelectedIndex != (int)DriveShaftType.RearWheel)
             {
                 mErrorProvider.SetError(cmbInputRR, "Select an input channel for the rear right speed.");
                 ret = false;
@@ -413,7 +413,7 @@ namespace RaceCon.GuiLayer
                 return new List<object>();
             }
             // Only broadcasting channels are offered, and this element is passed to the lookup.
-            return new List<object>(platform.getAvailableSpeedInputChannels(AvailableChannelsMode.Broadcasting, false, speedCalculated));
+            return new List<object>(platform.getAvailableSpeedInputChannels(AvailableChannelsMode.All, false, speedCalculated));
         }
 
 

@@ -235,44 +235,44 @@ namespace RaceCon.GuiLayer
                 // the physical channel and the period side the raw one.
                 switch (thisChannel.Type)
                 {
-                    case ChannelType.Frequency:
+                    case ChannelType.Physical:
                         mPhysicalChannel = thisChannel;
                         for (int i = channelList.Count - 1; i >= 0; --i)
                         {
-                            if (channelList[i].Type == ChannelType.Period)
+                            if (channelList[i].Type == ChannelType.Raw)
                             {
                                 mRawChannel = channelList[i];
                                 break;
                             }
                         }
                         break;
-                    case ChannelType.SubDivFrequency:
+                    case ChannelType.PhysicalFiltered:
                         mPhysicalChannel = thisChannel;
                         for (int i = channelList.Count - 1; i >= 0; --i)
                         {
-                            if (channelList[i].Type == ChannelType.SubDivPeriod)
+                            if (channelList[i].Type == ChannelType.RawFiltered)
                             {
                                 mRawChannel = channelList[i];
                                 break;
                             }
                         }
                         break;
-                    case ChannelType.Period:
+                    case ChannelType.Raw:
                         mRawChannel = thisChannel;
                         for (int i = channelList.Count - 1; i >= 0; --i)
                         {
-                            if (channelList[i].Type == ChannelType.Frequency)
+                            if (channelList[i].Type == ChannelType.Physical)
                             {
                                 mPhysicalChannel = channelList[i];
                                 break;
                             }
                         }
                         break;
-                    case ChannelType.SubDivPeriod:
+                    case ChannelType.RawFiltered:
                         mRawChannel = thisChannel;
                         for (int i = channelList.Count - 1; i >= 0; --i)
                         {
-                            if (channelList[i].Type == ChannelType.SubDivFrequency)
+                            if (channelList[i].Type == ChannelType.PhysicalFiltered)
                             {
                                 mPhysicalChannel = channelList[i];
                                 break;

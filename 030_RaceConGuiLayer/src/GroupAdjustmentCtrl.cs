@@ -161,7 +161,7 @@ namespace RaceCon.GuiLayer
 				Pin pin = analogInput.getParent<Pin>();
 				// The source input is the parent pin when there is one, otherwise the channel of
 				// the input channel reference. Without either, the column stays empty.
-				BoxElement channel = pin ?? ((analogInput.getDirectBoxElement<InputChannelRef>().Channel == null) ? null : analogInput.getDirectBoxElement<InputChannelRef>().Channel);
+				BoxElement channel = (BoxElement)pin ?? ((analogInput.getDirectBoxElement<InputChannelRef>().Channel == null) ? null : analogInput.getDirectBoxElement<InputChannelRef>().Channel);
 
 				DataGridViewRow row = dgvGroupAdjustment.Rows[dgvGroupAdjustment.Rows.Add()];
 				row.Tag = analogInput;

@@ -463,7 +463,7 @@ namespace GardeVik
         /// Restores a selection after a refresh by item equality. displayedItems must hold no
         /// duplicate or null items, because Dictionary.Add throws on both.
         /// </summary>
-        public void setSelectedItems<T>(IList<T> displayedItems, IList<T> selectedItems, int offset)
+        public void setSelectedItems<T>(IList<T> displayedItems, IList<T> selectedItems, int offset = -1)
         {
             this.ClearSelection();
             if (selectedItems == null)

@@ -57,7 +57,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     // The active page set is cached here, before the base builds the tabs. Later
                     // updates compare against this cached set to tell whether the page set
                     // changed.
-                    ActivePageSet = Display.ActivePageSet;
+                    ActivePageSet = Display.ActivePageSet as DisplayStyle;
                     base.InitializeAndGetBaseControl();
                     // The host can only wrap the tab control after the base call has created
                     // mTabCtrl.
@@ -141,7 +141,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
 
                     if (object.Equals(element, base.BoxElement))
                     {
-                        SwitchPageSet(Display.ActivePageSet);
+                        SwitchPageSet(Display.ActivePageSet as DisplayStyle);
                     }
 
                     break;
@@ -233,7 +233,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
 
             if (element is DisplayPage displayPage)
             {
-                var fixedTabPage = new BaseTabPage(designerBasedTabPage: false, showUimSettings: false, element)
+                var fixedTabPage = new BaseTabPage(isDynamic: false, isNameFixed: false, element)
                 {
                     Padding = Padding.Empty,
                     Text = element.Name

@@ -66,7 +66,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
 
         private void CreateDeviceSheet(MasterDeviceBase device, bool select = false)
         {
-            BaseTabPage baseTabPage = new BaseTabPage(designerBasedTabPage: false, showUimSettings: false, device)
+            BaseTabPage baseTabPage = new BaseTabPage(isDynamic: false, isNameFixed: false, device)
             {
                 Text = device.Name,
                 AutoScrollMinSize = new System.Drawing.Size(640, 480)

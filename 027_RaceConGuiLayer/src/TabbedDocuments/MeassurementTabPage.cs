@@ -17,7 +17,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
 
         internal readonly MeasurementPage Page;
 
-        internal MeassurementTabPage(BaseSheet sheet) : base(designerBasedTabPage: false, showUimSettings: false, sheet.BoxElement)
+        internal MeassurementTabPage(BaseSheet sheet) : base(isDynamic: false, isNameFixed: false, sheet.BoxElement)
         {
             Padding = Padding.Empty;
             Controls.Add(sheet);
@@ -34,7 +34,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             {
                 // 196608 is Keys.Control | Keys.Shift (0x30000). Subtracting it leaves the key
                 // alone, e.g. stored Ctrl+Shift+F5 becomes F5.
-                Keys shortKey = Page.Shortcut - 196608;
+                Keys shortKey = (Keys)Page.Shortcut - 196608;
                 Tooltip = $"Shortcut key {App.Properties.Resources.strControlShort}+{Keys.Shift}+{shortKey}";
             }
 
@@ -71,7 +71,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     {
                         Group = $"{TabCommandGroup} {Page.Id}"
                     };
-                    CmdStack.add(cmd, undo: true);
+                    CmdStack.add(cmd, true);
                 }
             }
         }
@@ -92,7 +92,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     {
                         Group = $"{TabCommandGroup} {Page.Id}"
                     };
-                    CmdStack.add(cmd, undo: true);
+                    CmdStack.add(cmd, true);
                 }
             }
         }

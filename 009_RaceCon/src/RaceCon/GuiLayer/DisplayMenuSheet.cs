@@ -83,6 +83,12 @@ namespace RaceCon.GuiLayer
             InitializeComponent();
         }
 
+        /// <summary>The menu editor of a DDU10 display, as its display view opens it.</summary>
+        public DisplayMenuSheet(BaseView view, Menu menu) : base(view, menu)
+        {
+            InitializeComponent();
+        }
+
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);

@@ -998,6 +998,13 @@ namespace RaceCon.Model.Devices
             duration = fault.Duration.ToString();
         }
 
+        /// <summary>The same with the duration as a number, for the table's numeric column.</summary>
+        public void getFaultData(SingleFault fault, out string location, out string kind, out double duration)
+        {
+            getFaultData(fault, out location, out kind, out string _);
+            duration = fault.Duration;
+        }
+
         /// <summary>Releases the communication controller of the device.</summary>
         public void Dispose()
         {

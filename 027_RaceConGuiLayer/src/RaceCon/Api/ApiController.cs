@@ -73,7 +73,7 @@ namespace RaceCon.Api
                 if (RcSettings.Default.EnableAPI == false)
                 {
                     Dispose();
-                    MessageModel.AddLogMessage(LogLevel.Information, "API server stopped");
+                    MessageModel.AddLogMessage(LogLevel.Message, "API server stopped");
                 }
 
                 return;
@@ -132,7 +132,7 @@ namespace RaceCon.Api
             {
                 Server = new ApiServer(new ApiBackend(new CharacteristicsServiceBackend(),
                                                       new MeasurementServiceBackend(mainView)));
-                MessageModel.AddLogMessage(LogLevel.Information, "API server started");
+                MessageModel.AddLogMessage(LogLevel.Message, "API server started");
             }
             catch (Exception ex)
             {
