@@ -18,7 +18,7 @@ namespace RaceCon.GuiLayer
     {
         private readonly Platform mParentLoggerDevice;
         private readonly LEDSource mLedSource;
-        private readonly LedSourceViewModel ViewModel;
+        internal readonly LedSourceViewModel ViewModel;
 
         private static int CompareByKey(KeyValuePair<int, int> a, KeyValuePair<int, int> b) => a.Key.CompareTo(b.Key);
 

@@ -22,7 +22,7 @@ namespace RaceCon.GuiLayer
         private static readonly Font mInfoTextFont = new Font(SystemFonts.DefaultFont.FontFamily, 12, FontStyle.Bold);
         private readonly Platform mParentLoggerDevice;
         private readonly LEDSource mLedSource;
-        private readonly LedSourceViewModel ViewModel;
+        internal readonly LedSourceViewModel ViewModel;
         private readonly Label NoPatternsNotice = new Label();
         private bool mIsDragging;
         private int mDragDropCurrentIndex;
