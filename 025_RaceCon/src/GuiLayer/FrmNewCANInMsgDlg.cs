@@ -1050,7 +1050,7 @@ namespace RaceCon.GuiLayer
                             curDataEnd = (byte)(curChannel.DataLength * 8);
                             break;
                         case (RepresentationType.BIT):
-                            curDataStart = curChannel.DataStart;
+                            curDataStart = (byte)curChannel.DataStart;
                             curDataEnd = curChannel.DataLength;
                             break;
                         default:
@@ -1092,7 +1092,7 @@ namespace RaceCon.GuiLayer
                                 muxEnd = (byte)(curMuxConfig.DataLength * 8);
                                 break;
                             case (RepresentationType.BIT):
-                                muxStart = curMuxConfig.DataStart;
+                                muxStart = (byte)curMuxConfig.DataStart;
                                 muxEnd = curMuxConfig.DataLength;
                                 break;
                             default:

@@ -308,7 +308,7 @@ namespace RaceCon.Model.MeasurementElements
             mTitle = newName;
             // The title keeps the raw name, but the name is made valid for the parent, so the two
             // may differ.
-            mName = BoxElement.GetValidName(newName, this.Parent);
+            mName = GetValidName(newName, this.Parent);
         }
 
         void IToolboxItem.setCategoryIndex(int index)
@@ -1042,7 +1042,7 @@ namespace RaceCon.Model.MeasurementElements
         /// </summary>
         internal void SetNameFromSource(IDragDropType linkedElement, bool createChangedNotification = false)
         {
-            mName = BoxElement.GetValidName(linkedElement.Name, this.Parent);
+            mName = GetValidName(linkedElement.Name, this.Parent);
             if (!IsImport)
             {
                 mDescription = linkedElement.Description;
@@ -1076,6 +1076,10 @@ namespace RaceCon.Model.MeasurementElements
         {
             return new Size(60, 25);
         }
+
+        /// <summary>Creates the elements as one undoable action, run at once.</summary>
+        public void createElements(BoxElementSet elementLabels, Point preferredPosition, Type preferredContainer, object groupTag = null)
+            => createElements(elementLabels, preferredPosition, preferredContainer, new List<ICmd>(), groupTag, true);
 
         // ReSharper disable once UnusedParameter.Global
         public virtual void createElements(BoxElementSet elementLabels, Point preferredPosition, Type preferredContainer, List<ICmd> cmds, object groupTag, bool executeCommands)
