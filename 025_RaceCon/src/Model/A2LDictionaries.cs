@@ -212,6 +212,12 @@ namespace RaceCon.Model
 	/// </summary>
 	public struct A2LModule
 	{
+		public A2LModule(string name, string description) : this()
+		{
+			Name = name;
+			Description = description;
+		}
+
 		/// <summary>
 		/// Each access builds a new value with empty strings and default sub-structs, so callers
 		/// can compare fields against it instead of handling nulls.
@@ -259,6 +265,14 @@ namespace RaceCon.Model
 	/// </summary>
 	public struct A2LModuleCommon
 	{
+		public A2LModuleCommon(string description, string recordLayout, A2LDepositType depositType, ByteOrders byteOrder) : this()
+		{
+			Description = description;
+			RecordLayout = recordLayout;
+			DepositType = depositType;
+			ByteOrder = byteOrder;
+		}
+
 		/// <summary>
 		/// description of the module
 		/// </summary>

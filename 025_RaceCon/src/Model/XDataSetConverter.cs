@@ -42,8 +42,8 @@ namespace RaceCon.Model
                 AlignmentWord = a2lModule.ModCommon.Alignment.Word
             };
             moduleCommon.Comment = a2lModule.ModCommon.Description ?? string.Empty;
-            // Only LSB_MSB is carried over as such. Every other source byte order becomes MSB_LSB.
-            moduleCommon.ByteOrder = a2lModule.ModCommon.ByteOrder == A2L.ByteOrders.LSB_MSB ? ByteOrders.LSB_MSB : ByteOrders.MSB_LSB;
+            // Only little endian is carried over as such. Every other source byte order becomes big endian.
+            moduleCommon.ByteOrder = a2lModule.ModCommon.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
             moduleCommon.DepositType = a2lModule.ModCommon.DepositType;
             moduleCommon.StandardRecordLayout = a2lModule.ModCommon.RecordLayout ?? string.Empty;
             moduleCommon.Module = module;
@@ -169,7 +169,7 @@ namespace RaceCon.Model
                 Description = a2lCharacteristic.Description,
                 Address = (int)a2lCharacteristic.Address,
                 BitMask = (int)a2lCharacteristic.Bitmask,
-                ByteOrder = a2lCharacteristic.ByteOrder == A2L.ByteOrders.LSB_MSB ? ByteOrders.LSB_MSB : ByteOrders.MSB_LSB,
+                ByteOrder = a2lCharacteristic.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
                 CalibrationAccess = CalibrationAccesses.None,
                 CharacteristicType = type,
                 Conversion = a2lCharacteristic.RefCompuMethod.Name,
@@ -477,7 +477,7 @@ namespace RaceCon.Model
                 Module = norrefenModule,
                 Name = a2lAxisPoints.Name,
                 Description = a2lAxisPoints.Description ?? string.Empty,
-                ByteOrder = a2lAxisPoints.ByteOrder == A2L.ByteOrders.LSB_MSB ? ByteOrders.LSB_MSB : ByteOrders.MSB_LSB,
+                ByteOrder = a2lAxisPoints.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
                 CalibrationAccess = CalibrationAccesses.None,
                 Conversion = a2lAxisPoints.RefCompuMethod.Name,
                 Deposit = a2lAxisPoints.RefRecordLayout.Name,
@@ -548,7 +548,7 @@ namespace RaceCon.Model
             {
                 Module = norrefenModule,
                 Conversion = a2lAxisDescription.RefCompuMethod.Name,
-                ByteOrder = characteristic.ByteOrder == A2L.ByteOrders.LSB_MSB ? ByteOrders.LSB_MSB : ByteOrders.MSB_LSB,
+                ByteOrder = characteristic.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
                 DepositType = a2lAxisDescription.DepositType == A2LDepositType.ABSOLUTE ? DepositTypes.Absolute : DepositTypes.Direct,
                 ExtendedLimits = Math.Abs(a2lAxisDescription.UpperLimitExt - a2lAxisDescription.LowerLimitExt) >= double.Epsilon ? new ExtendedLimits(Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.LowerLimitExt, dataType, compuMethod, characteristic.ByteOrder), Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimitExt, dataType, compuMethod, characteristic.ByteOrder)) { Module = norrefenModule } : new ExtendedLimits(Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.LowerLimit, dataType, compuMethod, characteristic.ByteOrder), Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimit, dataType, compuMethod, characteristic.ByteOrder)) { Module = norrefenModule },
                 Format = a2lAxisDescription.Format ?? string.Empty,

@@ -352,6 +352,14 @@ namespace RaceCon.A2L
 		Deposit,
 	};
 	/// <summary>
+	/// Page numbers of the CCP DEFINED_PAGES entries: the reference page (EPK) and the working page.
+	/// </summary>
+	public enum A2LPageType : ushort
+	{
+		EPK = 1,
+		WORK = 2,
+	};
+	/// <summary>
 	/// Index mode option on map and cuboids
 	/// </summary>
 	public enum A2LIndexMode
@@ -361,6 +369,10 @@ namespace RaceCon.A2L
 		ALTERNATE_CURVES,
 		ALTERNATE_WITH_X,
 		ALTERNATE_WITH_Y,
+		// index modes the reader recognises and refuses
+		INDEX_DIAG_COL_MAJOR,
+		INDEX_DIAG_COL_MAJOR_UX,
+		INDEX_ROW_MAJ_CYCLIC,
 	};
 	/// <summary>
 	/// Index order option on map and cuboids

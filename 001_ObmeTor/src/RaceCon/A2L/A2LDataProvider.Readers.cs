@@ -685,9 +685,9 @@ namespace RaceCon.A2L
             string name = GetIdent(ref block, da.Name);
             string description = GetString(ref block, da.LongIdentifier);
             A2LCharacteristicType type = GetEnum<A2LCharacteristicType>(ref block, da.Type);
-            // Types ordered after CURVE_AXIS in the enum are not supported, and those
+            // Types ordered after MAP in the enum are not supported, and those
             // characteristics are skipped.
-            if((int)type > (int)A2LCharacteristicType.CURVE_AXIS)
+            if((int)type > (int)A2LCharacteristicType.MAP)
             {
                 messages.Add(new ParserMessage(String.Format(
                     Properties.Resources.strSkipped3, 
