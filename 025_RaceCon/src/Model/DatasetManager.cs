@@ -192,7 +192,7 @@ namespace RaceCon.Model
 									if (copyMessage != null && !CharacteristicECU.IsNameHidden(relDiffCharName))
 									{
 										var msgLevel = copyMessage.Type == CopyMessageTypes.Warning ? LogLevel.Warning :
-										  copyMessage.Type == CopyMessageTypes.Info ? LogLevel.Debug : LogLevel.Error;
+										  copyMessage.Type == CopyMessageTypes.Information ? LogLevel.Debug : LogLevel.Error;
 										MessageModel.AddLogMessage(msgLevel, $"{relDiffCharName}: {copyMessage.Message}", dataset.Device, false);
 									}
 								}
@@ -719,7 +719,7 @@ namespace RaceCon.Model
 		public bool AddDataset(Dataset dataset)
 		{
 			// A wait dialog is shown only if adding takes longer than 5000 ms.
-			return DialogUtils.RunWithDialogIfNeeded<Form, bool>(() => FrmWait.Instance, () => AddDatasetInternal(dataset), 5000);
+			return DialogUtils.RunWithDialogIfNeeded<Form, bool>(() => FrmWait.Instance(), () => AddDatasetInternal(dataset), 5000);
 		}
 
 		private bool AddDatasetInternal(Dataset dataset)
