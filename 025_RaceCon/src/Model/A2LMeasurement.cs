@@ -60,73 +60,84 @@ namespace RaceCon.Model
 			this.mArrayDimY = arrayDimY;
 		}
 
-		private readonly uint mMaxRefreshRate;
+		private uint mMaxRefreshRate;
 		public uint MaxRefreshRate
 		{
 			get { return this.mMaxRefreshRate; }
+			set { this.mMaxRefreshRate = value; }
 		}
 
-		private readonly double mPrecision;
+		private double mPrecision;
 		public double Precision
 		{
 			get { return this.mPrecision; }
+			set { this.mPrecision = value; }
 		}
 
-		private readonly short mResolution;
+		private short mResolution;
 		public short Resolution
 		{
 			get { return this.mResolution; }
+			set { this.mResolution = value; }
 		}
 
-		private readonly uint mBitmask;
+		private uint mBitmask;
 		public uint Bitmask
 		{
 			get { return this.mBitmask; }
+			set { this.mBitmask = value; }
 		}
 
-		private readonly string mFormat;
+		private string mFormat;
 		public string Format
 		{
 			get { return this.mFormat; }
+			set { this.mFormat = value; }
 		}
 
-		private readonly ChannelDataType mDataType;
+		private ChannelDataType mDataType;
 		public ChannelDataType DataType
 		{
 			get { return this.mDataType; }
+			set { this.mDataType = value; }
 		}
 
-		private readonly ByteOrders mByteOrder;
+		private ByteOrders mByteOrder;
 		public ByteOrders Byteorder
 		{
 			get { return this.mByteOrder; }
+			set { this.mByteOrder = value; }
 		}
 
-		private readonly string mDescription;
+		private string mDescription;
 		public string Description
 		{
 			get { return mDescription; }
+			set { mDescription = value; }
 		}
 
-		private readonly double mMin;
+		private double mMin;
 		public double Min
 		{
 			get { return this.mMin; }
+			set { this.mMin = value; }
 		}
 
-		private readonly double mMax;
+		private double mMax;
 		public double Max
 		{
 			get { return this.mMax; }
+			set { this.mMax = value; }
 		}
 
-		private readonly uint mEcuAddress;
+		private uint mEcuAddress;
 		public uint Address
 		{
 			get { return this.mEcuAddress; }
+			set { this.mEcuAddress = value; }
 		}
 
-		private readonly uint mDDUAddress;
+		private uint mDDUAddress;
 		public uint DDUAddress
 		{
 			get
@@ -144,39 +155,78 @@ namespace RaceCon.Model
 			}
 		}
 
-		private readonly string mCompuMethodName;
+		private string mCompuMethodName;
 		public string CompuMethodName
 		{
 			get { return this.mCompuMethodName; }
+			set { this.mCompuMethodName = value; }
 		}
 
-		private readonly int mArraySize;
+		private int mArraySize;
 		public int ArraySize
 		{
 			get { return this.mArraySize; }
+			set { this.mArraySize = value; }
 		}
 
 		/// <summary>
 		/// The -1 defaults apply only to the parameterless constructor; the full constructor
 		/// overwrites them. A2LMeasurementDict uses ArrayDimY = -1 to mean "not 2-D".
 		/// </summary>
-		private readonly int mEventChannelPreset = -1;
+		private int mEventChannelPreset = -1;
 		public int EventChannelPreset
 		{
 			get { return this.mEventChannelPreset; }
+			set { this.mEventChannelPreset = value; }
 		}
 
-		private readonly int mArrayDimX = -1;
+		private int mArrayDimX = -1;
 		public int ArrayDimX
 		{
 			get { return this.mArrayDimX; }
+			set { this.mArrayDimX = value; }
 		}
 
-		private readonly int mArrayDimY = -1;
+		private int mArrayDimY = -1;
 		public int ArrayDimY
 		{
 			get { return this.mArrayDimY; }
+			set { this.mArrayDimY = value; }
 		}
+
+		/// <summary>
+		/// The name the description gives the measurement.
+		/// </summary>
+		public string Name { get; set; }
+
+		/// <summary>
+		/// The byte order of the values (Byteorder under the reader's name).
+		/// </summary>
+		public ByteOrders ByteOrder
+		{
+			get { return this.mByteOrder; }
+			set { this.mByteOrder = value; }
+		}
+
+		/// <summary>
+		/// The address in the ECU (Address under the reader's name); 0xFFFFFFFF until the
+		/// interface data gives one.
+		/// </summary>
+		public uint EcuAddress
+		{
+			get { return this.mEcuAddress; }
+			set { this.mEcuAddress = value; }
+		}
+
+		/// <summary>
+		/// The conversion CompuMethodName names, once the reader has resolved it.
+		/// </summary>
+		public A2LCompuMethod RefCompuMethod { get; set; }
+
+		/// <summary>
+		/// The physical unit the description gives; it overrides the conversion's unit.
+		/// </summary>
+		public string PhysUnit { get; set; }
 
 		private static readonly A2LMeasurement mDefault = new A2LMeasurement();
 	}

@@ -406,7 +406,7 @@ namespace RaceCon.A2L
                 Max = maxExt,
                 CompuMethodName = conversion,
                 ArraySize = arraySz,
-                DataType = datatype,
+                DataType = (FunctionLayer.BoxModel.ChannelDataType)datatype, // both enums list BYTE to FLOAT64 in the same order
                 ByteOrder = byteOrder,
                 EcuAddress = address,
                 EventChannelPreset = eventChannelPreset,
@@ -841,7 +841,7 @@ namespace RaceCon.A2L
         static A2LFG ReadFunctionGroup(
             ref DataAccess da,
             ref Asap2Block block,
-            out IList<string> references)
+            out List<string> references)
         {
             references = new List<string>();
             string name = GetIdent(ref block, da.Name);
@@ -1332,7 +1332,7 @@ namespace RaceCon.A2L
             for (uint i = 0; i < elem.Count; i++)
             {
                 Asap2Block functionGroup = elem.GetEmbeddedBlock(i);
-                IList<string> refs;
+                List<string> refs;
                 var fg = ReadFunctionGroup(ref da, ref functionGroup, out refs);
                 // Function groups are keyed by the group object, so two groups with the same name
                 // remain separate entries.
