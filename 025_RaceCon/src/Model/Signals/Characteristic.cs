@@ -53,17 +53,6 @@ namespace RaceCon.Model.Signals
             return getA2LCharacteristic()?.RefCompuMethod ?? A2LCompuMethod.Default;
         }
 
-        /// <summary>
-        /// The type of the values as the description's record layout stores them; only a user
-        /// characteristic sets its own, a described one keeps the description's.
-        /// </summary>
-        [XmlIgnore, Browsable(false)]
-        public virtual DataTypes DataType
-        {
-            get => getA2LCharacteristic()?.RefRecordLayout?.FncValues.DataType ?? DataTypes.Unknown;
-            set { }
-        }
-
         /// <summary>The description of an axis (0: X, 1: Y); null when the characteristic has no such axis.</summary>
         public A2LAxisDescription getAxisDescription(int index)
         {
