@@ -401,7 +401,7 @@ namespace RaceCon.A2L
                 Name = name,
                 Description = description,
                 Format = format,
-                Bitmask = mask,
+                Bitmask = (uint)mask, // the model keeps 32-bit masks
                 Min = minExt,
                 Max = maxExt,
                 CompuMethodName = conversion,

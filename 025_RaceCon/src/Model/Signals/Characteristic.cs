@@ -60,6 +60,20 @@ namespace RaceCon.Model.Signals
             return axes != null && index >= 0 && index < axes.Length ? axes[index] : null;
         }
 
+        /// <summary>
+        /// The conversion and the stored data type of the X (AxisPtsX) or Y axis points: those of
+        /// the shared axis points a common axis refers to, else of the characteristic's own layout.
+        /// </summary>
+        public void GetAxisDescProperties(A2LRequestType requestType, out A2LCompuMethod compuMethod, out DataTypes dataType)
+        {
+            int index = requestType == A2LRequestType.AxisPtsY ? 1 : 0;
+            A2LAxisDescription axis = getAxisDescription(index);
+            compuMethod = axis?.RefCompuMethod ?? A2LCompuMethod.Default;
+            A2LRecordLayout layout = axis?.RefAxisPts != null ? axis.RefAxisPts.RefRecordLayout : getA2LRecordLayout();
+            dataType = layout == null ? DataTypes.FLOAT64
+                : axis?.RefAxisPts != null || index == 0 ? layout.AxisPtsX.DataType : layout.AxisPtsY.DataType;
+        }
+
         /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
         public bool isVerbalConversion() => getA2LCompuMethod().Type == RaceCon.A2L.A2LCompuMethodType.TAB_VERB;
 
