@@ -212,6 +212,12 @@ namespace RaceCon.Model
 	/// </summary>
 	public struct A2LModule
 	{
+		public A2LModule(string name, string description) : this()
+		{
+			Name = name;
+			Description = description;
+		}
+
 		/// <summary>
 		/// Each access builds a new value with empty strings and default sub-structs, so callers
 		/// can compare fields against it instead of handling nulls.
@@ -259,6 +265,14 @@ namespace RaceCon.Model
 	/// </summary>
 	public struct A2LModuleCommon
 	{
+		public A2LModuleCommon(string description, string recordLayout, A2LDepositType depositType, ByteOrders byteOrder) : this()
+		{
+			Description = description;
+			RecordLayout = recordLayout;
+			DepositType = depositType;
+			ByteOrder = byteOrder;
+		}
+
 		/// <summary>
 		/// description of the module
 		/// </summary>
@@ -392,6 +406,38 @@ namespace RaceCon.Model
 		{
 			get { return mFncValues; }
 			set { mFncValues = value; }
+		}
+
+		/// <summary>
+		/// The name the description gives the layout.
+		/// </summary>
+		public string Name { get; set; }
+
+		/// <summary>
+		/// The X and Y axis point layouts, as the reader lists them; a missing one has position 0.
+		/// </summary>
+		public A2LAxisPtsRecordLayout[] AxisPts
+		{
+			get { return new[] { mAxisPtsX, mAxisPtsY }; }
+			set
+			{
+				mAxisPtsX = value.Length > 0 ? value[0] : default(A2LAxisPtsRecordLayout);
+				mAxisPtsY = value.Length > 1 ? value[1] : default(A2LAxisPtsRecordLayout);
+			}
+		}
+
+		/// <summary>
+		/// Where the X and Y numbers of axis points stand, as the reader lists them; a missing one
+		/// has position 0.
+		/// </summary>
+		public A2LAblDataType[] NoAxisPts
+		{
+			get { return new[] { mNoAxisPtsX, mNoAxisPtsY }; }
+			set
+			{
+				mNoAxisPtsX = value.Length > 0 ? value[0] : default(A2LAblDataType);
+				mNoAxisPtsY = value.Length > 1 ? value[1] : default(A2LAblDataType);
+			}
 		}
 
 		/// <summary>
