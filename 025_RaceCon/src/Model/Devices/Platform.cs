@@ -195,6 +195,14 @@ namespace RaceCon.Model.Devices
         /// it), then resetValue (which re-arms it). False when the characteristic is missing or
         /// read only or a value can't be written.
         /// </summary>
+        /// <summary>
+        /// The commands that remove the dynamic characteristics the platform holds for a source
+        /// (when a vehicle source leaves it for another platform).
+        /// </summary>
+        public IEnumerable<ICmd> DeleteDynamicCharacteristics(MeasurementSourceBase source) =>
+            getDirectBoxElementList<CharacteristicDynamic>().Where(c => getSensor(c) == source)
+                .Select(c => (ICmd)new CmdRemoveNode(c, this)).ToList();
+
         public bool runMacro(Characteristic characteristic, double setValue, double resetValue = 0.0) =>
             characteristic != null && !characteristic.isReadOnly()
             && characteristic.writeValue(setValue, ValueObjectFormat.Raw)
