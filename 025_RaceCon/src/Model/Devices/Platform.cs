@@ -406,6 +406,26 @@ namespace RaceCon.Model.Devices
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
+        /// <summary>
+        /// Adds a new source without pin (a condition to the conditional channels, any other to the
+        /// math channels) through the command stack, so it can be undone.
+        /// </summary>
+        /// <param name="parent">The form the new source is asked for from.</param>
+        /// <returns>The new source; null when the platform has no room or no container for it.</returns>
+        public T addPinlessSource<T>(System.Windows.Forms.Form parent) where T : PinLessMeasurementSource
+        {
+            var source = (T)Activator.CreateInstance(typeof(T));
+            PinLessSourceContainer container = typeof(ConditionSourceBase).IsAssignableFrom(typeof(T))
+                ? (PinLessSourceContainer)getBoxElementList<ConditionSourceContainer>().FirstOrDefault()
+                : getBoxElementList<MathSourceContainer>().FirstOrDefault();
+            if (container == null || !CanAddSensors(new BoxElement[] { source }, false, true))
+            {
+                return null;
+            }
+            CmdStack.add(new CmdAddNode(container, source));
+            return source;
+        }
+
         #endregion
 
         #region configuration
