@@ -16,8 +16,8 @@ namespace RaceCon.Model.Devices
         /// includeEngineController; AllAddMacrosAndChars adds the platform's characteristics. The
         /// current sensor's own channels are left out, so a sensor never takes its own output.
         /// </summary>
-        public virtual List<BoxElement> getAvailableInputChannels(AvailableChannelsMode mode, bool includeInvisibleObjects, bool includeEngineController,
-            MeasurementSourceBase currentSensor)
+        public virtual List<BoxElement> getAvailableInputChannels(AvailableChannelsMode mode, bool includeInvisibleObjects, bool includeEngineController = true,
+            MeasurementSourceBase currentSensor = null)
         {
             BoxElement scope = includeInvisibleObjects && mBox != null ? mBox : (BoxElement)getVehicle() ?? this;
             IEnumerable<BoxElement> channels = scope.getBoxElementList<Channel>().Where(channel =>
