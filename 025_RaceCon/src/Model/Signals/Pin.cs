@@ -575,9 +575,10 @@ namespace RaceCon.Model.Signals
             get { return mIsDisabled; }
             set
             {
-                // doUpdateAssembly is false; the hide/show and configuration updates below cover
-                // the change instead.
-                var valueChanged = SetValue(ref mIsDisabled, value, doUpdateAssembly: false);
+                // Set without the value-changed notice; the hide/show and configuration updates
+                // below cover the change instead.
+                var valueChanged = mIsDisabled != value;
+                mIsDisabled = value;
 
                 // No hide/show or configuration notices while deserializing, or when the value did
                 // not change.
