@@ -2299,6 +2299,8 @@ namespace RaceCon.Model
             }
         }
 
+        public void changedBoxElementValueNoDB(BoxElement element) => changedBoxElementValueNoDB(new[] { element });
+
         public virtual void changedBoxElementValueNoDB(BoxElement[] elements)
         {
             if (Parent != null)
