@@ -304,7 +304,7 @@ namespace RaceCon.Model.Devices
 
         private protected sealed override string getECCFileName() => null;
 
-        private protected sealed override bool activateDataset(Datasets.Dataset dataSet) => this.ActivateDatasetImpl(dataSet, false, false);
+        private protected sealed override bool activateDataset(Dataset dataSet) => base.activateDataset(dataSet);
 
         private bool PrepareAndSetNewProgramArchive(string pstFile, bool mergeCharacteristics, bool preserveDataset)
         {

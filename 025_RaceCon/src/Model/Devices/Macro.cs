@@ -250,6 +250,27 @@ namespace RaceCon.Model.Devices
             return PrintType.TableContainer;
         }
 
+        /// <summary>
+        /// Links each action to the cells it holds, once the macro is part of a vehicle (the
+        /// actions' cells can only be linked through the vehicle).
+        /// </summary>
+        public void SetNewLinks()
+        {
+            foreach (MacroAction action in getDirectBoxElementList<MacroAction>())
+            {
+                Characteristic actionCell = action.ActionCell;
+                if (actionCell != null && action.getLinkedActionCell() == null)
+                {
+                    action.ActionCell = actionCell;
+                }
+                Channel valueCell = action.ValueCell;
+                if (valueCell != null)
+                {
+                    action.ValueCell = valueCell;
+                }
+            }
+        }
+
         public event EventHandler ExecutionFinished;
 
         public void OnExecutionFinished()

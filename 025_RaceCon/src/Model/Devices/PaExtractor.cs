@@ -39,6 +39,19 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>
+        /// The file usage the licence gives a device type: encrypted files only when its program
+        /// archive category allows no unencrypted archive or description, unencrypted only when it
+        /// allows no encrypted one, else any.
+        /// </summary>
+        public static FileUsageType GetFileUsageForDevice(Type deviceType)
+        {
+            FileExtensions allowed = Common.LicenseVerifier.computeAllowedDataFileTypes(GetProgramArchiveFileTypeCategoryForDevice(deviceType));
+            bool plain = (allowed & FileExtensions.ProgramArchiveUnencrypted) != 0;
+            bool encrypted = (allowed & FileExtensions.ProgramArchiveEncrypted) != 0;
+            return plain == encrypted ? FileUsageType.Any : encrypted ? FileUsageType.ForceEncrypted : FileUsageType.ForceUnencrypted;
+        }
+
+        /// <summary>
         /// Copies pst to a temporary file and parses pst DeviceDescription
         /// (to validate whether pst can be used and to get additional information).
         /// </summary>
