@@ -6,19 +6,18 @@ using System.Windows.Forms;
 using NORREFEN.Ixdalin.Controls;
 using NORREFEN.Ixdalin.Designer;
 using App.Properties;
-using MelleRen.GuiLayer.DataView;
+using RaceCon.GuiLayer.DataView;
 using Common.Logging;
 using GardeVik;
 using RaceCon.Common;
 using RaceCon.GuiLayer.Ribbon;
-using RaceCon.GuiLayer.Sheets;
 using RaceCon.Licensing;
 using RaceCon.Model;
-using RaceCon.Model.Accessors;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Model.Signals;
 using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;
+using DeviceConfiguration = RaceCon.A2L.DeviceConfiguration;
 
 namespace RaceCon.GuiLayer.Measurement
 {
@@ -1543,7 +1542,7 @@ namespace RaceCon.GuiLayer.Measurement
                 pageElements.Add(me);
 
                 var childCtrls = new List<Control>();
-                ControlsHelper.getChilds<Control>(ctrl, ref childCtrls);
+                ControlsHelper.getChilds<Control>(ctrl, childCtrls);
                 foreach (var childCtrl in childCtrls)
                 {
                     norrefenBase = childCtrl.Tag as NORREFENBase;
