@@ -1426,7 +1426,7 @@ namespace RaceCon.Model.Devices
           return String.Empty;
         }
 
-        return Device.GetUserA2LFilename(fileName);
+        return deviceECU.GetUserA2LFilename(fileName);
       }
       else
       {

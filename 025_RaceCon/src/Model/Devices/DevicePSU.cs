@@ -164,7 +164,7 @@ namespace RaceCon.Model.Devices
 
                         // The device description is optional here, so devDesc can stay null even
                         // when the method returns true.
-                        if (zip.Entries.FirstOrDefault(x => x.FileName.Equals(DeviceDescriptionFilename, StringComparison.OrdinalIgnoreCase)) is ZipEntry deviceDescriptionEntry)
+                        if (zip.Entries.FirstOrDefault(x => x.FileName.Equals(RcSettings.Default.DeviceDescriptionFilename, StringComparison.OrdinalIgnoreCase)) is ZipEntry deviceDescriptionEntry)
                         {
                             using (var memDevDescStream = new MemoryStream())
                             {

@@ -9,6 +9,7 @@ using static RaceCon.Common.ECC;
 using static RaceCon.Common.MS6DeviceDescription;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.FileWriter;
+using eu.torvirix.TorleTo.FileWriter;
 using static RaceCon.FileWriter.AcquisitionInfoConverter;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;

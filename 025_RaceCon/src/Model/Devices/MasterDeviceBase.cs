@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
@@ -473,6 +474,45 @@ namespace RaceCon.Model.Devices
                 }
             }
             return configChannels;
+        }
+
+        /// <summary>
+        /// Brings the master channels in line with the description just read: channels whose
+        /// measurement it no longer holds are removed, and its other measurements get channels of
+        /// the type the device's channels have, numbered as CreateMasterChannels numbers them.
+        /// </summary>
+        private void synchronizeChannels()
+        {
+            List<ChannelMasterDevice> channels = getDirectBoxElementList<ChannelMasterDevice>();
+            var measurements = mA2LDataProvider.Measurements;
+            ChannelMasterDevice[] obsolete = channels.Where(c => !measurements.ContainsKey(c.A2LName)).ToArray();
+            if (obsolete.Length > 0)
+            {
+                removeBoxElement(obsolete);
+            }
+            Type channelType = channels.FirstOrDefault()?.GetType();
+            if (channelType == null)
+            {
+                return;
+            }
+            var present = new HashSet<string>(channels.Except(obsolete).Select(c => c.A2LName + "#" + c.A2LIndex));
+            var added = new List<BoxElement>();
+            foreach (A2LMeasurement meas in measurements.Values)
+            {
+                int max = (meas.ArraySize == 0) ? 1 : meas.ArraySize;
+                for (int i = 0; i < max; i++)
+                {
+                    int idx = (meas.ArraySize > 0) ? i + 1 : i;
+                    if (!present.Contains(meas.Name + "#" + idx))
+                    {
+                        added.Add((BoxElement)Activator.CreateInstance(channelType, meas.Name, idx));
+                    }
+                }
+            }
+            if (added.Count > 0)
+            {
+                AddBoxElement(added.ToArray(), false, -1);
+            }
         }
 
         protected internal void CreateMasterChannels<T>(DevicePids pid) where T : ChannelMasterDevice

@@ -12,6 +12,7 @@ namespace RaceCon.Model.Devices
   using System.Windows.Forms;
   using System.Xml.Serialization;
   using FileWriter;
+  using eu.torvirix.TorleTo.FileWriter;
   using GuiLayer;
   using RaceCon.Common;
   using RaceCon.Common.DLPToXML;
