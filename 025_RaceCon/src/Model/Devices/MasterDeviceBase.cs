@@ -497,15 +497,15 @@ namespace RaceCon.Model.Devices
             }
             var present = new HashSet<string>(channels.Except(obsolete).Select(c => c.A2LName + "#" + c.A2LIndex));
             var added = new List<BoxElement>();
-            foreach (A2LMeasurement meas in measurements.Values)
+            foreach (KeyValuePair<string, A2LMeasurement> meas in measurements)
             {
-                int max = (meas.ArraySize == 0) ? 1 : meas.ArraySize;
+                int max = (meas.Value.ArraySize == 0) ? 1 : meas.Value.ArraySize;
                 for (int i = 0; i < max; i++)
                 {
-                    int idx = (meas.ArraySize > 0) ? i + 1 : i;
-                    if (!present.Contains(meas.Name + "#" + idx))
+                    int idx = (meas.Value.ArraySize > 0) ? i + 1 : i;
+                    if (!present.Contains(meas.Key + "#" + idx))
                     {
-                        added.Add((BoxElement)Activator.CreateInstance(channelType, meas.Name, idx));
+                        added.Add((BoxElement)Activator.CreateInstance(channelType, meas.Key, idx));
                     }
                 }
             }
