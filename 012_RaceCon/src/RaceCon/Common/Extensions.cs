@@ -346,6 +346,15 @@ namespace RaceCon.Common
             Replace(target,BitConverter.GetBytes(value),offset);
         }
 
+        /// <summary>Adds the pairs to the dictionary; a key it already holds takes the pair's value.</summary>
+        public static void AddRangeOverride<TKey, TValue>(this IDictionary<TKey, TValue> target, IEnumerable<KeyValuePair<TKey, TValue>> pairs)
+        {
+            foreach (var pair in pairs)
+            {
+                target[pair.Key] = pair.Value;
+            }
+        }
+
         /// <summary>
         /// Yields all elements of the source sequence excluding any duplicates given the specified selector.
         /// For example, if a sequence of objects { A1, B1, C1, A2, B2, C2 } and A1 and B1 are considered to be

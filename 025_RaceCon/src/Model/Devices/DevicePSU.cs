@@ -190,7 +190,7 @@ namespace RaceCon.Model.Devices
 
                 // Only hex segments whose address and size both exactly match a code segment in
                 // the A2L are flashed. This is evaluated lazily on each enumeration.
-                codeSegs = hexF.MemorySegmentList.Where(x => { return dp.MemorySegments.Values.Any(y => y.PrgType == A2LPrgType.Code && y.Address == x.Address && y.Size == x.Size); });
+                codeSegs = hexF.MemorySegmentList.Where(x => { return dp.MemorySegments.Values.Any(y => y.PrgType == A2LPrgType.CODE && y.Address == x.Address && y.Size == x.Size); });
                 if (!codeSegs.Any())
                 {
                     infoTxt = App.Properties.Resources.strProgramSegsNotFound;
