@@ -343,13 +343,13 @@ namespace RaceCon.Model.Devices
             var overheadSizeByte = 0d;
 
             // Point-trigger and lower rates carry no counter overhead.
-            if (rate > SamplingRateTypesLog.POINT_TRIGGER)
+            if (rate > SamplingRateTypesLog.Rate_off)
             {
                 overheadSizeByte = 4 * blockCnt; // counter-byte per block
 
-                if (rate <= SamplingRateTypesLog.RatesPpmIsr)
+                if (rate <= SamplingRateTypesLog.Rate_1000_ms)
                 {
-                    overheadSizeByte *= (int)(rate < SamplingRateTypesLog.Rates_1_1KHz ? SamplingRate.GetRateFreq(SamplingRateTypesLog.Rate_1_ms) : SamplingRate.GetRateFreq(rate));
+                    overheadSizeByte *= (int)(rate < SamplingRateTypesLog.Rate_1_ms ? SamplingRate.GetRateFreq(SamplingRateTypesLog.Rate_1_ms) : SamplingRate.GetRateFreq(rate));
                 }
             }
 
@@ -441,7 +441,7 @@ namespace RaceCon.Model.Devices
 
         public int getSyncRateCount(Device device)
         {
-            return this.Where(x => x.Key.Rate >= SamplingRateTypesLog.Rate_1_RPM && device.Equals(x.Key.Device)).Sum(x => getChannelsCount(x.Value, false));
+            return this.Where(x => x.Key.Rate >= SamplingRateTypesLog.Rate_1_sync && device.Equals(x.Key.Device)).Sum(x => getChannelsCount(x.Value, false));
         }
 
         public IEnumerable<Device> getDevices()
