@@ -103,11 +103,11 @@ namespace RaceCon.Model.Devices
             UInt64 iUint64Value = (UInt64)rawValue;
             switch (type)
             {
-                case DataTypes.FLOAT32_IEEE:
+                case DataTypes.FLOAT32:
                     // For FLOAT32 only the low 32 bits are filled; 1.0f gives 0x3F800000.
                     iUint64Value = BitConverter.ToUInt32(BitConverter.GetBytes((Single)rawValue), 0);
                     break;
-                case DataTypes.FLOAT64_IEEE:
+                case DataTypes.FLOAT64:
                     iUint64Value = BitConverter.ToUInt64(BitConverter.GetBytes(rawValue), 0);
                     break;
             }
@@ -137,12 +137,12 @@ namespace RaceCon.Model.Devices
             double modifiedValue = iValueBits;
             switch (type)
             {
-                case DataTypes.FLOAT32_IEEE:
+                case DataTypes.FLOAT32:
                     // The float bit pattern is turned back into a number so the limit check and
                     // the write see the value the cell really holds.
                     modifiedValue = BitConverter.ToSingle(BitConverter.GetBytes((UInt32)iValueBits), 0);
                     break;
-                case DataTypes.FLOAT64_IEEE:
+                case DataTypes.FLOAT64:
                     modifiedValue = BitConverter.ToDouble(BitConverter.GetBytes(iValueBits), 0);
                     break;
             }
