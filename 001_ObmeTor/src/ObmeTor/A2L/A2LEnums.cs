@@ -339,6 +339,10 @@ namespace RaceCon.A2L
 		/// ASAM XCPonCAN
 		/// </summary>
 		XCPonCAN,
+		/// <summary>
+		/// No media chosen yet (a master device before it measures).
+		/// </summary>
+		None = -1,
 	};
 	/// <summary>
 	/// Supported axis types.

@@ -42,7 +42,7 @@ namespace RaceCon.Model.Devices
             // measuring goes over UDP from the start.
             mIPAddress = ipAddress;
             mName = ecu.Description;
-            mCurrentMeasuringMedia = MeasuringMedia.UDP;
+            mCurrentMeasuringMedia = A2L.MediaTypes.XCPonUDP;
             ECU = ecu;
         }
 

@@ -604,7 +604,7 @@ namespace RaceCon.Model.Devices
             "CHAN_SIZE"
         };
 
-        protected internal MediaTypes mMedia = MediaTypes.Can;
+        protected internal MediaTypes mMedia = MediaTypes.CCPonCAN;
         #endregion
     }
 }

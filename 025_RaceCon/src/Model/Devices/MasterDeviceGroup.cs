@@ -232,7 +232,7 @@ namespace RaceCon.Model.Devices
       {
         switch (deviceConfiguration1.Media)
         {
-          case MediaTypes.CAN:
+          case MediaTypes.CCPonCAN:
             // Plain CAN connections are treated as CCP and are bounded by the remaining CCP device
             // count.
             if (this.RemainingCCPDevices == 0)
@@ -242,7 +242,7 @@ namespace RaceCon.Model.Devices
 
             configurationList.Add(deviceConfiguration1);
             continue;
-          case MediaTypes.XCP_CAN:
+          case MediaTypes.XCPonCAN:
             // XCP on CAN needs both platform support and a free XCP device slot. XCP over TCP/IP
             // only needs the free slot, and other media are never offered.
             if (!XCPMasterDevice.IsXCPOnCanAvailable(this.getParent<Platform>()))
@@ -256,7 +256,7 @@ namespace RaceCon.Model.Devices
             }
 
             continue;
-          case MediaTypes.XCP_TCP_IP:
+          case MediaTypes.XCPonUDP:
             if (this.RemainingXCPDevices != 0)
             {
               configurationList.Add(deviceConfiguration1);

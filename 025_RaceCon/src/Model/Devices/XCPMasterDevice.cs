@@ -91,7 +91,7 @@ namespace RaceCon.Model.Devices
         {
             // Used by the parameterless path, such as deserialization; a device that does not set
             // its media otherwise falls back to UDP.
-            mMedia = MediaTypes.UDP;
+            mMedia = MediaTypes.XCPonUDP;
         }
 
         /// <summary>
@@ -200,16 +200,16 @@ namespace RaceCon.Model.Devices
 
             // device configuration
             if (cfgValues.TryGetValue(TransportLayer, out var data))
-                data.Values[deviceIdx] = Media == MediaTypes.VECTOR_XL ? 1 : 0;
+                data.Values[deviceIdx] = Media == MediaTypes.XCPonCAN ? 1 : 0;
             // Only UDP and Vector XL write address keys; for any other media those table entries
             // are left untouched.
             switch (Media)
             {
-                case MediaTypes.UDP:
+                case MediaTypes.XCPonUDP:
                     cfgValues[UDP_ADDRESS].Values[deviceIdx] = xcpDev.IPAddress.ToUInt32Address();
                     cfgValues[UDP_PORT].Values[deviceIdx] = xcpDev.Port;
                     break;
-                case MediaTypes.VECTOR_XL:
+                case MediaTypes.XCPonCAN:
                     cfgValues[CMD_CANID].Values[deviceIdx] = xcpDev.CANIdCmd;
                     cfgValues[CMDRET_CANID].Values[deviceIdx] = xcpDev.CANIdRsp;
                     cfgValues[CANINTF].Values[deviceIdx] = InterfaceIndex;
@@ -295,7 +295,7 @@ namespace RaceCon.Model.Devices
                     cfgValues[DAQ_ODT_NUM].Values[daqIdx] = daqInfo.MaxODTs;
                     cfgValues[DAQ_EVT_CHAN].Values[daqIdx] = daqInfo.EventChannelNumber;
                     cfgValues[DAQ_EVT_PRESC].Values[daqIdx] = 1;
-                    if (Media == MediaTypes.VECTOR_XL)
+                    if (Media == MediaTypes.XCPonCAN)
                         cfgValues[DAQ_CANID].Values[daqIdx] = daqInfo.CANId;
                     // daqIdx, chnIdx and deviceIdx are shared cursors across all master devices;
                     // each call advances them past the rows it wrote.
