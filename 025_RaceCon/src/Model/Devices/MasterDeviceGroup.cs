@@ -313,9 +313,9 @@ namespace RaceCon.Model.Devices
         else
         {
           string fileName = openFileDlg.FileName;
-          DeviceConfigurationType configurationType = DeviceConfigurationType.Device;
+          DeviceConfigurationType configurationType = DeviceConfigurationType.All;
           DeviceConfigurationType interfaces = ValreRexFactory.GetInterfaces(fileName, configurationType);
-          if (interfaces == DeviceConfigurationType.None)
+          if (interfaces == DeviceConfigurationType.NONE)
           {
             TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strCreateMasterDeviceFailed, string.Format(Resources.strMissingMasterDeviceConfiguration, (object) Path.GetFileName(fileName)), TaskDialogButtons.OK, SysIcons.Error, false);
           }
