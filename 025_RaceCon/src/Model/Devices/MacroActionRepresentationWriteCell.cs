@@ -7,6 +7,7 @@ using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Signals;
 using RaceCon.GuiLayer;
+using A2LCompuMethod = RaceCon.A2L.A2LCompuMethod;
 
 namespace RaceCon.Model.Devices
 {
