@@ -131,7 +131,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
             // XML configuration entry is added.
             if ( cfgType > 0 )
             {
-                BuildXMLConfiguration( files, onlyForChecksums, cfgType, canOutVersion, Device.CANInCache, Device.CANOutCache );
+                BuildXMLConfiguration( files, onlyForChecksums, cfgType, canOutVersion, Device.CANInCache.ToList(), Device.CANOutCache.ToList() );
             }
             if ( hasMeasByNameSource )
             {

@@ -5,7 +5,6 @@ namespace RaceCon.DeviceLayer.FlashEcu
     using RaceCon.GuiLayer;
     using System;
     using System.IO;
-    using static AmplerControllerPPM4;
     using FlashingException = System.Exception;
 
     /// <summary>

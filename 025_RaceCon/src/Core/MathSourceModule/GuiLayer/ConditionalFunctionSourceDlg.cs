@@ -11,6 +11,7 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
     using RaceCon.GuiLayer;
     using RaceCon.Model.Signals;
     using static RaceCon.Model.Signals.PinLessMeasurementSource;
+    using MathSourceTextStyle = RaceCon.Core.MathSourceModule.MathSourceTextStyle;
 
     internal sealed partial class ConditionalFunctionSourceDlg : PinlessSourceModelDlg
     {
