@@ -142,9 +142,9 @@ namespace RaceCon.Model.Devices
         /// <summary>
         /// Whether the platform's evaluation modules have room for the sources among the elements
         /// (and below them) beside the sources it evaluates already: each module takes at most
-        /// the instances its description gives. A refusal is logged when showMessage is set.
+        /// the instances its description gives. A refusal is logged when showdialog is set.
         /// </summary>
-        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showMessage = true)
+        public bool CanAddSensors(BoxElement[] elements, bool fromPaste = false, bool showdialog = true)
         {
             var counts = getConfiguredSensors(false, false)
                 .GroupBy(s => s.getEvaluationModule(this, s.getParent<Pin>()))
@@ -158,7 +158,7 @@ namespace RaceCon.Model.Devices
                 int max = GetEvalModuleMaxCount(module);
                 if (count > max)
                 {
-                    if (showMessage)
+                    if (showdialog)
                     {
                         string text = string.Format(App.Properties.Resources.strCountExceededMax, source.getTypeName(), count, max);
                         MessageModel.AddLogMessage(LogLevel.Error,
@@ -397,6 +397,26 @@ namespace RaceCon.Model.Devices
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
+
+        /// <summary>
+        /// Adds a new source without pin (a condition to the conditional channels, any other to the
+        /// math channels) through the command stack, so it can be undone.
+        /// </summary>
+        /// <param name="parent">The form the new source is asked for from.</param>
+        /// <returns>The new source; null when the platform has no room or no container for it.</returns>
+        public T addPinlessSource<T>(System.Windows.Forms.Form parent) where T : PinLessMeasurementSource
+        {
+            var source = (T)Activator.CreateInstance(typeof(T));
+            PinLessSourceContainer container = typeof(ConditionSourceBase).IsAssignableFrom(typeof(T))
+                ? (PinLessSourceContainer)getBoxElementList<ConditionSourceContainer>().FirstOrDefault()
+                : getBoxElementList<MathSourceContainer>().FirstOrDefault();
+            if (container == null || !CanAddSensors(new BoxElement[] { source }, false, true))
+            {
+                return null;
+            }
+            CmdStack.add(new CmdAddNode(container, source));
+            return source;
+        }
 
         #endregion
 
