@@ -111,6 +111,27 @@ namespace RaceCon.Tests.DeviceLayer
             }
         }
 
+        [Fact]
+        public void Flashing_without_a_device_ends_in_the_connect_timeout()
+        {
+            var config = (XCPConfiguration)Activator.CreateInstance(typeof(XCPConfiguration),
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new object[] { "EPK" }, null);
+            config.IPAddress = "127.0.0.1";
+            using (var nobody = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                config.Port = (ushort)((IPEndPoint)nobody.Client.LocalEndPoint).Port;
+            using (var xcp = new XCPLayer(config, new UdpProvider(config)))
+            {
+                var errors = new List<XCPLayer.ErrorEventArgs>();
+                var stages = new List<XCPLayer.PrgStage>();
+                var segment = new RaceCon.FileWriter.MemorySegment(0x1000, new byte[16]);
+                Assert.False(xcp.Program((o, e) => errors.Add(e), (o, e) => stages.Add(e.Stage), new[] { segment }, null, XCPLayer.SpeedMode.NORMAL_SPEED, true));
+                Assert.Equal(XCPLayer.PrgStage.Connect, Assert.Single(stages));
+                var error = Assert.Single(errors);
+                Assert.Equal(XCPConfiguration.CmdCodes.CONNECT, error.Cmd);
+                Assert.True(error.Result < CMDResult.OK);
+            }
+        }
+
         public void Dispose()
         {
             mSlave.Close();
