@@ -131,6 +131,9 @@ namespace RaceCon.DeviceLayer
       return cfg != null ? Get(cfg.Type) : null;
     }
 
+    /// <summary>The active CAN interface, as the CAN sheets name it.</summary>
+    public static CANDevice Instance => GetActive();
+
     /// <summary>
     /// Gets a HW interface by type.
     /// </summary>

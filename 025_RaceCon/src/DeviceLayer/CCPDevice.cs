@@ -754,7 +754,7 @@ namespace RaceCon.DeviceLayer
 
         byte[] lengthData = new byte[ackObj.btDataAr[0]];
         if (lengthData.Length != 0 && readData(lengthData))
-          mMILState = (MILStateType)lengthData[0];
+          mMILState = (Model.Devices.MILStateType)lengthData[0];
 
         // The fault memory is read only on every 25th polling cycle.
         if (mPollingCounter % 25 == 0)

@@ -68,7 +68,22 @@ namespace RaceCon.DeviceLayer
         /// @bug This should be part of the DeviceFaultStore.
         /// The current MIL state of the device.
         private protected readonly RaceCon.Model.BoxElement.DeviceDataType mDeviceData = new RaceCon.Model.BoxElement.DeviceDataType();
-        private protected MILStateType mMILState = MILStateType.unknown;
+        private protected Model.Devices.MILStateType mMILState = Model.Devices.MILStateType.unknown;
+
+        /// <summary>
+        /// The malfunction indicator lamp as the sheets show it: the device's state, or
+        /// MILNotSupported when the device answered that it has no MIL state service.
+        /// </summary>
+        public enum MILStateType : byte
+        {
+            Off = 0,
+            On = 1,
+            Flashing = 2,
+            MILNotSupported = 0xFE,
+            Unknown = 0xFF
+        }
+
+        public MILStateType MILState => mMILStateAvailable == FeatureAvailability.NotAvailable ? MILStateType.MILNotSupported : (MILStateType)mMILState;
 
         /// Dictionary holding all added adaptive characteristics with optional read timestamps.
         private protected readonly Dictionary<Characteristic, ulong> mAdaptiveCharacteristics = new Dictionary<Characteristic, ulong>();
@@ -234,9 +249,18 @@ namespace RaceCon.DeviceLayer
             return base.disconnect();
         }
 
+        /// <summary>The faults last read from the device.</summary>
+        public Model.SingleFault[] FaultMemory { get; private set; } = new Model.SingleFault[0];
+
+        /// <summary>The device keeps date, time and occurrences with each fault (fault memory version above 0).</summary>
+        public bool IsAdditionalFaultMemAvailable => mFaultMemoryVersion > 0;
+
+        public bool clearFaultMemory() => ClearFaultMemory();
+
         private protected void clearFaultMem()
         {
-            mMILState = MILStateType.unknown;
+            mMILState = Model.Devices.MILStateType.unknown;
+            FaultMemory = new Model.SingleFault[0];
             (mDevice as Ecu)?.ResetFaults();
         }
 
@@ -660,6 +684,7 @@ namespace RaceCon.DeviceLayer
                 if (fault.LocationID != 0)
                     faults.Add(fault);
             }
+            FaultMemory = faults.ToArray();
             (mDevice as Ecu)?.SetFaultMemory(mMILState, faults);
         }
 

@@ -798,7 +798,7 @@ namespace RaceCon.DeviceLayer
                 return xcp.IsConnected;
             if (CmdDiagService(DIAG.GET_MIL_STATE, out RespGetMsdInfo _, out byte[] data) != CMDResult.OK || data == null || data.Length < 1)
                 return xcp.IsConnected;
-            mMILState = (MILStateType)data[0];
+            mMILState = (Model.Devices.MILStateType)data[0];
             getFaultMemory();
             return xcp.IsConnected;
         }

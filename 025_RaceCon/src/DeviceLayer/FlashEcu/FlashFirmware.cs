@@ -210,6 +210,17 @@ namespace RaceCon.DeviceLayer.FlashEcu
             Events?.Invoke(this, new FlashEventArgs(mState, value));
         }
 
+        // The names the flashing sequence nodes use.
+        internal bool SendStatusAndCheckCancel(StatusId status) => !SendState(status);
+
+        internal void SendBeginFlash() => SendProgress(0);
+
+        internal void SendAndLogError(string title, string message, string details)
+        {
+            RcLogger.Error(this, $"{title}: {message} {details}");
+            SendError(title, message, details);
+        }
+
 
         public sealed class FlashEventArgs : CancelEventArgs
         {

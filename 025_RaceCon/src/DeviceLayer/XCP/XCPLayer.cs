@@ -102,10 +102,38 @@ namespace RaceCon.DeviceLayer.XCP
             public Frame Frame { get; }
             public IDataProvider Provider { get; }
 
+            public string StrKind => IsSent ? "TX" : "RX";
+            public string StrTimestamp => Frame.Received.ToString("HH:mm:ss.fff");
+            public string StrSender => IsSent ? Provider.Src : Provider.Dst;
+            public string StrLen => (Frame.Data.Length - Frame.Offset).ToString();
+
+            /// <summary>The transport's packet counter, where the transport has one.</summary>
+            public string StrCtr => Frame.Offset >= 2 ? (Frame.Data[Frame.Offset - 2] | Frame.Data[Frame.Offset - 1] << 8).ToString() : string.Empty;
+
+            /// <summary>The command a sent packet carries; RES, ERR, EV, SERV or the ODT number of a received one.</summary>
+            public string StrType
+            {
+                get
+                {
+                    if (IsSent)
+                        return ((XCPConfiguration.CmdCodes)Frame.PID).ToString();
+                    switch (Frame.PID)
+                    {
+                        case Frame.PID_RES: return "RES";
+                        case Frame.PID_ERR: return "ERR";
+                        case Frame.PID_EV: return "EV";
+                        case Frame.PID_SERV: return "SERV";
+                        default: return "DAQ " + Frame.PID;
+                    }
+                }
+            }
+
+            public string StrPayLoad => BitConverter.ToString(Frame.Packet.Skip(1).ToArray()).Replace('-', ' ');
+            public string StrAscii => new string(Frame.Packet.Skip(1).Select(b => b >= 0x20 && b < 0x7F ? (char)b : '.').ToArray());
+
             public string ToCSVString(char separator)
             {
-                return string.Join(separator.ToString(), Frame.Received.ToString("HH:mm:ss.fff"), IsSent ? "TX" : "RX",
-                    IsSent ? Provider.Dst : Provider.Src, Frame.CanID.ToString("X"), BitConverter.ToString(Frame.Packet));
+                return string.Join(separator.ToString(), StrKind, StrTimestamp, StrSender, StrLen, StrCtr, StrType, StrPayLoad, StrAscii);
             }
         }
 
