@@ -396,7 +396,7 @@ namespace RaceCon.DeviceLayer.XCP
         }
 
         public CMDResult SetRequest(SETRequestMode mode, ushort sessionConfigurationId)
-            => CommandWith(CmdCodes.SET_REQUEST, p => { p.Add((byte)mode); p.Add((byte)(sessionConfigurationId >> 8)); p.Add((byte)sessionConfigurationId); });
+            => CommandWith(CmdCodes.SET_REQUEST, p => { p.Add((byte)mode); Put16(p, sessionConfigurationId); });
 
         /// <summary>
         /// Seed and key for each of the requested resources that the slave protects: the seed (in
