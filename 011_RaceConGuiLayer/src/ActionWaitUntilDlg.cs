@@ -167,7 +167,7 @@ namespace RaceCon.GuiLayer
                 DeviceConfiguration config = channel.GetDeviceConfiguration();
                 if (config != null)
                 {
-                    this.cmbDesiredMeasRate.Items.AddRange(config.GetMeasurementRates());
+                    this.cmbDesiredMeasRate.Items.AddRange(config.GetMeasurementRates().ToArray());
                 }
 
                 if (this.cmbDesiredMeasRate.Items.Count > 0)

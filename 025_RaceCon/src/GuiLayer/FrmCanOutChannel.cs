@@ -36,7 +36,7 @@ namespace RaceCon.GuiLayer
       types.RemoveAt(types.Count - 1);
       cmbType.Items.AddRange(types.ToArray());
         
-      Channels = platform.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true).Cast<object>().ToList();
+      Channels = platform.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true, null).Cast<object>().ToList();
       Channels.Sort();
 
       // Refresh available channels whenever the combo box is dropped down

@@ -601,7 +601,7 @@ namespace RaceCon.GuiLayer
         {
             if (be != null && be.hasDocument())
             {
-                mProjectViewObserver.open(be, null);
+                mProjectViewObserver.open(be);
             }
         }
 

@@ -68,7 +68,7 @@ namespace RaceCon.GuiLayer
 
             var device = cmbDevice.SelectedItem as Platform;
             // do not add master devices channels!
-            var channels = device?.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels) as System.Collections.Generic.IEnumerable<object>;
+            var channels = device?.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, false, null) as System.Collections.Generic.IEnumerable<object>;
             // A missing device or a result that is not an object sequence gives an empty list, so
             // both channel combos are cleared rather than left with the previous device's
             // channels.

@@ -144,7 +144,7 @@ namespace RaceCon.GuiLayer
             Platform selectedDevice = this.cmbDevice.SelectedItem as Platform;
             if (selectedDevice != null)
             {
-                var availableChannels = selectedDevice.getAvailableInputChannels(AvailableChannelsMode.LapTrigger, false, true).Cast<object>().ToList();
+                var availableChannels = selectedDevice.getAvailableInputChannels(AvailableChannelsMode.LapTrigger, false, true, null).Cast<object>().ToList();
                 if (selectedDevice.HasLaptriggerPin())
                 {
                     availableChannels.Add(new LaptriggerPinDummy(selectedDevice));
@@ -163,7 +163,7 @@ namespace RaceCon.GuiLayer
                     this.cmbSignalSource.SelectedItem = null;
                 }
 
-                availableChannels = selectedDevice.getAvailableSpeedInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false).Cast<object>().ToList();
+                availableChannels = selectedDevice.getAvailableSpeedInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, null).Cast<object>().ToList();
                 // The empty string at index 0 lets the user choose no speed input. It is not a
                 // Channel, so the "as Channel" cast below stores null for it.
                 availableChannels.Insert(0, string.Empty);

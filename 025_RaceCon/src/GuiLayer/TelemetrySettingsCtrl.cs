@@ -418,7 +418,7 @@ namespace RaceCon.GuiLayer
 				if (!CheckCurrentLogger())
 					return;
 				specialChannels = new List<object>() { string.Empty };
-				specialChannels.AddRange(Logger.getAvailableTeleChannels());
+				specialChannels.AddRange(Logger.getAvailableTeleChannels(false));
 			}
 			//Remove already linked channels from list
 			foreach (ComboBoxEdit cb in mDictComboEditChannelType.Values)
@@ -914,7 +914,7 @@ namespace RaceCon.GuiLayer
 				if (specialChannels == null)
 				{
 					specialChannels = new List<object>() { string.Empty };
-					specialChannels.AddRange(Logger.getAvailableTeleChannels());
+					specialChannels.AddRange(Logger.getAvailableTeleChannels(false));
 				}
 
 				//Get available channels

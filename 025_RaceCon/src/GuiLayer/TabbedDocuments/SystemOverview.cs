@@ -89,7 +89,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             BoxElement realElement = boxElement?.GetElementToOpenInSystemOverview();
             if (realElement != null)
             {
-                mObserver?.open(realElement, null);
+                mObserver?.open(realElement);
             }
         }
 
