@@ -1506,7 +1506,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                 // A cancelled dialog returns early, so the element update and flag reset below
                 // only happen after OK.
-                mSheet.CheckAndProcessRateAvailability(dlg.NewMeasurementRates);
+                mSheet.CheckAndProcessRateAvailability(dlg.SelectedChannels);
             }
 
             var norrefenSheet = mSheet as NORREFENMeasurementSheet;

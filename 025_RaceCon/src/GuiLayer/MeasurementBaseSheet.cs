@@ -293,6 +293,20 @@ namespace RaceCon.GuiLayer
         /// the default implementation does nothing.
         protected virtual void onUpdateTimer() { }
 
+        /// <summary>
+        /// The rate at which an element of this sheet already measures the channel; -1 when none
+        /// does.
+        /// </summary>
+        public int getMeasurementRateFromExistingMeasurementElement(IMeasurement measurement)
+            => MeasurementChannels.getMeasRate(measurement);
+
+        /// <summary>
+        /// Applies the rates chosen for channels of this sheet: each is measured again at its new
+        /// rate.
+        /// </summary>
+        public void CheckAndProcessRateAvailability<T>(IDictionary<T, int> newRates) where T : IMeasurement
+            => changeMeasurements(newRates.Select(x => new MeasChannelAndRate(x.Key, x.Value)).ToList());
+
         /// <summary>The measurements registered on this sheet that are of type T.</summary>
         protected T[] getConfiguredMeasurements<T>() where T : class, IMeasurement
             => MeasurementChannels.Measurements.OfType<T>().ToArray();
