@@ -38,5 +38,21 @@ namespace GardeVik
             value = double.NaN;
             return false;
         }
+
+        /// <summary>
+        /// Reads a whole number (with AllowHexNumbers also "0x..."); false, with value 0, when the
+        /// text is no such number or needs more than bitWidth bits.
+        /// </summary>
+        public bool getValue(out ulong value, int bitWidth)
+        {
+            var text = (Text ?? string.Empty).Trim();
+            bool ok = AllowHexNumbers && text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                ? ulong.TryParse(text.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value)
+                : ulong.TryParse(text, NumberStyles.Integer, CultureInfo.CurrentCulture, out value);
+            if (ok && (bitWidth >= 64 || value < (1UL << bitWidth)))
+                return true;
+            value = 0;
+            return false;
+        }
     }
 }

@@ -73,9 +73,9 @@ namespace RaceCon.GuiLayer
                 // entries.
                 pullUpDescriptions.RemoveRange(2, pullUpDescriptions.Count - 2);
 
-                // A stored value above _501k has no entry left in the short list, so it falls back
+                // A stored value above _3010 has no entry left in the short list, so it falls back
                 // to _3010 before selection.
-                if (PullUpWizardData.PullUpValue > PullUpValue._501k)
+                if (PullUpWizardData.PullUpValue > PullUpValue._3010)
                 {
                     PullUpWizardData.PullUpValue = PullUpValue._3010;
                 }

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using App.Properties;
 using RaceCon.Common;
 using RaceCon.Model.Signals;
+using RaceCon.Model.Signals.Transformations;
 using GardeVik;
 
 namespace RaceCon.GuiLayer
@@ -335,7 +336,7 @@ namespace RaceCon.GuiLayer
                 Protection = DLSDeskSensor.SensorDefinitionType.BoolType.False,
                 PullupValue = PullUpWizardData.ToPullupkOhmValue(this.AnalogSourceWizardData.PullUpValue),
                 SpecialUnit = this.AnalogSourceWizardData.XAxisUnit,
-                UsePullup = (DLSDeskSensor.SensorDefinitionType.TriStateType)(this.AnalogSourceWizardData.PullUpValue == EPullUpValue.NoPullUp ? 0 : 1)
+                UsePullup = (DLSDeskSensor.SensorDefinitionType.TriStateType)(this.AnalogSourceWizardData.PullUpValue == PullUpValue.Off ? 0 : 1)
             };
 
             // now fill in the analysis wizard data

@@ -539,7 +539,7 @@ namespace RaceCon.GuiLayer
             if (mUpdateImagesPending)
             {
                 mUpdateImagesPending = false;
-                RCImageList.updateImages(tvMain.Nodes, null, true);
+                RCImageList.updateImages(tvMain.Nodes, null);
                 tvMain.Refresh();
             }
 

@@ -62,7 +62,7 @@ namespace RaceCon.GuiLayer.Excel
             }
             // (3) general case: an internal channel or an AddIn channel from a CAN/FlexRay/ADLU device
             // (3a) check whether the passed sampling rate is valid
-            SamplingRateTypesLog availableRates = LoggingContainer.GetAvailableRates(lc, channel);
+            SamplingRateTypesLog availableRates = LoggingContainer.GetAvailableRates(lc, new[] { channel });
             SamplingRate value;
             bool areRatesAdjusted = false;
             value = SamplingRate.getSamplingRateRegardlessOfUnit(rate, out areRatesAdjusted);
