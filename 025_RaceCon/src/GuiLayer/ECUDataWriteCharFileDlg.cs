@@ -19,7 +19,7 @@ namespace RaceCon.GuiLayer
   using GardeVik;
   using RaceCon.FunctionLayer.BoxModel;
   using CharFileValueType = RaceCon.FileWriter.CharFile.ValueType;
-  using A2LAxisPts = RaceCon.Model.A2LAxisPts;
+  using A2LAxisPts = RaceCon.A2L.A2LAxisPts;
 
   internal sealed class ECUDataWriteCharFileDlg : DialogForm
   {

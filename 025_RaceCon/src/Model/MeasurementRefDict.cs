@@ -44,15 +44,6 @@ namespace RaceCon.Model
         }
 
 
-        /// <summary>The rate a measurement is held at; -1 when it is not held.</summary>
-        public int getMeasRate(IMeasurement measurement)
-        {
-            lock (mRefDict)
-            {
-                return mRefDict.TryGetValue(measurement, out var val) ? val.MeasRate : -1;
-            }
-        }
-
         /// <summary>
         /// Gets all measurements which are currently hold by this class.
         /// </summary>
