@@ -14,6 +14,13 @@ namespace RaceCon.Model.MeasurementElements
     /// <summary>Business object for the MUV element "Numeric UpDown" or "Numeric ComboBox"</summary>
     public sealed class MeasurementNumericUpDownElement : MeasurementElementFormat, IIncrementSupport
     {
+        /// <summary>The cells of the element, as indices into AutoCellWidth.</summary>
+        public enum Cell
+        {
+            Description = 0,
+            Unit = 1,
+        }
+
         /// <summary>
         /// Get name of display type.
         /// </summary>
