@@ -174,7 +174,7 @@ namespace RaceCon.GuiLayer
             // A new characteristic always starts from an empty mask, so bits from a wider type
             // never carry over to a narrower one.
             this.bitsetControl.Value = 0;
-            // BitCount follows the data width, e.g. 16 for UWORD, so the editor shows exactly that
+            // BitCount follows the data width, e.g. 16 for WORD, so the editor shows exactly that
             // many bits.
             this.bitsetControl.BitCount = BoxElement.getDataWidthInBits(chr.DataType);
             this.txtValueDec.Text = this.bitsetControl.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -189,25 +189,25 @@ namespace RaceCon.GuiLayer
                 return;
             }
 
-            // All bits means every bit of the type's width, e.g. UWORD gives 0xFFFF and FLOAT
+            // All bits means every bit of the type's width, e.g. WORD gives 0xFFFF and FLOAT32
             // gives 0xFFFFFFFF. Unchecking sets the mask to 0 rather than restoring the previous
             // value. Types not listed leave the mask unchanged.
             switch (chr.DataType)
             {
-                case ChannelDataType.UBYTE:
-                case ChannelDataType.SBYTE:
+                case DataTypes.BYTE:
+                case DataTypes.SBYTE:
                     this.bitsetControl.Value = (ulong)(this.chkAllBits.Checked ? byte.MaxValue : byte.MinValue);
                     break;
-                case ChannelDataType.UWORD:
-                case ChannelDataType.SWORD:
+                case DataTypes.WORD:
+                case DataTypes.SWORD:
                     this.bitsetControl.Value = (ulong)(this.chkAllBits.Checked ? UInt16.MaxValue : UInt16.MinValue);
                     break;
-                case ChannelDataType.ULONG:
-                case ChannelDataType.SLONG:
-                case ChannelDataType.FLOAT:
+                case DataTypes.LONG:
+                case DataTypes.SLONG:
+                case DataTypes.FLOAT32:
                     this.bitsetControl.Value = (ulong)(this.chkAllBits.Checked ? UInt32.MaxValue : UInt32.MinValue);
                     break;
-                case ChannelDataType.DOUBLE:
+                case DataTypes.FLOAT64:
                     this.bitsetControl.Value = (ulong)(this.chkAllBits.Checked ? UInt64.MaxValue : UInt64.MinValue);
                     break;
                 default:

@@ -381,8 +381,8 @@ namespace RaceCon.GuiLayer
 				// Float cells cannot take Decimal or Hexadecimal input.
 				switch (characteristic.DataType)
 				{
-					case ChannelDataType.Float32IEEE:
-					case ChannelDataType.Float64IEEE:
+					case DataTypes.FLOAT32:
+					case DataTypes.FLOAT64:
 						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.INTEGER));
 						cmbValueType.Items.Remove(EnumDesc.GetDescription(ActionWriteCell.VALUE_TYPE.HEX));
 						break;
