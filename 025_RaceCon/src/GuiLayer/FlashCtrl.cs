@@ -54,7 +54,7 @@ namespace RaceCon.GuiLayer
             // Only archive-based ECUs with a TCP remote shell get the console view; all other
             // devices get the progress bar view.
             var am = device as RaceCon.Model.Devices.EcuArchiveBased;
-            if (am?.ECU?.RemoteShell == Common.MS6DeviceDescription.RemoteShellType.tcpShell) {
+            if (am?.ECU?.RemoteShell == Common.MS6DeviceDescription.RemoteShellType.Telnet) {
                 ShowConsoleOutputWhenFlashing = true;
             }
 

@@ -64,7 +64,7 @@ namespace RaceCon.GuiLayer
 		/// True if any selected archive contains a logger device whose MeasByNameSink is FALSE.
 		/// This decides whether the logger mode choice is shown.
 		/// </summary>
-		private bool isLogger => Hosts.Where(x => x?.Desc != null)!.Any(xx => xx.Desc?.Devices.Any(y => y.DeviceType == MS6DeviceDescription.DEVICETYPE.LGR && y.MeasByNameSink == ECC.BoolType.FALSE) ?? false);
+		private bool isLogger => Hosts.Where(x => x?.Desc != null)!.Any(xx => xx.Desc?.Devices.Any(y => y.DeviceType == MS6DeviceDescription.DEVICETYPE.DLP && y.MeasByNameSink == ECC.BoolType.FALSE) ?? false);
 
 		/// <summary>
 		/// A location list that contains the default entry counts as not discoverable, so the

@@ -562,9 +562,9 @@ namespace RaceCon.GuiLayer
 					break;
 				case A2LCharacteristicType.CURVE:
 				{
-					A2LCompuMethodVerbal axisCompuMethod = characteristic.getAxisDescription(0).RefCompuMethod as A2LCompuMethodVerbal;
+					A2LCompuMethodVerbal axisCompuMethod = characteristic.getA2LAxisDescription(0).RefCompuMethod as A2LCompuMethodVerbal;
 					Double[] values02 = characteristic.ValueWP.getAxisPtsX(ValueObjectFormat.Physical);
-					String axisFormat = characteristic.getAxisDescription(0).Format;
+					String axisFormat = characteristic.getA2LAxisDescription(0).Format;
 
 					dgvValue.ColumnCount = values02.Length;
 					rowIndex = dgvValue.Rows.Add();
@@ -586,9 +586,9 @@ namespace RaceCon.GuiLayer
 					break;
 				case A2LCharacteristicType.MAP:
 				{
-					A2LCompuMethodVerbal axisXCompuMethod = characteristic.getAxisDescription(0).RefCompuMethod as A2LCompuMethodVerbal;
+					A2LCompuMethodVerbal axisXCompuMethod = characteristic.getA2LAxisDescription(0).RefCompuMethod as A2LCompuMethodVerbal;
 					Double[] valuesX = characteristic.ValueWP.getAxisPtsX(ValueObjectFormat.Physical);
-					String axisXFormat = characteristic.getAxisDescription(0).Format;
+					String axisXFormat = characteristic.getA2LAxisDescription(0).Format;
 					dgvValue.ColumnCount = valuesX.Length;
 					for (Int32 i = 0; i < valuesX.Length; ++i)
 					{
@@ -598,9 +598,9 @@ namespace RaceCon.GuiLayer
 						dgvValue.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
 					}
 
-					A2LCompuMethodVerbal axisYCompuMethod = characteristic.getAxisDescription(1).RefCompuMethod as A2LCompuMethodVerbal;
+					A2LCompuMethodVerbal axisYCompuMethod = characteristic.getA2LAxisDescription(1).RefCompuMethod as A2LCompuMethodVerbal;
 					Double[] valuesY = characteristic.ValueWP.getAxisPtsY(ValueObjectFormat.Physical);
-					String axisYFormat = characteristic.getAxisDescription(1).Format;
+					String axisYFormat = characteristic.getA2LAxisDescription(1).Format;
 
 					// Map values are indexed as [x, y, 0]; each grid row is one Y axis point and
 					// each column one X axis point.

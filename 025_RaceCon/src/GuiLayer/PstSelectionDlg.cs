@@ -206,7 +206,7 @@ namespace RaceCon.GuiLayer
             ButtonsType type = (ButtonsType)((Button)sender).Tag;
             if (type == ButtonsType.OK)
             {
-                dir = RaceCon.Model.BoxElement.mBox.ExpandedFilesPath;
+                dir = ((RaceCon.Model.IBox)RaceCon.Model.BoxElement.mBox).ExpandedFilesPath;
                 // The archive keeps only its file name inside the box's expanded-files folder, so
                 // a file of the same name there is the target of the copy.
                 newFilepath = Path.Combine(dir, Path.GetFileName(this.ProgramArchive));

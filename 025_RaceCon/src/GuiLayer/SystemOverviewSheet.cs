@@ -53,7 +53,7 @@ namespace RaceCon.GuiLayer
             }
          }
 
-         string fileName = RaceCon.Model.BoxElement.mBox.ExpandedFilesPath + ((RaceCon.Model.Vehicles.Vehicle)BoxElement).SystemOverviewImageFile;
+         string fileName = ((RaceCon.Model.IBox)RaceCon.Model.BoxElement.mBox).ExpandedFilesPath + ((RaceCon.Model.Vehicles.Vehicle)BoxElement).SystemOverviewImageFile;
          setBgImage(fileName);
 
          updateLoggerOverlayImages();
@@ -145,7 +145,7 @@ namespace RaceCon.GuiLayer
                 action == BoxElementAction.NameChanged)
             {
                RaceCon.Model.Vehicles.Vehicle veh = element as RaceCon.Model.Vehicles.Vehicle;
-               string fileName = RaceCon.Model.BoxElement.mBox.ExpandedFilesPath +
+               string fileName = ((RaceCon.Model.IBox)RaceCon.Model.BoxElement.mBox).ExpandedFilesPath +
                                  veh.SystemOverviewImageFile;
                if (System.IO.File.Exists(fileName))
                {

@@ -49,7 +49,7 @@ namespace RaceCon.GuiLayer
 
             commandList.Add(new CmdAddNode(GetParentFromMeasurementSource(wizData), aidsum));
 
-            var aidCmd = new CmdActionList(commandList, "Add " + aidsum.getTypeString() + " \"" + name + "\"");
+            var aidCmd = new CmdActionList(commandList, "Add " + aidsum.getTypeName() + " \"" + name + "\"");
             CmdStack.add(aidCmd);
 
             return aidsum;

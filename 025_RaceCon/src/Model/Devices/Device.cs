@@ -898,12 +898,11 @@ namespace RaceCon.Model.Devices
 
         public DeviceDataType getDeviceData() => new DeviceDataType { EPK = EPK, Info = Name };
 
-        /// <summary>Filters a parameter file's characteristics to those the device knows.</summary>
         /// <summary>
         /// The device's characteristics that the parameter file holds values for; each is also entered
         /// as selected. Values of the file the device does not know are listed in <paramref name="errors"/>.
         /// </summary>
-        public IEnumerable<CharacteristicECUBase> getFilteredFileCharacteristics(IEnumerable<CharacteristicECUBase> deviceCharacteristics,
+        public static IEnumerable<CharacteristicECUBase> getFilteredFileCharacteristics(IEnumerable<CharacteristicECUBase> deviceCharacteristics,
             RaceCon.FileWriter.CharFile file, IDictionary<CharacteristicECUBase, bool> selected, IList<string> errors)
         {
             var byName = deviceCharacteristics.GroupBy(c => c.A2LName).ToDictionary(g => g.Key, g => g.First());
