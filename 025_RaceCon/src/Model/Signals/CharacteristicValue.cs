@@ -30,6 +30,9 @@ namespace RaceCon.Model.Signals
 
             public DevicePage Page => mPage;
 
+            /// <summary>The characteristic whose value this is.</summary>
+            public Characteristic Characteristic => mOwner;
+
             private bool IsText => mOwner.Type == RaceCon.A2L.A2LCharacteristicType.ASCII;
 
             private bool IsScalar => mOwner.Type != RaceCon.A2L.A2LCharacteristicType.ASCII && mOwner.Number <= 1
