@@ -307,6 +307,18 @@ namespace RaceCon.GuiLayer
         public void CheckAndProcessRateAvailability<T>(IDictionary<T, int> newRates) where T : IMeasurement
             => changeMeasurements(newRates.Select(x => new MeasChannelAndRate(x.Key, x.Value)).ToList());
 
+        /// <summary>
+        /// The elements selected on this sheet, handed to the box when the sheet's page is
+        /// selected; by default the sheet's own element.
+        /// </summary>
+        public virtual BoxElementSet getSelection() => new BoxElementSet(BoxElement);
+
+        /// <summary>
+        /// Called when the sheet's ribbon content is to be shown or hidden; sheets with ribbon
+        /// content of their own show and hide it here.
+        /// </summary>
+        public virtual void OnRibbonProviderVisibility(bool visible) { }
+
         /// <summary>The measurements registered on this sheet that are of type T.</summary>
         protected T[] getConfiguredMeasurements<T>() where T : class, IMeasurement
             => MeasurementChannels.Measurements.OfType<T>().ToArray();
