@@ -39,6 +39,10 @@ namespace NORREFEN.A2L
 		/// <summary>
 		/// 64Bit signed floatingpoint.
 		/// </summary>
-		Float64
+		Float64,
+		/// <summary>
+		/// Binary block without a number type; the A2L design filters its characteristics out.
+		/// </summary>
+		BLOB
 	}
 }

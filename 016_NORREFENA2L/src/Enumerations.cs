@@ -149,7 +149,11 @@ namespace NORREFEN.A2L
 		/// ASCII has the value 5.
 		/// </summary>
 		ASCII,
-		CurveByPoints
+		CurveByPoints,
+		/// <summary>
+		/// Axis points shared by curves (the handler compares their input quantities).
+		/// </summary>
+		CurveAxis
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using FileDialogExtenders;
 using GardeVik;
 
 namespace NORREFEN.A2L.Design
@@ -8,7 +9,7 @@ namespace NORREFEN.A2L.Design
     /// A file dialog with a check box beside it: the check box is shown with OK and Cancel
     /// first, then the open or save dialog for the file.
     /// </summary>
-    public class CheckBoxSaveFileDialog : UserControl
+    public class CheckBoxSaveFileDialog : FileDialogControlBase
     {
         private readonly CheckBox checkBox = new CheckBox { Dock = DockStyle.Fill, AutoSize = true };
 
@@ -40,45 +41,21 @@ namespace NORREFEN.A2L.Design
 
         public string FileDlgFileName { get; set; }
 
-        /// <summary>
-        /// The file dialog last shown.
-        /// </summary>
-        public System.Windows.Forms.FileDialog MSDialog { get; private set; }
-
         public DialogResult ShowDialog(IWin32Window owner)
         {
-            using (var host = new Form { Text = FileDlgCaption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, MinimizeBox = false, MaximizeBox = false, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink })
-            {
-                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, AutoSize = true };
-                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-                var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-                buttons.Controls.AddRange(new Control[] { cancel, ok });
-                Dock = DockStyle.Top;
-                host.Controls.Add(this);
-                host.Controls.Add(buttons);
-                host.AcceptButton = ok;
-                host.CancelButton = cancel;
-                DialogResult result = host.ShowDialog(owner);
-                host.Controls.Remove(this);
-                if (result != DialogResult.OK)
-                {
-                    return result;
-                }
-            }
-
             MSDialog?.Dispose();
-            MSDialog = FileDlgType == Win32Types.FileDialogType.FileSave ? new SaveFileDialog() : (System.Windows.Forms.FileDialog)new OpenFileDialog();
-            MSDialog.Title = FileDlgCaption;
-            MSDialog.Filter = FileDlgFilter;
-            MSDialog.FilterIndex = FileDlgFilterIndex;
-            MSDialog.DefaultExt = FileDlgDefaultExt;
-            MSDialog.CheckFileExists = FileDlgCheckFileExists;
-            MSDialog.InitialDirectory = FileDlgInitialDirectory;
-            MSDialog.FileName = FileDlgFileName;
-            DialogResult fileResult = MSDialog.ShowDialog(owner);
+            var dialog = FileDlgType == Win32Types.FileDialogType.FileSave ? new SaveFileDialog() : (System.Windows.Forms.FileDialog)new OpenFileDialog();
+            dialog.Title = FileDlgCaption;
+            dialog.Filter = FileDlgFilter;
+            dialog.FilterIndex = FileDlgFilterIndex;
+            dialog.DefaultExt = FileDlgDefaultExt;
+            dialog.CheckFileExists = FileDlgCheckFileExists;
+            dialog.InitialDirectory = FileDlgInitialDirectory;
+            dialog.FileName = FileDlgFileName;
+            DialogResult fileResult = dialog.ShowDialog(this, owner);
             if (fileResult == DialogResult.OK)
             {
-                FileDlgFileName = MSDialog.FileName;
+                FileDlgFileName = dialog.FileName;
             }
             return fileResult;
         }

@@ -16,7 +16,6 @@ namespace NORREFEN.Ixdalin.A2L { }
 namespace NORREFEN.Vector.Picker { }
 namespace RaceCon.Structures.Data { }
 namespace RaceCon.Structures.Manager { }
-namespace FileDialogExtenders { }
 namespace NORREFEN.A2L.Design.DetailViews.Complement { }
 namespace NORREFEN.A2L.Design.DetailViews.Modification { }
 namespace NORREFEN.A2L.Design.DetailViews.Compare { }
