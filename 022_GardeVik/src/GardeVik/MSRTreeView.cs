@@ -10,6 +10,10 @@ namespace GardeVik
     [ToolboxItem(true)]
     public class MSRTreeView : TreeView
     {
+        /// <summary>Whether the nodes show the state image list's pictures (set in the designer).</summary>
+        [DefaultValue(false)]
+        public bool UseStateImageList { get; set; }
+
         /// <summary>
         /// The node and the nodes below it, parents before their children, down to depth levels
         /// below the node (a negative depth means all levels).

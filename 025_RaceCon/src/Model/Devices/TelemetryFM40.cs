@@ -321,9 +321,13 @@ namespace RaceCon.Model.Devices
       return Properties.Resources.Telemetrie_48x48;
     }
 
+    /// <summary>The path with every character a path may not hold replaced by '_'.</summary>
+    private static string EnsureValidPath(string path) =>
+      new string(path.Select(c => Array.IndexOf(Path.GetInvalidPathChars(), c) >= 0 ? '_' : c).ToArray());
+
     public override List<ToolStripItem> getDeviceCMItems()
     {
-      return removeItemsCopyPasteDelete(getCMItems());
+      return removeItemsCopyPasteDelete(getCMItems(RibbonPageType.None));
     }
 
     public override PrintType getPrintType()
@@ -889,7 +893,7 @@ namespace RaceCon.Model.Devices
         if (!dlg.WDServerFolder.Equals(currentWDServerFolder, StringComparison.OrdinalIgnoreCase))
         {
           string dcpIniFileTarget = Path.Combine(dlg.WDServerFolder, DCPIniFilename);
-          IOOperation.SaveFileCopy(dcpIniFile, dcpIniFileTarget, retryLimit: 3);
+          IOOperation.SaveFileCopy(dcpIniFile, dcpIniFileTarget, retries: 3);
 
           // This version was the last written
           string currentDcpInoFilename = string.Empty;
@@ -907,7 +911,7 @@ namespace RaceCon.Model.Devices
             string targetLogCfgFile = Path.Combine(dlg.WDServerFolder, currentDcpInoFilename);
 
             // Don't care if this fails because if the FM40Filewriter is going to write this file in the next upload then...whohoo
-            IOOperation.SaveFileCopy(currentLogCfgFile, targetLogCfgFile, retryLimit: 3);
+            IOOperation.SaveFileCopy(currentLogCfgFile, targetLogCfgFile, retries: 3);
           }
 
           // The fields are set directly so no logger update or forced version is triggered during
@@ -1017,7 +1021,7 @@ namespace RaceCon.Model.Devices
       {
         try
         {
-          string subFolder = Path.Combine(wdServerFolder, Name).EnsureValidPath();
+          string subFolder = EnsureValidPath(Path.Combine(wdServerFolder, Name));
           Directory.CreateDirectory(subFolder);
           wdServerFolder = subFolder;
         }
@@ -1069,7 +1073,7 @@ namespace RaceCon.Model.Devices
       {
         try
         {
-          string subFolder = Path.Combine(path, Name).EnsureValidPath();
+          string subFolder = EnsureValidPath(Path.Combine(path, Name));
           Directory.CreateDirectory(subFolder);
           path = subFolder;
         }
@@ -1193,7 +1197,7 @@ namespace RaceCon.Model.Devices
 
         logFile.TeleInfo.SoftwareID = teleInfo.SoftwareID;
         logFile.TeleInfo.projectCode = AcqInfo.ToHexString(teleInfo.ProjectCode);
-        logFile.TeleInfo.TelemetrieMode = CommType;
+        logFile.TeleInfo.TelemetrieMode = (AcqInfo.TeleInfoType.Type)CommType;
         logFile.TeleInfo.StartCond = atn(StartCondition);
 
         switch (CommType)
