@@ -1,4 +1,5 @@
 using eu.torvirix.DraroTorRaceCon.Repository;
+using XmlFile = eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 using RaceCon.Common;
 using RaceCon.FileWriter;
 using RaceCon.GuiLayer;

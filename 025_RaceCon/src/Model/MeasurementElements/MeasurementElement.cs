@@ -995,6 +995,12 @@ namespace RaceCon.Model.MeasurementElements
             mDesiredMeasurementRate = rate;
         }
 
+        /// <summary>
+        /// Sets the rate at which the channel is measured for this element without change
+        /// notification; an element showing one channel has one rate.
+        /// </summary>
+        public virtual void setDesiredMeasurementRateSilent(Channel channel, int rate) => SetRateSilent(rate);
+
         public virtual DragType[] getSupportedDragDropTypes()
         {
             return Array.Empty<DragType>();

@@ -5,6 +5,20 @@ namespace RaceCon.Model.MeasurementElements
 {
     public sealed partial class MeasurementZGChartElement
     {
+        /// <summary>
+        /// The chart measures each channel at the rate of its own trace.
+        /// </summary>
+        public override void setDesiredMeasurementRateSilent(Channel channel, int rate)
+        {
+            foreach (ChartMeasurement trace in ChartMeasurements)
+            {
+                if (trace.Measurement == channel)
+                {
+                    trace.SetRateSilent(rate);
+                }
+            }
+        }
+
         public sealed partial class ChartMeasurement
         {
             /// <summary>

@@ -100,6 +100,17 @@ namespace RaceCon.GuiLayer.Ribbon
         }
 
         /// <summary>
+        /// Forgets the content of an object that may or may not provide ribbon content.
+        /// </summary>
+        public void RemoveContent(object provider)
+        {
+            if (provider is IRibbonContentProvider contentProvider)
+            {
+                RemoveContent(contentProvider);
+            }
+        }
+
+        /// <summary>
         /// Selects the ribbon page of the given kind.
         /// </summary>
         public void SetSystemOverviewToShow(RibbonPageType pageType)
