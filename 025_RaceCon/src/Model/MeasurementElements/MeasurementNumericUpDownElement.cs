@@ -15,6 +15,15 @@ namespace RaceCon.Model.MeasurementElements
     public sealed class MeasurementNumericUpDownElement : MeasurementElementFormat, IIncrementSupport
     {
         /// <summary>
+        /// The cells whose widths AutoCellWidth holds, by index.
+        /// </summary>
+        public enum Cell
+        {
+            Description = 0,
+            Unit = 1,
+        }
+
+        /// <summary>
         /// Get name of display type.
         /// </summary>
         public new static string getDisplayTypeName() { return App.Properties.Resources.strDisplayTypeMeasNumUpDown; }

@@ -283,6 +283,14 @@ namespace RaceCon.Model.MeasurementElements
         }
 
         /// <summary>
+        /// Whether the rates of the traces were changed on this chart; while not, the chart takes
+        /// the rate of another element that already measures a channel.
+        /// </summary>
+        [XmlIgnore]
+        [Browsable(false)]
+        public bool IsDesiredMeasurementRateChanged { get; set; }
+
+        /// <summary>
         /// Gets or sets the desired measurement rate of this trace.
         /// Has no effect on the qualities of MeasurementChart.
         /// </summary>
