@@ -1,4 +1,5 @@
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
 using System.Linq;
 

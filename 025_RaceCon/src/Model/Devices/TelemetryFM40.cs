@@ -1,6 +1,7 @@
 namespace RaceCon.Model.Devices
 {
   using System;
+  using ObmeTor.GuiLayer;
   using RaceCon.Core;
   using System.Collections.Generic;
   using System.ComponentModel;

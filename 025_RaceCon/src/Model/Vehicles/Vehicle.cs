@@ -10,6 +10,7 @@ using RaceCon.Licensing;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
