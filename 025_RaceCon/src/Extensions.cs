@@ -87,6 +87,13 @@ namespace RaceCon
             return Conversion.changeEndianess(value);
         }
 
+        /// <summary>Swaps the bytes of a signed value as its unsigned pattern; the sign follows the swapped bits.</summary>
+        public static short ChangeEndianessIfNecessary(this short value, ByteOrders sourceOrder, ByteOrders destOrder)
+            => (short)((ushort)value).ChangeEndianessIfNecessary(sourceOrder, destOrder);
+
+        public static int ChangeEndianessIfNecessary(this int value, ByteOrders sourceOrder, ByteOrders destOrder)
+            => (int)((uint)value).ChangeEndianessIfNecessary(sourceOrder, destOrder);
+
         /// <summary>
         /// Gets the active sheet of the selected view.
         /// </summary>
@@ -188,6 +195,23 @@ namespace RaceCon
         /// The text of the value's Description attribute, or its name (EnumDesc.GetDescription).
         /// </summary>
         public static string GetDescription(this Enum value) => EnumDesc.GetDescription(value);
+
+        /// <summary>
+        /// The enum value whose description (or name) is the text (EnumDesc.GetValue).
+        /// </summary>
+        public static T GetValue<T>(this string description) => EnumDesc.GetValue<T>(description);
+
+        /// <summary>
+        /// Returns the index of the first element that satisfies the predicate, or -1 if none does.
+        /// </summary>
+        public static int FindIndex<T>(this IList<T> list, Predicate<T> predicate)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (predicate(list[i])) return i;
+            }
+            return -1;
+        }
 
         /// <summary>
         /// Returns the index of the first element in the collection that satisfies the given predicate or -1 if none does.

@@ -10,7 +10,14 @@ namespace GardeVik
     [ToolboxItem(true)]
     public class MSRTreeView : TreeView
     {
-        /// <summary>The node and the nodes under it, depth first, down to the given depth (-1: all levels).</summary>
+        /// <summary>Whether the nodes show the state image list's pictures (set in the designer).</summary>
+        [DefaultValue(false)]
+        public bool UseStateImageList { get; set; }
+
+        /// <summary>
+        /// The node and the nodes below it, parents before their children, down to depth levels
+        /// below the node (a negative depth means all levels).
+        /// </summary>
         public static IEnumerable<TreeNode> enumNodes(TreeNode node, int depth)
         {
             yield return node;
@@ -18,11 +25,12 @@ namespace GardeVik
             {
                 yield break;
             }
+
             foreach (TreeNode child in node.Nodes)
             {
-                foreach (TreeNode descendant in enumNodes(child, depth - 1))
+                foreach (TreeNode n in enumNodes(child, depth - 1))
                 {
-                    yield return descendant;
+                    yield return n;
                 }
             }
         }

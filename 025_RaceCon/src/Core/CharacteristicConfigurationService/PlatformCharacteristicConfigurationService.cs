@@ -240,7 +240,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 return;
             }
 
-            Splash.Fadeout();
+            ObmeTor.GuiLayer.Splash.Fadeout();
 
             if (System.Windows.Forms.DialogResult.Yes == TaskDialog.MessageBox(
                 TaskDialog.MainFormHandle,
