@@ -102,6 +102,25 @@ namespace RaceCon.DeviceLayer.XCP
             public Frame Frame { get; }
             public IDataProvider Provider { get; }
 
+            // The texts of the XCP log's columns.
+            public string StrKind => IsSent ? "TX" : "RX";
+            public string StrTimestamp => Frame.Received.ToString("HH:mm:ss.fff");
+            public string StrSender => IsSent ? Provider.Dst : Provider.Src;
+            public string StrLen => (Frame.Data.Length - Frame.Offset).ToString();
+
+            /// <summary>The transport's packet counter: the last two bytes of the UDP header (LEN, CTR); CAN has none.</summary>
+            public string StrCtr => Frame.Offset >= 4 ? BitConverter.ToUInt16(Frame.Data, Frame.Offset - 2).ToString() : string.Empty;
+
+            /// <summary>A command for what the master sends; by the packet identifier for what it receives.</summary>
+            public string StrType => IsSent ? "CMD"
+                : Frame.PID == Frame.PID_RES ? "RES"
+                : Frame.PID == Frame.PID_ERR ? "ERR"
+                : Frame.PID == Frame.PID_EV ? "EV"
+                : Frame.PID == Frame.PID_SERV ? "SERV" : "DAQ";
+
+            public string StrPayLoad => BitConverter.ToString(Frame.Packet).Replace('-', ' ');
+            public string StrAscii => new string(Array.ConvertAll(Frame.Packet, b => b >= 32 && b < 127 ? (char)b : '.'));
+
             public string ToCSVString(char separator)
             {
                 return string.Join(separator.ToString(), Frame.Received.ToString("HH:mm:ss.fff"), IsSent ? "TX" : "RX",
