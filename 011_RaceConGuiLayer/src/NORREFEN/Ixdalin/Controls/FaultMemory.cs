@@ -24,7 +24,7 @@ namespace NORREFEN.Ixdalin.Controls
 
     public class FaultMemory : HeaderedRaceConControl
     {
-        private const string AlignmentKey = "FaultMemory.ContentAlignment", ValueListKey = "FaultMemory.ValueList", FormatKey = "FaultMemory.Format";
+        private const string AlignmentKey = "FaultMemory.ContentAlignment", ValueListKey = "FaultMemory.ValueList", FormatKey = "FaultMemory.Format", HiddenKey = "FaultMemory.Hidden";
         private readonly UltraGrid grid = new UltraGrid { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, RowHeadersVisible = false };
         private readonly System.Windows.Forms.Label lamp = new System.Windows.Forms.Label { Dock = DockStyle.Bottom, Height = 18, Text = "MIL", TextAlign = ContentAlignment.MiddleLeft, Visible = false };
         private readonly Timer blink = new Timer();
@@ -41,6 +41,9 @@ namespace NORREFEN.Ixdalin.Controls
             grid.CellMouseEnter += (s, e) => SetHoveredRow(e.RowIndex);
             grid.MouseLeave += (s, e) => SetHoveredRow(-1);
             blink.Tick += (s, e) => { blinkOn = !blinkOn; ShowLamp(); };
+            // The user asks here to clear the device's fault memory; the sheet does it.
+            grid.ContextMenuStrip = new ContextMenuStrip();
+            grid.ContextMenuStrip.Items.Add(App.Properties.Resources.strClearFaultMem, null, (s, e) => Clear?.Invoke(this, EventArgs.Empty));
             Interval = int.MaxValue;
         }
 
@@ -54,8 +57,12 @@ namespace NORREFEN.Ixdalin.Controls
                 grid.DataSource = value;
                 if (value == null) return;
                 foreach (DataColumn c in value.Columns)
+                {
                     if (c.ExtendedProperties[AlignmentKey] is ContentAlignment a && grid.Columns.Contains(c.ColumnName))
                         grid.Columns[c.ColumnName].DefaultCellStyle.Alignment = (DataGridViewContentAlignment)(int)a;
+                    if (c.ExtendedProperties[HiddenKey] is bool hidden && grid.Columns.Contains(c.ColumnName))
+                        grid.Columns[c.ColumnName].Visible = !hidden;
+                }
             }
         }
 
@@ -67,9 +74,12 @@ namespace NORREFEN.Ixdalin.Controls
         public static void SetContentAlignment(DataColumn column, ContentAlignment alignment) => column.ExtendedProperties[AlignmentKey] = alignment;
         public static void SetValueList(DataColumn column, FaultMemoryValueList values) => column.ExtendedProperties[ValueListKey] = values;
         public static void SetFormat(DataColumn column, string format) => column.ExtendedProperties[FormatKey] = format;
+        /// <summary>A hidden column holds data for the sheet (e.g. the fault itself) that the grid doesn't show.</summary>
+        public static void SetHidden(DataColumn column, bool hidden) => column.ExtendedProperties[HiddenKey] = hidden;
 
         public void AutoSizeColumns() => grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
-        public void Clear() => data?.Rows.Clear();
+        /// <summary>Raised when the user asks to clear the fault memory.</summary>
+        public event EventHandler Clear;
 
         public MILStateType MILState { get => milState; set { milState = value; ShowLamp(); } }
         public Color MILColor { get => Get(Color.Orange); set { Set(value); ShowLamp(); } }
