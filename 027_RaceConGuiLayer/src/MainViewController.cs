@@ -220,7 +220,7 @@ namespace RaceCon.GuiLayer
                         throw;
                     }
 
-                    AdministratorDevice.registerObserver(BoxElement.mBox);
+                    AdministratorDevice.registerObserver((IAdminObserver)BoxElement.mBox);
 
                     // The recording path is replaced only while it still points at the default
                     // Recordings folder below the unversioned app data path; a folder the user has
@@ -540,7 +540,7 @@ namespace RaceCon.GuiLayer
                 Model.newProject();
 
                 // Register Project components ...
-                AdministratorDevice.registerObserver(BoxElement.mBox);
+                AdministratorDevice.registerObserver((IAdminObserver)BoxElement.mBox);
                 // The license roles are cleared and the startup license is reloaded before the
                 // vehicle is created, so the new project starts from the startup license.
                 BoxElement.ClearLicenseRolesController();

@@ -18,8 +18,15 @@ namespace RaceCon.Model
     /// Root element of a project: holds the vehicles, all links between elements, the project-wide
     /// settings written to projectfile.xml and the IP conflict checks between devices.
     /// </summary>
-    public sealed class Box : BoxElement, IBox
+    public sealed class Box : BoxElement, IBox, RaceCon.DeviceLayer.IAdminObserver
     {
+        /// <summary>The administrator asks whether the project has a vehicle to put found devices in.</summary>
+        bool RaceCon.DeviceLayer.IAdminObserver.isVehicleConfigured() => getDirectBoxElement<Vehicle>() != null;
+
+        /// <summary>A found sensor box is configured when a device of the project has its PID.</summary>
+        bool RaceCon.DeviceLayer.IAdminObserver.isDeviceConfigured(RaceCon.DeviceLayer.PhysicalPlatformSensorBox phyDevice) =>
+            phyDevice != null && getBoxElementList<Device>().Any(d => (byte)d.PID == phyDevice.PID);
+
         private LinkDict mLinkList = new LinkDict();
         private int mSuppressNotifications;
         private bool mIpConflictCheckEnabled = true;
