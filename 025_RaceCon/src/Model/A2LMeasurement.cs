@@ -178,6 +178,12 @@ namespace RaceCon.Model
 			get { return this.mArrayDimY; }
 		}
 
+		/// <summary>The measurement's own unit (PHYS_UNIT); empty falls back to its conversion method's.</summary>
+		public string PhysUnit { get; set; }
+
+		/// <summary>The conversion method that CompuMethodName names.</summary>
+		public A2LCompuMethod RefCompuMethod { get; set; }
+
 		private static readonly A2LMeasurement mDefault = new A2LMeasurement();
 	}
 }

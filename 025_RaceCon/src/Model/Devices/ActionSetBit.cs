@@ -148,7 +148,7 @@ namespace RaceCon.Model.Devices
             }
 
             // The limit check runs before the write. On failure nothing is written.
-            if (cell.checkValue(ref modifiedValue, ValueRequestType.FncValues, ValueObjectFormat.Raw) != ValueInvalidReason.NoInvalidReason)
+            if (cell.checkValue(ref modifiedValue, ValueRequestType.FncValues, ValueObjectFormat.Raw) != Characteristic.ValueValidState.Valid)
             {
                 return MacroExecState.Fail(
                     string.Format("{0}: Modified raw value {1} violates hard limits on {2}",

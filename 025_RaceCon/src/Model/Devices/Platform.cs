@@ -191,11 +191,6 @@ namespace RaceCon.Model.Devices
             getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
 
         /// <summary>
-        /// Runs the device function behind a macro characteristic: writes setValue (which starts
-        /// it), then resetValue (which re-arms it). False when the characteristic is missing or
-        /// read only or a value can't be written.
-        /// </summary>
-        /// <summary>
         /// The commands that remove the dynamic characteristics the platform holds for a source
         /// (when a vehicle source leaves it for another platform).
         /// </summary>
@@ -203,6 +198,11 @@ namespace RaceCon.Model.Devices
             getDirectBoxElementList<CharacteristicDynamic>().Where(c => getSensor(c) == source)
                 .Select(c => (ICmd)new CmdRemoveNode(c, this)).ToList();
 
+        /// <summary>
+        /// Runs the device function behind a macro characteristic: writes setValue (which starts
+        /// it), then resetValue (which re-arms it). False when the characteristic is missing or
+        /// read only or a value can't be written.
+        /// </summary>
         public bool runMacro(Characteristic characteristic, double setValue, double resetValue = 0.0) =>
             characteristic != null && !characteristic.isReadOnly()
             && characteristic.writeValue(setValue, ValueObjectFormat.Raw)

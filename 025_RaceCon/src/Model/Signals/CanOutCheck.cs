@@ -90,11 +90,12 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>
-        /// Sources from the trip timer onward need output version 4 or later.
+        /// Sources after the constant (those from the unused value 0x02 onward: counter and
+        /// checksum) need output version 4 or later.
         /// </summary>
         private static bool VersionCheck(int version, CanMessage message, CanOutChannel canOut, IList<string> infoMessages)
         {
-            if (version < 4 && canOut.SourceType >= CanOutChannel.SourceTypes.TripTimer)
+            if (version < 4 && canOut.SourceType > CANOutType.Constant)
             {
                 infoMessages.Add(string.Format(RcResource.strCANOutVersionNotSupported,
                     canOut.getLogMessageName(), message.getLogMessageName(), canOut.SourceType.GetDescription()));

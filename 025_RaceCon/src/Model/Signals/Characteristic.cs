@@ -252,5 +252,12 @@ namespace RaceCon.Model.Signals
         }
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
+
+        /// <summary>Result of checking a value against the characteristic's limits.</summary>
+        public enum ValueValidState
+        {
+            Valid,
+            ViolatesHardLimit
+        }
     }
 }

@@ -158,10 +158,9 @@ namespace RaceCon.Model.Signals
                 switch (name)
                 {
                     case "Quantisation":
-                        // Quantisation has no meaning for bool or string values, so the property
-                        // is hidden.
-                        if (dataType == DataTypes.Bool
-                            || dataType == DataTypes.String)
+                        // Quantisation has no meaning for string values (the description has no
+                        // bool data type), so the property is hidden.
+                        if (Type == A2LCharacteristicType.ASCII)
                         {
                             props.RemoveAt(i);
                         }

@@ -92,7 +92,7 @@ namespace RaceCon.Model.Signals
                 {
                     this.mName = this.EccPin.Name;
                     RaceCon.Common.ECC.PinTypes pType = this.EccPin.PType;
-                    if (pType == RaceCon.Common.ECC.PinTypes.AnalogMeas)
+                    if (pType == RaceCon.Common.ECC.PinTypes.Analog)
                     {
                         // Analog measurement pins whose name ends in "P" are shown as a
                         // differential pair, so "P" gets "/N" appended; the result is cached in
@@ -462,7 +462,7 @@ namespace RaceCon.Model.Signals
             {
                 switch (EccPin.PType)
                 {
-                    case PinTypes.AnalogMeas:
+                    case PinTypes.Analog:
                         // The name must have at least three characters; a shorter one throws in
                         // Substring.
                         string nameUpper = Name;
@@ -495,23 +495,21 @@ namespace RaceCon.Model.Signals
                                 // fault rather than mapped to None.
                                 throw new ApplicationException(string.Format("Could not evaluate the pins {0} type", nameUpper));
                         }
-                    case PinTypes.AnalogUni:
-                    case PinTypes.AnalogECC:
+                    case PinTypes.AnalogQS:
+                    case PinTypes.AnalogVCU:
                         return PinType.Analog | PinType.GroupAdjustment;
-                    case PinTypes.Freq:
-                    case PinTypes.FreqGen:
-                    case PinTypes.Rpm:
+                    case PinTypes.Frequency:
+                    case PinTypes.FrequencyNonInductive:
+                    case PinTypes.FrequencyQS:
                         return PinType.Frequency;
                     case PinTypes.Digital:
                         return PinType.Digital;
-                    case PinTypes.PWMOut:
+                    case PinTypes.PwmOut:
                         return PinType.PWMOut;
-                    case PinTypes.DualMeas:
+                    case PinTypes.AnalogDiff:
                         return PinType.AnalogDual;
-                    case PinTypes.ECCInternal:
+                    case PinTypes.Lvdt:
                         return PinType.AnalogDual | PinType.GroupAdjustment | PinType.LVDT;
-                    case PinTypes.BatMeas:
-                        return PinType.Analog;
                     default:                 // = pttPinNotDef:
                         return PinType.None;
                 }
@@ -623,11 +621,8 @@ namespace RaceCon.Model.Signals
 
         public bool PinPropertiesEditable()
         {
-            PinTypes pType = EccPin.PType;
-            if (pType == PinTypes.BatMeas || pType == PinTypes.Rpm)
-            {
-                return false;
-            }
+            // The base configuration's pin types hold no battery or rpm measurement pin, the
+            // pins whose properties were fixed, so every described pin is editable.
             return true;
         }
 

@@ -52,13 +52,13 @@ namespace RaceCon.Model.Signals
             var gainEle = getDirectBoxElement<ElectricalGainPL>();
             var offsetEle = getDirectBoxElement<ElectricalOffsetPL>();
             
-            // Layout: bits 0 to 1 are the pull-up value, bit 2 is voltage mode, bit 4 holds the
+            // Layout: bits 0 to 1 are the pull-up value, bit 2 is voltage (single ended) mode, bit 4 holds the
             // offset and bits 5 and up the gain; the offset is shifted only 4, so values above 1
             // overlap the gain bits.
             ret |= (ushort)(((ushort)offsetEle.Offset << 4) | ((ushort)gainEle.Gain << 5));
 
             var input = getDirectBoxElement<InputDual>();
-            if (input.SignalType == Input.InputPinTypes.Volt)
+            if (input.SignalType == InputSignal.SingleEnded)
             {
                 ret |= (ushort)(1 << 2);
             }
