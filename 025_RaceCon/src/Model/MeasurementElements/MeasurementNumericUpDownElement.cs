@@ -22,15 +22,6 @@ namespace RaceCon.Model.MeasurementElements
         }
 
         /// <summary>
-        /// The cells whose widths AutoCellWidth holds, by index.
-        /// </summary>
-        public enum Cell
-        {
-            Description = 0,
-            Unit = 1,
-        }
-
-        /// <summary>
         /// Get name of display type.
         /// </summary>
         public new static string getDisplayTypeName() { return App.Properties.Resources.strDisplayTypeMeasNumUpDown; }
