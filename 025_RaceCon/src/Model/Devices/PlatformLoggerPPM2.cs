@@ -81,7 +81,7 @@ namespace RaceCon.Model.Devices
                 // The plugin path is resolved relative to the A2L directory in this case.
                 // SetNewProgramArchive resolves it relative to the toolbox XML instead.
                 string pluginFile = Path.Combine(Path.GetDirectoryName(ex.A2LFile), @"../../DLP/PostProcessingPlugins", postProcPlugin.PluginFile);
-                PostProcessingPluginFileBuilder.DecryptPostProcessingPlugin(this, pluginFile, PostProcessingPluginFileBuilder.BaseDirectory);
+                PostProcessingPluginFileBuilder.DecryptPostProcessingPlugin(this, pluginFile, new PostProcessingPluginFileBuilder(this).BaseDirectory);
             }
 
             // establish connector references
@@ -561,7 +561,7 @@ namespace RaceCon.Model.Devices
                 if (postProcPlugin != null)
                 {
                     string pluginFile = Path.Combine(Path.GetDirectoryName(ex.ToolboxXml), "PostProcessingPlugins", postProcPlugin.PluginFile);
-                    PostProcessingPluginFileBuilder.DecryptPostProcessingPlugin(this, pluginFile, PostProcessingPluginFileBuilder.BaseDirectory);
+                    PostProcessingPluginFileBuilder.DecryptPostProcessingPlugin(this, pluginFile, new PostProcessingPluginFileBuilder(this).BaseDirectory);
                 }
 
                 UpdateStaticFilesFromProgramArchive(ex);

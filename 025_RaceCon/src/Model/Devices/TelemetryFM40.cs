@@ -875,7 +875,7 @@ namespace RaceCon.Model.Devices
         return false;
       }
 
-      Splash.Fadeout();
+      ObmeTor.GuiLayer.Splash.Fadeout();
       using (var dlg = new ChangeWDServerFolderDlg(vehicle, this))
       {
         Form mainForm = Application.OpenForms["MainView"];
