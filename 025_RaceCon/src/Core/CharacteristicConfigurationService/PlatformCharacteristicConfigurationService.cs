@@ -1,5 +1,7 @@
 using System;
+using ObmeTor.GuiLayer;
 using System.Collections.Generic;
+using ObmeTor.GuiLayer;
 using System.Linq;
 
 using App.Properties;
