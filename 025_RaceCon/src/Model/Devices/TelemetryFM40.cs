@@ -3,7 +3,6 @@ namespace RaceCon.Model.Devices
   using System;
   using ObmeTor.GuiLayer;
   using RaceCon.Core;
-  using ObmeTor.GuiLayer;
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.Drawing;
