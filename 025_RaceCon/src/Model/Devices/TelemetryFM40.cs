@@ -1268,7 +1268,7 @@ namespace RaceCon.Model.Devices
       // NextVersionId 5 this compares against version 4, and with 0 it stays at 0.
       byte checksumVersionId = currentVersionId > 0 ? (byte)(currentVersionId - 1) : (byte)0;
 
-      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.RECORD : IConfigurationFileBuilder.Checksum.JSON_LIST;
+      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.DAT02 : IConfigurationFileBuilder.Checksum.XMLDAT02;
 
       // receiving the data to build initial INI file
       var errStr = new StringBuilder();
