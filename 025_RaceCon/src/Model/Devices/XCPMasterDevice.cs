@@ -315,7 +315,7 @@ namespace RaceCon.Model.Devices
         {
             try
             {
-                var devType = DeviceConfigurationType.CFGMAT_2;
+                var devType = DeviceConfigurationType.XCP | DeviceConfigurationType.XCPplus;
                 var a2l = A2L.ValreRexFactory.Create(fileName, devType, A2LContent.EntryPoints, false);
                 // The file must hold at least TransportLayerIdx + 1 configurations for this media;
                 // e.g. index 1 needs two or more.
@@ -349,7 +349,7 @@ namespace RaceCon.Model.Devices
             {
                 // Is necessary because the a2l file can be changed after load of a new one
                 mDevCon = null;
-                var devType = DeviceConfigurationType.CFGMAT_2;
+                var devType = DeviceConfigurationType.XCP | DeviceConfigurationType.XCPplus;
                 mA2LDataProvider = CreateA2LProxy(a2LFilename, devType, Name, A2LContent.EntryPoints, true);
             }
         }
