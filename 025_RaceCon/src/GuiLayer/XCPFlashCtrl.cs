@@ -154,7 +154,7 @@ namespace RaceCon.GuiLayer
 			case DialogForm.ButtonsType.Other: // ECU identification
 				var strOkText = Dlg.getButton(DialogForm.ButtonsType.Other).Text.Replace("&", string.Empty);
 				// The unit's name is shown only when both connect and identification succeed.
-				if (xcp.Connect(out var _, 0)  == XCPError.Success && xcp.GetID(out var _, out var name, GetIDMode.FilenameWithoutPathExt) == XCPError.Success) {
+				if (xcp.Connect(out var _, 0)  == CMDResult.OK && xcp.GetID(out var _, out var name, GetIDMode.FilenameWithoutPathExt) == CMDResult.OK) {
 					xcp.Disconnect();
 
 					MessageBox.Show(this,
