@@ -608,7 +608,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     idx = mIdx++,
                     intf = message.getParent<CanBus>().InterfaceIndex,
                     canDlc = CANDevice.lengthToDLC( message.DLC ),
-                    event_ = message.Grid,
+                    event_ = (ConfigBase.RasterType)message.Grid,
                     canId = ConfigBase.ToHexString( message.getRawCANId() ),
                     fdf = message.FrameType > 0,
                     brs = message.FrameType == FrameType.FD_BRS

@@ -340,6 +340,34 @@ namespace RaceCon.Model.Devices
 
         internal virtual int GetNumXCPMrCHNs() => 0;
 
+        /// <summary>
+        /// Whether the platform's master devices still fit their DAQ grids and the platform's
+        /// CCP and XCP channel and DAQ limits when the given channels take the new rate.
+        /// </summary>
+        public bool CheckMasterDeviceChannels(string newRate, List<ChannelMasterDevice> changedChannels)
+        {
+            int ccpChannels = 0, ccpDaqs = 0, xcpChannels = 0, xcpDaqs = 0;
+            foreach (MasterDeviceBase device in getBoxElementList<MasterDeviceBase>())
+            {
+                if (!device.CheckMasterDeviceChannels(true, false, changedChannels, newRate, out int channels, out int daqs))
+                {
+                    return false;
+                }
+                if (device is XCPMasterDevice)
+                {
+                    xcpChannels += channels;
+                    xcpDaqs += daqs;
+                }
+                else
+                {
+                    ccpChannels += channels;
+                    ccpDaqs += daqs;
+                }
+            }
+            return ccpChannels <= GetNumCCPMrCHNs() && ccpDaqs <= GetNumCCPMrDAQs()
+                && xcpChannels <= GetNumXCPMrCHNs() && xcpDaqs <= GetNumXCPMrDAQs();
+        }
+
         #endregion
 
         #region sensors
@@ -398,6 +426,54 @@ namespace RaceCon.Model.Devices
                 index++;
             }
             return index;
+        }
+
+        /// <summary>
+        /// Address of a dynamic characteristic's value in the sensor configuration area
+        /// (CfgMat_VC_config): the sources' characteristics lie there one after the other, in the
+        /// order of the sensors cache and, within a source, of its module's templates, each as
+        /// wide as its template (as CreateCharacteristics sizes them). 0 when the platform has no
+        /// such area or the characteristic is no source's.
+        /// </summary>
+        public uint getCharacteristicAddress(CharacteristicDynamic characteristic)
+        {
+            A2LCharacteristic area = getA2LCharacteristic("CfgMat_VC_config");
+            MeasurementSourceBase sensor = characteristic.getParent<MeasurementSourceBase>() ?? getSensor(characteristic);
+            if (area == null || sensor == null)
+            {
+                return 0;
+            }
+            uint offset = 0;
+            foreach (MeasurementSourceBase source in SensorsCache)
+            {
+                string prefix = MeasurementSourceBase.getPrefix(source.getEvaluationModule(this, source.getParent<Pin>()));
+                foreach (KeyValuePair<string, A2LCharacteristic> template in getA2LTemplates(prefix))
+                {
+                    if (source == sensor && template.Key == characteristic.A2LName)
+                    {
+                        return BuildDeviceAddress(area.Address) + offset;
+                    }
+                    offset += (uint)(Math.Max(1, (int)template.Value.Number) * template.Value.GetFncValueSingleSize(template.Value.RefRecordLayout));
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Address under which the platform measures an evaluation module output of a pin channel:
+        /// like the master device channels', the platform's id in the top byte, then the measurement
+        /// index of the channel's source and the output's index among its module's outputs.
+        /// </summary>
+        public uint getPinChannelAddress(PinChannelMsi channel)
+        {
+            MeasurementSourceBase sensor = channel.getParent<MeasurementSourceBase>();
+            BCOutput output = channel.getBaseChannel();
+            if (sensor == null || output == null)
+            {
+                return 0;
+            }
+            int outputIndex = getOutputChannels(sensor.getEvaluationModule(this, channel.getParent<Pin>())).IndexOf(output);
+            return ((uint)MsiType << 24) | (((uint)getMeasurementIndex(sensor) & 0xFF) << 8) | ((uint)Math.Max(0, outputIndex) & 0xFF);
         }
 
         /// <summary>The sensor a dynamic characteristic belongs to.</summary>

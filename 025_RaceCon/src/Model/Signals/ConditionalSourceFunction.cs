@@ -346,7 +346,7 @@ namespace RaceCon.Model.Signals
         {
             var awm = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
             // The raster goes straight into the AWM config, not through a characteristic.
-            awm.config.raster = mMathRaster;
+            awm.config.raster = (ConfigBase.RasterType)mMathRaster;
 
             var container = getParent<MathSourceContainer>();
             // Each formula is turned back into the hashtag pattern before compiling. getUpnString

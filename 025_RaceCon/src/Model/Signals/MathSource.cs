@@ -205,7 +205,7 @@ namespace RaceCon.Model.Signals
         protected internal override AWM CreateAWM(Platform platform, Pin pin, int idx, IDictionary<Pin, hwConfig> configDict, IList<BoxElement> inputChannels)
         {
             AWM awm = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
-            awm.config.raster = mMathRaster;
+            awm.config.raster = (ConfigBase.RasterType)mMathRaster;
 
             List<string> channelNames = MathSourceModelConverter.getVehicleSourceChannelNames(getParent<MathSourceContainer>());
             Box box = (Box)platform.getBox();

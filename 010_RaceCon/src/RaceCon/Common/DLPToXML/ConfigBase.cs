@@ -65,11 +65,14 @@ namespace RaceCon.Common.DLPToXML
         }
 
         /// <summary>
-        /// Raster an AWM or an output message runs on.
+        /// Raster an AWM or an output message runs on: the grids of the CAN messages and math
+        /// sources (CanMessage.GridTypes, PinLessMeasurementSource.GridTypesMath), with their values.
         /// </summary>
         public enum RasterType
         {
-            OnDemand,
+            Event = -1,
+            _1, _2, _5, _10, _20, _50, _100, _200, _500, _1000,
+            OnDemand = ushort.MaxValue,
         }
 
         /// <summary>
