@@ -210,7 +210,7 @@ namespace RaceCon.GuiLayer
                 // replacing them.
                 data |= (ulong) canData.CtrVal << (canData.RowCtr * 8);
             }
-            canMsg = new CANDevice.CANFrame(CANDevice.GetActive(), canData.Id, CANDevice.Direction.Out, BitConverter.GetBytes(data), FrameType.Undef);
+            canMsg = new CANDevice.CANFrame(CANDevice.GetActive(), canData.Id, CANDevice.Direction.TX, BitConverter.GetBytes(data), FrameType.CAN20);
         }
 
         public static CANSendCfgData deserialize(string filename)
@@ -310,8 +310,8 @@ namespace RaceCon.GuiLayer
             public string Name;
 
             [XmlAttribute]
-            [DefaultValue(FrameType.Undef)]
-            public FrameType FrameType = FrameType.Undef;
+            [DefaultValue(FrameType.CAN20)]
+            public FrameType FrameType = FrameType.CAN20;
 
             /// <summary>
             /// CAN source address

@@ -141,14 +141,14 @@ internal sealed class CANSendCfgDlg : DialogForm
 			ListViewItem listViewItem = ((lvMsgs.SelectedIndices.Count > 0) ? lvMsgs.Items[lvMsgs.SelectedIndices[0]] : null);
 			if (listViewItem == null)
 			{
-				SetButtonState(ButtonsType.Test, newState: false);
+				SetButtonState(ButtonsType.Test, enabled: false);
 				return;
 			}
 			CANSendCfgData.CANData cANData = listViewItem.Tag as CANSendCfgData.CANData;
-			CANMsgCtrl.SignalFlags signalFlags = CANMsgCtrl.SignalFlags.Normal;
-			if (cANData.Endianess == CANSendCfgData.Endianess.Little)
+			CANMsgCtrl.SignalFlags signalFlags = CANMsgCtrl.SignalFlags.None;
+			if (cANData.Endianess == CANSendCfgData.Endianess.LittleEndian)
 			{
-				signalFlags |= CANMsgCtrl.SignalFlags.Intel;
+				signalFlags |= CANMsgCtrl.SignalFlags.LittleEndian;
 			}
 			object[] items;
 			// The layout view works in bits, so byte positions are multiplied by 8; e.g. Start 2
@@ -163,12 +163,12 @@ internal sealed class CANSendCfgDlg : DialogForm
 			{
 				list.Add(new CANMsgCtrl.Signal(string.Empty, (ushort)(cANData.RowCtr * 8), 8, -2L));
 			}
-			ctrlMsgView.AddSignals(list, clear: true);
+			ctrlMsgView.AddSignals(list, removeExisting: true);
 			tbLabel.Text = cANData.Name;
 			cmbFrameType.SelectedItem = EnumDesc.GetDescription(cANData.FrameType);
 			// Classic CAN frames carry 8 data bytes and every other frame type is given 64, so the
 			// Start and RowCtr lists offer byte positions 0..7 or 0..63.
-			byte b = (byte)((cANData.FrameType == FrameType.CAN ? 8 : 64) & 0xFF);
+			byte b = (byte)((cANData.FrameType == FrameType.CAN20 ? 8 : 64) & 0xFF);
 			items = Enumerable.Range(0, b).Cast<object>().ToArray();
 			initStart(cbStart, items);
 			// "none" is appended as the last entry, at index b (8 or 64), so the row counter can
@@ -298,13 +298,13 @@ internal sealed class CANSendCfgDlg : DialogForm
 		}
 		else if (sender == cmbEndian)
 		{
-			if (EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem) == CANSendCfgData.Endianess.Little)
+			if (EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem) == CANSendCfgData.Endianess.LittleEndian)
 			{
-				value.Flags |= CANMsgCtrl.SignalFlags.Intel;
+				value.Flags |= CANMsgCtrl.SignalFlags.LittleEndian;
 			}
 			else
 			{
-				value.Flags &= ~CANMsgCtrl.SignalFlags.Intel;
+				value.Flags &= ~CANMsgCtrl.SignalFlags.LittleEndian;
 			}
 		}
 		// The active flag is read from the list item's check box, not from a separate control.
@@ -337,7 +337,7 @@ internal sealed class CANSendCfgDlg : DialogForm
 		cANData.RowCtr = (byte)cbRowCtr.SelectedIndex;
 		// The "none" index equals the frame size (8 or 64), which is past the last byte, so it is
 		// stored as 255.
-		if (cANData.RowCtr > ((cANData.FrameType == FrameType.CAN) ? 7 : 63))
+		if (cANData.RowCtr > ((cANData.FrameType == FrameType.CAN20) ? 7 : 63))
 		{
 			cANData.RowCtr = byte.MaxValue;
 		}

@@ -173,11 +173,11 @@ namespace RaceCon.GuiLayer
             {
                 return true;
             }
-            if (!this.mLogTx && (frame.Dir == Direction.Tx))
+            if (!this.mLogTx && (frame.Dir == Direction.TX))
             {
                 return true;
             }
-            if (!this.mLogRx && (frame.Dir == Direction.Rx))
+            if (!this.mLogRx && (frame.Dir == Direction.RX))
             {
                 return true;
             }
@@ -304,7 +304,7 @@ namespace RaceCon.GuiLayer
         {
             // Sent frames show the application name as sender and green text; received frames show
             // their source and blue text.
-            bool tmpIsTx = frame.Dir == Direction.Tx;
+            bool tmpIsTx = frame.Dir == Direction.TX;
             ListViewItem tmpItem = new ListViewItem(new string[]
             {
                 tmpIsTx ? "TX" : "RX",

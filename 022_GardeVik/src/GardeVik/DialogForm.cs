@@ -1177,10 +1177,10 @@ namespace GardeVik
 			HelpButton = Help, ButtonHelp = Help,
 			ButtonOK = Ok, Button1 = Ok, Button2 = Cancel, Button3 = Help, Retry = Customized1,
 			LEFT = Back, RIGHT = Next, Save = Finish, Custom1 = Customized1, Custom2 = Customized2, Extra = Customized1,
-			// The flash, app and sensor box dialogs' own buttons.
+			// The flash, app, sensor box and CAN send dialogs' own buttons.
 			Flash = Ok,
-			EcuIdent = Customized1, ECUIdent = Customized1, EcuInfo = Customized1, ECUInfo = Customized1, Other = Customized1, NewButton1 = Customized1, Refresh = Customized1, Continue = Customized1, OpenInBrowser = Customized1,
-			ViewApps = Customized2, Platform = Customized2, ReadoutECU = Customized2, Remove = Customized2,
+			EcuIdent = Customized1, ECUIdent = Customized1, EcuInfo = Customized1, ECUInfo = Customized1, Other = Customized1, NewButton1 = Customized1, Refresh = Customized1, Continue = Customized1, OpenInBrowser = Customized1, New = Customized1,
+			ViewApps = Customized2, Platform = Customized2, ReadoutECU = Customized2, Remove = Customized2, Test = Customized2,
 			ShowConsoleOutput = Customized3, Autostart = Customized3,
 		}
 		#endregion Enumerations

@@ -262,7 +262,7 @@ namespace RaceCon.GuiLayer
                 // constructor adds no rows to dgvConstList.
                 mMaxConstants = c.Number - 3;
                 var recordLayout = mLogger.GetA2LRecordLayout(c.RefRecordLayout.Name);
-                var dataType = recordLayout.GetDataType(A2LRequestType.Value);
+                var dataType = recordLayout.GetDataType(A2LRequestType.FncValues);
                 mMaxParamLimits = (decimal)dataType.GetMaxValue();
             }
 
@@ -292,13 +292,13 @@ namespace RaceCon.GuiLayer
                 if (platform.A2LDataProvider.Characteristics.TryGetValue("Axx_0D_ON_TIME", out onTimeChar))
                 {
                     A2LRecordLayout recordLayout = platform.GetA2LRecordLayout(onTimeChar.RefRecordLayout.Name);
-                    nudOnTime.Maximum = (decimal)recordLayout.GetDataType(A2LRequestType.Value).GetMaxValue();
+                    nudOnTime.Maximum = (decimal)recordLayout.GetDataType(A2LRequestType.FncValues).GetMaxValue();
                 }
                 A2LCharacteristic offTimeChar;
                 if (platform.A2LDataProvider.Characteristics.TryGetValue("Axx_0D_OFF_TIME", out offTimeChar))
                 {
                     A2LRecordLayout recordLayout = platform.GetA2LRecordLayout(offTimeChar.RefRecordLayout.Name);
-                    nudOffTime.Maximum = (decimal)recordLayout.GetDataType(A2LRequestType.Value).GetMaxValue();
+                    nudOffTime.Maximum = (decimal)recordLayout.GetDataType(A2LRequestType.FncValues).GetMaxValue();
                 }
             }
         }

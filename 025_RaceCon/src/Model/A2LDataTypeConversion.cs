@@ -34,7 +34,7 @@ namespace RaceCon.Model
             }
         }
 
-        public static double GetMaxValue(ChannelDataType channelDataType)
+        public static double GetMaxValue(this ChannelDataType channelDataType)
         {
             switch (channelDataType)
             {

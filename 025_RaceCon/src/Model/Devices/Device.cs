@@ -923,6 +923,38 @@ namespace RaceCon.Model.Devices
             return result;
         }
 
+        /// <summary>
+        /// Writes the device's calibration values to a parameter file of the given type (the data
+        /// manager's dataset export); the description goes into the file's header.
+        /// </summary>
+        public bool export2CharFile(RaceCon.FileWriter.CharFile.FileType type, string fileName, string description, out string error)
+            => toCharFile(getBoxElementList<CharacteristicECUBase>()).save(type, fileName, EPK, ActivePage.ToString(), description ?? string.Empty, false, out error);
+
+        /// <summary>The values of the characteristics as parameter file entries: texts, value blocks and single values.</summary>
+        private protected static RaceCon.FileWriter.CharFile toCharFile(IEnumerable<CharacteristicECUBase> characteristics)
+        {
+            var file = new RaceCon.FileWriter.CharFile();
+            foreach (CharacteristicECUBase characteristic in characteristics)
+            {
+                object value = characteristic.ValueWP?.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
+                if (value is string text)
+                {
+                    file.Values[characteristic.A2LName] = new RaceCon.FileWriter.CharFile.CharString(characteristic.A2LName) { Value = text };
+                }
+                else if (value is double[] block)
+                {
+                    var blockValue = new RaceCon.FileWriter.CharFile.CharValueBlock(characteristic.A2LName);
+                    blockValue.ValueList.AddRange(block.Cast<object>());
+                    file.Values[characteristic.A2LName] = blockValue;
+                }
+                else if (value != null)
+                {
+                    file.Values[characteristic.A2LName] = new RaceCon.FileWriter.CharFile.CharValue(characteristic.A2LName) { Value = value };
+                }
+            }
+            return file;
+        }
+
         internal virtual List<string> GetCharacteristicNamesToIgnoreOnMerge() => new List<string>();
 
         public virtual int GetCanOutVersion() => 1;

@@ -225,25 +225,7 @@ namespace RaceCon.Model.Devices
         /// <summary>Writes the given characteristics to a parameter file.</summary>
         public bool export2CharFile(string fileName, IEnumerable<CharacteristicECUBase> characteristics, string description, bool showDialog, out string error)
         {
-            var file = new CharFile();
-            foreach (CharacteristicECUBase characteristic in characteristics)
-            {
-                object value = characteristic.ValueWP?.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
-                if (value is string text)
-                {
-                    file.Values[characteristic.A2LName] = new CharFile.CharString(characteristic.A2LName) { Value = text };
-                }
-                else if (value is double[] block)
-                {
-                    var blockValue = new CharFile.CharValueBlock(characteristic.A2LName);
-                    blockValue.ValueList.AddRange(block.Cast<object>());
-                    file.Values[characteristic.A2LName] = blockValue;
-                }
-                else if (value != null)
-                {
-                    file.Values[characteristic.A2LName] = new CharFile.CharValue(characteristic.A2LName) { Value = value };
-                }
-            }
+            CharFile file = toCharFile(characteristics);
             string extension = Path.GetExtension(fileName);
             CharFile.FileType type = extension.StartsWith(".dc", StringComparison.OrdinalIgnoreCase) ? CharFile.FileType.DCM : CharFile.FileType.PAR;
             return file.save(type, fileName, EPK, ActivePage.ToString(), description ?? string.Empty, showDialog, out error);
