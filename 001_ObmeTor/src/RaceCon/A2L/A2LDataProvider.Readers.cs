@@ -406,7 +406,7 @@ namespace RaceCon.A2L
                 Max = maxExt,
                 CompuMethodName = conversion,
                 ArraySize = arraySz,
-                DataType = datatype,
+                DataType = (FunctionLayer.BoxModel.ChannelDataType)datatype, // both enums list BYTE to FLOAT64 in the same order
                 ByteOrder = byteOrder,
                 EcuAddress = address,
                 EventChannelPreset = eventChannelPreset,
@@ -685,9 +685,9 @@ namespace RaceCon.A2L
             string name = GetIdent(ref block, da.Name);
             string description = GetString(ref block, da.LongIdentifier);
             A2LCharacteristicType type = GetEnum<A2LCharacteristicType>(ref block, da.Type);
-            // Types ordered after CURVE_AXIS in the enum are not supported, and those
+            // Types ordered after MAP in the enum are not supported, and those
             // characteristics are skipped.
-            if((int)type > (int)A2LCharacteristicType.CURVE_AXIS)
+            if((int)type > (int)A2LCharacteristicType.MAP)
             {
                 messages.Add(new ParserMessage(String.Format(
                     Properties.Resources.strSkipped3, 
@@ -841,7 +841,7 @@ namespace RaceCon.A2L
         static A2LFG ReadFunctionGroup(
             ref DataAccess da,
             ref Asap2Block block,
-            out IList<string> references)
+            out List<string> references)
         {
             references = new List<string>();
             string name = GetIdent(ref block, da.Name);
@@ -1332,7 +1332,7 @@ namespace RaceCon.A2L
             for (uint i = 0; i < elem.Count; i++)
             {
                 Asap2Block functionGroup = elem.GetEmbeddedBlock(i);
-                IList<string> refs;
+                List<string> refs;
                 var fg = ReadFunctionGroup(ref da, ref functionGroup, out refs);
                 // Function groups are keyed by the group object, so two groups with the same name
                 // remain separate entries.

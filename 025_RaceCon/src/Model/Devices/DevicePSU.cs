@@ -164,7 +164,7 @@ namespace RaceCon.Model.Devices
 
                         // The device description is optional here, so devDesc can stay null even
                         // when the method returns true.
-                        if (zip.Entries.FirstOrDefault(x => x.FileName.Equals(DeviceDescriptionFilename, StringComparison.OrdinalIgnoreCase)) is ZipEntry deviceDescriptionEntry)
+                        if (zip.Entries.FirstOrDefault(x => x.FileName.Equals(RcSettings.Default.DeviceDescriptionFilename, StringComparison.OrdinalIgnoreCase)) is ZipEntry deviceDescriptionEntry)
                         {
                             using (var memDevDescStream = new MemoryStream())
                             {
@@ -190,7 +190,7 @@ namespace RaceCon.Model.Devices
 
                 // Only hex segments whose address and size both exactly match a code segment in
                 // the A2L are flashed. This is evaluated lazily on each enumeration.
-                codeSegs = hexF.MemorySegmentList.Where(x => { return dp.MemorySegments.Values.Any(y => y.PrgType == A2LPrgType.Code && y.Address == x.Address && y.Size == x.Size); });
+                codeSegs = hexF.MemorySegmentList.Where(x => { return dp.MemorySegments.Values.Any(y => y.PrgType == A2LPrgType.CODE && y.Address == x.Address && y.Size == x.Size); });
                 if (!codeSegs.Any())
                 {
                     infoTxt = App.Properties.Resources.strProgramSegsNotFound;

@@ -191,6 +191,14 @@ namespace RaceCon.Model.Devices
             getBoxElementList<CharacteristicECU>().FirstOrDefault(c => c.A2LName == a2lName);
 
         /// <summary>
+        /// The commands that remove the dynamic characteristics the platform holds for a source
+        /// (when a vehicle source leaves it for another platform).
+        /// </summary>
+        public IEnumerable<ICmd> DeleteDynamicCharacteristics(MeasurementSourceBase source) =>
+            getDirectBoxElementList<CharacteristicDynamic>().Where(c => getSensor(c) == source)
+                .Select(c => (ICmd)new CmdRemoveNode(c, this)).ToList();
+
+        /// <summary>
         /// Runs the device function behind a macro characteristic: writes setValue (which starts
         /// it), then resetValue (which re-arms it). False when the characteristic is missing or
         /// read only or a value can't be written.

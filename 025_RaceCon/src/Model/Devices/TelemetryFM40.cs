@@ -1,7 +1,9 @@
 namespace RaceCon.Model.Devices
 {
   using System;
+  using ObmeTor.GuiLayer;
   using RaceCon.Core;
+  using ObmeTor.GuiLayer;
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.Drawing;
@@ -12,6 +14,7 @@ namespace RaceCon.Model.Devices
   using System.Windows.Forms;
   using System.Xml.Serialization;
   using FileWriter;
+  using eu.torvirix.TorleTo.FileWriter;
   using GuiLayer;
   using RaceCon.Common;
   using RaceCon.Common.DLPToXML;

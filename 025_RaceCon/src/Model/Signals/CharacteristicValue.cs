@@ -30,6 +30,9 @@ namespace RaceCon.Model.Signals
 
             public DevicePage Page => mPage;
 
+            /// <summary>The characteristic whose value this is.</summary>
+            public Characteristic Characteristic => mOwner;
+
             private bool IsText => mOwner.Type == RaceCon.A2L.A2LCharacteristicType.ASCII;
 
             private bool IsScalar => mOwner.Type != RaceCon.A2L.A2LCharacteristicType.ASCII && mOwner.Number <= 1
@@ -252,14 +255,6 @@ namespace RaceCon.Model.Signals
                     ? string.Join("; ", array.Select(v => v.ToString(CultureInfo.InvariantCulture)))
                     : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
-        }
-
-        /// <summary>Data type of the values, as the record layout gives it (FLOAT64 without one).</summary>
-        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
-        public virtual RaceCon.A2L.DataTypes DataType
-        {
-            get => getA2LRecordLayout()?.FncValues.DataType ?? RaceCon.A2L.DataTypes.FLOAT64;
-            set { }
         }
 
         private CharacteristicValue mValueWP;
