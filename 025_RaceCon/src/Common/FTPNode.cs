@@ -44,7 +44,7 @@ namespace RaceCon.Common
             // and an empty folder means nothing is sent and the step still succeeds.
             foreach(var file in Directory.GetFiles(this.mSource))
             {
-                if(this.mExecAction == FTPAction.put)
+                if(this.mExecAction == FTPAction.PutFile)
                 {
                     var filename = Path.GetFileName(file);
                     if(!this.mPutFileRegex.IsMatch(filename))

@@ -100,6 +100,51 @@ namespace RaceCon.Common
             return null;
         }
 
+        /// <summary>
+        /// The FTP flasher's sequence from the same description: its files go over FTP and its
+        /// commands over Telnet.
+        /// </summary>
+        internal static FlashingNode CreateFlashingNodeFromXml(XmlNode node, FlashFTPFirmware flashFtpFirmware, UnpackPST pst)
+        {
+            if (node == null)
+                return null;
+            var flashingSequence = new FlashingNode
+            {
+                MaxPST = node.GetAttrValueWithFallback("MaxPST", ""),
+                FreeSpace = node.GetAttrValueWithFallback("FreeSpace", "")
+            };
+            foreach (XmlNode oneNode in node.ChildNodes)
+            {
+                var position = oneNode.GetAttrValueWithFallback("Position", "").ToInteger(0);
+                foreach (XmlNode step in oneNode.ChildNodes)
+                {
+                    if (step is XmlComment)
+                        continue;
+                    var stepPosition = position << 16 | step.GetAttrValueWithFallback("Position", "").ToInteger(0);
+                    var timeout = step.GetAttrValueWithFallback("Timeout", "").ToInteger(0);
+                    switch (oneNode.Name)
+                    {
+                        case "Actions":
+                            flashingSequence.FlashingSequence.Add(new MessageNode(step.GetAttrValueWithFallback("Title", ""), step.GetAttrValueWithFallback("Text", ""),
+                                step.GetAttrValueWithFallback("Options", ""), step.GetAttrValueWithFallback("Pattern", ""), stepPosition));
+                            break;
+                        case "Files":
+                            System.Enum.TryParse<FTPAction>(step.GetAttrValueWithFallback("Exec", ""), out var ftpAction);
+                            flashingSequence.FlashingSequence.Add(new FTPNode(ftpAction, step.GetAttrValueWithFallback("Pattern", ""), timeout,
+                                oneNode.GetAttrValueWithFallback("Destination", ""), Path.Combine(pst.RandDir, oneNode.GetAttrValueWithFallback("Source", "")),
+                                step.GetAttrValueWithFallback("TempName", "").Equals("True"), flashFtpFirmware, stepPosition));
+                            break;
+                        case "Commands":
+                            flashingSequence.FlashingSequence.Add(new TelnetNode(step.GetAttrValueWithFallback("Exec", ""), step.GetAttrValueWithFallback("Pattern", ""), timeout,
+                                step.GetAttrValueWithFallback("Interval", "").ToInteger(0), step.GetAttrValueWithFallback("IntervalPattern", "").ToLower(), flashFtpFirmware, stepPosition));
+                            break;
+                    }
+                }
+            }
+            flashingSequence.FlashingSequence.Sort((n1, n2) => n1.Position.CompareTo(n2.Position));
+            return flashingSequence;
+        }
+
         public FlashingNode() : base(0)
         {
         }

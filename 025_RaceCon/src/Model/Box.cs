@@ -554,6 +554,37 @@ namespace RaceCon.Model
         }
 
         /// <summary>
+        /// The project's math constants as the math dialogs read and save them; a save replaces
+        /// them in one step that can be undone.
+        /// </summary>
+        public sealed class ConstantsStorage : IConstantsStorage
+        {
+            private readonly Box mBox;
+
+            public ConstantsStorage(Box box)
+            {
+                mBox = box;
+            }
+
+            public ConstantItemCollection CloneConstants() => mBox.MathConstants.CloneConstants();
+
+            public ConstantItem TryGet(string name) => mBox.MathConstants.TryGet(name);
+
+            public bool Contains(string name) => mBox.MathConstants.Contains(name);
+
+            public IEnumerator<ConstantItem> GetEnumerator() => mBox.MathConstants.GetEnumerator();
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+            public void SaveConstants(ConstantItemCollection constants, string description)
+            {
+                var old = mBox.MathConstants;
+                RcLogger.Info(this, "Math constants saved: " + description);
+                CmdStack.add(new DelegateCommand(description, delegate { mBox.MathConstants = constants; }, delegate { mBox.MathConstants = old; }), true);
+            }
+        }
+
+        /// <summary>
         /// The roles defined for the project, by name and bit value.
         /// </summary>
         public sealed class ProjectRoles

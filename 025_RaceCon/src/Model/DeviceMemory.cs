@@ -584,6 +584,11 @@ namespace RaceCon.Model
             return result.ToArray();
         }
 
+        public uint[] getChecksums(DevicePage page, RaceCon.A2L.CalcChecksumType checksumType, sPage definedPage = new sPage())
+        {
+            return getChecksums(page, DeviceMemorySegment.ToCalcChecksumType(checksumType), definedPage);
+        }
+
         public ulong[] getSegments(DevicePage page)
         {
             List<ulong> result = new List<ulong>();

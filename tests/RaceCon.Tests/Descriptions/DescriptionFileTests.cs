@@ -187,7 +187,7 @@ namespace RaceCon.Tests.Descriptions
         public void CanOutputSignalsAreWrittenByAddressOrByName()
         {
             var canOut = new Can.CANOUT();
-            canOut.Signals.Add(new Can.CANOUT.CanSignal(0x8000_1000u, 2, 0xFFFFul, ConfigBase.DataType.U16, false, false));
+            canOut.Signals.Add(new Can.CANOUT.CanSignal(0x8000_1000u, 2, 0xFFFFul, RaceCon.A2L.DataTypes.WORD, false, false));
             canOut.Signals.Add(new Can.CANOUT.CanSignal("MS6", "nmot", true, false, 6) { fact = 0.5f });
             canOut.Signals.Add(new Can.CANOUT.CanConstant { value = ConfigBase.ToHexString(7) });
             var can = new Can { CanOut = canOut };
@@ -198,7 +198,7 @@ namespace RaceCon.Tests.Descriptions
             Assert.Equal("meas_by_address", (string)signals[0].Attribute("adrType"));
             Assert.Equal("0x80001000", (string)signals[0].Attribute("adr"));
             Assert.Equal("0xFFFF", (string)signals[0].Attribute("mask"));
-            Assert.Equal("U16", (string)signals[0].Attribute("data_type"));
+            Assert.Equal("WORD", (string)signals[0].Attribute("data_type"));
             Assert.Null(signals[0].Attribute("fact"));
             Assert.Equal("meas_by_name", (string)signals[1].Attribute("adrType"));
             Assert.Null(signals[1].Attribute("data_type"));

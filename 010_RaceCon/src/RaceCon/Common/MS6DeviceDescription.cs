@@ -1522,7 +1522,13 @@ namespace RaceCon.Common
             Display = 0x10,
             Logger = 0x11,
             CAN_Gateway = 0x12,
-            MCU4 = 0x13
+            MCU4 = 0x13,
+            // the sensor node and M60 kinds the discovered devices tell apart, with codes of their own
+            SNM8 = 0x14,
+            SNM8_WIFI = 0x15,
+            SNM8M60 = 0x16,
+            SNM8M60_WIFI = 0x17,
+            M60_WIFI = 0x18
         }
         #endregion
         #endregion

@@ -79,6 +79,26 @@ namespace RaceCon.Licensing
         ProgramArchiveEncrypted = 17523466567680UL,
         [Description("All program files")]
         ProgramArchiveAll = 17591917608960UL,
+        // the names the flashers and the rules override check: the unencrypted and the encrypted
+        // program archive types; program archive content types the licence has no bit for grant nothing
+        None = NULL,
+        ZIP = PRG,
+        RAP = PRG,
+        PSTV = PSV,
+        ZipV = PRV,
+        RAPV = PRV,
+        ProgramArchiveRaceConEncrypted = PST,
+        DataRaceConEncrypted = PRG,
+        Data = A2L,
+        PROT = PSV,
+        ProgramArchive = PRV,
+        DataEncrypted = A2V,
+        SWCF = NULL,
+        DESC = NULL,
+        SWCFG = NULL,
+        DESCG = NULL,
+        TTERM = NULL,
+        TTERM_H = NULL,
         /// <summary>
         /// ulong.MaxValue, so every bit is set, including bits that no member uses.
         /// </summary>
@@ -108,6 +128,7 @@ namespace RaceCon.Licensing
         Unknown = ProgramArchive_All,
         DcpOnly = ProgramArchive_All,
         A2lMain = ProgramArchive_A2L_Only,
+        ProgramArchiveContent = ProgramArchive_All,
         /// <summary>
         /// 4294967295 sets only bits 0-31, so a value with any bit from 32 upward is not contained
         /// in All.

@@ -1290,7 +1290,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 CalibrationItemsContainer calibContainer = Device.getDirectBoxElement<CalibrationItemsContainer>();
                 chars = new BoxElementList(calibContainer?.getDirectBoxElementList<BoxElement>());
             }
-            tele = tele ?? Device.GetTelemetry(false);
+            tele = tele ?? (Device as PlatformLogger)?.GetTelemetry(false);
 
             if (tele == null)
             {

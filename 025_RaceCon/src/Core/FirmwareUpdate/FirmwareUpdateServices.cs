@@ -168,7 +168,7 @@ internal sealed class KWPFirmwareUpdateService : DialogBasedFirmwareUpdateServic
         else
         {
             var fullDataFileName = device.GetFullDataFileName(((Box)BoxElement.mBox).ExpandedFilesPath);
-            IOOperation.SaveFileDelete(fullDataFileName, FileUsage.Data);
+            IOOperation.SaveFileDelete(fullDataFileName);
             device.DeviceMemory.synchronizeFromMemSegs(device.A2LDataProvider.MemorySegments, (byte)device.MsiType,
                 device.IsPPM1());
         }

@@ -72,7 +72,7 @@ namespace RaceCon.Core.MathSourceModule
             
             List<MathSourceChannelModel> channelRefs;
             string scopeResolution;
-            MathSourceModule.getFormulaReferencedChannels(new string[] { mathSourceModel.Formula }, out channelRefs, getVehicleSourceChannelNames(mathSourceContainer), out scopeResolution, boxElements, platform.getBox().MathConstants, true);
+            MathSourceModule.getFormulaReferencedChannels(new string[] { mathSourceModel.Formula }, out channelRefs, getVehicleSourceChannelNames(mathSourceContainer), out scopeResolution, boxElements, ((Box)platform.getBox()).MathConstants, true);
             // A math source always gets exactly four channel refs, numbered 1 to 4; those beyond
             // the referenced channel count keep a null channel.
             for (int i = 0; i < 4; i++)
@@ -110,7 +110,7 @@ namespace RaceCon.Core.MathSourceModule
 
         public static MathSource showMathSourceDialog(List<ICmd> commandList, MathSource source, MathSourceContainer mathSrcContainer)
         {
-            var box = mathSrcContainer.getBox();
+            var box = (Box)mathSrcContainer.getBox();
             var dlg = new GuiLayer.MathSourceDlg(source?.ConvertToMathSourceModel(), new Box.ConstantsStorage(box), mathSrcContainer.getParent<Platform>().getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels)
                 , getVehicleSourceChannelNames(mathSrcContainer), mathSrcContainer) { HeaderImage = source?.getImageSmall3D() ?? App.Properties.Resources.FunctionHH };
             // The dialog is disposed whether it is cancelled, accepted or throws.

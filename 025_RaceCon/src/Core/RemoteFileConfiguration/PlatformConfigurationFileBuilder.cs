@@ -622,7 +622,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     var chn = message.getRefElement<Channel>();
                     if ( chn != null )
                     {
-                        oMessage.edge = message.Edge;
+                        oMessage.edge = (ConfigBase.EdgeType)message.Edge;
                         chn.GetAddressAndPid( out uint add, out int pid, out var dev );
                         // Uses measure-by-name addressing when this device is a sink and the
                         // channel's device is a source. Otherwise it falls back to address,

@@ -231,6 +231,37 @@ namespace RaceCon.FunctionLayer.BoxModel
             }
         }
 
+        /// <summary>
+        /// Generates the checksum an A2L description (CCP/XCP checksum codes) asks for.
+        /// </summary>
+        public uint getChecksum(RaceCon.A2L.CalcChecksumType checksumType, int offset, int size)
+        {
+            return getChecksum(ToCalcChecksumType(checksumType), offset, size);
+        }
+
+        /// <summary>
+        /// The model's checksum for an A2L checksum code: byte sums into 16 or 32 bits and the CRCs;
+        /// word sums and user-defined checksums have no counterpart here.
+        /// </summary>
+        internal static CalcChecksumType ToCalcChecksumType(RaceCon.A2L.CalcChecksumType checksumType)
+        {
+            switch (checksumType)
+            {
+                case RaceCon.A2L.CalcChecksumType.ADD_12:
+                    return CalcChecksumType.Add16Bit;
+                case RaceCon.A2L.CalcChecksumType.ADD_14:
+                    return CalcChecksumType.Add32Bit;
+                case RaceCon.A2L.CalcChecksumType.CRC_16:
+                    return CalcChecksumType.Crc16;
+                case RaceCon.A2L.CalcChecksumType.CRC_16_CITT:
+                    return CalcChecksumType.Crc16CittXModem;
+                case RaceCon.A2L.CalcChecksumType.CRC_32:
+                    return CalcChecksumType.Crc32;
+                default:
+                    throw new NotSupportedException(checksumType.ToString());
+            }
+        }
+
         private UInt16 getChecksum16(int offset, int size)
         {
             ushort chksum = 0x0000;

@@ -21,7 +21,7 @@ namespace RaceCon.Model.Devices
     /// A control unit with calibration data: its characteristics, datasets, parameter files and
     /// fault memory.
     /// </summary>
-    public abstract class Ecu : Device
+    public abstract class Ecu : Device, IDeviceA2LBased
     {
         /// <summary>
         /// Outcome of writing one characteristic value; the values above 5 are errors.

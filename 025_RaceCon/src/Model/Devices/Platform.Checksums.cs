@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.Core.RemoteFileConfiguration;
 
@@ -23,5 +26,25 @@ namespace RaceCon.Model.Devices
             LegacyConfigurationFileBuilder is IConfigurationFileBuilder builder
                 ? new CompositeConfigurationFileBuilder(new IConfigurationFileBuilder[] { builder, ChecksumBuilder })
                 : null;
+
+        /// <summary>
+        /// The files of the program archive's static folder (CopyToDevice), each with its path on
+        /// the device: its path below that folder.
+        /// </summary>
+        public IEnumerable<(string fsPath, string DevicePath)> EnumerateStaticFiles()
+        {
+            string folder = StaticFilesFolder;
+            if (folder == null || !Directory.Exists(folder))
+                return Enumerable.Empty<(string, string)>();
+            return Directory.EnumerateFiles(folder, "*", SearchOption.AllDirectories)
+                .Select(f => (f, f.Substring(folder.Length + 1).Replace('\\', '/')));
+        }
+
+        /// <summary>The manifest of the static files (device path and checksum of each), beside their folder.</summary>
+        [XmlIgnore]
+        public string ChecksumFileFullPath => StaticFilesFolder == null ? null : Path.Combine(Path.GetDirectoryName(StaticFilesFolder), "RcCopyFM.txt");
+
+        private string StaticFilesFolder =>
+            string.IsNullOrEmpty(PathToStaticFiles) ? null : Path.GetFullPath(PathToStaticFiles).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
     }
 }

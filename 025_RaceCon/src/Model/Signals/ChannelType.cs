@@ -17,7 +17,10 @@ namespace RaceCon.Model.Signals
         [Description("raw flt")]
         RawFiltered = 4,
         [Description("Other")]
-        Other = 5
+        Other = 5,
+        // the data-format kinds the platform change tracker collects sensor channels by; no channel
+        // of this version takes them
+        FLOAT32_BE, INT32_BE, INT16_BE, INT8, BINARY
     }
 
     /// <summary>

@@ -117,8 +117,8 @@ namespace RaceCon.Common.DLPToXML
                 [XmlAttribute]
                 public string mask;
                 [XmlAttribute]
-                [DefaultValue(DataType.NOT_SET)]
-                public DataType data_type;
+                [DefaultValue(RaceCon.A2L.DataTypes.Unknown)]
+                public RaceCon.A2L.DataTypes data_type = RaceCon.A2L.DataTypes.Unknown;
                 /// <summary>
                 /// float.MaxValue is written nowhere: fact and offs only appear in the XML when set
                 /// to something else.
@@ -145,7 +145,7 @@ namespace RaceCon.Common.DLPToXML
                 /// Address-based signal; address and mask are stored as hex strings rather than
                 /// numbers.
                 /// </summary>
-                public CanSignal(uint _address, int _pid, ulong _mask, DataType _type, bool _isSigned, bool _isFloat): base()
+                public CanSignal(uint _address, int _pid, ulong _mask, RaceCon.A2L.DataTypes _type, bool _isSigned, bool _isFloat): base()
                 {
                     adrType = AdrType.meas_by_address;
                     adr = ConfigBase.ToHexString(_address);
@@ -168,7 +168,7 @@ namespace RaceCon.Common.DLPToXML
                     float_ = _isFloat;
                     // From version 6 on, NOT_SET matches the DefaultValue, so data_type is left
                     // out of the file.
-                    if(version >= 6) data_type = DataType.NOT_SET;
+                    if(version >= 6) data_type = RaceCon.A2L.DataTypes.Unknown;
                 }
             }
             public sealed record CanChecksum: OutBase
@@ -238,7 +238,7 @@ namespace RaceCon.Common.DLPToXML
                 [DefaultValue(-1)]
                 public long RCValue = -1;
                 [XmlAttribute]
-                public DataType outType;
+                public RaceCon.A2L.DataTypes outType;
                 [XmlAttribute]
                 public string name;
                 [XmlAttribute]
