@@ -150,7 +150,7 @@ namespace RaceCon.Model
             IncomingEcus = finalTreeLinks.Where(kvp => kvp.Value.Item3 != null && kvp.Key is Ecu)
                                          .Select(kvp => kvp.Key).Cast<Ecu>();
 
-            var comparer = BoxElementReferenceAndStringTupleComparer.Comparer;
+            var comparer = (IEqualityComparer<(BoxElement, string)>)BoxElementReferenceAndStringTupleComparer.Comparer;
 
             // Keyed by (import root, link string), so a link first resolves to targets imported
             // together with it before any other element with the same link string.

@@ -816,10 +816,10 @@ namespace RaceCon.Model
                 zipFile.Dispose();
 
                 //encrypt
-                string fileName = String.IsNullOrEmpty(exportFilename) ? this.mProjectFileName : exportFilename;
+                string targetFileName = String.IsNullOrEmpty(exportFilename) ? this.mProjectFileName : exportFilename;
                 // A normal save overwrites the project file itself. An export writes to the export
                 // target.
-                EncryptDecryptFile.EncryptFile(orgZipIn, fileName);
+                EncryptDecryptFile.EncryptFile(orgZipIn, targetFileName);
 
                 return IOOperationResult.Success;
             }

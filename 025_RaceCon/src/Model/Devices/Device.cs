@@ -239,8 +239,8 @@ namespace RaceCon.Model.Devices
         public FileExtensions FileUsage => new PSTVRulesOverrideController(this).FileUsageWithOverride;
 
         [XmlIgnore, Browsable(false)]
-        public IEnumerable<string> FunctionGroups =>
-            mA2LDataProvider?.A2LFunctionGroups?.Keys.Select(fg => fg.Name) ?? Enumerable.Empty<string>();
+        public A2LfgDict FunctionGroups =>
+            mA2LDataProvider?.A2LFunctionGroups ?? new A2LfgDict();
 
         /// <summary>
         /// Creates the data provider of a description file. The name is used in error messages.
@@ -888,7 +888,7 @@ namespace RaceCon.Model.Devices
 
         public void addDynamicA2LMenu(List<ToolStripItem> items, BoxElement container)
         {
-            foreach (string group in FunctionGroups)
+            foreach (string group in FunctionGroups.Keys.Select(fg => fg.Name))
             {
                 items.Add(new ToolStripMenuItem(group) { Tag = container });
             }
