@@ -257,6 +257,14 @@ namespace RaceCon.Model.Signals
             }
         }
 
+        /// <summary>Data type of the values, as the record layout gives it (FLOAT64 without one).</summary>
+        [System.Xml.Serialization.XmlIgnore, System.ComponentModel.Browsable(false)]
+        public virtual RaceCon.A2L.DataTypes DataType
+        {
+            get => getA2LRecordLayout()?.FncValues.DataType ?? RaceCon.A2L.DataTypes.FLOAT64;
+            set { }
+        }
+
         private CharacteristicValue mValueWP;
         private CharacteristicValue mValueRP;
 
