@@ -382,7 +382,7 @@ namespace RaceCon.Model.Devices
             {
                 var type = DeviceConfigurationType.CCP;
                 // For the CCP-Device, we always need the CCP-part of the A2l file.
-                mA2LDataProvider = Device.CreateA2LProxy(a2LFilename, type, Name, A2LContent.CCP, true);
+                mA2LDataProvider = Device.CreateA2LProxy(a2LFilename, type, Name, A2LContent.Interfaces, true);
             }
         }
 

@@ -180,11 +180,11 @@ namespace RaceCon.Model.Devices
                 // in place.
                 IOOperation.SaveFileDelete(psTempDir);
                     
-                var dp = ValreRexFactory.Create(a2lFile, DeviceConfigurationType.XCP, A2LContent.Signals | A2LContent.CompuMethods, false);
-                config = dp.DeviceConfigurations.FirstOrDefault(x => x.Media == MediaTypes.Code) as XCPConfiguration;
+                var dp = ValreRexFactory.Create(a2lFile, DeviceConfigurationType.XCP, A2LContent.All32, false);
+                config = dp.DeviceConfigurations.FirstOrDefault(x => x.Media == MediaTypes.XCPonCAN) as XCPConfiguration;
                 if (config == null)
                 {
-                    infoTxt = string.Format(App.Properties.Resources.strProgramIfNotFound, MediaTypes.Code);
+                    infoTxt = string.Format(App.Properties.Resources.strProgramIfNotFound, MediaTypes.XCPonCAN);
                     return (res = false);
                 }
 

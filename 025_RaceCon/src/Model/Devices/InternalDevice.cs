@@ -25,7 +25,7 @@ namespace RaceCon.Model.Devices
                 mName = deviceName;
                 string a2lFile = Path.Combine("A2LPool", a2lRef);
                 string fullA2lFileName = Path.Combine(((Box)mBox).ExpandedFilesPath, a2lFile);
-                mA2LDataProvider = CreateA2LProxy(fullA2lFileName, A2L.DeviceConfigurationType.XCP, deviceName, A2LContent.A2LAndMeasureMemorySegments);
+                mA2LDataProvider = CreateA2LProxy(fullA2lFileName, A2L.DeviceConfigurationType.XCP, deviceName, A2LContent.All);
                 // Memory segments must be set up before the binary data is loaded into them.
                 mDeviceMemory.synchronizeFromMemSegs(mA2LDataProvider.MemorySegments, 0, isPPM1);
                 mDeviceMemory.initializeFromData(binFile);

@@ -325,7 +325,7 @@ namespace RaceCon.Model.Devices
             {
               // A2L parse failures during proxy creation or config enumeration are caught below
               // and shown as a read error. Other exceptions propagate.
-              A2LDataProvider dp = Device.CreateA2LProxy(openFileDlg.FileName, interfaces, this.Name, A2LContent.Common | A2LContent.Structure | A2LContent.CharacteristicsDS, false);
+              A2LDataProvider dp = Device.CreateA2LProxy(openFileDlg.FileName, interfaces, this.Name, A2LContent.Interfaces | A2LContent.Characteristics, false);
               IList<DeviceConfiguration> availableConfigs = this.GetAvailableConfigs(dp);
               if (availableConfigs.Count <= 0)
               {

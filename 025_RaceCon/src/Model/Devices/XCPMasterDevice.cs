@@ -316,7 +316,7 @@ namespace RaceCon.Model.Devices
             try
             {
                 var devType = DeviceConfigurationType.XCP | DeviceConfigurationType.XCPplus;
-                var a2l = A2L.ValreRexFactory.Create(fileName, devType, A2LContent.EntryPoints, false);
+                var a2l = A2L.ValreRexFactory.Create(fileName, devType, A2LContent.Interfaces, false);
                 // The file must hold at least TransportLayerIdx + 1 configurations for this media;
                 // e.g. index 1 needs two or more.
                 if (a2l.DeviceConfigurations.Cast<XCPConfiguration>().Where(x => x.Media == Media).Count() < TransportLayerIdx + 1)
@@ -350,7 +350,7 @@ namespace RaceCon.Model.Devices
                 // Is necessary because the a2l file can be changed after load of a new one
                 mDevCon = null;
                 var devType = DeviceConfigurationType.XCP | DeviceConfigurationType.XCPplus;
-                mA2LDataProvider = CreateA2LProxy(a2LFilename, devType, Name, A2LContent.EntryPoints, true);
+                mA2LDataProvider = CreateA2LProxy(a2LFilename, devType, Name, A2LContent.Interfaces, true);
             }
         }
 
