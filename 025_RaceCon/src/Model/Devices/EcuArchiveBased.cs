@@ -320,13 +320,14 @@ namespace RaceCon.Model.Devices {
         /// <param name="pid">PID of the ECU</param>
         /// <returns>IP address</returns>
         public static string BuildIpFromPID(DevicePids pid) {
-            // Only the eight CHAIN10 PIDs map to an address; anything else throws.
-            if (pid < DevicePids.CHAIN10_ECU0 || pid > DevicePids.CHAIN10_ECU7) {
+            // Only the eight CHAIN10 PIDs (40 to 47, the discover positions M60_FL to M60_GB) map to
+            // an address; anything else throws.
+            if (pid < DevicePids.M60_FL || pid > DevicePids.M60_GB) {
                 throw new ArgumentOutOfRangeException();
             }
 
             // Offset from ECU0 gives hosts 211 to 218, for example ECU3 gives subnet + ".214".
-            int a = 211 + ((int)pid - (int)DevicePids.CHAIN10_ECU0);
+            int a = 211 + ((int)pid - (int)DevicePids.M60_FL);
             return RcSettings.Default.IXDALINSubnetwork + $".{a}";
         }
 
