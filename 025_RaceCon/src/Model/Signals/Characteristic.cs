@@ -53,22 +53,25 @@ namespace RaceCon.Model.Signals
             return getA2LCharacteristic()?.RefCompuMethod ?? A2LCompuMethod.Default;
         }
 
-        /// <summary>
-        /// The type of the values as the description's record layout stores them; only a user
-        /// characteristic sets its own, a described one keeps the description's.
-        /// </summary>
-        [XmlIgnore, Browsable(false)]
-        public virtual DataTypes DataType
-        {
-            get => getA2LCharacteristic()?.RefRecordLayout?.FncValues.DataType ?? DataTypes.Unknown;
-            set { }
-        }
-
         /// <summary>The description of an axis (0: X, 1: Y); null when the characteristic has no such axis.</summary>
         public A2LAxisDescription getAxisDescription(int index)
         {
             A2LAxisDescription[] axes = getA2LCharacteristic()?.AxisDescription;
             return axes != null && index >= 0 && index < axes.Length ? axes[index] : null;
+        }
+
+        /// <summary>
+        /// The conversion and the stored data type of the X (AxisPtsX) or Y axis points: those of
+        /// the shared axis points a common axis refers to, else of the characteristic's own layout.
+        /// </summary>
+        public void GetAxisDescProperties(A2LRequestType requestType, out A2LCompuMethod compuMethod, out DataTypes dataType)
+        {
+            int index = requestType == A2LRequestType.AxisPtsY ? 1 : 0;
+            A2LAxisDescription axis = getAxisDescription(index);
+            compuMethod = axis?.RefCompuMethod ?? A2LCompuMethod.Default;
+            A2LRecordLayout layout = axis?.RefAxisPts != null ? axis.RefAxisPts.RefRecordLayout : getA2LRecordLayout();
+            dataType = layout == null ? DataTypes.FLOAT64
+                : axis?.RefAxisPts != null || index == 0 ? layout.AxisPtsX.DataType : layout.AxisPtsY.DataType;
         }
 
         /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
