@@ -1043,7 +1043,7 @@ namespace RaceCon.Model.Vehicles
                     if (item != null && item.Text == Resources.strSynchronize)
                     {
                         deviceItem = new ToolStripMenuItem(
-                            device.Name, device.getImageSmall2D()) { Checked = device.ConnectionState != ConnectionState.Undefined };
+                            device.Name, device.getImageSmall2D()) { Checked = device.ConnectionState != ConnectionState.Offline };
 
                         // Adding an item to another ToolStripItemCollection removes it from its
                         // old owner, so this loop empties the source and ends.
