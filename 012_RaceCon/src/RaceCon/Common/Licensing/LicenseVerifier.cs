@@ -33,11 +33,12 @@ namespace RaceCon.Common.Licensing
         private static LicenseProperties mLicenseProperties = LicenseProperties.MakeStandardLicense();
 
         /// <summary>
-        /// The licence in use.
+        /// The licence in use; a patch import puts a copy of it in use for its own run (ImportManager).
         /// </summary>
         public static LicenseProperties LicenseProperties
         {
             get { return mLicenseProperties; }
+            internal set { mLicenseProperties = value; }
         }
 
         /// <summary>
