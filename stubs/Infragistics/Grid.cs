@@ -452,7 +452,12 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public void PerformAutoResize() => GridColumn?.DataGridView?.AutoResizeColumn(GridColumn.Index);
+        public void PerformAutoResize()
+        {
+            // An image cell that holds DBNull cannot be measured under Mono; the column keeps its width then.
+            try { GridColumn?.DataGridView?.AutoResizeColumn(GridColumn.Index); }
+            catch (InvalidCastException) { }
+        }
     }
 
     public class CellsCollection : IEnumerable<UltraGridCell>
@@ -1297,6 +1302,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridLayout DisplayLayout => layout;
         public UltraComboCheckedListSettings CheckedListSettings { get; } = new UltraComboCheckedListSettings();
+        /// <summary>Width of the drop-down list; 0 or less sizes it to the control.</summary>
+        public new int DropDownWidth { get => base.DropDownWidth; set => base.DropDownWidth = value > 0 ? value : Math.Max(1, Width); }
 
         public new UltraComboStyle DropDownStyle
         {
