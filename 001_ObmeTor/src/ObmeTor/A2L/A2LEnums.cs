@@ -339,6 +339,10 @@ namespace RaceCon.A2L
 		/// ASAM XCPonCAN
 		/// </summary>
 		XCPonCAN,
+		/// <summary>
+		/// No media chosen yet (a master device before it measures).
+		/// </summary>
+		None = -1,
 	};
 	/// <summary>
 	/// Supported axis types.
@@ -352,6 +356,14 @@ namespace RaceCon.A2L
 		Deposit,
 	};
 	/// <summary>
+	/// Page numbers of the CCP DEFINED_PAGES entries: the reference page (EPK) and the working page.
+	/// </summary>
+	public enum A2LPageType : ushort
+	{
+		EPK = 1,
+		WORK = 2,
+	};
+	/// <summary>
 	/// Index mode option on map and cuboids
 	/// </summary>
 	public enum A2LIndexMode
@@ -361,6 +373,10 @@ namespace RaceCon.A2L
 		ALTERNATE_CURVES,
 		ALTERNATE_WITH_X,
 		ALTERNATE_WITH_Y,
+		// index modes the reader recognises and refuses
+		INDEX_DIAG_COL_MAJOR,
+		INDEX_DIAG_COL_MAJOR_UX,
+		INDEX_ROW_MAJ_CYCLIC,
 	};
 	/// <summary>
 	/// Index order option on map and cuboids
@@ -411,6 +427,11 @@ namespace RaceCon.A2L
 		/// Request z-axis points without counter(not yet supported).
 		/// </summary>
 		ZAxisNo,
+		// the names the data set converter asks the record layout's parts by
+		AxisPtsX = XAxis,
+		AxisPtsY = YAxis,
+		NoAxisPtsX = XAxisNo,
+		NoAxisPtsY = YAxisNo,
 	};
 	/// <summary>
 	/// Memory type

@@ -131,7 +131,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
             // XML configuration entry is added.
             if ( cfgType > 0 )
             {
-                BuildXMLConfiguration( files, onlyForChecksums, cfgType, canOutVersion, Device.CANInCache, Device.CANOutCache );
+                BuildXMLConfiguration( files, onlyForChecksums, cfgType, canOutVersion, Device.CANInCache.ToList(), Device.CANOutCache.ToList() );
             }
             if ( hasMeasByNameSource )
             {
@@ -608,7 +608,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     idx = mIdx++,
                     intf = message.getParent<CanBus>().InterfaceIndex,
                     canDlc = CANDevice.lengthToDLC( message.DLC ),
-                    event_ = message.Grid,
+                    event_ = (ConfigBase.RasterType)message.Grid,
                     canId = ConfigBase.ToHexString( message.getRawCANId() ),
                     fdf = message.FrameType > 0,
                     brs = message.FrameType == FrameType.FD_BRS

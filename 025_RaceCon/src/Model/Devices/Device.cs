@@ -239,8 +239,8 @@ namespace RaceCon.Model.Devices
         public FileExtensions FileUsage => new PSTVRulesOverrideController(this).FileUsageWithOverride;
 
         [XmlIgnore, Browsable(false)]
-        public IEnumerable<string> FunctionGroups =>
-            mA2LDataProvider?.A2LFunctionGroups?.Keys.Select(fg => fg.Name) ?? Enumerable.Empty<string>();
+        public A2LfgDict FunctionGroups =>
+            mA2LDataProvider?.A2LFunctionGroups ?? new A2LfgDict();
 
         /// <summary>
         /// Creates the data provider of a description file. The name is used in error messages.
@@ -888,7 +888,7 @@ namespace RaceCon.Model.Devices
 
         public void addDynamicA2LMenu(List<ToolStripItem> items, BoxElement container)
         {
-            foreach (string group in FunctionGroups)
+            foreach (string group in FunctionGroups.Keys.Select(fg => fg.Name))
             {
                 items.Add(new ToolStripMenuItem(group) { Tag = container });
             }
@@ -898,12 +898,11 @@ namespace RaceCon.Model.Devices
 
         public DeviceDataType getDeviceData() => new DeviceDataType { EPK = EPK, Info = Name };
 
-        /// <summary>Filters a parameter file's characteristics to those the device knows.</summary>
         /// <summary>
         /// The device's characteristics that the parameter file holds values for; each is also entered
         /// as selected. Values of the file the device does not know are listed in <paramref name="errors"/>.
         /// </summary>
-        public IEnumerable<CharacteristicECUBase> getFilteredFileCharacteristics(IEnumerable<CharacteristicECUBase> deviceCharacteristics,
+        public static IEnumerable<CharacteristicECUBase> getFilteredFileCharacteristics(IEnumerable<CharacteristicECUBase> deviceCharacteristics,
             RaceCon.FileWriter.CharFile file, IDictionary<CharacteristicECUBase, bool> selected, IList<string> errors)
         {
             var byName = deviceCharacteristics.GroupBy(c => c.A2LName).ToDictionary(g => g.Key, g => g.First());
@@ -921,6 +920,38 @@ namespace RaceCon.Model.Devices
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// Writes the device's calibration values to a parameter file of the given type (the data
+        /// manager's dataset export); the description goes into the file's header.
+        /// </summary>
+        public bool export2CharFile(RaceCon.FileWriter.CharFile.FileType type, string fileName, string description, out string error)
+            => toCharFile(getBoxElementList<CharacteristicECUBase>()).save(type, fileName, EPK, ActivePage.ToString(), description ?? string.Empty, false, out error);
+
+        /// <summary>The values of the characteristics as parameter file entries: texts, value blocks and single values.</summary>
+        private protected static RaceCon.FileWriter.CharFile toCharFile(IEnumerable<CharacteristicECUBase> characteristics)
+        {
+            var file = new RaceCon.FileWriter.CharFile();
+            foreach (CharacteristicECUBase characteristic in characteristics)
+            {
+                object value = characteristic.ValueWP?.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
+                if (value is string text)
+                {
+                    file.Values[characteristic.A2LName] = new RaceCon.FileWriter.CharFile.CharString(characteristic.A2LName) { Value = text };
+                }
+                else if (value is double[] block)
+                {
+                    var blockValue = new RaceCon.FileWriter.CharFile.CharValueBlock(characteristic.A2LName);
+                    blockValue.ValueList.AddRange(block.Cast<object>());
+                    file.Values[characteristic.A2LName] = blockValue;
+                }
+                else if (value != null)
+                {
+                    file.Values[characteristic.A2LName] = new RaceCon.FileWriter.CharFile.CharValue(characteristic.A2LName) { Value = value };
+                }
+            }
+            return file;
         }
 
         internal virtual List<string> GetCharacteristicNamesToIgnoreOnMerge() => new List<string>();

@@ -1,6 +1,7 @@
 namespace RaceCon.Model.Devices
 {
   using System;
+  using ObmeTor.GuiLayer;
   using RaceCon.Core;
   using System.Collections.Generic;
   using System.ComponentModel;
@@ -12,6 +13,7 @@ namespace RaceCon.Model.Devices
   using System.Windows.Forms;
   using System.Xml.Serialization;
   using FileWriter;
+  using eu.torvirix.TorleTo.FileWriter;
   using GuiLayer;
   using RaceCon.Common;
   using RaceCon.Common.DLPToXML;
@@ -874,7 +876,7 @@ namespace RaceCon.Model.Devices
         return false;
       }
 
-      Splash.Fadeout();
+      ObmeTor.GuiLayer.Splash.Fadeout();
       using (var dlg = new ChangeWDServerFolderDlg(vehicle, this))
       {
         Form mainForm = Application.OpenForms["MainView"];
@@ -1266,7 +1268,7 @@ namespace RaceCon.Model.Devices
       // NextVersionId 5 this compares against version 4, and with 0 it stays at 0.
       byte checksumVersionId = currentVersionId > 0 ? (byte)(currentVersionId - 1) : (byte)0;
 
-      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.RECORD : IConfigurationFileBuilder.Checksum.JSON_LIST;
+      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.DAT02 : IConfigurationFileBuilder.Checksum.XMLDAT02;
 
       // receiving the data to build initial INI file
       var errStr = new StringBuilder();

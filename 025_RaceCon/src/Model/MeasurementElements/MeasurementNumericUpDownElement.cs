@@ -14,9 +14,7 @@ namespace RaceCon.Model.MeasurementElements
     /// <summary>Business object for the MUV element "Numeric UpDown" or "Numeric ComboBox"</summary>
     public sealed class MeasurementNumericUpDownElement : MeasurementElementFormat, IIncrementSupport
     {
-        /// <summary>
-        /// The cells whose widths AutoCellWidth holds, by index.
-        /// </summary>
+        /// <summary>The cells of the element, as indices into AutoCellWidth.</summary>
         public enum Cell
         {
             Description = 0,

@@ -53,6 +53,27 @@ namespace RaceCon.Model.Signals
             return getA2LCharacteristic()?.RefCompuMethod ?? A2LCompuMethod.Default;
         }
 
+        /// <summary>The description of an axis (0: X, 1: Y); null when the characteristic has no such axis.</summary>
+        public A2LAxisDescription getAxisDescription(int index)
+        {
+            A2LAxisDescription[] axes = getA2LCharacteristic()?.AxisDescription;
+            return axes != null && index >= 0 && index < axes.Length ? axes[index] : null;
+        }
+
+        /// <summary>
+        /// The conversion and the stored data type of the X (AxisPtsX) or Y axis points: those of
+        /// the shared axis points a common axis refers to, else of the characteristic's own layout.
+        /// </summary>
+        public void GetAxisDescProperties(A2LRequestType requestType, out A2LCompuMethod compuMethod, out DataTypes dataType)
+        {
+            int index = requestType == A2LRequestType.AxisPtsY ? 1 : 0;
+            A2LAxisDescription axis = getAxisDescription(index);
+            compuMethod = axis?.RefCompuMethod ?? A2LCompuMethod.Default;
+            A2LRecordLayout layout = axis?.RefAxisPts != null ? axis.RefAxisPts.RefRecordLayout : getA2LRecordLayout();
+            dataType = layout == null ? DataTypes.FLOAT64
+                : axis?.RefAxisPts != null || index == 0 ? layout.AxisPtsX.DataType : layout.AxisPtsY.DataType;
+        }
+
         /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
         public bool isVerbalConversion() => getA2LCompuMethod().Type == RaceCon.A2L.A2LCompuMethodType.TAB_VERB;
 
@@ -252,5 +273,12 @@ namespace RaceCon.Model.Signals
         }
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
+
+        /// <summary>Result of checking a value against the characteristic's limits.</summary>
+        public enum ValueValidState
+        {
+            Valid,
+            ViolatesHardLimit
+        }
     }
 }
