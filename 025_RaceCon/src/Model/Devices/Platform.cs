@@ -261,6 +261,28 @@ namespace RaceCon.Model.Devices
 
         public virtual bool AddDeviceContainer() => false;
 
+        /// <summary>
+        /// Tells the views that the platform's BT60 burst channels are shown (it became the
+        /// vehicle's system logger, or a BT60 joined the vehicle) or hidden; their visibility
+        /// itself follows from the vehicle (ChannelECU.getVisibilityType).
+        /// </summary>
+        internal void adjustBt60BurstElements(bool shown)
+        {
+            BoxElement[] burstChannels = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).ToArray<BoxElement>();
+            if (burstChannels.Length == 0)
+            {
+                return;
+            }
+            if (shown)
+            {
+                shownBoxElement(burstChannels);
+            }
+            else
+            {
+                hiddenBoxElement(burstChannels);
+            }
+        }
+
         #endregion
 
         #region CAN
@@ -415,6 +437,12 @@ namespace RaceCon.Model.Devices
 
         /// <summary>Index of a sensor among the platform's measurements.</summary>
         public short getMeasurementIndex(MeasurementSourceBase sensor) => (short)Math.Max(0, getConfiguredSensors(false, false).IndexOf(sensor));
+
+        /// <summary>
+        /// Extra time (ms) the platform needs after a sensor calibration; -1 when it reports
+        /// none, so the configured calibration timeout applies.
+        /// </summary>
+        public virtual double getExtendedCalibrationTime() => -1;
 
         /// <summary>Lowest calibration index no computed source uses.</summary>
         public int getNextFreeCalibrationIndex()

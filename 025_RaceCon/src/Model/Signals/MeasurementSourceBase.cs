@@ -16,7 +16,7 @@ namespace RaceCon.Model.Signals
     /// an evaluation module of the platform, configured through its characteristics, and shows on
     /// measurement sheets and in adjustment groups.
     /// </summary>
-    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement
+    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement, IMeasSheetDefinition
     {
         protected string mName = string.Empty;
         protected string mDescription = string.Empty;

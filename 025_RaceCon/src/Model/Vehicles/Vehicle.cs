@@ -349,7 +349,7 @@ namespace RaceCon.Model.Vehicles
 
         internal void UpdateCache(BoxElement element, bool added = true)
         {
-            mA2lNameCache.updateCache(element, added);
+            if (added) mA2lNameCache.updateCacheAdded(element); else mA2lNameCache.updateCacheRemoved(element);
         }
         #endregion
 
@@ -1043,7 +1043,7 @@ namespace RaceCon.Model.Vehicles
                     if (item != null && item.Text == Resources.strSynchronize)
                     {
                         deviceItem = new ToolStripMenuItem(
-                            device.Name, device.getImageSmall2D()) { Checked = device.ConnectionState != ConnectionState.Undefined };
+                            device.Name, device.getImageSmall2D()) { Checked = device.ConnectionState != ConnectionState.Offline };
 
                         // Adding an item to another ToolStripItemCollection removes it from its
                         // old owner, so this loop empties the source and ends.
@@ -1165,7 +1165,7 @@ namespace RaceCon.Model.Vehicles
                         // The archive for each logger is looked up by its runtime type. A type
                         // missing from the dialog's map throws, and that throw becomes a
                         // cancellation.
-                        if (!logger.SetNewProgramArchiveWithDialog(() => logger.setProgramArchive(loggerTypeDict[logger.GetType()].ProgramArchive)))
+                        if (!logger.SetNewProgramArchiveWithDialog(() => logger.setProgramArchive(loggerTypeDict[logger.GetType()].ProgramArchive, string.Empty, false, false)))
                         {
                             throw new MigrationException(App.Properties.Resources.strMigrationCancelledMsg);
                         }
@@ -1257,7 +1257,7 @@ namespace RaceCon.Model.Vehicles
             // stores that Ecu's fault list, and ToDictionary reads it for the same Ecu before
             // Where moves on. Buffering the sequence before ToDictionary (for example with ToList
             // or OrderBy) would give every key the last Ecu's list.
-            var ecuFaults = getDirectBoxElementList<Ecu>().Where(x => (faultMem = x.GetFaultStrings()).Any())
+            var ecuFaults = getDirectBoxElementList<Ecu>().Where(x => (faultMem = x.GetFaultStrings().ToList()).Any())
                 .ToDictionary(x => x, value => faultMem);
             if (ecuFaults.Count == 0)
             {
