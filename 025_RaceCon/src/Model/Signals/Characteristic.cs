@@ -61,6 +61,55 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>
+        /// The channel of the device that measures an axis's input quantity (0: X, 1: Y); null for
+        /// an axis without one.
+        /// </summary>
+        public Channel getAxisChannel(int index)
+        {
+            string input = getAxisDescription(index)?.Measurement;
+            return string.IsNullOrEmpty(input) || input == A2LAxisDescription.NoInputQuantity
+                ? null
+                : getDevice()?.getBoxElementList<ChannelA2L>().Find(c => c.A2LName == input);
+        }
+
+        /// <summary>
+        /// Physical step of one raw count of an axis (0: X, 1: Y): the axis step kept with the
+        /// project where set, else that of the axis's conversion.
+        /// </summary>
+        public double getIncrements(int axis)
+        {
+            double set = axis == 0 ? StepSizeX : StepSizeY;
+            if (set > 0.0)
+            {
+                return set;
+            }
+            A2LCompuMethod method = getAxisDescription(axis)?.RefCompuMethod ?? A2LCompuMethod.Default;
+            return Math.Abs(method.ToPhysical(1.0) - method.ToPhysical(0.0));
+        }
+
+        /// <summary>How the characteristic is dragged onto measurement pages, by its description type.</summary>
+        public DragType getDragType()
+        {
+            switch (Type)
+            {
+                case A2LCharacteristicType.ASCII:
+                    return DragType.String;
+                case A2LCharacteristicType.VAL_BLK:
+                    return DragType.ValueBlock;
+                case A2LCharacteristicType.CURVE:
+                    return DragType.Curve;
+                case A2LCharacteristicType.MAP:
+                    return DragType.Map;
+                case A2LCharacteristicType.CUBOID:
+                case A2LCharacteristicType.CUBE_4:
+                case A2LCharacteristicType.CUBE_5:
+                    return DragType.Cuboid;
+                default:
+                    return DragType.SingleValue;
+            }
+        }
+
+        /// <summary>
         /// The conversion and the stored data type of the X (AxisPtsX) or Y axis points: those of
         /// the shared axis points a common axis refers to, else of the characteristic's own layout.
         /// </summary>
