@@ -33,8 +33,8 @@ namespace RaceCon.GuiLayer
             var cfg = this.bus.BaudRateCfg;
 
             var list = new List<string>(EnumDesc.GetDescriptionArray(typeof(CanBus.BaudRate)));
-            // The User entry is left out, so it cannot be chosen as a nominal rate.
-            list.Remove(EnumDesc.GetDescription(CanBus.BaudRate.User));
+            // The NotUsed entry is left out, so it cannot be chosen as a nominal rate.
+            list.Remove(EnumDesc.GetDescription(CanBus.BaudRate.NotUsed));
             this.cmbNom.Items.AddRange(list.ToArray());
             this.cmbNom.SelectedItem = cfg.BitRateNom.GetDescription();
             // Assigning Value outside Minimum..Maximum throws ArgumentOutOfRangeException, and the

@@ -48,11 +48,8 @@ namespace RaceCon.GuiLayer
                 Name = Resources.strCanMultiplexer;
                 CanId = channel.CanId;
                 BitOrByte = muxConfig.BitOrByte;
-                // The Byte case takes DataStart as it is and the other case multiplies by 8. For
-                // example, DataStart 3 gives 24. The byte cast wraps results above 255, so 40 * 8
-                // = 320 is stored as 64.
-                StartBit = BitOrByte == BitOrByteType.Byte ? muxConfig.DataStart : (byte) (muxConfig.DataStart * 8);
-                Length = BitOrByte == BitOrByteType.Byte ? muxConfig.DataLength : (byte) (muxConfig.DataLength * 8);
+                StartBit = muxConfig.getStartBit();
+                Length = muxConfig.getBitLength();
                 ExtendedCanId = channel.Extended;
             }
 
@@ -287,7 +284,7 @@ namespace RaceCon.GuiLayer
                         {
                             // Rebuilds the raw id from the id and the extended flag, so
                             // multiplexer rows display the same way as channel rows.
-                            uint rawCanId = BoxElement.buildRawCANId(mCanMuxConfig.CanId, mCanMuxConfig.ExtendedCanId);
+                            uint rawCanId = DBCFile.buildRawCANId(mCanMuxConfig.CanId, mCanMuxConfig.ExtendedCanId);
                             return CanMessage.CanIdToHexStr(rawCanId);
                         }
                         else if (mCanChannel is CanOutChannel)
@@ -325,8 +322,8 @@ namespace RaceCon.GuiLayer
                         CanOutChannel outChannel = mCanChannel as CanOutChannel;
                         if (outChannel != null)
                         {
-                            // Only constant signals show their row counter value.
-                            if (outChannel.SignalType != CanBus.CanSignalTypes.Constant)
+                            // Only multiplexed signals show their row counter value.
+                            if (outChannel.SignalType != CanBus.CanSignalTypes.MultiplexedSignal)
                             {
                                 return mStrNotUsed;
                             }
@@ -712,7 +709,7 @@ namespace RaceCon.GuiLayer
             // protection.
             tsbCan.DropDownItems.Clear();
             List<CanBus> canBusList =
-                BoxElement.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType() != VisibilityType.NoVisibility).ToList();
+                BoxElement.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType() != VisibilityType.None).ToList();
             if (canBusList.Count == 0)
             {
                 tsbCan.Enabled = false;
@@ -726,7 +723,7 @@ namespace RaceCon.GuiLayer
                 // restricted by the licence. The item is disabled only when the bus itself is
                 // protected.
                 bool disableRecursive = !dataVisible || bus.IsProtected(true);
-                bool isFromLicense = bus.getVisibilityState() == VisibilityState.Restricted;
+                bool isFromLicense = bus.getVisibilityState() == VisibilityState.DataNotLicensed;
                 ToolStripMenuItem item = new ToolStripMenuItem(bus.Name + Resources.str3Dots, bus.getImageSmall2D());
                 item.ForeColor = disableRecursive ? SystemColors.GrayText :
                      isFromLicense ? Color.Red : SystemColors.WindowText;
@@ -908,7 +905,7 @@ namespace RaceCon.GuiLayer
                 baudRateDesc.Count > 0 ? baudRateDesc.ToArray() : eccBaudRateDesc)
                 {
                     Dock = DockStyle.Top,
-                    Visible = bus.getVisibilityType() != VisibilityType.NoVisibility
+                    Visible = bus.getVisibilityType() != VisibilityType.None
                 };
                 canCtrl.BaudRateChanged += updateFromGUI;
                 canCtrl.StartDelayChanged += startDelay_Validating;
@@ -1090,7 +1087,7 @@ namespace RaceCon.GuiLayer
             // Same colours as the add menu: grey for protected or hidden, red for
             // licence-restricted.
             bool disableRecursive = channel.IsProtected(true) || !isChannelVisible;
-            bool isFromLicense = channel.getVisibilityState() == VisibilityState.Restricted;
+            bool isFromLicense = channel.getVisibilityState() == VisibilityState.DataNotLicensed;
             Color col = disableRecursive ? SystemColors.GrayText :
                 isFromLicense ? Color.Red : SystemColors.WindowText;
             e.CellStyle.ForeColor = col;
@@ -1166,7 +1163,7 @@ namespace RaceCon.GuiLayer
                 ComboBox cmbBox = sender as ComboBox;
                 string desc = cmbBox.SelectedItem as string;
                 // Maps the chosen description back to the enum value.
-                CanBusBaudRate baudRate = (CanBusBaudRate) EnumDesc.GetValue(typeof (CanBusBaudRate), desc);
+                CanBus.BaudRate baudRate = (CanBus.BaudRate) (CanBusBaudRate) EnumDesc.GetValue(typeof (CanBusBaudRate), desc);
                 if (bus.CanBaudRate != baudRate)
                 {
                     CmdStack.add(
@@ -1230,7 +1227,7 @@ namespace RaceCon.GuiLayer
                     {
                         bool editable = bus.isDataVisible();
                         CanBusOverviewCtrl canCtrl = canCtrls[bus.InterfaceIndex];
-                        canCtrl.Visible = bus.getVisibilityType() != VisibilityType.NoVisibility;
+                        canCtrl.Visible = bus.getVisibilityType() != VisibilityType.None;
                         double value = 0;
                         if (editable && getCharacteristicConfigValue(calibItems, Platform.getCanBusTimingCharName(), bus.InterfaceIndex, out value))
                         {
@@ -1334,7 +1331,7 @@ namespace RaceCon.GuiLayer
             {
                 return false;
             }
-            double[] values = eccChar.ValueWP.getValues(ValueObjectFormat.Physical, ValueRequestType.Request) as double[];
+            double[] values = eccChar.ValueWP.getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues) as double[];
             if (values.Length <= canBusIndex)
             {
                 return false;
@@ -1390,7 +1387,7 @@ namespace RaceCon.GuiLayer
             {
                 interfaceIndex = 0;
                 CanOutChannelContainer channelCont = outContainers[j];
-                List<CanOutChannel> channels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.NoVisibility, channelCont.getBoxElementList<CanOutChannel>());
+                List<CanOutChannel> channels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.None, channelCont.getBoxElementList<CanOutChannel>());
                 for(int i=channels.Count - 1; i>=0; --i)
                 {
                     CanOutChannel ch = channels[i];
@@ -1406,7 +1403,7 @@ namespace RaceCon.GuiLayer
             }
 
             // Input channels are filtered with ReadWrite, output channels with NoVisibility.
-            List<ChannelCan> inChannels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ReadWrite, new List<ChannelCan>(Platform.getCanChannelsSorted()));
+            List<ChannelCan> inChannels = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView, new List<ChannelCan>(Platform.getCanChannelsSorted()));
             // Cleared because input keys are tuples and never match the output keys. Clearing also
             // keeps the set small.
             uniqueMuxConfigs.Clear();
@@ -1433,10 +1430,10 @@ namespace RaceCon.GuiLayer
                     var tmp =
                         Tuple.Create(rawCanId,
                                      interfaceIndex,
-                                     muxCfg.BitOrByte == BitOrByteType.Byte
+                                     muxCfg.BitOrByte == BitOrByteType.BYTE
                                          ? muxCfg.DataStart
                                          : muxCfg.DataStart * 8,
-                                     muxCfg.BitOrByte == BitOrByteType.Byte
+                                     muxCfg.BitOrByte == BitOrByteType.BYTE
                                          ? muxCfg.DataLength
                                          : muxCfg.DataLength * 8);
 
@@ -1463,10 +1460,10 @@ namespace RaceCon.GuiLayer
             if (muxConfig == null) return null;
             return
                 Tuple.Create(channel.CanId,
-                                muxConfig.BitOrByte == BitOrByteType.Byte
+                                muxConfig.BitOrByte == BitOrByteType.BYTE
                                     ? muxConfig.DataStart
                                     : muxConfig.DataStart * 8,
-                                muxConfig.BitOrByte == BitOrByteType.Byte
+                                muxConfig.BitOrByte == BitOrByteType.BYTE
                                     ? muxConfig.DataLength
                                     : muxConfig.DataLength * 8);
         }

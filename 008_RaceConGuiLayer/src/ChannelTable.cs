@@ -89,13 +89,13 @@ namespace RaceCon.GuiLayer
 				int result = 0;
 				switch (mSortIndex)
 				{
-					case LoggingChannelBase.LogColumn.Group:
+					case LoggingChannelBase.LogColumn.GroupName:
 						// A null Parent on x yields 0 without consulting y. A null Parent on y
 						// alone is passed as a null argument to CompareTo.
 						result = x.Parent?.Name.CompareTo(y.Parent?.Name) ?? 0;
 						break;
 
-					case LoggingChannelBase.LogColumn.Recording:
+					case LoggingChannelBase.LogColumn.Logged:
 						// A LoggingChannelC40 takes its Logged state from its LoggingGroupC60ECU
 						// parent. Any other channel type must be a LoggingChannelC60, or the cast
 						// throws.
@@ -104,15 +104,15 @@ namespace RaceCon.GuiLayer
 						result = xLogged.CompareTo(yLogged);
 						break;
 
-					case LoggingChannelBase.LogColumn.Channel:
+					case LoggingChannelBase.LogColumn.Name:
 						result = (x.NameTable).CompareTo(y.NameTable);
 						break;
 
-					case LoggingChannelBase.LogColumn.Device:
+					case LoggingChannelBase.LogColumn.Source:
 						result = x.DeviceName.CompareTo(y.DeviceName);
 						break;
 
-					case LoggingChannelBase.LogColumn.Rate:
+					case LoggingChannelBase.LogColumn.RateTrueRate:
 						result = x.CompareRateStringTo(y);
 						break;
 
@@ -128,7 +128,7 @@ namespace RaceCon.GuiLayer
 						result = (x.GetPreTriggerTableValue()).CompareTo(y.GetPreTriggerTableValue());
 						break;
 
-					case LoggingChannelBase.LogColumn.Telemetrie:
+					case LoggingChannelBase.LogColumn.Telemetry:
 						result = EnumDesc.GetDescription(x.TeleMode).CompareTo(EnumDesc.GetDescription(y.TeleMode));
 						break;
 
@@ -152,7 +152,7 @@ namespace RaceCon.GuiLayer
 				// Ties are broken by table name so the order is stable across sorts. The Recording
 				// column is left out of this, so rows with the same logged state keep no defined
 				// order.
-				if (mSortIndex != LoggingChannelBase.LogColumn.Recording && result == 0)
+				if (mSortIndex != LoggingChannelBase.LogColumn.Logged && result == 0)
 					result = (x.NameTable).CompareTo(y.NameTable);
 
 				if (mIsDescending)
@@ -192,15 +192,15 @@ namespace RaceCon.GuiLayer
 		/// </summary>
 		static readonly LoggingChannelBase.LogColumn[] telemetryColumns = new[]
 		{
-			LoggingChannelBase.LogColumn.Recording,
-			LoggingChannelBase.LogColumn.Channel,
-			LoggingChannelBase.LogColumn.Rate,
+			LoggingChannelBase.LogColumn.Logged,
+			LoggingChannelBase.LogColumn.Name,
+			LoggingChannelBase.LogColumn.RateTrueRate,
 			LoggingChannelBase.LogColumn.Timeout,
 			LoggingChannelBase.LogColumn.DefaultValue,
 			LoggingChannelBase.LogColumn.ConditionSource,
 			LoggingChannelBase.LogColumn.Condition,
 			LoggingChannelBase.LogColumn.Pretrigger,
-			LoggingChannelBase.LogColumn.Telemetrie,
+			LoggingChannelBase.LogColumn.Telemetry,
 			LoggingChannelBase.LogColumn.Datatype,
 			LoggingChannelBase.LogColumn.Description,
 		};
@@ -321,16 +321,16 @@ namespace RaceCon.GuiLayer
 				LoggingChannelBase lc = mLoggingChannels[i];
 				switch ((LoggingChannelBase.LogColumn)e.ColIndex)
 				{
-					case LoggingChannelBase.LogColumn.Group:
+					case LoggingChannelBase.LogColumn.GroupName:
 						e.FilterContents[lc.Parent.Name] = lc.Parent.Name;
 						continue;
-					case LoggingChannelBase.LogColumn.Channel:
+					case LoggingChannelBase.LogColumn.Name:
 						e.FilterContents[lc.NameTable] = lc.NameTable;
 						continue;
-					case LoggingChannelBase.LogColumn.Device:
+					case LoggingChannelBase.LogColumn.Source:
 						e.FilterContents[lc.DeviceName] = lc.DeviceName;
 						continue;
-					case LoggingChannelBase.LogColumn.Rate:
+					case LoggingChannelBase.LogColumn.RateTrueRate:
 						string rate = lc.getCombinedRateString();
 						e.FilterContents[rate] = rate;
 						continue;
@@ -346,7 +346,7 @@ namespace RaceCon.GuiLayer
 						string pTrg = lc.GetPreTriggerTableValue();
 						e.FilterContents[pTrg] = pTrg;
 						continue;
-					case LoggingChannelBase.LogColumn.Telemetrie:
+					case LoggingChannelBase.LogColumn.Telemetry:
 						string teleM = EnumDesc.GetDescription(lc.TeleMode);
 						e.FilterContents[teleM] = teleM;
 						continue;
@@ -392,24 +392,24 @@ namespace RaceCon.GuiLayer
 					LoggingChannelBase lc = lcs[j];
 					switch ((LoggingChannelBase.LogColumn)col.Index)
 					{
-						case LoggingChannelBase.LogColumn.Group:
+						case LoggingChannelBase.LogColumn.GroupName:
 							// The Group filter only applies in recording view, since group view
 							// shows a single group.
 							if (isRecordingView && col.isFiltered(lc.Parent.Name))
 								lcs.RemoveAt(j);
 
 							continue;
-						case LoggingChannelBase.LogColumn.Channel:
+						case LoggingChannelBase.LogColumn.Name:
 							if (col.isFiltered(lc.NameTable))
 								lcs.RemoveAt(j);
 
 							continue;
-						case LoggingChannelBase.LogColumn.Device:
+						case LoggingChannelBase.LogColumn.Source:
 							if (col.isFiltered(lc.DeviceName))
 								lcs.RemoveAt(j);
 
 							continue;
-						case LoggingChannelBase.LogColumn.Rate:
+						case LoggingChannelBase.LogColumn.RateTrueRate:
 							if (col.isFiltered(lc.getCombinedRateString()))
 								lcs.RemoveAt(j);
 
@@ -429,7 +429,7 @@ namespace RaceCon.GuiLayer
 								lcs.RemoveAt(j);
 
 							continue;
-						case LoggingChannelBase.LogColumn.Telemetrie:
+						case LoggingChannelBase.LogColumn.Telemetry:
 							if (col.isFiltered(EnumDesc.GetDescription(lc.TeleMode)))
 								lcs.RemoveAt(j);
 
@@ -488,7 +488,7 @@ namespace RaceCon.GuiLayer
 			mChannelsCache = telemetry != null
 				? telemetry.Logger?.getAvailableTeleChannels()
 				: mBoxElement.getParent<Platform>()?.getAvailableRecordableChannels(
-					loggingGroup: loggingGroup);
+					includeInvisibleObjects: false, loggingGroup: loggingGroup);
 			mChannelsGroupType = loggingGroup.GetType();
 		}
 		private void dgvChannels_DragOver(object sender, DragEventArgs e)
@@ -659,12 +659,12 @@ namespace RaceCon.GuiLayer
 			{
 				var teleCols = telemetryColumns.ToList();
 				if (isRecordingView)
-					teleCols.Insert(0, LoggingChannelBase.LogColumn.Group);
+					teleCols.Insert(0, LoggingChannelBase.LogColumn.GroupName);
 
 				return teleCols;
 			}
 			var availCols = isRecordingView ? allColumns : mLoggingSheet.SelectedGroup is LoggingGroupC60ECU ? ecuChannelColumns : channelColumns;
-			return Telemetry == null ? availCols.Except(Enumerable.Repeat(LoggingChannelBase.LogColumn.Telemetrie, 1)) : availCols;
+			return Telemetry == null ? availCols.Except(Enumerable.Repeat(LoggingChannelBase.LogColumn.Telemetry, 1)) : availCols;
 		}
 
 		private void dgvChannels_MouseUp(object sender, MouseEventArgs e)
@@ -761,9 +761,9 @@ namespace RaceCon.GuiLayer
 			var cmds = new List<ICmd>();
 			foreach (var lc in mLoggingChannelsCM)
 			{
-				// Channels with no stored mode are taken as SmallInterval, so choosing that mode
+				// Channels with no stored mode are taken as Slow, so choosing that mode
 				// for them adds no command.
-				var oldTelemode = Telemetry?.GetTeleMode(lc.getLinkedChannel(), TeleModes.SmallInterval) ?? TeleModes.SmallInterval;
+				var oldTelemode = Telemetry?.GetTeleMode(lc.getLinkedChannel(), TeleModes.Slow) ?? TeleModes.Slow;
 				if (teleMode != oldTelemode)
 					cmds.Add(new CmdValueChanged(lc, "TeleMode", oldTelemode, teleMode));
 			}
@@ -832,7 +832,7 @@ namespace RaceCon.GuiLayer
 			{
 				foreach (LoggingChannelBase.LogColumn col in getAvailableColumns())
 				{
-					dgvChannels.Columns[(int)col].Visible = col == LoggingChannelBase.LogColumn.Telemetrie ? teleAvailable : (bool)RcSettings.Default[string.Format("IsRecordingColumn{0}Visible", col)];
+					dgvChannels.Columns[(int)col].Visible = col == LoggingChannelBase.LogColumn.Telemetry ? teleAvailable : (bool)RcSettings.Default[string.Format("IsRecordingColumn{0}Visible", col)];
 				}
 			}
 		}
@@ -844,7 +844,7 @@ namespace RaceCon.GuiLayer
 			// A null group means recording view: every channel below mBoxElement is listed.
 			var lcs = (loggingGroup?.getDirectBoxElementList<LoggingChannelBase>()) ?? mBoxElement.getBoxElementList<LoggingChannelBase>();
 			mLoggingChannels.Clear();
-			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.PROJECT, lcs));
+			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectView, lcs));
 
 			dgvChannels_FilterUpdate(this, EventArgs.Empty);
 		}
@@ -1001,8 +1001,8 @@ namespace RaceCon.GuiLayer
 					var rate = chns.First().RateTypeLog;
 					foreach (var chn in chns)
 					{
-						if (rate != SamplingRateTypesLog.OFF && chn.RateTypeLog != rate)
-							rate = SamplingRateTypesLog.OFF;
+						if (rate != SamplingRateTypesLog.Rate_off && chn.RateTypeLog != rate)
+							rate = SamplingRateTypesLog.Rate_off;
 
 						var c = chn.getRefElement<Channel>();
 						if (c != null)
@@ -1069,12 +1069,12 @@ namespace RaceCon.GuiLayer
 				tmiTelemetry.DropDown.Items.Clear();
 				items.Add(tmiTelemetry);
 				mLoggingChannelsCM.AddRange(selection);
-				// A TelemetryFM40 offers only Small and Medium. Other hosts offer every TeleModes
+				// A TelemetryFM40 offers only Slow and Fast. Other hosts offer every TeleModes
 				// value.
 				var modes = mBoxElement is TelemetryFM40 ? new[]
 				{
-					EnumDesc.GetDescription(TeleModes.Small),
-					EnumDesc.GetDescription(TeleModes.Medium)
+					EnumDesc.GetDescription(TeleModes.Slow),
+					EnumDesc.GetDescription(TeleModes.Fast)
 				} : EnumDesc.GetDescriptionArray(typeof(TeleModes));
 				string curDesc = LoggingChannelBase.GetCommonTeleMode(mLoggingChannelsCM)?.ToString() ?? string.Empty;
 				foreach (string mode in modes)
@@ -1184,7 +1184,7 @@ namespace RaceCon.GuiLayer
 						mLoggingChannels.Clear();
 
 					mLoggingChannels.AddRange(loggingGroup.getDirectBoxElementList<LoggingChannelBase>()
-						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.PROJECT)));
+						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.ProjectView)));
 					UpdateTablePending = true;
 					break;
 			}
@@ -1326,7 +1326,7 @@ namespace RaceCon.GuiLayer
 		{
 			// A single mouse-down on the Logged cell toggles it. The checkbox never enters edit
 			// mode because the grid is edited only by code.
-			if (e.RowIndex > -1 && e.ColumnIndex == (int)LoggingChannelBase.LogColumn.Recording)
+			if (e.RowIndex > -1 && e.ColumnIndex == (int)LoggingChannelBase.LogColumn.Logged)
 				SwitchLogged();
 
 		}

@@ -293,7 +293,7 @@ namespace RaceCon.GuiLayer
                 case BoxElementAction.Load:
                 {
                     // Add the new element to the display.
-                    addMeasurements(physicalSource);
+                    addMeasurements(new IMeasurement[] { physicalSource });
                     // Rows are rebuilt later in onIdle rather than here.
                     mForceFilterUpdate = true;
                     break;
@@ -301,7 +301,7 @@ namespace RaceCon.GuiLayer
 
                 case BoxElementAction.Delete:
                 {
-                    removeMeasurements(physicalSource);
+                    removeMeasurements(new IMeasurement[] { physicalSource });
                     mForceFilterUpdate = true;
                     break;
                 }
@@ -319,7 +319,7 @@ namespace RaceCon.GuiLayer
         {
             // A column takes part in filtering only when its Tag is set. Items are removed from
             // the end backwards so RemoveAt does not shift entries still to be checked.
-            mConditionSources = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.DataGridView,
+            mConditionSources = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView,
                 BoxElement.getDirectBoxElementList<ConditionSourceBase>());
 
             // Filter conditions:

@@ -53,7 +53,7 @@ namespace RaceCon.GuiLayer
                 {
                     if (!((BoxElement)Element).IsProtected(true))
                     {
-                        if (((BoxElement)Element).getVisibilityState() == VisibilityState.In3rdLicenseOnly)
+                        if (((BoxElement)Element).getVisibilityState() == VisibilityState.DataNotLicensed)
                         {
                             return Color.Red;
                         }

@@ -24,7 +24,7 @@ namespace RaceCon.GuiLayer
 
             // Each step shifts the enum value left by one bit, so only members that are successive
             // powers of two between the two bounds are listed.
-            for (SamplingRateTypesLog rateLog = SamplingRateTypesLog.RATE_1_PER_1_SEC; rateLog <= SamplingRateTypesLog.RATE_32000_PER_1_SEC; rateLog <<= 1)
+            for (SamplingRateTypesLog rateLog = SamplingRateTypesLog.Rate_1_ms; rateLog <= SamplingRateTypesLog.Rate_1000_ms; rateLog = (SamplingRateTypesLog)((uint)rateLog << 1))
                 availableRates.Add(SamplingRate.getRate(rateLog));
 
             return availableRates.ToArray();

@@ -75,7 +75,7 @@ namespace RaceCon.GuiLayer
       var isPrimaryLC = firstLC == lc;
       // The status block group needs a recording data file, and for a secondary container also a
       // logger that supports a second status block.
-      gbSB.Visible = lc.DatFile != RecType.None && (isPrimaryLC || logger.IsSecondStblAv);
+      gbSB.Visible = lc.DatFile != RecType.Dynamic && (isPrimaryLC || logger.IsSecondStblAv);
 
       var isSecondary = !isPrimaryLC;
 
@@ -89,8 +89,8 @@ namespace RaceCon.GuiLayer
         lblSBCfgFile.Enabled = cbSBUseIni.Enabled = btnSBImport.Enabled = isPrimaryLC || !cbSB.Checked;
         // Edit, export and delete need existing content and an enabled import button.
         cmsEdit.Enabled = cmsExport.Enabled = cmsDelete.Enabled = btnSBImport.Enabled && !string.IsNullOrEmpty(lc.StatusBlockContent);
-        cbSBUseIni.Checked = lc.StatusBlockUsage == LoggingContainer.StatusBlockOrigin.ECU_Provided;
-        lblSBCfgFile.Text = lc.StatusBlockUsage == LoggingContainer.StatusBlockOrigin.ECU_Imported ? string.Format(App.Properties.Resources.strImportedSBCfg, lc.StatusBlockIniFileSrc) : "---";
+        cbSBUseIni.Checked = lc.StatusBlockUsage == LoggingContainer.StatusBlockOrigin.PstContent;
+        lblSBCfgFile.Text = lc.StatusBlockUsage == LoggingContainer.StatusBlockOrigin.UserEdited ? string.Format(App.Properties.Resources.strImportedSBCfg, lc.StatusBlockIniFileSrc) : "---";
       }
       cbSC.Visible = cbPW.Visible = isSecondary;
       cbSC.Checked = lc.UseM01StartCondition;
@@ -140,10 +140,10 @@ namespace RaceCon.GuiLayer
       {
         // Unchecking falls back to Imported when content exists, otherwise to Unused.
         var ubIni = cbSBUseIni.Checked
-                      ? LoggingContainer.StatusBlockOrigin.ECU_Provided
+                      ? LoggingContainer.StatusBlockOrigin.PstContent
                       : string.IsNullOrEmpty(lc.StatusBlockContent)
-                          ? LoggingContainer.StatusBlockOrigin.Unused
-                          : LoggingContainer.StatusBlockOrigin.ECU_Imported;
+                          ? LoggingContainer.StatusBlockOrigin.None
+                          : LoggingContainer.StatusBlockOrigin.UserEdited;
         if (ubIni != lc.StatusBlockUsage)
         {
           ExcuteCmd(new CmdValueChanged(lc, nameof(lc.StatusBlockUsage), lc.StatusBlockUsage, ubIni, null), c);
@@ -185,7 +185,7 @@ namespace RaceCon.GuiLayer
       var ecu = logger.GetEngineController() as Ecu;
       // The leading empty entry lets the user choose no start condition.
       var all = new List<object> { string.Empty };
-      all.AddRange(logger.getAvailableInputBooleanChannels(AvailableChannelsMode.Editable, isFormEditor: false, isDLSEcu: ecu?.isDLSEcu() ?? false));
+      all.AddRange(logger.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, ecu?.isDLSEcu() ?? false));
       cmbSC.fillItemList(all, addItems);
     }
 
@@ -233,7 +233,7 @@ namespace RaceCon.GuiLayer
                                      {
                                        new CmdValueChanged(lc, nameof(lc.StatusBlockContent), lc.StatusBlockContent, text),
                                        new CmdValueChanged(lc, nameof(lc.StatusBlockIniFileSrc), lc.StatusBlockIniFileSrc, Path.GetFileName(openFile.FileName)),
-                                       new CmdValueChanged(lc, nameof(lc.StatusBlockUsage), lc.StatusBlockUsage, LoggingContainer.StatusBlockOrigin.ECU_Imported)
+                                       new CmdValueChanged(lc, nameof(lc.StatusBlockUsage), lc.StatusBlockUsage, LoggingContainer.StatusBlockOrigin.UserEdited)
                                      });
         CmdStack.add(new CmdActionList(cmdList,
                                        string.Format(App.Properties.Resources.strStatusblockDeleted, lc.Name)), true);
@@ -297,7 +297,7 @@ namespace RaceCon.GuiLayer
                                      new CmdValueChanged(lc, nameof(lc.StatusBlockContent), lc.StatusBlockContent, string.Empty),
                                      new CmdValueChanged(lc, nameof(lc.StatusBlockIniFileSrc), lc.StatusBlockIniFileSrc, "---"),
                                      new CmdValueChanged(lc, nameof(lc.StatusBlockUsage), lc.StatusBlockUsage,
-                                                         LoggingContainer.StatusBlockOrigin.ECU_Provided)
+                                                         LoggingContainer.StatusBlockOrigin.PstContent)
                                    });
       CmdStack.add(new CmdActionList(cmdList,
                                      string.Format(App.Properties.Resources.strStatusblockDeleted, lc.Name)), true);
@@ -332,7 +332,7 @@ namespace RaceCon.GuiLayer
     {
       // Formats without explicit encryption always show the unlocked image, as does a null
       // container or an empty password.
-      if (recFmt >= RecordingFormats.SUPPORTS_EXPLICIT_DLD_ENCRYPTION)
+      if (recFmt >= RecordingFormats.WinDarabV7)
       {
         if (!string.IsNullOrEmpty(lc?.Password))
         {

@@ -97,7 +97,7 @@ namespace RaceCon.GuiLayer
             Characteristic charateristic = characteristics?.ChildElements.find<Characteristic>(charName, false);
             if (charateristic != null)
             {
-                charateristic.ValueWP.setValues(ValueObjectFormat.V_ERR, ValueRequestType.WorkingPage, value);
+                charateristic.ValueWP.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value);
             }
         }
 

@@ -309,7 +309,7 @@ namespace RaceCon.GuiLayer
 
             var constants = ((Box)BoxElement.mBox).MathConstants;
             var container = (MathSourceContainer)this.BoxElement;
-            var refsList = container.getParent<Platform>().getAvailableInputChannels(AvailableChannelsMode.ALL_INCLUDING_MATHCONSTANTSOURCE, true, true);
+            var refsList = container.getParent<Platform>().getAvailableInputChannels(AvailableChannelsMode.All, true, true);
 
             var sources = container.getDirectBoxElementList<PinLessMeasurementSource>();
             foreach (PinLessMeasurementSource ms in sources)
@@ -460,10 +460,10 @@ namespace RaceCon.GuiLayer
             {
                 case BoxElementAction.eNew:
                 case BoxElementAction.eModify:
-                    addMeasurements(channel);
+                    addMeasurements(new IMeasurement[] { channel });
                     break;
                 case BoxElementAction.eDelete:
-                    removeMeasurements(channel);
+                    removeMeasurements(new IMeasurement[] { channel });
                     break;
             }
         }
@@ -476,7 +476,7 @@ namespace RaceCon.GuiLayer
             // not by row index or object.
             var prevIds = new HashSet<sId>(selection.Select(s => s.Id));
 
-            this.mSources = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.DATA, this.BoxElement.getDirectBoxElementList<PinLessMeasurementSource>());
+            this.mSources = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.DataView, this.BoxElement.getDirectBoxElementList<PinLessMeasurementSource>());
             List<PinLessMeasurementSource> selectedSources = new List<PinLessMeasurementSource>(this.mSources);
             for (int i = 0; i < this.dgvChannels.Columns.Count; i++)
             {
@@ -814,7 +814,7 @@ namespace RaceCon.GuiLayer
                 this.cmsMathSource.Items.RemoveAt(this.cmsMathSource.Items.Count - 1);
             }
             this.cmsMathSource.Items.Add(new ToolStripSeparator());
-            this.cmsMathSource.Items.AddRange(this.mDisplayedSources[ind].getCMItems().ToArray());
+            this.cmsMathSource.Items.AddRange(this.mDisplayedSources[ind].getCMItems(RibbonPageType.None).ToArray());
 
             this.replaceCutCopyHandlerToSupportCopyToExcel(this.cmsMathSource, this.processMenuHandlerCut, this.dgvMathChannels_ProcessCopyToClipboard);
 

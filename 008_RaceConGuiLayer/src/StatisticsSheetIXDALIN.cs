@@ -128,8 +128,8 @@ namespace RaceCon.GuiLayer
 
         private void BuildComputationBase()
         {
-            allAvailableRates = SamplingRateTypesLog.None;
-            visibleAllAvailableRates = SamplingRateTypesLog.None;
+            allAvailableRates = 0;
+            visibleAllAvailableRates = 0;
             configuredLoggers.Clear();
             allRecordedDevices.Clear();
             foreach (PlatformLogger platformLogger in BoxElement.getVehicle().getDirectBoxElementList<PlatformLogger>())
@@ -184,10 +184,10 @@ namespace RaceCon.GuiLayer
                 allAvailableRates &= rateFilter;
                 visibleAllAvailableRates &= rateFilter;
 
-                // This makes one column per single rate bit, doubling from Rate100Hz up to
-                // RateRSR100KHz. Every bit gets a column, even hidden ones, so later code can find
+                // This makes one column per single rate bit, doubling from Rate_1_us up to
+                // Rate_1000_ms. Every bit gets a column, even hidden ones, so later code can find
                 // a rate's column from its bit position.
-                for (SamplingRateTypesLog rates = SamplingRateTypesLog.Rate100Hz; rates <= SamplingRateTypesLog.RateRSR100KHz; rates = (SamplingRateTypesLog)((Int32)rates << 1))
+                for (SamplingRateTypesLog rates = SamplingRateTypesLog.Rate_1_us; rates <= SamplingRateTypesLog.Rate_1000_ms; rates = (SamplingRateTypesLog)((Int32)rates << 1))
                 {
                     Int32 colIndex = dgvData.Columns.Add(null, SamplingRate.toRateToString(rates));
                     Boolean visible = (visibleAllAvailableRates & rates) != 0;
@@ -317,7 +317,7 @@ namespace RaceCon.GuiLayer
             // This loop must step through the same rate bits in the same order as the column loop
             // in rebuildStatisticsTable, because colIdx + 1 is the rate column. colIdx advances
             // even for skipped rates, so the index stays in line with the hidden columns.
-            for( SamplingRateTypesLog currentRate = SamplingRateTypesLog.Rate100Hz; currentRate <= SamplingRateTypesLog.RateRSR100KHz; currentRate = (SamplingRateTypesLog)((Int32)currentRate << 1) )
+            for( SamplingRateTypesLog currentRate = SamplingRateTypesLog.Rate_1_us; currentRate <= SamplingRateTypesLog.Rate_1000_ms; currentRate = (SamplingRateTypesLog)((Int32)currentRate << 1) )
             {
                 // Only rates that belong to an enabled logger with channels are filled. The cells
                 // of the other visible rate columns stay empty.
@@ -370,7 +370,7 @@ namespace RaceCon.GuiLayer
             foreach (LoggingContainer lc in lcList)
             {
                 DataGridViewCell target = dgvData.Rows[rowIndex].Cells[colIdx];
-                recordingBlockMap.getDataRate(out Double minValue, out Double maxValue, forHslRates ? RateRequestType.BinarySearch | RateRequestType.ForHsl : RateRequestType.BinarySearch, false, device, lc);
+                recordingBlockMap.getDataRate(out Double minValue, out Double maxValue, forHslRates ? RateRequestType.Hsl : RateRequestType.Standard, false, device, lc);
 
                 target.Value = GetDataRateStr(minValue, maxValue);
 
@@ -382,7 +382,7 @@ namespace RaceCon.GuiLayer
         {
             Int32 colIdx = dgvData.ColumnCount - 1;
 
-            RateRequestType rrt = forHslRates ? RateRequestType.BinarySearch | RateRequestType.ForHsl : RateRequestType.BinarySearch;
+            RateRequestType rrt = forHslRates ? RateRequestType.Hsl : RateRequestType.Standard;
 
             DataGridViewCell target = dgvData.Rows[rowIndex + 1].Cells[colIdx];
             Double systemMaxValue;
@@ -477,7 +477,7 @@ namespace RaceCon.GuiLayer
                 foreach (Device device in allRecordedDevices)
                 {
                     // On the HSL sheet, devices without HSL channels are left out.
-                    if (forHslRates == false || device.GetSupportedHslChannels(SamplingRateTypesLog.None) > 0)
+                    if (forHslRates == false || device.GetSupportedHslChannels(0) > 0)
                     {
                         rowIndex = dgvData.Rows.Count;
                         // The first device shown takes its name from the first column header

@@ -199,15 +199,15 @@ namespace RaceCon.GuiLayer
 
         private void UpdateProtectionState()
         {
-            bool hasBeenProtected = this.BoxElement?.IsProtected(local: false) ?? false;
+            bool hasBeenProtected = this.BoxElement?.IsProtected(false) ?? false;
             this.tssbAdd.Enabled = !hasBeenProtected;
 
             IList<ChannelVariable> selectedItems = this.dgvChannels.getSelectedItems(this.mDisplayedSources, out _);
 
             // Edit needs exactly one unprotected, locally visible variable. Delete needs at least
             // one, with none protected.
-            this.tsbEdit.Enabled = selectedItems != null && selectedItems.Count == 1 && !selectedItems.Any(x => x.IsProtected(local: false)) && selectedItems.All(x => x.isDataVisible(local: true));
-            this.tsbDelete.Enabled = selectedItems != null && selectedItems.Count > 0 && !selectedItems.Any(x => x.IsProtected(local: false));
+            this.tsbEdit.Enabled = selectedItems != null && selectedItems.Count == 1 && !selectedItems.Any(x => x.IsProtected(false)) && selectedItems.All(x => x.isDataVisible(true));
+            this.tsbDelete.Enabled = selectedItems != null && selectedItems.Count > 0 && !selectedItems.Any(x => x.IsProtected(false));
         }
 
         private void updateDeviceInfo()
@@ -233,7 +233,7 @@ namespace RaceCon.GuiLayer
         {
             // The list is rebuilt from the model each time, so ADD and REMOVE updates need nothing
             // else.
-            this.mVariables = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.GUI, this.BoxElement.getDirectBoxElementList<ChannelVariable>());
+            this.mVariables = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView, this.BoxElement.getDirectBoxElementList<ChannelVariable>());
 
             List<ChannelVariable> lFilteredVariables = new List<ChannelVariable>(this.mVariables);
 
@@ -358,7 +358,7 @@ namespace RaceCon.GuiLayer
             if (e.RowIndex >= 0 && e.RowIndex < this.dgvChannels.RowCount && e.RowIndex < this.mDisplayedSources.Count)
             {
                 ChannelVariable _variable = this.mDisplayedSources[e.RowIndex];
-                bool isVariableDataVisible = _variable.isDataVisible(local: false);
+                bool isVariableDataVisible = _variable.isDataVisible(false);
 
                 // When the data is hidden, only the name is shown and every other column stays
                 // empty.
@@ -368,7 +368,7 @@ namespace RaceCon.GuiLayer
                     return;
                 }
 
-                Color foregroundColor = _variable.GetForegroundColor(local: true);
+                Color foregroundColor = _variable.GetForegroundColor(true);
                 DataGridViewRow _row = this.dgvChannels.Rows[e.RowIndex];
                 _row.DefaultCellStyle.ForeColor = foregroundColor;
 
@@ -479,7 +479,7 @@ namespace RaceCon.GuiLayer
             }
 
             ChannelVariable variable = this.mDisplayedSources[e.RowIndex];
-            if (variable.IsProtected(local: false) || !variable.isDataVisible(local: true))
+            if (variable.IsProtected(false) || !variable.isDataVisible(true))
             {
                 return;
             }
@@ -873,7 +873,7 @@ namespace RaceCon.GuiLayer
 
             this.cmsVariable.Items.Add(new ToolStripSeparator());
 
-            if (this.BoxElement.IsProtected(local: false))
+            if (this.BoxElement.IsProtected(false))
             {
                 // On a protected container even "Add..." is removed, leaving only the variable's
                 // own items.
@@ -881,7 +881,7 @@ namespace RaceCon.GuiLayer
             }
 
             // The items come from the first selected row only.
-            this.cmsVariable.Items.AddRange(this.mDisplayedSources[lFirstSelectedRow].getCMItems().ToArray());
+            this.cmsVariable.Items.AddRange(this.mDisplayedSources[lFirstSelectedRow].getCMItems(RibbonPageType.None).ToArray());
             base.replaceCutCopyHandlerToSupportCopyToExcel(this.cmsVariable, this.processMenuHandlerCut, this.dgvVariableChannels_ProcessCopyToClipboard);
 
             for (int i = 0; i < this.cmsVariable.Items.Count - 1; i++)

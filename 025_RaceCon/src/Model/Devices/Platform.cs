@@ -304,6 +304,25 @@ namespace RaceCon.Model.Devices
 
         public virtual int getCanInVersion() => 1;
 
+        /// <summary>Name of the characteristic that holds each CAN interface's baud rate; null where the description names none.</summary>
+        public virtual string getCanBusTimingCharName() => null;
+
+        /// <summary>
+        /// A verbal timing characteristic holds the rate in kBaud (1000, 500, 250, 125), as the
+        /// configuration writes it; this gives its baud rate code. Any other value is taken as the code.
+        /// </summary>
+        public CanBusBaudRate TranslateValueToCanBusBaudRate(double value)
+        {
+            switch ((int)value)
+            {
+                case 1000: return CanBusBaudRate._1000;
+                case 500: return CanBusBaudRate._500;
+                case 250: return CanBusBaudRate._250;
+                case 125: return CanBusBaudRate._125;
+                default: return (CanBusBaudRate)(int)value;
+            }
+        }
+
         protected internal virtual bool GetCanOutFloatSupport() => false;
 
         public virtual short getNumCanInMessages() => 0;

@@ -712,6 +712,8 @@ namespace RaceCon.Model.Devices
             return (int)(ECU?.Features.CAN_IO?.Version ?? 2);
         }
 
+        public sealed override string getCanBusTimingCharName() => ECU?.Features.CAN_IO?.CanBusTimingPar;
+
         public sealed override int GetCanOutVersion()
         {
             return ECU.Features.CAN_IO?.Version ?? 2;
