@@ -3,7 +3,6 @@ namespace RaceCon.Model.Devices
   using System;
   using ObmeTor.GuiLayer;
   using RaceCon.Core;
-  using ObmeTor.GuiLayer;
   using System.Collections.Generic;
   using System.ComponentModel;
   using System.Drawing;
@@ -877,7 +876,7 @@ namespace RaceCon.Model.Devices
         return false;
       }
 
-      Splash.Fadeout();
+      ObmeTor.GuiLayer.Splash.Fadeout();
       using (var dlg = new ChangeWDServerFolderDlg(vehicle, this))
       {
         Form mainForm = Application.OpenForms["MainView"];
@@ -1269,7 +1268,7 @@ namespace RaceCon.Model.Devices
       // NextVersionId 5 this compares against version 4, and with 0 it stays at 0.
       byte checksumVersionId = currentVersionId > 0 ? (byte)(currentVersionId - 1) : (byte)0;
 
-      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.RECORD : IConfigurationFileBuilder.Checksum.JSON_LIST;
+      var checksumType = fileFmt == LogCfgFormat.DAT ? IConfigurationFileBuilder.Checksum.DAT02 : IConfigurationFileBuilder.Checksum.XMLDAT02;
 
       // receiving the data to build initial INI file
       var errStr = new StringBuilder();
