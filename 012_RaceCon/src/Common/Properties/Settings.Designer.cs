@@ -1255,6 +1255,234 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnConditionSourceVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnConditionSourceVisible"]));
+            }
+            set {
+                this["IsRecordingColumnConditionSourceVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnConditionVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnConditionVisible"]));
+            }
+            set {
+                this["IsRecordingColumnConditionVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnDatatypeVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnDatatypeVisible"]));
+            }
+            set {
+                this["IsRecordingColumnDatatypeVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool IsRecordingColumnDefaultValueVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnDefaultValueVisible"]));
+            }
+            set {
+                this["IsRecordingColumnDefaultValueVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnDescriptionVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnDescriptionVisible"]));
+            }
+            set {
+                this["IsRecordingColumnDescriptionVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnGroupNameVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnGroupNameVisible"]));
+            }
+            set {
+                this["IsRecordingColumnGroupNameVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnLoggedVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnLoggedVisible"]));
+            }
+            set {
+                this["IsRecordingColumnLoggedVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnNameVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnNameVisible"]));
+            }
+            set {
+                this["IsRecordingColumnNameVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnPretriggerVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnPretriggerVisible"]));
+            }
+            set {
+                this["IsRecordingColumnPretriggerVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnRateTrueRateVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnRateTrueRateVisible"]));
+            }
+            set {
+                this["IsRecordingColumnRateTrueRateVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnSourceVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnSourceVisible"]));
+            }
+            set {
+                this["IsRecordingColumnSourceVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsRecordingColumnTelemetryVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnTelemetryVisible"]));
+            }
+            set {
+                this["IsRecordingColumnTelemetryVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        public bool IsRecordingColumnTimeoutVisible {
+            get {
+                return ((bool)(this["IsRecordingColumnTimeoutVisible"]));
+            }
+            set {
+                this["IsRecordingColumnTimeoutVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetDescriptionColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetDescriptionColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetDescriptionColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetInitialValueColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetInitialValueColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetInitialValueColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetMaximumColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetMaximumColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetMaximumColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetMinimumColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetMinimumColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetMinimumColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetNameColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetNameColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetNameColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
+        public bool IsVariableSheetValueColumnVisible {
+            get {
+                return ((bool)(this["IsVariableSheetValueColumnVisible"]));
+            }
+            set {
+                this["IsVariableSheetValueColumnVisible"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("LightSteelBlue")]
         public global::System.Drawing.Color IxdalinBlueBright {
             get {
