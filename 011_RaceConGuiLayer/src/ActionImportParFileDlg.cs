@@ -140,7 +140,7 @@ namespace RaceCon.GuiLayer
                 FileUsageType fut = Model.Devices.PaExtractor.GetFileUsageForDevice(mParentDevice.GetType());
                 int index;
                 
-                saveFileDlg.Filter = LicenseVerifier.computeAllowedDataFileFilter(false, LicenseVerifier.LicenseProperties.ParFileUsage, out index, FilterIncludes.DataSets, fut);
+                saveFileDlg.Filter = LicenseVerifier.computeAllowedDataFileFilter(false, LicenseVerifier.LicenseProperties.ParFileUsage, out index, RaceCon.Common.FilterIncludes.DataSets, fut);
                 // The stored setting is zero-based and FilterIndex is one-based. A stored 0 gives
                 // 1, and a stored value above index falls back to 1.
                 saveFileDlg.FilterIndex = RcSettings.Default.ParameterFileFilterIndex <= index

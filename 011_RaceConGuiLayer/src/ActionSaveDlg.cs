@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using App.Properties;
 
 using RaceCon.Common;
-using RaceCon.Common.PatternGenerator;
+using static RaceCon.Common.PatternGenerator;
 using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
@@ -470,7 +470,7 @@ namespace RaceCon.GuiLayer
                 false,
                 (ParFileUsageType)((int)LicenseVerifier.LicenseProperties.ParFileUsage + 1),
                 out maxFilter,
-                FilterIncludes.RESULTDATA,
+                RaceCon.Common.FilterIncludes.RESULTDATA,
                 usage);
             // The saved filter index is zero-based while FilterIndex is one-based; an index beyond
             // maxFilter falls back to the first filter, so if the setting is 2 and maxFilter is 3,
@@ -534,7 +534,7 @@ namespace RaceCon.GuiLayer
                 uint counter = (uint)nudCounterStartValue.Value;
                 // "SheetName" fills the sheet part of the preview only; an ArgumentException from
                 // the pattern is shown as an error on the pattern box.
-                txtFilenamePreview.Text = ActionSaveFileBase.createNewFileName(txtFilenamePattern.Text, "SheetName", getFileExtension(), ref counter);
+                txtFilenamePreview.Text = ActionSaveFileBase.createNewFileName(txtFilenamePattern.Text, ref counter, getFileExtension(), "SheetName", null);
                 mErrorProvider.SetError(txtFilenamePattern, string.Empty);
             }
             catch (ArgumentException ex)

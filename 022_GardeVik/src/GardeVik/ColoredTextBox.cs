@@ -12,6 +12,11 @@ namespace GardeVik
     {
         private bool mValueChanged;
 
+        public ColoredTextBox()
+        {
+            SyntaxHighlighter = new MathFormulaHiglighter(this);
+        }
+
         public DataGridView EditingControlDataGridView { get; set; }
 
         public object EditingControlFormattedValue

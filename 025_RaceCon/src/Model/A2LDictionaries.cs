@@ -414,11 +414,6 @@ namespace RaceCon.Model
 		}
 
 		/// <summary>
-		/// The name the description gives the layout.
-		/// </summary>
-		public string Name { get; set; }
-
-		/// <summary>
 		/// The X and Y axis point layouts, as the reader lists them; a missing one has position 0.
 		/// </summary>
 		public A2LAxisPtsRecordLayout[] AxisPts

@@ -15,10 +15,17 @@ namespace RaceCon.Common
         Never = 2,
     }
 
+    /// <summary>
+    /// What a file dialog filter holds beside the file types asked for; DataSets adds the data set
+    /// (HEX/S19) files to a parameter file filter, RESULTDATA the parameter files alone.
+    /// </summary>
+    [System.Flags]
     public enum FilterIncludes
     {
         DefaultFilters = 0,
         AddAllSupportedFilesFilter = 1,
+        DataSets = 2,
+        RESULTDATA = 4,
     }
 
     /// <summary>

@@ -766,6 +766,41 @@ namespace RaceCon.Common
     {
 
         /// <summary>
+        /// Like isAllowedDataFile(filename, useBlockingGUI), and the file's encryption, by its
+        /// extension, must also be the one the file usage forces.
+        /// </summary>
+        public static bool isAllowedDataFile(string filename, bool useBlockingGUI, FileUsageType usage)
+        {
+            if (!isAllowedDataFile(filename, useBlockingGUI))
+            {
+                return false;
+            }
+
+            bool encrypted = isEncryptedFileName(filename);
+            string failText = null;
+            if (usage == FileUsageType.ForceEncrypted && !encrypted)
+            {
+                failText = App.Properties.Resources.strLicensePreventUnencryptedFiles;
+            }
+            else if (usage == FileUsageType.ForceUnencrypted && encrypted)
+            {
+                failText = App.Properties.Resources.strLicensePreventEncryptedFiles;
+            }
+
+            if (failText != null && useBlockingGUI)
+            {
+                RaceCon.GuiLayer.TaskDialog.MessageBox(RaceCon.GuiLayer.TaskDialog.MainFormHandle
+                    , App.Properties.Resources.strLicenseViolation
+                    , failText
+                    , string.Empty
+                    , RaceCon.GuiLayer.TaskDialogButtons.OK
+                    , RaceCon.GuiLayer.SysIcons.Error);
+            }
+
+            return failText == null;
+        }
+
+        /// <summary>
         /// Checks, if the given filename is not violating the allowed file format of the current license.
         /// </summary>
         /// <param name="filename">The absolute path (including filename and extension)</param>

@@ -246,7 +246,7 @@ namespace RaceCon.GuiLayer
     }
 
     /// <summary>
-    /// Description with an extra sort key; no code here reads SortString.
+    /// Description with an extra sort key, by which SortedEnumDesc orders the values.
     /// </summary>
     [AttributeUsage(AttributeTargets.All)]
     [ExcludeFromCodeCoverage]

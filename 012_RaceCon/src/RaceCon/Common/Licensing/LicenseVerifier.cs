@@ -199,6 +199,73 @@ namespace RaceCon.Common.Licensing
         }
 
         /// <summary>
+        /// The file dialog filter for the parameter files of the given usage that the licence in use
+        /// allows, with the data set (HEX/S19) files too when includes asks for DataSets; a file
+        /// usage that forces encryption, or its absence, keeps only those types.
+        /// </summary>
+        /// <param name="addAllFilesEntry">Whether an "All files (*.*)" entry ends the filter.</param>
+        /// <param name="maxFilter">The number of entries.</param>
+        public static string computeAllowedDataFileFilter(bool addAllFilesEntry, ParFileUsageType parFileUsage, out int maxFilter,
+            FilterIncludes includes, FileUsageType usage)
+        {
+            FileTypeCategory category = 0;
+            if (parFileUsage == ParFileUsageType.DCM_PAR)
+            {
+                category |= FileTypeCategory.ParameterFiles_All;
+            }
+            else if (parFileUsage == ParFileUsageType.DCM)
+            {
+                category |= FileTypeCategory.ParameterFiles_DCM_Only;
+            }
+            else if (parFileUsage == ParFileUsageType.PAR)
+            {
+                category |= FileTypeCategory.ParameterFiles_PAR_Only;
+            }
+            if (includes.HasFlag(FilterIncludes.DataSets))
+            {
+                category |= FileTypeCategory.DataFiles;
+            }
+
+            FileExtensions allowed = computeAllowedDataFileTypes(category);
+            if (usage == FileUsageType.ForceEncrypted)
+            {
+                allowed &= FileExtensions.DataFilesEncrypted | FileExtensions.ParameterFilesEncrypted;
+            }
+            else if (usage == FileUsageType.ForceUnencrypted)
+            {
+                allowed &= FileExtensions.DataFilesUnencrypted | FileExtensions.ParameterFilesUnencrypted;
+            }
+
+            var entries = new List<string>();
+            var patterns = new List<string>();
+            foreach (var type in SingleFileTypes().Where(t => allowed.HasFlag(t.Key)))
+            {
+                entries.Add(EnumDescription(type.Key) + "|*" + type.Value);
+                patterns.Add("*" + type.Value);
+            }
+            if (includes.HasFlag(FilterIncludes.AddAllSupportedFilesFilter) && patterns.Count > 1)
+            {
+                string all = string.Join(";", patterns);
+                entries.Insert(0, "All supported files (" + all + ")|" + all);
+            }
+            if (addAllFilesEntry)
+            {
+                entries.Add("All files (*.*)|*.*");
+            }
+            maxFilter = entries.Count;
+            return string.Join("|", entries);
+        }
+
+        /// <summary>
+        /// Whether a file of this name is encrypted by its extension (".pav", ".dcv2", ...).
+        /// </summary>
+        public static bool isEncryptedFileName(string filename)
+        {
+            string extension = Path.GetExtension(filename).ToLower();
+            return extension.EndsWith("v") || extension.EndsWith("v2");
+        }
+
+        /// <summary>
         /// Whether the licence in use allows the file's type, by its extension. Only a master
         /// licence reads the old extensions.
         /// </summary>
@@ -224,8 +291,7 @@ namespace RaceCon.Common.Licensing
         /// </summary>
         public static bool VerifyFileEncryptionState(string filename)
         {
-            bool namedEncrypted = Path.GetExtension(filename).ToLower().EndsWith("v") ||
-                                  Path.GetExtension(filename).ToLower().EndsWith("v2");
+            bool namedEncrypted = isEncryptedFileName(filename);
             return isAllowedDataFile(filename) && Crypt.Cryptographer.IsEncrypted(filename) == namedEncrypted;
         }
 
