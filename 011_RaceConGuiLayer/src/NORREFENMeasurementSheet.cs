@@ -1658,6 +1658,15 @@ namespace RaceCon.GuiLayer
 			}
 		}
 
+		/// <summary>
+		/// A designer transaction also closes when a control is only clicked; its commands then set
+		/// the values they found. Whether one of the commands really changes something.
+		/// </summary>
+		private static bool IsAtLeastOneImportandTransactionInList( List<ICmd> transactionCommands )
+		{
+			return transactionCommands.Any( c => !( c is CmdValueChangedByCtrl valueCmd ) || !Equals( valueCmd.mNewValue, valueCmd.mOldValue ) );
+		}
+
 		private void sortMeasurementList( List<ICmd> transactionCommands )
 		{
 			foreach( ICmd cmd in transactionCommands )

@@ -108,7 +108,7 @@ namespace RaceCon.GuiLayer.Measurement
                 double hUpperlimit = Double.MaxValue;
                 // The limits start at the full double range, so if this call leaves them unchanged
                 // the alarms never trigger.
-                ch.getHardLimits(mConvertToDisplayUnit: true, forceDisplayValue: ValueRequestType.FncValues, refMin: ref hLowerlimit, refMax: ref hUpperlimit);
+                ch.getHardLimits(true, ValueRequestType.FncValues, ref hLowerlimit, ref hUpperlimit);
 
                 ctrlColl.HardLimitBlinking   = true;
                 ctrlColl.AlarmLow            = hLowerlimit;
@@ -517,7 +517,7 @@ namespace RaceCon.GuiLayer.Measurement
                 {
                     if(e.NewValue != null)
                     {
-                        ch.writeValue((double)e.NewValue);
+                        ch.writeValue((double)e.NewValue, ValueObjectFormat.Physical);
                     }
                     updateFromCharacteristicValue(ch, false);
                 }
@@ -555,7 +555,7 @@ namespace RaceCon.GuiLayer.Measurement
                     string strVal = ((object[])norrefen.Items)[norrefen.SelectedIndex] as string;
                     if(strVal != null)
                     {
-                        ch.writeValue((double)cm.ToRaw(strVal));
+                        ch.writeValue((double)cm.ToRaw(strVal), ValueObjectFormat.Raw);
                     }
                 }
             }

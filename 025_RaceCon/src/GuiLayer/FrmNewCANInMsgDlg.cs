@@ -352,14 +352,14 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
-        /// The live values are blanked whenever the CAN device drops below the Measuring state, so
+        /// The live values are blanked whenever the CAN device leaves the Transferring (measuring) state, so
         /// stale readings are not shown.
         /// </summary>
         public void onChangedState(DeviceLayer.IDeviceController device, DeviceLayer.DeviceState state)
         {
             if (device == DeviceLayer.CANDevice.Instance)
             {
-                if (state < DeviceLayer.DeviceState.Measuring)
+                if (state < DeviceLayer.DeviceState.Transferring)
                 {
                     ResetOnlineValues();
                 }
@@ -982,7 +982,7 @@ namespace RaceCon.GuiLayer
 
                 channel.ValidateName(txtChannelName.Text, mChannelContainer);
             }
-            catch (FunctionLayer.BoxModel.NameValidationException exc)
+            catch (RaceCon.Common.NameValidationException exc)
             {
                 eprInput.SetError(txtChannelName, exc.Message);
                 return true;

@@ -144,7 +144,7 @@ namespace RaceCon.GuiLayer
                 txtChannelName.Text = txtChannelName.Text.Trim();
                 (mOrgMessage ?? new CanMessage()).ValidateName(txtChannelName.Text, mContainer);
             }
-            catch (RaceCon.FunctionLayer.BoxModel.NameValidationException exc)
+            catch (RaceCon.Common.NameValidationException exc)
             {
                 eprCanOutMsg.SetError(txtChannelName, exc.Message);
                 return true;

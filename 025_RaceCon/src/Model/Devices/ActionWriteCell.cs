@@ -56,7 +56,11 @@ namespace RaceCon.Model.Devices
             [Description("× (Multiply)")]
             Multiply,
             [Description("÷ (Divide)")]
-            Divide
+            Divide,
+            [Description("& (Bitwise and)")]
+            BitAnd,
+            [Description("| (Bitwise or)")]
+            BitOr
         }
 
         VALUE_TYPE mValueType = VALUE_TYPE.PHYSICAL;
@@ -213,7 +217,7 @@ namespace RaceCon.Model.Devices
 
         /// <summary>
         /// Applies Operator as opLeft op opRight; Assign ignores opLeft, so left 40 and right 5
-        /// give 45, 35, 200, 8 or 5.
+        /// give 45, 35, 200, 8 or 5 (and 0 or 45 bitwise, on the whole parts).
         /// </summary>
         private double ComputeTargetValue(double opLeft, double opRight)
         {
@@ -235,6 +239,10 @@ namespace RaceCon.Model.Devices
                     return opLeft / opRight;
                 case CellOperatorType.Assign:
                     return opRight;
+                case CellOperatorType.BitAnd:
+                    return (long)opLeft & (long)opRight;
+                case CellOperatorType.BitOr:
+                    return (long)opLeft | (long)opRight;
                 default:
                     throw new NotSupportedException(Operator.ToString());
             }
