@@ -645,7 +645,7 @@ namespace RaceCon.GuiLayer
             lblFaultsNotAccessible.Visible = false;
 
             // set MIL state
-            ctrlFaultMemory.MILState = devController.MILState;
+            ctrlFaultMemory.MILState = (RaceCon.Model.Devices.MILStateType)devController.MILState;
         }
 
         /// <summary>
