@@ -2,8 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Text;
+using System.Xml;
 using System.Xml.Serialization;
+using RaceCon.Core.RemoteFileConfiguration;
+using RaceCon.FileWriter.DDUXMLSupport;
+using RaceCon.Model.DisplayElements;
+using static RaceCon.FunctionLayer.BoxModel.Definitions.Xml.DisplayXmlDefinition;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Signals.Transformations;
 
@@ -195,6 +202,98 @@ namespace RaceCon.Model.Devices
                 return;
             }
             RaceCon.Common.CmdStack.add(new CmdAddNode(this, new DisplayPage(), pages.Count), true);
+        }
+
+        #endregion
+
+        #region display configuration
+
+        /// <summary>
+        /// Adds the display configuration (display.xml) to the files: the display type and size,
+        /// the brightness levels, the input channels, the page sets and pages, the menu and the
+        /// verbal tables their channels use. False when it could not be written.
+        /// </summary>
+        public bool SerializeTo(IList<IConfigurationFileBuilder.LocationInfo> files, bool onlyForChecksums)
+        {
+            try
+            {
+                using var ms = new MemoryStream();
+                using (XmlWriter tw = XmlWriter.Create(ms, new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) }))
+                {
+                    tw.WriteStartElement(DisplayTag);
+                    tw.WriteAttributeString(DisplayTypeAttribute, mDisplayType.ToString());
+                    tw.WriteAttributeString(HorizontalResolutionAttribute, Size.Width.ToString());
+                    tw.WriteAttributeString(VerticalResolutionAttribute, Size.Height.ToString());
+                    foreach (DisplayBrightness brightness in Brightness)
+                    {
+                        tw.WriteStartElement(BrightnessTag);
+                        tw.WriteAttributeString(PercentTag, brightness.Brightness.ToString());
+                        tw.WriteEndElement();
+                    }
+                    BrightnessChannel?.SerializeChannel(tw, BrightnessInputTag);
+                    PageSwitchChannel?.SerializeChannel(tw, PageInputTag);
+                    LinkedConditionChannel?.SerializeChannel(tw, ResetInputTag);
+
+                    int index = 0;
+                    foreach (IDisplayXmlWriter writer in ChildElements.OfType<IDisplayXmlWriter>())
+                    {
+                        writer.SerializeTo(tw, index++);
+                    }
+                    Menu menu = getDirectBoxElement<Menu>();
+                    menu?.SerializeTo(Platform?.ECU as RaceCon.Common.MS6DeviceDescription.DLP, files, tw, onlyForChecksums);
+
+                    var verbals = new Dictionary<string, DDUXMLDisplay.VerbalValue>();
+                    menu?.UpdateVerbalsDict(verbals);
+                    foreach (Channel channel in new[] { BrightnessChannel, PageSwitchChannel, LinkedConditionChannel }.Where(c => c?.getVerbalDict() != null))
+                    {
+                        string key = channel.GetVerbalDictionaryKey();
+                        if (!verbals.ContainsKey(key))
+                            verbals[key] = new DDUXMLDisplay.VerbalValue(channel.GetVerbalDictionaryDefaultValue(), channel.getVerbalDict());
+                    }
+                    tw.WriteStartElement(VerbalTablesTag);
+                    foreach (var verbal in verbals)
+                    {
+                        tw.WriteStartElement(VerbalTableTag);
+                        tw.WriteAttributeString(NameAttribute, verbal.Key);
+                        tw.WriteAttributeString(DefaultAttribute, verbal.Value.DefaultValue);
+                        foreach (var entry in verbal.Value.Values)
+                        {
+                            tw.WriteStartElement(TableTag);
+                            tw.WriteAttributeString(ValueAttribute, entry.Key.ToString());
+                            tw.WriteAttributeString(StringAttribute, entry.Value);
+                            tw.WriteEndElement();
+                        }
+                        tw.WriteEndElement();
+                    }
+                    tw.WriteEndElement();
+                    tw.WriteEndElement();
+                }
+                files.Add(new IConfigurationFileBuilder.LocationInfo(IConfigurationFileBuilder.Checksum.DISPLAY, DisplayXmlFileName, onlyForChecksums, ms));
+                return true;
+            }
+            catch (Exception ex)
+            {
+                RcLogger.Error(this, "The display configuration could not be written", ex);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The image files the display's pages show, with their full paths: the pictures in the
+        /// project's Images folder and the style images of the display elements.
+        /// </summary>
+        public IEnumerable<string> getUsedImageFiles()
+        {
+            string expandedPath = (mBox as Box)?.ExpandedFilesPath;
+            if (string.IsNullOrEmpty(expandedPath))
+                return Enumerable.Empty<string>();
+            var pictures = getBoxElementList<XmlDisplayPictureElement>()
+                .Where(p => !string.IsNullOrEmpty(p.FileName))
+                .Select(p => Path.Combine(expandedPath, "Images", p.FileName));
+            var styleImages = getBoxElementList<DDUXElement>()
+                .SelectMany(e => e.getReferencedFiles(expandedPath) ?? new List<string>())
+                .Select(f => Path.Combine(expandedPath, f.TrimStart('\\', '/')));
+            return pictures.Concat(styleImages).Where(File.Exists).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
         }
 
         #endregion
