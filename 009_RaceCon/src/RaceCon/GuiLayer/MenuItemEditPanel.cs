@@ -283,7 +283,7 @@ namespace RaceCon.GuiLayer
 				{
 					this.setError(cmbABSBus, Resources.strMenuABSMissingCANBus);
 				}
-				else if (activeCanBus.getVisibilityType() == VisibilityType.INVISIBLE)
+				else if (activeCanBus.getVisibilityType() == VisibilityType.None)
 				{
 					this.setError(cmbABSBus, Resources.strCANBusDisabled);
 				}
