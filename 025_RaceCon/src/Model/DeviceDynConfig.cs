@@ -190,7 +190,7 @@ namespace RaceCon.Model
 		/// <returns>
 		/// The list of available boolean channels.
 		/// </returns>
-		public static List<BoxElement> getAvailableInputBooleanChannels(this IDeviceDynConfig target, AvailableChannelsMode mode = AvailableChannelsMode.All, bool includeInvisibleObjects = false, bool includeEngineController = true, MeasurementSourceBase currentSensor = null)
+		public static List<BoxElement> getAvailableInputBooleanChannels(this IDeviceDynConfig target, AvailableChannelsMode mode, bool includeInvisibleObjects = false, bool includeEngineController = true, MeasurementSourceBase currentSensor = null)
 		{
 			// Engine controller channels are included only when the caller asks for them.
 			List<BoxElement> availableInputChannels = target.getAvailableInputChannels(mode, includeInvisibleObjects, includeEngineController, currentSensor);

@@ -283,7 +283,7 @@ namespace RaceCon.GuiLayer
 				{
 					this.setError(cmbABSBus, Resources.strMenuABSMissingCANBus);
 				}
-				else if (activeCanBus.getVisibilityType() == VisibilityType.None)
+				else if (activeCanBus.getVisibilityType() == VisibilityType.INVISIBLE)
 				{
 					this.setError(cmbABSBus, Resources.strCANBusDisabled);
 				}
