@@ -530,21 +530,6 @@ namespace RaceCon.Model.Devices
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
         /// <summary>
-        /// The BT60 burst values of a logger without ECU show only while it is the vehicle's system
-        /// logger and the vehicle has a BT60 (see their visibility types); tells the views they are
-        /// shown or hidden now.
-        /// </summary>
-        internal void adjustBt60BurstElements(bool visible)
-        {
-            BoxElement[] burst = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).Cast<BoxElement>()
-                .Concat(getBoxElementList<CharacteristicECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName))).ToArray();
-            if (burst.Length > 0)
-            {
-                ((Box)mBox)?.Model?.NotifyBoxElementObservers(burst, visible ? BoxElementAction.Shown : BoxElementAction.Hidden);
-            }
-        }
-
-        /// <summary>
         /// Adds a new source without pin (a condition to the conditional channels, any other to the
         /// math channels) through the command stack, so it can be undone.
         /// </summary>
