@@ -51,8 +51,8 @@ namespace RaceCon.GuiLayer
                 // The Byte case takes DataStart as it is and the other case multiplies by 8. For
                 // example, DataStart 3 gives 24. The byte cast wraps results above 255, so 40 * 8
                 // = 320 is stored as 64.
-                StartBit = BitOrByte == BitOrByteType.Byte ? muxConfig.DataStart : (byte) (muxConfig.DataStart * 8);
-                Length = BitOrByte == BitOrByteType.Byte ? muxConfig.DataLength : (byte) (muxConfig.DataLength * 8);
+                StartBit = BitOrByte == BitOrByteType.BYTE ? muxConfig.DataStart : (byte) (muxConfig.DataStart * 8);
+                Length = BitOrByte == BitOrByteType.BYTE ? muxConfig.DataLength : (byte) (muxConfig.DataLength * 8);
                 ExtendedCanId = channel.Extended;
             }
 
@@ -1433,10 +1433,10 @@ namespace RaceCon.GuiLayer
                     var tmp =
                         Tuple.Create(rawCanId,
                                      interfaceIndex,
-                                     muxCfg.BitOrByte == BitOrByteType.Byte
+                                     muxCfg.BitOrByte == BitOrByteType.BYTE
                                          ? muxCfg.DataStart
                                          : muxCfg.DataStart * 8,
-                                     muxCfg.BitOrByte == BitOrByteType.Byte
+                                     muxCfg.BitOrByte == BitOrByteType.BYTE
                                          ? muxCfg.DataLength
                                          : muxCfg.DataLength * 8);
 
@@ -1463,10 +1463,10 @@ namespace RaceCon.GuiLayer
             if (muxConfig == null) return null;
             return
                 Tuple.Create(channel.CanId,
-                                muxConfig.BitOrByte == BitOrByteType.Byte
+                                muxConfig.BitOrByte == BitOrByteType.BYTE
                                     ? muxConfig.DataStart
                                     : muxConfig.DataStart * 8,
-                                muxConfig.BitOrByte == BitOrByteType.Byte
+                                muxConfig.BitOrByte == BitOrByteType.BYTE
                                     ? muxConfig.DataLength
                                     : muxConfig.DataLength * 8);
         }
