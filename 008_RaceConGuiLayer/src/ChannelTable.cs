@@ -488,7 +488,7 @@ namespace RaceCon.GuiLayer
 			mChannelsCache = telemetry != null
 				? telemetry.Logger?.getAvailableTeleChannels()
 				: mBoxElement.getParent<Platform>()?.getAvailableRecordableChannels(
-					loggingGroup: loggingGroup);
+					includeInvisibleObjects: false, loggingGroup: loggingGroup);
 			mChannelsGroupType = loggingGroup.GetType();
 		}
 		private void dgvChannels_DragOver(object sender, DragEventArgs e)
@@ -761,9 +761,9 @@ namespace RaceCon.GuiLayer
 			var cmds = new List<ICmd>();
 			foreach (var lc in mLoggingChannelsCM)
 			{
-				// Channels with no stored mode are taken as SmallInterval, so choosing that mode
+				// Channels with no stored mode are taken as Slow, so choosing that mode
 				// for them adds no command.
-				var oldTelemode = Telemetry?.GetTeleMode(lc.getLinkedChannel(), TeleModes.SmallInterval) ?? TeleModes.SmallInterval;
+				var oldTelemode = Telemetry?.GetTeleMode(lc.getLinkedChannel(), TeleModes.Slow) ?? TeleModes.Slow;
 				if (teleMode != oldTelemode)
 					cmds.Add(new CmdValueChanged(lc, "TeleMode", oldTelemode, teleMode));
 			}
@@ -844,7 +844,7 @@ namespace RaceCon.GuiLayer
 			// A null group means recording view: every channel below mBoxElement is listed.
 			var lcs = (loggingGroup?.getDirectBoxElementList<LoggingChannelBase>()) ?? mBoxElement.getBoxElementList<LoggingChannelBase>();
 			mLoggingChannels.Clear();
-			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.PROJECT, lcs));
+			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectView, lcs));
 
 			dgvChannels_FilterUpdate(this, EventArgs.Empty);
 		}
@@ -1001,8 +1001,8 @@ namespace RaceCon.GuiLayer
 					var rate = chns.First().RateTypeLog;
 					foreach (var chn in chns)
 					{
-						if (rate != SamplingRateTypesLog.OFF && chn.RateTypeLog != rate)
-							rate = SamplingRateTypesLog.OFF;
+						if (rate != SamplingRateTypesLog.Rate_off && chn.RateTypeLog != rate)
+							rate = SamplingRateTypesLog.Rate_off;
 
 						var c = chn.getRefElement<Channel>();
 						if (c != null)
@@ -1069,12 +1069,12 @@ namespace RaceCon.GuiLayer
 				tmiTelemetry.DropDown.Items.Clear();
 				items.Add(tmiTelemetry);
 				mLoggingChannelsCM.AddRange(selection);
-				// A TelemetryFM40 offers only Small and Medium. Other hosts offer every TeleModes
+				// A TelemetryFM40 offers only Slow and Fast. Other hosts offer every TeleModes
 				// value.
 				var modes = mBoxElement is TelemetryFM40 ? new[]
 				{
-					EnumDesc.GetDescription(TeleModes.Small),
-					EnumDesc.GetDescription(TeleModes.Medium)
+					EnumDesc.GetDescription(TeleModes.Slow),
+					EnumDesc.GetDescription(TeleModes.Fast)
 				} : EnumDesc.GetDescriptionArray(typeof(TeleModes));
 				string curDesc = LoggingChannelBase.GetCommonTeleMode(mLoggingChannelsCM)?.ToString() ?? string.Empty;
 				foreach (string mode in modes)
@@ -1184,7 +1184,7 @@ namespace RaceCon.GuiLayer
 						mLoggingChannels.Clear();
 
 					mLoggingChannels.AddRange(loggingGroup.getDirectBoxElementList<LoggingChannelBase>()
-						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.PROJECT)));
+						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.ProjectView)));
 					UpdateTablePending = true;
 					break;
 			}

@@ -261,6 +261,28 @@ namespace RaceCon.Model.Devices
 
         public virtual bool AddDeviceContainer() => false;
 
+        /// <summary>
+        /// Tells the views that the platform's BT60 burst channels are shown (it became the
+        /// vehicle's system logger, or a BT60 joined the vehicle) or hidden; their visibility
+        /// itself follows from the vehicle (ChannelECU.getVisibilityType).
+        /// </summary>
+        internal void adjustBt60BurstElements(bool shown)
+        {
+            BoxElement[] burstChannels = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).ToArray<BoxElement>();
+            if (burstChannels.Length == 0)
+            {
+                return;
+            }
+            if (shown)
+            {
+                shownBoxElement(burstChannels);
+            }
+            else
+            {
+                hiddenBoxElement(burstChannels);
+            }
+        }
+
         #endregion
 
         #region CAN
@@ -303,6 +325,25 @@ namespace RaceCon.Model.Devices
         public uint getCanInChannelAddress(ChannelCan channel) => (uint)Math.Max(0, getCanChannelsSorted().IndexOf(channel));
 
         public virtual int getCanInVersion() => 1;
+
+        /// <summary>Name of the characteristic that holds each CAN interface's baud rate; null where the description names none.</summary>
+        public virtual string getCanBusTimingCharName() => null;
+
+        /// <summary>
+        /// A verbal timing characteristic holds the rate in kBaud (1000, 500, 250, 125), as the
+        /// configuration writes it; this gives its baud rate code. Any other value is taken as the code.
+        /// </summary>
+        public CanBusBaudRate TranslateValueToCanBusBaudRate(double value)
+        {
+            switch ((int)value)
+            {
+                case 1000: return CanBusBaudRate._1000;
+                case 500: return CanBusBaudRate._500;
+                case 250: return CanBusBaudRate._250;
+                case 125: return CanBusBaudRate._125;
+                default: return (CanBusBaudRate)(int)value;
+            }
+        }
 
         protected internal virtual bool GetCanOutFloatSupport() => false;
 
@@ -416,6 +457,12 @@ namespace RaceCon.Model.Devices
         /// <summary>Index of a sensor among the platform's measurements.</summary>
         public short getMeasurementIndex(MeasurementSourceBase sensor) => (short)Math.Max(0, getConfiguredSensors(false, false).IndexOf(sensor));
 
+        /// <summary>
+        /// Extra time (ms) the platform needs after a sensor calibration; -1 when it reports
+        /// none, so the configured calibration timeout applies.
+        /// </summary>
+        public virtual double getExtendedCalibrationTime() => -1;
+
         /// <summary>Lowest calibration index no computed source uses.</summary>
         public int getNextFreeCalibrationIndex()
         {
@@ -481,6 +528,21 @@ namespace RaceCon.Model.Devices
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
+
+        /// <summary>
+        /// The BT60 burst values of a logger without ECU show only while it is the vehicle's system
+        /// logger and the vehicle has a BT60 (see their visibility types); tells the views they are
+        /// shown or hidden now.
+        /// </summary>
+        internal void adjustBt60BurstElements(bool visible)
+        {
+            BoxElement[] burst = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).Cast<BoxElement>()
+                .Concat(getBoxElementList<CharacteristicECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName))).ToArray();
+            if (burst.Length > 0)
+            {
+                ((Box)mBox)?.Model?.NotifyBoxElementObservers(burst, visible ? BoxElementAction.Shown : BoxElementAction.Hidden);
+            }
+        }
 
         /// <summary>
         /// Adds a new source without pin (a condition to the conditional channels, any other to the
