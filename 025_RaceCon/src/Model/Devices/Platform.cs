@@ -304,6 +304,25 @@ namespace RaceCon.Model.Devices
 
         public virtual int getCanInVersion() => 1;
 
+        /// <summary>Name of the characteristic that holds each CAN interface's baud rate; null where the description names none.</summary>
+        public virtual string getCanBusTimingCharName() => null;
+
+        /// <summary>
+        /// A verbal timing characteristic holds the rate in kBaud (1000, 500, 250, 125), as the
+        /// configuration writes it; this gives its baud rate code. Any other value is taken as the code.
+        /// </summary>
+        public CanBusBaudRate TranslateValueToCanBusBaudRate(double value)
+        {
+            switch ((int)value)
+            {
+                case 1000: return CanBusBaudRate._1000;
+                case 500: return CanBusBaudRate._500;
+                case 250: return CanBusBaudRate._250;
+                case 125: return CanBusBaudRate._125;
+                default: return (CanBusBaudRate)(int)value;
+            }
+        }
+
         protected internal virtual bool GetCanOutFloatSupport() => false;
 
         public virtual short getNumCanInMessages() => 0;
@@ -487,21 +506,6 @@ namespace RaceCon.Model.Devices
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
-
-        /// <summary>
-        /// The BT60 burst values of a logger without ECU show only while it is the vehicle's system
-        /// logger and the vehicle has a BT60 (see their visibility types); tells the views they are
-        /// shown or hidden now.
-        /// </summary>
-        internal void adjustBt60BurstElements(bool visible)
-        {
-            BoxElement[] burst = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).Cast<BoxElement>()
-                .Concat(getBoxElementList<CharacteristicECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName))).ToArray();
-            if (burst.Length > 0)
-            {
-                ((Box)mBox)?.Model?.NotifyBoxElementObservers(burst, visible ? BoxElementAction.Shown : BoxElementAction.Hidden);
-            }
-        }
 
         /// <summary>
         /// Adds a new source without pin (a condition to the conditional channels, any other to the
