@@ -387,6 +387,11 @@ namespace RaceCon.Model
 		public A2LRecordLayout() { }
 
 		/// <summary>
+		/// The RECORD_LAYOUT name the description gives it, the key of the data provider's record layouts.
+		/// </summary>
+		public string Name { get; set; }
+
+		/// <summary>
 		/// A layout built this way is read-only, except for AxisPtsX and FncValues.
 		/// </summary>
 		public A2LRecordLayout(A2LFunctionValue functionValue, A2LAxisPtsRecordLayout axisPtsX, A2LAxisPtsRecordLayout axisPtsY, A2LAblDataType noAxisPtsX, A2LAblDataType noAxisPtsY)
