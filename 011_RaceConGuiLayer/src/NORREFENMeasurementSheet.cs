@@ -1692,16 +1692,16 @@ namespace RaceCon.GuiLayer
 						if( sortCmd.mBridge.MeasurementElement.Parent != null && sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Contains( sortCmd.mBridge.MeasurementElement ) )
 						{
                             BoxElement measurementElement = sortCmd.mBridge.MeasurementElement;
-							((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Remove( measurementElement );
+							sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Remove( measurementElement );
 							// After the removal the list is one shorter, so an index equal to the
 							// count means append.
 							if( newIndex < sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Count )
 							{
-							    ((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Insert( newIndex, measurementElement );
+							    sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Insert( newIndex, measurementElement );
 							}
                             else
 							{
-							    ((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Add( measurementElement );
+							    sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Add( measurementElement );
 							}
                             sortCmd.mBridge.MeasurementElement.changedBoxElementIndex( new[] { sortCmd.mBridge.MeasurementElement } );
 						}

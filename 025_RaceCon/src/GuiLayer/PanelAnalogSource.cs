@@ -258,7 +258,7 @@ namespace RaceCon.GuiLayer
         private void SetAdjustmentIncrement()
         {
             var calcOutputDataType = ToInputDataType(this.AnalogSourceWizardData.OutputType);
-            var outputValues = Extensions.CalculateQuantization((Double) nudMinimum.Value, (Double) nudMaximum.Value,
+            var outputValues = RaceCon.Extensions.CalculateQuantization((Double) nudMinimum.Value, (Double) nudMaximum.Value,
                  CalcOutputType.GetInternalMinValue(calcOutputDataType), CalcOutputType.GetInternalMaxValue(calcOutputDataType), 
                  CalcOutputType.GetSafetyFactor(calcOutputDataType));
             // The increment is the difference between the physical values of raw steps 2 and 1
