@@ -75,6 +75,10 @@ namespace RaceCon.Tests.Common
             Assert.Equal(0, count);
             Assert.False(LicenseVerifier.isAllowedDataFile("data.hex"));
             Assert.False(LicenseVerifier.isAllowedDataFile("old.vhx"));
+            Assert.Equal(string.Empty, LicenseVerifier.computeAllowedDataFileFilter(false, ParFileUsageType.DCM_PAR, out count,
+                RaceCon.Common.FilterIncludes.DataSets, FileUsageType.Any));
+            Assert.Equal(0, count);
+            Assert.False(RaceCon.Common.LicenseVerifier.isAllowedDataFile("set.dcm", false, FileUsageType.Any));
         }
 
         [Fact]
