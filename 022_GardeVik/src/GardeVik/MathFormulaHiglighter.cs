@@ -1,45 +1,27 @@
-using System.Drawing;
 using System.Text.RegularExpressions;
 using FastColoredTextBoxNS;
 
 namespace GardeVik
 {
     /// <summary>
-    /// Highlights a math formula: numbers, and the references to a channel of another device,
-    /// written "#Device#Channel", which get the style the caller hands in.
+    /// Highlighter of the math formula editor: marks the channel references, written
+    /// "#device#channel", with the style the editor hands in.
     /// </summary>
     public class MathFormulaHiglighter : SyntaxHighlighter
     {
-        /// <summary>
-        /// A channel of a device: group 1 is the device name, group 2 the channel name.
-        /// </summary>
-        public static readonly Regex DeviceChannelMatch =
-            new Regex(@"#([^#\r\n]+)#([a-z_][a-z0-9_\[\]]*)", RegexOptions.IgnoreCase);
+        private const string DeviceChannelPattern = @"(?i)#([^#\r\n]+)#([a-z_][a-z0-9_\[\]]*)";
 
-        private const string NumberPattern = @"(?<![\w#.])\d+(\.\d+)?([eE][+-]?\d+)?";
+        /// <summary>Group 1 is the device name, group 2 the channel name.</summary>
+        public static readonly Regex DeviceChannelMatch = new Regex(DeviceChannelPattern);
 
-        private readonly TextStyle mNumberStyle = new TextStyle(Brushes.DarkMagenta, null, FontStyle.Regular);
-
-        public MathFormulaHiglighter(FastColoredTextBox currentTb)
-            : base(currentTb)
+        public MathFormulaHiglighter(FastColoredTextBox currentTb) : base(currentTb)
         {
         }
 
-        /// <summary>
-        /// Styles the range anew: the device channel references with channelStyle, numbers in
-        /// their own colour.
-        /// </summary>
-        public void HighlightMathSyntax(Range range, Style channelStyle)
+        public void HighlightMathSyntax(Range range, Style style)
         {
-            range.ClearStyle(channelStyle, mNumberStyle);
-            range.SetStyle(channelStyle, "(?i)" + DeviceChannelMatch);
-            range.SetStyle(mNumberStyle, NumberPattern);
-        }
-
-        public override void Dispose()
-        {
-            mNumberStyle.Dispose();
-            base.Dispose();
+            range.ClearStyle(style);
+            range.SetStyle(style, DeviceChannelPattern);
         }
     }
 }
