@@ -584,6 +584,9 @@ namespace RaceCon.Model
             return result.ToArray();
         }
 
+        public uint[] getChecksums(DevicePage page, RaceCon.A2L.CalcChecksumType checksumType, sPage definedPage = new sPage())
+            => getChecksums(page, DeviceMemorySegment.ToChecksumType(checksumType), definedPage);
+
         public ulong[] getSegments(DevicePage page)
         {
             List<ulong> result = new List<ulong>();

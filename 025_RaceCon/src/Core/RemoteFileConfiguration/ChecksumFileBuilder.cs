@@ -20,7 +20,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
         public ChecksumFileBuilder(Device Device)
         {
             mDevice = Device;
-            mConfigurationChecksums = new uint[20];
+            mConfigurationChecksums = new uint[21];
         }
 
         public uint[] ConfigurationChecksums
@@ -33,11 +33,11 @@ namespace RaceCon.Core.RemoteFileConfiguration
             {
                 if (value == null)
                 {
-                    mConfigurationChecksums = new uint[20];
+                    mConfigurationChecksums = new uint[21];
                 }
-                else if (value.Length < 20)
+                else if (value.Length < 21)
                 {
-                    mConfigurationChecksums = new uint[20];
+                    mConfigurationChecksums = new uint[21];
                     Array.Copy(value, mConfigurationChecksums, value.Length);
                 }
                 else

@@ -108,7 +108,9 @@ namespace RaceCon.Core.RemoteFileConfiguration
             ABS_MENU = 17,
             DLP_XML_CONFIG = 18,
             STATIC_FILES_MANIFEST = 19,
-            NO_CRC_CHECK = 20,
+            // the recording's DCP file in the PPM4 format
+            Dcp4 = 20,
+            NO_CRC_CHECK = 21,
         }
     }
 }

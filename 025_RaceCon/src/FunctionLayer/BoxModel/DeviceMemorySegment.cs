@@ -231,6 +231,23 @@ namespace RaceCon.FunctionLayer.BoxModel
             }
         }
 
+        /// <summary>
+        /// The checksum type a device description (A2L) names, as the segment computes it: ADD_12 and
+        /// ADD_14 sum the bytes into 16 and 32 bits.
+        /// </summary>
+        public static CalcChecksumType ToChecksumType(RaceCon.A2L.CalcChecksumType type)
+        {
+            switch (type)
+            {
+                case RaceCon.A2L.CalcChecksumType.ADD_12: return CalcChecksumType.Add16Bit;
+                case RaceCon.A2L.CalcChecksumType.ADD_14: return CalcChecksumType.Add32Bit;
+                case RaceCon.A2L.CalcChecksumType.CRC_16: return CalcChecksumType.Crc16;
+                case RaceCon.A2L.CalcChecksumType.CRC_16_CITT: return CalcChecksumType.Crc16CittXModem;
+                case RaceCon.A2L.CalcChecksumType.CRC_32: return CalcChecksumType.Crc32;
+                default: throw new NotSupportedException(type.ToString());
+            }
+        }
+
         private UInt16 getChecksum16(int offset, int size)
         {
             ushort chksum = 0x0000;

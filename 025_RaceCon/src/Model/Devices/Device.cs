@@ -529,7 +529,7 @@ namespace RaceCon.Model.Devices
                 return false;
             }
             var config = GetDeviceConfiguration();
-            uint[] local = mDeviceMemory.getChecksums(page, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+            uint[] local = mDeviceMemory.getChecksums(page, config?.ChecksumType ?? RaceCon.A2L.CalcChecksumType.ADD_14, config?.RefPage ?? new sPage());
             uint[] remote = page == DevicePage.RefPage ? controller.RPCheckSums : controller.WPCheckSums;
             return Conversion.memCmp(local, remote) != 0;
         }
@@ -543,7 +543,7 @@ namespace RaceCon.Model.Devices
         public uint[] getChecksums(DevicePage kind)
         {
             var config = GetDeviceConfiguration();
-            return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+            return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? RaceCon.A2L.CalcChecksumType.ADD_14, config?.RefPage ?? new sPage());
         }
 
         /// <summary>Switches to the reference page; false when the connected device refused.</summary>

@@ -175,7 +175,7 @@ public class DeviceCG65 : PlatformLoggerPPM2Discover
 			{
 				// Interface numbers in the description start at 1, while CanBus indices start at
 				// 0.
-				var cb = new CanBus(canInterface.Num - 1, loadModified: true) { Parent = this }; //The CAN bus index is currently 0- based even 
+				var cb = new CanBus(canInterface.Num - 1, hasCanOut: true) { Parent = this }; //The CAN bus index is currently 0- based even 
 				mChildElements.Add(cb);
 
 				foreach (var qs in dlpInfo.Features.QSDict.Values)

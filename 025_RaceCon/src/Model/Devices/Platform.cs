@@ -75,6 +75,7 @@ namespace RaceCon.Model.Devices
                 }
                 return mBaseConfig;
             }
+            set => mBaseConfig = value;
         }
 
         [Browsable(false)]
@@ -526,6 +527,77 @@ namespace RaceCon.Model.Devices
         {
             mBaseConfig = newConfig;
         }
+
+        /// <summary>
+        /// Removes the pins below the container that the new configuration no longer offers: those
+        /// not among its pin numbers and those whose pin type differs from the current one.
+        /// </summary>
+        private protected void resynchronizePinContainer(ECC currConfig, ECC newConfig, BoxElement container, List<int> pinNumbers)
+        {
+            PinTypes? pinType(ECC config, int pin) =>
+                config?.BaseCon.PinDict != null && config.BaseCon.PinDict.TryGetValue(pin, out IOPin ioPin) ? ioPin.PType : (PinTypes?)null;
+            foreach (Pin pin in container.getBoxElementList<Pin>().Where(p => !pinNumbers.Contains(p.HwPin)
+                         || pinType(currConfig, p.HwPin) != pinType(newConfig, p.HwPin)).ToList())
+            {
+                pin.Parent.removeBoxElement(pin);
+            }
+        }
+
+        /// <summary>
+        /// The group adjustment container stands while the configuration offers the group
+        /// adjustment module; true when it was added or removed (on a project's load that marks the
+        /// project changed).
+        /// </summary>
+        private protected bool resynchronizeGroupAdjustment(bool projectLoad)
+        {
+            bool offered = GetEvalModuleMaxCount(new PLGroupAdjustmentChannelSource().getEvaluationModule(this)) > 0;
+            var container = getDirectBoxElement<PLGroupAdjustmentContainer>();
+            if (offered == (container != null))
+            {
+                return false;
+            }
+            if (offered)
+            {
+                AddBoxElement(new PLGroupAdjustmentContainer(), false, -1);
+            }
+            else
+            {
+                removeBoxElement(container);
+            }
+            return true;
+        }
+
+        /// <summary>The master device group stands while the description offers CCP or XCP master devices.</summary>
+        private protected void resynchronizeMasterDevices()
+        {
+            bool offered = GetNumCCPMrDevices() > 0 || GetNumXCPMrDevices() > 0;
+            var group = getDirectBoxElement<MasterDeviceGroup>();
+            if (offered && group == null)
+            {
+                AddBoxElement(new MasterDeviceGroup(), false, -1);
+            }
+            else if (!offered && group != null)
+            {
+                removeBoxElement(group);
+            }
+        }
+
+        /// <summary>The configured sensors bring their channels in line with the new configuration's outputs.</summary>
+        private protected void resynchronizeSensors(ECC newConfig, List<MeasurementSourceBase> sensors)
+        {
+            foreach (MeasurementSourceBase sensor in sensors)
+            {
+                sensor.resynchronizeChannelsFromNewECC(this);
+            }
+        }
+
+        /// <summary>The static files the configuration copies to the device come from the program archive's folder now.</summary>
+        public void UpdateStaticFilesFromProgramArchive(string pathToStaticFiles)
+        {
+            PathToStaticFiles = pathToStaticFiles;
+        }
+
+        private protected void UpdateStaticFilesFromProgramArchive(PaExtractor ex) => UpdateStaticFilesFromProgramArchive(ex.PathToStaticFiles);
 
         #endregion
     }

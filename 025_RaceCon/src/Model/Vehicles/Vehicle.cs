@@ -367,10 +367,10 @@ namespace RaceCon.Model.Vehicles
             {
                 foreach (var address in ecu.Discover.Addresses)
                 {
-                    // Discovered pids inside the range AIR_FORCE_ONE..DDU10 are skipped. Pids
+                    // Discovered pids inside the range C50..DDU10 (the loggers and displays) are skipped. Pids
                     // outside it are added with the default label, which overwrites an M60
                     // description if the pid is the same.
-                    if (address.PID < (int)DevicePids.AIR_FORCE_ONE
+                    if (address.PID < (int)DevicePids.C50
                         || address.PID > (int)DevicePids.DDU10)
                     {
                         candidates[address.PID] = Resources.strDefault;
