@@ -325,13 +325,13 @@ namespace RaceCon.Model.MeasurementElements
                 }
                 // Value characteristics share the curve entry type. Only maps need the extra
                 // y-axis data in CharMap.
-                if (characteristic.Type is A2LCharacteristicType.Value or A2LCharacteristicType.Curve or A2LCharacteristicType.Map)
+                if (characteristic.Type is A2LCharacteristicType.VALUE or A2LCharacteristicType.CURVE or A2LCharacteristicType.MAP)
                 {
                     CharCurve link =
                         characteristic.Type switch
                         {
-                            A2LCharacteristicType.Value or A2LCharacteristicType.Curve => CharCurve.FromCharacteristic(characteristic),
-                            A2LCharacteristicType.Map => CharMap.FromCharacteristic(characteristic),
+                            A2LCharacteristicType.VALUE or A2LCharacteristicType.CURVE => CharCurve.FromCharacteristic(characteristic),
+                            A2LCharacteristicType.MAP => CharMap.FromCharacteristic(characteristic),
                             _ => throw new NotSupportedException(),
                         };
                     // The entry is added as a child before the link moves. The link is taken off
@@ -1456,8 +1456,8 @@ namespace RaceCon.Model.MeasurementElements
             }
             switch (characteristic.Type)
             {
-                case A2LCharacteristicType.Value:
-                case A2LCharacteristicType.Curve:
+                case A2LCharacteristicType.VALUE:
+                case A2LCharacteristicType.CURVE:
                     {
                         // LinkedCharacteristics skips entries whose characteristic no longer
                         // resolves, so such entries are never refreshed here. The cast is safe
@@ -1467,7 +1467,7 @@ namespace RaceCon.Model.MeasurementElements
                         charInfo?.SetUserUnmodifiablePropertiesFromCharacteristic(characteristic);
                     }
                     break;
-                case A2LCharacteristicType.Map:
+                case A2LCharacteristicType.MAP:
                     {
                         // Only CharMap entries are considered for map characteristics.
                         var charInfo = (CharMap)this.LinkedCharacteristics.FirstOrDefault(c => c is CharMap && c.ChannelName == characteristic.Name);
@@ -1570,7 +1570,7 @@ namespace RaceCon.Model.MeasurementElements
                                 // dropped. It is neither added nor name-matched.
                                 continue;
                             }
-                            if (@char.Type is A2LCharacteristicType.Value or A2LCharacteristicType.Curve or A2LCharacteristicType.Map)
+                            if (@char.Type is A2LCharacteristicType.VALUE or A2LCharacteristicType.CURVE or A2LCharacteristicType.MAP)
                             {
                                 // The order matters here. The entry must become a child before the
                                 // container's direct link is moved onto it, and its missing-link

@@ -461,7 +461,7 @@ namespace RaceCon.Model.MeasurementElements
             var page = this.getParent<MeasurementPage>();
 
             // A locked page offers copy only. An unlocked page offers delete.
-            BasicBoxElementTasks menuFlags = !page.isDesignModeLocked() ? BasicBoxElementTasks.DeleteControl : BasicBoxElementTasks.CopyControl;
+            BasicBoxElementTasks menuFlags = !page.isDesignModeLocked() ? BasicBoxElementTasks.Delete : BasicBoxElementTasks.CutAndCopy;
             getBasicCMItems(menuFlags, controlEntries);
 
             controlEntries.Add(new ToolStripSeparator());
@@ -1176,15 +1176,15 @@ namespace RaceCon.Model.MeasurementElements
                 bool charValueTabled = characteristic.isVerbalConversion();
                 switch (characteristic.Type)
                 {
-                    case A2LCharacteristicType.NUMERIC_VALUE:
+                    case A2LCharacteristicType.VALUE:
                         return this is MeasurementNumericUpDownElement
                                || this is MeasurementContainerListElement
                                || (this is MeasurementKnobElement && !charValueTabled);
-                    case A2LCharacteristicType.TEXT_CONVERSION_VALUE:
+                    case A2LCharacteristicType.ASCII:
                         return (this is MeasurementStringElement || this is MeasurementContainerListElement);
-                    case A2LCharacteristicType.NUMERIC_CURVE:
-                    case A2LCharacteristicType.NUMERIC_CURVE_WITH_AXIS:
-                    case A2LCharacteristicType.NUMERIC_MAP:
+                    case A2LCharacteristicType.VAL_BLK:
+                    case A2LCharacteristicType.CURVE:
+                    case A2LCharacteristicType.MAP:
                         return this is MeasurementCharsContainer;
                     default:
                         // Any characteristic type not handled above throws instead of being

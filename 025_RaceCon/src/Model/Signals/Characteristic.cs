@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
@@ -73,6 +74,32 @@ namespace RaceCon.Model.Signals
             dataType = layout == null ? DataTypes.FLOAT64
                 : axis?.RefAxisPts != null || index == 0 ? layout.AxisPtsX.DataType : layout.AxisPtsY.DataType;
         }
+
+        /// <summary>The device's channel that measures an axis' input quantity (0: X, 1: Y); null where it has none.</summary>
+        public Channel getAxisChannel(int index)
+        {
+            A2LMeasurement measurement = getAxisDescription(index)?.RefMeasurement;
+            return measurement == null ? null
+                : getDevice()?.getBoxElementList<ChannelA2L>().FirstOrDefault(c => c.getA2LMeasurement() == measurement);
+        }
+
+        /// <summary>Physical step of one raw count of an axis' points (0: X, 1: Y).</summary>
+        public double getIncrements(int index)
+        {
+            GetAxisDescProperties(index == 1 ? A2LRequestType.AxisPtsY : A2LRequestType.AxisPtsX, out A2LCompuMethod method, out _);
+            return Math.Abs(method.ToPhysical(1.0) - method.ToPhysical(0.0));
+        }
+
+        /// <summary>What a dragged characteristic is dropped as, by its kind.</summary>
+        public DragType getDragType() => Type switch
+        {
+            A2LCharacteristicType.ASCII => DragType.String,
+            A2LCharacteristicType.VAL_BLK => DragType.ValueBlock,
+            A2LCharacteristicType.CURVE => DragType.Curve,
+            A2LCharacteristicType.MAP => DragType.Map,
+            A2LCharacteristicType.CUBOID or A2LCharacteristicType.CUBE_4 or A2LCharacteristicType.CUBE_5 => DragType.Cuboid,
+            _ => DragType.SingleValue,
+        };
 
         /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
         public bool isVerbalConversion() => getA2LCompuMethod().Type == RaceCon.A2L.A2LCompuMethodType.TAB_VERB;

@@ -11,8 +11,8 @@ namespace NORREFEN.Ixdalin.Controls
     /// <summary>A coloured range of a scale, from ValueStart to ValueEnd.</summary>
     public class ColorSegment
     {
-        public double ValueStart { get; set; }
-        public double ValueEnd { get; set; }
+        public int ValueStart { get; set; }
+        public int ValueEnd { get; set; }
         public Color Color { get; set; } = Color.Green;
         public byte ColorAlpha { get; set; } = 255;
         public bool Visible { get; set; } = true;
@@ -21,8 +21,30 @@ namespace NORREFEN.Ixdalin.Controls
     }
 
     public class ColorSegmentCollection : List<ColorSegment> { }
-    public class ColorSegmentLinearCollection : List<ColorSegment> { }
-    public class ValueFollowSegmentCollection : List<ColorSegment> { }
+    public class ColorSegmentLinearCollection : List<ColorSegmentLinear> { }
+    public class ValueFollowSegmentCollection : List<ValueFollowSegment> { }
+
+    /// <summary>A coloured range of a linear scale, filled from FillColor1 to FillColor2.</summary>
+    public class ColorSegmentLinear
+    {
+        public int ValueStart { get; set; }
+        public int ValueEnd { get; set; }
+        public Color FillColor1 { get; set; } = Color.Green;
+        public Color FillColor2 { get; set; } = Color.Green;
+        public byte ColorAlpha { get; set; } = 255;
+        public uint HeightPercent { get; set; } = 100;
+        public uint HorizontalPosition { get; set; }
+        public bool Visible { get; set; } = true;
+    }
+
+    /// <summary>The colour of the follow segments before EndFollowSegment (and after the previous entry's end).</summary>
+    public class ValueFollowSegment
+    {
+        public uint EndFollowSegment { get; set; }
+        public Color FillColor1 { get; set; } = Color.Green;
+        public Color FillColor2 { get; set; } = Color.Green;
+        public byte FillColorAlpha { get; set; } = 255;
+    }
 
     /// <summary>What the two gauges share: range, alarms, labels and the value.</summary>
     public abstract class GaugeBase : HeaderedRaceConControl
@@ -185,9 +207,8 @@ namespace NORREFEN.Ixdalin.Controls
                 int lit = (int)Math.Round(Fraction(Value) * ValueFollowSegmentsCount);
                 for (int i = 0; i < lit; i++)
                 {
-                    double v = ScaleMin + (i + 0.5) * (ScaleMax - ScaleMin) / ValueFollowSegmentsCount;
-                    var seg = ValueFollowSegments.Find(s => s.Visible && v >= s.ValueStart && v <= s.ValueEnd);
-                    using (var pen = new Pen(seg != null ? WithAlpha(seg.Color, seg.ColorAlpha) : ForeColor, w))
+                    var seg = ValueFollowSegments.Find(s => i < s.EndFollowSegment);
+                    using (var pen = new Pen(seg != null ? WithAlpha(seg.FillColor1, seg.FillColorAlpha) : ForeColor, w))
                         g.DrawArc(pen, c.X - rf, c.Y - rf, 2 * rf, 2 * rf, ScaleAngleStart + i * step, Math.Max(1, step - ValueFollowSegmentsGap));
                 }
             }
@@ -298,7 +319,7 @@ namespace NORREFEN.Ixdalin.Controls
                     var r = Orientation == Orientation.Horizontal
                         ? new RectangleF(b0.Right, scale.Y, a.Right - b0.Right, scale.Height)
                         : new RectangleF(scale.X, a.Y, scale.Width, b0.Y - a.Y);
-                    using (var br = new SolidBrush(WithAlpha(s.Color, s.ColorAlpha))) g.FillRectangle(br, r);
+                    using (var br = new SolidBrush(WithAlpha(s.FillColor1, s.ColorAlpha))) g.FillRectangle(br, r);
                     if (ScaleColorSegmentsBorderVisible) g.DrawRectangle(Pens.Black, r.X, r.Y, r.Width, r.Height);
                 }
 

@@ -7,6 +7,7 @@ using RaceCon.Model;
 using System.Xml;
 using System.IO;
 using RaceCon.Common;
+using static RaceCon.FileWriter.AcquisitionInfoConverter;
 
 namespace eu.torvirix.TorleTo.FileWriter
 {
@@ -16,15 +17,13 @@ namespace eu.torvirix.TorleTo.FileWriter
     /// </summary>
     public class DatFileXmlWriter
     {
-        public bool WriteFile(DatFileWriter datFileWriter, LoggingContainer recording, string filePath, StringBuilder msg, TelemetryFM40 telemetry)
+        public bool Write(DatFileWriter datFileWriter, LoggingContainer recording, Stream stream, StringBuilder msg = null, TelemetryFM40 telemetry = null)
         {
+            msg = msg ?? new StringBuilder();
             try
             {
-                // FileMode.Create truncates an existing file, so a failure partway leaves an
-                // incomplete file behind.
-                using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
                 {
-                    XmlTextWriter xmlTextWriter = new XmlTextWriter(fileStream, Encoding.UTF8);
+                    XmlTextWriter xmlTextWriter = new XmlTextWriter(stream, Encoding.UTF8);
                     xmlTextWriter.Formatting = Formatting.Indented;
                     xmlTextWriter.WriteStartDocument();
 
@@ -44,7 +43,8 @@ namespace eu.torvirix.TorleTo.FileWriter
                     xmlTextWriter.WriteEndElement();
                     xmlTextWriter.WriteEndDocument();
                     xmlTextWriter.Flush();
-                    xmlTextWriter.Close();
+                    // The stream stays open and is handed back from its start.
+                    stream.Position = 0;
                 }
             }
             catch (Exception exception)
@@ -73,7 +73,7 @@ namespace eu.torvirix.TorleTo.FileWriter
                 if(recording != null)
                 {
                     xmlTextWriter.WriteStartElement("GlobStartCond");
-                    var channel = recording.GetGlobalStartCondition();
+                    var channel = recording.GetStartCondition();
                     // -1 is written when there is no global start condition or no condition has
                     // the same address.
                     var xmlGlobStartCondition = -1;
@@ -131,18 +131,18 @@ namespace eu.torvirix.TorleTo.FileWriter
                     xmlTextWriter.WriteStartElement("Block");
                     xmlTextWriter.WriteAttributeString("Raster", blockInfo.Raster.ToString());
                     xmlTextWriter.WriteAttributeString("idx", xmlBlockNumber.ToString());
-                    // Factor goes out as false_div and FactorCond as true_div.
-                    xmlTextWriter.WriteAttributeString("false_div", blockInfo.Factor.ToString());
+                    // FalseDivisor goes out as false_div and TrueDivisor as true_div.
+                    xmlTextWriter.WriteAttributeString("false_div", blockInfo.FalseDivisor.ToString());
                     xmlTextWriter.WriteAttributeString("name", blockInfo.BlockName.Str);
                     xmlTextWriter.WriteAttributeString("type", App.Properties.Resources.strMeasByAddress);
 
                     // -1 means the block has no trigger condition, or none matches by address.
                     int xmlConditionId = -1;
-                    if (blockInfo.ConditionChannel != null)
+                    if (blockInfo.Condition != null)
                     {
                         for (int i = 0; i < datFileWriter.ConditionInfoList.Count; i++)
                         {
-                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.ConditionChannel.Address)
+                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.Condition.Address)
                             {
                                 xmlConditionId = i;
                                 break;
@@ -150,8 +150,8 @@ namespace eu.torvirix.TorleTo.FileWriter
                         }
                     }
                     xmlTextWriter.WriteAttributeString("cond_id", xmlConditionId.ToString());
-                    xmlTextWriter.WriteAttributeString("true_div", blockInfo.FactorCond.ToString());
-                    xmlTextWriter.WriteAttributeString("num_seqs", blockInfo.NumSequences.ToString());
+                    xmlTextWriter.WriteAttributeString("true_div", blockInfo.TrueDivisor.ToString());
+                    xmlTextWriter.WriteAttributeString("num_seqs", blockInfo.CopySequenceList.Count.ToString());
 
                     for (int j = 0; j < blockInfo.CopySequenceList.Count; j++)
                     {
@@ -160,23 +160,23 @@ namespace eu.torvirix.TorleTo.FileWriter
                         // Alignment follows the channel size: 1 byte gives 1, 2 bytes give 2,
                         // anything larger gives 4, so 3-byte channels are aligned to 4.
                         int alignment = 4;
-                        if (copySequence.NumBytesChannel < 2)
+                        if (copySequence.EntrySize < 2)
                         {
                             alignment = 1;
                         }
-                        else if (copySequence.NumBytesChannel < 3)
+                        else if (copySequence.EntrySize < 3)
                         {
                             alignment = 2;
                         }
 
                         xmlTextWriter.WriteAttributeString("align", alignment.ToString());
-                        xmlTextWriter.WriteAttributeString("num", copySequence.NumChannels.ToString());
-                        xmlTextWriter.WriteAttributeString("size", copySequence.NumBytesChannel.ToString());
+                        xmlTextWriter.WriteAttributeString("num", copySequence.Channels.Count.ToString());
+                        xmlTextWriter.WriteAttributeString("size", copySequence.EntrySize.ToString());
                         xmlTextWriter.WriteAttributeString("idx", j.ToString());
 
-                        for (int k = 0; k < copySequence.ChannelList.Count; k++)
+                        for (int k = 0; k < copySequence.Channels.Count; k++)
                         {
-                            Channel channel = copySequence.ChannelList[k];
+                            Channel channel = copySequence.Channels[k].Channel;
                             xmlTextWriter.WriteStartElement("adr");
                             // Addresses are written as lowercase hex without a prefix.
                             xmlTextWriter.WriteAttributeString("adr", channel.Address.ToString("x"));

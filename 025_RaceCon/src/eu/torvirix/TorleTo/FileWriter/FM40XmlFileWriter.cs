@@ -4,6 +4,7 @@ using System.Xml;
 using RaceCon.Model.Devices;
 using RaceCon.FileWriter;
 using RaceCon.Model.Signals;
+using static RaceCon.FileWriter.AcquisitionInfoConverter;
 
 namespace eu.torvirix.TorleTo.FileWriter
 {
@@ -30,9 +31,9 @@ namespace eu.torvirix.TorleTo.FileWriter
 
                 // TeleInfo is written only when a telemetry converter exists; the telemetry
                 // argument is dereferenced inside, so it must be non-null then.
-                if (datFileWriter.AcquisitionInfoConverter.BoschTeleConverter != null)
+                if (datFileWriter.AcquisitionInfoConverter.IxdalinTeleConverter != null)
                 {
-                    BoschTeleType mBoschTeleType = datFileWriter.AcquisitionInfoConverter.BoschTeleConverter.mBoschTeleType;
+                    IxdalinTeleConverter.IxdalinTeleType mBoschTeleType = datFileWriter.AcquisitionInfoConverter.IxdalinTeleConverter.TeleType;
 
                     xmlTextWriter.WriteStartElement("TeleInfo");
                     xmlTextWriter.WriteAttributeString("SoftwareID", mBoschTeleType.SoftwareID.ToString("x"));
@@ -69,13 +70,13 @@ namespace eu.torvirix.TorleTo.FileWriter
                     {
                         xmlTextWriter.WriteAttributeString("CloudStatistic", "1");
 
-                        var telemetryChannelDist = telemetry.getTelemetryChannelByChannelType(TelemetryChannel.ChannelTypes.Dist);
+                        var telemetryChannelDist = telemetry.GetSpecialChannel(TelemetryChannel.ChannelTypes.Dist);
                         telemetryChannelDist?.getLinkedChannel()?.SerializeChannel(xmlTextWriter, "lapdist", false);
 
-                        var telemetryChannelGPSLat = telemetry.getTelemetryChannelByChannelType(TelemetryChannel.ChannelTypes.GPSLatitude);
+                        var telemetryChannelGPSLat = telemetry.GetSpecialChannel(TelemetryChannel.ChannelTypes.GPSLatitude);
                         telemetryChannelGPSLat?.getLinkedChannel()?.SerializeChannel(xmlTextWriter, "GPSLat", false);
 
-                        var telemetryChannelGPSLong = telemetry.getTelemetryChannelByChannelType(TelemetryChannel.ChannelTypes.GPSLongitude);
+                        var telemetryChannelGPSLong = telemetry.GetSpecialChannel(TelemetryChannel.ChannelTypes.GPSLongitude);
                         telemetryChannelGPSLong?.getLinkedChannel()?.SerializeChannel(xmlTextWriter, "GPSLong", false);
                     }
 
@@ -115,7 +116,7 @@ namespace eu.torvirix.TorleTo.FileWriter
                     xmlTextWriter.WriteStartElement("Block");
                     xmlTextWriter.WriteAttributeString("Raster", blockInfo.Raster.ToString());
                     xmlTextWriter.WriteAttributeString("idx", xmlBlockNumber.ToString());
-                    xmlTextWriter.WriteAttributeString("false_div", blockInfo.Factor.ToString());
+                    xmlTextWriter.WriteAttributeString("false_div", blockInfo.FalseDivisor.ToString());
                     xmlTextWriter.WriteAttributeString("name", blockInfo.BlockName.Str);
                     xmlTextWriter.WriteAttributeString("type", App.Properties.Resources.strMeasByAddress);
                     // Integer division: a BlockId of 250 gives tele_blk 2.
@@ -124,11 +125,11 @@ namespace eu.torvirix.TorleTo.FileWriter
                     // Everything below must stay in step with the base WriteBlockInfo so both
                     // formats keep the same block layout.
                     int xmlConditionId = -1;
-                    if (blockInfo.ConditionChannel != null)
+                    if (blockInfo.Condition != null)
                     {
                         for (int i = 0; i < datFileWriter.ConditionInfoList.Count; i++)
                         {
-                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.ConditionChannel.Address)
+                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.Condition.Address)
                             {
                                 xmlConditionId = i;
                                 break;
@@ -136,8 +137,8 @@ namespace eu.torvirix.TorleTo.FileWriter
                         }
                     }
                     xmlTextWriter.WriteAttributeString("cond_id", xmlConditionId.ToString());
-                    xmlTextWriter.WriteAttributeString("true_div", blockInfo.FactorCond.ToString());
-                    xmlTextWriter.WriteAttributeString("num_seqs", blockInfo.NumSequences.ToString());
+                    xmlTextWriter.WriteAttributeString("true_div", blockInfo.TrueDivisor.ToString());
+                    xmlTextWriter.WriteAttributeString("num_seqs", blockInfo.CopySequenceList.Count.ToString());
 
                     for (int j = 0; j < blockInfo.CopySequenceList.Count; j++)
                     {
@@ -145,23 +146,23 @@ namespace eu.torvirix.TorleTo.FileWriter
                         xmlTextWriter.WriteStartElement("CopySeq");
 
                         int alignment = 4;
-                        if (copySequence.NumBytesChannel < 2)
+                        if (copySequence.EntrySize < 2)
                         {
                             alignment = 1;
                         }
-                        else if (copySequence.NumBytesChannel < 3)
+                        else if (copySequence.EntrySize < 3)
                         {
                             alignment = 2;
                         }
 
                         xmlTextWriter.WriteAttributeString("align", alignment.ToString());
-                        xmlTextWriter.WriteAttributeString("num", copySequence.NumChannels.ToString());
-                        xmlTextWriter.WriteAttributeString("size", copySequence.NumBytesChannel.ToString());
+                        xmlTextWriter.WriteAttributeString("num", copySequence.Channels.Count.ToString());
+                        xmlTextWriter.WriteAttributeString("size", copySequence.EntrySize.ToString());
                         xmlTextWriter.WriteAttributeString("idx", j.ToString());
 
-                        for (int k = 0; k < copySequence.ChannelList.Count; k++)
+                        for (int k = 0; k < copySequence.Channels.Count; k++)
                         {
-                            Channel channel = copySequence.ChannelList[k];
+                            Channel channel = copySequence.Channels[k].Channel;
                             xmlTextWriter.WriteStartElement("adr");
                             xmlTextWriter.WriteAttributeString("adr", channel.Address.ToString("x"));
                             xmlTextWriter.WriteAttributeString("idx", k.ToString());

@@ -10,6 +10,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 
 	using RaceCon.Common;
 	using RaceCon.GuiLayer;
+	using RaceCon.Model;
 	using RaceCon.Model.Devices;
 	using RaceCon.Model.Signals;
 
@@ -51,7 +52,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 			}
 			else if (types?.Contains("SpeedChannel") == true)
 			{
-				items.AddRange(platform.getAvailableSpeedInputChannels(availableChannelsMode));
+				items.AddRange(platform.getAvailableSpeedInputChannels(availableChannelsMode, false, null));
 			}
 			else
 			{
