@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
@@ -62,6 +61,55 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>
+        /// The channel of the device that measures an axis's input quantity (0: X, 1: Y); null for
+        /// an axis without one.
+        /// </summary>
+        public Channel getAxisChannel(int index)
+        {
+            string input = getAxisDescription(index)?.Measurement;
+            return string.IsNullOrEmpty(input) || input == A2LAxisDescription.NoInputQuantity
+                ? null
+                : getDevice()?.getBoxElementList<ChannelA2L>().Find(c => c.A2LName == input);
+        }
+
+        /// <summary>
+        /// Physical step of one raw count of an axis (0: X, 1: Y): the axis step kept with the
+        /// project where set, else that of the axis's conversion.
+        /// </summary>
+        public double getIncrements(int axis)
+        {
+            double set = axis == 0 ? StepSizeX : StepSizeY;
+            if (set > 0.0)
+            {
+                return set;
+            }
+            A2LCompuMethod method = getAxisDescription(axis)?.RefCompuMethod ?? A2LCompuMethod.Default;
+            return Math.Abs(method.ToPhysical(1.0) - method.ToPhysical(0.0));
+        }
+
+        /// <summary>How the characteristic is dragged onto measurement pages, by its description type.</summary>
+        public DragType getDragType()
+        {
+            switch (Type)
+            {
+                case A2LCharacteristicType.ASCII:
+                    return DragType.String;
+                case A2LCharacteristicType.VAL_BLK:
+                    return DragType.ValueBlock;
+                case A2LCharacteristicType.CURVE:
+                    return DragType.Curve;
+                case A2LCharacteristicType.MAP:
+                    return DragType.Map;
+                case A2LCharacteristicType.CUBOID:
+                case A2LCharacteristicType.CUBE_4:
+                case A2LCharacteristicType.CUBE_5:
+                    return DragType.Cuboid;
+                default:
+                    return DragType.SingleValue;
+            }
+        }
+
+        /// <summary>
         /// The conversion and the stored data type of the X (AxisPtsX) or Y axis points: those of
         /// the shared axis points a common axis refers to, else of the characteristic's own layout.
         /// </summary>
@@ -74,32 +122,6 @@ namespace RaceCon.Model.Signals
             dataType = layout == null ? DataTypes.FLOAT64
                 : axis?.RefAxisPts != null || index == 0 ? layout.AxisPtsX.DataType : layout.AxisPtsY.DataType;
         }
-
-        /// <summary>The device's channel that measures an axis' input quantity (0: X, 1: Y); null where it has none.</summary>
-        public Channel getAxisChannel(int index)
-        {
-            A2LMeasurement measurement = getAxisDescription(index)?.RefMeasurement;
-            return measurement == null ? null
-                : getDevice()?.getBoxElementList<ChannelA2L>().FirstOrDefault(c => c.getA2LMeasurement() == measurement);
-        }
-
-        /// <summary>Physical step of one raw count of an axis' points (0: X, 1: Y).</summary>
-        public double getIncrements(int index)
-        {
-            GetAxisDescProperties(index == 1 ? A2LRequestType.AxisPtsY : A2LRequestType.AxisPtsX, out A2LCompuMethod method, out _);
-            return Math.Abs(method.ToPhysical(1.0) - method.ToPhysical(0.0));
-        }
-
-        /// <summary>What a dragged characteristic is dropped as, by its kind.</summary>
-        public DragType getDragType() => Type switch
-        {
-            A2LCharacteristicType.ASCII => DragType.String,
-            A2LCharacteristicType.VAL_BLK => DragType.ValueBlock,
-            A2LCharacteristicType.CURVE => DragType.Curve,
-            A2LCharacteristicType.MAP => DragType.Map,
-            A2LCharacteristicType.CUBOID or A2LCharacteristicType.CUBE_4 or A2LCharacteristicType.CUBE_5 => DragType.Cuboid,
-            _ => DragType.SingleValue,
-        };
 
         /// <summary>Whether the physical conversion is verbal: raw values stand for texts.</summary>
         public bool isVerbalConversion() => getA2LCompuMethod().Type == RaceCon.A2L.A2LCompuMethodType.TAB_VERB;
