@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using RaceCon.Common;
+using RaceCon.Licensing;
 using RaceCon.Model.Vehicles;
 
 namespace RaceCon.Model
@@ -124,19 +125,48 @@ namespace RaceCon.Model
         public void openProject(string fileName, object wnd = null)
         {
             var projectFile = new RCProjectFile(fileName);
-            Box box = mBox;
-            if (!projectFile.open(this, wnd, ref box))
+            Box previous = mBox;
+            bool opened;
+            try
+            {
+                // The project file puts the box it reads in mBox, where the licence check finds it.
+                opened = projectFile.open(this, wnd, ref mBox);
+            }
+            catch
+            {
+                mBox = previous;
+                BoxElement.mBox = previous;
+                projectFile.Dispose();
+                throw;
+            }
+            if (!opened)
             {
                 projectFile.Dispose();
                 throw new FileNotFoundException(App.Properties.Resources.strUnableToLoadProject, fileName);
             }
             ProjectFile?.Dispose();
             ProjectFile = projectFile;
-            mBox = box;
             mBox.Model = this;
             BoxElement.mBox = mBox;
             OpenProjectFileName = fileName;
             IsDirty = IsConverted;
+        }
+
+        /// <summary>
+        /// Checks the licence name the project being opened is bound to: a master licence, the
+        /// licence of that name or one that allows it opens it; any other licence refuses it.
+        /// </summary>
+        public void CheckAndSetProjectFileLicense(object wnd)
+        {
+            string name = mBox?.LicenseNameReference;
+            LicenseProperties license = LicenseVerifier.LicenseProperties;
+            if (string.IsNullOrEmpty(name) || license.IsMasterLicense
+                || string.Equals(license.LicenseName, name, StringComparison.OrdinalIgnoreCase)
+                || license.containedInAllowedLicenses(name))
+            {
+                return;
+            }
+            throw new RcLicenseException(mBox, App.Properties.Resources.strLicenseViolation + ": " + name);
         }
 
         /// <summary>

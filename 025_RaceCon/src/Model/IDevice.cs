@@ -138,5 +138,10 @@ namespace RaceCon.Model
         /// Remote shell access to the device.
         /// </summary>
         IRemoteShellService RemoteShellService { get; }
+
+        /// <summary>
+        /// One fault of the fault memory as text.
+        /// </summary>
+        string getSingleFaultString(SingleFault fault);
     }
 }

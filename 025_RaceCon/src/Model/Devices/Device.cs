@@ -1036,6 +1036,13 @@ namespace RaceCon.Model.Devices
             duration = fault.Duration;
         }
 
+        /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
+        public string getSingleFaultString(SingleFault fault)
+        {
+            getFaultData(fault, out string location, out string kind, out string duration);
+            return string.Join(", ", location, kind, duration, fault.Active);
+        }
+
         /// <summary>Releases the communication controller of the device.</summary>
         public void Dispose()
         {

@@ -11,6 +11,11 @@ namespace RaceCon.Model.Devices
 
         DatFile_m01 = 2,
 
-        DatFile_m03 = 3
+        DatFile_m03 = 3,
+
+        /// <summary>
+        /// Recording of a C60 ECU; a logger may hold several of them.
+        /// </summary>
+        C60ECU = 4
     }
 }

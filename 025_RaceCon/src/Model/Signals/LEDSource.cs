@@ -13,7 +13,7 @@ namespace RaceCon.Model.Signals
     /// The LED strip of a display: its position, LED count and the patterns it shows, each switched
     /// on by a condition channel. Shift lights are a pattern driven by the engine speed.
     /// </summary>
-    public sealed class LEDSource : BoxElement, IImportElement
+    public sealed class LEDSource : PinLessMeasurementSource
     {
         /// <summary>One pattern: a colour per LED, a style and the channel that switches it on.</summary>
         [Serializable]
@@ -62,17 +62,11 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        private string mName = "LEDs";
         private PatternList mLedPattern = new PatternList();
 
         public LEDSource()
         {
-        }
-
-        public override string Name
-        {
-            get => mName;
-            set => SetValue(ref mName, value, true);
+            mName = "LEDs";
         }
 
         [Browsable(false)]
@@ -127,6 +121,6 @@ namespace RaceCon.Model.Signals
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
 
-        public T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
+        public override T Accept<T>(IImportVisitor<T> visitor) => visitor.Visit(this);
     }
 }
