@@ -1658,6 +1658,15 @@ namespace RaceCon.GuiLayer
 			}
 		}
 
+		/// <summary>
+		/// A designer transaction also closes when a control is only clicked; its commands then set
+		/// the values they found. Whether one of the commands really changes something.
+		/// </summary>
+		private static bool IsAtLeastOneImportandTransactionInList( List<ICmd> transactionCommands )
+		{
+			return transactionCommands.Any( c => !( c is CmdValueChangedByCtrl valueCmd ) || !Equals( valueCmd.mNewValue, valueCmd.mOldValue ) );
+		}
+
 		private void sortMeasurementList( List<ICmd> transactionCommands )
 		{
 			foreach( ICmd cmd in transactionCommands )
@@ -1683,16 +1692,16 @@ namespace RaceCon.GuiLayer
 						if( sortCmd.mBridge.MeasurementElement.Parent != null && sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Contains( sortCmd.mBridge.MeasurementElement ) )
 						{
                             BoxElement measurementElement = sortCmd.mBridge.MeasurementElement;
-							((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Remove( measurementElement );
+							sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Remove( measurementElement );
 							// After the removal the list is one shorter, so an index equal to the
 							// count means append.
 							if( newIndex < sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Count )
 							{
-							    ((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Insert( newIndex, measurementElement );
+							    sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Insert( newIndex, measurementElement );
 							}
                             else
 							{
-							    ((List<BoxElement>)sortCmd.mBridge.MeasurementElement.Parent.ChildElements).Add( measurementElement );
+							    sortCmd.mBridge.MeasurementElement.Parent.ChildElements.Add( measurementElement );
 							}
                             sortCmd.mBridge.MeasurementElement.changedBoxElementIndex( new[] { sortCmd.mBridge.MeasurementElement } );
 						}

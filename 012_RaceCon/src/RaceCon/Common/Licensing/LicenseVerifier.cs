@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -200,6 +201,73 @@ namespace RaceCon.Common.Licensing
         }
 
         /// <summary>
+        /// The file dialog filter for the parameter files of the given usage that the licence in use
+        /// allows, with the data set (HEX/S19) files too when includes asks for DataSets; a file
+        /// usage that forces encryption, or its absence, keeps only those types.
+        /// </summary>
+        /// <param name="addAllFilesEntry">Whether an "All files (*.*)" entry ends the filter.</param>
+        /// <param name="maxFilter">The number of entries.</param>
+        public static string computeAllowedDataFileFilter(bool addAllFilesEntry, ParFileUsageType parFileUsage, out int maxFilter,
+            FilterIncludes includes, FileUsageType usage)
+        {
+            FileTypeCategory category = 0;
+            if (parFileUsage == ParFileUsageType.DCM_PAR)
+            {
+                category |= FileTypeCategory.ParameterFiles_All;
+            }
+            else if (parFileUsage == ParFileUsageType.DCM)
+            {
+                category |= FileTypeCategory.ParameterFiles_DCM_Only;
+            }
+            else if (parFileUsage == ParFileUsageType.PAR)
+            {
+                category |= FileTypeCategory.ParameterFiles_PAR_Only;
+            }
+            if (includes.HasFlag(FilterIncludes.DataSets))
+            {
+                category |= FileTypeCategory.DataFiles;
+            }
+
+            FileExtensions allowed = computeAllowedDataFileTypes(category);
+            if (usage == FileUsageType.ForceEncrypted)
+            {
+                allowed &= FileExtensions.DataFilesEncrypted | FileExtensions.ParameterFilesEncrypted;
+            }
+            else if (usage == FileUsageType.ForceUnencrypted)
+            {
+                allowed &= FileExtensions.DataFilesUnencrypted | FileExtensions.ParameterFilesUnencrypted;
+            }
+
+            var entries = new List<string>();
+            var patterns = new List<string>();
+            foreach (var type in SingleFileTypes().Where(t => allowed.HasFlag(t.Key)))
+            {
+                entries.Add(EnumDescription(type.Key) + "|*" + type.Value);
+                patterns.Add("*" + type.Value);
+            }
+            if (includes.HasFlag(FilterIncludes.AddAllSupportedFilesFilter) && patterns.Count > 1)
+            {
+                string all = string.Join(";", patterns);
+                entries.Insert(0, "All supported files (" + all + ")|" + all);
+            }
+            if (addAllFilesEntry)
+            {
+                entries.Add("All files (*.*)|*.*");
+            }
+            maxFilter = entries.Count;
+            return string.Join("|", entries);
+        }
+
+        /// <summary>
+        /// Whether a file of this name is encrypted by its extension (".pav", ".dcv2", ...).
+        /// </summary>
+        public static bool isEncryptedFileName(string filename)
+        {
+            string extension = Path.GetExtension(filename).ToLower();
+            return extension.EndsWith("v") || extension.EndsWith("v2");
+        }
+
+        /// <summary>
         /// Whether the licence in use allows the file's type, by its extension. Only a master
         /// licence reads the old extensions.
         /// </summary>
@@ -225,8 +293,7 @@ namespace RaceCon.Common.Licensing
         /// </summary>
         public static bool VerifyFileEncryptionState(string filename)
         {
-            bool namedEncrypted = Path.GetExtension(filename).ToLower().EndsWith("v") ||
-                                  Path.GetExtension(filename).ToLower().EndsWith("v2");
+            bool namedEncrypted = isEncryptedFileName(filename);
             return isAllowedDataFile(filename) && Crypt.Cryptographer.IsEncrypted(filename) == namedEncrypted;
         }
 
@@ -235,7 +302,7 @@ namespace RaceCon.Common.Licensing
         /// </summary>
         private static IEnumerable<KeyValuePair<FileExtensions, string>> SingleFileTypes()
         {
-            foreach (FileExtensions type in Enum.GetValues(typeof(FileExtensions)))
+            foreach (FileExtensions type in Enum.GetValues(typeof(FileExtensions)).Cast<FileExtensions>().Distinct())
             {
                 ulong bits = (ulong)type;
                 if (bits == 0 || (bits & (bits - 1)) != 0)
@@ -252,8 +319,11 @@ namespace RaceCon.Common.Licensing
 
         private static string EnumDescription(FileExtensions type)
         {
-            var field = typeof(FileExtensions).GetField(type.ToString());
-            var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+            // a value may stand under several names: the one with a description tells it
+            var attribute = typeof(FileExtensions).GetFields(BindingFlags.Public | BindingFlags.Static)
+                .Where(f => (FileExtensions)f.GetValue(null) == type)
+                .Select(f => (DescriptionAttribute)Attribute.GetCustomAttribute(f, typeof(DescriptionAttribute)))
+                .FirstOrDefault(a => a != null);
             return attribute?.Description ?? type.ToString();
         }
 
