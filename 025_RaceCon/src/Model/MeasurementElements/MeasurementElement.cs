@@ -1182,6 +1182,7 @@ namespace RaceCon.Model.MeasurementElements
                                || (this is MeasurementKnobElement && !charValueTabled);
                     case A2LCharacteristicType.ASCII:
                         return (this is MeasurementStringElement || this is MeasurementContainerListElement);
+                    case A2LCharacteristicType.VAL_BLK:
                     case A2LCharacteristicType.CURVE:
                     case A2LCharacteristicType.MAP:
                         return this is MeasurementCharsContainer;
