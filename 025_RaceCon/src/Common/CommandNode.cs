@@ -1,5 +1,6 @@
 using RaceCon.Common;
 using RaceCon.Core.RemoteShellService;
+using RaceCon.DeviceLayer;
 using RaceCon.DeviceLayer.FlashEcu;
 using System;
 using System.Text.RegularExpressions;
