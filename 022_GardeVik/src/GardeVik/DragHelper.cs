@@ -21,6 +21,36 @@ namespace GardeVik
         private Cursor DragImageCopy;
         private Cursor DragImageNone;
 
+        /// <summary>
+        /// What is being dragged in the program at the moment.
+        /// </summary>
+        public enum DragStatus
+        {
+            None,
+            Tool
+        }
+
+        /// <summary>
+        /// The program's drag state, set while a toolbox tool is dragged; it draws no cursor.
+        /// </summary>
+        public static DragHelper Instance { get; } = new DragHelper();
+
+        public DragStatus Status { get; private set; }
+
+        private DragHelper()
+        {
+        }
+
+        public void BeginDrag(DragStatus status)
+        {
+            Status = status;
+        }
+
+        public void EndDrag()
+        {
+            Status = DragStatus.None;
+        }
+
         public DragHelper(IVisualDrag dragElement)
         {
             Point cursorOffset = new Point(32, 16);

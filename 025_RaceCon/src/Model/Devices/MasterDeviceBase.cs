@@ -15,6 +15,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
+using GardeVik.Dialogs;
 
 namespace RaceCon.Model.Devices
 {
