@@ -71,5 +71,13 @@ namespace GardeVik
 				Color.LightGreen)
 		{
 		}
+
+		/// <summary>
+		/// An item of the given combo box; the box is kept as the item's tag.
+		/// </summary>
+		public ClickListItem(string itemName, EventHandler<ImageItemEventArgs> clickHandler, ComboBoxEdit owner, Image image)
+			: this(itemName, clickHandler, image, owner)
+		{
+		}
 	}
 }

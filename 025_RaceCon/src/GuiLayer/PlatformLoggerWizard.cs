@@ -62,8 +62,8 @@ namespace RaceCon.GuiLayer
             cmbDisplaySwitch.Items.AddRange(EnumDesc.GetDescriptionArray(typeof(DisplaySwitches)));
             cmbDisplaySwitch.SelectedIndex = 0;
 
-            // Ddu7 and Ddg7 are offered no Channel page switch.
-            if ((typeName == BoxElements.Ddu7 || typeName == BoxElements.Ddg7))
+            // A DDU7 is offered no Channel page switch (the enum has no DDG7).
+            if (typeName == BoxElements.DDU7)
                 cmbDisplaySwitch.RemoveItem(EnumDesc.GetDescription(DisplaySwitches.Channel));
 
             Text = String.Format(Resources.strCreateNewDevice, EnumDesc.GetDescription(typeName));
