@@ -6,85 +6,63 @@ using RaceCon.Model;
 namespace GardeVik.Dialogs
 {
     /// <summary>
-    /// Shows the progress of a long running device operation while it runs: the notifier's
-    /// updates, which may come from any thread, move the bar and replace the message. The one
-    /// who started the operation closes the dialog.
+    /// Shows what a progress notifier reports while a long device operation runs: its message and
+    /// a bar of the current against the maximum count. It has no buttons; whoever opened it for
+    /// the operation closes it when the operation ends.
     /// </summary>
-    public class ProgressDialog : Form
+    public class ProgressDialog : DialogForm
     {
         private readonly ProgressNotifier mNotifier;
-        private readonly ProgressBar mProgressBar;
-        private readonly Label mMessage;
+        private readonly Label mMessage = new Label { Dock = DockStyle.Top, Height = 40, TextAlign = ContentAlignment.MiddleLeft };
+        private readonly ProgressBar mProgress = new ProgressBar { Dock = DockStyle.Top };
 
-        public ProgressDialog(ProgressNotifier notifier, string message, string mainInstruction, string caption, Image image)
+        /// <param name="notifier">The notifier the operation reports its progress to.</param>
+        /// <param name="title">The window title, also the message until the first report.</param>
+        /// <param name="description">The header's description.</param>
+        /// <param name="header">The header's text.</param>
+        /// <param name="image">The header's image.</param>
+        public ProgressDialog(ProgressNotifier notifier, string title, string description, string header, Image image)
         {
-            mNotifier = notifier;
-
-            Text = caption;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
+            Text = title;
+            HeaderText = header;
+            DescriptionText = description;
+            HeaderImage = image;
+            Buttons = ButtonsType.None;
             ControlBox = false;
-            ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(420, 110);
+            mMessage.Text = title;
+            var content = new Panel { Dock = DockStyle.Fill, Padding = new Padding(12) };
+            content.Controls.Add(mProgress);
+            content.Controls.Add(mMessage);
+            Controls.Add(content);
+            content.BringToFront();
 
-            var picture = new PictureBox { Image = image, Location = new Point(12, 12), Size = new Size(32, 32), SizeMode = PictureBoxSizeMode.Zoom };
-            var main = new Label
-            {
-                Text = mainInstruction,
-                Location = new Point(56, 12),
-                Size = new Size(352, 32),
-                Font = new Font(Font, FontStyle.Bold)
-            };
-            mProgressBar = new ProgressBar { Location = new Point(56, 50), Size = new Size(352, 18), Style = ProgressBarStyle.Marquee };
-            mMessage = new Label { Text = message, Location = new Point(56, 74), Size = new Size(352, 30), AutoEllipsis = true };
-            Controls.AddRange(new Control[] { picture, main, mProgressBar, mMessage });
+            mNotifier = notifier;
+            mNotifier.ProgressUpdated += OnProgressUpdated;
         }
 
-        protected override void OnLoad(EventArgs e)
+        private void OnProgressUpdated(int maxCount, int currentCount, string message)
         {
-            if (mNotifier != null)
-            {
-                mNotifier.ProgressUpdated += onProgressUpdated;
-            }
-            base.OnLoad(e);
-        }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            if (mNotifier != null)
-            {
-                mNotifier.ProgressUpdated -= onProgressUpdated;
-            }
-            base.OnFormClosed(e);
-        }
-
-        private void onProgressUpdated(int maxCount, int currentCount, string message)
-        {
-            if (IsDisposed || !IsHandleCreated)
-            {
+            if (IsDisposed)
                 return;
-            }
             if (InvokeRequired)
             {
-                BeginInvoke(new Action<int, int, string>(onProgressUpdated), maxCount, currentCount, message);
+                if (IsHandleCreated)
+                    BeginInvoke(new Action<int, int, string>(OnProgressUpdated), maxCount, currentCount, message);
                 return;
             }
+            mProgress.Maximum = Math.Max(maxCount, 0);
+            mProgress.Value = Math.Min(Math.Max(currentCount, 0), mProgress.Maximum);
+            mMessage.Text = message;
+            // The operation usually runs on this thread, so the new state is painted right away.
+            Refresh();
+        }
 
-            // Without a maximum the amount of work is unknown, so the bar only shows activity.
-            if (maxCount <= 0)
-            {
-                mProgressBar.Style = ProgressBarStyle.Marquee;
-            }
-            else
-            {
-                mProgressBar.Style = ProgressBarStyle.Continuous;
-                mProgressBar.Maximum = maxCount;
-                mProgressBar.Value = Math.Max(0, Math.Min(currentCount, maxCount));
-            }
-            if (message != null)
-            {
-                mMessage.Text = message;
-            }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                mNotifier.ProgressUpdated -= OnProgressUpdated;
+            base.Dispose(disposing);
         }
     }
 }
