@@ -301,9 +301,9 @@ namespace RaceCon.GuiLayer
             if (platformDevice != null)
             {
                 if (inputChannelType == InputChannelType.AllChannels)
-                    items.AddRange(platformDevice.getAvailableInputChannels(AvailableChannelsMode.SymbolOrLinked3, false, true).ToArray());
+                    items.AddRange(platformDevice.getAvailableInputChannels(AvailableChannelsMode.All, false, true).ToArray());
                 else
-                    items.AddRange(platformDevice.getAvailableInputBooleanChannels(AvailableChannelsMode.SymbolOrLinked3, false, true).ToArray());
+                    items.AddRange(platformDevice.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, true).ToArray());
             }
 
             // The empty string at index 0 is the "no channel" entry. It is added even without a

@@ -607,7 +607,7 @@ namespace RaceCon.GuiLayer
             // Rebuilds the full list from scratch, keeping only entries visible for the GUI.
             // Filters then work on a copy, so mAlarms still holds every alarm for the filter
             // drop-down lists.
-            this.mAlarms = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.Inside, this.BoxElement.Parent.getBoxElementList<XmlDisplayElementBase>());
+            this.mAlarms = BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView, this.BoxElement.Parent.getBoxElementList<XmlDisplayElementBase>());
 
             // The page might contain XmlDisplayRangeElements, which are children of the
             // XmlDisplayAlarmElement and thus have been added by the previous code.

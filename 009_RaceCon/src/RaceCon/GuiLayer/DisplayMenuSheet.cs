@@ -251,7 +251,7 @@ namespace RaceCon.GuiLayer
         {
             // Only visible CAN buses count. Ordering by InterfaceIndex makes the new ABS entry use
             // the lowest one.
-            var canBusses = Ddu10.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType(true) != VisibilityType.Hidden).OrderBy(x => x.InterfaceIndex);
+            var canBusses = Ddu10.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType(true) != VisibilityType.None).OrderBy(x => x.InterfaceIndex);
             if (!canBusses.Any())
             {
                 MessageBox.Show(this, App.Properties.Resources.strMenuABSMissingCANBus, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -336,7 +336,7 @@ namespace RaceCon.GuiLayer
 
             tsbAddABS.Visible = MenuABS.IsAvailable(Ddu10.DLP);
             // At most one MenuABS per menu, and only when a visible CAN bus exists.
-            tsbAddABS.Enabled = !isProtected && menu.getBoxElement<MenuABS>() == null && Ddu10.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType(true) != VisibilityType.Hidden).Any();
+            tsbAddABS.Enabled = !isProtected && menu.getBoxElement<MenuABS>() == null && Ddu10.getDirectBoxElementList<CanBus>().Where(x => x.getVisibilityType(true) != VisibilityType.None).Any();
             // The page directly under the Menu cannot be removed.
             tsbRemove.Enabled = !isProtected && selectedMenuElement != null && !(selectedMenuElement.Parent is Menu);
 
@@ -377,7 +377,7 @@ namespace RaceCon.GuiLayer
 
         private void FillCombobox(object sender, EventArgs e)
         {
-            var enabledChannels = Ddu10.getAvailableInputBooleanChannels(AvailableChannelsMode.PIC4Reference);
+            var enabledChannels = Ddu10.getAvailableInputBooleanChannels(AvailableChannelsMode.All);
             // The leading empty string lets the user clear the assignment.
             var items = new List<object>() { string.Empty };
             items.AddRange(enabledChannels);

@@ -216,7 +216,7 @@ namespace RaceCon.GuiLayer
                 // - user changes to Threshold-based ; then to SE-based ; then back to Threshold-based (e.g. ERC)
                 // - affected config flags remain from the earlier Theshold-based mode, and are written out to the device anyway
                 // - setting PageSwitch to null before the switch code is run : protects config from clutter
-                if (cmbDisplaySwitch.Text != DisplaySwitches.SelectableChannel.GetDescription() && mGroupDisplay.PageSwitchChannel != null)
+                if (cmbDisplaySwitch.Text != DisplaySwitches.Channel.GetDescription() && mGroupDisplay.PageSwitchChannel != null)
                     cl.Add(new CmdValueChanged(mGroupDisplay, "PageSwitchChannel", mGroupDisplay.PageSwitchChannel, null));
 
                 if (cl.Count > 0)
@@ -224,7 +224,7 @@ namespace RaceCon.GuiLayer
             }
 
             // The page switch channel can only be picked in SelectableChannel mode.
-            var selectorReadOnly = object.Equals(cmbDisplaySwitch.Text, DisplaySwitches.SelectableChannel.GetDescription());
+            var selectorReadOnly = object.Equals(cmbDisplaySwitch.Text, DisplaySwitches.Channel.GetDescription());
             lblPageSwitchChannel.Enabled = selectorReadOnly;
             cmbPageSwitchChannel.Enabled = selectorReadOnly;
         }
@@ -329,7 +329,7 @@ namespace RaceCon.GuiLayer
 
             // The alarm reset combo lists only boolean input channels; the others list all input
             // channels.
-            var boxElementList = alarmResetBool ? platform.getAvailableInputBooleanChannels() : 
+            var boxElementList = alarmResetBool ? platform.getAvailableInputBooleanChannels(AvailableChannelsMode.All) : 
                                                   platform.getAvailableInputChannels();
             
             // The leading empty entry lets the user clear the selection.

@@ -96,7 +96,7 @@ namespace RaceCon.GuiLayer
 
             // The same channel query runs in both add handlers, so the list stays the same after a
             // source is added.
-            var conditionChannelCollection = mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.Norrefen2Plus, false, true, mLEDSource);
+            var conditionChannelCollection = mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, true, mLEDSource);
 
             cmbCondition.fillItemList(new List<object>(conditionChannelCollection), addConditionItems.ToArray());
 
@@ -189,7 +189,7 @@ namespace RaceCon.GuiLayer
                 return;
 
             var conditonChannelCollection = new List<object>();
-            conditonChannelCollection.AddRange(mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.Norrefen2Plus, false, true, mLEDSource).ToArray());
+            conditonChannelCollection.AddRange(mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, true, mLEDSource).ToArray());
             // Refilled first so the new source's channel is in the list before it is selected.
             cmbCondition.fillItemList(conditonChannelCollection);
             cmbCondition.SelectedItem = newCondition.getDirectBoxElement<Channel>();
@@ -202,7 +202,7 @@ namespace RaceCon.GuiLayer
                 return;
 
             var conditonChannelCollection = new List<object>();
-            conditonChannelCollection.AddRange(mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.Norrefen2Plus, false, true, mLEDSource).ToArray());
+            conditonChannelCollection.AddRange(mLogger.getAvailableInputBooleanChannels(AvailableChannelsMode.All, false, true, mLEDSource).ToArray());
             cmbCondition.fillItemList(conditonChannelCollection);
             cmbCondition.SelectedItem = newConditionCombination.getDirectBoxElement<Channel>();
         }

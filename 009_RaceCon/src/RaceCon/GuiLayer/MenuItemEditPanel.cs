@@ -231,7 +231,7 @@ namespace RaceCon.GuiLayer
 		private void FillCombobox(object sender, EventArgs e)
 		{
 			var channels =  sender == cmbHyperlink ?
-				platform.getAvailableInputBooleanChannels() :
+				platform.getAvailableInputBooleanChannels(AvailableChannelsMode.All) :
 				platform.getAvailableInputChannels();
 			// The leading empty string lets the user choose no channel. The hyperlink list offers
 			// only boolean channels.
@@ -283,7 +283,7 @@ namespace RaceCon.GuiLayer
 				{
 					this.setError(cmbABSBus, Resources.strMenuABSMissingCANBus);
 				}
-				else if (activeCanBus.getVisibilityType() == VisibilityType.INVISIBLE)
+				else if (activeCanBus.getVisibilityType() == VisibilityType.None)
 				{
 					this.setError(cmbABSBus, Resources.strCANBusDisabled);
 				}

@@ -11,6 +11,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 	using RaceCon.Common;
 	using RaceCon.GuiLayer;
 	using RaceCon.Model.Devices;
+	using RaceCon.Model;
 	using RaceCon.Model.Signals;
 
 	using DraroTorRaceCon.DDUXEditor.DLL.Model;
@@ -47,11 +48,11 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 			var types = ((MxaEditTypeComboBox)entry.MxeEdit.MxaType).MxeFilter;
 			if (types?.Contains("BooleanChannel") == true || types?.Contains("ConditionalChannels") == true)
 			{
-				items.AddRange(platform.getAvailableInputBooleanChannels(availableChannelsMode));
+				items.AddRange(((IDeviceDynConfig)platform).getAvailableInputBooleanChannels(availableChannelsMode));
 			}
 			else if (types?.Contains("SpeedChannel") == true)
 			{
-				items.AddRange(platform.getAvailableSpeedInputChannels(availableChannelsMode));
+				items.AddRange(((IDeviceDynConfig)platform).getAvailableSpeedInputChannels(availableChannelsMode, false, null));
 			}
 			else
 			{
