@@ -75,6 +75,7 @@ namespace RaceCon.Model.Devices
                 }
                 return mBaseConfig;
             }
+            set => mBaseConfig = value;
         }
 
         [Browsable(false)]
@@ -260,28 +261,6 @@ namespace RaceCon.Model.Devices
         public bool IsMeasByNameSink() => GetCanOutVersion() >= 2;
 
         public virtual bool AddDeviceContainer() => false;
-
-        /// <summary>
-        /// Tells the views that the platform's BT60 burst channels are shown (it became the
-        /// vehicle's system logger, or a BT60 joined the vehicle) or hidden; their visibility
-        /// itself follows from the vehicle (ChannelECU.getVisibilityType).
-        /// </summary>
-        internal void adjustBt60BurstElements(bool shown)
-        {
-            BoxElement[] burstChannels = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).ToArray<BoxElement>();
-            if (burstChannels.Length == 0)
-            {
-                return;
-            }
-            if (shown)
-            {
-                shownBoxElement(burstChannels);
-            }
-            else
-            {
-                hiddenBoxElement(burstChannels);
-            }
-        }
 
         #endregion
 
@@ -530,21 +509,6 @@ namespace RaceCon.Model.Devices
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
         /// <summary>
-        /// The BT60 burst values of a logger without ECU show only while it is the vehicle's system
-        /// logger and the vehicle has a BT60 (see their visibility types); tells the views they are
-        /// shown or hidden now.
-        /// </summary>
-        internal void adjustBt60BurstElements(bool visible)
-        {
-            BoxElement[] burst = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).Cast<BoxElement>()
-                .Concat(getBoxElementList<CharacteristicECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName))).ToArray();
-            if (burst.Length > 0)
-            {
-                ((Box)mBox)?.Model?.NotifyBoxElementObservers(burst, visible ? BoxElementAction.Shown : BoxElementAction.Hidden);
-            }
-        }
-
-        /// <summary>
         /// Adds a new source without pin (a condition to the conditional channels, any other to the
         /// math channels) through the command stack, so it can be undone.
         /// </summary>
@@ -588,6 +552,77 @@ namespace RaceCon.Model.Devices
         {
             mBaseConfig = newConfig;
         }
+
+        /// <summary>
+        /// Removes the pins below the container that the new configuration no longer offers: those
+        /// not among its pin numbers and those whose pin type differs from the current one.
+        /// </summary>
+        private protected void resynchronizePinContainer(ECC currConfig, ECC newConfig, BoxElement container, List<int> pinNumbers)
+        {
+            PinTypes? pinType(ECC config, int pin) =>
+                config?.BaseCon.PinDict != null && config.BaseCon.PinDict.TryGetValue(pin, out IOPin ioPin) ? ioPin.PType : (PinTypes?)null;
+            foreach (Pin pin in container.getBoxElementList<Pin>().Where(p => !pinNumbers.Contains(p.HwPin)
+                         || pinType(currConfig, p.HwPin) != pinType(newConfig, p.HwPin)).ToList())
+            {
+                pin.Parent.removeBoxElement(pin);
+            }
+        }
+
+        /// <summary>
+        /// The group adjustment container stands while the configuration offers the group
+        /// adjustment module; true when it was added or removed (on a project's load that marks the
+        /// project changed).
+        /// </summary>
+        private protected bool resynchronizeGroupAdjustment(bool projectLoad)
+        {
+            bool offered = GetEvalModuleMaxCount(new PLGroupAdjustmentChannelSource().getEvaluationModule(this)) > 0;
+            var container = getDirectBoxElement<PLGroupAdjustmentContainer>();
+            if (offered == (container != null))
+            {
+                return false;
+            }
+            if (offered)
+            {
+                AddBoxElement(new PLGroupAdjustmentContainer(), false, -1);
+            }
+            else
+            {
+                removeBoxElement(container);
+            }
+            return true;
+        }
+
+        /// <summary>The master device group stands while the description offers CCP or XCP master devices.</summary>
+        private protected void resynchronizeMasterDevices()
+        {
+            bool offered = GetNumCCPMrDevices() > 0 || GetNumXCPMrDevices() > 0;
+            var group = getDirectBoxElement<MasterDeviceGroup>();
+            if (offered && group == null)
+            {
+                AddBoxElement(new MasterDeviceGroup(), false, -1);
+            }
+            else if (!offered && group != null)
+            {
+                removeBoxElement(group);
+            }
+        }
+
+        /// <summary>The configured sensors bring their channels in line with the new configuration's outputs.</summary>
+        private protected void resynchronizeSensors(ECC newConfig, List<MeasurementSourceBase> sensors)
+        {
+            foreach (MeasurementSourceBase sensor in sensors)
+            {
+                sensor.resynchronizeChannelsFromNewECC(this);
+            }
+        }
+
+        /// <summary>The static files the configuration copies to the device come from the program archive's folder now.</summary>
+        public void UpdateStaticFilesFromProgramArchive(string pathToStaticFiles)
+        {
+            PathToStaticFiles = pathToStaticFiles;
+        }
+
+        private protected void UpdateStaticFilesFromProgramArchive(PaExtractor ex) => UpdateStaticFilesFromProgramArchive(ex.PathToStaticFiles);
 
         #endregion
     }
