@@ -135,10 +135,10 @@ namespace RaceCon.Model.Devices
                     case VALUE_TYPE.INTEGER:
                         return OperatorValue.ToString("G0");
                     case VALUE_TYPE.HEX:
-                        // Width follows the data type: up to INT8 gives two hex digits (0x0A), up
-                        // to INT16 four, anything wider eight.
-                        return "0x" + iValue.ToString(ValueCell.DataType <= DataIntType.INT8 ? "X02"
-                                                    : (ValueCell.DataType <= DataIntType.INT16 ? "X04"
+                        // Width follows the data type: up to SBYTE gives two hex digits (0x0A), up
+                        // to SWORD four, anything wider eight.
+                        return "0x" + iValue.ToString(ValueCell.DataType <= DataTypes.SBYTE ? "X02"
+                                                    : (ValueCell.DataType <= DataTypes.SWORD ? "X04"
                                                                                               : "X08"));
                     case VALUE_TYPE.VARIABLE:
                         if (OperatorVariable == null)

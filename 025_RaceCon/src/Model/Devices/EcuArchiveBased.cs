@@ -189,6 +189,88 @@ namespace RaceCon.Model.Devices {
         }
 
         /// <summary>
+        /// A project written before the description named its data path keeps the device's files
+        /// (description, data, seed) outside the folder of that path: they move there. An import
+        /// copies them there already. True when a file moved.
+        /// </summary>
+        private protected bool CorrectFileLocation(bool calledFromImport, string dataPath) {
+            if (calledFromImport || string.IsNullOrEmpty(dataPath) || mBox == null) {
+                return false;
+            }
+            string store = ((Box)mBox).ExpandedFilesPath;
+            string folder = getDeviceDescriptionPath();
+            bool moved = false;
+            string correct(string file) {
+                if (string.IsNullOrEmpty(file)
+                    || string.Equals(Path.GetDirectoryName(file)?.Trim('\\', '/'), folder.Trim('\\', '/'), StringComparison.OrdinalIgnoreCase)
+                    || !File.Exists(store + file)) {
+                    return file;
+                }
+                string target = Path.Combine(Path.DirectorySeparatorChar + folder.TrimStart('\\', '/'), Path.GetFileName(file));
+                Directory.CreateDirectory(Path.GetDirectoryName(store + target));
+                if (!IOOperation.SaveFileMove(store + file, store + target).IsSuccess) {
+                    return file;
+                }
+                moved = true;
+                return target;
+            }
+            mA2lFilename = correct(mA2lFilename);
+            mHexFilename = correct(mHexFilename);
+            mSeedFilename = correct(mSeedFilename);
+            return moved;
+        }
+
+        /// <summary>
+        /// Merges the local calibration into the new program archive's data: a characteristic the
+        /// new description holds under the same name and size takes its local bytes, one data file
+        /// for the work page and one for the reference page (temporary files the caller deletes).
+        /// Empty names when there is no local data to merge.
+        /// </summary>
+        private protected void syncDataFileWithLocalData(string newA2LFile, string newDataFile, out string workPageFile, out string refPageFile) {
+            workPageFile = refPageFile = string.Empty;
+            if (mA2LDataProvider?.Characteristics == null || !mDeviceMemory.isDataValid() || !File.Exists(newDataFile)) {
+                return;
+            }
+            var newDescription = CreateA2LProxy(newA2LFile, RaceCon.A2L.DeviceConfigurationType.All, Name, RaceCon.A2L.A2LContent.All);
+            workPageFile = mergeLocalData(newDescription, newDataFile, DevicePage.WorkPage);
+            refPageFile = mergeLocalData(newDescription, newDataFile, DevicePage.RefPage);
+        }
+
+        private string mergeLocalData(RaceCon.A2L.A2LDataProvider newDescription, string newDataFile, DevicePage page) {
+            RaceCon.FileWriter.IDataFile data = RaceCon.FileWriter.DataFileBase.openDataFile(newDataFile);
+            if (data == null) {
+                return string.Empty;
+            }
+            foreach (var local in mA2LDataProvider.Characteristics) {
+                int size = getMergeSize(local.Value);
+                if (size > 0 && newDescription.Characteristics.TryGetValue(local.Key, out var now) && getMergeSize(now) == size
+                    && mDeviceMemory.isContainedInPageType(page, local.Value.Address)) {
+                    data.setDataBytes(now.Address, mDeviceMemory.getData(this, page, local.Value.Address, size));
+                }
+            }
+            string file = Path.ChangeExtension(ApplicationPaths.GetTemporaryFile(), Path.GetExtension(newDataFile));
+            return data.saveDataFile(file, newDescription.Module.ModPar.Epk) ? file : string.Empty;
+        }
+
+        /// <summary>
+        /// Bytes of a characteristic's values (a value, block or string, a curve or map over axes
+        /// kept elsewhere); 0 for one whose axis points are stored with it, or of no known size.
+        /// </summary>
+        private static int getMergeSize(RaceCon.A2L.A2LCharacteristic characteristic) {
+            var axes = characteristic.AxisDescription ?? new RaceCon.A2L.A2LAxisDescription[0];
+            if (characteristic.RefRecordLayout == null || axes.Any(a => a.AxisType == RaceCon.A2L.A2LAxisType.STD_AXIS)) {
+                return 0;
+            }
+            try {
+                return Math.Max(1, (int)characteristic.Number) * axes.Aggregate(1, (n, a) => n * Math.Max(1, (int)a.MaxAxisPoints))
+                    * characteristic.GetFncValueSingleSize(characteristic.RefRecordLayout);
+            }
+            catch (NotSupportedException) {
+                return 0;
+            }
+        }
+
+        /// <summary>
         /// Event handler; the signature is fixed by the event, so e stays unused.
         /// </summary>
         [SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "Event Handler")]

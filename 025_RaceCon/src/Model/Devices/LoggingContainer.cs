@@ -26,6 +26,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using RaceCon.GuiLayer.Ribbon;
+using NameUniqueType = RaceCon.FunctionLayer.BoxModel.NameUniqueType;
 using Device = RaceCon.Model.Devices.Device;
 using Resources = App.Properties.Resources;
 

@@ -102,9 +102,9 @@ namespace RaceCon.Model.Devices
             break;
 
           case ActionWriteCell.VALUE_TYPE.HEX:
-            // Hex width follows the A2LDataType order: byte types give 2 digits, word types 4, and
-            // everything else 8. For example, 255 on UWORD shows as 0x00FF.
-            cellValue.Append("0x" + opLong.ToString(ValueCell.DataType <= A2LDataType.SBYTE ? "X02" : ValueCell.DataType <= A2LDataType.SWORD ? "X04" : "X08"));
+            // Hex width follows the data type order: byte types give 2 digits, word types 4, and
+            // everything else 8. For example, 255 on WORD shows as 0x00FF.
+            cellValue.Append("0x" + opLong.ToString(ValueCell.DataType <= RaceCon.A2L.DataTypes.SBYTE ? "X02" : ValueCell.DataType <= RaceCon.A2L.DataTypes.SWORD ? "X04" : "X08"));
             break;
 
           case ActionWriteCell.VALUE_TYPE.VARIABLE:
