@@ -585,7 +585,9 @@ namespace RaceCon.Model
         }
 
         public uint[] getChecksums(DevicePage page, RaceCon.A2L.CalcChecksumType checksumType, sPage definedPage = new sPage())
-            => getChecksums(page, DeviceMemorySegment.ToChecksumType(checksumType), definedPage);
+        {
+            return getChecksums(page, DeviceMemorySegment.ToCalcChecksumType(checksumType), definedPage);
+        }
 
         public ulong[] getSegments(DevicePage page)
         {

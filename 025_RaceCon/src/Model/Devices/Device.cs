@@ -643,7 +643,7 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>Keeps the current local data as a dataset before it is overwritten.</summary>
-        protected void SaveLastActiveDataset(string description = null)
+        public void SaveLastActiveDataset(string description = null)
         {
             long key = DateTime.Now.ToBinary();
             Dataset dataset = Dataset.FromDevice(this, key, Resources.strLastActiveDataset, description ?? Resources.strLastActiveDataset);
@@ -1034,6 +1034,13 @@ namespace RaceCon.Model.Devices
         {
             getFaultData(fault, out location, out kind, out string _);
             duration = fault.Duration;
+        }
+
+        /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
+        public string getSingleFaultString(SingleFault fault)
+        {
+            getFaultData(fault, out string location, out string kind, out string duration);
+            return string.Join(", ", location, kind, duration, fault.Active);
         }
 
         /// <summary>Releases the communication controller of the device.</summary>

@@ -5,6 +5,7 @@ using RaceCon.Model.Devices;
 using RaceCon.FileWriter;
 using static RaceCon.FileWriter.AcquisitionInfoConverter;
 using RaceCon.Model.Signals;
+using static RaceCon.FileWriter.AcquisitionInfoConverter;
 
 namespace eu.torvirix.TorleTo.FileWriter
 {
