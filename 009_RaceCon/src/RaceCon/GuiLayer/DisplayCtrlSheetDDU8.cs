@@ -16,7 +16,7 @@ namespace RaceCon.GuiLayer
     /// elements of its display's all-page behind its own), the selection following the model's, and
     /// a tab strip over alarms that sit on one spot.
     /// </summary>
-    public sealed class DisplayCtrlSheetDDU8 : BaseSheet
+    public class DisplayCtrlSheetDDU8 : BaseSheet
     {
         /// <summary>Gap between the sheet's edge and the display area.</summary>
         private const int DisplayMargin = 10;

@@ -117,6 +117,19 @@ namespace RaceCon.Model.MeasurementElements
 
                 return this.image;
             }
+            set
+            {
+                // The picture is kept by its file name under Images in the box's expanded files;
+                // one that is not there yet is saved there.
+                FileName = value == null ? string.Empty : Path.GetFileName( value.FileName );
+                string filePath = this.GetImageFilePath();
+                if ( value?.Image != null && filePath.Length > 0 && !File.Exists( filePath ) )
+                {
+                    Directory.CreateDirectory( Path.GetDirectoryName( filePath ) );
+                    value.Image.Save( filePath );
+                }
+                this.image = value;
+            }
         }
 
         /// <summary>

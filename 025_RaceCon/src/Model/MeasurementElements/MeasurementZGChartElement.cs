@@ -699,6 +699,14 @@ namespace RaceCon.Model.MeasurementElements
             set { SetValue(ref mLegendOpacity, value, false); }
         }
 
+        /// <summary>The value axes the chart's channels share through their axis index.</summary>
+        [Browsable(false), XmlIgnore]
+        public System.Collections.ObjectModel.ObservableCollection<NORREFEN.Ixdalin.XamlControls.Axis> Axes
+        {
+            get { return mAxes; }
+            set { SetValue(ref mAxes, value, false); }
+        }
+
         #endregion Public interface
 
         #region Xml properties
@@ -780,6 +788,9 @@ namespace RaceCon.Model.MeasurementElements
         private bool mShowLegend;
 
         private double mLegendOpacity = 1;
+
+        private System.Collections.ObjectModel.ObservableCollection<NORREFEN.Ixdalin.XamlControls.Axis> mAxes =
+            new System.Collections.ObjectModel.ObservableCollection<NORREFEN.Ixdalin.XamlControls.Axis>();
 
         private static System.Windows.Media.Color convertToMediaColor(int colorARGB)
         {

@@ -13,7 +13,7 @@ namespace RaceCon.Model.Signals
     /// The LED strip of a display: its position, LED count and the patterns it shows, each switched
     /// on by a condition channel. Shift lights are a pattern driven by the engine speed.
     /// </summary>
-    public sealed class LEDSource : BoxElement, IImportElement
+    public sealed class LEDSource : PinLessMeasurementSource, IImportElement
     {
         /// <summary>One pattern: a colour per LED, a style and the channel that switches it on.</summary>
         [Serializable]

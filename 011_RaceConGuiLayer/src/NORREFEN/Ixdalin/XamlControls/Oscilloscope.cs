@@ -13,6 +13,9 @@ namespace NORREFEN.Ixdalin.XamlControls
 {
     public enum PlotStyles { Line, Points, Steps }
 
+    /// <summary>A value axis of the oscilloscope; channels share one through their AxisIndex.</summary>
+    public class Axis { }
+
     /// <summary>One trace of an oscilloscope: its samples (time, value) and how it is drawn.</summary>
     public class Channel
     {
