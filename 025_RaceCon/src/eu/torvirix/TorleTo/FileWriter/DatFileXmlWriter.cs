@@ -3,11 +3,11 @@ using System.Text;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.FileWriter;
+using static RaceCon.FileWriter.AcquisitionInfoConverter;
 using RaceCon.Model;
 using System.Xml;
 using System.IO;
 using RaceCon.Common;
-using static RaceCon.FileWriter.AcquisitionInfoConverter;
 
 namespace eu.torvirix.TorleTo.FileWriter
 {
@@ -17,35 +17,52 @@ namespace eu.torvirix.TorleTo.FileWriter
     /// </summary>
     public class DatFileXmlWriter
     {
-        public bool Write(DatFileWriter datFileWriter, LoggingContainer recording, Stream stream, StringBuilder msg = null, TelemetryFM40 telemetry = null)
+        public bool WriteFile(DatFileWriter datFileWriter, LoggingContainer recording, string filePath, StringBuilder msg, TelemetryFM40 telemetry)
         {
-            msg = msg ?? new StringBuilder();
             try
             {
+                // FileMode.Create truncates an existing file, so a failure partway leaves an
+                // incomplete file behind.
+                using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
                 {
-                    XmlTextWriter xmlTextWriter = new XmlTextWriter(stream, Encoding.UTF8);
-                    xmlTextWriter.Formatting = Formatting.Indented;
-                    xmlTextWriter.WriteStartDocument();
-
-                    // Order matters, because block cond_id values and the global start index refer
-                    // to positions in ConditionInfoList.
-                    if (!WriteAcquisitionInfo(datFileWriter, recording, xmlTextWriter, msg, telemetry))
-                        return false;
-
-                    if (!WriteConditionInfo(datFileWriter, xmlTextWriter, msg))
-                        return false;
-
-                    if (!WriteBlockInfo(datFileWriter, xmlTextWriter, msg))
-                        return false;
-
-                    // Closes the AcqInfo element that WriteAcquisitionInfo left open, which holds
-                    // the conditions and blocks.
-                    xmlTextWriter.WriteEndElement();
-                    xmlTextWriter.WriteEndDocument();
-                    xmlTextWriter.Flush();
-                    // The stream stays open and is handed back from its start.
-                    stream.Position = 0;
+                    return Write(datFileWriter, recording, fileStream, msg, telemetry);
                 }
+            }
+            catch (Exception exception)
+            {
+                msg.AppendFormat("Error writing xml dat file: {0}", exception.Message);
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Writes the setup into the stream, which stays open for the caller to read back.
+        /// </summary>
+        public bool Write(DatFileWriter datFileWriter, LoggingContainer recording, Stream stream, StringBuilder msg = null, TelemetryFM40 telemetry = null)
+        {
+            msg ??= new StringBuilder();
+            try
+            {
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(stream, Encoding.UTF8);
+                xmlTextWriter.Formatting = Formatting.Indented;
+                xmlTextWriter.WriteStartDocument();
+
+                // Order matters, because block cond_id values and the global start index refer
+                // to positions in ConditionInfoList.
+                if (!WriteAcquisitionInfo(datFileWriter, recording, xmlTextWriter, msg, telemetry))
+                    return false;
+
+                if (!WriteConditionInfo(datFileWriter, xmlTextWriter, msg))
+                    return false;
+
+                if (!WriteBlockInfo(datFileWriter, xmlTextWriter, msg))
+                    return false;
+
+                // Closes the AcqInfo element that WriteAcquisitionInfo left open, which holds
+                // the conditions and blocks.
+                xmlTextWriter.WriteEndElement();
+                xmlTextWriter.WriteEndDocument();
+                xmlTextWriter.Flush();
             }
             catch (Exception exception)
             {

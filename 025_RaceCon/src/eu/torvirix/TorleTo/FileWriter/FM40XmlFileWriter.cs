@@ -3,6 +3,7 @@ using System.Text;
 using System.Xml;
 using RaceCon.Model.Devices;
 using RaceCon.FileWriter;
+using static RaceCon.FileWriter.AcquisitionInfoConverter;
 using RaceCon.Model.Signals;
 using static RaceCon.FileWriter.AcquisitionInfoConverter;
 
