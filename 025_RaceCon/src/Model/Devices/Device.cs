@@ -1043,6 +1043,61 @@ namespace RaceCon.Model.Devices
             return string.Join(", ", location, kind, duration, fault.Active);
         }
 
+        /// <summary>
+        /// Creates the communication controller of the description's configuration: CCP, or XCP
+        /// (the protected one where a seed file unlocks the device); none without a configuration.
+        /// </summary>
+        private protected virtual void createCommunicationControllers()
+        {
+            RaceCon.A2L.DeviceConfiguration config = GetDeviceConfiguration();
+            if (config == null)
+            {
+                return;
+            }
+            string seedFile = string.IsNullOrEmpty(mSeedFilename) || mBox == null ? string.Empty : ((Box)mBox).ExpandedFilesPath + mSeedFilename;
+            ulong[] refPages = mDeviceMemory.getSegments(DevicePage.RefPage);
+            ulong[] workPages = mDeviceMemory.getSegments(DevicePage.WorkPage);
+            ulong[] calibrationPages = mDeviceMemory.getSegments(DevicePage.CalibPage);
+            MeasuringDeviceController previous = mDeviceController;
+            try
+            {
+                DeviceController = config is RaceCon.A2L.CCPConfiguration
+                    ? new CCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                    : string.IsNullOrEmpty(seedFile)
+                        ? new XCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                        : new ProtectedXCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages);
+            }
+            catch (NotSupportedException ex)
+            {
+                // a medium no controller serves: the device stays without one
+                RcLogger.Warn(this, $"{Name}: no communication controller for {ex.Message}");
+                DeviceController = null;
+            }
+            previous?.Dispose();
+        }
+
+        /// <summary>
+        /// A discover device answers under its location's PID: the pages take it in their
+        /// addresses' top byte, keeping their data.
+        /// </summary>
+        private protected void PatchDeviceMemoryWithDiscoverPID() => mDeviceMemory.ConvertSegmentsAddresses((byte)MsiType);
+
+        /// <summary>The controller goes with the device's resources and is created again with them.</summary>
+        public override void freeResources()
+        {
+            Dispose();
+            base.freeResources();
+        }
+
+        public override void recreateResources()
+        {
+            base.recreateResources();
+            if (!IsDeserializing && mDeviceController == null)
+            {
+                createCommunicationControllers();
+            }
+        }
+
         /// <summary>Releases the communication controller of the device.</summary>
         public void Dispose()
         {

@@ -262,6 +262,28 @@ namespace RaceCon.Model.Devices
 
         public virtual bool AddDeviceContainer() => false;
 
+        /// <summary>
+        /// Tells the views that the platform's BT60 burst channels are shown (it became the
+        /// vehicle's system logger, or a BT60 joined the vehicle) or hidden; their visibility
+        /// itself follows from the vehicle (ChannelECU.getVisibilityType).
+        /// </summary>
+        internal void adjustBt60BurstElements(bool shown)
+        {
+            BoxElement[] burstChannels = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).ToArray<BoxElement>();
+            if (burstChannels.Length == 0)
+            {
+                return;
+            }
+            if (shown)
+            {
+                shownBoxElement(burstChannels);
+            }
+            else
+            {
+                hiddenBoxElement(burstChannels);
+            }
+        }
+
         #endregion
 
         #region CAN
