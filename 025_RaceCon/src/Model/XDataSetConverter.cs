@@ -44,7 +44,7 @@ namespace RaceCon.Model
             moduleCommon.Comment = a2lModule.ModCommon.Description ?? string.Empty;
             // Only little endian is carried over as such. Every other source byte order becomes big endian.
             moduleCommon.ByteOrder = a2lModule.ModCommon.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
-            moduleCommon.DepositType = a2lModule.ModCommon.DepositType;
+            moduleCommon.DepositType = (DepositTypes)a2lModule.ModCommon.DepositType;
             moduleCommon.StandardRecordLayout = a2lModule.ModCommon.RecordLayout ?? string.Empty;
             moduleCommon.Module = module;
 
@@ -144,7 +144,7 @@ namespace RaceCon.Model
                     break;
 
                 case A2L.A2LCharacteristicType.ASCII:
-                    type = CharacteristicTypes.String;
+                    type = CharacteristicTypes.ASCII;
                     break;
 
                 default:
@@ -170,7 +170,7 @@ namespace RaceCon.Model
                 Address = (int)a2lCharacteristic.Address,
                 BitMask = (int)a2lCharacteristic.Bitmask,
                 ByteOrder = a2lCharacteristic.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
-                CalibrationAccess = CalibrationAccesses.None,
+                CalibrationAccess = CalibrationAccesses.Calibration,
                 CharacteristicType = type,
                 Conversion = a2lCharacteristic.RefCompuMethod.Name,
                 Deposit = a2lCharacteristic.RefRecordLayout.Name,
@@ -180,7 +180,7 @@ namespace RaceCon.Model
                 UpperLimit = characteristic.Max,
                 Number = (int)a2lCharacteristic.Number,
                 ReadOnly = a2lCharacteristic.Readonly,
-                Visibility = BlockVisibilitySetting() ? NORREFEN.A2L.VisibilityState.ReadWrite : (NORREFEN.A2L.VisibilityState)characteristic.getVisibilityState(),
+                Visibility = BlockVisibilitySetting() ? NORREFEN.A2L.VisibilityState.Visible : (NORREFEN.A2L.VisibilityState)characteristic.getVisibilityState(),
                 Protected = BlockProtectionSetting() ? false : characteristic.IsProtected()
             };
 
@@ -191,7 +191,7 @@ namespace RaceCon.Model
             var compuMethodVerbal = characteristic.getA2LCompuMethod() as A2LCompuMethodVerbal;
             switch (type)
             {
-                case CharacteristicTypes.String:
+                case CharacteristicTypes.ASCII:
                     // ASCII values arrive as one double per character. Each is truncated to a byte
                     // and decoded with the system's default ANSI code page, so the resulting text
                     // depends on the machine's code page.
@@ -317,7 +317,7 @@ namespace RaceCon.Model
 
             switch (a2lCompuMethod.Type)
             {
-                case A2LCompuMethodType.RATION_FUNC_LINEAR:
+                case A2LCompuMethodType.RAT_FUNC:
                     var rationalConversion = a2lCompuMethod as A2LCompuMethodRational;
                     if (null != rationalConversion)
                     {
@@ -330,7 +330,7 @@ namespace RaceCon.Model
                         };
                         // If the conversion is not actually an A2LCompuMethodRational, no
                         // coefficients or type are set, but the method is still added below.
-                        norrefenCompuMethod.ConversionType = ConversionTypes.ExtendedRational;
+                        norrefenCompuMethod.ConversionType = ConversionTypes.RationalFunction;
                     }
 
                     break;
@@ -343,7 +343,7 @@ namespace RaceCon.Model
                         // table itself is added once, keyed by its name.
                         norrefenCompuMethod.Coefficients = null;
                         norrefenCompuMethod.ConversionTable = representationConversion.CompuTab;
-                        norrefenCompuMethod.ConversionType = ConversionTypes.RepresentationalTable;
+                        norrefenCompuMethod.ConversionType = ConversionTypes.TableVerbal;
                         AddCompuVTabToModule(representationConversion, norrefenModule);
                     }
 
@@ -366,15 +366,37 @@ namespace RaceCon.Model
                 case A2L.A2LAddrType.DIRECT:
                     return AddressTypes.Direct;
 
-                case A2L.A2LAddrType.ABSOLUTE:
-                    return AddressTypes.Absolute;
+                case A2L.A2LAddrType.PBYTE:
+                    return AddressTypes.PByte;
 
-                case A2L.A2LAddrType.SHORT_SIGNED:
-                    return AddressTypes.ShortSigned;
+                case A2L.A2LAddrType.PWORD:
+                    return AddressTypes.PWord;
 
-                // Every address type not listed here is treated as Relative.
+                // Every other address type (PLONG, PLONGLONG) is treated as PLong.
                 default:
-                    return AddressTypes.Relative;
+                    return AddressTypes.PLong;
+            }
+        }
+
+        private static IndexModes ToIndexMode(A2L.A2LIndexMode indexMode)
+        {
+            switch (indexMode)
+            {
+                case A2L.A2LIndexMode.ROW_DIR:
+                    return IndexModes.RowDirection;
+
+                case A2L.A2LIndexMode.ALTERNATE_CURVES:
+                    return IndexModes.AlternateCurves;
+
+                case A2L.A2LIndexMode.ALTERNATE_WITH_X:
+                    return IndexModes.AlternateWithX;
+
+                case A2L.A2LIndexMode.ALTERNATE_WITH_Y:
+                    return IndexModes.AlternateWithY;
+
+                // The diagonal and cyclic modes have no counterpart; they are written column by column.
+                default:
+                    return IndexModes.ColumnDirection;
             }
         }
 
@@ -401,8 +423,8 @@ namespace RaceCon.Model
             if (a2lRecordLayout.FncValues.Position > 0)
             {
                 norrefenRecordLayout.FunctionValues = new FunctionValuesLayout((short)a2lRecordLayout.FncValues.Position, 
-                                                                          a2lRecordLayout.GetDataType(A2LRequestType.FncValues), 
-                                                                          a2lRecordLayout.FncValues.IndexMode, 
+                                                                          (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.FncValues), 
+                                                                          ToIndexMode(a2lRecordLayout.FncValues.IndexMode), 
                                                                           ToAddrType(a2lRecordLayout.FncValues.AddrType)) { Module = norrefenModule };
             }
 
@@ -417,24 +439,24 @@ namespace RaceCon.Model
                     {
                         if (a2lRecordLayout.NoAxisPts.Length > 1 && a2lRecordLayout.NoAxisPts[1].Position > 0)
                         {
-                            norrefenRecordLayout.NumberOfAxisPointsY = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[1].Position, a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsY)) { Module = norrefenModule };
+                            norrefenRecordLayout.NumberOfAxisPointsY = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[1].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsY)) { Module = norrefenModule };
                         }
                         if (a2lRecordLayout.AxisPts.Length > 1 && a2lRecordLayout.AxisPts[1].Position > 0)
                         {
                             norrefenRecordLayout.AxisPointsY = new AxisPointsLayout((short)a2lRecordLayout.AxisPts[1].Position,
-                                                                               a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsY),
-                                                                               a2lRecordLayout.AxisPts[1].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[1].AddrType)) { Module = norrefenModule };
+                                                                               (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsY),
+                                                                               (IndexOrders)a2lRecordLayout.AxisPts[1].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[1].AddrType)) { Module = norrefenModule };
                         }
                     }
 
                     if (a2lRecordLayout.NoAxisPts.Length > 0 && a2lRecordLayout.NoAxisPts[0].Position > 0)
                     {
-                        norrefenRecordLayout.NumberOfAxisPointsX = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[0].Position, a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsX)) { Module = norrefenModule };
+                        norrefenRecordLayout.NumberOfAxisPointsX = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsX)) { Module = norrefenModule };
                     }
 
                     if (a2lRecordLayout.AxisPts.Length > 0 && a2lRecordLayout.AxisPts[0].Position > 0)
                     {
-                        norrefenRecordLayout.AxisPointsX = new AxisPointsLayout((short)a2lRecordLayout.AxisPts[0].Position, a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsX), a2lRecordLayout.AxisPts[0].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[0].AddrType)) { Module = norrefenModule };
+                        norrefenRecordLayout.AxisPointsX = new AxisPointsLayout((short)a2lRecordLayout.AxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsX), (IndexOrders)a2lRecordLayout.AxisPts[0].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[0].AddrType)) { Module = norrefenModule };
                     }
 
                     break;
@@ -451,7 +473,7 @@ namespace RaceCon.Model
             }
 
             // The table size is the number of verbal entries, cast to short.
-            var compuTab = new CompuVTab(a2lCompuMethodVerbal.CompuTab, string.Empty, (short)a2lCompuMethodVerbal.VerbsDict.Count, ConversionTypes.RepresentationalTable) { DefaultValue = a2lCompuMethodVerbal.DefaultValue, Module = norrefenModule };
+            var compuTab = new CompuVTab(a2lCompuMethodVerbal.CompuTab, string.Empty, (short)a2lCompuMethodVerbal.VerbsDict.Count, ConversionTypes.TableVerbal) { DefaultValue = a2lCompuMethodVerbal.DefaultValue, Module = norrefenModule };
             foreach (var valuePair in a2lCompuMethodVerbal.VerbsDict)
             {
                 // Keys are cast to int, so any fractional part of a key is dropped.
@@ -478,10 +500,10 @@ namespace RaceCon.Model
                 Name = a2lAxisPoints.Name,
                 Description = a2lAxisPoints.Description ?? string.Empty,
                 ByteOrder = a2lAxisPoints.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
-                CalibrationAccess = CalibrationAccesses.None,
+                CalibrationAccess = CalibrationAccesses.Calibration,
                 Conversion = a2lAxisPoints.RefCompuMethod.Name,
                 Deposit = a2lAxisPoints.RefRecordLayout.Name,
-                DepositType = a2lAxisDescription.DepositType == A2LDepositType.ABSOLUTE ? DepositTypes.Absolute : DepositTypes.Direct,
+                DepositType = a2lAxisDescription.DepositType == A2LDepositType.ABSOLUTE ? DepositTypes.Absolute : DepositTypes.Difference,
                 EcuAddress = (int)a2lAxisPoints.Address,
                 ExtendedLimits = Math.Abs(a2lAxisDescription.UpperLimitExt - a2lAxisDescription.LowerLimitExt) >= double.Epsilon ? new ExtendedLimits(a2lAxisDescription.LowerLimitExt, a2lAxisDescription.UpperLimitExt) { Module = norrefenModule } : new ExtendedLimits(a2lAxisDescription.LowerLimit, a2lAxisDescription.UpperLimit) { Module = norrefenModule },
                 Format = a2lAxisPoints.Format,
@@ -542,18 +564,18 @@ namespace RaceCon.Model
             }
 
             var a2lAxisDescription = characteristic.getAxisDescription(axisIndex);
-            var hasExtremes = dataType == A2L.DataTypes.FLOAT32_IEEE || dataType == A2L.DataTypes.FLOAT64_IEEE;
+            var hasExtremes = dataType == A2L.DataTypes.FLOAT32 || dataType == A2L.DataTypes.FLOAT64;
 
             var norrefenAxisDescription = new AxisDescription()
             {
                 Module = norrefenModule,
                 Conversion = a2lAxisDescription.RefCompuMethod.Name,
                 ByteOrder = characteristic.ByteOrder == A2L.ByteOrders.LittleEndian ? ByteOrders.LittleEndian : ByteOrders.BigEndian,
-                DepositType = a2lAxisDescription.DepositType == A2LDepositType.ABSOLUTE ? DepositTypes.Absolute : DepositTypes.Direct,
+                DepositType = a2lAxisDescription.DepositType == A2LDepositType.ABSOLUTE ? DepositTypes.Absolute : DepositTypes.Difference,
                 ExtendedLimits = Math.Abs(a2lAxisDescription.UpperLimitExt - a2lAxisDescription.LowerLimitExt) >= double.Epsilon ? new ExtendedLimits(Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.LowerLimitExt, dataType, compuMethod, characteristic.ByteOrder), Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimitExt, dataType, compuMethod, characteristic.ByteOrder)) { Module = norrefenModule } : new ExtendedLimits(Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.LowerLimit, dataType, compuMethod, characteristic.ByteOrder), Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimit, dataType, compuMethod, characteristic.ByteOrder)) { Module = norrefenModule },
                 Format = a2lAxisDescription.Format ?? string.Empty,
                 MaximumAxisPoints = a2lAxisDescription.MaxAxisPoints,
-                Monotony = Monotonies.None,
+                Monotony = Monotonies.MonotonyIncrease,
                 LowerLimit = Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.LowerLimit, dataType, compuMethod, characteristic.ByteOrder),
                 UpperLimit = Common.Conversion.GetDataTypeRepresentationalValue(a2lAxisDescription.UpperLimit, dataType, compuMethod, characteristic.ByteOrder)
             };
@@ -576,14 +598,14 @@ namespace RaceCon.Model
                     break;
 
                 case A2L.A2LAxisType.COM_AXIS:
-                    norrefenAxisDescription.Attribute = AxisDescriptionTypes.CommonAxis;
+                    norrefenAxisDescription.Attribute = AxisDescriptionTypes.GroupAxis;
                     norrefenAxisDescription.AxisPointsReference = a2lAxisDescription.RefAxisPts.Name;
                     AddAxisPointsToModule(characteristic, norrefenModule, axisIndex, devicePage);
                     norrefenAxisDescription.ReadOnly = a2lAxisDescription.RefAxisPts.Readonly;
                     break;
 
                 case A2L.A2LAxisType.FIX_AXIS:
-                    norrefenAxisDescription.Attribute = AxisDescriptionTypes.FixAxis;
+                    norrefenAxisDescription.Attribute = AxisDescriptionTypes.FixedAxis;
                     norrefenAxisDescription.ReadOnly = characteristic.ReadOnly;
                     break;
 
@@ -604,9 +626,9 @@ namespace RaceCon.Model
                 Name = memorySegment.Name,
                 Description = memorySegment.Description ?? string.Empty,
                 Address = (int)memorySegment.Address,
-                Attribute = memorySegment.Attribute,
-                MemoryType = memorySegment.MemoryType,
-                ProgramType = memorySegment.PrgType,
+                Attribute = (MemorySegmentAttributes)memorySegment.Attribute,
+                MemoryType = (MemoryTypes)memorySegment.MemoryType,
+                ProgramType = (MemorySegmentProgramTypes)memorySegment.PrgType,
                 Size = (int)memorySegment.Size,
             };
 

@@ -10,7 +10,7 @@ namespace RaceCon.Common
     /// <summary>
     /// Number, byte and text conversions that the devices, signals and views share.
     /// </summary>
-    public static class Conversion
+    public static partial class Conversion
     {
         /// <summary>
         /// The characters that may separate the integer and fractional part of a number.

@@ -14,6 +14,12 @@ namespace RaceCon.Model.Devices
             get;
             set;
         }
+
+        /// <summary>The device's description (A2L) file.</summary>
+        string A2LFile { get; }
+
+        /// <summary>Sets the imported device up from the files the import brought along.</summary>
+        bool initializeFromImport(string eccFile, string[] binFiles, string errorTextFile, bool copyFromImport);
     }
 
 }

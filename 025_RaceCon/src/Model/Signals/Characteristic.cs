@@ -44,6 +44,9 @@ namespace RaceCon.Model.Signals
         /// <summary>The description entry; null when the device's description has none.</summary>
         public A2LCharacteristic getA2LCharacteristic() => getDevice()?.getA2LCharacteristic(mA2LName);
 
+        /// <summary>The annotations the device's description gives the characteristic.</summary>
+        public A2LAnnotation[] getAnnotations() => getDevice()?.GetA2LAnnotations(mA2LName) ?? Array.Empty<A2LAnnotation>();
+
         public virtual A2LCompuMethod getA2LCompuMethod()
         {
             if (mA2LCompuMethod != null)
