@@ -742,7 +742,7 @@ namespace RaceCon.GuiLayer
             if (container == null)
                 return;
 
-            using (FrmNewCANOutMsgDlg frmNewCanOutMsgDlg = new FrmNewCANOutMsgDlg(container, null))
+            using (CANOutMsgDlg frmNewCanOutMsgDlg = new CANOutMsgDlg(container))
             {
                 if (frmNewCanOutMsgDlg.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     return;
@@ -761,7 +761,7 @@ namespace RaceCon.GuiLayer
             ChannelContainer container = bus.getDirectBoxElement<ChannelContainer>();
             if (container == null)
                 return;
-            using (FrmNewCANInMsgDlg frmNewCanInMsgDlg = new FrmNewCANInMsgDlg(null, container))
+            using (CANInMsgDlg frmNewCanInMsgDlg = new CANInMsgDlg(container))
             {
                 if (frmNewCanInMsgDlg.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     return;
@@ -1623,7 +1623,7 @@ namespace RaceCon.GuiLayer
                 CanOutChannelContainer canOutContainer = msg.getParent<CanOutChannelContainer>();
                 // Output channels are edited through their whole message, and the dialog's changes
                 // become one undo step.
-                using (FrmNewCANOutMsgDlg frm = new FrmNewCANOutMsgDlg(canOutContainer, msg))
+                using (CANOutMsgDlg frm = new CANOutMsgDlg(canOutContainer, msg))
                 {
                     if (frm.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
                     {
