@@ -88,6 +88,20 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public string PathToStaticFiles { get; set; }
 
+        /// <summary>
+        /// The static files copied to the device are taken from a program archive's folder
+        /// (CopyToDevice); a folder that does not exist leaves the current ones.
+        /// </summary>
+        public void UpdateStaticFilesFromProgramArchive(string staticFilesPath)
+        {
+            if (Directory.Exists(staticFilesPath))
+            {
+                PathToStaticFiles = staticFilesPath;
+            }
+        }
+
+        public void UpdateStaticFilesFromProgramArchive(PaExtractor extractor) => UpdateStaticFilesFromProgramArchive(extractor.PathToStaticFiles);
+
         private protected virtual string getECCFileName() => mEccFilename;
 
         /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
@@ -261,6 +275,28 @@ namespace RaceCon.Model.Devices
         public bool IsMeasByNameSink() => GetCanOutVersion() >= 2;
 
         public virtual bool AddDeviceContainer() => false;
+
+        /// <summary>
+        /// Tells the views that the platform's BT60 burst channels are shown (it became the
+        /// vehicle's system logger, or a BT60 joined the vehicle) or hidden; their visibility
+        /// itself follows from the vehicle (ChannelECU.getVisibilityType).
+        /// </summary>
+        internal void adjustBt60BurstElements(bool shown)
+        {
+            BoxElement[] burstChannels = getBoxElementList<ChannelECU>().Where(c => ChannelECU.IsBT60Burst(c.A2LName)).ToArray<BoxElement>();
+            if (burstChannels.Length == 0)
+            {
+                return;
+            }
+            if (shown)
+            {
+                shownBoxElement(burstChannels);
+            }
+            else
+            {
+                hiddenBoxElement(burstChannels);
+            }
+        }
 
         #endregion
 
