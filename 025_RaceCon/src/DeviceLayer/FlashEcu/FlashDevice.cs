@@ -31,6 +31,12 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
         public string[] FlashConfigFileNames { get; set; }
 
+        /// <summary>A flash target from the menu has no description file of its own.</summary>
+        public string A2LFile => null;
+
+        /// <summary>A flash target is never part of a project, so no import sets it up.</summary>
+        public bool initializeFromImport(string eccFile, string[] binFiles, string errorTextFile, bool copyFromImport) => false;
+
         public override DocumentType getDocumentType()
         {
             return DocumentType.Unknown;
