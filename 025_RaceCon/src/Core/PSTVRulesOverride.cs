@@ -130,7 +130,7 @@ namespace RaceCon.Core
                 Device device = Device;
                 if (device == null)
                 {
-                    return Licensing.FileExtensions.None;
+                    return Licensing.FileExtensions.NULL;
                 }
 
 

@@ -79,26 +79,13 @@ namespace RaceCon.Licensing
         ProgramArchiveEncrypted = 17523466567680UL,
         [Description("All program files")]
         ProgramArchiveAll = 17591917608960UL,
-        // the names the flashers and the rules override check: the unencrypted and the encrypted
-        // program archive types; program archive content types the licence has no bit for grant nothing
-        None = NULL,
-        ZIP = PRG,
-        RAP = PRG,
-        PSTV = PSV,
-        ZipV = PRV,
-        RAPV = PRV,
-        ProgramArchiveRaceConEncrypted = PST,
-        DataRaceConEncrypted = PRG,
-        Data = A2L,
-        PROT = PSV,
-        ProgramArchive = PRV,
-        DataEncrypted = A2V,
-        SWCF = NULL,
-        DESC = NULL,
-        SWCFG = NULL,
-        DESCG = NULL,
-        TTERM = NULL,
-        TTERM_H = NULL,
+        // program archive content types the rules override widens by; no category grants them
+        SWCF = 1UL << 44,
+        DESC = 1UL << 45,
+        SWCFG = 1UL << 46,
+        DESCG = 1UL << 47,
+        TTERM = 1UL << 48,
+        TTERM_H = 1UL << 49,
         /// <summary>
         /// ulong.MaxValue, so every bit is set, including bits that no member uses.
         /// </summary>

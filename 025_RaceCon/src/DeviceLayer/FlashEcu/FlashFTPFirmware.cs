@@ -509,14 +509,14 @@ namespace RaceCon.DeviceLayer.FlashEcu {
 				throw new ArgumentNullException(nameof(filename));
 			bool encrypted = Crypt.Cryptographer.IsEncrypted(filename);
 			if (!encrypted) {
-				if (!fileUsage.HasFlag(FileExtensions.PST) && !fileUsage.HasFlag(FileExtensions.ZIP) &&
-				    !fileUsage.HasFlag(FileExtensions.RAP))
+				if (!fileUsage.HasFlag(FileExtensions.PST) && !fileUsage.HasFlag(FileExtensions.PRG) &&
+				    !fileUsage.HasFlag(FileExtensions.A2L))
 					return new CheckArchiveResult.LicensingError(Properties.Resources.strLicensePreventUnencryptedFiles);
 
 			}
 			else {
-				if (!fileUsage.HasFlag(FileExtensions.PSTV) && !fileUsage.HasFlag(FileExtensions.ZipV) &&
-				    !fileUsage.HasFlag(FileExtensions.RAPV))
+				if (!fileUsage.HasFlag(FileExtensions.PSV) && !fileUsage.HasFlag(FileExtensions.PRV) &&
+				    !fileUsage.HasFlag(FileExtensions.A2V))
 					return new CheckArchiveResult.LicensingError(Properties.Resources.strLicensePreventEncryptedFiles);
 			}
 

@@ -385,11 +385,11 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
             var fileEncrypted = Crypt.Cryptographer.IsEncrypted(filename);
             var rcProgramEncAllowed =
-                fileUsage.HasFlag(FileExtensions.ProgramArchiveRaceConEncrypted);
+                fileUsage.HasFlag(FileExtensions.PST);
             var rcDataEncAllowed =
-                fileUsage.HasFlag(FileExtensions.DataRaceConEncrypted);
+                fileUsage.HasFlag(FileExtensions.PRG);
             var profetDataEncAllowed =
-                    fileUsage.HasFlag(FileExtensions.Data);
+                    fileUsage.HasFlag(FileExtensions.A2L);
 
             // An unencrypted file is refused only when none of the three plain file types is
             // allowed; any one of them allows it.
@@ -400,11 +400,11 @@ namespace RaceCon.DeviceLayer.FlashEcu
             }
 
             var protAllowed =
-                fileUsage.HasFlag(FileExtensions.PROT);
+                fileUsage.HasFlag(FileExtensions.PSV);
             var profetProgramEncAllowed =
-                    fileUsage.HasFlag(FileExtensions.ProgramArchive);
+                    fileUsage.HasFlag(FileExtensions.PRV);
             var profetDataEncryptedAllowed =
-                    fileUsage.HasFlag(FileExtensions.DataEncrypted);
+                    fileUsage.HasFlag(FileExtensions.A2V);
 
             // An encrypted file needs at least one of PROT, ProgramArchive or DataEncrypted to be
             // allowed.

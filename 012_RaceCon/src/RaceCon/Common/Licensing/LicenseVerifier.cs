@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -302,7 +301,7 @@ namespace RaceCon.Common.Licensing
         /// </summary>
         private static IEnumerable<KeyValuePair<FileExtensions, string>> SingleFileTypes()
         {
-            foreach (FileExtensions type in Enum.GetValues(typeof(FileExtensions)).Cast<FileExtensions>().Distinct())
+            foreach (FileExtensions type in Enum.GetValues(typeof(FileExtensions)))
             {
                 ulong bits = (ulong)type;
                 if (bits == 0 || (bits & (bits - 1)) != 0)
@@ -319,11 +318,8 @@ namespace RaceCon.Common.Licensing
 
         private static string EnumDescription(FileExtensions type)
         {
-            // a value may stand under several names: the one with a description tells it
-            var attribute = typeof(FileExtensions).GetFields(BindingFlags.Public | BindingFlags.Static)
-                .Where(f => (FileExtensions)f.GetValue(null) == type)
-                .Select(f => (DescriptionAttribute)Attribute.GetCustomAttribute(f, typeof(DescriptionAttribute)))
-                .FirstOrDefault(a => a != null);
+            var field = typeof(FileExtensions).GetField(type.ToString());
+            var attribute = (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
             return attribute?.Description ?? type.ToString();
         }
 
