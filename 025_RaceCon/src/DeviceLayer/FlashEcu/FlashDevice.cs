@@ -31,6 +31,12 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
         public string[] FlashConfigFileNames { get; set; }
 
+        /// <summary>A flash target from the menu has no description file.</summary>
+        public string A2LFile => null;
+
+        /// <summary>Nothing is imported into a flash target from the menu.</summary>
+        public bool initializeFromImport(string eccFile, string[] binFiles, string errorTextFile, bool copyFromImport) => false;
+
         public override DocumentType getDocumentType()
         {
             return DocumentType.Unknown;
