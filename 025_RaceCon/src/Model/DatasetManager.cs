@@ -184,15 +184,15 @@ namespace RaceCon.Model
 								{
 									isSaveChanges = true;
 									// Source -> datasetMerge, Target -> xdataset
-									charDatasetMerge.CopyTo(charDataset, NORREFEN.A2L.CopyModes.Physical, true, out var copyMessage);
+									charDatasetMerge.CopyTo(charDataset, NORREFEN.A2L.CopyModes.Calculated, true, out var copyMessage);
 
 									// Copy messages for hidden characteristic names are dropped.
-									// Info maps to Debug, Warning maps to Warning, and any other
+									// Info maps to Message, Warning maps to Warning, and any other
 									// type maps to Error.
 									if (copyMessage != null && !CharacteristicECU.IsNameHidden(relDiffCharName))
 									{
 										var msgLevel = copyMessage.Type == CopyMessageTypes.Warning ? LogLevel.Warning :
-										  copyMessage.Type == CopyMessageTypes.Information ? LogLevel.Debug : LogLevel.Error;
+										  copyMessage.Type == CopyMessageTypes.Information ? LogLevel.Message : LogLevel.Error;
 										MessageModel.AddLogMessage(msgLevel, $"{relDiffCharName}: {copyMessage.Message}", dataset.Device, false);
 									}
 								}
@@ -387,15 +387,15 @@ namespace RaceCon.Model
 					// from this session only.
 					mUserSavedData = false;
 
-					var availableFileTypes = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.Project |
-						FileTypeCategory.DeviceImage | FileTypeCategory.A2LProject, out var numberOfIncludedFilters);
+					var availableFileTypes = LicenseVerifier.computeAllowedDataFileFilter(FileTypeCategory.ParameterFiles_All |
+						FileTypeCategory.DataFiles | FileTypeCategory.ProgramArchive_A2L_Only, out var numberOfIncludedFilters);
 					using (var frmCompareDlg = new CompareDatasetDlg(handler, listDytasets, numberOfIncludedFilters, availableFileTypes))
 					{
 						// With more than one dataset, the view starts filtered to characteristics
 						// that differ.
 						if (datasets.Count > 1)
 						{
-							handler.FilterCharacteristics(NORREFEN.A2L.Design.Compare.NotEqual);
+							handler.FilterCharacteristics(NORREFEN.A2L.Design.Compare.RelevantDifferent);
 						}
 
 						frmCompareDlg.ShowDialog(mainView);

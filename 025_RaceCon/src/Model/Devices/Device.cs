@@ -1036,6 +1036,34 @@ namespace RaceCon.Model.Devices
             duration = fault.Duration;
         }
 
+        /// <summary>
+        /// Takes the values of a data set's characteristics onto a page: each writable
+        /// characteristic of the device that the data set holds by its A2L name gets the data set's
+        /// physical values; verbal values go back through the characteristic's conversion table.
+        /// </summary>
+        public void setDataFromXDataset(DevicePage page, IDictionary<string, NORREFEN.A2L.Characteristic> characteristics)
+        {
+            foreach (CharacteristicECU characteristic in getBoxElementList<CharacteristicECU>())
+            {
+                if (characteristic.ReadOnly || !characteristics.TryGetValue(characteristic.A2LName, out NORREFEN.A2L.Characteristic source))
+                {
+                    continue;
+                }
+                var verbal = characteristic.getA2LCompuMethod() as A2LCompuMethodVerbal;
+                object value = source.Value;
+                if (value is string text && verbal != null)
+                {
+                    value = (double)verbal.ToRaw(text);
+                }
+                else if (value is Array array && !(value is double[]))
+                {
+                    value = array.Cast<object>().Select(v => v is string entry && verbal != null ? verbal.ToRaw(entry) : Convert.ToDouble(v)).ToArray();
+                }
+                var target = page == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
+                target.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value);
+            }
+        }
+
         /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
         public string getSingleFaultString(SingleFault fault)
         {
