@@ -167,6 +167,9 @@ namespace ValreRex.ASAP2.Parser
   {
     public long GetInteger(uint dwIndex) { throw new Asap2ParserException(ErrorCodes.A2PARSER_E_REQUESTED_DATA_INVALID); }
 
+    /// <summary> An integer value read as unsigned 64 bits (the same bits as GetInteger). </summary>
+    public ulong GetUInt64(uint dwIndex) { return unchecked((ulong)GetInteger(dwIndex)); }
+
     public double GetReal(uint dwIndex) { throw new Asap2ParserException(ErrorCodes.A2PARSER_E_REQUESTED_DATA_INVALID); }
 
     public string GetString(uint dwIndex) { throw new Asap2ParserException(ErrorCodes.A2PARSER_E_REQUESTED_DATA_INVALID); }

@@ -2790,6 +2790,19 @@ namespace ValreRex.ASAP2.Parser
             }
         }
 
+        /// <summary>
+        /// The dimensions of MATRIX_DIM as one element with an instance a dimension, however many
+        /// the description gives.
+        /// </summary>
+        public unsafe Asap2Symbol Dim
+        {
+            get
+            {
+                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Dim);
+                return r;
+            }
+        }
+
         public unsafe Asap2Symbol MaxGradient
         {
             get

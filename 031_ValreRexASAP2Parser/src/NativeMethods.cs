@@ -440,6 +440,7 @@ namespace ValreRex.ASAP2.Parser
     internal CSymbol CurveAxis;
     internal CSymbol ECU_ADDRESS_EXTENSION;
     internal CSymbol Extension;
+    internal CSymbol Dim;
   }
 
   /// <summary> The parser's memory manager: the blocks it handed out. </summary>
