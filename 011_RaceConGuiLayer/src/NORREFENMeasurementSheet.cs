@@ -912,7 +912,7 @@ namespace RaceCon.GuiLayer
 						RaceCon.Model.Devices.Macro macro = ((ctrl as NORREFENButton)?.ExecutingMacro);
 					    if (macro != null)
 						{
-							macro.CancelMacroExecution();
+							RaceCon.Model.Devices.MacroExecutionEngine.Instance.Cancel(new[] { macro });
 						}
 					}
 					// Same as in onIdle: layout resumes under InEvents to keep relayout events out

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using NORREFEN.Ixdalin.Controls;
 
-using RaceCon.GuiLayer.Dialog.LoggerMacroConfig;
 using RaceCon.Model.MeasurementElements;
 using RaceCon.Common;
 using System.Drawing;
@@ -53,7 +52,7 @@ namespace RaceCon.GuiLayer.Measurement
       ///////////////////////////////////////////////////////////////////////////////////////////
       // other functions
       ///////////////////////////////////////////////////////////////////////////////////////////
-      private protected override void SetPropertiesCtrl()
+      protected override void SetPropertiesCtrl()
       {
          // Base settings are applied first so the button-specific text, colour, font and shortcut
          // below take precedence.
@@ -95,10 +94,10 @@ namespace RaceCon.GuiLayer.Measurement
             case MeasurementButtonElement _:
                // A button element is shown only while its source is a macro type; every other
                // element type stays active.
-               mst = this.mCurrentlyLinkedSource is Model.Signals.IDragDropMacroType ? MeasurementStateTypes.StateActive : MeasurementStateTypes.Invisible;
+               mst = this.mCurrentlyLinkedSource is Model.Signals.IDragDropMacroType ? MeasurementStateTypes.Valid : MeasurementStateTypes.None;
                break;
             default:
-               mst = MeasurementStateTypes.StateActive;
+               mst = MeasurementStateTypes.Valid;
                break;
          }
 
@@ -161,7 +160,7 @@ namespace RaceCon.GuiLayer.Measurement
          // Check whether the macro is already running.
          if ( _macroEngine.IsExecuting( linkedMacro ) )
          {
-            linkedMacro.showMessage( LogLevel.Warn, App.Properties.Resources.strMacroRunning, null );
+            linkedMacro.showMessage( LogLevel.Warning, App.Properties.Resources.strMacroRunning, null );
             return;
          }
 
@@ -225,7 +224,7 @@ namespace RaceCon.GuiLayer.Measurement
          }
       }
 
-      private protected override void Dispose()
+      protected override void Dispose()
       {
          NORREFEN.Ixdalin.Controls.Button norrefenBtn = (NORREFEN.Ixdalin.Controls.Button)NORREFENControl;
 

@@ -18,7 +18,7 @@ using RaceCon.Model.Devices;
 namespace RaceCon.Model.Signals;
 
 // holds infos of all signal sources like a2l, clone and maybe other in the future
-public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2lName, IImportElement {
+public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2lName, IImportElement, IChannelMeasurement {
       private const string StrVerbalBoolMethod = "__BOOL__";
       internal protected const string DefaultFormat = "%8.3";
       private protected const string DefaultUnitGroup = "none";
@@ -396,6 +396,42 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       internal override double AddSample(byte[] data, ref int offset, bool changeEndianess, ref DateTime ts, bool isMasterTimestamp = false) {
          return AddSampleImpl(data, ref offset, changeEndianess, ref ts, isMasterTimestamp, getBitmask());
       }
+
+      #region IChannelMeasurement
+      double IChannelMeasurement.LastValidRawValue {
+         get => LastValidRawValue;
+         set => LastValidRawValue = value;
+      }
+
+      double IChannelMeasurement.setValue(byte rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 1, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      double IChannelMeasurement.setValue(ushort rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 2, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      double IChannelMeasurement.setValue(uint rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 4, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      /// <summary>
+      /// A received value of the given width in bytes, in the device's byte order, taken as a
+      /// sample of the channel's data type; returns the physical value.
+      /// </summary>
+      private double setRawValue(uint rawValue, int width, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) {
+         var data = new byte[8];
+         Array.Copy(BitConverter.GetBytes(rawValue), data, width);
+         if (deviceByteOrder == ByteOrders.BigEndian) {
+            Array.Reverse(data, 0, width);
+         }
+         int offset = 0;
+         return toPhysical(AddSample(data, ref offset, false, ref timeStamp, isMasterTimestamp));
+      }
+
+      /// <summary>Physical change per raw count of the channel's conversion.</summary>
+      double IChannelMeasurement.getRate() => toPhysical(1.0) - toPhysical(0.0);
+
+      /// <summary>Physical value of raw 0 (the offset of the channel's conversion).</summary>
+      double IChannelMeasurement.getBias() => toPhysical(0.0);
+      #endregion IChannelMeasurement
 
       /// <summary>
       /// Decodes one sample of DataType width at offset, applies the bitmask and stores it in the

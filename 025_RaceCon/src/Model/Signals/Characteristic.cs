@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Xml.Serialization;
 using RaceCon.A2L;
 using RaceCon.Common;
@@ -16,7 +17,7 @@ namespace RaceCon.Model.Signals
     /// A calibration item of a device: a value, value block, curve or map described by an entry
     /// of the device's description file and stored in the device's calibration memory.
     /// </summary>
-    public abstract partial class Characteristic : MeasuredSource
+    public abstract partial class Characteristic : MeasuredSource, IDragDropCharacteristicType
     {
         protected string mA2LName = string.Empty;
         protected A2LCompuMethod mA2LCompuMethod;
@@ -279,6 +280,35 @@ namespace RaceCon.Model.Signals
             }
         }
 
+        /// <summary>The limits of the description (physical) as text: "0.00 .. 100.00".</summary>
+        [XmlIgnore, Browsable(false)]
+        public string StrSoftLimits =>
+            Conversion.toRoundedFormattedString(Min, Format) + " .. " + Conversion.toRoundedFormattedString(Max, Format);
+
+        /// <summary>
+        /// Smallest and largest of the values (function values or an axis), physical or raw; NaN
+        /// when there are none.
+        /// </summary>
+        public void getMinMax(bool physical, ValueRequestType requestType, out double min, out double max)
+        {
+            object values = CurrentValue.getValues(physical ? ValueObjectFormat.Physical : ValueObjectFormat.Raw, requestType, true);
+            double[] array = values as double[] ?? new[] { Convert.ToDouble(values) };
+            min = array.Length == 0 ? double.NaN : array.Min();
+            max = array.Length == 0 ? double.NaN : array.Max();
+        }
+
+        /// <summary>Removes the links between the characteristic and the elements linked to it.</summary>
+        public void unlink()
+        {
+            foreach (BoxElement element in getLinkedElements())
+            {
+                if (!removeLink(this, element))
+                {
+                    removeLink(element, this);
+                }
+            }
+        }
+
         public override uint getDataWidthInBytes()
         {
             A2LCharacteristic a2l = getA2LCharacteristic();
@@ -322,6 +352,117 @@ namespace RaceCon.Model.Signals
         }
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
+
+        /// <summary>Index of the first element: 1 for a device's characteristic unless its description says otherwise.</summary>
+        [XmlIgnore, Browsable(false)]
+        public int IndexBase => getA2LCharacteristic()?.IndexBase ?? 1;
+
+        public string getExtendedA2lName() => getVehicle()?.GetA2lNameFromCache(this) ?? Name;
+
+        uint IDragDropChannelType.getFormatValueLength() => (uint)Conversion.getFormatValueLength(Format);
+
+        /// <summary>The single value in the given form: a double when physical, else its text.</summary>
+        public object getValueObject(ValueObjectType valueType)
+        {
+            getValueObject(valueType, (int)getFormatValueDecimalCount(), out double doubleValue, out string stringValue);
+            return valueType == ValueObjectType.Physical ? (object)doubleValue : stringValue;
+        }
+
+        /// <summary>
+        /// The single value in the given form and as text; false when the device holds no valid
+        /// data for it or it isn't a single value.
+        /// </summary>
+        public bool getValueObject(ValueObjectType valueType, int decimalPlaces, out double doubleValue, out string stringValue)
+        {
+            doubleValue = double.NaN;
+            stringValue = string.Empty;
+            if (!isDataValid())
+            {
+                return false;
+            }
+            if (valueType == ValueObjectType.Ascii)
+            {
+                stringValue = Convert.ToString(CurrentValue.getValues(), System.Globalization.CultureInfo.CurrentCulture);
+                return true;
+            }
+            if (!(CurrentValue.getValues(ValueObjectFormat.Raw) is double raw))
+            {
+                return false;
+            }
+            CharacteristicValue.toRoundedFormattedString(raw, DataType, getA2LCompuMethod(), valueType, decimalPlaces, out doubleValue, out stringValue);
+            return true;
+        }
+
+        /// <summary>Whether the value lies within the limits (physical or raw, of the values or an axis).</summary>
+        public ValueValidState checkValue(ref double value, ValueRequestType req, ValueObjectFormat format)
+        {
+            double lower = double.MinValue;
+            double upper = double.MaxValue;
+            getHardLimits(format == ValueObjectFormat.Physical, req, ref lower, ref upper);
+            return value < Math.Min(lower, upper) || value > Math.Max(lower, upper) ? ValueValidState.ViolatesHardLimit : ValueValidState.Valid;
+        }
+
+        /// <summary>The shared axis points an axis (0: X, 1: Y) refers to; null for an axis of its own.</summary>
+        public A2LAxisPts getCOMAxis(int index) => getAxisDescription(index)?.RefAxisPts;
+
+        /// <summary>The device's characteristics whose axes refer to the shared axis points of that name.</summary>
+        public IDragDropCharacteristicType[] getReferencedCharsFromCOMAxis(string comAxisName) =>
+            (getDevice()?.getBoxElementList<Characteristic>() ?? new System.Collections.Generic.List<Characteristic>())
+                .Where(c => (c.getA2LCharacteristic()?.AxisDescription ?? new A2LAxisDescription[0]).Any(a => a.RefAxisPts?.Name == comAxisName))
+                .ToArray<IDragDropCharacteristicType>();
+
+        /// <summary>
+        /// Sets the values (or an axis) at the points (x: column, y: row; all when null) back to the
+        /// reference page's and writes them to the device.
+        /// </summary>
+        public void resetToReferenceValue(System.Collections.Generic.IList<System.Drawing.Point> points, A2LRequestType comAxis = A2LRequestType.FncValues)
+        {
+            ValueRequestType type = comAxis == A2LRequestType.XAxis ? ValueRequestType.XAxis
+                : comAxis == A2LRequestType.YAxis ? ValueRequestType.YAxis : ValueRequestType.FncValues;
+            double[] reference = toArray(RefValue.getValues(ValueObjectFormat.Raw, type));
+            double[] current = toArray(CurrentValue.getValues(ValueObjectFormat.Raw, type));
+            if (reference.Length != current.Length)
+            {
+                return;
+            }
+            if (points == null)
+            {
+                current = reference;
+            }
+            else
+            {
+                int xCount = Math.Max(1, CurrentValue.XCount);
+                foreach (var point in points)
+                {
+                    int index = point.Y * xCount + point.X;
+                    if (index >= 0 && index < current.Length)
+                    {
+                        current[index] = reference[index];
+                    }
+                }
+            }
+            if (CurrentValue.setValues(ValueObjectFormat.Raw, type, current))
+            {
+                write2ECU(points);
+            }
+        }
+
+        private static double[] toArray(object values) => values as double[] ?? new[] { Convert.ToDouble(values) };
+
+        public virtual string toToolTipText()
+        {
+            var sb = new System.Text.StringBuilder();
+            if (!string.IsNullOrEmpty(Description))
+            {
+                sb.Append(Description + "\n\n");
+            }
+            sb.Append(string.Format("Limits:\t{0}..{1}\n", Min, Max));
+            sb.Append("Format:\t" + Format + "\n");
+            sb.Append("Conversion:\t" + ConversionStr + "\n");
+            sb.Append("Data type:\t" + RaceCon.GuiLayer.EnumDesc.GetDescription(DataType) + "\n");
+            sb.Append("Address:\t0x" + Address.ToString("X8"));
+            return Conversion.addStandardTabsstops(sb.ToString());
+        }
 
         /// <summary>Result of checking a value against the characteristic's limits.</summary>
         public enum ValueValidState

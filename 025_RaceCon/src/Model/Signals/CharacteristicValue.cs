@@ -248,6 +248,131 @@ namespace RaceCon.Model.Signals
                 return values;
             }
 
+            /// <summary>
+            /// Formats a raw value as a control shows it: physical (rounded to the decimal places,
+            /// a verbal conversion's text), raw decimal, hexadecimal or binary (as wide as the data
+            /// type; floating point values as their bit pattern). doubleValue is the value in that form.
+            /// </summary>
+            public static void toRoundedFormattedString(double rawValue, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
+                ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out string stringValue)
+            {
+                var verbal = method as A2LCompuMethodVerbal;
+                doubleValue = rawValue;
+                if (double.IsNaN(rawValue))
+                {
+                    stringValue = rawValue.ToString();
+                    return;
+                }
+                switch (dataFormat)
+                {
+                    case ValueObjectType.Physical:
+                        if (verbal != null)
+                        {
+                            stringValue = verbal.ToPhysical((long)rawValue);
+                            break;
+                        }
+                        doubleValue = RaceCon.Common.Conversion.round(method.ToPhysical(rawValue), decimalPlaces);
+                        stringValue = doubleValue.ToString("F" + decimalPlaces);
+                        break;
+                    case ValueObjectType.Decimal:
+                        stringValue = isFloat(dataType) ? rawValue.ToString() : ((long)rawValue).ToString();
+                        break;
+                    case ValueObjectType.Hex:
+                        stringValue = RaceCon.Common.Conversion.toHex(bitPattern(rawValue, dataType), RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType) / 4);
+                        break;
+                    case ValueObjectType.Binary:
+                        stringValue = RaceCon.Common.Conversion.toBinary((ulong)bitPattern(rawValue, dataType), (uint)RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType));
+                        break;
+                    default:
+                        throw new NotSupportedException($"unsupported: {dataFormat}");
+                }
+            }
+
+            /// <summary>
+            /// Reads a value a user typed in the given form (physical, raw decimal, hexadecimal with
+            /// or without 0x, binary; a verbal conversion's text) into the value in that form, its
+            /// physical and its raw value; NaN where the text gives none. Hex and binary text that
+            /// does not fit the data type throws.
+            /// </summary>
+            public static void ParseEditedString(string editText, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
+                ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out double phyDoubleValue, out double rawDoubleValue)
+            {
+                var verbal = method as A2LCompuMethodVerbal;
+                phyDoubleValue = rawDoubleValue = double.NaN;
+                switch (dataFormat)
+                {
+                    case ValueObjectType.Physical:
+                        if (verbal != null && verbal.VerbsDict.ContainsValue(editText))
+                        {
+                            doubleValue = rawDoubleValue = verbal.ToRaw(editText);
+                            phyDoubleValue = rawDoubleValue;
+                            return;
+                        }
+                        if (!double.TryParse(editText, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
+                        {
+                            doubleValue = double.NaN;
+                            return;
+                        }
+                        phyDoubleValue = doubleValue;
+                        rawDoubleValue = method.ToRaw(doubleValue, isFloat(dataType));
+                        return;
+                    case ValueObjectType.Decimal:
+                        if (!double.TryParse(editText, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
+                        {
+                            doubleValue = double.NaN;
+                            return;
+                        }
+                        break;
+                    case ValueObjectType.Hex:
+                        if (editText.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                        {
+                            editText = editText.Substring(2);
+                        }
+                        doubleValue = fromBitPattern(editText, 16, dataType);
+                        break;
+                    case ValueObjectType.Binary:
+                        doubleValue = fromBitPattern(editText, 2, dataType);
+                        break;
+                    default:
+                        throw new NotSupportedException($"unsupported: {dataFormat}");
+                }
+                rawDoubleValue = doubleValue;
+                phyDoubleValue = method.ToPhysical(doubleValue);
+            }
+
+            private static bool isFloat(RaceCon.A2L.DataTypes dataType) =>
+                dataType == RaceCon.A2L.DataTypes.FLOAT32 || dataType == RaceCon.A2L.DataTypes.FLOAT64;
+
+            private static long bitPattern(double rawValue, RaceCon.A2L.DataTypes dataType)
+            {
+                switch (dataType)
+                {
+                    case RaceCon.A2L.DataTypes.FLOAT32: return BitConverter.ToUInt32(BitConverter.GetBytes((float)rawValue), 0);
+                    case RaceCon.A2L.DataTypes.FLOAT64: return BitConverter.DoubleToInt64Bits(rawValue);
+                    default:
+                        int bits = RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType);
+                        return bits == 64 ? (long)rawValue : (long)rawValue & ((1L << bits) - 1);
+                }
+            }
+
+            private static double fromBitPattern(string text, int numberBase, RaceCon.A2L.DataTypes dataType)
+            {
+                switch (dataType)
+                {
+                    case RaceCon.A2L.DataTypes.BYTE: return Convert.ToByte(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SBYTE: return Convert.ToSByte(text, numberBase);
+                    case RaceCon.A2L.DataTypes.WORD: return Convert.ToUInt16(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SWORD: return Convert.ToInt16(text, numberBase);
+                    case RaceCon.A2L.DataTypes.LONG: return Convert.ToUInt32(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SLONG: return Convert.ToInt32(text, numberBase);
+                    case RaceCon.A2L.DataTypes.A_UINT64: return Convert.ToUInt64(text, numberBase);
+                    case RaceCon.A2L.DataTypes.A_INT64: return Convert.ToInt64(text, numberBase);
+                    case RaceCon.A2L.DataTypes.FLOAT32: return BitConverter.ToSingle(BitConverter.GetBytes(Convert.ToUInt32(text, numberBase)), 0);
+                    case RaceCon.A2L.DataTypes.FLOAT64: return BitConverter.Int64BitsToDouble(Convert.ToInt64(text, numberBase));
+                    default: throw new NotSupportedException(dataType.ToString());
+                }
+            }
+
             public override string ToString()
             {
                 object value = getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
