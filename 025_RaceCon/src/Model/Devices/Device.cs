@@ -529,7 +529,7 @@ namespace RaceCon.Model.Devices
                 return false;
             }
             var config = GetDeviceConfiguration();
-            uint[] local = mDeviceMemory.getChecksums(page, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+            uint[] local = mDeviceMemory.getChecksums(page, config?.ChecksumType ?? RaceCon.A2L.CalcChecksumType.ADD_14, config?.RefPage ?? new sPage());
             uint[] remote = page == DevicePage.RefPage ? controller.RPCheckSums : controller.WPCheckSums;
             return Conversion.memCmp(local, remote) != 0;
         }
@@ -543,7 +543,7 @@ namespace RaceCon.Model.Devices
         public uint[] getChecksums(DevicePage kind)
         {
             var config = GetDeviceConfiguration();
-            return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? CalcChecksumType.ADD32, config?.RefPage ?? new sPage());
+            return mDeviceMemory.getChecksums(kind, config?.ChecksumType ?? RaceCon.A2L.CalcChecksumType.ADD_14, config?.RefPage ?? new sPage());
         }
 
         /// <summary>Switches to the reference page; false when the connected device refused.</summary>
@@ -643,7 +643,7 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>Keeps the current local data as a dataset before it is overwritten.</summary>
-        protected void SaveLastActiveDataset(string description = null)
+        public void SaveLastActiveDataset(string description = null)
         {
             long key = DateTime.Now.ToBinary();
             Dataset dataset = Dataset.FromDevice(this, key, Resources.strLastActiveDataset, description ?? Resources.strLastActiveDataset);
@@ -1034,6 +1034,68 @@ namespace RaceCon.Model.Devices
         {
             getFaultData(fault, out location, out kind, out string _);
             duration = fault.Duration;
+        }
+
+        /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
+        public string getSingleFaultString(SingleFault fault)
+        {
+            getFaultData(fault, out string location, out string kind, out string duration);
+            return string.Join(", ", location, kind, duration, fault.Active);
+        }
+
+        /// <summary>
+        /// Creates the communication controller of the description's configuration: CCP, or XCP
+        /// (the protected one where a seed file unlocks the device); none without a configuration.
+        /// </summary>
+        private protected virtual void createCommunicationControllers()
+        {
+            RaceCon.A2L.DeviceConfiguration config = GetDeviceConfiguration();
+            if (config == null)
+            {
+                return;
+            }
+            string seedFile = string.IsNullOrEmpty(mSeedFilename) || mBox == null ? string.Empty : ((Box)mBox).ExpandedFilesPath + mSeedFilename;
+            ulong[] refPages = mDeviceMemory.getSegments(DevicePage.RefPage);
+            ulong[] workPages = mDeviceMemory.getSegments(DevicePage.WorkPage);
+            ulong[] calibrationPages = mDeviceMemory.getSegments(DevicePage.CalibPage);
+            MeasuringDeviceController previous = mDeviceController;
+            try
+            {
+                DeviceController = config is RaceCon.A2L.CCPConfiguration
+                    ? new CCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                    : string.IsNullOrEmpty(seedFile)
+                        ? new XCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                        : new ProtectedXCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages);
+            }
+            catch (NotSupportedException ex)
+            {
+                // a medium no controller serves: the device stays without one
+                RcLogger.Warn(this, $"{Name}: no communication controller for {ex.Message}");
+                DeviceController = null;
+            }
+            previous?.Dispose();
+        }
+
+        /// <summary>
+        /// A discover device answers under its location's PID: the pages take it in their
+        /// addresses' top byte, keeping their data.
+        /// </summary>
+        private protected void PatchDeviceMemoryWithDiscoverPID() => mDeviceMemory.ConvertSegmentsAddresses((byte)MsiType);
+
+        /// <summary>The controller goes with the device's resources and is created again with them.</summary>
+        public override void freeResources()
+        {
+            Dispose();
+            base.freeResources();
+        }
+
+        public override void recreateResources()
+        {
+            base.recreateResources();
+            if (!IsDeserializing && mDeviceController == null)
+            {
+                createCommunicationControllers();
+            }
         }
 
         /// <summary>Releases the communication controller of the device.</summary>
