@@ -176,7 +176,7 @@ namespace RaceCon.GuiLayer
             this.bitsetControl.Value = 0;
             // BitCount follows the data width, e.g. 16 for WORD, so the editor shows exactly that
             // many bits.
-            this.bitsetControl.BitCount = BoxElement.getDataWidthInBits(chr.DataType);
+            this.bitsetControl.BitCount = RaceCon.A2L.A2LExtensions.GetDataWidthInBits(chr.DataType);
             this.txtValueDec.Text = this.bitsetControl.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             this.txtValueHex.Text = String.Format("0x{0:X}", this.bitsetControl.Value);
         }

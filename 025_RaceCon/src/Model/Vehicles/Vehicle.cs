@@ -290,6 +290,18 @@ namespace RaceCon.Model.Vehicles
         #endregion
 
         /// <summary>
+        /// The elements a macro of the device can take an operand from (a write cell action's
+        /// variable): the device's channels and characteristics, only the visible ones when asked.
+        /// </summary>
+        public IList<BoxElement> GetAvailableMacroVariables(bool checkVisibility, Device device)
+        {
+            return device.getBoxElementList<Signals.Channel>().Cast<BoxElement>()
+                .Concat(device.getBoxElementList<Signals.Characteristic>())
+                .Where(x => !checkVisibility || x.isObjectVisible())
+                .ToList();
+        }
+
+        /// <summary>
         /// Gets all platforms that support a given sensor type.
         /// </summary>
         public IEnumerable<Ecu> GetLoggersSupporting<T>()
