@@ -187,6 +187,28 @@ namespace RaceCon.Model.Signals
                 return true;
             }
 
+            /// <summary>
+            /// Physical values from a data file's entries: numbers as they stand, texts through the
+            /// verbal table of <paramref name="compuMethod"/> (whose raw value is its physical one).
+            /// </summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod compuMethod, object[] values) =>
+                values.Select(value => value is string text && compuMethod is A2LCompuMethodVerbal verbal
+                    ? verbal.ToRaw(text) : Convert.ToDouble(value, CultureInfo.InvariantCulture)).ToArray();
+
+            /// <summary>A curve's or map's values [x, y, 0], row by row as the values are held (x = column).</summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod compuMethod, object[,,] values)
+            {
+                var rows = new List<object>();
+                for (int y = 0; y < values.GetLength(1); y++)
+                {
+                    for (int x = 0; x < values.GetLength(0); x++)
+                    {
+                        rows.Add(values[x, y, 0]);
+                    }
+                }
+                return convertToDouble(compuMethod, rows.ToArray());
+            }
+
             /// <summary>Number of x axis points: the columns of a map.</summary>
             public int XCount => mXAxis.Length;
 
