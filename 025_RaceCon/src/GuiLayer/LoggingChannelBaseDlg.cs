@@ -65,7 +65,7 @@ namespace RaceCon.GuiLayer
             bool isLTM = (logger.GetEngineController() as Ecu)?.isDLSEcu() ?? false;
             // An empty entry is appended last so the combo box always offers a "no condition"
             // choice.
-            var conditionChannels = new List<object>(logger.getAvailableInputBooleanChannels(AvailableChannelsMode.AllButMasterDeviceChannels, includeUserSource:isLTM)) { string.Empty };
+            var conditionChannels = new List<object>(logger.getAvailableInputBooleanChannels(AvailableChannelsMode.AllButMasterDeviceChannels)) { string.Empty };
 			return conditionChannels;
 		}
 

@@ -32,7 +32,7 @@ namespace RaceCon.GuiLayer
       SetButtonLeftAligned(ButtonsType.Reset);
 
       LoggingChannelBaseDlg.InitTeleModes(cmbTeleMode, false);
-      TelemetryFM40 telemetry = mLoggingContainer.getParent<PlatformLogger>().GetTelemetry(includeSuspendedTele: true);
+      TelemetryFM40 telemetry = mLoggingContainer.getParent<PlatformLogger>().GetTelemetry(false);
       lblTeleMode.Text   = telemetry?.Name;
       // The telemetry mode row is shown only when a telemetry exists, counting a suspended one.
       // When it is hidden, TeleMode still returns what SelectTeleMode last put in the combo.

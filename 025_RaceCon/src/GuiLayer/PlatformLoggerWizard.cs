@@ -284,7 +284,7 @@ namespace RaceCon.GuiLayer
                         using (var stream = new MemoryStream())
                         {
                             tplFile.OpenReader().CopyTo(stream);
-                            var tplPerMode = ValreRexFactory.Create(stream, DeviceConfigurationType.PerMode, A2LContent.MeasurementAndCharacteristic, false);
+                            var tplPerMode = ValreRexFactory.Create(stream, DeviceConfigurationType.NONE, A2LContent.Characteristics, false);
                             // The switch counts as available exactly when the per-mode template
                             // defines a DISPLAY_SWITCH characteristic.
                             return tplPerMode.Characteristics.ContainsKey("DISPLAY_SWITCH");

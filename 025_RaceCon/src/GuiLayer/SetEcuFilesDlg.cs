@@ -255,12 +255,12 @@ namespace RaceCon.GuiLayer
 
             Cursor.Current = Cursors.WaitCursor;
             string errorText = string.Empty; // used as error message
-            A2LModule a2l = null;
+            RaceCon.Model.A2LModule a2l = default;
             try
             {
                 // The A2L is parsed again on OK because the path may have been typed rather than
                 // browsed.
-                if (!ValreRexFactory.ValidateA2LFile(A2lFile, ref a2l))
+                if (!ValreRexFactory.ValidateA2LFile(A2lFile, out a2l))
                 {
                     errorText = string.Format(Resources.strFailed2ReadFile, Path.GetFileName(A2lFile));
                     return;

@@ -1276,6 +1276,9 @@ namespace RaceCon.Model
             return isDataVisible(true);
         }
 
+        /// <summary>The element whose document a double click in the system overview opens: the element itself.</summary>
+        public virtual BoxElement GetElementToOpenInSystemOverview() => this;
+
         /// <summary>
         /// Editing is refused for protected elements and for elements that are not fully visible to
         /// the real role (without impersonation) before the subclass is asked.

@@ -191,6 +191,24 @@ namespace RaceCon.Model.Devices
             set => mSeedFilename = value;
         }
 
+        /// <summary>
+        /// Asks for the seed file that unlocks the device, copies it into the project's store and
+        /// sets it as the device's seed file, as one change that can be undone.
+        /// </summary>
+        public void queryAndGetSeed()
+        {
+            OpenFileDialog dlg = ApplicationPaths.GetOpenFileDlg();
+            dlg.Title = Resources.strSelectSeed;
+            dlg.Filter = Resources.strSeedFileFilter;
+            dlg.CheckFileExists = true;
+            dlg.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
+            if (dlg.ShowDialog(TaskDialog.MainFormHandle) == DialogResult.OK)
+            {
+                ApplicationPaths.AppLastConfigFilePath = dlg.FileName;
+                CmdStack.add(new CmdValueChanged(this, "SeedFile", SeedFile, copyFileToLocalStore(dlg.FileName)));
+            }
+        }
+
         /// <summary>Groups the devices created from one program archive.</summary>
         [Browsable(false)]
         public Guid DevicePartGuid { get; set; }

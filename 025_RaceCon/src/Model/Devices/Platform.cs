@@ -271,6 +271,18 @@ namespace RaceCon.Model.Devices
 
         public bool HasGpsLaptriggerPin() => getBoxElementList<GpsLaptriggerPinDummy>().Any();
 
+        /// <summary>
+        /// The vehicle's loggers that can configure a telemetry device (their description has
+        /// telemetry features) and that no other telemetry device of the vehicle uses; with
+        /// includeOwn, also the one <paramref name="telemetry"/> uses.
+        /// </summary>
+        public static IEnumerable<PlatformLogger> GetAvailableTeleDevices(Vehicle vehicle, TelemetryFM40 telemetry, bool includeOwn)
+        {
+            var used = vehicle?.getBoxElementList<TelemetryFM40>().Where(t => t != telemetry || !includeOwn).Select(t => t.Logger).ToList();
+            return vehicle?.getBoxElementList<PlatformLogger>().Where(l => (l.ECU as RaceCon.Common.MS6DeviceDescription.DLP)?.Features.Telemetry != null && !used.Contains(l))
+                ?? Enumerable.Empty<PlatformLogger>();
+        }
+
         /// <summary>True when the platform reads measurements of other devices by name.</summary>
         public bool IsMeasByNameSink() => GetCanOutVersion() >= 2;
 

@@ -16,7 +16,7 @@ namespace RaceCon.Model.Signals
     /// an evaluation module of the platform, configured through its characteristics, and shows on
     /// measurement sheets and in adjustment groups.
     /// </summary>
-    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement, IMeasSheetDefinition
+    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement, IMeasSheetDefinition, RaceCon.GuiLayer.IToolboxItem
     {
         protected string mName = string.Empty;
         protected string mDescription = string.Empty;
@@ -113,6 +113,25 @@ namespace RaceCon.Model.Signals
 
         #endregion
 
+        #region IToolboxItem (a sensor template in the toolbox)
+
+        int RaceCon.GuiLayer.IToolboxItem.getCategoryIndex() => mCategoryIndex;
+
+        void RaceCon.GuiLayer.IToolboxItem.setCategoryIndex(int index) => mCategoryIndex = index;
+
+        void RaceCon.GuiLayer.IToolboxItem.setToolboxItemName(string newName) => mName = GetValidName(newName, Parent);
+
+        /// <summary>The description, or the name where there is none (the title then stays empty).</summary>
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipText() => string.IsNullOrEmpty(mDescription) ? mName : mDescription;
+
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipTitle() => string.IsNullOrEmpty(mDescription) ? string.Empty : mName;
+
+        System.Windows.Forms.ToolTipIcon RaceCon.GuiLayer.IToolboxItem.getToolTipIcon() => System.Windows.Forms.ToolTipIcon.Info;
+
+        System.Windows.Forms.ToolStripMenuItem[] RaceCon.GuiLayer.IToolboxItem.getContextMenuItems() => null;
+
+        #endregion
+
         #region evaluation
 
         /// <summary>Prefix of the characteristics of an evaluation module: "Axx_0D_" for module 0x0D.</summary>
@@ -201,6 +220,21 @@ namespace RaceCon.Model.Signals
 
         /// <summary>The math output types share the numbers of the input types.</summary>
         public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
+
+        /// <summary>The signed math output type of a data type's width (floats stay float, 64 bits give 32).</summary>
+        public static OutputDataTypeMath fromDataTypeToSigned(RaceCon.A2L.DataTypes type)
+        {
+            switch (type)
+            {
+                case RaceCon.A2L.DataTypes.BYTE:
+                case RaceCon.A2L.DataTypes.SBYTE: return OutputDataTypeMath.SBYTE;
+                case RaceCon.A2L.DataTypes.WORD:
+                case RaceCon.A2L.DataTypes.SWORD: return OutputDataTypeMath.SSHORT;
+                case RaceCon.A2L.DataTypes.FLOAT32:
+                case RaceCon.A2L.DataTypes.FLOAT64: return OutputDataTypeMath.FLOAT;
+                default: return OutputDataTypeMath.SLONG;
+            }
+        }
 
         /// <summary>
         /// The source's entry in the platform's evaluation configuration: its module, index, name,
