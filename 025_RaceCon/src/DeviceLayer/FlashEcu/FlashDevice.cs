@@ -31,10 +31,10 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
         public string[] FlashConfigFileNames { get; set; }
 
-        /// <summary>A flash target from the menu has no description file of its own.</summary>
+        /// <summary>A flash target from the menu has no description file.</summary>
         public string A2LFile => null;
 
-        /// <summary>A flash target is never part of a project, so no import sets it up.</summary>
+        /// <summary>Nothing is imported into a flash target from the menu.</summary>
         public bool initializeFromImport(string eccFile, string[] binFiles, string errorTextFile, bool copyFromImport) => false;
 
         public override DocumentType getDocumentType()
