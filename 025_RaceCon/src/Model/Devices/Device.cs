@@ -1090,27 +1090,6 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>
-        /// Asks for the seed file that unlocks the device and keeps it among the project's files;
-        /// the controller is created again with it.
-        /// </summary>
-        public void queryAndGetSeed()
-        {
-            OpenFileDialog openFile = ApplicationPaths.GetOpenFileDlg();
-            openFile.Title = App.Properties.Resources.strSelectSeed;
-            openFile.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
-            openFile.Filter = App.Properties.Resources.strSeedFileFilter;
-            openFile.CheckFileExists = true;
-            if (openFile.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
-            {
-                return;
-            }
-            ApplicationPaths.AppLastConfigFilePath = openFile.FileName;
-            mSeedFilename = copyFileToLocalStore(openFile.FileName);
-            createCommunicationControllers();
-            changedBoxElementValue(new BoxElement[] { this });
-        }
-
-        /// <summary>
         /// Creates the communication controller of the description's configuration: CCP, or XCP
         /// (the protected one where a seed file unlocks the device); none without a configuration.
         /// </summary>

@@ -540,15 +540,6 @@ namespace RaceCon.Model.Devices
         public MeasurementSourceBase getSensor(CharacteristicDynamic characteristic) =>
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
 
-        /// <summary>
-        /// The vehicle's loggers a telemetry can be configured by (those with a logger group); with
-        /// onlyFree, those that no other telemetry is configured by.
-        /// </summary>
-        public static IEnumerable<PlatformLogger> GetAvailableTeleDevices(Vehicle vehicle, TelemetryFM40 telemetry, bool onlyFree) =>
-            vehicle?.getBoxElementList<PlatformLogger>().Where(l => l.getDirectBoxElement<GroupLogger>() != null
-                && (!onlyFree || !vehicle.getBoxElementList<TelemetryFM40>().Any(t => t != telemetry && t.Logger == l)))
-            ?? Enumerable.Empty<PlatformLogger>();
-
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
         /// <summary>
