@@ -88,6 +88,20 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public string PathToStaticFiles { get; set; }
 
+        /// <summary>
+        /// The static files copied to the device are taken from a program archive's folder
+        /// (CopyToDevice); a folder that does not exist leaves the current ones.
+        /// </summary>
+        public void UpdateStaticFilesFromProgramArchive(string staticFilesPath)
+        {
+            if (Directory.Exists(staticFilesPath))
+            {
+                PathToStaticFiles = staticFilesPath;
+            }
+        }
+
+        public void UpdateStaticFilesFromProgramArchive(PaExtractor extractor) => UpdateStaticFilesFromProgramArchive(extractor.PathToStaticFiles);
+
         private protected virtual string getECCFileName() => mEccFilename;
 
         /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
