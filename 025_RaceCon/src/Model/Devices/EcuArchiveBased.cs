@@ -221,53 +221,28 @@ namespace RaceCon.Model.Devices {
         }
 
         /// <summary>
-        /// Merges the local calibration into the new program archive's data: a characteristic the
-        /// new description holds under the same name and size takes its local bytes, one data file
-        /// for the work page and one for the reference page (temporary files the caller deletes).
-        /// Empty names when there is no local data to merge.
+        /// Merges the local calibration into the new program archive's data, as the dataset
+        /// manager merges datasets: one data file for the work page and one for the reference
+        /// page (temporary files the caller deletes). Empty names when there is no local data to
+        /// merge or the merge failed.
         /// </summary>
         private protected void syncDataFileWithLocalData(string newA2LFile, string newDataFile, out string workPageFile, out string refPageFile) {
-            workPageFile = refPageFile = string.Empty;
-            if (mA2LDataProvider?.Characteristics == null || !mDeviceMemory.isDataValid() || !File.Exists(newDataFile)) {
-                return;
-            }
-            var newDescription = CreateA2LProxy(newA2LFile, RaceCon.A2L.DeviceConfigurationType.All, Name, RaceCon.A2L.A2LContent.All);
-            workPageFile = mergeLocalData(newDescription, newDataFile, DevicePage.WorkPage);
-            refPageFile = mergeLocalData(newDescription, newDataFile, DevicePage.RefPage);
+            workPageFile = mergeLocalData(newA2LFile, newDataFile, DevicePage.WorkPage, "WP");
+            refPageFile = mergeLocalData(newA2LFile, newDataFile, DevicePage.RefPage, "RP");
         }
 
-        private string mergeLocalData(RaceCon.A2L.A2LDataProvider newDescription, string newDataFile, DevicePage page) {
-            RaceCon.FileWriter.IDataFile data = RaceCon.FileWriter.DataFileBase.openDataFile(newDataFile);
-            if (data == null) {
+        private string mergeLocalData(string newA2LFile, string newDataFile, DevicePage page, string name) {
+            if (!mDeviceMemory.isDataValid() || !File.Exists(newDataFile)) {
                 return string.Empty;
             }
-            foreach (var local in mA2LDataProvider.Characteristics) {
-                int size = getMergeSize(local.Value);
-                if (size > 0 && newDescription.Characteristics.TryGetValue(local.Key, out var now) && getMergeSize(now) == size
-                    && mDeviceMemory.isContainedInPageType(page, local.Value.Address)) {
-                    data.setDataBytes(now.Address, mDeviceMemory.getData(this, page, local.Value.Address, size));
-                }
-            }
             string file = Path.ChangeExtension(ApplicationPaths.GetTemporaryFile(), Path.GetExtension(newDataFile));
-            return data.saveDataFile(file, newDescription.Module.ModPar.Epk) ? file : string.Empty;
-        }
-
-        /// <summary>
-        /// Bytes of a characteristic's values (a value, block or string, a curve or map over axes
-        /// kept elsewhere); 0 for one whose axis points are stored with it, or of no known size.
-        /// </summary>
-        private static int getMergeSize(RaceCon.A2L.A2LCharacteristic characteristic) {
-            var axes = characteristic.AxisDescription ?? new RaceCon.A2L.A2LAxisDescription[0];
-            if (characteristic.RefRecordLayout == null || axes.Any(a => a.AxisType == RaceCon.A2L.A2LAxisType.STD_AXIS)) {
-                return 0;
+            IOOperation.SaveFileCopy(newDataFile, file, true);
+            var dataset = new DatasetTransfer(Dataset.FromDevice(this, DateTime.Now.ToBinary(), name), page, false);
+            if (DatasetManager.MergeCharacteristics(dataset, file, newA2LFile, this).IsSuccess) {
+                return file;
             }
-            try {
-                return Math.Max(1, (int)characteristic.Number) * axes.Aggregate(1, (n, a) => n * Math.Max(1, (int)a.MaxAxisPoints))
-                    * characteristic.GetFncValueSingleSize(characteristic.RefRecordLayout);
-            }
-            catch (NotSupportedException) {
-                return 0;
-            }
+            IOOperation.SaveFileDelete(file);
+            return string.Empty;
         }
 
         /// <summary>
