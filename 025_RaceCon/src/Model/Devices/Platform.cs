@@ -664,14 +664,6 @@ namespace RaceCon.Model.Devices
             }
         }
 
-        /// <summary>The static files the configuration copies to the device come from the program archive's folder now.</summary>
-        public void UpdateStaticFilesFromProgramArchive(string pathToStaticFiles)
-        {
-            PathToStaticFiles = pathToStaticFiles;
-        }
-
-        private protected void UpdateStaticFilesFromProgramArchive(PaExtractor ex) => UpdateStaticFilesFromProgramArchive(ex.PathToStaticFiles);
-
         #endregion
     }
 }
