@@ -396,13 +396,22 @@ namespace RaceCon.Model.Signals
             return true;
         }
 
-        /// <summary>Whether the value lies within the limits (physical or raw, of the values or an axis).</summary>
+        /// <summary>
+        /// Whether the value lies within the limits (physical or raw, of the values or an axis); a
+        /// value beyond them is set to the limit it crosses.
+        /// </summary>
         public ValueValidState checkValue(ref double value, ValueRequestType req, ValueObjectFormat format)
         {
             double lower = double.MinValue;
             double upper = double.MaxValue;
             getHardLimits(format == ValueObjectFormat.Physical, req, ref lower, ref upper);
-            return value < Math.Min(lower, upper) || value > Math.Max(lower, upper) ? ValueValidState.ViolatesHardLimit : ValueValidState.Valid;
+            double clamped = Math.Max(Math.Min(lower, upper), Math.Min(Math.Max(lower, upper), value));
+            if (clamped == value)
+            {
+                return ValueValidState.Valid;
+            }
+            value = clamped;
+            return ValueValidState.ViolatesHardLimit;
         }
 
         /// <summary>The shared axis points an axis (0: X, 1: Y) refers to; null for an axis of its own.</summary>
