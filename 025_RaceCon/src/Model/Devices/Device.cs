@@ -191,6 +191,24 @@ namespace RaceCon.Model.Devices
             set => mSeedFilename = value;
         }
 
+        /// <summary>
+        /// Asks for the seed file that unlocks the device, copies it into the project's store and
+        /// sets it as the device's seed file, as one change that can be undone.
+        /// </summary>
+        public void queryAndGetSeed()
+        {
+            OpenFileDialog dlg = ApplicationPaths.GetOpenFileDlg();
+            dlg.Title = Resources.strSelectSeed;
+            dlg.Filter = Resources.strSeedFileFilter;
+            dlg.CheckFileExists = true;
+            dlg.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
+            if (dlg.ShowDialog(TaskDialog.MainFormHandle) == DialogResult.OK)
+            {
+                ApplicationPaths.AppLastConfigFilePath = dlg.FileName;
+                CmdStack.add(new CmdValueChanged(this, "SeedFile", SeedFile, copyFileToLocalStore(dlg.FileName)));
+            }
+        }
+
         /// <summary>Groups the devices created from one program archive.</summary>
         [Browsable(false)]
         public Guid DevicePartGuid { get; set; }
@@ -1036,11 +1054,60 @@ namespace RaceCon.Model.Devices
             duration = fault.Duration;
         }
 
+        /// <summary>
+        /// Takes the values of a data set's characteristics onto a page: each writable
+        /// characteristic of the device that the data set holds by its A2L name gets the data set's
+        /// physical values; verbal values go back through the characteristic's conversion table.
+        /// </summary>
+        public void setDataFromXDataset(DevicePage page, IDictionary<string, NORREFEN.A2L.Characteristic> characteristics)
+        {
+            foreach (CharacteristicECU characteristic in getBoxElementList<CharacteristicECU>())
+            {
+                if (characteristic.ReadOnly || !characteristics.TryGetValue(characteristic.A2LName, out NORREFEN.A2L.Characteristic source))
+                {
+                    continue;
+                }
+                var verbal = characteristic.getA2LCompuMethod() as A2LCompuMethodVerbal;
+                object value = source.Value;
+                if (value is string text && verbal != null)
+                {
+                    value = (double)verbal.ToRaw(text);
+                }
+                else if (value is Array array && !(value is double[]))
+                {
+                    value = array.Cast<object>().Select(v => v is string entry && verbal != null ? verbal.ToRaw(entry) : Convert.ToDouble(v)).ToArray();
+                }
+                var target = page == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
+                target.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value);
+            }
+        }
+
         /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
         public string getSingleFaultString(SingleFault fault)
         {
             getFaultData(fault, out string location, out string kind, out string duration);
             return string.Join(", ", location, kind, duration, fault.Active);
+        }
+
+        /// <summary>
+        /// Asks for the seed file that unlocks the device and keeps it among the project's files;
+        /// the controller is created again with it.
+        /// </summary>
+        public void queryAndGetSeed()
+        {
+            OpenFileDialog openFile = ApplicationPaths.GetOpenFileDlg();
+            openFile.Title = App.Properties.Resources.strSelectSeed;
+            openFile.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
+            openFile.Filter = App.Properties.Resources.strSeedFileFilter;
+            openFile.CheckFileExists = true;
+            if (openFile.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
+            {
+                return;
+            }
+            ApplicationPaths.AppLastConfigFilePath = openFile.FileName;
+            mSeedFilename = copyFileToLocalStore(openFile.FileName);
+            createCommunicationControllers();
+            changedBoxElementValue(new BoxElement[] { this });
         }
 
         /// <summary>

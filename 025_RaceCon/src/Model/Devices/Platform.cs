@@ -88,20 +88,6 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public string PathToStaticFiles { get; set; }
 
-        /// <summary>
-        /// The static files copied to the device are taken from a program archive's folder
-        /// (CopyToDevice); a folder that does not exist leaves the current ones.
-        /// </summary>
-        public void UpdateStaticFilesFromProgramArchive(string staticFilesPath)
-        {
-            if (Directory.Exists(staticFilesPath))
-            {
-                PathToStaticFiles = staticFilesPath;
-            }
-        }
-
-        public void UpdateStaticFilesFromProgramArchive(PaExtractor extractor) => UpdateStaticFilesFromProgramArchive(extractor.PathToStaticFiles);
-
         private protected virtual string getECCFileName() => mEccFilename;
 
         /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
@@ -270,6 +256,18 @@ namespace RaceCon.Model.Devices
         public bool HasLaptriggerPin() => getBoxElementList<LaptriggerPinDummy>().Any();
 
         public bool HasGpsLaptriggerPin() => getBoxElementList<GpsLaptriggerPinDummy>().Any();
+
+        /// <summary>
+        /// The vehicle's loggers that can configure a telemetry device (their description has
+        /// telemetry features) and that no other telemetry device of the vehicle uses; with
+        /// includeOwn, also the one <paramref name="telemetry"/> uses.
+        /// </summary>
+        public static IEnumerable<PlatformLogger> GetAvailableTeleDevices(Vehicle vehicle, TelemetryFM40 telemetry, bool includeOwn)
+        {
+            var used = vehicle?.getBoxElementList<TelemetryFM40>().Where(t => t != telemetry || !includeOwn).Select(t => t.Logger).ToList();
+            return vehicle?.getBoxElementList<PlatformLogger>().Where(l => (l.ECU as RaceCon.Common.MS6DeviceDescription.DLP)?.Features.Telemetry != null && !used.Contains(l))
+                ?? Enumerable.Empty<PlatformLogger>();
+        }
 
         /// <summary>True when the platform reads measurements of other devices by name.</summary>
         public bool IsMeasByNameSink() => GetCanOutVersion() >= 2;
@@ -541,6 +539,15 @@ namespace RaceCon.Model.Devices
         /// <summary>The sensor a dynamic characteristic belongs to.</summary>
         public MeasurementSourceBase getSensor(CharacteristicDynamic characteristic) =>
             getConfiguredSensors(false, false).FirstOrDefault(s => characteristic != null && characteristic.A2LName.StartsWith(s.Name, StringComparison.Ordinal));
+
+        /// <summary>
+        /// The vehicle's loggers a telemetry can be configured by (those with a logger group); with
+        /// onlyFree, those that no other telemetry is configured by.
+        /// </summary>
+        public static IEnumerable<PlatformLogger> GetAvailableTeleDevices(Vehicle vehicle, TelemetryFM40 telemetry, bool onlyFree) =>
+            vehicle?.getBoxElementList<PlatformLogger>().Where(l => l.getDirectBoxElement<GroupLogger>() != null
+                && (!onlyFree || !vehicle.getBoxElementList<TelemetryFM40>().Any(t => t != telemetry && t.Logger == l)))
+            ?? Enumerable.Empty<PlatformLogger>();
 
         public TelemetryFM40 GetTelemetry() => getVehicle()?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.getLinkedElement<Platform>() == this);
 
