@@ -34,7 +34,7 @@ namespace RaceCon.GuiLayer
       LoggingChannelBaseDlg.InitTeleModes(cmbTeleMode, false);
       TelemetryFM40 telemetry = mLoggingContainer.getParent<PlatformLogger>().GetTelemetry(false);
       lblTeleMode.Text   = telemetry?.Name;
-      // The telemetry mode row is shown only when a telemetry exists, counting a suspended one.
+      // The telemetry mode row is shown only when a telemetry sends this logger's data.
       // When it is hidden, TeleMode still returns what SelectTeleMode last put in the combo.
       lblTeleMode.Visible = cmbTeleMode.Visible = telemetry != null;
 
