@@ -71,6 +71,24 @@ namespace RaceCon.Model.Signals
             }
         }
 
+        /// <summary>
+        /// Reads the value from the connected device into the working page of the memory image,
+        /// so that ValueWP shows it; false when the device is not reached or the read fails.
+        /// </summary>
+        public bool requestOnlineValue()
+        {
+            Device device = getDevice();
+            var buffer = new byte[getSize()];
+            if (device?.DeviceController == null || !device.DeviceController.readDataSync(buffer, Address)
+                || !device.DeviceMemory.setData(RaceCon.FunctionLayer.BoxModel.DevicePage.WorkPage, Address, buffer))
+            {
+                return false;
+            }
+            ValueWP.reload();
+            changedBoxElementValueNoDB(new BoxElement[] { this });
+            return true;
+        }
+
         [Browsable(false)]
         [XmlIgnore]
         public override string UnitGroup

@@ -209,6 +209,9 @@ namespace RaceCon.Model.Signals
                 return convertToDouble(compuMethod, rows.ToArray());
             }
 
+            /// <summary>Drops the values read so far; the next read takes them from the memory image again.</summary>
+            internal void reload() => mFncValues = null;
+
             /// <summary>Number of x axis points: the columns of a map.</summary>
             public int XCount => mXAxis.Length;
 
