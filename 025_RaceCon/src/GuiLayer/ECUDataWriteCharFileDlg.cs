@@ -142,7 +142,7 @@ namespace RaceCon.GuiLayer
               else
               {
                 CharAxisPts axisPtsValue = value as CharAxisPts;
-                AxisValue axisValue = new AxisValue(this.mEcu, axisPts, DevicePage.Work);
+                AxisValue axisValue = new AxisValue(this.mEcu, axisPts, DevicePage.WorkPage);
                 axisValue.setValues(CharacteristicValue.convertToDouble(axisPts.RefCompuMethod, axisPtsValue.XAxis), ValueObjectFormat.Physical);
                 axisPointsUpdated.AppendLine("  • " + value.Name);
                 ++this.mValuesWritten;

@@ -7,7 +7,9 @@ namespace RaceCon.Model
     /// </summary>
     public enum ValueObjectFormat
     {
-        Physical, Raw
+        Physical, Raw,
+        /// <summary>Physical, rounded to the decimal places of the format.</summary>
+        PhysicalFormatted
     }
 
     /// <summary>

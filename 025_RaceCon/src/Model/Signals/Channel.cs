@@ -18,7 +18,7 @@ using RaceCon.Model.Devices;
 namespace RaceCon.Model.Signals;
 
 // holds infos of all signal sources like a2l, clone and maybe other in the future
-public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2lName, IImportElement {
+public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2lName, IImportElement, IChannelMeasurement {
       private const string StrVerbalBoolMethod = "__BOOL__";
       internal protected const string DefaultFormat = "%8.3";
       private protected const string DefaultUnitGroup = "none";
@@ -181,6 +181,42 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       }
 
       public uint getDAQEntryWidthInByte() => (uint)DataType.GetDataWidthInBytes();
+
+      double IChannelMeasurement.LastValidRawValue {
+         get => LastValidRawValue;
+         set => LastValidRawValue = value;
+      }
+
+      /// <summary>Factor of the conversion (physical = factor * raw + offset).</summary>
+      public virtual double getRate() => GetFactorOffset(out _);
+
+      /// <summary>Offset of the conversion (physical = factor * raw + offset).</summary>
+      public virtual double getBias() {
+         GetFactorOffset(out double offset);
+         return offset;
+      }
+
+      public double setValue(byte rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
+         setValue(new[] { rawValue }, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      public double setValue(ushort rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
+         setValue(BitConverter.GetBytes(rawValue), ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      public double setValue(uint rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
+         setValue(BitConverter.GetBytes(rawValue), ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      /// <summary>
+      /// Takes a received value, given in the bytes it came in, as a sample of the channel (in
+      /// the history) and returns its physical value.
+      /// </summary>
+      private double setValue(byte[] received, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) {
+         int width = DataType.GetDataWidthInBytes();
+         var data = new byte[Math.Max(width, received.Length)];
+         Array.Copy(received, data, received.Length);
+         int offset = 0;
+         double raw = AddSample(data, ref offset, deviceByteOrder == ByteOrders.BigEndian && width > 1, ref timeStamp, isMasterTimestamp);
+         return double.IsNaN(raw) ? 0.0 : toPhysical(raw);
+      }
       #endregion
 
       #region get/set access

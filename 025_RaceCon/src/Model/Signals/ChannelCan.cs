@@ -919,9 +919,9 @@ namespace RaceCon.Model.Signals
 		/// Factor (rate) and offset (bias) of the conversion, taken back from the inverse
 		/// coefficients Init stores: index 1 is 1/factor and index 2 is -offset/factor.
 		/// </summary>
-		public double getRate() => 1d / mCoeffs[1];
+		public override double getRate() => 1d / mCoeffs[1];
 
-		public double getBias() => -mCoeffs[2] / mCoeffs[1];
+		public override double getBias() => -mCoeffs[2] / mCoeffs[1];
 
 		/// <summary>A copy of the coefficients that an editor may change.</summary>
 		internal double[] GetChannelCoeffs() => (double[])mCoeffs.Clone();

@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using RaceCon.A2L;
@@ -16,7 +18,7 @@ namespace RaceCon.Model.Signals
     /// A calibration item of a device: a value, value block, curve or map described by an entry
     /// of the device's description file and stored in the device's calibration memory.
     /// </summary>
-    public abstract partial class Characteristic : MeasuredSource
+    public abstract partial class Characteristic : MeasuredSource, IDragDropCharacteristicType
     {
         protected string mA2LName = string.Empty;
         protected A2LCompuMethod mA2LCompuMethod;
@@ -322,6 +324,181 @@ namespace RaceCon.Model.Signals
         }
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
+
+        /// <summary>
+        /// Smallest and largest of the current values (physical or raw) of the function values
+        /// or an axis; a conversion the description gets wrong throws its A2LException here.
+        /// </summary>
+        public void getMinMax(bool physical, ValueRequestType requestType, out double min, out double max)
+        {
+            object values = ValueWP.getValues(physical ? ValueObjectFormat.Physical : ValueObjectFormat.Raw, requestType, true);
+            double[] array = values as double[] ?? new[] { Convert.ToDouble(values, System.Globalization.CultureInfo.InvariantCulture) };
+            min = array.Length > 0 ? array.Min() : double.NaN;
+            max = array.Length > 0 ? array.Max() : double.NaN;
+        }
+
+        /// <summary>Removes the links between the characteristic and the elements that show it.</summary>
+        public void unlink()
+        {
+            foreach (BoxElement linked in getLinkedElements())
+            {
+                removeLink(linked, this);
+                removeLink(this, linked);
+            }
+        }
+
+        /// <summary>The limits of the description, formatted with the unit: "0.00 .. 100.00 [bar]".</summary>
+        [XmlIgnore, Browsable(false)]
+        public string StrSoftLimits
+        {
+            get
+            {
+                string limits = Conversion.toRoundedFormattedString(Min, Format) + " .. " + Conversion.toRoundedFormattedString(Max, Format);
+                return string.IsNullOrEmpty(Unit) ? limits : limits + " [" + Unit + "]";
+            }
+        }
+
+        /// <summary>
+        /// Checks a value (physical or raw) against the hard limits; a value beyond them is set to
+        /// the limit it crosses and reported as violating.
+        /// </summary>
+        public ValueValidState checkValue(ref double value, ValueRequestType requestType, ValueObjectFormat format)
+        {
+            double lower = double.MinValue;
+            double upper = double.MaxValue;
+            getHardLimits(format != ValueObjectFormat.Raw, requestType, ref lower, ref upper);
+            if (value < Math.Min(lower, upper) || value > Math.Max(lower, upper))
+            {
+                value = value < Math.Min(lower, upper) ? Math.Min(lower, upper) : Math.Max(lower, upper);
+                return ValueValidState.ViolatesHardLimit;
+            }
+            return ValueValidState.Valid;
+        }
+
+        /// <summary>
+        /// The cell a curve or map is working at: on each axis the point nearest to the value its
+        /// input channel measures now. Returns the indices [x, y, 0] and the cell's value out of
+        /// <paramref name="values"/> (a single value returns no indices and itself); the value is
+        /// NaN when an axis has no measured input.
+        /// </summary>
+        public int[] GetOperatingPoint(CharacteristicValue characteristicValue, out double value, object values)
+        {
+            if (values is double single)
+            {
+                value = single;
+                return new int[0];
+            }
+            var indices = new int[3];
+            value = double.NaN;
+            int axes = Type == A2LCharacteristicType.MAP ? 2 : 1;
+            for (int axis = 0; axis < axes; axis++)
+            {
+                Channel input = getAxisChannel(axis);
+                double[] points = axis == 0 ? characteristicValue.getAxisPtsX(ValueObjectFormat.Physical) : characteristicValue.getAxisPtsY(ValueObjectFormat.Physical);
+                if (input == null || !input.isMeasuredValueValid() || points.Length == 0)
+                {
+                    return indices;
+                }
+                double measured = input.getValue(true);
+                indices[axis] = Array.IndexOf(points, points.OrderBy(p => Math.Abs(p - measured)).First());
+            }
+            switch (values)
+            {
+                case double[,,] cells:
+                    value = cells[indices[0], indices[1], indices[2]];
+                    break;
+                case double[] array:
+                    int index = indices[1] * Math.Max(1, characteristicValue.XCount) + indices[0];
+                    value = index < array.Length ? array[index] : double.NaN;
+                    break;
+            }
+            return indices;
+        }
+
+        /// <summary>The current value in the given form: a number for a physical value, else its text.</summary>
+        public object getValueObject(ValueObjectType valueType)
+        {
+            getValueObject(valueType, (int)getFormatValueDecimalCount(), out double number, out string text);
+            return valueType == ValueObjectType.Physical && !isVerbalConversion() ? (object)number : text;
+        }
+
+        /// <summary>The current single value as number and text; false when the device's image holds none.</summary>
+        public bool getValueObject(ValueObjectType valueType, int decimalPlaces, out double doubleValue, out string stringValue)
+        {
+            doubleValue = double.NaN;
+            stringValue = string.Empty;
+            if (!isDataValid() || !(ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues) is double raw))
+            {
+                return false;
+            }
+            CharacteristicValue.toRoundedFormattedString(raw, DataType, getA2LCompuMethod(), valueType, decimalPlaces, out doubleValue, out stringValue);
+            return true;
+        }
+
+        uint IDragDropChannelType.getFormatValueLength() => (uint)Conversion.getFormatValueLength(Format);
+
+        public string getExtendedA2lName() => getVehicle()?.GetA2lNameFromCache(this) ?? Name;
+
+        /// <summary>Base of the indices the description gives (1 where it names none).</summary>
+        [XmlIgnore, Browsable(false)]
+        public int IndexBase => getA2LCharacteristic()?.IndexBase ?? 1;
+
+        /// <summary>The shared axis points an axis (0: X, 1: Y) refers to; null for an axis of its own.</summary>
+        public A2LAxisPts getCOMAxis(int index) => getAxisDescription(index)?.RefAxisPts;
+
+        /// <summary>The device's characteristics that have the named shared axis.</summary>
+        public IDragDropCharacteristicType[] getReferencedCharsFromCOMAxis(string comAxisName) =>
+            getDevice()?.getBoxElementList<Characteristic>().Where(c => c.getCOMAxis(0)?.Name == comAxisName || c.getCOMAxis(1)?.Name == comAxisName)
+                .ToArray<IDragDropCharacteristicType>() ?? new IDragDropCharacteristicType[0];
+
+        /// <summary>
+        /// Sets the working-page values at the points (x = column, y = row; all when null), or the
+        /// points of an axis, back to those of the reference page and writes them.
+        /// </summary>
+        public void resetToReferenceValue(IList<System.Drawing.Point> points, A2LRequestType comAxis = A2LRequestType.FncValues)
+        {
+            if (comAxis != A2LRequestType.FncValues)
+            {
+                ValueRequestType axis = comAxis == A2LRequestType.AxisPtsY ? ValueRequestType.YAxis : ValueRequestType.XAxis;
+                ValueWP.setValues(ValueObjectFormat.Raw, axis, ValueRP.getValues(ValueObjectFormat.Raw, axis), false);
+                write2ECU();
+                return;
+            }
+            object reference = ValueRP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true);
+            if (points != null && reference is double[] refValues && ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true) is double[] values)
+            {
+                foreach (System.Drawing.Point point in points)
+                {
+                    int index = point.Y * Math.Max(1, ValueWP.XCount) + point.X;
+                    if (index < values.Length && index < refValues.Length)
+                    {
+                        values[index] = refValues[index];
+                    }
+                }
+                reference = values;
+            }
+            ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, reference, false);
+            write2ECU(points);
+        }
+
+        /// <summary>Description, quantisation, limits, format, conversion and data type, one a line, as a channel's tooltip.</summary>
+        public virtual string toToolTipText()
+        {
+            var sb = new System.Text.StringBuilder();
+            if (!string.IsNullOrEmpty(Description))
+            {
+                sb.Append(Description + "\n\n");
+            }
+            sb.Append("Quantisation:\t" + Quantisation + "\n");
+            sb.Append(string.Format("Limits:\t{0}..{1}\n", Min, Max));
+            if (!string.IsNullOrEmpty(Format))
+            {
+                sb.Append("Format:\t" + Format + "\n");
+            }
+            sb.Append("Conversion:\t" + ConversionStr + "\n");
+            sb.Append("Data type:\t" + RaceCon.GuiLayer.EnumDesc.GetDescription(DataType));
+            return sb.ToString();
+        }
 
         /// <summary>Result of checking a value against the characteristic's limits.</summary>
         public enum ValueValidState

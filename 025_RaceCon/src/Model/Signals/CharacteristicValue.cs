@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
+using RaceCon.A2L;
 using RaceCon.FunctionLayer.BoxModel;
 
 namespace RaceCon.Model.Signals
@@ -91,7 +92,12 @@ namespace RaceCon.Model.Signals
                     }
                     return new string(raw.TakeWhile(c => c != 0).Select(c => (char)(byte)c).ToArray());
                 }
-                double[] values = format == ValueObjectFormat.Physical ? raw.Select(toPhysical).ToArray() : (double[])raw.Clone();
+                double[] values = format != ValueObjectFormat.Raw ? raw.Select(toPhysical).ToArray() : (double[])raw.Clone();
+                if (format == ValueObjectFormat.PhysicalFormatted)
+                {
+                    int decimals = (int)mOwner.getFormatValueDecimalCount();
+                    values = values.Select(v => RaceCon.Common.Conversion.round(v, decimals)).ToArray();
+                }
                 if (points != null)
                 {
                     values = points.Select(p => values[p.X]).ToArray();
@@ -130,13 +136,16 @@ namespace RaceCon.Model.Signals
                     case double[] array:
                         values = (double[])array.Clone();
                         break;
+                    case double[,,] cells:
+                        values = flatten(cells, v => v);
+                        break;
                     case IConvertible single:
                         values = new[] { single.ToDouble(CultureInfo.InvariantCulture) };
                         break;
                     default:
                         return false;
                 }
-                if (format == ValueObjectFormat.Physical)
+                if (format != ValueObjectFormat.Raw)
                 {
                     values = values.Select(toRaw).ToArray();
                 }
@@ -248,6 +257,168 @@ namespace RaceCon.Model.Signals
                 return values;
             }
 
+            /// <summary>The cells of a curve or map ([x, y, z]) in the order the values are held: x runs fastest.</summary>
+            private static double[] flatten<T>(T[,,] cells, Func<T, double> convert)
+            {
+                var values = new List<double>(cells.Length);
+                for (int z = 0; z < cells.GetLength(2); z++)
+                {
+                    for (int y = 0; y < cells.GetLength(1); y++)
+                    {
+                        for (int x = 0; x < cells.GetLength(0); x++)
+                        {
+                            values.Add(convert(cells[x, y, z]));
+                        }
+                    }
+                }
+                return values.ToArray();
+            }
+
+            /// <summary>
+            /// Physical values read from a data file as numbers: a text of a verbal conversion
+            /// becomes its raw code, another text its number (NaN when it is none).
+            /// </summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod method, object[] values) =>
+                values?.Select(v => toDouble(method, v)).ToArray() ?? new double[0];
+
+            /// <summary>The cells of a curve or map read from a data file, as numbers in the order the values are held.</summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod method, object[,,] values) =>
+                values == null ? new double[0] : flatten(values, v => toDouble(method, v));
+
+            private static double toDouble(RaceCon.A2L.A2LCompuMethod method, object value)
+            {
+                switch (value)
+                {
+                    case string text when method is RaceCon.Model.A2LCompuMethodVerbal verbal && verbal.IsRawAvailable(text):
+                        return verbal.ToRaw(text);
+                    case string text:
+                        return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : double.NaN;
+                    case null:
+                        return double.NaN;
+                    default:
+                        return Convert.ToDouble(value, CultureInfo.InvariantCulture);
+                }
+            }
+
+            /// <summary>
+            /// A raw value as the controls show it: physical (verbal conversions give their text),
+            /// raw, hex or binary of the data type's width; the number is the physical value
+            /// (raw for a verbal conversion).
+            /// </summary>
+            public static void toRoundedFormattedString(double rawValue, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
+                ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out string stringValue)
+            {
+                var verbal = method as RaceCon.Model.A2LCompuMethodVerbal;
+                doubleValue = double.IsNaN(rawValue) || verbal != null ? rawValue : method.ToPhysical(rawValue);
+                if (double.IsNaN(rawValue))
+                {
+                    stringValue = rawValue.ToString(CultureInfo.CurrentCulture);
+                    return;
+                }
+                switch (dataFormat)
+                {
+                    case ValueObjectType.Physical:
+                        stringValue = verbal != null ? verbal.ToPhysical((long)rawValue)
+                            : RaceCon.Common.Conversion.round(doubleValue, decimalPlaces).ToString("F" + decimalPlaces, CultureInfo.CurrentCulture);
+                        break;
+                    case ValueObjectType.Decimal:
+                        stringValue = ((long)rawValue).ToString(CultureInfo.CurrentCulture);
+                        break;
+                    case ValueObjectType.Hex:
+                        stringValue = RaceCon.Common.Conversion.toHex(bitsOf(rawValue, dataType), dataType.GetDataWidthInBits() / 4);
+                        break;
+                    case ValueObjectType.Binary:
+                        stringValue = RaceCon.Common.Conversion.toBinary((ulong)bitsOf(rawValue, dataType), (uint)dataType.GetDataWidthInBits());
+                        break;
+                    default:
+                        throw new NotSupportedException($"unsupported: {dataFormat}");
+                }
+            }
+
+            /// <summary>The bits a raw value has in the data type: floats give their IEEE pattern.</summary>
+            private static long bitsOf(double rawValue, RaceCon.A2L.DataTypes dataType)
+            {
+                switch (dataType)
+                {
+                    case RaceCon.A2L.DataTypes.FLOAT32:
+                        return (uint)BitConverter.ToInt32(BitConverter.GetBytes((float)rawValue), 0);
+                    case RaceCon.A2L.DataTypes.FLOAT64:
+                        return BitConverter.DoubleToInt64Bits(rawValue);
+                    default:
+                        long bits = (long)rawValue;
+                        int width = dataType.GetDataWidthInBits();
+                        return width < 64 ? bits & ((1L << width) - 1) : bits;
+                }
+            }
+
+            /// <summary>
+            /// Reads a value typed into a control in the given format: the value as typed, the
+            /// physical and the raw value (NaN where the text is no number). A verbal conversion's
+            /// text gives its raw code; hex and binary texts give the data type's bits.
+            /// </summary>
+            public static void ParseEditedString(string editText, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
+                ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out double phyDoubleValue, out double rawDoubleValue)
+            {
+                var verbal = method as RaceCon.Model.A2LCompuMethodVerbal;
+                string text = (editText ?? string.Empty).Trim();
+                switch (dataFormat)
+                {
+                    case ValueObjectType.Physical:
+                    case ValueObjectType.Decimal:
+                        if (!double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
+                        {
+                            doubleValue = double.NaN;
+                        }
+                        break;
+                    case ValueObjectType.Hex:
+                    case ValueObjectType.Binary:
+                        int numberBase = dataFormat == ValueObjectType.Hex ? 16 : 2;
+                        if (numberBase == 16 && text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                        {
+                            text = text.Substring(2);
+                        }
+                        long bits = Convert.ToInt64(text, numberBase);
+                        doubleValue = dataType == RaceCon.A2L.DataTypes.FLOAT32 ? BitConverter.ToSingle(BitConverter.GetBytes((int)bits), 0)
+                            : dataType == RaceCon.A2L.DataTypes.FLOAT64 ? BitConverter.Int64BitsToDouble(bits)
+                            : signedOf(bits, dataType);
+                        break;
+                    default:
+                        throw new NotSupportedException($"unsupported: {dataFormat}");
+                }
+                if (verbal != null)
+                {
+                    if (verbal.IsRawAvailable(editText))
+                    {
+                        doubleValue = verbal.ToRaw(editText);
+                    }
+                    phyDoubleValue = doubleValue;
+                    rawDoubleValue = doubleValue;
+                }
+                else if (dataFormat == ValueObjectType.Physical)
+                {
+                    phyDoubleValue = doubleValue;
+                    rawDoubleValue = double.IsNaN(doubleValue) || double.IsInfinity(doubleValue) ? doubleValue
+                        : method.ToRaw(doubleValue, dataType == RaceCon.A2L.DataTypes.FLOAT32 || dataType == RaceCon.A2L.DataTypes.FLOAT64);
+                }
+                else
+                {
+                    rawDoubleValue = doubleValue;
+                    phyDoubleValue = double.IsNaN(doubleValue) ? doubleValue : method.ToPhysical(doubleValue);
+                }
+            }
+
+            /// <summary>Bits of a signed data type read back as its (negative) number.</summary>
+            private static double signedOf(long bits, RaceCon.A2L.DataTypes dataType)
+            {
+                switch (dataType)
+                {
+                    case RaceCon.A2L.DataTypes.SBYTE: return (sbyte)bits;
+                    case RaceCon.A2L.DataTypes.SWORD: return (short)bits;
+                    case RaceCon.A2L.DataTypes.SLONG: return (int)bits;
+                    default: return bits;
+                }
+            }
+
             public override string ToString()
             {
                 object value = getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
@@ -334,6 +505,52 @@ namespace RaceCon.Model.Signals
     {
         public ValueWP(Characteristic owner) : base(owner, DevicePage.WorkPage)
         {
+        }
+    }
+
+    /// <summary>
+    /// The points of a shared axis (an AXIS_PTS entry of the description) on one page of a
+    /// device: set physical or raw, they are written into the device's memory image at the
+    /// axis's address, in the data type and byte order its record layout gives.
+    /// </summary>
+    public class AxisValue
+    {
+        private readonly Devices.Device mDevice;
+        private readonly A2LAxisPts mAxisPts;
+        private readonly DevicePage mPage;
+
+        public AxisValue(Devices.Device device, A2LAxisPts axisPts, DevicePage page)
+        {
+            mDevice = device;
+            mAxisPts = axisPts;
+            mPage = page;
+        }
+
+        /// <summary>Writes the points; false when there are more than the axis holds or the device has no image there.</summary>
+        public bool setValues(double[] values, ValueObjectFormat format)
+        {
+            DeviceMemory memory = mDevice?.DeviceMemory;
+            if (values == null || memory == null || mAxisPts.Readonly || values.Length > mAxisPts.MaxAxisPts)
+            {
+                return false;
+            }
+            DataTypes type = mAxisPts.RefRecordLayout?.AxisPtsX.DataType ?? DataTypes.FLOAT64;
+            int size = type.GetDataWidthInBytes();
+            var data = new byte[values.Length * size];
+            for (int i = 0; i < values.Length; i++)
+            {
+                double raw = format == ValueObjectFormat.Raw ? values[i] : (mAxisPts.RefCompuMethod ?? A2LCompuMethod.Default)
+                    .ToRaw(values[i], type == DataTypes.FLOAT32 || type == DataTypes.FLOAT64);
+                byte[] item = type == DataTypes.FLOAT32 ? BitConverter.GetBytes((float)raw)
+                    : type == DataTypes.FLOAT64 ? BitConverter.GetBytes(raw)
+                    : BitConverter.GetBytes((long)Math.Round(raw)).Take(size).ToArray();
+                if (mAxisPts.ByteOrder == ByteOrders.BigEndian)
+                {
+                    Array.Reverse(item);
+                }
+                Array.Copy(item, 0, data, i * size, size);
+            }
+            return memory.setData(mPage, mDevice.BuildDeviceAddress(mAxisPts.Address), data);
         }
     }
 }

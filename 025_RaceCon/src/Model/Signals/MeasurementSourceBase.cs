@@ -16,7 +16,7 @@ namespace RaceCon.Model.Signals
     /// an evaluation module of the platform, configured through its characteristics, and shows on
     /// measurement sheets and in adjustment groups.
     /// </summary>
-    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement, IMeasSheetDefinition
+    public abstract partial class MeasurementSourceBase : MeasuredSource, IImportElement, IMeasSheetDefinition, RaceCon.GuiLayer.IToolboxItem
     {
         protected string mName = string.Empty;
         protected string mDescription = string.Empty;
@@ -200,6 +200,56 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>The math output types share the numbers of the input types.</summary>
+        /// <summary>The signed output type of the width of a data type (floats give FLOAT).</summary>
+        public static OutputDataTypeMath fromDataTypeToSigned(RaceCon.A2L.DataTypes type)
+        {
+            switch (type)
+            {
+                case RaceCon.A2L.DataTypes.BYTE:
+                case RaceCon.A2L.DataTypes.SBYTE:
+                    return OutputDataTypeMath.SBYTE;
+                case RaceCon.A2L.DataTypes.WORD:
+                case RaceCon.A2L.DataTypes.SWORD:
+                    return OutputDataTypeMath.SSHORT;
+                case RaceCon.A2L.DataTypes.FLOAT32:
+                case RaceCon.A2L.DataTypes.FLOAT64:
+                    return OutputDataTypeMath.FLOAT;
+                default:
+                    return OutputDataTypeMath.SLONG;
+            }
+        }
+
+        /// <summary>
+        /// Starts the calibration of the source on the platform that evaluates it: gives that
+        /// platform, and whether its working page must be copied to the reference page (for an
+        /// active source with a calibration index) for the platform to take the adjustment.
+        /// False when no platform evaluates the source.
+        /// </summary>
+        public bool startCalibration(out bool copyWorkToRefRequired, out Platform logger)
+        {
+            logger = getLoggerDevice() as Platform;
+            copyWorkToRefRequired = logger != null && IsMarkedAsActive && CalibIndex != 65535;
+            return logger != null;
+        }
+
+        #region toolbox item
+
+        int RaceCon.GuiLayer.IToolboxItem.getCategoryIndex() => mCategoryIndex;
+
+        void RaceCon.GuiLayer.IToolboxItem.setCategoryIndex(int index) => mCategoryIndex = index;
+
+        void RaceCon.GuiLayer.IToolboxItem.setToolboxItemName(string newName) => mName = newName;
+
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipText() => string.IsNullOrEmpty(mDescription) ? mName : mDescription;
+
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipTitle() => string.IsNullOrEmpty(mDescription) ? string.Empty : mName;
+
+        System.Windows.Forms.ToolTipIcon RaceCon.GuiLayer.IToolboxItem.getToolTipIcon() => System.Windows.Forms.ToolTipIcon.Info;
+
+        System.Windows.Forms.ToolStripMenuItem[] RaceCon.GuiLayer.IToolboxItem.getContextMenuItems() => null;
+
+        #endregion
+
         public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
 
         /// <summary>
