@@ -191,6 +191,24 @@ namespace RaceCon.Model.Devices
             set => mSeedFilename = value;
         }
 
+        /// <summary>
+        /// Asks for the seed file that unlocks the device, copies it into the project's store and
+        /// sets it as the device's seed file, as one change that can be undone.
+        /// </summary>
+        public void queryAndGetSeed()
+        {
+            OpenFileDialog dlg = ApplicationPaths.GetOpenFileDlg();
+            dlg.Title = Resources.strSelectSeed;
+            dlg.Filter = Resources.strSeedFileFilter;
+            dlg.CheckFileExists = true;
+            dlg.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
+            if (dlg.ShowDialog(TaskDialog.MainFormHandle) == DialogResult.OK)
+            {
+                ApplicationPaths.AppLastConfigFilePath = dlg.FileName;
+                CmdStack.add(new CmdValueChanged(this, "SeedFile", SeedFile, copyFileToLocalStore(dlg.FileName)));
+            }
+        }
+
         /// <summary>Groups the devices created from one program archive.</summary>
         [Browsable(false)]
         public Guid DevicePartGuid { get; set; }
@@ -1036,11 +1054,115 @@ namespace RaceCon.Model.Devices
             duration = fault.Duration;
         }
 
+        /// <summary>
+        /// Takes the values of a data set's characteristics onto a page: each writable
+        /// characteristic of the device that the data set holds by its A2L name gets the data set's
+        /// physical values; verbal values go back through the characteristic's conversion table.
+        /// </summary>
+        public void setDataFromXDataset(DevicePage page, IDictionary<string, NORREFEN.A2L.Characteristic> characteristics)
+        {
+            foreach (CharacteristicECU characteristic in getBoxElementList<CharacteristicECU>())
+            {
+                if (characteristic.ReadOnly || !characteristics.TryGetValue(characteristic.A2LName, out NORREFEN.A2L.Characteristic source))
+                {
+                    continue;
+                }
+                var verbal = characteristic.getA2LCompuMethod() as A2LCompuMethodVerbal;
+                object value = source.Value;
+                if (value is string text && verbal != null)
+                {
+                    value = (double)verbal.ToRaw(text);
+                }
+                else if (value is Array array && !(value is double[]))
+                {
+                    value = array.Cast<object>().Select(v => v is string entry && verbal != null ? verbal.ToRaw(entry) : Convert.ToDouble(v)).ToArray();
+                }
+                var target = page == DevicePage.WorkPage ? characteristic.ValueWP : characteristic.ValueRP;
+                target.setValues(ValueObjectFormat.Physical, ValueRequestType.FncValues, value);
+            }
+        }
+
         /// <summary>One fault as text: location, kind, duration and whether it is active.</summary>
         public string getSingleFaultString(SingleFault fault)
         {
             getFaultData(fault, out string location, out string kind, out string duration);
             return string.Join(", ", location, kind, duration, fault.Active);
+        }
+
+        /// <summary>
+        /// Asks for the seed file that unlocks the device and keeps it among the project's files;
+        /// the controller is created again with it.
+        /// </summary>
+        public void queryAndGetSeed()
+        {
+            OpenFileDialog openFile = ApplicationPaths.GetOpenFileDlg();
+            openFile.Title = App.Properties.Resources.strSelectSeed;
+            openFile.InitialDirectory = ApplicationPaths.AppLastConfigFilePath;
+            openFile.Filter = App.Properties.Resources.strSeedFileFilter;
+            openFile.CheckFileExists = true;
+            if (openFile.ShowDialog(TaskDialog.MainFormHandle) != DialogResult.OK)
+            {
+                return;
+            }
+            ApplicationPaths.AppLastConfigFilePath = openFile.FileName;
+            mSeedFilename = copyFileToLocalStore(openFile.FileName);
+            createCommunicationControllers();
+            changedBoxElementValue(new BoxElement[] { this });
+        }
+
+        /// <summary>
+        /// Creates the communication controller of the description's configuration: CCP, or XCP
+        /// (the protected one where a seed file unlocks the device); none without a configuration.
+        /// </summary>
+        private protected virtual void createCommunicationControllers()
+        {
+            RaceCon.A2L.DeviceConfiguration config = GetDeviceConfiguration();
+            if (config == null)
+            {
+                return;
+            }
+            string seedFile = string.IsNullOrEmpty(mSeedFilename) || mBox == null ? string.Empty : ((Box)mBox).ExpandedFilesPath + mSeedFilename;
+            ulong[] refPages = mDeviceMemory.getSegments(DevicePage.RefPage);
+            ulong[] workPages = mDeviceMemory.getSegments(DevicePage.WorkPage);
+            ulong[] calibrationPages = mDeviceMemory.getSegments(DevicePage.CalibPage);
+            MeasuringDeviceController previous = mDeviceController;
+            try
+            {
+                DeviceController = config is RaceCon.A2L.CCPConfiguration
+                    ? new CCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                    : string.IsNullOrEmpty(seedFile)
+                        ? new XCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages)
+                        : new ProtectedXCPDevice(this, config, seedFile, mMeasurementDict, refPages, workPages, calibrationPages);
+            }
+            catch (NotSupportedException ex)
+            {
+                // a medium no controller serves: the device stays without one
+                RcLogger.Warn(this, $"{Name}: no communication controller for {ex.Message}");
+                DeviceController = null;
+            }
+            previous?.Dispose();
+        }
+
+        /// <summary>
+        /// A discover device answers under its location's PID: the pages take it in their
+        /// addresses' top byte, keeping their data.
+        /// </summary>
+        private protected void PatchDeviceMemoryWithDiscoverPID() => mDeviceMemory.ConvertSegmentsAddresses((byte)MsiType);
+
+        /// <summary>The controller goes with the device's resources and is created again with them.</summary>
+        public override void freeResources()
+        {
+            Dispose();
+            base.freeResources();
+        }
+
+        public override void recreateResources()
+        {
+            base.recreateResources();
+            if (!IsDeserializing && mDeviceController == null)
+            {
+                createCommunicationControllers();
+            }
         }
 
         /// <summary>Releases the communication controller of the device.</summary>

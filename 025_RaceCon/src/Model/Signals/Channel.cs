@@ -181,42 +181,6 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       }
 
       public uint getDAQEntryWidthInByte() => (uint)DataType.GetDataWidthInBytes();
-
-      double IChannelMeasurement.LastValidRawValue {
-         get => LastValidRawValue;
-         set => LastValidRawValue = value;
-      }
-
-      /// <summary>Factor of the conversion (physical = factor * raw + offset).</summary>
-      public virtual double getRate() => GetFactorOffset(out _);
-
-      /// <summary>Offset of the conversion (physical = factor * raw + offset).</summary>
-      public virtual double getBias() {
-         GetFactorOffset(out double offset);
-         return offset;
-      }
-
-      public double setValue(byte rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
-         setValue(new[] { rawValue }, ref timeStamp, deviceByteOrder, isMasterTimestamp);
-
-      public double setValue(ushort rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
-         setValue(BitConverter.GetBytes(rawValue), ref timeStamp, deviceByteOrder, isMasterTimestamp);
-
-      public double setValue(uint rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp = false) =>
-         setValue(BitConverter.GetBytes(rawValue), ref timeStamp, deviceByteOrder, isMasterTimestamp);
-
-      /// <summary>
-      /// Takes a received value, given in the bytes it came in, as a sample of the channel (in
-      /// the history) and returns its physical value.
-      /// </summary>
-      private double setValue(byte[] received, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) {
-         int width = DataType.GetDataWidthInBytes();
-         var data = new byte[Math.Max(width, received.Length)];
-         Array.Copy(received, data, received.Length);
-         int offset = 0;
-         double raw = AddSample(data, ref offset, deviceByteOrder == ByteOrders.BigEndian && width > 1, ref timeStamp, isMasterTimestamp);
-         return double.IsNaN(raw) ? 0.0 : toPhysical(raw);
-      }
       #endregion
 
       #region get/set access
@@ -432,6 +396,42 @@ public abstract class Channel : MeasuredSource,IDragDropChannelType, IExtendedA2
       internal override double AddSample(byte[] data, ref int offset, bool changeEndianess, ref DateTime ts, bool isMasterTimestamp = false) {
          return AddSampleImpl(data, ref offset, changeEndianess, ref ts, isMasterTimestamp, getBitmask());
       }
+
+      #region IChannelMeasurement
+      double IChannelMeasurement.LastValidRawValue {
+         get => LastValidRawValue;
+         set => LastValidRawValue = value;
+      }
+
+      double IChannelMeasurement.setValue(byte rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 1, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      double IChannelMeasurement.setValue(ushort rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 2, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      double IChannelMeasurement.setValue(uint rawValue, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) =>
+         setRawValue(rawValue, 4, ref timeStamp, deviceByteOrder, isMasterTimestamp);
+
+      /// <summary>
+      /// A received value of the given width in bytes, in the device's byte order, taken as a
+      /// sample of the channel's data type; returns the physical value.
+      /// </summary>
+      private double setRawValue(uint rawValue, int width, ref DateTime timeStamp, ByteOrders deviceByteOrder, bool isMasterTimestamp) {
+         var data = new byte[8];
+         Array.Copy(BitConverter.GetBytes(rawValue), data, width);
+         if (deviceByteOrder == ByteOrders.BigEndian) {
+            Array.Reverse(data, 0, width);
+         }
+         int offset = 0;
+         return toPhysical(AddSample(data, ref offset, false, ref timeStamp, isMasterTimestamp));
+      }
+
+      /// <summary>Physical change per raw count of the channel's conversion.</summary>
+      double IChannelMeasurement.getRate() => toPhysical(1.0) - toPhysical(0.0);
+
+      /// <summary>Physical value of raw 0 (the offset of the channel's conversion).</summary>
+      double IChannelMeasurement.getBias() => toPhysical(0.0);
+      #endregion IChannelMeasurement
 
       /// <summary>
       /// Decodes one sample of DataType width at offset, applies the bitmask and stores it in the

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
-using RaceCon.A2L;
 using RaceCon.FunctionLayer.BoxModel;
 
 namespace RaceCon.Model.Signals
@@ -137,7 +136,7 @@ namespace RaceCon.Model.Signals
                         values = (double[])array.Clone();
                         break;
                     case double[,,] cells:
-                        values = flatten(cells, v => v);
+                        values = convertToDouble(RaceCon.A2L.A2LCompuMethod.Default, toObjects(cells));
                         break;
                     case IConvertible single:
                         values = new[] { single.ToDouble(CultureInfo.InvariantCulture) };
@@ -194,6 +193,35 @@ namespace RaceCon.Model.Signals
                 FncValues[index] += delta;
                 mOwner.changedBoxElementValueNoDB(new BoxElement[] { mOwner });
                 return true;
+            }
+
+            /// <summary>
+            /// Physical values from a data file's entries: numbers as they stand, texts through the
+            /// verbal table of <paramref name="compuMethod"/> (whose raw value is its physical one).
+            /// </summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod compuMethod, object[] values) =>
+                values.Select(value => value is string text && compuMethod is A2LCompuMethodVerbal verbal
+                    ? verbal.ToRaw(text) : Convert.ToDouble(value, CultureInfo.InvariantCulture)).ToArray();
+
+            /// <summary>A curve's or map's values [x, y, 0], row by row as the values are held (x = column).</summary>
+            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod compuMethod, object[,,] values)
+            {
+                var rows = new List<object>();
+                for (int y = 0; y < values.GetLength(1); y++)
+                {
+                    for (int x = 0; x < values.GetLength(0); x++)
+                    {
+                        rows.Add(values[x, y, 0]);
+                    }
+                }
+                return convertToDouble(compuMethod, rows.ToArray());
+            }
+
+            private static object[,,] toObjects(double[,,] cells)
+            {
+                var objects = new object[cells.GetLength(0), cells.GetLength(1), cells.GetLength(2)];
+                Array.Copy(cells, objects, cells.Length);
+                return objects;
             }
 
             /// <summary>Number of x axis points: the columns of a map.</summary>
@@ -257,165 +285,128 @@ namespace RaceCon.Model.Signals
                 return values;
             }
 
-            /// <summary>The cells of a curve or map ([x, y, z]) in the order the values are held: x runs fastest.</summary>
-            private static double[] flatten<T>(T[,,] cells, Func<T, double> convert)
-            {
-                var values = new List<double>(cells.Length);
-                for (int z = 0; z < cells.GetLength(2); z++)
-                {
-                    for (int y = 0; y < cells.GetLength(1); y++)
-                    {
-                        for (int x = 0; x < cells.GetLength(0); x++)
-                        {
-                            values.Add(convert(cells[x, y, z]));
-                        }
-                    }
-                }
-                return values.ToArray();
-            }
-
             /// <summary>
-            /// Physical values read from a data file as numbers: a text of a verbal conversion
-            /// becomes its raw code, another text its number (NaN when it is none).
-            /// </summary>
-            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod method, object[] values) =>
-                values?.Select(v => toDouble(method, v)).ToArray() ?? new double[0];
-
-            /// <summary>The cells of a curve or map read from a data file, as numbers in the order the values are held.</summary>
-            public static double[] convertToDouble(RaceCon.A2L.A2LCompuMethod method, object[,,] values) =>
-                values == null ? new double[0] : flatten(values, v => toDouble(method, v));
-
-            private static double toDouble(RaceCon.A2L.A2LCompuMethod method, object value)
-            {
-                switch (value)
-                {
-                    case string text when method is RaceCon.Model.A2LCompuMethodVerbal verbal && verbal.IsRawAvailable(text):
-                        return verbal.ToRaw(text);
-                    case string text:
-                        return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : double.NaN;
-                    case null:
-                        return double.NaN;
-                    default:
-                        return Convert.ToDouble(value, CultureInfo.InvariantCulture);
-                }
-            }
-
-            /// <summary>
-            /// A raw value as the controls show it: physical (verbal conversions give their text),
-            /// raw, hex or binary of the data type's width; the number is the physical value
-            /// (raw for a verbal conversion).
+            /// Formats a raw value as a control shows it: physical (rounded to the decimal places,
+            /// a verbal conversion's text), raw decimal, hexadecimal or binary (as wide as the data
+            /// type; floating point values as their bit pattern). doubleValue is the value in that form.
             /// </summary>
             public static void toRoundedFormattedString(double rawValue, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
                 ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out string stringValue)
             {
-                var verbal = method as RaceCon.Model.A2LCompuMethodVerbal;
-                doubleValue = double.IsNaN(rawValue) || verbal != null ? rawValue : method.ToPhysical(rawValue);
+                var verbal = method as A2LCompuMethodVerbal;
+                doubleValue = rawValue;
                 if (double.IsNaN(rawValue))
                 {
-                    stringValue = rawValue.ToString(CultureInfo.CurrentCulture);
+                    stringValue = rawValue.ToString();
                     return;
                 }
                 switch (dataFormat)
                 {
                     case ValueObjectType.Physical:
-                        stringValue = verbal != null ? verbal.ToPhysical((long)rawValue)
-                            : RaceCon.Common.Conversion.round(doubleValue, decimalPlaces).ToString("F" + decimalPlaces, CultureInfo.CurrentCulture);
+                        if (verbal != null)
+                        {
+                            stringValue = verbal.ToPhysical((long)rawValue);
+                            break;
+                        }
+                        doubleValue = RaceCon.Common.Conversion.round(method.ToPhysical(rawValue), decimalPlaces);
+                        stringValue = doubleValue.ToString("F" + decimalPlaces);
                         break;
                     case ValueObjectType.Decimal:
-                        stringValue = ((long)rawValue).ToString(CultureInfo.CurrentCulture);
+                        stringValue = isFloat(dataType) ? rawValue.ToString() : ((long)rawValue).ToString();
                         break;
                     case ValueObjectType.Hex:
-                        stringValue = RaceCon.Common.Conversion.toHex(bitsOf(rawValue, dataType), dataType.GetDataWidthInBits() / 4);
+                        stringValue = RaceCon.Common.Conversion.toHex(bitPattern(rawValue, dataType), RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType) / 4);
                         break;
                     case ValueObjectType.Binary:
-                        stringValue = RaceCon.Common.Conversion.toBinary((ulong)bitsOf(rawValue, dataType), (uint)dataType.GetDataWidthInBits());
+                        stringValue = RaceCon.Common.Conversion.toBinary((ulong)bitPattern(rawValue, dataType), (uint)RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType));
                         break;
                     default:
                         throw new NotSupportedException($"unsupported: {dataFormat}");
-                }
-            }
-
-            /// <summary>The bits a raw value has in the data type: floats give their IEEE pattern.</summary>
-            private static long bitsOf(double rawValue, RaceCon.A2L.DataTypes dataType)
-            {
-                switch (dataType)
-                {
-                    case RaceCon.A2L.DataTypes.FLOAT32:
-                        return (uint)BitConverter.ToInt32(BitConverter.GetBytes((float)rawValue), 0);
-                    case RaceCon.A2L.DataTypes.FLOAT64:
-                        return BitConverter.DoubleToInt64Bits(rawValue);
-                    default:
-                        long bits = (long)rawValue;
-                        int width = dataType.GetDataWidthInBits();
-                        return width < 64 ? bits & ((1L << width) - 1) : bits;
                 }
             }
 
             /// <summary>
-            /// Reads a value typed into a control in the given format: the value as typed, the
-            /// physical and the raw value (NaN where the text is no number). A verbal conversion's
-            /// text gives its raw code; hex and binary texts give the data type's bits.
+            /// Reads a value a user typed in the given form (physical, raw decimal, hexadecimal with
+            /// or without 0x, binary; a verbal conversion's text) into the value in that form, its
+            /// physical and its raw value; NaN where the text gives none. Hex and binary text that
+            /// does not fit the data type throws.
             /// </summary>
             public static void ParseEditedString(string editText, RaceCon.A2L.DataTypes dataType, RaceCon.A2L.A2LCompuMethod method,
                 ValueObjectType dataFormat, int decimalPlaces, out double doubleValue, out double phyDoubleValue, out double rawDoubleValue)
             {
-                var verbal = method as RaceCon.Model.A2LCompuMethodVerbal;
-                string text = (editText ?? string.Empty).Trim();
+                var verbal = method as A2LCompuMethodVerbal;
+                phyDoubleValue = rawDoubleValue = double.NaN;
                 switch (dataFormat)
                 {
                     case ValueObjectType.Physical:
-                    case ValueObjectType.Decimal:
-                        if (!double.TryParse(text, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
+                        if (verbal != null && verbal.VerbsDict.ContainsValue(editText))
+                        {
+                            doubleValue = rawDoubleValue = verbal.ToRaw(editText);
+                            phyDoubleValue = rawDoubleValue;
+                            return;
+                        }
+                        if (!double.TryParse(editText, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
                         {
                             doubleValue = double.NaN;
+                            return;
+                        }
+                        phyDoubleValue = doubleValue;
+                        rawDoubleValue = method.ToRaw(doubleValue, isFloat(dataType));
+                        return;
+                    case ValueObjectType.Decimal:
+                        if (!double.TryParse(editText, NumberStyles.Any, CultureInfo.CurrentCulture, out doubleValue))
+                        {
+                            doubleValue = double.NaN;
+                            return;
                         }
                         break;
                     case ValueObjectType.Hex:
-                    case ValueObjectType.Binary:
-                        int numberBase = dataFormat == ValueObjectType.Hex ? 16 : 2;
-                        if (numberBase == 16 && text.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                        if (editText.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                         {
-                            text = text.Substring(2);
+                            editText = editText.Substring(2);
                         }
-                        long bits = Convert.ToInt64(text, numberBase);
-                        doubleValue = dataType == RaceCon.A2L.DataTypes.FLOAT32 ? BitConverter.ToSingle(BitConverter.GetBytes((int)bits), 0)
-                            : dataType == RaceCon.A2L.DataTypes.FLOAT64 ? BitConverter.Int64BitsToDouble(bits)
-                            : signedOf(bits, dataType);
+                        doubleValue = fromBitPattern(editText, 16, dataType);
+                        break;
+                    case ValueObjectType.Binary:
+                        doubleValue = fromBitPattern(editText, 2, dataType);
                         break;
                     default:
                         throw new NotSupportedException($"unsupported: {dataFormat}");
                 }
-                if (verbal != null)
-                {
-                    if (verbal.IsRawAvailable(editText))
-                    {
-                        doubleValue = verbal.ToRaw(editText);
-                    }
-                    phyDoubleValue = doubleValue;
-                    rawDoubleValue = doubleValue;
-                }
-                else if (dataFormat == ValueObjectType.Physical)
-                {
-                    phyDoubleValue = doubleValue;
-                    rawDoubleValue = double.IsNaN(doubleValue) || double.IsInfinity(doubleValue) ? doubleValue
-                        : method.ToRaw(doubleValue, dataType == RaceCon.A2L.DataTypes.FLOAT32 || dataType == RaceCon.A2L.DataTypes.FLOAT64);
-                }
-                else
-                {
-                    rawDoubleValue = doubleValue;
-                    phyDoubleValue = double.IsNaN(doubleValue) ? doubleValue : method.ToPhysical(doubleValue);
-                }
+                rawDoubleValue = doubleValue;
+                phyDoubleValue = method.ToPhysical(doubleValue);
             }
 
-            /// <summary>Bits of a signed data type read back as its (negative) number.</summary>
-            private static double signedOf(long bits, RaceCon.A2L.DataTypes dataType)
+            private static bool isFloat(RaceCon.A2L.DataTypes dataType) =>
+                dataType == RaceCon.A2L.DataTypes.FLOAT32 || dataType == RaceCon.A2L.DataTypes.FLOAT64;
+
+            private static long bitPattern(double rawValue, RaceCon.A2L.DataTypes dataType)
             {
                 switch (dataType)
                 {
-                    case RaceCon.A2L.DataTypes.SBYTE: return (sbyte)bits;
-                    case RaceCon.A2L.DataTypes.SWORD: return (short)bits;
-                    case RaceCon.A2L.DataTypes.SLONG: return (int)bits;
-                    default: return bits;
+                    case RaceCon.A2L.DataTypes.FLOAT32: return BitConverter.ToUInt32(BitConverter.GetBytes((float)rawValue), 0);
+                    case RaceCon.A2L.DataTypes.FLOAT64: return BitConverter.DoubleToInt64Bits(rawValue);
+                    default:
+                        int bits = RaceCon.A2L.A2LExtensions.GetDataWidthInBits(dataType);
+                        return bits == 64 ? (long)rawValue : (long)rawValue & ((1L << bits) - 1);
+                }
+            }
+
+            private static double fromBitPattern(string text, int numberBase, RaceCon.A2L.DataTypes dataType)
+            {
+                switch (dataType)
+                {
+                    case RaceCon.A2L.DataTypes.BYTE: return Convert.ToByte(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SBYTE: return Convert.ToSByte(text, numberBase);
+                    case RaceCon.A2L.DataTypes.WORD: return Convert.ToUInt16(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SWORD: return Convert.ToInt16(text, numberBase);
+                    case RaceCon.A2L.DataTypes.LONG: return Convert.ToUInt32(text, numberBase);
+                    case RaceCon.A2L.DataTypes.SLONG: return Convert.ToInt32(text, numberBase);
+                    case RaceCon.A2L.DataTypes.A_UINT64: return Convert.ToUInt64(text, numberBase);
+                    case RaceCon.A2L.DataTypes.A_INT64: return Convert.ToInt64(text, numberBase);
+                    case RaceCon.A2L.DataTypes.FLOAT32: return BitConverter.ToSingle(BitConverter.GetBytes(Convert.ToUInt32(text, numberBase)), 0);
+                    case RaceCon.A2L.DataTypes.FLOAT64: return BitConverter.Int64BitsToDouble(Convert.ToInt64(text, numberBase));
+                    default: throw new NotSupportedException(dataType.ToString());
                 }
             }
 
@@ -505,52 +496,6 @@ namespace RaceCon.Model.Signals
     {
         public ValueWP(Characteristic owner) : base(owner, DevicePage.WorkPage)
         {
-        }
-    }
-
-    /// <summary>
-    /// The points of a shared axis (an AXIS_PTS entry of the description) on one page of a
-    /// device: set physical or raw, they are written into the device's memory image at the
-    /// axis's address, in the data type and byte order its record layout gives.
-    /// </summary>
-    public class AxisValue
-    {
-        private readonly Devices.Device mDevice;
-        private readonly A2LAxisPts mAxisPts;
-        private readonly DevicePage mPage;
-
-        public AxisValue(Devices.Device device, A2LAxisPts axisPts, DevicePage page)
-        {
-            mDevice = device;
-            mAxisPts = axisPts;
-            mPage = page;
-        }
-
-        /// <summary>Writes the points; false when there are more than the axis holds or the device has no image there.</summary>
-        public bool setValues(double[] values, ValueObjectFormat format)
-        {
-            DeviceMemory memory = mDevice?.DeviceMemory;
-            if (values == null || memory == null || mAxisPts.Readonly || values.Length > mAxisPts.MaxAxisPts)
-            {
-                return false;
-            }
-            DataTypes type = mAxisPts.RefRecordLayout?.AxisPtsX.DataType ?? DataTypes.FLOAT64;
-            int size = type.GetDataWidthInBytes();
-            var data = new byte[values.Length * size];
-            for (int i = 0; i < values.Length; i++)
-            {
-                double raw = format == ValueObjectFormat.Raw ? values[i] : (mAxisPts.RefCompuMethod ?? A2LCompuMethod.Default)
-                    .ToRaw(values[i], type == DataTypes.FLOAT32 || type == DataTypes.FLOAT64);
-                byte[] item = type == DataTypes.FLOAT32 ? BitConverter.GetBytes((float)raw)
-                    : type == DataTypes.FLOAT64 ? BitConverter.GetBytes(raw)
-                    : BitConverter.GetBytes((long)Math.Round(raw)).Take(size).ToArray();
-                if (mAxisPts.ByteOrder == ByteOrders.BigEndian)
-                {
-                    Array.Reverse(item);
-                }
-                Array.Copy(item, 0, data, i * size, size);
-            }
-            return memory.setData(mPage, mDevice.BuildDeviceAddress(mAxisPts.Address), data);
         }
     }
 }

@@ -113,6 +113,25 @@ namespace RaceCon.Model.Signals
 
         #endregion
 
+        #region IToolboxItem (a sensor template in the toolbox)
+
+        int RaceCon.GuiLayer.IToolboxItem.getCategoryIndex() => mCategoryIndex;
+
+        void RaceCon.GuiLayer.IToolboxItem.setCategoryIndex(int index) => mCategoryIndex = index;
+
+        void RaceCon.GuiLayer.IToolboxItem.setToolboxItemName(string newName) => mName = GetValidName(newName, Parent);
+
+        /// <summary>The description, or the name where there is none (the title then stays empty).</summary>
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipText() => string.IsNullOrEmpty(mDescription) ? mName : mDescription;
+
+        string RaceCon.GuiLayer.IToolboxItem.getToolTipTitle() => string.IsNullOrEmpty(mDescription) ? string.Empty : mName;
+
+        System.Windows.Forms.ToolTipIcon RaceCon.GuiLayer.IToolboxItem.getToolTipIcon() => System.Windows.Forms.ToolTipIcon.Info;
+
+        System.Windows.Forms.ToolStripMenuItem[] RaceCon.GuiLayer.IToolboxItem.getContextMenuItems() => null;
+
+        #endregion
+
         #region evaluation
 
         /// <summary>Prefix of the characteristics of an evaluation module: "Axx_0D_" for module 0x0D.</summary>
@@ -200,25 +219,6 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>The math output types share the numbers of the input types.</summary>
-        /// <summary>The signed output type of the width of a data type (floats give FLOAT).</summary>
-        public static OutputDataTypeMath fromDataTypeToSigned(RaceCon.A2L.DataTypes type)
-        {
-            switch (type)
-            {
-                case RaceCon.A2L.DataTypes.BYTE:
-                case RaceCon.A2L.DataTypes.SBYTE:
-                    return OutputDataTypeMath.SBYTE;
-                case RaceCon.A2L.DataTypes.WORD:
-                case RaceCon.A2L.DataTypes.SWORD:
-                    return OutputDataTypeMath.SSHORT;
-                case RaceCon.A2L.DataTypes.FLOAT32:
-                case RaceCon.A2L.DataTypes.FLOAT64:
-                    return OutputDataTypeMath.FLOAT;
-                default:
-                    return OutputDataTypeMath.SLONG;
-            }
-        }
-
         /// <summary>
         /// Starts the calibration of the source on the platform that evaluates it: gives that
         /// platform, and whether its working page must be copied to the reference page (for an
@@ -232,25 +232,22 @@ namespace RaceCon.Model.Signals
             return logger != null;
         }
 
-        #region toolbox item
-
-        int RaceCon.GuiLayer.IToolboxItem.getCategoryIndex() => mCategoryIndex;
-
-        void RaceCon.GuiLayer.IToolboxItem.setCategoryIndex(int index) => mCategoryIndex = index;
-
-        void RaceCon.GuiLayer.IToolboxItem.setToolboxItemName(string newName) => mName = newName;
-
-        string RaceCon.GuiLayer.IToolboxItem.getToolTipText() => string.IsNullOrEmpty(mDescription) ? mName : mDescription;
-
-        string RaceCon.GuiLayer.IToolboxItem.getToolTipTitle() => string.IsNullOrEmpty(mDescription) ? string.Empty : mName;
-
-        System.Windows.Forms.ToolTipIcon RaceCon.GuiLayer.IToolboxItem.getToolTipIcon() => System.Windows.Forms.ToolTipIcon.Info;
-
-        System.Windows.Forms.ToolStripMenuItem[] RaceCon.GuiLayer.IToolboxItem.getContextMenuItems() => null;
-
-        #endregion
-
         public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
+
+        /// <summary>The signed math output type of a data type's width (floats stay float, 64 bits give 32).</summary>
+        public static OutputDataTypeMath fromDataTypeToSigned(RaceCon.A2L.DataTypes type)
+        {
+            switch (type)
+            {
+                case RaceCon.A2L.DataTypes.BYTE:
+                case RaceCon.A2L.DataTypes.SBYTE: return OutputDataTypeMath.SBYTE;
+                case RaceCon.A2L.DataTypes.WORD:
+                case RaceCon.A2L.DataTypes.SWORD: return OutputDataTypeMath.SSHORT;
+                case RaceCon.A2L.DataTypes.FLOAT32:
+                case RaceCon.A2L.DataTypes.FLOAT64: return OutputDataTypeMath.FLOAT;
+                default: return OutputDataTypeMath.SLONG;
+            }
+        }
 
         /// <summary>
         /// The source's entry in the platform's evaluation configuration: its module, index, name,
