@@ -295,7 +295,7 @@ namespace RaceCon.Model.Signals
         public void getMinMax(bool physical, ValueRequestType requestType, out double min, out double max)
         {
             object values = CurrentValue.getValues(physical ? ValueObjectFormat.Physical : ValueObjectFormat.Raw, requestType, true);
-            double[] array = values as double[] ?? new[] { Convert.ToDouble(values) };
+            double[] array = CharacteristicValue.toFlat(values);
             min = array.Length == 0 ? double.NaN : array.Min();
             max = array.Length == 0 ? double.NaN : array.Max();
         }
@@ -450,7 +450,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        private static double[] toArray(object values) => values as double[] ?? new[] { Convert.ToDouble(values) };
+        private static double[] toArray(object values) => (double[])CharacteristicValue.toFlat(values).Clone();
 
         public virtual string toToolTipText()
         {

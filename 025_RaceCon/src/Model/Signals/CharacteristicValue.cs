@@ -40,6 +40,34 @@ namespace RaceCon.Model.Signals
 
             private int Count => Math.Max(1, (int)mOwner.Number);
 
+            private bool IsGrid => mOwner.Type == RaceCon.A2L.A2LCharacteristicType.CURVE || mOwner.Type == RaceCon.A2L.A2LCharacteristicType.MAP
+                || mOwner.Type == RaceCon.A2L.A2LCharacteristicType.CUBOID;
+
+            /// <summary>Values as getValues gives them (a number, an array or the cells of a curve or map), in the order they are held.</summary>
+            internal static double[] toFlat(object values)
+            {
+                switch (values)
+                {
+                    case double[] array:
+                        return array;
+                    case double[,,] cells:
+                        var flat = new List<double>(cells.Length);
+                        for (int z = 0; z < cells.GetLength(2); z++)
+                        {
+                            for (int y = 0; y < cells.GetLength(1); y++)
+                            {
+                                for (int x = 0; x < cells.GetLength(0); x++)
+                                {
+                                    flat.Add(cells[x, y, z]);
+                                }
+                            }
+                        }
+                        return flat.ToArray();
+                    default:
+                        return new[] { Convert.ToDouble(values, CultureInfo.InvariantCulture) };
+                }
+            }
+
             /// <summary>Raw function values, read from the device's memory image when not yet set.</summary>
             private double[] FncValues
             {
@@ -99,7 +127,18 @@ namespace RaceCon.Model.Signals
                 }
                 if (points != null)
                 {
-                    values = points.Select(p => values[p.X]).ToArray();
+                    values = points.Select(p => values[p.Y * Math.Max(1, mXAxis.Length) + p.X]).ToArray();
+                }
+                else if (type == ValueRequestType.FncValues && IsGrid && values.Length > 0)
+                {
+                    // Curves and maps come as cells [x, y, 0]; x runs fastest in the held values.
+                    int columns = mXAxis.Length > 0 && values.Length % mXAxis.Length == 0 ? mXAxis.Length : values.Length;
+                    var cells = new double[columns, values.Length / columns, 1];
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        cells[i % columns, i / columns, 0] = values[i];
+                    }
+                    return cells;
                 }
                 return type == ValueRequestType.FncValues && (IsScalar || points?.Count == 1) && values.Length > 0 ? (object)values[0] : values;
             }
@@ -136,7 +175,7 @@ namespace RaceCon.Model.Signals
                         values = (double[])array.Clone();
                         break;
                     case double[,,] cells:
-                        values = convertToDouble(RaceCon.A2L.A2LCompuMethod.Default, toObjects(cells));
+                        values = toFlat(cells);
                         break;
                     case IConvertible single:
                         values = new[] { single.ToDouble(CultureInfo.InvariantCulture) };
@@ -215,13 +254,6 @@ namespace RaceCon.Model.Signals
                     }
                 }
                 return convertToDouble(compuMethod, rows.ToArray());
-            }
-
-            private static object[,,] toObjects(double[,,] cells)
-            {
-                var objects = new object[cells.GetLength(0), cells.GetLength(1), cells.GetLength(2)];
-                Array.Copy(cells, objects, cells.Length);
-                return objects;
             }
 
             /// <summary>Number of x axis points: the columns of a map.</summary>
@@ -413,8 +445,8 @@ namespace RaceCon.Model.Signals
             public override string ToString()
             {
                 object value = getValues(ValueObjectFormat.Physical, ValueRequestType.FncValues);
-                return value is double[] array
-                    ? string.Join("; ", array.Select(v => v.ToString(CultureInfo.InvariantCulture)))
+                return value is double[] || value is double[,,]
+                    ? string.Join("; ", toFlat(value).Select(v => v.ToString(CultureInfo.InvariantCulture)))
                     : Convert.ToString(value, CultureInfo.InvariantCulture);
             }
         }
