@@ -295,7 +295,7 @@ namespace RaceCon.Model.Signals
         public void getMinMax(bool physical, ValueRequestType requestType, out double min, out double max)
         {
             object values = CurrentValue.getValues(physical ? ValueObjectFormat.Physical : ValueObjectFormat.Raw, requestType, true);
-            double[] array = values as double[] ?? new[] { Convert.ToDouble(values) };
+            double[] array = CharacteristicValue.toFlat(values);
             min = array.Length == 0 ? double.NaN : array.Min();
             max = array.Length == 0 ? double.NaN : array.Max();
         }
@@ -459,7 +459,7 @@ namespace RaceCon.Model.Signals
             }
         }
 
-        private static double[] toArray(object values) => values as double[] ?? new[] { Convert.ToDouble(values) };
+        private static double[] toArray(object values) => (double[])CharacteristicValue.toFlat(values).Clone();
 
         public virtual string toToolTipText()
         {
@@ -474,6 +474,46 @@ namespace RaceCon.Model.Signals
             sb.Append("Data type:\t" + RaceCon.GuiLayer.EnumDesc.GetDescription(DataType) + "\n");
             sb.Append("Address:\t0x" + Address.ToString("X8"));
             return Conversion.addStandardTabsstops(sb.ToString());
+        }
+
+        /// <summary>
+        /// The cell a curve or map is working at: on each axis the point nearest to the value its
+        /// input channel measures now. Returns the indices [x, y, 0] and the cell's value out of
+        /// <paramref name="values"/> (a single value returns no indices and itself); the value is
+        /// NaN when an axis has no measured input.
+        /// </summary>
+        public int[] GetOperatingPoint(CharacteristicValue characteristicValue, out double value, object values)
+        {
+            if (values is double single)
+            {
+                value = single;
+                return new int[0];
+            }
+            var indices = new int[3];
+            value = double.NaN;
+            int axes = Type == A2LCharacteristicType.MAP ? 2 : 1;
+            for (int axis = 0; axis < axes; axis++)
+            {
+                Channel input = getAxisChannel(axis);
+                double[] points = axis == 0 ? characteristicValue.getAxisPtsX(ValueObjectFormat.Physical) : characteristicValue.getAxisPtsY(ValueObjectFormat.Physical);
+                if (input == null || !input.isMeasuredValueValid() || points.Length == 0)
+                {
+                    return indices;
+                }
+                double measured = input.getValue(true);
+                indices[axis] = Array.IndexOf(points, points.OrderBy(p => Math.Abs(p - measured)).First());
+            }
+            switch (values)
+            {
+                case double[,,] cells:
+                    value = cells[indices[0], indices[1], indices[2]];
+                    break;
+                case double[] array:
+                    int index = indices[1] * Math.Max(1, characteristicValue.XCount) + indices[0];
+                    value = index < array.Length ? array[index] : double.NaN;
+                    break;
+            }
+            return indices;
         }
 
         /// <summary>Result of checking a value against the characteristic's limits.</summary>

@@ -219,6 +219,19 @@ namespace RaceCon.Model.Signals
         }
 
         /// <summary>The math output types share the numbers of the input types.</summary>
+        /// <summary>
+        /// Starts the calibration of the source on the platform that evaluates it: gives that
+        /// platform, and whether its working page must be copied to the reference page (for an
+        /// active source with a calibration index) for the platform to take the adjustment.
+        /// False when no platform evaluates the source.
+        /// </summary>
+        public bool startCalibration(out bool copyWorkToRefRequired, out Platform logger)
+        {
+            logger = getLoggerDevice() as Platform;
+            copyWorkToRefRequired = logger != null && IsMarkedAsActive && CalibIndex != 65535;
+            return logger != null;
+        }
+
         public static RaceCon.A2L.DataTypes toDataType(OutputDataTypeMath type) => toDataType((InputDataTypes)(int)type);
 
         /// <summary>The signed math output type of a data type's width (floats stay float, 64 bits give 32).</summary>
