@@ -50,23 +50,6 @@ namespace RaceCon.Model.Signals
             BoxElement.LicenseRolesController.InitializeA2LVisibilities(this);
         }
 
-        /// <summary>
-        /// Reads the characteristic from the connected device now, through the device's
-        /// controller, as its periodic read of adaptive characteristics does; false when the
-        /// device isn't connected or the read fails.
-        /// </summary>
-        public bool requestOnlineValue()
-        {
-            RaceCon.DeviceLayer.MeasuringDeviceController controller = getDevice()?.DeviceController;
-            var buffer = new byte[getSize()];
-            if (controller == null || !controller.readDataSync(buffer, Address))
-            {
-                return false;
-            }
-            setAdaptiveData(buffer);
-            return true;
-        }
-
         int IA2LResource.A2LIndex
         {
             get
