@@ -10,5 +10,11 @@ namespace Common.Properties {
             }
             base.Save();
         }
+        
+        public new object GetPreviousVersion(string propertyName) {
+            // Mono keeps no previous versions of the settings (its base method is not implemented): none is found.
+            try { return base.GetPreviousVersion(propertyName); }
+            catch (global::System.NotImplementedException) { return null; }
+        }
     }
 }

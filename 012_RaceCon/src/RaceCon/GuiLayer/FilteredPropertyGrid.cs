@@ -85,10 +85,10 @@ namespace RaceCon.GuiLayer
                 ToolStrip toolStrip = c as ToolStrip;
                 if (toolStrip != null)
                 {
-                    // Assumes the built-in toolbar has at least five items, otherwise this throws;
+                    // The built-in toolbar's fifth item is removed where it has one (Mono's has four);
                     // the custom buttons are appended after the removal, and only the first
                     // ToolStrip found is changed.
-                    toolStrip.Items.Remove(toolStrip.Items[4]);
+                    if (toolStrip.Items.Count > 4) toolStrip.Items.Remove(toolStrip.Items[4]);
                     toolStrip.Items.Add(mProfessionalFilterButton);
                     toolStrip.Items.Add(new ToolStripSeparator());
                     toolStrip.Items.Add(mCollapseButton);
