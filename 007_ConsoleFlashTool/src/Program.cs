@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using RaceCon;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model.Devices;
@@ -144,7 +145,7 @@ namespace ConsoleFlashTool
                             {
                                 string EcuId;
                                 if (xcp.Connect(out _, XCPLayer.SpeedMode.NORMAL_SPEED) == CMDResult.OK &&
-                                    xcp.GetID(out _, out EcuId, RaceCon.DeviceLayer.XCP.GetIDMode.ASAM_MC2_TYPE) == CMDResult.OK)
+                                    xcp.GetID(out _, out EcuId, RaceCon.DeviceLayer.XCP.GetIDMode.FilenameWithoutPathExt) == CMDResult.OK)
                                 {
                                     // Disconnect runs only when both Connect and GetID succeeded.
                                     xcp.Disconnect();
@@ -344,7 +345,7 @@ namespace ConsoleFlashTool
             }
 
             // Registered after argument and license checks and before any device operation starts.
-            Extensions.CreateAssemblyResolver(Program.APP_NAME + ".Embedded");
+            RaceCon.Common.Extensions.CreateAssemblyResolver(Program.APP_NAME + ".Embedded");
 
             if (arguments.Device == PSU1_0)
             {
@@ -629,7 +630,7 @@ Arguments specific to {8} mode:
             Directory.CreateDirectory(destinationFolder);
 
             IRemoteShellService remoteShellService = profetEcu.MakeRemoteShellService(ipAddress);
-            RemoteFileConfiguration.IRemoteFileService remoteFileService = profetEcu.MakeRemoteFileService(ipAddress);
+            RaceCon.Core.RemoteFileConfiguration.IRemoteFileService remoteFileService = profetEcu.MakeRemoteFileService(ipAddress);
 
             // The cancel callback always returns false, so the upload cannot be cancelled from
             // here. The call runs synchronously, and both events below are raised after it

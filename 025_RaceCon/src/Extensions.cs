@@ -197,6 +197,11 @@ namespace RaceCon
         public static string GetDescription(this Enum value) => EnumDesc.GetDescription(value);
 
         /// <summary>
+        /// The descriptions (or names) of the enum type's values (EnumDesc.GetDescriptionArray).
+        /// </summary>
+        public static string[] GetDescriptionArray(this Type type) => EnumDesc.GetDescriptionArray(type);
+
+        /// <summary>
         /// The enum value whose description (or name) is the text (EnumDesc.GetValue).
         /// </summary>
         public static T GetValue<T>(this string description) => EnumDesc.GetValue<T>(description);

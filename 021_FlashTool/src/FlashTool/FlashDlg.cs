@@ -268,8 +268,8 @@ namespace FlashTool
 					// Adjust UI to configured CAN device
 					//
 					tslCAN.Text=device.ToString();
-					// Connecting and every state ordered after it count as online.
-					var isOnline = device.DeviceState>=CANDevice.CANState.Connecting;
+					// Opened and every state ordered after it count as online.
+					var isOnline = device.DeviceState>=DeviceState.Opened;
 					tslCAN.Image = isOnline ? App.Properties.Resources.elronex_online : App.Properties.Resources.elronex_offline;
 					tslCAN.ToolTipText = isOnline ? App.Properties.Resources.strOnline : App.Properties.Resources.strOffline;
 					tss1.Visible=tslCAN.Visible=true;

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
+using LogConfiguration = Common.Logging.LogConfiguration;
 using GardeVik.Win32;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
@@ -107,7 +108,7 @@ namespace FlashTool
 			//
 			// Maintain DPI
 			//
-			Interop.ProcessDpiAwareness dpiFlags = Interop.ProcessDpiAwareness.Unaware;
+			Interop.ProcessDpiAwareness dpiFlags = Interop.ProcessDpiAwareness.PROCESS_DPI_UNAWARE;
 			// A failure here is ignored, and the process keeps the default DPI handling.
 			try
 			{
