@@ -23,7 +23,10 @@ namespace RaceCon.Model
     /// </summary>
     public sealed class RCProjectFile : IDisposable
     {
-        internal static readonly System.Xml.Serialization.XmlSerializer Serializer = SafeXmlSerializerFactory.create(typeof(Box));
+        // The element types of ChildElements; a name that two types share stays out (the one in use comes by its container's XmlInclude).
+        internal static readonly System.Xml.Serialization.XmlSerializer Serializer = SafeXmlSerializerFactory.create(typeof(Box),
+            typeof(Box).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(BoxElement)) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
+                .GroupBy(t => t.Name).Where(g => g.Count() == 1).Select(g => g.Single()).ToArray());
         public const string ImportDir = "import";
         public const string ImageDir = "Images";
         internal const string DLPDir = "DLP";

@@ -230,6 +230,7 @@ namespace NORREFEN.Ixdalin.Controls
     /// <summary>The text and use of one bit of a bit field.</summary>
     public class BitDescription
     {
+        public BitDescription() { }
         public BitDescription(string description, bool used) { Description = description; Used = used; }
         public string Description { get; set; }
         public bool Used { get; set; }
