@@ -113,7 +113,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
 
     #region Context menu events
 
-    public void onAddGroup( object sender, EventArgs args ) => CmdStack.add(new CmdAddNode(this, new LoggingGroupC60(Resources.strNewGroup)));
+    public void onAddGroup( object sender, EventArgs args ) => CmdStack.add(new CmdAddNode(this, new LoggingGroupC60(Resources.strNewGroup)), true);
 
     #endregion
 
