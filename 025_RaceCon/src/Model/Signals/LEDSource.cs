@@ -116,7 +116,7 @@ namespace RaceCon.Model.Signals
                                            .ToArray();
                 newList.Add(copy);
             }
-            CmdStack.add(new CmdValueChanged(this, nameof(LedPattern), mLedPattern, newList));
+            CmdStack.add(new CmdValueChanged(this, nameof(LedPattern), mLedPattern, newList), true);
         }
 
         public override DocumentType getDocumentType() => DocumentType.Sheet;
