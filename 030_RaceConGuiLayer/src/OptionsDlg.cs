@@ -133,7 +133,7 @@ namespace RaceCon.GuiLayer
 
         private void OptionsDlg_ButtonClicked(object sender, EventArgs e)
         {
-            if ((ButtonsType)((Button)sender).Tag == ButtonsType.Apply)
+            if ((ButtonsType)((Button)sender).Tag == ButtonsType.Ok)
             {
                 // Only pages that were opened exist in pChapter, so chapters never visited are not
                 // applied. Every child of pChapter must implement IOptionView, or this cast
