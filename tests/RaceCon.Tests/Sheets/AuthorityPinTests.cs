@@ -55,7 +55,6 @@ namespace RaceCon.Tests.Sheets
         [Fact]
         public void The_stored_PINs_unlock_each_section_of_the_unit()
         {
-            ProcessTemp.Ensure();
             var device = new DeviceMS6
             {
                 ECU = new MS6DeviceDescription.ECU { PepAuthEnabled = ECC.BoolType.True },

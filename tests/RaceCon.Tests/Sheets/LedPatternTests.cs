@@ -17,7 +17,6 @@ namespace RaceCon.Tests.Sheets
 
         public LedPatternTests()
         {
-            ProcessTemp.Ensure();
             CmdStack.clear();
             mModel = new BoxModel();
         }

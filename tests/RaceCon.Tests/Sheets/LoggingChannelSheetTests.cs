@@ -21,7 +21,6 @@ namespace RaceCon.Tests.Sheets
 
         public LoggingChannelSheetTests()
         {
-            ProcessTemp.Ensure();
             CmdStack.clear();
             mModel = new BoxModel();
         }
