@@ -438,6 +438,7 @@ namespace RaceCon.GuiLayer
             nbGrpMeasurementSources.Controls.Add(mTbxMeasurementSources);
 
             mController = new MainViewController(model, this);
+            model.registerObserver((IBoxElementObserver)new DataViewController(mController, model, mCtrlDataView));
 
             dockPanel6_Container.Controls.Add(new InfoLog(mController) { Dock = DockStyle.Fill });
             dockPanel5_Container.Controls.Add(new CanLog { Dock = DockStyle.Fill });
