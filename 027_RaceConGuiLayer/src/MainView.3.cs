@@ -225,6 +225,10 @@ namespace RaceCon.GuiLayer
                 // Yes saves the project. The process is never closed here.
                 if (answer == DialogResult.Yes) mController.Save(false);
             }
+            catch (NotImplementedException)
+            {
+                // Mono has no MemoryFailPoint: there is nothing to probe.
+            }
             finally
             {
                 // The finally block clears the flag even when the save throws, so later checks can
