@@ -43,7 +43,7 @@ namespace RaceCon.GuiLayer
                 HysteresisSource hysteresisSource = new HysteresisSource(wizardData, name, description);
                 // The -1 is passed through to CmdAddNode as the insert position, the same as the
                 // GPS trigger wizard.
-                CmdStack.add(new CmdAddNode(ccc, hysteresisSource, -1));
+                CmdStack.add(new CmdAddNode(ccc, hysteresisSource, -1), true);
                 return hysteresisSource;
             }
             return null;
