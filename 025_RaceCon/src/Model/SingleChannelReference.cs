@@ -59,20 +59,10 @@ namespace RaceCon.Model
             var link = linkedElement;
             if (link == null) { return; }
 
-            // Only Add counts as linking. Every other action is treated as removing.
-            var remove = linkAction != LinkAction.Add;
-            // On Add the cache holds null and is marked unlinked, while on removal it holds the
-            // element. The cached state is therefore the reverse of the action that caused it.
-            var cacheLink = remove ? link : null;
-
-            if (mLinkedElementCache == null)
-            {
-                mLinkedElementCache = new LinkCacheSingle<BoxElement>(cacheLink);
-            }
-            else
-            {
-                mLinkedElementCache.update(cacheLink);
-            }
+            // The cache is dropped, so the next read looks the linked element up again (the
+            // notification reaches both ends of the link, so linkedElement need not be the one
+            // this reference points at).
+            mLinkedElementCache = null;
 
             if (IsReallyReallyUsedToReferenceOnlyASingleChannel)
             {

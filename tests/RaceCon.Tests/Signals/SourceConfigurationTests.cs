@@ -31,12 +31,13 @@ namespace RaceCon.Tests.Signals
 
         private static string Module(int type) =>
             $"<EvaluationModules ASAPRawDataLabel=\"AWM_{type}\" AwmType=\"{type}\" Name_ENG=\"m{type}\" MaxInstances=\"4\"><Outputs>" +
-            "<BCOutput Name_ENG=\"phys\" ConvFact=\"0.5\" ConvOffs=\"-10\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalType=\"1\" /></Outputs></EvaluationModules>";
+            "<BCOutput Name_ENG=\"phys\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalTypeEnum=\"boolean\" /><BCOutput Name_ENG=\"fi\" Suffix=\"_fi\" />" +
+            "<BCOutput Name_ENG=\"raw\" Prefix=\"raw_\" /><BCOutput Name_ENG=\"rawfi\" Prefix=\"raw_\" Suffix=\"_fi\" /></Outputs></EvaluationModules>";
 
         private static readonly string Ecc =
             "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
-            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + Module(12) + Module(15) + Module(16) + "</EvaluationModules>" +
-            "<Pins><Pin Name=\"AN01\" ID=\"1\" ChNum=\"0\" Num=\"1\" Type=\"1\" /></Pins></BaseConfiguration></DLSDeskBaseConfig>";
+            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + Module(12) + Module(13) + Module(15) + Module(16) + "</EvaluationModules>" +
+            "<Pins><Pin Name=\"ANA01\" ID=\"1\" ChNum=\"0\" Num=\"1\" Type=\"1\" /></Pins></BaseConfiguration></DLSDeskBaseConfig>";
 
         private readonly BoxModel mModel = new BoxModel();
         private readonly string mFile = Path.GetTempFileName();
@@ -65,7 +66,10 @@ namespace RaceCon.Tests.Signals
             File.Delete(mFile);
         }
 
-        /// <summary>The source's entry as the logger's configuration writer writes it.</summary>
+        /// <summary>
+        /// The source's entry as the logger's configuration writer writes it (the writer puts this
+        /// file in the download of a measure-by-name logger, which comes from a program archive).
+        /// </summary>
         private XElement Written(string name)
         {
             object builder = mLogger.ConfigurationFileBuilder;
@@ -159,6 +163,108 @@ namespace RaceCon.Tests.Signals
 
             CmdStack.undo();
             Assert.Empty(mLogger.getDirectBoxElement<ComputedChannelsContainer>().getDirectBoxElementList<HysteresisSource>());
+        }
+
+        private ConditionSourceEvaluation AddCondition(ConditionSourceEvaluation condition)
+        {
+            CmdStack.add(new CmdAddNode(mLogger.getDirectBoxElement<ConditionSourceContainer>(), condition), true);
+            condition.InputChannelRef.Channel = mRpm;
+            return condition;
+        }
+
+        [Fact]
+        public void A_condition_on_a_channel_is_written_with_its_comparison()
+        {
+            AddCondition(new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 100u));
+
+            XElement awm = Written("Revving");
+            Assert.Equal("12", (string)awm.Attribute("awm_type"));
+            Assert.Equal(RpmAddress, (string)awm.Element("input").Attribute("adr"));
+            Assert.Equal("OPERAND1", (string)awm.Element("input").Attribute("parName"));
+            Assert.Equal(5000, Parameter(awm, "CONSTVAR"));
+            Assert.Equal(100, Parameter(awm, "TURN_OFF_DELAY"));
+        }
+
+        [Fact]
+        public void A_range_condition_writes_its_bounds_and_combined_conditions_are_written_as_or_of_ands()
+        {
+            var revving = AddCondition(new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 0u));
+            var band = AddCondition(new ConditionSourceEvaluation("Band", 0, ConditionSourceEvaluation.Operators.Equals, 0u)
+            {
+                CompareMode = ConditionSourceEvaluation.CompareModes.Range, RangeMinValue = 2000, RangeMaxValue = 4000,
+            });
+            XElement range = Written("Band");
+            Assert.Equal(2000, Parameter(range, "RANGE_LEFT"));
+            Assert.Equal(4000, Parameter(range, "RANGE_RIGHT"));
+            Assert.DoesNotContain(range.Elements("parameter"), p => (string)p.Attribute("parName") == "CONSTVAR");
+
+            // Operator 1 is "and" (one AND vector of both), 2 "or" (an AND vector each).
+            foreach (var (name, op, vectors) in new[] { ("Both", 1, new[] { 2 }), ("Either", 2, new[] { 1, 1 }) })
+            {
+                var combination = (ConditionSourceCombination)Activator.CreateInstance(typeof(ConditionSourceCombination), Any, null,
+                    new object[] { name, revving, band, op }, null);
+                CmdStack.add(new CmdAddNode(mLogger.getDirectBoxElement<ConditionSourceContainer>(), combination), true);
+                XElement awm = Written(name);
+                Assert.Equal("13", (string)awm.Attribute("awm_type"));
+                Assert.Equal(vectors, awm.Element("orVecs").Elements("andVec").Select(v => v.Elements("condIn").Count()));
+                Assert.Equal(2, awm.Element("inputList").Elements("input").Count(i => i.Attribute("adr") != null));
+            }
+        }
+
+        [Fact]
+        public void A_characteristic_curve_in_ohm_is_written_in_millivolts_through_the_pins_pull_up()
+        {
+            var pins = new InputChannelsContainer();
+            var pin = new PinAnalog(1);
+            mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
+            pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
+            pin.createTransformations(mLogger);
+            var template = new CharCurveSource(PinType.Analog, "Curve", string.Empty);
+            var curve = FromWizard<CharCurveSource>(template, pin, "Oil", data =>
+            {
+                Set(data, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 150), new SamplingPoint(4990, 20) }));
+                Set(data, "XAxisUnit", RcSettings.Default.strDefUnitOhm);
+                Set(data, "PullUpValue", PullUpValue._4990);
+            });
+            Assert.Same(pin, curve.Parent);
+            Assert.Equal(PullUpValue._4990, pin.getDirectBoxElement<PinPullUp>().Value);
+            XElement awm = Written("Oil");
+            Assert.Equal("2", (string)awm.Attribute("awm_type"));
+            Assert.Equal("0", (string)awm.Element("config").Attribute("hwChannelIdx"));
+            // The sensor against the 4990 ohm pull-up divides the 5 V range: 4990 ohm reads 2500 mV.
+            Assert.Equal(new[] { (0.0, 150.0), (2500.0, 20.0) },
+                awm.Element("curve").Elements("value").Select(v => ((double)v.Attribute("x"), (double)v.Attribute("y"))));
+        }
+
+        [Fact]
+        public void A_sources_output_channels_turn_the_loggers_raw_values_into_physical_values_and_back()
+        {
+            MathSource math = AddMath("Scaled", "#Logger#RPM / 4");
+            math.MathOutputType = OutputDataTypeMath.SSHORT;
+            math.Min = 0;
+            math.Max = 10000;
+            PinChannelMsi physical = math.getDirectBoxElementList<PinChannelMsi>().Single(c => c.Type == ChannelType.Physical);
+            PinChannelMsi flag = math.getDirectBoxElementList<PinChannelMsi>().Single(c => c.Type == ChannelType.Other);
+
+            // An integer output: the range is quantized in a step the logger scales its raw value by.
+            XElement config = Written("Scaled").Element("config");
+            double step = (double)config.Attribute("fact");
+            Assert.Equal(step, physical.toPhysical(1) - physical.toPhysical(0), 6);
+            Assert.Equal((double)config.Attribute("offs"), physical.toPhysical(0), 6);
+            Assert.InRange(physical.toRaw(10000), short.MinValue, short.MaxValue);
+            Assert.Equal(7000, physical.toPhysical(physical.toRaw(7000)), 6);
+
+            // A forced quantization takes the given factor and offset.
+            math.ForceQuantization = true;
+            math.Factor = 0.5;
+            math.Offset = 100;
+            Written("Scaled");
+            Assert.Equal(9800, physical.toRaw(5000), 6);
+            Assert.Equal(5000, physical.toPhysical(9800), 6);
+
+            // The boolean output is not scaled.
+            Assert.Equal(1, flag.toPhysical(1));
+            Assert.Equal(1, flag.toRaw(1));
         }
     }
 }

@@ -129,18 +129,14 @@ namespace RaceCon.Model.Devices
         public FormulaEvaluator.DefinedFunctionDict getDefinedFunctions() => RaceCon.Core.MathSourceModule.MathSourceModule.getDefinedFunctions();
 
         /// <summary>
-        /// The output of an evaluation module of the given channel type: raw outputs carry the raw
-        /// prefix, filtered ones the filtered suffix, around the given prefix and suffix. Null when
-        /// the module has no such output.
+        /// The output of an evaluation module with the given prefix and suffix (callers pass the raw
+        /// prefix and filtered suffix of raw and filtered channels themselves). Null when the
+        /// module has no such output.
         /// </summary>
         public BCOutput getOutputChannel(int evaluationModule, ChannelType type, string suffix, string prefix = null)
         {
-            bool raw = type == ChannelType.Raw || type == ChannelType.RawFiltered;
-            bool filtered = type == ChannelType.PhysicalFiltered || type == ChannelType.RawFiltered;
-            string wantedPrefix = (prefix ?? string.Empty) + (raw ? RawPrefix : string.Empty);
-            string wantedSuffix = (filtered ? FilteredSuffix : string.Empty) + (suffix ?? string.Empty);
             return getOutputChannels(evaluationModule).FirstOrDefault(o =>
-                (o.Prefix ?? string.Empty) == wantedPrefix && (o.Suffix ?? string.Empty) == wantedSuffix);
+                (o.Prefix ?? string.Empty) == (prefix ?? string.Empty) && (o.Suffix ?? string.Empty) == (suffix ?? string.Empty));
         }
 
         /// <summary>Name of the evaluation module a pin channel is computed by.</summary>
