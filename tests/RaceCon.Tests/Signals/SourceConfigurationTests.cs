@@ -42,7 +42,7 @@ namespace RaceCon.Tests.Signals
         private readonly BoxModel mModel = new BoxModel();
         private readonly string mFile = Path.GetTempFileName();
         private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
-        private readonly ChannelCan mRpm = new ChannelCan(false) { Name = "RPM" };
+        private readonly ChannelCan mRpm = new ChannelCan(false) { Name = "RPM", Max = 16000 };
 
         public SourceConfigurationTests()
         {
@@ -163,6 +163,30 @@ namespace RaceCon.Tests.Signals
 
             CmdStack.undo();
             Assert.Empty(mLogger.getDirectBoxElement<ComputedChannelsContainer>().getDirectBoxElementList<HysteresisSource>());
+        }
+
+        [Fact]
+        public void The_hysteresis_wizard_refuses_a_missing_input_and_thresholds_not_apart()
+        {
+            using (var wizard = new HysteresisSource().getWizard(mLogger))
+            {
+                var controller = (global::GardeVik.WizardController)wizard.GetType().GetProperty("Controller", Any).GetValue(wizard);
+                var input = controller.Panels[0];
+                bool Valid(Channel channel, double ab, double ba)
+                {
+                    Set(controller.WizardData, "InputChannel", channel);
+                    Set(controller.WizardData, "ThresholdAB", ab);
+                    Set(controller.WizardData, "ThresholdBA", ba);
+                    input.InitPanel();
+                    return input.IsInputValid(global::GardeVik.LeaveAction.Next);
+                }
+
+                Assert.True(Valid(mRpm, 6000, 5500));
+                Assert.False(Valid(null, 6000, 5500));
+                Assert.False(Valid(mRpm, 5500, 5500));
+                Assert.False(Valid(mRpm, 5000, 5500));
+                Assert.True(input.IsInputValid(global::GardeVik.LeaveAction.Previous));
+            }
         }
 
         private ConditionSourceEvaluation AddCondition(ConditionSourceEvaluation condition)
