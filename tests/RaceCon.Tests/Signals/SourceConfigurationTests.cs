@@ -210,6 +210,23 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
+        public void A_conditions_input_changed_in_its_dialog_and_undone_is_written_with_the_channel_it_points_at()
+        {
+            var condition = AddCondition(new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 0u));
+            var speed = new ChannelCan(false) { Name = "Speed" };
+            mRpm.Parent.AddBoxElement(new BoxElement[] { speed }, false, -1);
+
+            // As ConditionSourceDlg.GetChanges records a new input channel.
+            CmdStack.add(new CmdActionList(new List<ICmd> { new CmdValueChanged(condition.InputChannelRef, "Channel", mRpm, speed) }, "Changed"), true);
+            Assert.Same(speed, condition.InputChannelRef.Channel);
+            Assert.Equal("0x" + speed.getRecordingAddress().ToString("X8"), (string)Written("Revving").Element("input").Attribute("adr"));
+
+            CmdStack.undo();
+            Assert.Same(mRpm, condition.InputChannelRef.Channel);
+            Assert.Equal(RpmAddress, (string)Written("Revving").Element("input").Attribute("adr"));
+        }
+
+        [Fact]
         public void A_range_condition_writes_its_bounds_and_combined_conditions_are_written_as_or_of_ands()
         {
             var revving = AddCondition(new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 0u));
