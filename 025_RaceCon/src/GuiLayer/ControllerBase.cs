@@ -825,7 +825,7 @@ namespace RaceCon.GuiLayer
             var act = new CmdActionList(cmds, "Add " + device.Name);
 
             // Devices are initialized only after the action has been pushed onto the stack.
-            CmdStack.add(act);
+            CmdStack.add(act, true);
             device.initialize();
             if (null != additionalDevices)
             {

@@ -62,8 +62,8 @@ namespace RaceCon.Model.Devices
         internal static ValidationResult CopyProgramArchiveToTempFolder(string programArchive, out string tempProgramArchive, FileExtensions fileUsage, Version currentRaceConVersion = null)
         {
             // The version can be passed in for testing; defaults to the running application's
-            // ProductVersion, which must parse as a Version.
-            currentRaceConVersion = currentRaceConVersion ?? new Version(System.Windows.Forms.Application.ProductVersion);
+            // ProductVersion, which must parse as a Version (without the build's "+<commit>" suffix).
+            currentRaceConVersion = currentRaceConVersion ?? new Version(System.Windows.Forms.Application.ProductVersion.Split('+')[0]);
             // The out value is set before any early return, so callers can always pass it to
             // DeleteTempProgramArchive.
             tempProgramArchive = String.Empty;
@@ -119,7 +119,8 @@ namespace RaceCon.Model.Devices
             }
             else
             {
-                var result = IOOperation.SaveFileCopy(programArchive, tempProgramArchive, false, retries: 3);
+                // Overwrites: GetTempFileName has already made the (empty) temporary file.
+                var result = IOOperation.SaveFileCopy(programArchive, tempProgramArchive, true, retries: 3);
                 if (!result.IsSuccess)
                 {
                     RcLogger.Error(typeof(PaExtractor), "Unable to copy the program archive \"" + programArchive + "\" into the temporary folder: " + result.Message);
