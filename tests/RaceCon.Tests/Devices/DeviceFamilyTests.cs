@@ -107,6 +107,111 @@ namespace RaceCon.Tests.Devices
             Assert.Empty(mVehicle.getDirectBoxElementList<PlatformLoggerC60>());
         }
 
+        /// <summary>
+        /// The files of one recording as the logger's configuration builder gets them for a download
+        /// (LoggingContainer.GetRecordingCfg: DAT format, DCP version 3): target name and content.
+        /// </summary>
+        private static (string target, byte[] content)[] RecordingFiles(LoggingContainer recording, PlatformLogger logger)
+        {
+            var files = (System.Collections.IEnumerable)typeof(LoggingContainer).GetMethod("GetRecordingCfg", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(recording, new object[] { logger, false, LogCfgFormat.DAT, false, 0 });
+            string Field(object info, string name) => (string)info.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(info);
+            byte[] Take(string path) { var content = File.ReadAllBytes(path); File.Delete(path); return content; }
+            return files.Cast<object>().Select(f => (Field(f, "TargetFile"), Take(Field(f, "SourceFile")))).ToArray();
+        }
+
+        [Fact]
+        public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            Assert.True(AddC60());
+            var logger = mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Single();
+            var recording = logger.getDirectBoxElement<GroupLogger>().getDirectBoxElement<LoggingContainer>();
+            // The recording sheet's "new group", then a channel dropped on it.
+            recording.onAddGroup(null, EventArgs.Empty);
+            var group = recording.getDirectBoxElement<LoggingGroupC60>();
+            // A CAN input channel of the logger's first bus.
+            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { 0, true }, null);
+            CmdStack.add(new CmdAddNode(logger, bus), true);
+            var source = new ChannelCan { Name = "nmot" };
+            CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), source, -1), true);
+            group.dropFromGui(new BoxElementSet(source));
+            var lc = group.getDirectBoxElement<LoggingChannelC60>();
+
+            var files = RecordingFiles(recording, logger);
+
+            // The DAT file (DatFileWriter): a header of big-endian numbers, the block records, the
+            // copy sequences, the block names.
+            var dat = files.Single(f => f.target == "m01.dat").content;
+            ushort U16(int at) => (ushort)(dat[at] << 8 | dat[at + 1]);
+            uint U32(int at) => (uint)(U16(at) << 16 | U16(at + 2));
+            string Str(uint at) => System.Text.Encoding.ASCII.GetString(dat, (int)at, Array.IndexOf(dat, (byte)0, (int)at) - (int)at);
+            Assert.Equal("AcqInfo v1.0", Str(0));
+            Assert.Equal(3, U16(16));                                   // PLFileVersion.VERSION_3
+            // The header's checksum: CRC16 of its first 18 bytes, then of its fixed part after it.
+            ushort crc = global::RaceCon.Common.Crc16.CRC16(dat, 18, 0xffff);
+            Assert.Equal(global::RaceCon.Common.Crc16.CRC16(dat.Skip(20).Take(52).ToArray(), 52, crc), U16(18));
+            Assert.Equal("m01.dat", Str(U32(20)));
+            Assert.Equal(logger.Name, Str(U32(28)));                   // the program archive's name field
+            Assert.Equal(recording.Name, Str(U32(32)));
+            uint blocks = U32(44);
+            Assert.Equal(U32(32) + 32, blocks);                         // the blocks follow the header
+            Assert.Equal(0u, U32(48));                                  // no conditions
+            Assert.Equal(1, U16(52));                                   // one block
+            Assert.Equal(620, U16(70));                                 // eMSType.MS_620
+            int block = (int)blocks;
+            Assert.Equal(blocks + 30, U32(block));                     // its copy sequence follows the 30-byte record
+            Assert.Equal(1, U16(block + 24));                           // block id
+            Assert.Equal(1, U16(block + 28));                           // one copy sequence
+            uint blockName = U32(block + 4);
+            Assert.Equal($"Block #1 [{logger.Name}]", Str(blockName));
+            Assert.Equal(blockName + 64, (uint)dat.Length);
+
+            // The DCP file (DcpFileWriterV3): the tool info, the block, the channel and its group.
+            var dcp = ReadDcp(files.Single(f => f.target == "m01.dcp").content);
+            Assert.Equal(new byte[] { 0x01, 0x02, 0x06, 0x09 }, dcp.Select(x => x.type).ToArray());
+            Assert.Equal(3L, dcp[0].fields[0].Single());
+            Assert.Equal(recording.Name, dcp[0].fields[2].Single());
+            Assert.Equal(1L, dcp[1].fields[0].Single());                // block id, as in the DAT file
+            Assert.Equal(4L, dcp[1].fields[2].Single());                // DcpMeasRaster.R10ms, the channel's rate
+            Assert.Equal("nmot", dcp[2].fields[1].Single());
+            Assert.Equal(1L, dcp[2].fields[12].Single());               // in block 1
+            Assert.Equal(logger.Name, dcp[2].fields[15].Single());
+            Assert.Equal(group.Name, dcp[3].fields[0].Single());
+            Assert.Equal(dcp[2].fields[0].Single(), dcp[3].fields[1].Single());
+        }
+
+        /// <summary>Reads the DCP file's structs back: each its type and its fields by tag.</summary>
+        private static System.Collections.Generic.List<(byte type, ILookup<ushort, object> fields)> ReadDcp(byte[] file)
+        {
+            var r = new BinaryReader(new MemoryStream(file));
+            var structs = new System.Collections.Generic.List<(byte, ILookup<ushort, object>)>();
+            while (r.BaseStream.Position < file.Length)
+            {
+                Assert.Equal(15, r.ReadUInt16());                       // DcpDataType.Struct
+                byte type = r.ReadByte();
+                long end = r.ReadUInt32() + r.BaseStream.Position;
+                var fields = new System.Collections.Generic.List<(ushort, object)>();
+                while (r.BaseStream.Position < end)
+                {
+                    ushort tag = r.ReadUInt16();
+                    switch (r.ReadUInt16())
+                    {
+                        case 0: fields.Add((tag, (long)r.ReadByte())); break;
+                        case 1: fields.Add((tag, (long)r.ReadUInt16())); break;
+                        case 2: fields.Add((tag, (long)r.ReadUInt32())); break;
+                        case 9: fields.Add((tag, r.ReadDouble())); break;
+                        case 10: fields.Add((tag, System.Text.Encoding.UTF8.GetString(r.ReadBytes(r.ReadByte())))); break;
+                        case 12: fields.Add((tag, r.ReadBytes(r.ReadByte()))); break;
+                        default: throw new InvalidDataException("field type at " + r.BaseStream.Position);
+                    }
+                }
+                Assert.Equal(end, r.BaseStream.Position);
+                structs.Add((type, fields.ToLookup(f => f.Item1, f => f.Item2)));
+            }
+            return structs;
+        }
+
         [Fact]
         public void A_logger_whose_archive_has_a_description_template_is_refused_without_the_parser_licence()
         {
