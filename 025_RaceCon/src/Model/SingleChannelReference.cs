@@ -59,11 +59,9 @@ namespace RaceCon.Model
             var link = linkedElement;
             if (link == null) { return; }
 
-            // Only Add counts as linking. Every other action is treated as removing.
-            var remove = linkAction != LinkAction.Add;
-            // On Add the cache holds null and is marked unlinked, while on removal it holds the
-            // element. The cached state is therefore the reverse of the action that caused it.
-            var cacheLink = remove ? link : null;
+            // A removed link leaves the cache unlinked; an added, pasted or changed one holds the
+            // linked element.
+            var cacheLink = linkAction == LinkAction.Removed ? null : link;
 
             if (mLinkedElementCache == null)
             {
