@@ -75,9 +75,11 @@ namespace DevExpress.XtraEditors
     public enum LineOrientation { Default, Horizontal, Vertical }
 
     /// <summary>A panel with the suite's appearance settings.</summary>
-    public class PanelControl : Panel, ISupportLookAndFeel
+    public class PanelControl : Panel, ISupportLookAndFeel, ISupportInitialize
     {
         public PanelControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
+        public void BeginInit() { }
+        public void EndInit() { }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public new BorderStyles BorderStyle
