@@ -221,6 +221,29 @@ namespace RaceCon.Model
             }
         }
 
+        // The tree's other changes reach the observers as their actions (the views switch on them).
+        public override void addedBoxElement(BoxElement[] elements, bool isFromImport) => Notify(elements, isFromImport ? BoxElementAction.Imported : BoxElementAction.Added);
+
+        public override void movedToBoxElement(BoxElement[] elements) => Notify(elements, BoxElementAction.MovedTo);
+
+        public override void removedBoxElement(BoxElement[] elements) => Notify(elements, BoxElementAction.Removed);
+
+        public override void changedBoxElementName(BoxElement[] elements) => Notify(elements, BoxElementAction.NameChanged);
+
+        public override void changedBoxElementIndex(BoxElement[] elements) => Notify(elements, BoxElementAction.IndexChanged);
+
+        public override void hiddenBoxElement(BoxElement[] elements) => Notify(elements, BoxElementAction.Hidden);
+
+        public override void shownBoxElement(BoxElement[] elements) => Notify(elements, BoxElementAction.Shown);
+
+        private void Notify(BoxElement[] elements, BoxElementAction action)
+        {
+            if (!NotificationsSuppressed)
+            {
+                Model?.NotifyBoxElementObservers(elements, action);
+            }
+        }
+
         public override void selectedBoxElementSet(object sender, BoxElementSet elementSet)
         {
             Model?.notifyBoxElementsSelected(sender, elementSet, SelectionChangeMode.New);

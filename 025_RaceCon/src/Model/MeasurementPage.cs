@@ -973,7 +973,7 @@ namespace RaceCon.Model
             if ((elementCount > 0) & executeCommands) {
                 var c = new CmdActionList(cmds, "Added new measurement element(s).");
                 c.Group = groupTag;
-                CmdStack.add(c);
+                CmdStack.add(c, true);
             }
 
             // Position of a new control, shifted diagonally by the number of controls added so far.
@@ -1231,7 +1231,7 @@ namespace RaceCon.Model
             if (elem != null) {
                 elem.setUserDefaults();
                 elem.Location = position;
-                CmdStack.add(new CmdAddNode(this, elem, 0));
+                CmdStack.add(new CmdAddNode(this, elem, 0), true);
             }
         }
 

@@ -61,9 +61,8 @@ namespace RaceCon.Model
 
             // Only Add counts as linking. Every other action is treated as removing.
             var remove = linkAction != LinkAction.Add;
-            // On Add the cache holds null and is marked unlinked, while on removal it holds the
-            // element. The cached state is therefore the reverse of the action that caused it.
-            var cacheLink = remove ? link : null;
+            // On Add the cache holds the element; on removal it holds null and is marked unlinked.
+            var cacheLink = remove ? null : link;
 
             if (mLinkedElementCache == null)
             {

@@ -40,7 +40,24 @@ namespace RaceCon.GuiLayer.Ribbon
             }
         }
 
-        public RibbonResource RibbonResources { get; private set; }
+        /// <summary>
+        /// The ribbon resources; until a window hands a ribbon over they stand on a ribbon of their
+        /// own, as RibbonResource.initialize does for a test (the main window's ribbon has its own items).
+        /// </summary>
+        public RibbonResource RibbonResources
+        {
+            get
+            {
+                if (mResources == null)
+                {
+                    Ribbon = new RCRibbonControl();
+                }
+                return mResources;
+            }
+            private set { mResources = value; }
+        }
+
+        private RibbonResource mResources;
 
         /// <summary>
         /// The provider's content, built once and kept if the content says it may be.

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GardeVik;
+using NORREFEN.Ixdalin.Controls;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.MeasurementElements;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using Xunit;
+using Button = NORREFEN.Ixdalin.Controls.Button;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
+
+namespace RaceCon.Tests.Measurement
+{
+    /// <summary>
+    /// A measurement page as the program shows it: the main window of Program.Main's steps opens
+    /// the page's folder view (MainView.CreateOrOpenMeasurementSheet, as the ribbon manager does),
+    /// and its controls are bound to the channels of a logger's CAN bus and a user characteristic.
+    /// </summary>
+    [Collection("User settings")]
+    public class MeasurementPageTests : IDisposable
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        private const string Dbc = "VERSION \"\"\n\nBU_: ECU DASH\n\nBO_ 256 Engine: 8 ECU\n SG_ RPM : 0|16@1+ (1,0) [0|16000] \"rpm\" DASH\n";
+
+        private readonly Form mView;
+        private readonly IBoxModel mModel;
+        private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60();
+        private readonly ChannelCan mRpm;
+        private readonly Macro mMacro = new Macro("Zero");
+        private readonly CharacteristicECUUser mBoost = new CharacteristicECUUser { Name = "Boost", Min = 0, Max = 100 };
+        private readonly MeasurementPage mPage;
+
+        public MeasurementPageTests()
+        {
+            Assert.True(RcSettings.LoadUserSettings());
+            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
+            global::RaceCon.Common.Extensions.ConfigureLogger();
+            LicenseVerifier.LoadStartupLicense();
+            CmdStack.clear();
+            mView = (Form)Activator.CreateInstance(typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.MainView", true));
+            mView.Show();
+            Application.DoEvents();
+            mModel = (IBoxModel)mView.GetType().GetField("mModel", Members).GetValue(mView);
+
+            // The project: a logger whose CAN bus has an imported RPM channel, a macro and a user characteristic.
+            Vehicle vehicle = mModel.Box.getDirectBoxElement<Vehicle>();
+            vehicle.AddBoxElement(mLogger);
+            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Members, null, new object[] { 0, true }, null);
+            mLogger.AddBoxElement(bus);
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, Dbc);
+            DBCFile.DBCSignal signal = DBCFile.parse(file, out _, out _, out _).Signals.Single();
+            File.Delete(file);
+            mRpm = (ChannelCan)Activator.CreateInstance(typeof(ChannelCan), Members, null, new object[] { signal }, null);
+            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(mRpm);
+            mLogger.AddBoxElement(mBoost);
+            var macros = new MacroContainer();
+            vehicle.AddBoxElement(macros);
+            macros.AddBoxElement(mMacro);
+            mPage = vehicle.getBoxElement<MeasurementPage>();
+        }
+
+        public void Dispose()
+        {
+            mModel.IsDirty = false;
+            mView.Close();
+            mView.Dispose();
+            CmdStack.clear();
+        }
+
+        private NORREFENMeasurementSheet OpenSheet()
+        {
+            var sheet = (NORREFENMeasurementSheet)mView.GetType().GetMethod("CreateOrOpenMeasurementSheet").Invoke(mView, new object[] { mPage });
+            Application.DoEvents();
+            Assert.True(sheet.isVisible());
+            return sheet;
+        }
+
+        /// <summary>Places elements as the sheet's drop menu and the ribbon's "copy to" do.</summary>
+        private void Place(BoxElement signal, Point at, Type type) => mPage.createElements(new Size(800, 600), new BoxElementSet(signal), at, type);
+
+        private static T Control<T>(NORREFENMeasurementSheet sheet) where T : Control => sheet.Designer.DesignerControls.OfType<T>().Single();
+
+        private static void Raise(Control c, string method, EventArgs e) =>
+            c.GetType().GetMethod(method, Members, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
+
+        /// <summary>Answers the program's task dialog with a button once it is open (it runs modal).</summary>
+        private static Timer Answer(string button, List<string> asked)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "TaskDialogForm" && f.Visible);
+                if (dlg == null) return;
+                asked.Add(dlg.Text);
+                ((System.Windows.Forms.Button)dlg.Controls.Find(button, true).Single()).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void APageOpensWithAGaugeANumericAButtonAndAnOscilloscopeBoundToItsChannels()
+        {
+            Place(mRpm, new Point(10, 10), typeof(MeasurementGaugeElement));
+            Place(mRpm, new Point(220, 10), typeof(MeasurementNumericElement));
+            Place(mRpm, new Point(10, 220), typeof(MeasurementZGChartElement));
+            Place(mMacro, new Point(400, 10), null);
+
+            NORREFENMeasurementSheet sheet = OpenSheet();
+
+            Assert.Equal(4, sheet.Designer.DesignerControls.Count);
+            Assert.Equal(mRpm, mPage.getDirectBoxElement<MeasurementGaugeElement>().getLinkedElement<Channel>());
+            Assert.Equal(mRpm, mPage.getDirectBoxElement<MeasurementNumericElement>().getLinkedElement<Channel>());
+            // The trace is bound in the model; the control's traces take WPF brushes (PresentationCore), which Mono lacks.
+            Assert.Same(mRpm, mPage.getDirectBoxElement<MeasurementZGChartElement>().ChartMeasurements.Single().Measurement);
+            Assert.NotNull(Control<Oscilloscope>(sheet));
+            Assert.Equal(mMacro, mPage.getDirectBoxElement<MeasurementButtonElement>().getLinkedElement<Macro>());
+            Assert.NotNull(Control<Gauge>(sheet));
+            Assert.NotNull(Control<DotMatrixDisplay>(sheet));
+            Assert.NotNull(Control<Button>(sheet));
+        }
+    }
+}
