@@ -37,10 +37,10 @@ namespace RaceCon.Tests.Start
             }
         }
 
-        private static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
+        internal static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
 
         /// <summary>Program.Main's steps up to Application.Run: the window shown, its first project made.</summary>
-        private static Form StartMainWindow()
+        internal static Form StartMainWindow()
         {
             Assert.True(RcSettings.LoadUserSettings());
             Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
@@ -52,7 +52,7 @@ namespace RaceCon.Tests.Start
             return view;
         }
 
-        private static void Close(Form view)
+        internal static void Close(Form view)
         {
             ((IBoxModel)Get(view, "mModel")).IsDirty = false;
             view.Close();

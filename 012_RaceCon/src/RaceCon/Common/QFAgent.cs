@@ -127,6 +127,7 @@ namespace RaceCon.Common
       for ( int i = threads.Count - 1; i >= 0; i-- )
       {
         ProcessThread pt = threads[i];
+        if ( pt == null ) continue; // Mono lists the threads without their details
         // The star compares the OS thread id with the managed thread id, which are different
         // numbering schemes.
         sb.AppendFormat("{0}Id:{1:X4} state:{2}\t\treason:{3}\t\tstarted:{4}{5}",
@@ -189,6 +190,8 @@ namespace RaceCon.Common
       sb.AppendFormat("System uptime:\t{0:f1} hours\r\n",
                       TimeSpan.FromMilliseconds((double)Environment.TickCount).TotalHours);
 
+      try
+      {
       PowerStatus powerStatus = SystemInformation.PowerStatus;
       sb.AppendFormat("PowerSupply:\t{0}\r\n",
                       powerStatus.PowerLineStatus == PowerLineStatus.Offline ?
@@ -198,6 +201,11 @@ namespace RaceCon.Common
       {
         // Battery state is listed only when the power line is offline.
         sb.AppendFormat("\nBatteryState:\t{0}\r\n", powerStatus.BatteryChargeStatus);
+      }
+      }
+      catch ( NotImplementedException )
+      {
+        // Mono reads no power status: the report goes without it.
       }
       IntPtr handle = proc.Handle;
       if ( handle != IntPtr.Zero )
