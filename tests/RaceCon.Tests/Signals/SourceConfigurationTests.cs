@@ -126,18 +126,23 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
-        public void A_formula_that_does_not_parse_or_names_no_channel_is_reported_and_written_without_its_program()
+        public void A_formula_that_does_not_parse_names_no_channel_or_more_than_four_is_reported_and_written_without_its_program()
         {
-            AddMath("Broken", "#Logger#RPM * (2");
-            AddMath("Unknown", "#Logger#Speed + 1");
-
-            foreach (string name in new[] { "Broken", "Unknown" })
+            var inputs = Enumerable.Range(1, 5).Select(i => new ChannelCan(false) { Name = "In" + i }).ToArray();
+            mRpm.Parent.AddBoxElement(inputs, false, -1);
+            var sources = new[]
             {
-                Assert.Matches("^0+$", (string)Written(name).Element("upn").Attribute("upn"));
+                AddMath("Broken", "#Logger#RPM * (2"),
+                AddMath("Unknown", "#Logger#Speed + 1"),
+                AddMath("Many", string.Join(" + ", inputs.Select(c => "#Logger#" + c.Name))),
+            };
+
+            foreach (MathSource source in sources)
+            {
+                Assert.Matches("^0+$", (string)Written(source.Name).Element("upn").Attribute("upn"));
+                Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && Equals(m.BoxElementId, source.Id) && m.Message.StartsWith("Formula error"));
             }
-            string[] errors = MessageModel.Messages.Where(m => m.LogLevel == LogLevel.Error).Select(m => m.Message).ToArray();
-            Assert.Contains(errors, m => m.Contains("Speed"));
-            Assert.True(errors.Length >= 2, string.Join("\n", errors));
+            Assert.Contains(MessageModel.Messages, m => m.Message.Contains("Too many input channels: 5, 4"));
         }
 
         [Fact]
