@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using RaceCon.Common;
 using RaceCon.Core.MathSourceModule;
@@ -111,9 +112,30 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
-        public void A_math_channel_is_written_with_its_formula_compiled_for_its_input_channel()
+        public void A_math_channel_made_in_its_dialog_is_written_with_its_formula_compiled_for_its_input_channel()
         {
-            AddMath("Twice", "#Logger#RPM * 2 + 1");
+            var container = mLogger.getDirectBoxElement<MathSourceContainer>();
+            bool pressed = false;
+            MathSource math;
+            using (new Start.ModalAnswers(form =>
+            {
+                // The dialog is filled and applied once; one still open after that is cancelled.
+                if (form.GetType().Name != "MathSourceDlg" || pressed)
+                {
+                    return false;
+                }
+                pressed = true;
+                Control Field(object owner, string name) => (Control)owner.GetType().GetField(name, Any).GetValue(owner);
+                Field(form, "tbxName").Text = "Twice";
+                Field(Field(form, "ctrlMathExpression"), "txtFormula").Text = "#Logger#RPM * 2 + 1";
+                ((Button)form.Controls.Find("btnDlgApply", true)[0]).PerformClick();
+                return true;
+            }))
+            {
+                math = MathSourceModelConverter.showMathSourceDialog(new List<ICmd>(), null, container);
+            }
+            Assert.NotNull(math);
+            CmdStack.add(new CmdAddNode(container, math), true);
 
             XElement awm = Written("Twice");
             Assert.Equal("16", (string)awm.Attribute("awm_type"));

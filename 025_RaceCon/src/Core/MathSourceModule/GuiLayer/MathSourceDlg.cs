@@ -382,6 +382,8 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                         {
                             this.commitChangesToSourceModel();
                         }
+                        // Apply carries no dialog result of its own (ConditionSourceDlg sets OK the same way).
+                        this.DialogResult = DialogResult.OK;
                     }
                     break;
             }             
