@@ -302,6 +302,7 @@ namespace RaceCon.Model
                 // or fails.
                 BoxElement.setDeserializingState(true);
                 box = DeserializeProjectXml(Path.Combine(expandedPath, RCProjectFile.XMLFileName));
+                BoxElement.MakeSureParentPointersAreCorrect(box);
 
                 // Store always writes version 19, so anything higher comes from a newer format
                 // that this loader refuses.

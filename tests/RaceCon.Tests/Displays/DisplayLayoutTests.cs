@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Linq;
+using DevExpress.XtraBars.Docking;
+using DraroTorRaceCon.DDUXEditor;
+using DraroTorRaceCon.DDUXEditor.DLL.Commands;
+using DraroTorRaceCon.DDUXEditor.Model;
+using DraroTorRaceCon.DDUXEditor.Views;
+using RaceCon.Common;
+using RaceCon.Core.RemoteFileConfiguration;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.DisplayElements;
+using RaceCon.Model.Vehicles;
+using Xunit;
+
+namespace RaceCon.Tests.Displays
+{
+    /// <summary>
+    /// A DDU10 display layout in the display editor: an alarm made from the device's toolbox
+    /// (DDU10DisplayHost's RootDataManagerController, DisplayDDU10AlarmSheet.AddAlarmElement), a
+    /// property edited with the editor's command (TagOfControl.SetValueHelper), saved with the
+    /// project as the editor's property items and read back.
+    /// </summary>
+    [Collection("Project model")]
+    public class DisplayLayoutTests : IDisposable
+    {
+        // A 1x1 icon, as the toolbox carries its element icons.
+        private const string Icon = "AAABAAEAAQEAAAEAIAAwAAAAFgAAACgAAAABAAAAAgAAAAEAIAAAAAAABAAAAAAAAAAAAAAAAAAAAAAAAAAAAP8AAAAAAA==";
+
+        private const string Toolbox =
+            "<toolbox version='1.2'>" +
+            " <display width='800' height='480' sbEngineChannel='ch' gridHeight='10' gridWidth='10' template='t' pages='4'/>" +
+            " <categories/>" +
+            " <alarms><areas><area idx='0' name='Top' x='0' y='0' width='800' height='60'/></areas><templates>" +
+            "  <element alias='Warning' template='warning.lua'><icon>" + Icon + "</icon><width>200</width><height>50</height>" +
+            "   <sections><section alias='Alarm'><group><row>" +
+            "    <entry param='text' alias='Text' type='string'><edit type='TextBox' value='Oil'/><func eventName='set_text' eventFormat='1s0 text'/></entry>" +
+            "    <entry param='posx' alias='X' type='uint16'><edit type='NumericUpDown' min='0' max='800' value='10'/><func/></entry>" +
+            "   </row></group></section></sections>" +
+            "  </element></templates></alarms>" +
+            "</toolbox>";
+
+        private readonly BoxModel mModel = new BoxModel();
+        private readonly string mFile = Path.Combine(Path.GetTempPath(), "RaceConTest_" + Guid.NewGuid().ToString("N") + ".rlp");
+
+        public DisplayLayoutTests() => CmdStack.clear();
+
+        public void Dispose()
+        {
+            CmdStack.clear();
+            mModel.Dispose();
+            File.Delete(mFile);
+        }
+
+        private static void Run(params ICmd[] cmds) => CmdStack.add(new CmdActionList(new List<ICmd>(cmds), "test"), true);
+
+        [Fact]
+        public void An_alarm_made_from_the_toolbox_and_edited_is_saved_and_read_back()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            // The toolbox and display folders a DDU10's program archive brings into the project.
+            string dlp = Path.Combine(((Box)mModel.Box).ExpandedFilesPath, "DLP");
+            Directory.CreateDirectory(dlp);
+            File.WriteAllText(Path.Combine(dlp, "car.TOOLBOX"), Toolbox);
+            var ddu = new DDU10 { DLP = new MS6DeviceDescription.DLP(), ToolBoxDefinitionFile = "car.TOOLBOX" };
+            Run(new CmdAddNode(vehicle, ddu));
+            Directory.CreateDirectory(ddu.GappDirectorySource);
+            Directory.CreateDirectory(ddu.PluginsDirectorySource);
+            var display = new GroupDisplayDDU10(ddu, DisplaySwitches.Channel);
+            Run(new CmdAddNode(ddu, display));
+            // A page set gets the toolbox's alarm areas.
+            var style = new DisplayStyle(ddu, "Race");
+            Run(new CmdAddNode(display, style));
+            DisplayAlarmArea area = style.getBoxElementList<DisplayAlarmArea>().Single();
+
+            var editor = new RootDataManagerController(new DockPanel(true, DockingStyle.Float, null), new DockPanel(true, DockingStyle.Float, null), ddu.GetToolbox(), ddu);
+            try
+            {
+                var template = ddu.GetToolbox().MxeAlarms.Templates.Single();
+                var settings = new DefaultSettingsEventArgs(template.MxeSize, template.MxaTemplate);
+                editor.CreateElementInstance(template.MxaAlias, settings);
+                Run(new CmdAddNode(area, new DDUXAlarmElement(settings.CurrentDisplayedElement, area)));
+            }
+            finally
+            {
+                editor.Dispose();
+            }
+
+            var text = (ElementProperty<string>)area.getDirectBoxElement<DDUXAlarmElement>().Properties["text"];
+            Assert.Equal("Oil", text.Value);
+            Run(new CmdChangeDduxProperty<string>(text, text.Value, "Fuel", "edit"));
+
+            SaveState saved = mModel.SaveProject(mFile, true);
+            Assert.True(saved.IsSuccess, saved.Description);
+
+            using (var reopened = new BoxModel())
+            {
+                reopened.openProject(mFile);
+                DDUXAlarmElement alarm = reopened.Box.getBoxElementList<DDUXAlarmElement>().Single();
+                Assert.Equal("warning.lua", alarm.Properties["TemplateOfCtrl"].GetValue);
+                Assert.Equal("Fuel", alarm.Properties["text"].GetValue);
+                Assert.Equal((ushort)10, alarm.Properties["posx"].GetValue);
+                Assert.Equal("set_text", alarm.Properties["text"].GetLuaFunc.MxaEventName);
+
+                // The read-back layout is what the device gets in its display configuration.
+                var files = new List<IConfigurationFileBuilder.LocationInfo>();
+                Assert.True(reopened.Box.getBoxElementList<GroupDisplayDDU10>().Single().SerializeTo(files, false));
+                string file = (string)typeof(IConfigurationFileBuilder.LocationInfo).GetField("SourceFile", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(files.Single());
+                XElement control = XElement.Load(file).Descendants("AlarmArea").Single().Element("Control");
+                File.Delete(file);
+                Assert.Equal("warning.lua", (string)control.Attribute("template"));
+                Assert.Equal("Fuel", (string)control.Elements("Var").Single(v => (string)v.Attribute("name") == "text").Attribute("value"));
+            }
+        }
+
+        private static PropertyDictionary ReadProperties(string items)
+        {
+            using var reader = XmlReader.Create(new StringReader("<Properties>" + items + "</Properties>"));
+            reader.MoveToContent();
+            var properties = new PropertyDictionary();
+            properties.ReadXml(reader);
+            return properties;
+        }
+
+        [Fact]
+        public void A_repeated_stored_name_replaces_the_earlier_and_a_value_that_does_not_parse_stops_the_load()
+        {
+            PropertyDictionary properties = ReadProperties(
+                "<Item Name='posx' Type='UInt16'>12</Item>" +
+                "<Item Name='posx' Type='UInt16'>13</Item>");
+            Assert.Equal((ushort)13, Assert.Single(properties).Value.GetValue);
+
+            Assert.Throws<XmlException>(() => ReadProperties("<Item Name='posx' Type='UInt16'>wide</Item>"));
+        }
+    }
+}
