@@ -195,7 +195,9 @@ namespace RaceCon.GuiLayer
             }
 
             // Assigning a new collection makes the grid show only properties that match every
-            // attribute in it.
+            // attribute in it. Mono's grid keeps an assigned collection only once its getter has
+            // made the default one, so the getter is read first.
+            _ = BrowsableAttributes;
             BrowsableAttributes = new AttributeCollection(attributes.ToArray());
         }
 
