@@ -20,8 +20,9 @@ namespace RaceCon.Tests.Signals
     /// The logger evaluates the sources; the program configures them and writes each one as an
     /// entry of the logger's evaluation configuration (PlatformConfigurationFileBuilder.BuildAWMConfig,
     /// the "sc" XML file of the configuration download). The sources are made as the program makes
-    /// them: the math dialog's model converted into a new source, the wizards' createSource, the
-    /// condition dialog's CreateSource, each added to the logger through the command stack.
+    /// them: the math dialog, the wizards' createSource, conditions by their constructors and
+    /// changed by the commands the condition dialog records (the dialog itself reads the logger's
+    /// description file, ConditionSourceDlg.cs:259), each added to the logger through the command stack.
     /// The logger gets its evaluation modules from a description file (in the program: from its
     /// program archive).
     /// </summary>
