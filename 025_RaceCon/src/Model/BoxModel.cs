@@ -126,6 +126,9 @@ namespace RaceCon.Model
         {
             var projectFile = new RCProjectFile(fileName);
             Box previous = mBox;
+            RCProjectFile previousFile = ProjectFile;
+            // The box being read finds its expanded files (the A2L pool) through the model's project file.
+            ProjectFile = projectFile;
             bool opened;
             try
             {
@@ -136,16 +139,17 @@ namespace RaceCon.Model
             {
                 mBox = previous;
                 BoxElement.mBox = previous;
+                ProjectFile = previousFile;
                 projectFile.Dispose();
                 throw;
             }
             if (!opened)
             {
+                ProjectFile = previousFile;
                 projectFile.Dispose();
                 throw new FileNotFoundException(App.Properties.Resources.strUnableToLoadProject, fileName);
             }
-            ProjectFile?.Dispose();
-            ProjectFile = projectFile;
+            previousFile?.Dispose();
             mBox.Model = this;
             BoxElement.mBox = mBox;
             OpenProjectFileName = fileName;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace RaceCon.Tests.Start
@@ -22,23 +23,24 @@ namespace RaceCon.Tests.Start
         {
             mTimer.Tick += (s, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && mSeen.Add(f)).ToList())
                 {
-                    if (mSeen.Add(form))
+                    Seen.Add(form.GetType().Name + ": " + form.Text + ": " + string.Join(" | ", Texts(form)));
+                    // answered after the tick, so a dialog the answer opens is seen by the next one
+                    form.BeginInvoke((Action)(() =>
                     {
-                        Seen.Add(form.GetType().Name + ": " + string.Join(" | ", Texts(form)));
-                    }
-                    if (!answer(form))
-                    {
-                        form.DialogResult = DialogResult.Cancel;
-                    }
+                        if (!answer(form))
+                        {
+                            form.DialogResult = DialogResult.Cancel;
+                        }
+                    }));
                 }
             };
             mTimer.Start();
         }
 
         private static IEnumerable<string> Texts(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => (c is Label ? new[] { c.Text } : new string[0]).Concat(Texts(c)));
+            control.Controls.Cast<Control>().SelectMany(c => (c is Label || c is TextBox ? new[] { c.Text } : new string[0]).Concat(Texts(c)));
 
         /// <summary>Closes a task dialog with the button of that name (btnYes, btnNo, btnOK, ...).</summary>
         public static bool Press(Form form, string button)
@@ -49,6 +51,24 @@ namespace RaceCon.Tests.Start
                 return false;
             }
             ((Button)found[0]).PerformClick();
+            return true;
+        }
+
+        /// <summary>Answers Mono's file dialog (the program's shared instance) with a path and its OK button.</summary>
+        public static bool Choose(Form form, FileDialog dialog, string path)
+        {
+            const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+            if (dialog == null)
+            {
+                return false;
+            }
+            var fileName = (ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog);
+            if (fileName.FindForm() != form)
+            {
+                return false;
+            }
+            fileName.Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
             return true;
         }
 

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Vehicles;
+using Xunit;
+
+namespace RaceCon.Tests.Start
+{
+    /// <summary>
+    /// The project file from the main window: saved through the ribbon's save item (Save As asks
+    /// for the file), the window closed, the last project opened at the next start, opened again
+    /// through the open item, and a corrupt file refused.
+    /// </summary>
+    [Collection("User settings")]
+    public class ProjectFileTests : IDisposable
+    {
+        private readonly string mFolder = Path.Combine(Path.GetTempPath(), "rc-project-" + Guid.NewGuid().ToString("N"));
+        private readonly StringCollection mMru = RcSettings.Default.MRUFiles;
+        private readonly int mStartAction = RcSettings.Default.AppStartupAction;
+
+        public ProjectFileTests()
+        {
+            Directory.CreateDirectory(mFolder);
+        }
+
+        public void Dispose()
+        {
+            RcSettings.Default.MRUFiles = mMru;
+            RcSettings.Default.AppStartupAction = mStartAction;
+            Directory.Delete(mFolder, true);
+        }
+
+        private static IBoxModel Model(Form view) => (IBoxModel)MainWindowTests.Get(view, "mModel");
+
+        private static void Click(Form view, string item) => ((BarItem)MainWindowTests.Get(view, item)).PerformClick();
+
+        /// <summary>The program's shared file dialog, as ApplicationPaths keeps it.</summary>
+        private static FileDialog Dialog(string field) =>
+            (FileDialog)typeof(ApplicationPaths).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        [Fact]
+        public void SavedProjectIsOpenedAtTheNextStartAndThroughTheOpenItem()
+        {
+            string file = Path.Combine(mFolder, "Test project.rlp");
+            RcSettings.Default.AppStartupAction = (int)AppStartAction.LoadLastProject;
+
+            // the save and open items ask for the file; no other dialog may appear
+            var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mSaveFileDlg"), file) ||
+                                                   ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file));
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                Click(view, "btnSaveProject");
+                Assert.True(File.Exists(file));
+                Assert.StartsWith("Test project.rlp", view.Text);
+                Assert.Equal(file, RcSettings.Default.MRUFiles[0]);
+                view.Close();
+                view.Dispose();
+
+                // the next start opens the last project
+                view = MainWindowTests.StartMainWindow();
+                Assert.True(file == Model(view).OpenProjectFileName, string.Join("\n", dialogs.Seen));
+                Assert.NotNull(Model(view).Box.getDirectBoxElement<Vehicle>());
+
+                Click(view, "btnNewProject");
+                Assert.True(string.IsNullOrEmpty(Model(view).OpenProjectFileName));
+                Click(view, "btnOpenProject");
+                Assert.Equal(file, Model(view).OpenProjectFileName);
+                Assert.StartsWith("Test project.rlp", view.Text);
+                Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
+        public void CorruptProjectFileIsRefusedAndANewProjectTakesItsPlace()
+        {
+            string file = Path.Combine(mFolder, "Corrupt.rlp");
+            File.WriteAllText(file, "not a project");
+            var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file) || ModalAnswers.Press(form, "btnOK"));
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                Click(view, "btnOpenProject");
+                Assert.True(dialogs.Seen.Count == 2 && dialogs.Seen[1].Contains(App.Properties.Resources.strUnableToLoadProject), string.Join("\n", dialogs.Seen));
+                Assert.True(string.IsNullOrEmpty(Model(view).OpenProjectFileName));
+                Assert.NotNull(Model(view).Box.getDirectBoxElement<Vehicle>());
+                Assert.StartsWith(App.Properties.Resources.strNewProject, view.Text);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+    }
+}
