@@ -231,6 +231,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 // pages added afterwards.
                 var pageView = new NORREFENMeasurementSheet(this, page, mRaceMode);
                 var tp = new MeassurementTabPage(pageView) { Text = page.Name };
+                pageView.initBasics();
                 tabPages.Add(tp);
             }
 

@@ -36,7 +36,7 @@ namespace RaceCon.Tests.Measurement
         private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60();
         private readonly ChannelCan mRpm;
         private readonly Macro mMacro = new Macro("Zero");
-        private readonly CharacteristicECUUser mBoost = new CharacteristicECUUser { Name = "Boost", Min = 0, Max = 100 };
+        private readonly CharacteristicECUUser mBoost = new CharacteristicECUUser { Name = "Boost" };
         private readonly MeasurementPage mPage;
 
         public MeasurementPageTests()
@@ -93,21 +93,6 @@ namespace RaceCon.Tests.Measurement
         private static void Raise(Control c, string method, EventArgs e) =>
             c.GetType().GetMethod(method, Members, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
 
-        /// <summary>Answers the program's task dialog with a button once it is open (it runs modal).</summary>
-        private static Timer Answer(string button, List<string> asked)
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                var dlg = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "TaskDialogForm" && f.Visible);
-                if (dlg == null) return;
-                asked.Add(dlg.Text);
-                ((System.Windows.Forms.Button)dlg.Controls.Find(button, true).Single()).PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
-
         [Fact]
         public void APageOpensWithAGaugeANumericAButtonAndAnOscilloscopeBoundToItsChannels()
         {
@@ -115,10 +100,14 @@ namespace RaceCon.Tests.Measurement
             Place(mRpm, new Point(220, 10), typeof(MeasurementNumericElement));
             Place(mRpm, new Point(10, 220), typeof(MeasurementZGChartElement));
             Place(mMacro, new Point(400, 10), null);
+            Place(mRpm, new Point(400, 220), null);
 
             NORREFENMeasurementSheet sheet = OpenSheet();
 
-            Assert.Equal(4, sheet.Designer.DesignerControls.Count);
+            // The four controls, and a list holding the channel's value box.
+            Assert.Equal(6, sheet.Designer.DesignerControls.Count);
+            // The element's format (the model's Physical) reaches the box as the controls' PHYS.
+            Assert.Equal(ValueObjectTypes.PHYS, Control<DescribedNumericBox>(sheet).Format);
             Assert.Equal(mRpm, mPage.getDirectBoxElement<MeasurementGaugeElement>().getLinkedElement<Channel>());
             Assert.Equal(mRpm, mPage.getDirectBoxElement<MeasurementNumericElement>().getLinkedElement<Channel>());
             // The trace is bound in the model; the control's traces take WPF brushes (PresentationCore), which Mono lacks.
@@ -128,6 +117,84 @@ namespace RaceCon.Tests.Measurement
             Assert.NotNull(Control<Gauge>(sheet));
             Assert.NotNull(Control<DotMatrixDisplay>(sheet));
             Assert.NotNull(Control<Button>(sheet));
+        }
+
+        [Fact]
+        public void AMeasuredValueOfTheChannelReachesItsGaugeAndNumeric()
+        {
+            Place(mRpm, new Point(10, 10), typeof(MeasurementGaugeElement));
+            Place(mRpm, new Point(220, 10), typeof(MeasurementNumericElement));
+            NORREFENMeasurementSheet sheet = OpenSheet();
+            var gauge = Control<Gauge>(sheet);
+            var numeric = Control<DotMatrixDisplay>(sheet);
+
+            // What the measuring device controller does (MeasuringDeviceController's DAQ list): the device
+            // is connected, the channel measured at a rate, and a received sample is decoded into it.
+            mLogger.setConnState(ConnectionState.Connected);
+            mRpm.ActualMeasurementRate = 10;
+            var sample = new object[] { BitConverter.GetBytes((ushort)4321), 0, false, DateTime.Now, false };
+            typeof(Channel).GetMethod("AddSample", Members).Invoke(mRpm, sample);
+
+            // The sheet's update timer hands the value on to its controls.
+            var until = DateTime.Now.AddSeconds(5);
+            while ((gauge.Value != 4321 || numeric.Value != 4321) && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            Assert.Equal(4321, gauge.Value);
+            Assert.Equal(4321, numeric.Value);
+        }
+
+        /// <summary>The user types into a box and presses Enter.</summary>
+        private static void Enter(Control box, string text)
+        {
+            var edit = box.Controls.OfType<TextBox>().Single();
+            edit.Text = text;
+            Raise(edit, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+        }
+
+        [Fact]
+        public void ATextEditedInTheCharacteristicsBoxReachesTheCharacteristic()
+        {
+            // A user characteristic is a text (ASCII): dropped on the page it gets a text box in a list.
+            Place(mBoost, new Point(10, 10), null);
+            var box = Control<DescribedTextBox>(OpenSheet());
+
+            Enter(box, "7");
+
+            Assert.Equal("7", mBoost.ValueWP.getValues());
+        }
+
+        [Fact]
+        public void AGaugeDroppedFromTheToolboxIsPlacedOnThePageAndMovedThere()
+        {
+            NORREFENMeasurementSheet sheet = OpenSheet();
+            DesignSurface designer = sheet.Designer;
+
+            // The toolbox drags its item; the sheet creates the element once the drag is over.
+            var tool = new DataObject(new ToolDataItem(new MeasurementGaugeElement(), "Gauge", 0));
+            Point at = designer.PointToScreen(new Point(40, 32));
+            Raise(designer, "OnDragDrop", new DragEventArgs(tool, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            var until = DateTime.Now.AddSeconds(5);
+            while (mPage.getDirectBoxElement<MeasurementGaugeElement>() == null && DateTime.Now < until)
+            {
+                Application.DoEvents();
+            }
+            var element = mPage.getDirectBoxElement<MeasurementGaugeElement>();
+            Assert.Equal(new Point(40, 32), element.Location);
+            var gauge = Control<Gauge>(sheet);
+            Assert.Equal(element.Location, designer.GetAbsoluteLocation(gauge.Location));
+
+            // The user drags the gauge by (64, 48): the page's element follows, as one step to undo.
+            Raise(gauge, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+            Raise(gauge, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 69, 53, 0));
+            Raise(gauge, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 69, 53, 0));
+            Assert.Equal(new Point(104, 80), element.Location);
+            Assert.Equal(element.Location, designer.GetAbsoluteLocation(gauge.Location));
+
+            CmdStack.undo();
+            Assert.Equal(new Point(40, 32), element.Location);
         }
     }
 }

@@ -4,7 +4,9 @@ namespace NORREFEN.Ixdalin.Controls
     /// <summary>How a control formats the value it shows and which form of the value an edit asks for.</summary>
     public enum ValueObjectTypes
     {
-        UNDEFINED, BIT, PHYS, RAW, NUM, Double, Numeric, Text,
+        // Numbered as the model's ValueObjectType (Physical, Decimal, Hex, Binary, Ascii), which the
+        // measurement controls cast to these (NORREFENBase.getDisplayFormat maps them back).
+        PHYS = 0, RAW = 1, BIT = 3, UNDEFINED = 4, NUM, Double, Numeric, Text,
         Physical = PHYS, PHYSICAL = PHYS,
     }
 
