@@ -124,6 +124,7 @@ namespace RaceCon.Tests.Measurement
         {
             Place(mRpm, new Point(10, 10), typeof(MeasurementGaugeElement));
             Place(mRpm, new Point(220, 10), typeof(MeasurementNumericElement));
+            Place(mRpm, new Point(10, 220), typeof(MeasurementZGChartElement));
             NORREFENMeasurementSheet sheet = OpenSheet();
             var gauge = Control<Gauge>(sheet);
             var numeric = Control<DotMatrixDisplay>(sheet);
@@ -195,6 +196,27 @@ namespace RaceCon.Tests.Measurement
 
             CmdStack.undo();
             Assert.Equal(new Point(40, 32), element.Location);
+        }
+
+        [Fact]
+        public void TheButtonOfAMacroRunsItForItsPage()
+        {
+            mMacro.AddBoxElement(new ActionSwitchToWp());
+            Place(mMacro, new Point(10, 10), null);
+            var button = Control<Button>(OpenSheet());
+            bool finished = false;
+            mMacro.ExecutionFinished += (s, e) => finished = true;
+
+            Raise(button, "OnClick", EventArgs.Empty);
+            Assert.Equal(mPage.Name, mMacro.ActiveSheetName);
+            var until = DateTime.Now.AddSeconds(10);
+            while ((!finished || button.MacroIsRunning) && DateTime.Now < until)
+            {
+                Application.DoEvents();
+            }
+            Assert.True(finished);
+            Assert.False(button.MacroIsRunning);
+            Assert.Contains(MessageModel.Messages, m => m.BoxElementId == mMacro.Id && m.Message == string.Format(App.Properties.Resources.strActionSwitchPage, "WP"));
         }
     }
 }
