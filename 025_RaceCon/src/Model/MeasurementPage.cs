@@ -318,7 +318,7 @@ namespace RaceCon.Model
                 // The dragged sheet takes this sheet's index among all sibling box elements, not
                 // just sheets. It goes through the command stack so it can be undone.
                 CmdIndexChanged cmd = new CmdIndexChanged(page, page.getParentIndex<BoxElement>(), this.getParentIndex<BoxElement>());
-                CmdStack.add(cmd);
+                CmdStack.add(cmd, true);
             }
         }
 
@@ -756,7 +756,7 @@ namespace RaceCon.Model
                     }
                 }
             }            
-            CmdStack.add(new CmdActionList(cmds, "Changed the type of measurement element " + element.Name));
+            CmdStack.add(new CmdActionList(cmds, "Changed the type of measurement element " + element.Name), true);
 
             // Create a new element of the requested type, copy the settings of the existing element and offset its position.
             // target is the source for the verbal display of characteristics.

@@ -218,5 +218,35 @@ namespace RaceCon.Tests.Measurement
             Assert.False(button.MacroIsRunning);
             Assert.Contains(MessageModel.Messages, m => m.BoxElementId == mMacro.Id && m.Message == string.Format(App.Properties.Resources.strActionSwitchPage, "WP"));
         }
+
+        [Fact]
+        public void AGaugeChangedToANumericKeepsItsChannel()
+        {
+            Place(mRpm, new Point(10, 10), typeof(MeasurementGaugeElement));
+            NORREFENMeasurementSheet sheet = OpenSheet();
+            var gauge = mPage.getDirectBoxElement<MeasurementGaugeElement>();
+
+            // The ribbon's "change to" (MainView.btnCMChgTo_Click) on the selected gauge.
+            mPage.ChangeType(gauge, typeof(MeasurementNumericElement));
+
+            Assert.Null(mPage.getDirectBoxElement<MeasurementGaugeElement>());
+            Assert.Same(mRpm, mPage.getDirectBoxElement<MeasurementNumericElement>().getLinkedElement<Channel>());
+            Assert.NotNull(Control<DotMatrixDisplay>(sheet));
+            Assert.Empty(sheet.Designer.DesignerControls.OfType<Gauge>());
+        }
+
+        [Fact]
+        public void APageDroppedOnAnotherTakesItsPlace()
+        {
+            var pages = mPage.Parent.getDirectBoxElementList<MeasurementPage>();
+            Assert.Equal(2, pages.Count);
+
+            // The project view hands a dragged page to the page it is dropped on (ProjectViewController).
+            pages[1].dropFromGui(new BoxElementSet(pages[0]));
+
+            Assert.Equal(new[] { pages[1], pages[0] }, mPage.Parent.getDirectBoxElementList<MeasurementPage>());
+            CmdStack.undo();
+            Assert.Equal(pages, mPage.Parent.getDirectBoxElementList<MeasurementPage>());
+        }
     }
 }
