@@ -1,11 +1,9 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using GardeVik;
 using NORREFEN.Ixdalin.Controls;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
@@ -247,6 +245,16 @@ namespace RaceCon.Tests.Measurement
             Assert.Equal(new[] { pages[1], pages[0] }, mPage.Parent.getDirectBoxElementList<MeasurementPage>());
             CmdStack.undo();
             Assert.Equal(pages, mPage.Parent.getDirectBoxElementList<MeasurementPage>());
+        }
+
+        [Fact]
+        public void APagesMenuOffersNoNewPageUnderTheStandardLicence()
+        {
+            // Adding measurement pages and folders is a right of the licence; no licence is accepted here.
+            Assert.False(global::RaceCon.Common.LicenseVerifier.LicenseProperties.AddMeasurementFolders);
+            var items = mPage.getCMItems(RibbonPageType.Measurement);
+            Assert.NotEmpty(items);
+            Assert.DoesNotContain(items, i => i.Text == App.Properties.Resources.strAddMeasPage);
         }
     }
 }
