@@ -5,11 +5,13 @@ namespace RaceCon.Model
   /// </summary>
   public enum RibbonPageType
   {
+    // The ribbon manager keeps its page handlers at the values of these four pages (system,
+    // logger, display, measurement); the other names the callers use for them share their values.
+    System,
+    Log,
+    Dsp,
+    Measurement,
     None,
-    SystemOverview,
-    Logger,
-    Display,
-    CalibrationAndMeasuring,
     Tools,
     // the page names the other parts use
     Back,
@@ -20,15 +22,12 @@ namespace RaceCon.Model
     DisplayRbPg,
     DisplayView,
     Document,
-    Dsp,
     Edit,
     Home,
     Input,
-    Log,
     Logging,
     LoggingSetup,
     LoggingStatus,
-    Measurement,
     Measuring,
     NotRibbonPage,
     Online,
@@ -37,13 +36,16 @@ namespace RaceCon.Model
     Project,
     Sheet,
     Signals,
-    System,
-    SystemConfig,
     Undefined,
     Unknown,
     Vehicle,
     View,
     XmlDisplays,
-    investigate
+    investigate,
+    SystemOverview = System,
+    SystemConfig = System,
+    Logger = Log,
+    Display = Dsp,
+    CalibrationAndMeasuring = Measurement
   }
 }
