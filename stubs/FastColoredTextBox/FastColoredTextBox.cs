@@ -53,7 +53,7 @@ namespace FastColoredTextBoxNS
         public ToolTipIcon ToolTipIcon { get; set; }
     }
 
-    public class FastColoredTextBox : RichTextBox
+    public class FastColoredTextBox : RichTextBox, System.ComponentModel.ISupportInitialize
     {
         private readonly List<KeyValuePair<Range, Style>> styleSpans = new List<KeyValuePair<Range, Style>>();
         private readonly ToolTip toolTip = new ToolTip();
@@ -67,6 +67,10 @@ namespace FastColoredTextBoxNS
             WordWrap = false;
             DetectUrls = false;
         }
+
+        // The designer brackets its settings with these; the stand-in has nothing to defer.
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public bool AllowSeveralTextStyleDrawing { get; set; }
         public char[] AutoCompleteBracketsList { get; set; }

@@ -557,7 +557,7 @@ namespace RaceCon.Model.Devices
         /// math channels) through the command stack, so it can be undone.
         /// </summary>
         /// <param name="parent">The form the new source is asked for from.</param>
-        /// <returns>The new source; null when the platform has no room or no container for it.</returns>
+        /// <returns>The new source; null when the platform has no room or no container for it, or the dialog is cancelled.</returns>
         public T addPinlessSource<T>(System.Windows.Forms.Form parent) where T : PinLessMeasurementSource
         {
             var source = (T)Activator.CreateInstance(typeof(T));
@@ -568,7 +568,27 @@ namespace RaceCon.Model.Devices
             {
                 return null;
             }
-            CmdStack.add(new CmdAddNode(container, source));
+            // The new source is asked for in its dialog: the condition dialogs add it themselves,
+            // the math and conditional function dialogs return it for adding.
+            switch (source)
+            {
+                case ConditionSourceEvaluation _:
+                    using (var dialog = new ConditionSourceDlg((ConditionSourceContainer)container))
+                        return dialog.ShowDialog(parent) == System.Windows.Forms.DialogResult.OK ? dialog.Source as T : null;
+                case ConditionSourceCombination _:
+                    using (var dialog = new ConditionalCombinationSourceDlg((ConditionSourceContainer)container))
+                        return dialog.ShowDialog(parent) == System.Windows.Forms.DialogResult.OK ? dialog.Source as T : null;
+                case ConditionalSourceFunction _:
+                    source = Core.MathSourceModule.ConditionalSourceFunctionConverter.showConditionalSourceFunctionDialog(new List<ICmd>(), null, (MathSourceContainer)container) as T;
+                    break;
+                default:
+                    source = Core.MathSourceModule.MathSourceModelConverter.showMathSourceDialog(new List<ICmd>(), null, (MathSourceContainer)container) as T;
+                    break;
+            }
+            if (source != null)
+            {
+                CmdStack.add(new CmdAddNode(container, source), true);
+            }
             return source;
         }
 

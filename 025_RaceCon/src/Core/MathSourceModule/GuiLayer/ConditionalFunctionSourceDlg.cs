@@ -609,6 +609,8 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                             {
                                 this.commitChangesToConditionalFunctionSourceModel();
                             }
+                            // Apply carries no dialog result of its own (as in MathSourceDlg).
+                            this.DialogResult = DialogResult.OK;
                         }
                     }
 

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using Xunit;
+
+namespace RaceCon.Tests.Signals
+{
+    /// <summary>
+    /// Math channels and conditional functions made from the logger's math sheet: its Add button
+    /// asks the platform for a new source (Platform.addPinlessSource), which opens the source's
+    /// dialog and adds what it returns through the command stack; the logger's configuration
+    /// writer then writes it as an entry of its evaluation configuration.
+    /// </summary>
+    [Collection("Project model")]
+    public class PinlessSourceTests : IDisposable
+    {
+        private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        private static string Module(int type) =>
+            $"<EvaluationModules ASAPRawDataLabel=\"AWM_{type}\" AwmType=\"{type}\" Name_ENG=\"m{type}\" MaxInstances=\"4\"><Outputs>" +
+            "<BCOutput Name_ENG=\"phys\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalTypeEnum=\"boolean\" /></Outputs></EvaluationModules>";
+
+        private static readonly string Ecc =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
+            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(11) + Module(16) + "</EvaluationModules></BaseConfiguration></DLSDeskBaseConfig>";
+
+        private readonly BoxModel mModel = new BoxModel();
+        private readonly string mFile = Path.GetTempFileName();
+        private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
+        private readonly ChannelCan mRpm = new ChannelCan(false) { Name = "RPM", Max = 16000 };
+        private readonly MathSourceContainer mContainer = new MathSourceContainer();
+        private readonly Form mForm = new Form();
+        private readonly MathSourceContainerSheet mSheet;
+
+        public PinlessSourceTests()
+        {
+            CmdStack.clear();
+            MessageModel.clear();
+            File.WriteAllText(mFile, Ecc);
+            var vehicle = new Vehicle("Car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            vehicle.AddBoxElement(new BoxElement[] { mLogger }, false, -1);
+            mLogger.BaseConfig = ECC.deserialize(mFile);
+            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Any, null, new object[] { 0, true }, null);
+            mLogger.AddBoxElement(new BoxElement[] { bus, mContainer }, false, -1);
+            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { mRpm }, false, -1);
+
+            mSheet = new MathSourceContainerSheet(null, mContainer) { Dock = DockStyle.Fill };
+            mForm.Controls.Add(mSheet);
+            mForm.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            mForm.Dispose();
+            CmdStack.clear();
+            MessageModel.clear();
+            mModel.Dispose();
+            File.Delete(mFile);
+        }
+
+        private static Control Field(object owner, string name) => (Control)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        /// <summary>
+        /// Presses one of the sheet's add items; the dialog it opens is filled and applied once
+        /// (one still open after that is cancelled).
+        /// </summary>
+        private void Add(string item, string dialog, Action<Form> fill)
+        {
+            bool pressed = false;
+            using (new Start.ModalAnswers(form =>
+            {
+                if (form.GetType().Name != dialog || pressed)
+                {
+                    return false;
+                }
+                pressed = true;
+                fill(form);
+                ((Button)form.Controls.Find("btnDlgApply", true)[0]).PerformClick();
+                return true;
+            }))
+            {
+                ((ToolStripItem)mSheet.GetType().GetField(item, Any).GetValue(mSheet)).PerformClick();
+            }
+            Assert.True(pressed);
+        }
+
+        /// <summary>The source's entry as the logger's configuration writer writes it.</summary>
+        private XElement Written(string name)
+        {
+            object builder = mLogger.ConfigurationFileBuilder;
+            builder = ((IEnumerable<object>)builder.GetType().GetField("Builders", Any).GetValue(builder)).First();
+            Type type = builder.GetType();
+            while (type.GetMethod("BuildAWMConfig", Any) == null)
+            {
+                type = type.BaseType;
+            }
+            var inputs = mLogger.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels);
+            var stream = (MemoryStream)type.GetMethod("BuildAWMConfig", Any).Invoke(builder, new object[] { inputs });
+            return XDocument.Load(new MemoryStream(stream.ToArray())).Descendants("AWM").SingleOrDefault(a => (string)a.Attribute("name") == name);
+        }
+
+        private string RpmAddress => "0x" + mRpm.getRecordingAddress().ToString("X8");
+
+        [Fact]
+        public void The_math_sheets_add_button_makes_a_math_channel_in_its_dialog_that_is_added_written_and_undone()
+        {
+            Add("tsbAddMathChannel", "MathSourceDlg", form =>
+            {
+                Field(form, "tbxName").Text = "Half";
+                Field(Field(form, "ctrlMathExpression"), "txtFormula").Text = "#Logger#RPM / 2";
+            });
+
+            MathSource math = mContainer.getDirectBoxElementList<MathSource>().Single();
+            Assert.Equal("Half", math.Name);
+            XElement awm = Written("Half");
+            Assert.Equal("16", (string)awm.Attribute("awm_type"));
+            Assert.Equal(RpmAddress, (string)awm.Element("input").Attribute("adr"));
+
+            CmdStack.undo();
+            Assert.Empty(mContainer.getDirectBoxElementList<MathSource>());
+            Assert.Null(Written("Half"));
+        }
+
+        [Fact]
+        public void A_conditional_function_made_in_its_dialog_is_added_and_written_with_its_three_formulas()
+        {
+            Add("tsbAddConditionFunction", "ConditionalFunctionSourceDlg", form =>
+            {
+                Field(form, "tbxName").Text = "Limiter";
+                Field(form, "tbxIF").Text = "#Logger#RPM > 5000";
+                Field(form, "tbxTHEN").Text = "#Logger#RPM / 2";
+                Field(form, "tbxELSE").Text = "0";
+                Field(form, "tbxResetValue").Text = "3";
+            });
+
+            var function = mContainer.getDirectBoxElementList<ConditionalSourceFunction>().Single();
+            Assert.Equal("Limiter", function.Name);
+            XElement awm = Written("Limiter");
+            Assert.Equal("11", (string)awm.Attribute("awm_type"));
+            Assert.Equal(3, awm.Elements("upn").Count());
+            // The IF and THEN formulas read the channel, the ELSE formula none.
+            Assert.Equal(2, awm.Descendants("input").Count(i => (string)i.Attribute("adr") == RpmAddress));
+            Assert.DoesNotContain(MessageModel.Messages, m => m.LogLevel == LogLevel.Error);
+        }
+    }
+}
