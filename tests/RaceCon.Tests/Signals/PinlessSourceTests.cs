@@ -134,6 +134,19 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
+        public void A_new_math_channels_dialog_cancelled_adds_nothing()
+        {
+            using (var answers = new Start.ModalAnswers(form => false))
+            {
+                ((ToolStripItem)mSheet.GetType().GetField("tsbAddMathChannel", Any).GetValue(mSheet)).PerformClick();
+                Assert.Contains(answers.Seen, s => s.StartsWith("MathSourceDlg"));
+            }
+
+            Assert.Empty(mContainer.getDirectBoxElementList<MathSource>());
+            Assert.Empty(CmdStack.getUndoStringList());
+        }
+
+        [Fact]
         public void A_conditional_function_made_in_its_dialog_is_added_and_written_with_its_three_formulas()
         {
             Add("tsbAddConditionFunction", "ConditionalFunctionSourceDlg", form =>
