@@ -240,7 +240,8 @@ namespace RaceCon.GuiLayer
             string feedbackProject = null;
             if (!string.IsNullOrEmpty(mModel.OpenProjectFileName))
             {
-                feedbackProject = Path.Combine(ApplicationPaths.CreateTemporaryDirectory(),
+                // Program packs the project by its name from the app data folder.
+                feedbackProject = Path.Combine(ApplicationPaths.UnversionedAppDataPath,
                     "Feedback" + Path.GetExtension(mModel.OpenProjectFileName));
                 mModel.SaveProject(feedbackProject, false);
             }

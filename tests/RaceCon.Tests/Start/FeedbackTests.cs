@@ -39,8 +39,12 @@ namespace RaceCon.Tests.Start
             Environment.SetEnvironmentVariable("MONO_PATH", output);
             Process agent = null;
             var dialogs = new ModalAnswers(form => false);
+            string project = Path.Combine(Path.GetTempPath(), "rc-feedback-" + Guid.NewGuid().ToString("N") + ".rlp");
             try
             {
+                // the open project goes with the feedback
+                var model = (IBoxModel)MainWindowTests.Get(view, "mModel");
+                Assert.True(model.SaveProject(project, true).IsSuccess);
                 ((BarItem)MainWindowTests.Get(view, "btnSendFeedback")).PerformClick();
                 Assert.True(dialogs.Seen.Count == 0, string.Join("\n", dialogs.Seen));
                 agent = (Process)agentField.GetValue(null);
@@ -51,18 +55,20 @@ namespace RaceCon.Tests.Start
                 string zipFile = agent.StartInfo.Arguments.Trim('"');
                 Assert.Equal(agentFile, agent.StartInfo.FileName);
                 Assert.StartsWith(ApplicationPaths.LogFilePath, zipFile);
-                Assert.Contains("_Dump_", Path.GetFileName(zipFile));
+                Assert.Contains("_Feedback_", Path.GetFileName(zipFile));
                 using (ZipArchive zip = ZipFile.OpenRead(zipFile))
                 {
                     var names = zip.Entries.Select(e => e.FullName).ToList();
                     Assert.Contains("LicenseInformation.txt", names);
                     Assert.Contains(App.Properties.Resources.strTextDumpFilename, names);
+                    Assert.Contains("Feedback.rlp", names);
                 }
                 File.Delete(zipFile);
             }
             finally
             {
                 dialogs.Dispose();
+                File.Delete(project);
                 if (agent != null && !agent.HasExited)
                 {
                     agent.Kill();

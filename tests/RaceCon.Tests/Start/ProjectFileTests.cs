@@ -83,6 +83,34 @@ namespace RaceCon.Tests.Start
         }
 
         [Fact]
+        public void ChangedProjectIsOfferedForSavingBeforeTheWindowCloses()
+        {
+            string file = Path.Combine(mFolder, "Changed.rlp");
+            string answer = "btnCancel";
+            var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mSaveFileDlg"), file) || ModalAnswers.Press(form, answer));
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                Model(view).IsDirty = true;
+                view.Close();
+                Assert.True(dialogs.Seen.Count == 1 && dialogs.Seen[0].Contains(App.Properties.Resources.strSaveBeforeExit), string.Join("\n", dialogs.Seen));
+                Assert.True(view.Visible && Model(view).IsDirty);
+
+                // Yes saves (Save As asks for the file) and then the window closes
+                answer = "btnYes";
+                view.Close();
+                Assert.True(dialogs.Seen.Count == 3, string.Join("\n", dialogs.Seen));
+                Assert.True(File.Exists(file));
+                Assert.False(view.Visible);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
         public void CorruptProjectFileIsRefusedAndANewProjectTakesItsPlace()
         {
             string file = Path.Combine(mFolder, "Corrupt.rlp");
