@@ -60,31 +60,39 @@ namespace RaceCon.Tests.Devices
 
         private static readonly byte[] Description = System.Text.Encoding.ASCII.GetBytes("ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n");
 
-        /// <summary>Drops a C60 from the toolbox; the logger wizard gets the archive and Finish.</summary>
-        private bool AddC60()
+        /// <summary>
+        /// Drops a device from the toolbox (ControllerBase.addDevice); the first dialog it opens
+        /// of type TDialog is answered by <paramref name="answer"/>, as the user would.
+        /// </summary>
+        private bool Drop<TDialog>(BoxElements type, IImportElement stub, Action<TDialog> answer) where TDialog : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var wizard = Application.OpenForms.OfType<PlatformLoggerWizard>().FirstOrDefault(f => f.Visible);
-                if (wizard == null)
+                var dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
                     return;
                 timer.Stop();
-                var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
-                archiveBox.Text = mArchive;
-                wizard.DialogResult = DialogResult.OK;
+                answer(dialog);
             };
             timer.Start();
             try
             {
-                var c60 = new ToolBoxDevice(BoxElements.C60, new PlatformLoggerC60(), "C60", string.Empty);
-                return new ControllerBase().addDevice(mVehicle, c60, System.Drawing.Point.Empty);
+                return new ControllerBase().addDevice(mVehicle, new ToolBoxDevice(type, stub, type.ToString(), string.Empty), System.Drawing.Point.Empty);
             }
             finally
             {
                 timer.Dispose();
             }
         }
+
+        /// <summary>Drops a C60; the logger wizard gets the archive and Finish.</summary>
+        private bool AddC60() => Drop<PlatformLoggerWizard>(BoxElements.C60, new PlatformLoggerC60(), wizard =>
+        {
+            var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
+            archiveBox.Text = mArchive;
+            wizard.DialogResult = DialogResult.OK;
+        });
 
         [Fact]
         public void A_logger_from_an_archive_with_the_base_configuration_gets_its_recording_and_computed_channels()
@@ -220,9 +228,40 @@ namespace RaceCon.Tests.Devices
             Assert.False(AddC60());
 
             Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
-            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, "C60"));
+            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C60)));
             Assert.Empty(CmdStack.getUndoStringList());
         }
+
+        [Fact]
+        public void A_bt60_joins_the_vehicles_system_logger()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            Assert.True(AddC60());
+
+            // No dialog opens: the BT60 is made as it is.
+            Assert.True(Drop<Form>(BoxElements.BT60, new DeviceBT60(), dialog => dialog.DialogResult = DialogResult.Cancel));
+
+            Assert.Single(mVehicle.getDirectBoxElementList<DeviceBT60>());
+            Assert.Same(mVehicle.getDirectBoxElement<PlatformLoggerC60>(), mVehicle.SystemLogger);
+        }
+
+        [Fact]
+        public void A_bt60_or_a_telemetry_without_a_logger_is_refused_with_its_message()
+        {
+            foreach (var (type, stub) in new (BoxElements, IImportElement)[] { (BoxElements.Telemetry, new TelemetryFM40()), (BoxElements.BT60, new DeviceBT60()) })
+            {
+                string shown = null;
+                Assert.False(Drop<Form>(type, stub, box =>
+                {
+                    shown = string.Join(" ", box.Controls.Cast<Control>().SelectMany(Texts));
+                    box.DialogResult = DialogResult.OK;
+                }));
+                Assert.Contains(string.Format(App.Properties.Resources.strNoDataLoggerContent, type), shown);
+            }
+            Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control c) => new[] { c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(Texts));
 
         [Fact]
         public void The_standard_licence_offers_no_device_family_in_the_toolbox()

@@ -227,9 +227,9 @@ namespace RaceCon.Model.Devices
 
         #region capabilities
 
-        /// <summary>True for platforms that record data (not for sensor boxes and displays only).</summary>
+        /// <summary>True for platforms that record data; sensor boxes override it (false).</summary>
         [XmlIgnore, Browsable(false)]
-        public virtual bool IsRealLoggerDevice => false;
+        public virtual bool IsRealLoggerDevice => true;
 
         /// <summary>True when the platform can be the vehicle's time master.</summary>
         [XmlIgnore, Browsable(false)]
