@@ -221,14 +221,22 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
-        public void A_logger_whose_archive_has_a_description_template_is_refused_without_the_parser_licence()
+        public void A_logger_or_sensor_box_whose_archive_has_a_description_is_refused_without_the_parser_licence()
         {
+            // A C60 reads its description template, an M60 its description file.
             MakeArchive(("Logger.a2l", Description), ("Logger.tpl", Description), ("DLS.ecc", ShippedBaseConfiguration()));
-
             Assert.False(AddC60());
+            Assert.False(Drop<Form>(BoxElements.M60, new M60(), wizard =>
+            {
+                Assert.Equal("PlatformSensorBoxWizard", wizard.GetType().Name);
+                ((Control)wizard.GetType().GetField("txtPST", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard)).Text = mArchive;
+                wizard.DialogResult = DialogResult.OK;
+            }));
 
             Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
-            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C60)));
+            var errors = MessageModel.Messages.Where(m => m.LogLevel == LogLevel.Error).Select(m => m.Message).ToList();
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C60)), errors);
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.M60)), errors);
             Assert.Empty(CmdStack.getUndoStringList());
         }
 
