@@ -128,31 +128,40 @@ namespace RaceCon.Tests.Devices
             return files.Cast<object>().Select(f => (Field(f, "TargetFile"), Take(Field(f, "SourceFile")))).ToArray();
         }
 
-        [Fact]
-        public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
+        /// <summary>
+        /// A C60 from the base configuration archive, a logging group in its m01 recording and CAN
+        /// input channels of its first bus with the given names.
+        /// </summary>
+        private (PlatformLoggerC60 logger, LoggingContainer recording, LoggingGroupC60 group, ChannelCan[] channels) LoggerWithCanChannels(params string[] names)
         {
             MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
             Assert.True(AddC60());
             var logger = mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Single();
             var recording = logger.getDirectBoxElement<GroupLogger>().getDirectBoxElement<LoggingContainer>();
-            // The recording sheet's "new group", then a channel dropped on it.
+            // The recording sheet's "new group".
             recording.onAddGroup(null, EventArgs.Empty);
-            var group = recording.getDirectBoxElement<LoggingGroupC60>();
-            // A CAN input channel of the logger's first bus.
             var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { 0, true }, null);
             CmdStack.add(new CmdAddNode(logger, bus), true);
-            var source = new ChannelCan { Name = "nmot" };
-            CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), source, -1), true);
-            group.dropFromGui(new BoxElementSet(source));
-            var lc = group.getDirectBoxElement<LoggingChannelC60>();
+            var channels = names.Select(n => new ChannelCan { Name = n }).ToArray();
+            foreach (var channel in channels)
+                CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), channel, -1), true);
+            return (logger, recording, recording.getDirectBoxElement<LoggingGroupC60>(), channels);
+        }
+
+        [Fact]
+        public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
+        {
+            var (logger, recording, group, channels) = LoggerWithCanChannels("nmot");
+            // The channel dropped on the group.
+            group.dropFromGui(new BoxElementSet(channels[0]));
 
             var files = RecordingFiles(recording, logger);
 
             // The DAT file (DatFileWriter): a header of big-endian numbers, the block records, the
             // copy sequences, the block names.
             var dat = files.Single(f => f.target == "m01.dat").content;
-            ushort U16(int at) => (ushort)(dat[at] << 8 | dat[at + 1]);
-            uint U32(int at) => (uint)(U16(at) << 16 | U16(at + 2));
+            ushort U16(int at) => Be16(dat, at);
+            uint U32(int at) => Be32(dat, at);
             string Str(uint at) => System.Text.Encoding.ASCII.GetString(dat, (int)at, Array.IndexOf(dat, (byte)0, (int)at) - (int)at);
             Assert.Equal("AcqInfo v1.0", Str(0));
             Assert.Equal(3, U16(16));                                   // PLFileVersion.VERSION_3
@@ -187,6 +196,47 @@ namespace RaceCon.Tests.Devices
             Assert.Equal(logger.Name, dcp[2].fields[15].Single());
             Assert.Equal(group.Name, dcp[3].fields[0].Single());
             Assert.Equal(dcp[2].fields[0].Single(), dcp[3].fields[1].Single());
+        }
+
+        private static ushort Be16(byte[] data, int at) => (ushort)(data[at] << 8 | data[at + 1]);
+
+        private static uint Be32(byte[] data, int at) => (uint)(Be16(data, at) << 16 | Be16(data, at + 2));
+
+        /// <summary>Logs a channel when another is active, as the channel dialog's OK does (getCommands).</summary>
+        private static void SetCondition(LoggingChannelC60 lc, Channel condition)
+        {
+            string rate = SamplingRate.getRate(SamplingRateTypesLog.Rate_10_ms).Name;
+            var getCommands = typeof(LoggingChannelC60).GetMethod("getCommands", BindingFlags.Instance | BindingFlags.NonPublic);
+            var cmds = (System.Collections.Generic.List<ICmd>)getCommands.Invoke(lc, new object[] { null, rate, condition, rate, 0u, null, null, true, (ushort)0 });
+            CmdStack.add(new CmdActionList(cmds, "edit"), true);
+        }
+
+        [Fact]
+        public void A_condition_gets_its_record_and_mask_bit_and_more_conditions_than_the_logger_takes_are_refused()
+        {
+            var (logger, recording, group, channels) = LoggerWithCanChannels(Enumerable.Range(0, 34).Select(i => "c" + i).ToArray());
+            group.dropFromGui(new BoxElementSet(channels[0]));
+            var lc = group.getDirectBoxElement<LoggingChannelC60>();
+            SetCondition(lc, channels[1]);
+
+            var dat = RecordingFiles(recording, logger).Single(f => f.target == "m01.dat").content;
+            Assert.Equal(1, Be16(dat, 54));                             // one condition
+            int block = (int)Be32(dat, 44);
+            Assert.Equal(1UL, (ulong)Be32(dat, block + 10) << 32 | Be32(dat, block + 14));   // the block's mask: condition 0
+            uint condition = Be32(dat, 48);
+            Assert.Equal(Be32(dat, block + 4) + 64, condition);         // the conditions follow the block name
+            Assert.Equal(channels[1].getRecordingAddress(), Be32(dat, (int)condition));
+
+            // 33 channels, each logged on its own condition: the logger takes 32.
+            group.dropFromGui(new BoxElementSet(channels.Skip(2).Take(32).Cast<BoxElement>().ToList()));
+            var logged = group.getDirectBoxElementList<LoggingChannelC60>();
+            Assert.Equal(33, logged.Count);
+            for (int i = 1; i < logged.Count; i++)
+                SetCondition(logged[i], channels[(i + 2) % 34]);     // c3 ... c33, c0: with c1, 33 conditions
+            MessageModel.clear();
+
+            Assert.Empty(RecordingFiles(recording, logger));
+            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message.Contains("33 conditions"));
         }
 
         /// <summary>Reads the DCP file's structs back: each its type and its fields by tag.</summary>
