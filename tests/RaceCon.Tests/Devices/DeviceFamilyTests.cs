@@ -291,6 +291,29 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
+        public void A_ppm2_logger_from_its_described_archive_is_refused_without_the_parser_licence()
+        {
+            const string description = "<DeviceDescription HostIP=\"127.0.0.1\"><DLP PID=\"65\" DeviceType=\"DLP\" Description=\"Logger\" DataPath=\"C65\" /></DeviceDescription>";
+            MakeArchive(("C65/Logger.a2l", Description));
+            using (var zip = ZipFile.Open(mArchive, ZipArchiveMode.Update))
+            using (var w = new StreamWriter(zip.CreateEntry("DeviceDescription.xml").Open()))
+                w.Write(description);
+
+            // The device wizard takes the archive with its description (as its archive check fills Hosts).
+            Assert.False(Drop<Form>(BoxElements.C65, new PlatformLoggerC65(), wizard =>
+            {
+                Assert.Equal("PPM2DeviceWizard", wizard.GetType().Name);
+                var desc = global::RaceCon.Common.MS6DeviceDescription.deserialize(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(description)));
+                var hosts = (System.Collections.IList)wizard.GetType().GetField("Hosts").GetValue(wizard);
+                hosts[0] = Activator.CreateInstance(wizard.GetType().GetNestedType("PstDefinition"), desc, mArchive);
+                wizard.DialogResult = DialogResult.OK;
+            }));
+
+            Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
+            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C65)));
+        }
+
+        [Fact]
         public void A_bt60_joins_the_vehicles_system_logger()
         {
             MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
