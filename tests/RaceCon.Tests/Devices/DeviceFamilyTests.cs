@@ -271,9 +271,9 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
-        public void A_logger_or_sensor_box_whose_archive_has_a_description_is_refused_without_the_parser_licence()
+        public void A_logger_sensor_box_or_ecu_whose_archive_has_a_description_is_refused_without_the_parser_licence()
         {
-            // A C60 reads its description template, an M60 its description file.
+            // A C60 reads its description template, an M60 and an MS5.2 their description file.
             MakeArchive(("Logger.a2l", Description), ("Logger.tpl", Description), ("DLS.ecc", ShippedBaseConfiguration()));
             Assert.False(AddC60());
             Assert.False(Drop<Form>(BoxElements.M60, new M60(), wizard =>
@@ -282,11 +282,17 @@ namespace RaceCon.Tests.Devices
                 ((Control)wizard.GetType().GetField("txtPST", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard)).Text = mArchive;
                 wizard.DialogResult = DialogResult.OK;
             }));
+            Assert.False(Drop<PstSelectionDlg>(BoxElements.MS52, new DeviceMS52(), dialog =>
+            {
+                ((Control)typeof(PstSelectionDlg).GetField("txtProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = mArchive;
+                dialog.DialogResult = DialogResult.OK;
+            }));
 
             Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
             var errors = MessageModel.Messages.Where(m => m.LogLevel == LogLevel.Error).Select(m => m.Message).ToList();
             Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C60)), errors);
             Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.M60)), errors);
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.MS52)), errors);
             Assert.Empty(CmdStack.getUndoStringList());
         }
 
