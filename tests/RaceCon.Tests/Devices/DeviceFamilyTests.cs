@@ -64,7 +64,11 @@ namespace RaceCon.Tests.Devices
         /// Drops a device from the toolbox (ControllerBase.addDevice); the first dialog it opens
         /// of type TDialog is answered by <paramref name="answer"/>, as the user would.
         /// </summary>
-        private bool Drop<TDialog>(BoxElements type, IImportElement stub, Action<TDialog> answer) where TDialog : Form
+        private bool Drop<TDialog>(BoxElements type, IImportElement stub, Action<TDialog> answer) where TDialog : Form =>
+            Answering(answer, () => new ControllerBase().addDevice(mVehicle, new ToolBoxDevice(type, stub, type.ToString(), string.Empty), System.Drawing.Point.Empty));
+
+        /// <summary>Runs a job; the first dialog of type TDialog it opens gets the answer.</summary>
+        private static T Answering<TDialog, T>(Action<TDialog> answer, Func<T> job) where TDialog : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -78,7 +82,7 @@ namespace RaceCon.Tests.Devices
             timer.Start();
             try
             {
-                return new ControllerBase().addDevice(mVehicle, new ToolBoxDevice(type, stub, type.ToString(), string.Empty), System.Drawing.Point.Empty);
+                return job();
             }
             finally
             {
@@ -237,6 +241,22 @@ namespace RaceCon.Tests.Devices
 
             Assert.Empty(RecordingFiles(recording, logger));
             Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message.Contains("33 conditions"));
+        }
+
+        [Fact]
+        public void Channel_names_too_long_for_dcp_version_3_are_cut_when_the_user_lets_them_through()
+        {
+            string name = new string('n', 40);
+            var (logger, recording, group, channels) = LoggerWithCanChannels(name);
+            group.dropFromGui(new BoxElementSet(channels[0]));
+            (string, byte[])[] Write(string button) => Answering<Form, (string, byte[])[]>(
+                box => ((Button)box.Controls.Find(button, true).Single()).PerformClick(), () => RecordingFiles(recording, logger));
+
+            // Cancel writes nothing for the recording.
+            Assert.Empty(Write("btnCancel"));
+
+            var dcp = ReadDcp(Write("btnOK").Single(f => f.Item1 == "m01.dcp").Item2);
+            Assert.Equal(name.Substring(0, 32), dcp.Single(x => x.type == 0x06).fields[1].Single());
         }
 
         /// <summary>Reads the DCP file's structs back: each its type and its fields by tag.</summary>
