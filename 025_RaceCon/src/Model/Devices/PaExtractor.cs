@@ -62,8 +62,8 @@ namespace RaceCon.Model.Devices
         internal static ValidationResult CopyProgramArchiveToTempFolder(string programArchive, out string tempProgramArchive, FileExtensions fileUsage, Version currentRaceConVersion = null)
         {
             // The version can be passed in for testing; defaults to the running application's
-            // ProductVersion, which must parse as a Version (without the build's "+<commit>" suffix).
-            currentRaceConVersion = currentRaceConVersion ?? new Version(System.Windows.Forms.Application.ProductVersion.Split('+')[0]);
+            // ProductVersion, which must parse as a Version.
+            currentRaceConVersion = currentRaceConVersion ?? new Version(System.Windows.Forms.Application.ProductVersion);
             // The out value is set before any early return, so callers can always pass it to
             // DeleteTempProgramArchive.
             tempProgramArchive = String.Empty;
