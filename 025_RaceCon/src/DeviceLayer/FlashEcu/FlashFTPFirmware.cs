@@ -123,7 +123,7 @@ namespace RaceCon.DeviceLayer.FlashEcu {
 			// The package is copied to a temporary file first and unpacked from there, so the
 			// user's original file is never opened by the unpacker.
 			string tempPst = Path.GetTempFileName();
-			IOOperation.SaveFileCopy(data.PstFile, tempPst);
+			IOOperation.SaveFileCopy(data.PstFile, tempPst, true);
 
 			if (SendStatusAndCheckCancel(StatusId.LOADING_CONFIG)) return;
 

@@ -76,7 +76,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
             // The archive is unpacked from a temporary copy, so the file the user selected is
             // never opened by the unpacker.
             var pstTempPath = System.IO.Path.GetTempFileName();
-            IOOperation.SaveFileCopy(PstFile, pstTempPath, false, 3);
+            IOOperation.SaveFileCopy(PstFile, pstTempPath, true, 3);
 
             // A handler can set Cancel on the state event; a cancelled event stops the flash
             // before any unpacking.

@@ -39,7 +39,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
                 {
                     // Unencrypted packages are copied so that the delete in finally never touches
                     // the caller's file.
-                    IOOperation.SaveFileCopy(mPstFile, decryptedFile, false, 3);
+                    IOOperation.SaveFileCopy(mPstFile, decryptedFile, true, 3);
                 }
 
                 // unpack decrypted PST

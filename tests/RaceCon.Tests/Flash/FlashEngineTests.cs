@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using RaceCon.DeviceLayer.FlashEcu;
+using Xunit;
+
+namespace RaceCon.Tests.Flash
+{
+    /// <summary>
+    /// The flash engines started as the flash dialogs start them, with a firmware archive flashed to
+    /// 127.0.0.1 (the address the PROFET file gives every unit), where no shell, FTP or SSH server
+    /// answers: each reports its states and ends with its own error event.
+    /// </summary>
+    [Collection("User settings")]
+    public sealed class FlashEngineTests : IDisposable
+    {
+        private readonly string mDir = Path.Combine(Path.GetTempPath(), "flash-" + Guid.NewGuid().ToString("N"));
+
+        public FlashEngineTests() => Directory.CreateDirectory(mDir);
+
+        public void Dispose() => Directory.Delete(mDir, true);
+
+        /// <summary>A program archive as UnpackPST reads it: an unencrypted zip holding the flash control file.</summary>
+        private string Archive(params (string name, string text)[] entries)
+        {
+            string file = Path.Combine(mDir, "firmware.pst");
+            using (var zip = ZipFile.Open(file, ZipArchiveMode.Create))
+            {
+                foreach (var (name, text) in entries)
+                {
+                    using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                    {
+                        writer.Write(text);
+                    }
+                }
+            }
+            return file;
+        }
+
+        private string Pst() => Archive(("gpst_info.xml", "<?xml version=\"1.0\"?><IXDALIN_ECU_FLASH_CONTROL_FILE />"));
+
+        /// <summary>Starts the flash and collects its events up to the one that finishes it.</summary>
+        private static List<T> Run<T>(Action<EventHandler<T>> subscribe, Action start, Func<T, bool> finished)
+        {
+            var events = new List<T>();
+            var done = new ManualResetEventSlim();
+            subscribe((s, e) =>
+            {
+                lock (events) events.Add(e);
+                if (finished(e)) done.Set();
+            });
+            start();
+            Assert.True(done.Wait(8000), "the flash did not end");
+            lock (events) return events.ToList();
+        }
+
+        private static List<FlashFirmware.FlashEventArgs> Run(FlashFirmwareBase flash) =>
+            Run<FlashFirmware.FlashEventArgs>(h => flash.Events += h, flash.StartFlash, e => e.Finished);
+
+        [Fact]
+        public void Firmware_flash_loads_the_archive_and_ends_with_the_connection_error_when_nothing_answers()
+        {
+            // FlashCtrl's OK: the unit's name and address, the archive the user chose
+            using (var flash = new FlashFirmware("MS6", Pst(), "127.0.0.1"))
+            {
+                var events = Run(flash);
+
+                Assert.Equal(new[] { FlashFirmware.StatusId.LOADING_CONFIG, FlashFirmware.StatusId.LOADING_CONFIG, FlashFirmware.StatusId.CONNECTING_TO_ECU },
+                    events.Where(e => !e.Error).Select(e => e.Status).ToArray());
+                var error = events.Last();
+                Assert.True(error.Error);
+                Assert.Equal(string.Format(App.Properties.Resources.strFlashErrorConnecting, "MS6"), error.ErrorTitle);
+                Assert.Equal(App.Properties.Resources.strTelnetConnectFailed, error.ErrorDetails);
+            }
+        }
+
+        [Fact]
+        public void Firmware_flash_of_an_unreadable_archive_ends_with_the_archive_error_before_connecting()
+        {
+            string file = Path.Combine(mDir, "broken.pst");
+            File.WriteAllText(file, "not an archive");
+            using (var flash = new FlashFirmware("MS6", file, "127.0.0.1"))
+            {
+                var events = Run(flash);
+
+                Assert.Equal(FlashFirmware.StatusId.LOADING_CONFIG, events[0].Status);
+                Assert.Equal(2, events.Count);
+                Assert.Equal(App.Properties.Resources.strErrorPstTitle, events[1].ErrorTitle);
+                Assert.Equal(App.Properties.Resources.strErrorReadPst, events[1].ErrorMessage);
+            }
+        }
+
+        [Fact]
+        public void Firmware_flash_stops_without_an_error_when_the_first_state_is_cancelled()
+        {
+            using (var flash = new FlashFirmware("MS6", Pst(), "127.0.0.1"))
+            {
+                var events = new List<FlashFirmware.FlashEventArgs>();
+                var first = new ManualResetEventSlim();
+                flash.Events += (s, e) => { lock (events) events.Add(e); e.Cancel = true; first.Set(); };
+                flash.StartFlash();
+                Assert.True(first.Wait(8000));
+                Thread.Sleep(500);
+                lock (events) Assert.Single(events);
+            }
+        }
+
+        [Fact]
+        public void Ftp_flash_loads_the_archive_and_ends_with_the_connection_error_when_nothing_answers()
+        {
+            // FTPFlashCtrl's OK: the unit's name, then the archive and the address
+            var flash = new FlashFTPFirmware("MS6");
+            var events = Run<FlashFTPFirmware.FlashEventArgs>(h => flash.Events += h,
+                () => flash.StartFlash(new FlashFTPFirmware.FlashData(Pst(), "127.0.0.1")), e => e.Finished);
+
+            Assert.Equal(new[] { FlashFTPFirmware.StatusId.LOADING_CONFIG, FlashFTPFirmware.StatusId.LOADING_CONFIG, FlashFTPFirmware.StatusId.CONNECTING_TO_ECU },
+                events.Where(e => e.UpdateStatus).Select(e => e.Status).ToArray());
+            // the error, then the plain end of the run
+            var error = events[events.Count - 2];
+            Assert.True(error.Error);
+            Assert.Equal(string.Format(App.Properties.Resources.strFlashErrorConnecting, "MS6"), error.ErrorTitle);
+            Assert.Equal(App.Properties.Resources.strTelnetConnectFailed, error.ErrorDetails);
+            Assert.False(events.Last().Error);
+        }
+
+        [Fact]
+        public void Rauc_update_ends_with_its_error_when_no_shell_answers()
+        {
+            string bundle = Path.Combine(mDir, "system.raucb");
+            File.WriteAllBytes(bundle, new byte[16]);
+            using (var flash = new FlashFirmwareRauc("127.0.0.1", bundle))
+            {
+                var error = Run(flash).Single();
+
+                Assert.True(error.Error);
+                Assert.Equal("RAUC System Update Error", error.ErrorTitle);
+                Assert.StartsWith("Remote shell service connection failed", error.ErrorDetails);
+            }
+        }
+    }
+}
