@@ -169,7 +169,8 @@ namespace Infragistics.Win.UltraWinDock
         public void SaveAsXML(Stream stream)
         {
             new XElement("DockManager", ControlPanes.Select(p => new XElement("Pane",
-                new XAttribute("Key", p.Key ?? string.Empty), new XAttribute("Closed", p.Closed), new XAttribute("Pinned", p.Pinned)))).Save(stream);
+                new XAttribute("Key", p.Key ?? string.Empty), new XAttribute("Closed", p.Closed), new XAttribute("Pinned", p.Pinned))))
+                .Save(new StreamWriter(stream, new System.Text.UTF8Encoding(false)) { AutoFlush = true }); // no BOM: callers read the layout back as ASCII text
         }
 
         public void LoadFromXML(Stream stream)

@@ -1138,12 +1138,14 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
             base.OnCellValidating(e);
-            if (e.Cancel || !IsCurrentCellDirty || e.RowIndex < 0)
+            // Only an edit is checked (Mono never sets IsCurrentCellDirty).
+            if (e.Cancel || !IsCurrentCellInEditMode || e.RowIndex < 0)
                 return;
             var args = new BeforeCellUpdateEventArgs(new UltraGridCell(Rows.WrapAt(e.RowIndex), this[e.ColumnIndex, e.RowIndex]), e.FormattedValue);
             BeforeCellUpdate?.Invoke(this, args);
             if (args.Cancel)
             {
+                e.Cancel = true; // the edit is not committed
                 CancelEdit();
                 this[e.ColumnIndex, e.RowIndex].Value = cellValueBeforeEdit;
             }
@@ -1214,6 +1216,12 @@ namespace Infragistics.Win.UltraWinGrid
             base.OnCellFormatting(e);
             if (e.RowIndex < 0 || e.ColumnIndex < 0)
                 return;
+            // Mono cannot convert DBNull to an image when it paints an empty image cell: it shows none.
+            if (!e.FormattingApplied && e.Value is DBNull && typeof(Image).IsAssignableFrom(e.DesiredType))
+            {
+                e.Value = null;
+                e.FormattingApplied = true;
+            }
             if (cellAppearances.TryGetValue(this[e.ColumnIndex, e.RowIndex], out Appearance a))
             {
                 if (!a.BackColor.IsEmpty)
