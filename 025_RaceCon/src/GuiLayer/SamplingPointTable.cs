@@ -6,6 +6,15 @@ namespace RaceCon.GuiLayer
 {
    public sealed class SamplingPointTable : MSRCopyPasteDataGrid
    {
+      // Mono raises UserDeletedRow when it drops the empty new row of a grid not yet bound to its points.
+      protected override void OnUserDeletedRow(DataGridViewRowEventArgs e)
+      {
+         if (DataSource != null)
+         {
+            base.OnUserDeletedRow(e);
+         }
+      }
+
       protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
       {
           // Data errors are dropped without an exception or the default error dialog, so bad cell
