@@ -497,14 +497,35 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private Activation activation;
 
+        private DataGridViewRow gridRow;
+        private readonly object item;
+
         internal UltraGridRow(UltraGrid grid, DataGridViewRow gridRow)
         {
             Grid = grid;
-            GridRow = gridRow;
+            this.gridRow = gridRow;
+            item = ItemOf(gridRow);
         }
 
+        private static object ItemOf(DataGridViewRow row) => row.DataBoundItem is DataRowView view ? view.Row : row.DataBoundItem;
+
         internal UltraGrid Grid { get; }
-        internal DataGridViewRow GridRow { get; }
+
+        /// <summary>
+        /// Mono builds new rows when the bound table's columns change; a row kept from before then
+        /// stands for the grid's row of the same item.
+        /// </summary>
+        internal DataGridViewRow GridRow
+        {
+            get
+            {
+                int index = gridRow.Index;
+                bool replaced = gridRow.DataGridView == Grid && index >= 0 && index < Grid.BaseRows.Count && Grid.BaseRows.SharedRow(index) != gridRow;
+                if (replaced && item != null)
+                    gridRow = Grid.BaseRows.Cast<DataGridViewRow>().FirstOrDefault(r => Equals(ItemOf(r), item)) ?? gridRow;
+                return gridRow;
+            }
+        }
 
         public UltraGridBand Band => Grid.DisplayLayout.Bands.Count > 0 ? Grid.DisplayLayout.Bands[0] : null;
         public CellsCollection Cells => new CellsCollection(this);
@@ -543,6 +564,17 @@ namespace Infragistics.Win.UltraWinGrid
                     return;
                 if (value && Grid.CurrentCell != null && Grid.CurrentCell.RowIndex == GridRow.Index)
                     Grid.CurrentCell = null;
+                if (value && Grid.DataSource != null && Grid.BindingContext != null)
+                {
+                    // A bound grid cannot hide the row at its list position: the position moves to another row, a shown one first.
+                    var manager = (CurrencyManager)Grid.BindingContext[Grid.DataSource, Grid.DataMember];
+                    int index = GridRow.Index;
+                    if (manager.Position == index && manager.Count > 1)
+                    {
+                        var others = Enumerable.Range(0, manager.Count).Where(i => i != index && i < Grid.BaseRows.Count);
+                        manager.Position = others.Where(i => Grid.BaseRows[i].Visible).DefaultIfEmpty(others.First()).First();
+                    }
+                }
                 GridRow.Visible = !value;
             }
         }

@@ -22,6 +22,25 @@ namespace RaceCon.Tests.A2LDesign
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic;
 
+        /// <summary>A data set as XDataSetConverter builds it from an ECU's page: one module, values with the limits of the characteristics.</summary>
+        private static XDataSet EcuDataSet(string displayName, params (string Name, double Value)[] values)
+        {
+            var module = new Module { Name = "ECU" };
+            var layout = new RecordLayout { Name = "RL_UBYTE", Module = module, FunctionValues = new FunctionValuesLayout(1, DataTypes.UByte) };
+            module.RecordLayouts.Add(layout.Name, layout);
+            foreach (var (name, value) in values)
+            {
+                module.Characteristics.Add(name, new Characteristic(name)
+                {
+                    Module = module, CharacteristicType = CharacteristicTypes.Value, Conversion = "NO_COMPU_METHOD",
+                    Deposit = layout.Name, LowerLimit = 0, UpperLimit = 100, Value = value
+                });
+            }
+            var project = new Project { Name = displayName };
+            project.Modules.Add(module.Name, module);
+            return new XDataSet(project) { DisplayName = displayName };
+        }
+
         private static Form OpenCompareWindow(A2LHandler handler, params XDataSet[] dataSets)
         {
             var type = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.CompareDatasetDlg", true);
@@ -67,21 +86,8 @@ namespace RaceCon.Tests.A2LDesign
         [Fact]
         public void AnEcuDataSetOpensInTheGridAndTakesAValueOnlyWithinItsLimits()
         {
-            // The data set as XDataSetConverter builds it from an ECU: one module, values with the limits of the characteristics.
-            var module = new Module { Name = "ECU" };
-            var layout = new RecordLayout { Name = "RL_UBYTE", Module = module, FunctionValues = new FunctionValuesLayout(1, DataTypes.UByte) };
-            module.RecordLayouts.Add(layout.Name, layout);
-            foreach (var (name, value) in new[] { ("Boost", 5d), ("Idle", 7d) })
-            {
-                module.Characteristics.Add(name, new Characteristic(name)
-                {
-                    Module = module, CharacteristicType = CharacteristicTypes.Value, Conversion = "NO_COMPU_METHOD",
-                    Deposit = layout.Name, LowerLimit = 0, UpperLimit = 100, Value = value
-                });
-            }
-            var project = new Project();
-            project.Modules.Add(module.Name, module);
-            var dataSet = new XDataSet(project) { DisplayName = "WP ECU" };
+            XDataSet dataSet = EcuDataSet("WP ECU", ("Boost", 5), ("Idle", 7));
+            Module module = dataSet.Module;
 
             using (var handler = new A2LHandler())
             {
@@ -103,6 +109,22 @@ namespace RaceCon.Tests.A2LDesign
                 var log = (ListView)typeof(A2LHandler).GetField("listLogging", Members).GetValue(handler);
                 Assert.Contains(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Boost" && i.SubItems[3].Text.Contains("outside the limits"));
 
+                CloseAnswering(window, DialogResult.No);
+            }
+        }
+
+        [Fact]
+        public void TwoPagesOfAnEcuOpenFilteredToTheirRelevantDifferences()
+        {
+            XDataSet work = EcuDataSet("WP ECU", ("Boost", 5), ("Idle", 7), ("Limiter", 90));
+            XDataSet reference = EcuDataSet("RP ECU", ("Boost", 5), ("Idle", 9), ("Limiter", 90));
+            using (var handler = new A2LHandler())
+            {
+                Assert.True(handler.LoadDataSet(work, reference));
+                Form window = OpenCompareWindow(handler, work, reference);
+                // With more than one data set, MergeCompare starts the view filtered to what differs.
+                handler.FilterCharacteristics(Compare.RelevantDifferent);
+                Assert.Equal(new[] { "Idle" }, Grid(handler).Rows.Where(r => !r.Hidden).Select(r => r.Cells["Label"].Text).ToArray());
                 CloseAnswering(window, DialogResult.No);
             }
         }
