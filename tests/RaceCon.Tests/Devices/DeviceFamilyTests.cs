@@ -60,31 +60,43 @@ namespace RaceCon.Tests.Devices
 
         private static readonly byte[] Description = System.Text.Encoding.ASCII.GetBytes("ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n");
 
-        /// <summary>Drops a C60 from the toolbox; the logger wizard gets the archive and Finish.</summary>
-        private bool AddC60()
+        /// <summary>
+        /// Drops a device from the toolbox (ControllerBase.addDevice); the first dialog it opens
+        /// of type TDialog is answered by <paramref name="answer"/>, as the user would.
+        /// </summary>
+        private bool Drop<TDialog>(BoxElements type, IImportElement stub, Action<TDialog> answer) where TDialog : Form =>
+            Answering(answer, () => new ControllerBase().addDevice(mVehicle, new ToolBoxDevice(type, stub, type.ToString(), string.Empty), System.Drawing.Point.Empty));
+
+        /// <summary>Runs a job; the first dialog of type TDialog it opens gets the answer.</summary>
+        private static T Answering<TDialog, T>(Action<TDialog> answer, Func<T> job) where TDialog : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var wizard = Application.OpenForms.OfType<PlatformLoggerWizard>().FirstOrDefault(f => f.Visible);
-                if (wizard == null)
+                var dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
                     return;
                 timer.Stop();
-                var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
-                archiveBox.Text = mArchive;
-                wizard.DialogResult = DialogResult.OK;
+                answer(dialog);
             };
             timer.Start();
             try
             {
-                var c60 = new ToolBoxDevice(BoxElements.C60, new PlatformLoggerC60(), "C60", string.Empty);
-                return new ControllerBase().addDevice(mVehicle, c60, System.Drawing.Point.Empty);
+                return job();
             }
             finally
             {
                 timer.Dispose();
             }
         }
+
+        /// <summary>Drops a C60; the logger wizard gets the archive and Finish.</summary>
+        private bool AddC60() => Drop<PlatformLoggerWizard>(BoxElements.C60, new PlatformLoggerC60(), wizard =>
+        {
+            var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
+            archiveBox.Text = mArchive;
+            wizard.DialogResult = DialogResult.OK;
+        });
 
         [Fact]
         public void A_logger_from_an_archive_with_the_base_configuration_gets_its_recording_and_computed_channels()
@@ -120,31 +132,40 @@ namespace RaceCon.Tests.Devices
             return files.Cast<object>().Select(f => (Field(f, "TargetFile"), Take(Field(f, "SourceFile")))).ToArray();
         }
 
-        [Fact]
-        public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
+        /// <summary>
+        /// A C60 from the base configuration archive, a logging group in its m01 recording and CAN
+        /// input channels of its first bus with the given names.
+        /// </summary>
+        private (PlatformLoggerC60 logger, LoggingContainer recording, LoggingGroupC60 group, ChannelCan[] channels) LoggerWithCanChannels(params string[] names)
         {
             MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
             Assert.True(AddC60());
             var logger = mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Single();
             var recording = logger.getDirectBoxElement<GroupLogger>().getDirectBoxElement<LoggingContainer>();
-            // The recording sheet's "new group", then a channel dropped on it.
+            // The recording sheet's "new group".
             recording.onAddGroup(null, EventArgs.Empty);
-            var group = recording.getDirectBoxElement<LoggingGroupC60>();
-            // A CAN input channel of the logger's first bus.
             var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { 0, true }, null);
             CmdStack.add(new CmdAddNode(logger, bus), true);
-            var source = new ChannelCan { Name = "nmot" };
-            CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), source, -1), true);
-            group.dropFromGui(new BoxElementSet(source));
-            var lc = group.getDirectBoxElement<LoggingChannelC60>();
+            var channels = names.Select(n => new ChannelCan { Name = n }).ToArray();
+            foreach (var channel in channels)
+                CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), channel, -1), true);
+            return (logger, recording, recording.getDirectBoxElement<LoggingGroupC60>(), channels);
+        }
+
+        [Fact]
+        public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
+        {
+            var (logger, recording, group, channels) = LoggerWithCanChannels("nmot");
+            // The channel dropped on the group.
+            group.dropFromGui(new BoxElementSet(channels[0]));
 
             var files = RecordingFiles(recording, logger);
 
             // The DAT file (DatFileWriter): a header of big-endian numbers, the block records, the
             // copy sequences, the block names.
             var dat = files.Single(f => f.target == "m01.dat").content;
-            ushort U16(int at) => (ushort)(dat[at] << 8 | dat[at + 1]);
-            uint U32(int at) => (uint)(U16(at) << 16 | U16(at + 2));
+            ushort U16(int at) => Be16(dat, at);
+            uint U32(int at) => Be32(dat, at);
             string Str(uint at) => System.Text.Encoding.ASCII.GetString(dat, (int)at, Array.IndexOf(dat, (byte)0, (int)at) - (int)at);
             Assert.Equal("AcqInfo v1.0", Str(0));
             Assert.Equal(3, U16(16));                                   // PLFileVersion.VERSION_3
@@ -181,6 +202,63 @@ namespace RaceCon.Tests.Devices
             Assert.Equal(dcp[2].fields[0].Single(), dcp[3].fields[1].Single());
         }
 
+        private static ushort Be16(byte[] data, int at) => (ushort)(data[at] << 8 | data[at + 1]);
+
+        private static uint Be32(byte[] data, int at) => (uint)(Be16(data, at) << 16 | Be16(data, at + 2));
+
+        /// <summary>Logs a channel when another is active, as the channel dialog's OK does (getCommands).</summary>
+        private static void SetCondition(LoggingChannelC60 lc, Channel condition)
+        {
+            string rate = SamplingRate.getRate(SamplingRateTypesLog.Rate_10_ms).Name;
+            var getCommands = typeof(LoggingChannelC60).GetMethod("getCommands", BindingFlags.Instance | BindingFlags.NonPublic);
+            var cmds = (System.Collections.Generic.List<ICmd>)getCommands.Invoke(lc, new object[] { null, rate, condition, rate, 0u, null, null, true, (ushort)0 });
+            CmdStack.add(new CmdActionList(cmds, "edit"), true);
+        }
+
+        [Fact]
+        public void A_condition_gets_its_record_and_mask_bit_and_more_conditions_than_the_logger_takes_are_refused()
+        {
+            var (logger, recording, group, channels) = LoggerWithCanChannels(Enumerable.Range(0, 34).Select(i => "c" + i).ToArray());
+            group.dropFromGui(new BoxElementSet(channels[0]));
+            var lc = group.getDirectBoxElement<LoggingChannelC60>();
+            SetCondition(lc, channels[1]);
+
+            var dat = RecordingFiles(recording, logger).Single(f => f.target == "m01.dat").content;
+            Assert.Equal(1, Be16(dat, 54));                             // one condition
+            int block = (int)Be32(dat, 44);
+            Assert.Equal(1UL, (ulong)Be32(dat, block + 10) << 32 | Be32(dat, block + 14));   // the block's mask: condition 0
+            uint condition = Be32(dat, 48);
+            Assert.Equal(Be32(dat, block + 4) + 64, condition);         // the conditions follow the block name
+            Assert.Equal(channels[1].getRecordingAddress(), Be32(dat, (int)condition));
+
+            // 33 channels, each logged on its own condition: the logger takes 32.
+            group.dropFromGui(new BoxElementSet(channels.Skip(2).Take(32).Cast<BoxElement>().ToList()));
+            var logged = group.getDirectBoxElementList<LoggingChannelC60>();
+            Assert.Equal(33, logged.Count);
+            for (int i = 1; i < logged.Count; i++)
+                SetCondition(logged[i], channels[(i + 2) % 34]);     // c3 ... c33, c0: with c1, 33 conditions
+            MessageModel.clear();
+
+            Assert.Empty(RecordingFiles(recording, logger));
+            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message.Contains("33 conditions"));
+        }
+
+        [Fact]
+        public void Channel_names_too_long_for_dcp_version_3_are_cut_when_the_user_lets_them_through()
+        {
+            string name = new string('n', 40);
+            var (logger, recording, group, channels) = LoggerWithCanChannels(name);
+            group.dropFromGui(new BoxElementSet(channels[0]));
+            (string, byte[])[] Write(string button) => Answering<Form, (string, byte[])[]>(
+                box => ((Button)box.Controls.Find(button, true).Single()).PerformClick(), () => RecordingFiles(recording, logger));
+
+            // Cancel writes nothing for the recording.
+            Assert.Empty(Write("btnCancel"));
+
+            var dcp = ReadDcp(Write("btnOK").Single(f => f.Item1 == "m01.dcp").Item2);
+            Assert.Equal(name.Substring(0, 32), dcp.Single(x => x.type == 0x06).fields[1].Single());
+        }
+
         /// <summary>Reads the DCP file's structs back: each its type and its fields by tag.</summary>
         private static System.Collections.Generic.List<(byte type, ILookup<ushort, object> fields)> ReadDcp(byte[] file)
         {
@@ -213,16 +291,84 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
-        public void A_logger_whose_archive_has_a_description_template_is_refused_without_the_parser_licence()
+        public void A_logger_sensor_box_or_ecu_whose_archive_has_a_description_is_refused_without_the_parser_licence()
         {
+            // A C60 reads its description template, an M60 and an MS5.2 their description file.
             MakeArchive(("Logger.a2l", Description), ("Logger.tpl", Description), ("DLS.ecc", ShippedBaseConfiguration()));
-
             Assert.False(AddC60());
+            Assert.False(Drop<Form>(BoxElements.M60, new M60(), wizard =>
+            {
+                Assert.Equal("PlatformSensorBoxWizard", wizard.GetType().Name);
+                ((Control)wizard.GetType().GetField("txtPST", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard)).Text = mArchive;
+                wizard.DialogResult = DialogResult.OK;
+            }));
+            Assert.False(Drop<PstSelectionDlg>(BoxElements.MS52, new DeviceMS52(), dialog =>
+            {
+                ((Control)typeof(PstSelectionDlg).GetField("txtProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).Text = mArchive;
+                dialog.DialogResult = DialogResult.OK;
+            }));
 
             Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
-            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, "C60"));
+            var errors = MessageModel.Messages.Where(m => m.LogLevel == LogLevel.Error).Select(m => m.Message).ToList();
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C60)), errors);
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.M60)), errors);
+            Assert.Contains(string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.MS52)), errors);
             Assert.Empty(CmdStack.getUndoStringList());
         }
+
+        [Fact]
+        public void A_ppm2_logger_from_its_described_archive_is_refused_without_the_parser_licence()
+        {
+            const string description = "<DeviceDescription HostIP=\"127.0.0.1\"><DLP PID=\"65\" DeviceType=\"DLP\" Description=\"Logger\" DataPath=\"C65\" /></DeviceDescription>";
+            MakeArchive(("C65/Logger.a2l", Description));
+            using (var zip = ZipFile.Open(mArchive, ZipArchiveMode.Update))
+            using (var w = new StreamWriter(zip.CreateEntry("DeviceDescription.xml").Open()))
+                w.Write(description);
+
+            // The device wizard takes the archive with its description (as its archive check fills Hosts).
+            Assert.False(Drop<Form>(BoxElements.C65, new PlatformLoggerC65(), wizard =>
+            {
+                Assert.Equal("PPM2DeviceWizard", wizard.GetType().Name);
+                var desc = global::RaceCon.Common.MS6DeviceDescription.deserialize(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(description)));
+                var hosts = (System.Collections.IList)wizard.GetType().GetField("Hosts").GetValue(wizard);
+                hosts[0] = Activator.CreateInstance(wizard.GetType().GetNestedType("PstDefinition"), desc, mArchive);
+                wizard.DialogResult = DialogResult.OK;
+            }));
+
+            Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
+            Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C65)));
+        }
+
+        [Fact]
+        public void A_bt60_joins_the_vehicles_system_logger()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            Assert.True(AddC60());
+
+            // No dialog opens: the BT60 is made as it is.
+            Assert.True(Drop<Form>(BoxElements.BT60, new DeviceBT60(), dialog => dialog.DialogResult = DialogResult.Cancel));
+
+            Assert.Single(mVehicle.getDirectBoxElementList<DeviceBT60>());
+            Assert.Same(mVehicle.getDirectBoxElement<PlatformLoggerC60>(), mVehicle.SystemLogger);
+        }
+
+        [Fact]
+        public void A_bt60_or_a_telemetry_without_a_logger_is_refused_with_its_message()
+        {
+            foreach (var (type, stub) in new (BoxElements, IImportElement)[] { (BoxElements.Telemetry, new TelemetryFM40()), (BoxElements.BT60, new DeviceBT60()) })
+            {
+                string shown = null;
+                Assert.False(Drop<Form>(type, stub, box =>
+                {
+                    shown = string.Join(" ", box.Controls.Cast<Control>().SelectMany(Texts));
+                    box.DialogResult = DialogResult.OK;
+                }));
+                Assert.Contains(string.Format(App.Properties.Resources.strNoDataLoggerContent, type), shown);
+            }
+            Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control c) => new[] { c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(Texts));
 
         [Fact]
         public void The_standard_licence_offers_no_device_family_in_the_toolbox()
