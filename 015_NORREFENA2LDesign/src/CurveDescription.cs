@@ -283,8 +283,9 @@ namespace NORREFEN.A2L.Design
 
 				switch (this.mCharacteristic.XAxisDescription.Attribute)
 				{
-					case AxisDescriptionTypes.StandardAxis:
-					case AxisDescriptionTypes.FixedAxis:
+					// Group and rescale axes keep their points in the referenced axis points; standard and fixed axes hold their own.
+					case AxisDescriptionTypes.GroupAxis:
+					case AxisDescriptionTypes.RescaleAxis:
 						AxisPoints axisPoints = this.mCharacteristic.XAxisDescription.GetAxisPointsReference();
 						// The size reads "present/maximum". For example, 5 axis points with a
 						// maximum of 16 show "5/16", and no values show "0/16".
@@ -302,8 +303,8 @@ namespace NORREFEN.A2L.Design
 							this.lXAxisSizeValue.Text = ((object[])curveAxis.XAxisDescription.Value).Length.ToString(System.Globalization.CultureInfo.CurrentCulture) + "/";
 						this.lXAxisSizeValue.Text += curveAxis.XAxisDescription.MaximumAxisPoints.ToString(System.Globalization.CultureInfo.CurrentCulture);
 						break;
-					case AxisDescriptionTypes.GroupAxis:
-					case AxisDescriptionTypes.RescaleAxis:
+					case AxisDescriptionTypes.StandardAxis:
+					case AxisDescriptionTypes.FixedAxis:
 						if (this.mCharacteristic.XAxisDescription.Value == null)
 							this.lXAxisSizeValue.Text = "0/";
 						else

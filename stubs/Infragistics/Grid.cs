@@ -68,7 +68,16 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal UltraGridUIElement(UltraGrid grid) : base(grid, grid.ClientRectangle, grid) { this.grid = grid; }
 
-        public new UIElement ElementFromPoint(Point point) => grid.ElementAt(point);
+        /// <summary>The innermost element at the point: a cell's text, inside its cell element.</summary>
+        public new UIElement ElementFromPoint(Point point)
+        {
+            UIElement element = grid.ElementAt(point);
+            if (!(element is CellUIElement cell))
+                return element;
+            var text = new TextUIElement(cell, cell.Cell.Text) { Rect = cell.Rect };
+            cell.ChildElements.Add(text);
+            return text;
+        }
     }
 
     public class RowScrollRegion
@@ -416,7 +425,22 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance CellAppearance { get; set; } = new Appearance();
         public string Format { get => GridColumn?.DefaultCellStyle.Format; set { if (GridColumn != null) GridColumn.DefaultCellStyle.Format = value; } }
         public Type DataType => GridColumn?.ValueType;
-        internal DataGridViewColumn GridColumn { get; set; }
+        private DataGridViewColumn gridColumn;
+        private bool hiddenSet, activationSet;
+
+        /// <summary>The grid column shown for this column; a new one takes the hidden state and activation set before.</summary>
+        internal DataGridViewColumn GridColumn
+        {
+            get => gridColumn;
+            set
+            {
+                gridColumn = value;
+                if (value != null && hiddenSet)
+                    value.Visible = !hidden;
+                if (value != null && activationSet)
+                    value.ReadOnly = cellActivation != Activation.AllowEdit;
+            }
+        }
 
         public bool Hidden
         {
@@ -424,6 +448,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 hidden = value;
+                hiddenSet = true;
                 if (GridColumn != null)
                     GridColumn.Visible = !value;
             }
@@ -447,6 +472,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 cellActivation = value;
+                activationSet = true;
                 if (GridColumn != null)
                     GridColumn.ReadOnly = value != Activation.AllowEdit;
             }
@@ -1124,16 +1150,21 @@ namespace Infragistics.Win.UltraWinGrid
             return appearance;
         }
 
+        private readonly Dictionary<string, UltraGridColumn> knownColumns = new Dictionary<string, UltraGridColumn>();
+
         /// <summary>Keeps band 0's columns in step with the DataGridView's (one per bound field).</summary>
         private void SyncColumns()
         {
             UltraGridBand band = DisplayLayout.Bands[0];
-            var old = band.Columns.ToDictionary(c => c.Key);
+            // Columns are remembered by key: Mono drops and regenerates the bound columns when the
+            // grid's parent changes, and the band's columns keep their group and settings then.
+            foreach (UltraGridColumn c in band.Columns)
+                knownColumns[c.Key] = c;
             band.Columns.Clear();
             foreach (DataGridViewColumn gc in Columns)
             {
                 string key = string.IsNullOrEmpty(gc.DataPropertyName) ? gc.Name : gc.DataPropertyName;
-                UltraGridColumn column = old.TryGetValue(key, out UltraGridColumn kept) ? kept : new UltraGridColumn(band, key);
+                UltraGridColumn column = knownColumns.TryGetValue(key, out UltraGridColumn kept) ? kept : new UltraGridColumn(band, key);
                 column.GridColumn = gc;
                 band.Columns.Add(column);
             }

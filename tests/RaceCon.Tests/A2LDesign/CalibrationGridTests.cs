@@ -50,6 +50,17 @@ namespace RaceCon.Tests.A2LDesign
             return window;
         }
 
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T t) return t;
+                var inner = Find<T>(c);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+
         private static UltraGrid Grid(A2LHandler handler) => (UltraGrid)typeof(A2LHandler).GetField("uGridA2LData", Members).GetValue(handler);
 
         private static UltraGridRow Row(UltraGrid grid, string label) => grid.Rows.First(r => r.Cells["Label"].Text == label);
@@ -108,6 +119,49 @@ namespace RaceCon.Tests.A2LDesign
                 Assert.Equal("40", Row(grid, "Boost").Cells[dataSet.Key + "|Value"].Text);
                 var log = (ListView)typeof(A2LHandler).GetField("listLogging", Members).GetValue(handler);
                 Assert.Contains(log.Items.Cast<ListViewItem>(), i => i.SubItems[1].Text == "Boost" && i.SubItems[3].Text.Contains("outside the limits"));
+
+                CloseAnswering(window, DialogResult.No);
+            }
+        }
+
+        [Fact]
+        public void ACurveOpensFromItsGridCellInTheDetailViewAndAMovedPointChangesTheDataSet()
+        {
+            XDataSet dataSet = EcuDataSet("WP ECU", ("Idle", 7));
+            Module module = dataSet.Module;
+            module.RecordLayouts["RL_UBYTE"].AxisPointsX = new AxisPointsLayout(1, DataTypes.UByte);
+            var curve = new Characteristic("Boost")
+            {
+                Module = module, CharacteristicType = CharacteristicTypes.Curve, Conversion = "NO_COMPU_METHOD", Deposit = "RL_UBYTE",
+                LowerLimit = 0, UpperLimit = 100, Value = new double[,,] { { { 1 } }, { { 2 } }, { { 3 } } },
+                XAxisDescription = new AxisDescription
+                {
+                    Module = module, Attribute = AxisDescriptionTypes.StandardAxis, Conversion = "NO_COMPU_METHOD",
+                    MaximumAxisPoints = 3, Value = new object[] { 10d, 20d, 30d }
+                }
+            };
+            module.Characteristics.Add(curve.Name, curve);
+
+            using (var handler = new A2LHandler())
+            {
+                Assert.True(handler.LoadDataSet(dataSet));
+                Form window = OpenCompareWindow(handler, dataSet);
+                UltraGrid grid = Grid(handler);
+                UltraGridCell more = Row(grid, "Boost").Cells[dataSet.Key + "|Value"];
+                Assert.Equal("More...", more.Text);
+
+                // A left click on "More..." docks the detail view with the curve beside the grid.
+                var gridCell = (DataGridViewCell)typeof(UltraGridCell).GetProperty("GridCell", Members).GetValue(more);
+                System.Drawing.Rectangle bounds = grid.GetCellDisplayRectangle(gridCell.ColumnIndex, gridCell.RowIndex, false);
+                typeof(Control).GetMethod("OnMouseDown", Members).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, bounds.X + 2, bounds.Y + 2, 0) });
+                var detail = (DetailView)typeof(A2LHandler).GetField("DetailViewControl", Members).GetValue(handler);
+                Assert.NotNull(detail);
+                Assert.Same(curve, detail.Characteristic);
+
+                var chart = Find<NORREFEN.Ixdalin.Controls.Chart2D>(detail);
+                Assert.True(chart.EditPoint(1, 0, 42d));
+                Assert.Equal(42d, ((double[,,])curve.Value)[1, 0, 0]);
+                Assert.True(dataSet.Dirty);
 
                 CloseAnswering(window, DialogResult.No);
             }
