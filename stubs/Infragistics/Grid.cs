@@ -68,7 +68,16 @@ namespace Infragistics.Win.UltraWinGrid
 
         internal UltraGridUIElement(UltraGrid grid) : base(grid, grid.ClientRectangle, grid) { this.grid = grid; }
 
-        public new UIElement ElementFromPoint(Point point) => grid.ElementAt(point);
+        /// <summary>The innermost element at the point: a cell's text, inside its cell element.</summary>
+        public new UIElement ElementFromPoint(Point point)
+        {
+            UIElement element = grid.ElementAt(point);
+            if (!(element is CellUIElement cell))
+                return element;
+            var text = new TextUIElement(cell, cell.Cell.Text) { Rect = cell.Rect };
+            cell.ChildElements.Add(text);
+            return text;
+        }
     }
 
     public class RowScrollRegion
@@ -416,7 +425,22 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance CellAppearance { get; set; } = new Appearance();
         public string Format { get => GridColumn?.DefaultCellStyle.Format; set { if (GridColumn != null) GridColumn.DefaultCellStyle.Format = value; } }
         public Type DataType => GridColumn?.ValueType;
-        internal DataGridViewColumn GridColumn { get; set; }
+        private DataGridViewColumn gridColumn;
+        private bool hiddenSet, activationSet;
+
+        /// <summary>The grid column shown for this column; a new one takes the hidden state and activation set before.</summary>
+        internal DataGridViewColumn GridColumn
+        {
+            get => gridColumn;
+            set
+            {
+                gridColumn = value;
+                if (value != null && hiddenSet)
+                    value.Visible = !hidden;
+                if (value != null && activationSet)
+                    value.ReadOnly = cellActivation != Activation.AllowEdit;
+            }
+        }
 
         public bool Hidden
         {
@@ -424,6 +448,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 hidden = value;
+                hiddenSet = true;
                 if (GridColumn != null)
                     GridColumn.Visible = !value;
             }
@@ -447,6 +472,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 cellActivation = value;
+                activationSet = true;
                 if (GridColumn != null)
                     GridColumn.ReadOnly = value != Activation.AllowEdit;
             }
@@ -497,14 +523,35 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private Activation activation;
 
+        private DataGridViewRow gridRow;
+        private readonly object item;
+
         internal UltraGridRow(UltraGrid grid, DataGridViewRow gridRow)
         {
             Grid = grid;
-            GridRow = gridRow;
+            this.gridRow = gridRow;
+            item = ItemOf(gridRow);
         }
 
+        private static object ItemOf(DataGridViewRow row) => row.DataBoundItem is DataRowView view ? view.Row : row.DataBoundItem;
+
         internal UltraGrid Grid { get; }
-        internal DataGridViewRow GridRow { get; }
+
+        /// <summary>
+        /// Mono builds new rows when the bound table's columns change; a row kept from before then
+        /// stands for the grid's row of the same item.
+        /// </summary>
+        internal DataGridViewRow GridRow
+        {
+            get
+            {
+                int index = gridRow.Index;
+                bool replaced = gridRow.DataGridView == Grid && index >= 0 && index < Grid.BaseRows.Count && Grid.BaseRows.SharedRow(index) != gridRow;
+                if (replaced && item != null)
+                    gridRow = Grid.BaseRows.Cast<DataGridViewRow>().FirstOrDefault(r => Equals(ItemOf(r), item)) ?? gridRow;
+                return gridRow;
+            }
+        }
 
         public UltraGridBand Band => Grid.DisplayLayout.Bands.Count > 0 ? Grid.DisplayLayout.Bands[0] : null;
         public CellsCollection Cells => new CellsCollection(this);
@@ -543,6 +590,17 @@ namespace Infragistics.Win.UltraWinGrid
                     return;
                 if (value && Grid.CurrentCell != null && Grid.CurrentCell.RowIndex == GridRow.Index)
                     Grid.CurrentCell = null;
+                if (value && Grid.DataSource != null && Grid.BindingContext != null)
+                {
+                    // A bound grid cannot hide the row at its list position: the position moves to another row, a shown one first.
+                    var manager = (CurrencyManager)Grid.BindingContext[Grid.DataSource, Grid.DataMember];
+                    int index = GridRow.Index;
+                    if (manager.Position == index && manager.Count > 1)
+                    {
+                        var others = Enumerable.Range(0, manager.Count).Where(i => i != index && i < Grid.BaseRows.Count);
+                        manager.Position = others.Where(i => Grid.BaseRows[i].Visible).DefaultIfEmpty(others.First()).First();
+                    }
+                }
                 GridRow.Visible = !value;
             }
         }
@@ -1092,16 +1150,21 @@ namespace Infragistics.Win.UltraWinGrid
             return appearance;
         }
 
+        private readonly Dictionary<string, UltraGridColumn> knownColumns = new Dictionary<string, UltraGridColumn>();
+
         /// <summary>Keeps band 0's columns in step with the DataGridView's (one per bound field).</summary>
         private void SyncColumns()
         {
             UltraGridBand band = DisplayLayout.Bands[0];
-            var old = band.Columns.ToDictionary(c => c.Key);
+            // Columns are remembered by key: Mono drops and regenerates the bound columns when the
+            // grid's parent changes, and the band's columns keep their group and settings then.
+            foreach (UltraGridColumn c in band.Columns)
+                knownColumns[c.Key] = c;
             band.Columns.Clear();
             foreach (DataGridViewColumn gc in Columns)
             {
                 string key = string.IsNullOrEmpty(gc.DataPropertyName) ? gc.Name : gc.DataPropertyName;
-                UltraGridColumn column = old.TryGetValue(key, out UltraGridColumn kept) ? kept : new UltraGridColumn(band, key);
+                UltraGridColumn column = knownColumns.TryGetValue(key, out UltraGridColumn kept) ? kept : new UltraGridColumn(band, key);
                 column.GridColumn = gc;
                 band.Columns.Add(column);
             }
@@ -1138,12 +1201,14 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnCellValidating(DataGridViewCellValidatingEventArgs e)
         {
             base.OnCellValidating(e);
-            if (e.Cancel || !IsCurrentCellDirty || e.RowIndex < 0)
+            // Only an edit is checked (Mono never sets IsCurrentCellDirty).
+            if (e.Cancel || !IsCurrentCellInEditMode || e.RowIndex < 0)
                 return;
             var args = new BeforeCellUpdateEventArgs(new UltraGridCell(Rows.WrapAt(e.RowIndex), this[e.ColumnIndex, e.RowIndex]), e.FormattedValue);
             BeforeCellUpdate?.Invoke(this, args);
             if (args.Cancel)
             {
+                e.Cancel = true; // the edit is not committed
                 CancelEdit();
                 this[e.ColumnIndex, e.RowIndex].Value = cellValueBeforeEdit;
             }
@@ -1214,6 +1279,12 @@ namespace Infragistics.Win.UltraWinGrid
             base.OnCellFormatting(e);
             if (e.RowIndex < 0 || e.ColumnIndex < 0)
                 return;
+            // Mono cannot convert DBNull to an image when it paints an empty image cell: it shows none.
+            if (!e.FormattingApplied && e.Value is DBNull && typeof(Image).IsAssignableFrom(e.DesiredType))
+            {
+                e.Value = null;
+                e.FormattingApplied = true;
+            }
             if (cellAppearances.TryGetValue(this[e.ColumnIndex, e.RowIndex], out Appearance a))
             {
                 if (!a.BackColor.IsEmpty)
