@@ -140,5 +140,22 @@ namespace RaceCon.Tests.Flash
                 Assert.StartsWith("Remote shell service connection failed", error.ErrorDetails);
             }
         }
+    
+        [Fact]
+        public void Kwp_flash_without_an_interface_ends_without_flashing_or_an_error()
+        {
+            // KWPFlashDlg's OK: the CNF file read, then the engine with the firmware file and baud rate
+            string cnf = Path.Combine(mDir, "ecu.cnf");
+            File.WriteAllText(cnf, "ECU_ADDR: 0x10\r\nPROG_ST_ADDR: 0xF1\r\nKWP2000_END\r\n");
+            string hex = Path.Combine(mDir, "firmware.hex");
+            File.WriteAllText(hex, ":00000001FF\r\n");
+            var flash = new KWPFwFlash(new RaceCon.FileWriter.CNFFile(cnf), hex, null, KWPFwFlash.EcuType.MS3_4, 10400);
+
+            // no K-line interface registers a client: the run ends at once, having sent nothing else
+            var events = Run<KWPFwFlash.FlashEventArgs>(h => flash.mFlashEvents += new KWPFwFlash.FlashEventHandler(h), flash.Start, e => e.Finished);
+
+            var end = Assert.Single(events);
+            Assert.False(end.Error);
+        }
     }
 }
