@@ -70,5 +70,53 @@ namespace RaceCon.Tests.Flash
                 MainWindowTests.Close(view);
             }
         }
+    
+        [Fact]
+        public void Update_xcp_refuses_the_archive_without_the_parser_licence_and_keeps_program_disabled()
+        {
+            // a PSU archive: its description, the A2L and the firmware in the device's data path
+            using (var zip = ZipFile.Open(mFile, ZipArchiveMode.Create))
+            {
+                foreach (var (name, text) in new[]
+                {
+                    ("DeviceDescription.xml", "<DeviceDescription HostIP=\"127.0.0.1\"><ECU PID=\"1\" DeviceType=\"EngECU\" Description=\"PSU\" DataPath=\"PSU\" /></DeviceDescription>"),
+                    ("racecon/PSU/psu.a2l", "ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/begin MODULE M \"\"\n/end MODULE\n/end PROJECT\n"),
+                    ("racecon/PSU/psu.hex", ":00000001FF\n"),
+                })
+                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                {
+                    writer.Write(text);
+                }
+            }
+            string info = null;
+            bool? programEnabled = null;
+            var dialogs = new ModalAnswers(form =>
+            {
+                if (form is DialogForm flashDlg && form.GetType().Name == "XCPFlashDlg")
+                {
+                    ((Button)form.Controls.Find("btnBrowse", true).Single()).PerformClick();
+                    programEnabled = flashDlg.getButton(DialogForm.ButtonsType.Ok).Enabled;
+                    info = form.Controls.Find("infoPanel", true).Single().Text;
+                    return false;
+                }
+                return ModalAnswers.Choose(form, OpenDialog, mFile) || ModalAnswers.Press(form, "btnOK");
+            });
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                ((BarItem)MainWindowTests.Get(view, "btnUpdateXCP")).PerformClick();
+
+                Assert.False(programEnabled);
+                // the archive's A2L check needs the parser, which the licence refuses (ValreRexFactory.ValidateA2LFile
+                // turns the refusal into an invalid file): the file dialog is the only dialog
+                Assert.Equal(App.Properties.Resources.strValidationInvalidA2L, info);
+                Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
     }
 }
