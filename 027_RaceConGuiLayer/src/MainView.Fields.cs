@@ -312,7 +312,7 @@ namespace RaceCon.GuiLayer
 
         /// <summary>The toolbox visibility stored per ribbon page; every page starts visible.</summary>
         internal readonly System.Collections.Generic.Dictionary<RibbonPageType, DevExpress.XtraBars.Docking.DockVisibility> dpToolboxVisibility =
-            System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Cast<RibbonPageType>(Enum.GetValues(typeof(RibbonPageType))),
+            System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Distinct(System.Linq.Enumerable.Cast<RibbonPageType>(Enum.GetValues(typeof(RibbonPageType)))),
                 page => page, page => DevExpress.XtraBars.Docking.DockVisibility.Visible);
 
         /// <summary>The ribbon page shown now.</summary>

@@ -109,7 +109,8 @@ namespace DevExpress.XtraTab
 
         public XtraTabPage SelectedTabPage
         {
-            get => SelectedTab as XtraTabPage;
+            // Mono keeps the old index while the last page is removed
+            get => SelectedIndex >= 0 && SelectedIndex < base.TabPages.Count ? SelectedTab as XtraTabPage : null;
             set { if (value == null || base.TabPages.Contains(value)) SelectedTab = value; }
         }
 

@@ -189,7 +189,8 @@ namespace GardeVik
 			while (s.Width < imgWidth)
 			{
 				sRet += " ";
-				s = TextRenderer.MeasureText(sRet, cntrl.MnemonicControl.Font);
+				// measured before a mark, less the mark: Mono leaves trailing spaces out of a measure
+				s = TextRenderer.MeasureText(sRet + "|", cntrl.MnemonicControl.Font) - TextRenderer.MeasureText("|", cntrl.MnemonicControl.Font);
 			}
 
 			return sRet;

@@ -5,10 +5,13 @@ namespace RaceCon.Model
   /// </summary>
   public enum RibbonPageType
   {
-    None,
-    SystemOverview,
+    None = -1,
+    // the main window's pages in the order of RibbonManager's handlers, which it indexes by value
+    SystemConfig,
     Logger,
     Display,
+    Measurement,
+    SystemOverview,
     CalibrationAndMeasuring,
     Tools,
     // the page names the other parts use
@@ -20,30 +23,29 @@ namespace RaceCon.Model
     DisplayRbPg,
     DisplayView,
     Document,
-    Dsp,
     Edit,
     Home,
     Input,
-    Log,
     Logging,
     LoggingSetup,
     LoggingStatus,
-    Measurement,
-    Measuring,
     NotRibbonPage,
-    Online,
     Output,
     Payload,
-    Project,
     Sheet,
     Signals,
-    System,
-    SystemConfig,
     Undefined,
     Unknown,
     Vehicle,
     View,
     XmlDisplays,
-    investigate
+    investigate,
+    // the same pages under the names the other parts give them
+    Dsp = Display,
+    Log = Logger,
+    Measuring = Measurement,
+    Online = Measurement,
+    Project = SystemConfig,
+    System = SystemConfig
   }
 }

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using RaceCon.Common;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Devices.Events;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using Xunit;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
+using TabbedView = global::DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView;
+
+namespace RaceCon.Tests.Sheets
+{
+    /// <summary>
+    /// The sheets as the program opens them: an element opened from the project tree
+    /// (MainViewController.OpenBoxElement) switches the ribbon page, whose handler opens the
+    /// element's document with its sheets in the main window.
+    /// </summary>
+    [Collection("User settings")]
+    public class OpenSheetsTests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
+
+        private static void Add(BoxElement parent, params BoxElement[] elements)
+        {
+            foreach (BoxElement element in elements)
+                CmdStack.add(new CmdAddNode(parent, element), true);
+        }
+
+        [Fact]
+        public void Each_element_of_a_project_opens_its_document_in_the_main_window()
+        {
+            Assert.True(RcSettings.LoadUserSettings());
+            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
+            LicenseVerifier.LoadStartupLicense();
+            var failures = new List<string>();
+            ThreadExceptionEventHandler onError = (s, e) => failures.Add(e.Exception.ToString());
+            Application.ThreadException += onError;
+            var view = (Form)Activator.CreateInstance(typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.MainView", true));
+            var model = (IBoxModel)Get(view, "mModel");
+            try
+            {
+                view.Show();
+                Application.DoEvents();
+                var controller = (IMainViewController)Get(view, "mController");
+                var documents = (TabbedView)Get(view, "DocumentView");
+                Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
+                var logger = new PlatformLoggerC60();
+                var bus = new CanBus();
+                var loggerGroup = new GroupLogger();
+                Add(vehicle, logger, new M60(), new CustomEcu());
+                Add(logger, new CalibrationItemsContainer(), new MathSourceContainer(), new ConditionSourceContainer(), new VariableContainer(), new MacroContainer(),
+                    new EventContainer(), bus, new CanRouting(), loggerGroup);
+                Add(bus, new ChannelContainer(), new CanOutChannelContainer());
+                Add(loggerGroup, new LoggingContainer());
+
+                var opened = new Dictionary<Type, string>
+                {
+                    [typeof(Vehicle)] = "SystemOverview",
+                    [typeof(MeasurementFolderContainer)] = "MeasurementFolderContainerView",
+                    [typeof(MeasurementFolder)] = "MeasurementFolderView",
+                    [typeof(MeasurementPage)] = "MeasurementFolderView",
+                    [typeof(PlatformLoggerC60)] = "PlatformLoggerView",
+                    [typeof(MathSourceContainer)] = "PlatformLoggerView",
+                    [typeof(ConditionSourceContainer)] = "PlatformLoggerView",
+                    [typeof(VariableContainer)] = "PlatformLoggerView",
+                    [typeof(MacroContainer)] = "PlatformLoggerView",
+                    [typeof(EventContainer)] = "PlatformLoggerView",
+                    [typeof(CanBus)] = "PlatformLoggerView",
+                    [typeof(ChannelContainer)] = "PlatformLoggerView",
+                    [typeof(CanOutChannelContainer)] = "PlatformLoggerView",
+                    [typeof(CanRouting)] = "PlatformLoggerView",
+                    [typeof(GroupLogger)] = "MeasurementFolderView",
+                    [typeof(LoggingContainer)] = "MeasurementFolderView",
+                    [typeof(M60)] = "PlatformSensorBoxView",
+                    [typeof(CustomEcu)] = "DeviceView",
+                };
+                IEnumerable<BoxElement> Tree(BoxElement e) => new[] { e }.Concat(e.ChildElements.OfType<BoxElement>().SelectMany(Tree));
+                foreach (BoxElement element in Tree(vehicle).Where(e => opened.ContainsKey(e.GetType())).ToList())
+                {
+                    controller.OpenBoxElement(element);
+                    Application.DoEvents();
+                    Assert.Contains(documents.Documents, d => d.GetType().Name == opened[element.GetType()]);
+                    Assert.Empty(failures);
+                }
+            }
+            finally
+            {
+                model.IsDirty = false;
+                view.Close();
+                view.Dispose();
+                Application.ThreadException -= onError;
+                CmdStack.clear();
+            }
+            Assert.Empty(failures);
+        }
+    }
+}
