@@ -67,7 +67,7 @@ namespace RaceCon.GuiLayer
                     DisplaySwitchSource dpSource = new DisplaySwitchSource(wizardData, name, description, GetNextFreeNvRamValue(ccc));
 
                     // Recording the add on the command stack makes it undoable as a single step.
-                    CmdStack.add(new CmdAddNode(ccc, dpSource, Resources.strAddPageSwitch));
+                    CmdStack.add(new CmdAddNode(ccc, dpSource, Resources.strAddPageSwitch), true);
                     return dpSource;
                 }
             }

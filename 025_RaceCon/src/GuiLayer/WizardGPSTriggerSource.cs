@@ -44,7 +44,7 @@ namespace RaceCon.GuiLayer
             {
                 GPSTriggerSource gpsTriggerSource = new GPSTriggerSource(wizardData, name, description);
                 // The -1 is passed through to CmdAddNode as the insert position for the new node.
-                CmdStack.add(new CmdAddNode(ccc, gpsTriggerSource, -1));
+                CmdStack.add(new CmdAddNode(ccc, gpsTriggerSource, -1), true);
                 return gpsTriggerSource;
             }
             return null;

@@ -35,7 +35,7 @@ namespace RaceCon.GuiLayer
                 GearLookupSource gearLookupSource = new GearLookupSource(wizardData, name, description);
                 // No insert position is given, unlike the GPS and hysteresis wizards, which pass
                 // -1.
-                CmdStack.add(new CmdAddNode(ccc, gearLookupSource));
+                CmdStack.add(new CmdAddNode(ccc, gearLookupSource), true);
                 return gearLookupSource;
             }
             return null;

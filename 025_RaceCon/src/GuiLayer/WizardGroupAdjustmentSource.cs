@@ -50,7 +50,7 @@ namespace RaceCon.GuiLayer
             commandList.Add(new CmdAddNode(GetParentFromMeasurementSource(wizData), aidsum));
 
             var aidCmd = new CmdActionList(commandList, "Add " + aidsum.getTypeName() + " \"" + name + "\"");
-            CmdStack.add(aidCmd);
+            CmdStack.add(aidCmd, true);
 
             return aidsum;
         }

@@ -216,7 +216,7 @@ namespace RaceCon.GuiLayer
                 new CmdAddLink(cfgDevice, cfgDev2Vms),
             };
 
-            CmdStack.add(new CmdActionList(commands, cmdDesc));
+            CmdStack.add(new CmdActionList(commands, cmdDesc), true);
 
             vms.selectedBoxElement(this, vms);
         }

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using RaceCon.Tests.Start;
+using Xunit;
+
+namespace RaceCon.Tests.Sheets
+{
+    /// <summary>
+    /// A computed source made by its wizard as a toolbox drop starts it (ProjectViewController:
+    /// the tool's source gives its wizard for the platform): the wizard's finish step asks for the
+    /// channel's name and adds the source to the platform's computed channels.
+    /// </summary>
+    [Collection("Project model")]
+    public class SourceWizardTests : IDisposable
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        // the platform's description of the gear lookup module (14) and its output
+        private const string Ecc = "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
+            "<BaseConfiguration PCode=\"1\"><EvaluationModules><EvaluationModules ASAPRawDataLabel=\"AWM_14\" AwmType=\"14\" Name_ENG=\"Gear\" MaxInstances=\"4\">" +
+            "<Outputs><BCOutput Name_ENG=\"gear\" /></Outputs></EvaluationModules></EvaluationModules></BaseConfiguration></DLSDeskBaseConfig>";
+
+        private readonly BoxModel mModel = new BoxModel();
+        private readonly string mFile = Path.GetTempFileName();
+
+        public SourceWizardTests() => CmdStack.clear();
+
+        public void Dispose()
+        {
+            CmdStack.clear();
+            mModel.Dispose();
+            File.Delete(mFile);
+        }
+
+        [Fact]
+        public void A_gear_lookup_source_made_by_its_wizard_stands_in_the_platform_until_undone()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            File.WriteAllText(mFile, Ecc);
+            var logger = new PlatformLoggerC60 { BaseConfig = ECC.deserialize(mFile) };
+            var computed = new ComputedChannelsContainer();
+            var gear = new ChannelCan { Name = "Gear" };
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(logger, computed), true);
+            CmdStack.add(new CmdAddNode(vehicle, gear), true);
+
+            using (WizardMeasurementSourceBase wizard = new GearLookupSource().getWizard(logger))
+            using (new ModalAnswers(form =>
+            {
+                if (!(form is CreateChannelDlg))
+                    return false;
+                form.Controls.Cast<Control>().SelectMany(c => c.Controls.OfType<TextBox>()).First().Text = "Gear display";
+                form.DialogResult = DialogResult.OK;
+                return true;
+            }))
+            {
+                // the input panel's choice, then Finish
+                object data = wizard.WizardData;
+                data.GetType().GetField("InputChannel", Members).SetValue(data, gear);
+                var finish = typeof(WizardMeasurementSourceBase).GetMethod("createMeasurementSource", Members);
+                var made = (GearLookupSource)finish.Invoke(wizard, null);
+                Assert.NotNull(made);
+            }
+
+            GearLookupSource source = Assert.Single(computed.getDirectBoxElementList<GearLookupSource>());
+            Assert.Equal("Gear display", source.Name);
+            CmdStack.undo();
+            Assert.Empty(computed.getDirectBoxElementList<GearLookupSource>());
+        }
+    }
+}
