@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using RaceCon.Common;
 using RaceCon.Core.MathSourceModule;
@@ -19,8 +20,9 @@ namespace RaceCon.Tests.Signals
     /// The logger evaluates the sources; the program configures them and writes each one as an
     /// entry of the logger's evaluation configuration (PlatformConfigurationFileBuilder.BuildAWMConfig,
     /// the "sc" XML file of the configuration download). The sources are made as the program makes
-    /// them: the math dialog's model converted into a new source, the wizards' createSource, the
-    /// condition dialog's CreateSource, each added to the logger through the command stack.
+    /// them: the math dialog, the wizards' createSource, conditions by their constructors and
+    /// changed by the commands the condition dialog records (the dialog itself reads the logger's
+    /// description file, ConditionSourceDlg.cs:259), each added to the logger through the command stack.
     /// The logger gets its evaluation modules from a description file (in the program: from its
     /// program archive).
     /// </summary>
@@ -111,9 +113,30 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
-        public void A_math_channel_is_written_with_its_formula_compiled_for_its_input_channel()
+        public void A_math_channel_made_in_its_dialog_is_written_with_its_formula_compiled_for_its_input_channel()
         {
-            AddMath("Twice", "#Logger#RPM * 2 + 1");
+            var container = mLogger.getDirectBoxElement<MathSourceContainer>();
+            bool pressed = false;
+            MathSource math;
+            using (new Start.ModalAnswers(form =>
+            {
+                // The dialog is filled and applied once; one still open after that is cancelled.
+                if (form.GetType().Name != "MathSourceDlg" || pressed)
+                {
+                    return false;
+                }
+                pressed = true;
+                Control Field(object owner, string name) => (Control)owner.GetType().GetField(name, Any).GetValue(owner);
+                Field(form, "tbxName").Text = "Twice";
+                Field(Field(form, "ctrlMathExpression"), "txtFormula").Text = "#Logger#RPM * 2 + 1";
+                ((Button)form.Controls.Find("btnDlgApply", true)[0]).PerformClick();
+                return true;
+            }))
+            {
+                math = MathSourceModelConverter.showMathSourceDialog(new List<ICmd>(), null, container);
+            }
+            Assert.NotNull(math);
+            CmdStack.add(new CmdAddNode(container, math), true);
 
             XElement awm = Written("Twice");
             Assert.Equal("16", (string)awm.Attribute("awm_type"));
@@ -126,18 +149,23 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
-        public void A_formula_that_does_not_parse_or_names_no_channel_is_reported_and_written_without_its_program()
+        public void A_formula_that_does_not_parse_names_no_channel_or_more_than_four_is_reported_and_written_without_its_program()
         {
-            AddMath("Broken", "#Logger#RPM * (2");
-            AddMath("Unknown", "#Logger#Speed + 1");
-
-            foreach (string name in new[] { "Broken", "Unknown" })
+            var inputs = Enumerable.Range(1, 5).Select(i => new ChannelCan(false) { Name = "In" + i }).ToArray();
+            mRpm.Parent.AddBoxElement(inputs, false, -1);
+            var sources = new[]
             {
-                Assert.Matches("^0+$", (string)Written(name).Element("upn").Attribute("upn"));
+                AddMath("Broken", "#Logger#RPM * (2"),
+                AddMath("Unknown", "#Logger#Speed + 1"),
+                AddMath("Many", string.Join(" + ", inputs.Select(c => "#Logger#" + c.Name))),
+            };
+
+            foreach (MathSource source in sources)
+            {
+                Assert.Matches("^0+$", (string)Written(source.Name).Element("upn").Attribute("upn"));
+                Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && Equals(m.BoxElementId, source.Id) && m.Message.StartsWith("Formula error"));
             }
-            string[] errors = MessageModel.Messages.Where(m => m.LogLevel == LogLevel.Error).Select(m => m.Message).ToArray();
-            Assert.Contains(errors, m => m.Contains("Speed"));
-            Assert.True(errors.Length >= 2, string.Join("\n", errors));
+            Assert.Contains(MessageModel.Messages, m => m.Message.Contains("Too many input channels: 5, 4"));
         }
 
         [Fact]
@@ -207,6 +235,23 @@ namespace RaceCon.Tests.Signals
             Assert.Equal("OPERAND1", (string)awm.Element("input").Attribute("parName"));
             Assert.Equal(5000, Parameter(awm, "CONSTVAR"));
             Assert.Equal(100, Parameter(awm, "TURN_OFF_DELAY"));
+        }
+
+        [Fact]
+        public void A_conditions_input_changed_in_its_dialog_and_undone_is_written_with_the_channel_it_points_at()
+        {
+            var condition = AddCondition(new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 0u));
+            var speed = new ChannelCan(false) { Name = "Speed" };
+            mRpm.Parent.AddBoxElement(new BoxElement[] { speed }, false, -1);
+
+            // As ConditionSourceDlg.GetChanges records a new input channel.
+            CmdStack.add(new CmdActionList(new List<ICmd> { new CmdValueChanged(condition.InputChannelRef, "Channel", mRpm, speed) }, "Changed"), true);
+            Assert.Same(speed, condition.InputChannelRef.Channel);
+            Assert.Equal("0x" + speed.getRecordingAddress().ToString("X8"), (string)Written("Revving").Element("input").Attribute("adr"));
+
+            CmdStack.undo();
+            Assert.Same(mRpm, condition.InputChannelRef.Channel);
+            Assert.Equal(RpmAddress, (string)Written("Revving").Element("input").Attribute("adr"));
         }
 
         [Fact]
