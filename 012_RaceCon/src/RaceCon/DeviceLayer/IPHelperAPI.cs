@@ -20,6 +20,13 @@ namespace RaceCon.DeviceLayer
 		/// </summary>
 		private const NetworkInterfaceType VirtualInterfaceType = (NetworkInterfaceType)53;
 
+		/// <summary>Mono has no duplicate address state on Linux: an address it lists counts as preferred there.</summary>
+		private static bool IsPreferred(UnicastIPAddressInformation ip)
+			{
+			try { return ip.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred; }
+			catch (NotImplementedException) { return true; }
+			}
+
 		/// <summary>
 		/// Returns at most one IPv4 address per up Ethernet adapter, the first address in Preferred
 		/// state. A failed interface query is logged and yields an empty array.
@@ -62,7 +69,7 @@ namespace RaceCon.DeviceLayer
 									{
 									ip = properties.UnicastAddresses[j];
 
-									if (ip.DuplicateAddressDetectionState == DuplicateAddressDetectionState.Preferred)				// Check IP address status
+									if (IsPreferred(ip))				// Check IP address status
 										{
 										IPAddress address = ip.Address;
 
