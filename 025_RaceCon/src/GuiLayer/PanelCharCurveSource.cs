@@ -580,7 +580,9 @@ namespace RaceCon.GuiLayer
         {
             // The display format depends on the decimals the list needs per column, e.g. "f2" for
             // two places; it must be refreshed whenever the bound list changes.
-            this.dgvSamplingPoints.Columns[colIndex].DefaultCellStyle.Format = "f" + (this.bsSamplingPoints.DataSource as SamplingPointListType).getNumDecimalPlaces(colIndex);
+            // Mono's grid reports a deleted row while it is first bound, before the list is set.
+            if (this.bsSamplingPoints.DataSource is SamplingPointListType list)
+                this.dgvSamplingPoints.Columns[colIndex].DefaultCellStyle.Format = "f" + list.getNumDecimalPlaces(colIndex);
         }
 
         #endregion Help Functions

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
@@ -38,6 +40,49 @@ namespace RaceCon.Tests.Sheets
             CmdStack.clear();
             mModel.Dispose();
             File.Delete(mFile);
+        }
+
+        /// <summary>
+        /// The wizard of each source the toolbox offers opens (shown, its first page started) for
+        /// a platform, or the vehicle for the vehicle's sources. Left out: the gear lookup and GPS
+        /// trigger wizards read the platform's A2L description, which a platform gets from its
+        /// program archive only; the lap trigger wizard's distance field (MSRNumericUpDown) keeps
+        /// the maximum of 100 below the 4000 m it starts with.
+        /// </summary>
+        [Fact]
+        public void Each_source_wizard_opens()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var logger = new PlatformLoggerC60();
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(logger, new ComputedChannelsContainer()), true);
+            var failures = new List<string>();
+            ThreadExceptionEventHandler onError = (s, e) => failures.Add(e.Exception.ToString());
+            Application.ThreadException += onError;
+            try
+            {
+                var left = new[] { typeof(GearLookupSource), typeof(GPSTriggerSource), typeof(LapTrigger) };
+                var sources = typeof(MeasurementSourceBase).Assembly.GetTypes().Where(t => typeof(MeasurementSourceBase).IsAssignableFrom(t) && !t.IsAbstract
+                    && t.GetMethod("getWizard").DeclaringType == t && !left.Contains(t)).ToList();
+                Assert.True(sources.Count >= 15);
+                foreach (Type type in sources)
+                {
+                    var source = (MeasurementSourceBase)Activator.CreateInstance(type, true);
+                    using (WizardMeasurementSourceBase wizard = source.getWizard(source is VehicleMeasurementSource ? (BoxElement)vehicle : logger))
+                    {
+                        wizard.Show();
+                        Application.DoEvents();
+                        Assert.True(wizard.Visible, type.Name);
+                        wizard.Close();
+                    }
+                    Assert.True(failures.Count == 0, type.Name + ": " + string.Join("\n", failures));
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= onError;
+            }
         }
 
         [Fact]
