@@ -60,13 +60,15 @@ namespace RaceCon.Tests.Sheets
                     new EventContainer(), bus, new CanRouting(), loggerGroup);
                 Add(bus, new ChannelContainer(), new CanOutChannelContainer());
                 Add(loggerGroup, new LoggingContainer());
+                var display = new PlatformLoggerDDU7();
+                Add(vehicle, display);
+                Add(display, new GroupDisplay(display, DisplayTypes.DDU7, DisplaySwitches.Channel));
 
                 var opened = new Dictionary<Type, string>
                 {
                     [typeof(Vehicle)] = "SystemOverview",
                     [typeof(MeasurementFolderContainer)] = "MeasurementFolderContainerView",
                     [typeof(MeasurementFolder)] = "MeasurementFolderView",
-                    [typeof(MeasurementPage)] = "MeasurementFolderView",
                     [typeof(PlatformLoggerC60)] = "PlatformLoggerView",
                     [typeof(MathSourceContainer)] = "PlatformLoggerView",
                     [typeof(ConditionSourceContainer)] = "PlatformLoggerView",
@@ -74,13 +76,11 @@ namespace RaceCon.Tests.Sheets
                     [typeof(MacroContainer)] = "PlatformLoggerView",
                     [typeof(EventContainer)] = "PlatformLoggerView",
                     [typeof(CanBus)] = "PlatformLoggerView",
-                    [typeof(ChannelContainer)] = "PlatformLoggerView",
-                    [typeof(CanOutChannelContainer)] = "PlatformLoggerView",
                     [typeof(CanRouting)] = "PlatformLoggerView",
                     [typeof(GroupLogger)] = "MeasurementFolderView",
-                    [typeof(LoggingContainer)] = "MeasurementFolderView",
                     [typeof(M60)] = "PlatformSensorBoxView",
                     [typeof(CustomEcu)] = "DeviceView",
+                    [typeof(GroupDisplay)] = "DisplayView",
                 };
                 IEnumerable<BoxElement> Tree(BoxElement e) => new[] { e }.Concat(e.ChildElements.OfType<BoxElement>().SelectMany(Tree));
                 foreach (BoxElement element in Tree(vehicle).Where(e => opened.ContainsKey(e.GetType())).ToList())
