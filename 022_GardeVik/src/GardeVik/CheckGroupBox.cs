@@ -26,7 +26,7 @@ namespace GardeVik
                 CheckState = CheckState.Checked,
                 UseVisualStyleBackColor = true,
                 FlatStyle = FlatStyle.System,
-                ForeColor = (new VisualStyleRenderer(VisualStyleElement.Button.GroupBox.Normal)).GetColor(ColorProperty.TextColor),
+                ForeColor = VisualStyleRenderer.IsSupported ? (new VisualStyleRenderer(VisualStyleElement.Button.GroupBox.Normal)).GetColor(ColorProperty.TextColor) : System.Drawing.SystemColors.ControlText,
             };
 
             this.Controls.Add(mCheckBox);

@@ -1977,7 +1977,8 @@ namespace RaceCon.GuiLayer
             tlpSignals.Controls.Add(this.cmbFrameType, 1, 1);
             tlpSignals.Controls.Add(this.chkExtended, 3, 2);
             tlpSignals.Dock = System.Windows.Forms.DockStyle.Fill;
-            tlpSignals.GrowStyle = System.Windows.Forms.TableLayoutPanelGrowStyle.FixedSize;
+            // rows may grow: Mono's error provider puts its icon into the table of the control it marks
+            tlpSignals.GrowStyle = System.Windows.Forms.TableLayoutPanelGrowStyle.AddRows;
             tlpSignals.Location = new System.Drawing.Point(3, 16);
             tlpSignals.Name = "tlpSignals";
             tlpSignals.RowCount = 6;

@@ -654,7 +654,8 @@ namespace RaceCon.GuiLayer
             this.page1.Controls.Add(this.nudId, 1, 4);
             this.page1.Controls.Add(label4, 2, 4);
             this.page1.Controls.Add(this.chkExtended, 3, 4);
-            this.page1.GrowStyle = System.Windows.Forms.TableLayoutPanelGrowStyle.FixedSize;
+            // rows may grow: Mono's error provider puts its icon into the table of the control it marks
+            this.page1.GrowStyle = System.Windows.Forms.TableLayoutPanelGrowStyle.AddRows;
             this.page1.Location = new System.Drawing.Point(3, 3);
             this.page1.Name = "page1";
             this.page1.Padding = new System.Windows.Forms.Padding(10, 6, 10, 6);
