@@ -455,7 +455,6 @@ namespace RaceCon.GuiLayer
 
             InitializeToolboxItems();
             updateRibbonMRUMenu();
-            SetPageChangedEvent(true);
         }
 
         /// <summary>

@@ -5,14 +5,13 @@ namespace RaceCon.Model
   /// </summary>
   public enum RibbonPageType
   {
-    None = -1,
-    // the main window's pages in the order of RibbonManager's handlers, which it indexes by value
-    SystemConfig,
-    Logger,
-    Display,
+    // The ribbon manager keeps its page handlers at the values of these four pages (system,
+    // logger, display, measurement); the other names the callers use for them share their values.
+    System,
+    Log,
+    Dsp,
     Measurement,
-    SystemOverview,
-    CalibrationAndMeasuring,
+    None,
     Tools,
     // the page names the other parts use
     Back,
@@ -40,12 +39,14 @@ namespace RaceCon.Model
     View,
     XmlDisplays,
     investigate,
-    // the same pages under the names the other parts give them
-    Dsp = Display,
-    Log = Logger,
-    Measuring = Measurement,
+    SystemOverview = System,
+    SystemConfig = System,
+    Logger = Log,
+    Display = Dsp,
+    CalibrationAndMeasuring = Measurement,
+    // the pages the project tree opens its elements on (MainViewController.OpenBoxElement)
+    Project = System,
     Online = Measurement,
-    Project = SystemConfig,
-    System = SystemConfig
+    Measuring = Measurement
   }
 }
