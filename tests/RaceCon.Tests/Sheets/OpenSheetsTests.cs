@@ -60,6 +60,7 @@ namespace RaceCon.Tests.Sheets
                     new EventContainer(), bus, new CanRouting(), loggerGroup);
                 Add(bus, new ChannelContainer(), new CanOutChannelContainer());
                 Add(loggerGroup, new LoggingContainer());
+                Add(logger, new MasterDeviceGroup(), new PLGroupAdjustmentContainer());
                 var display = new PlatformLoggerDDU7();
                 Add(vehicle, display);
                 Add(display, new GroupDisplay(display, DisplayTypes.DDU7, DisplaySwitches.Channel));
@@ -78,6 +79,8 @@ namespace RaceCon.Tests.Sheets
                     [typeof(CanBus)] = "PlatformLoggerView",
                     [typeof(CanRouting)] = "PlatformLoggerView",
                     [typeof(GroupLogger)] = "MeasurementFolderView",
+                    [typeof(MasterDeviceGroup)] = "MasterDeviceView",
+                    [typeof(PLGroupAdjustmentContainer)] = "PLGroupAdjustmentView",
                     [typeof(M60)] = "PlatformSensorBoxView",
                     [typeof(CustomEcu)] = "DeviceView",
                     [typeof(GroupDisplay)] = "DisplayView",
