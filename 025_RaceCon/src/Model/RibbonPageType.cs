@@ -28,12 +28,9 @@ namespace RaceCon.Model
     Logging,
     LoggingSetup,
     LoggingStatus,
-    Measuring,
     NotRibbonPage,
-    Online,
     Output,
     Payload,
-    Project,
     Sheet,
     Signals,
     Undefined,
@@ -46,6 +43,10 @@ namespace RaceCon.Model
     SystemConfig = System,
     Logger = Log,
     Display = Dsp,
-    CalibrationAndMeasuring = Measurement
+    CalibrationAndMeasuring = Measurement,
+    // the pages the project tree opens its elements on (MainViewController.OpenBoxElement)
+    Project = System,
+    Online = Measurement,
+    Measuring = Measurement
   }
 }
