@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using Xunit;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
+
+namespace RaceCon.Tests.DeviceSheets
+{
+    /// <summary>
+    /// The logger, CAN, math and display sheets as the program opens them: Program.Main's steps show
+    /// MainView, devices are added to its project, and MainView's CreateOrOpen*Document calls (which
+    /// the ribbon handlers make) build each device's view with its sheets, every tab shown once.
+    /// The devices are built as a reopened project holds them: the program's own device creation
+    /// needs a program archive and the ASAP2 parser, which the refused licence stops.
+    /// </summary>
+    [Collection("User settings")]
+    public class DeviceSheetsTests
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        private static readonly Assembly RaceConAssembly = typeof(BoxModel).Assembly;
+
+        private static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
+
+        private static Form StartMainWindow()
+        {
+            Assert.True(RcSettings.LoadUserSettings());
+            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
+            global::RaceCon.Common.Extensions.ConfigureLogger();
+            LicenseVerifier.LoadStartupLicense();
+            var view = (Form)Activator.CreateInstance(RaceConAssembly.GetType("RaceCon.GuiLayer.MainView", true));
+            view.Show();
+            Application.DoEvents();
+            return view;
+        }
+
+        private static T With<T>(T parent, params BoxElement[] children) where T : BoxElement
+        {
+            parent.AddBoxElement(children, false, -1);
+            return parent;
+        }
+
+        /// <summary>Each tab of the view is selected and drawn once; the sheets it holds are returned by type name.</summary>
+        private static List<string> ShowTabs(BaseView view)
+        {
+            Assert.NotNull(view.Control);
+            return ShowTabs(view.Control);
+        }
+
+        private static List<string> ShowTabs(Control control)
+        {
+            var sheets = new List<string>();
+            foreach (var tabs in Descendants(control).OfType<global::DevExpress.XtraTab.XtraTabControl>().ToList())
+            {
+                foreach (global::DevExpress.XtraTab.XtraTabPage page in tabs.TabPages)
+                {
+                    tabs.SelectedTabPage = page;
+                    Application.DoEvents();
+                }
+            }
+            sheets.AddRange(Descendants(control).OfType<BaseSheet>().Select(s => s.GetType().Name));
+            return sheets;
+        }
+
+        /// <summary>The sheets on tab pages of their own, in a window shown without blocking, each page shown once.</summary>
+        private static List<string> ShowSheets(params BaseSheet[] sheets)
+        {
+            using (var form = new Form { Width = 1200, Height = 800 })
+            {
+                var tabs = new global::RaceCon.GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
+                foreach (BaseSheet sheet in sheets)
+                {
+                    var page = new global::RaceCon.GuiLayer.DocView.FixedTabPage(sheet.BoxElement.Name, (IImageProvider)sheet.BoxElement);
+                    sheet.Dock = DockStyle.Fill;
+                    page.Controls.Add(sheet);
+                    tabs.TabPages.Add(page);
+                }
+                form.Controls.Add(tabs);
+                form.Show();
+                Application.DoEvents();
+                return ShowTabs(form);
+            }
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                {
+                    yield return grandChild;
+                }
+            }
+        }
+
+        /// <summary>A MainView document call; the view it opened is the document view's active one.</summary>
+        private static BaseView Open(Form mainView, string method, BoxElement element)
+        {
+            mainView.GetType().GetMethod(method, Members).Invoke(mainView, new object[] { element });
+            var documents = (global::DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView)Get(mainView, "DocumentView");
+            return (BaseView)documents.ActiveDocument;
+        }
+
+        [Fact]
+        public void Each_logger_can_math_and_display_sheet_opens_for_a_device_of_its_kind()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
+
+                var logger = With(new PlatformLoggerC60(), With(new GroupLogger(), new LoggingContainer()), new CalibrationItemsContainer(), new VariableContainer());
+                var sensorBox = With(new MSI60(), new CalibrationItemsContainer(), new MathSourceContainer(), new ConditionSourceContainer(), With(new CanBus(), new ChannelContainer()));
+                var fm40 = new TelemetryFM40();
+                var ddu8 = new PlatformLoggerDDU8();
+                var ddu8Display = With(new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel),
+                    new DisplayPage(), new DisplayPageAll(), new LEDSource(), new DisplayAlarmContainer());
+                ddu8.AddBoxElement(new BoxElement[] { ddu8Display }, false, -1);
+                var dduS2 = new DDUS2Plus();
+                var dduS2Display = new GroupDisplay(dduS2, DisplayTypes.DDU7, DisplaySwitches.Channel);
+                dduS2.AddBoxElement(new BoxElement[] { dduS2Display }, false, -1);
+                // A PPM2 device reads its logger description (the program archive's) on every selection.
+                var casm3 = new CASM3 { DLP = MS6DeviceDescription.deserialize(Descriptions.DescriptionFileTests.DataFile(System.IO.Path.Combine("..", "Descriptions", "DeviceDescription.xml"))).getLogger() };
+                var casm3Display = With(new GroupDisplayCASM3(casm3, DisplaySwitches.Channel), new DisplayPage());
+                casm3.AddBoxElement(new BoxElement[] { casm3Display }, false, -1);
+
+                var cmds = new List<ICmd>();
+                foreach (Device device in new Device[] { logger, sensorBox, fm40, ddu8, dduS2, casm3 })
+                {
+                    cmds.Add(new CmdAddNode(vehicle, device));
+                }
+                CmdStack.add(new CmdActionList(cmds, "Add devices"), true);
+
+                var sheets = new Dictionary<string, List<string>>
+                {
+                    ["DataLoggerView"] = ShowTabs(Open(mainView, "CreateOrOpenDataLoggerDocument", logger)),
+                    ["TelemetryView"] = ShowTabs(Open(mainView, "CreateOrOpenTelemetryDocument", fm40)),
+                    ["DisplayView DDU8"] = ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", ddu8Display)),
+                    ["DisplayView DDUS2Plus"] = ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", dduS2Display)),
+                    ["DisplayViewCASM3"] = ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", casm3Display)),
+                };
+
+                Assert.Subset(new HashSet<string>(sheets["DataLoggerView"]), new HashSet<string> { "LoggingSheet", "LoggerSettingsSheet", "StatisticsSheetIXDALIN" });
+                Assert.Equal(new[] { "LoggingSheet", "FM40SettingsSheet", "FM40StatisticsSheet" }, sheets["TelemetryView"]);
+                Assert.Subset(new HashSet<string>(sheets["DisplayView DDU8"]), new HashSet<string> { "DisplayCtrlSheetDDU8", "LEDSourceSheet", "DisplayAlarmsSheet", "DisplaySettingsSheet" });
+                Assert.Contains("DDUS2PlusDisplaySettingsSheet", sheets["DisplayView DDUS2Plus"]);
+                Assert.Contains("DisplayCtrlSheetCASM3", sheets["DisplayViewCASM3"]);
+
+                // A sensor box's and a logger's own views stop at their settings sheet, which reads the
+                // device's A2L data (SettingSheetDeviceCtrl.updateControls): their 008 sheets are
+                // built as PlatformSensorBoxView and PlatformLoggerView build them, in such a view.
+                var boxView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformSensorBoxView>(model, sensorBox);
+                var loggerView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformLoggerView>(model, logger);
+                Assert.Equal(new[] { "MathSourceContainerSheet", "ConditionalSourceContainerSheet", "CANConfigOverviewSheet", "VariableContainerSheet" }, ShowSheets(
+                    new MathSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<MathSourceContainer>()),
+                    new ConditionalSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<ConditionSourceContainer>()),
+                    new CANConfigOverviewSheet(boxView, sensorBox),
+                    new VariableContainerSheet(loggerView, logger.getDirectBoxElement<VariableContainer>())));
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+    }
+}
