@@ -78,6 +78,20 @@ namespace RaceCon.Tests.Flash
         }
 
         [Fact]
+        public void Firmware_flash_of_an_archive_whose_logger_takes_ssh_connects_over_ssh()
+        {
+            string pst = Archive(("DeviceDescription.xml", "<DeviceDescription HostIP=\"127.0.0.1\"><DLP PID=\"2\" DeviceType=\"DLP\" Description=\"Logger\" RemoteShell=\"Ssh\" /></DeviceDescription>"));
+            using (var flash = new FlashFirmware("MS6", pst, "127.0.0.1"))
+            {
+                var error = Run(flash).Last();
+
+                // the SSH shell is asked first, not the Telnet one
+                Assert.Equal(string.Format(App.Properties.Resources.strFlashErrorConnecting, "MS6"), error.ErrorTitle);
+                Assert.StartsWith("Remote shell service connection failed", error.ErrorDetails);
+            }
+        }
+
+        [Fact]
         public void Firmware_flash_of_an_unreadable_archive_ends_with_the_archive_error_before_connecting()
         {
             string file = Path.Combine(mDir, "broken.pst");
