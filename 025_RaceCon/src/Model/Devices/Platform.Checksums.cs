@@ -17,14 +17,19 @@ namespace RaceCon.Model.Devices
 
         private ChecksumFileBuilder ChecksumBuilder => mChecksumFileBuilder ?? (mChecksumFileBuilder = new ChecksumFileBuilder(this));
 
+        private PostProcessingPluginFileBuilder mPluginFileBuilder;
+
+        /// <summary>Runs the description's post-processing plugin (if any) on the files the platform's builders made.</summary>
+        private PostProcessingPluginFileBuilder PluginFileBuilder => mPluginFileBuilder ?? (mPluginFileBuilder = new PostProcessingPluginFileBuilder(this));
+
         /// <summary>The checksums of the last build, indexed by <see cref="IConfigurationFileBuilder.Checksum"/>.</summary>
         [XmlIgnore]
         public uint[] ConfigurationChecksums => ChecksumBuilder.ConfigurationChecksums;
 
-        /// <summary>The platform's own builder followed by its checksum builder; null when it builds no files.</summary>
+        /// <summary>The platform's own builder, its post-processing plugin, then its checksum builder; null when it builds no files.</summary>
         public override IConfigurationFileBuilder ConfigurationFileBuilder =>
             LegacyConfigurationFileBuilder is IConfigurationFileBuilder builder
-                ? new CompositeConfigurationFileBuilder(new IConfigurationFileBuilder[] { builder, ChecksumBuilder })
+                ? new CompositeConfigurationFileBuilder(new IConfigurationFileBuilder[] { builder, PluginFileBuilder, ChecksumBuilder })
                 : null;
 
         /// <summary>
