@@ -100,6 +100,19 @@ namespace RaceCon.Tests.PostProcessing
             }
         }
 
+        /// <summary>
+        /// A plugin built as its build does it: its required support from the GetRequiredPluginSupport
+        /// task, then packed and encrypted (the example's build reports the same support).
+        /// </summary>
+        private string PackedPlugin(string name)
+        {
+            var support = new GetRequiredPluginSupport();
+            Assert.True(support.Execute());
+            string output = Compile(name, support.RequiredPluginSupport);
+            Assert.Contains("RequiredPluginSupport: " + support.RequiredPluginSupport, Pack(output, name));
+            return Path.Combine(output, name + ".rcp");
+        }
+
         /// <summary>The description names the plugin; the .rcp is decrypted as a new program archive does it.</summary>
         private void Install(string rcp, string typeName)
         {
@@ -123,10 +136,7 @@ namespace RaceCon.Tests.PostProcessing
         [Fact]
         public void A_packed_and_encrypted_plugin_is_decrypted_loaded_and_processes_the_platform_configuration()
         {
-            string output = Compile("Plug", "1.0.0.0");
-            string log = Pack(output, "Plug");
-            Assert.Contains("RequiredPluginSupport: 1.0.0.0", log);
-            Install(Path.Combine(output, "Plug.rcp"), "Stamp");
+            Install(PackedPlugin("Plug"), "Stamp");
 
             var files = Build();
 
@@ -139,6 +149,63 @@ namespace RaceCon.Tests.PostProcessing
             Assert.Contains("seen " + names.Length, Messages(LogLevel.Warning));
             Assert.Equal(Crc32.getChecksumFromFile(zip), mLogger.ConfigurationChecksums[(int)IConfigurationFileBuilder.Checksum.POSTPROCESSINGPLUGIN]);
             Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(zip), "Plug", "Plug.dll")));
+        }
+
+        private bool Ran(List<IConfigurationFileBuilder.LocationInfo> files) => files.Any(f => (string)Field(f, "TargetFile") == "plugin.txt");
+
+        /// <summary>
+        /// The program accepts a plugin whose required support has the major version of the task's
+        /// answer and no higher minor version; one without the metadata is invalid.
+        /// </summary>
+        [Fact]
+        public void A_plugin_requiring_no_support_version_or_a_newer_one_is_refused_and_not_run()
+        {
+            foreach (var (name, support, error) in new[] { ("Bare", null, App.Properties.Resources.strPPPInvalid), ("Major", "2.0.0.0", App.Properties.Resources.strPPPErrSupport), ("Minor", "1.1.0.0", App.Properties.Resources.strPPPErrSupport) })
+            {
+                MessageModel.clear();
+                string output = Compile(name, support);
+                Pack(output, name);
+                Install(Path.Combine(output, name + ".rcp"), "Stamp");
+
+                Assert.False(Ran(Build()), name);
+                Assert.Equal(new[] { error }, Messages(LogLevel.Error));
+            }
+        }
+
+        [Fact]
+        public void A_missing_or_foreign_package_and_a_plugin_that_refuses_fails_or_is_no_plugin_are_reported()
+        {
+            // No package where the description points: decrypting warns, and the build cannot read the plugin.
+            Install(Path.Combine(mDir, "Gone.rcp"), "Stamp");
+            Assert.Equal(new[] { App.Properties.Resources.strPPPErrDecrypt }, Messages(LogLevel.Warning));
+            Assert.Throws<FileNotFoundException>(() => Build());
+
+            // A package not encrypted with the program's key (the plain zip): decrypting warns, extracting fails.
+            MessageModel.clear();
+            string rcp = PackedPlugin("Plug");
+            string foreign = Path.Combine(mDir, "Foreign.rcp");
+            File.Copy(Path.ChangeExtension(rcp, ".zip"), foreign);
+            Install(foreign, "Stamp");
+            Assert.Equal(new[] { App.Properties.Resources.strPPPErrDecrypt }, Messages(LogLevel.Warning));
+            Assert.False(Ran(Build()));
+            Assert.StartsWith(App.Properties.Resources.strPPPLoadErr, Messages(LogLevel.Error).Single());
+
+            Install(rcp, "Refuse");
+            foreach (var (type, error) in new[] { ("Refuse", "refused"), ("Broken", App.Properties.Resources.strPPPLoadErr + "broken") })
+            {
+                MessageModel.clear();
+                mDescription.Features.PostProcessingPlugin.TypeName = type;
+                Assert.False(Ran(Build()), type);
+                Assert.Equal(new[] { error }, Messages(LogLevel.Error));
+            }
+
+            // A type that is no plugin is refused by the plugin's domain with strPPPErrImpl; that domain takes
+            // the default domain's config, which under RaceCon.exe has the resources' binding redirect, under the
+            // test host not, so only the load error's start is checked here.
+            MessageModel.clear();
+            mDescription.Features.PostProcessingPlugin.TypeName = "NotAPlugin";
+            Assert.False(Ran(Build()));
+            Assert.StartsWith(App.Properties.Resources.strPPPLoadErr, Messages(LogLevel.Error).Single());
         }
     }
 }
