@@ -127,12 +127,12 @@ namespace RaceCon.Common
         }
 
         /// <summary>
-        /// Adds an <see cref="ICmd"/> to the command stack.
+        /// Adds an <see cref="ICmd"/> to the command stack and executes it.
         /// </summary>
         /// <param name="command">Command to be added to the stack.</param>
         public static void add(ICmd command)
         {
-            add(command, false);
+            add(command, true);
         }
 
         /// <summary>
