@@ -121,5 +121,32 @@ namespace RaceCon.Tests.Sheets
             CmdStack.undo();
             Assert.Empty(computed.getDirectBoxElementList<GearLookupSource>());
         }
+
+        /// <summary>A vehicle source's wizard (dropped on the vehicle) adds it to the vehicle, linked to the logger chosen on its page.</summary>
+        [Fact]
+        public void A_fuel_consumption_made_by_its_wizard_stands_in_the_vehicle_linked_to_its_logger()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var logger = new PlatformLoggerC60();
+            var flow = new ChannelCan { Name = "Fuel flow" };
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(vehicle, flow), true);
+
+            using (WizardMeasurementSourceBase wizard = new FuelConsumption().getWizard(vehicle))
+            {
+                // the page's choices, then Finish
+                object data = wizard.WizardData;
+                data.GetType().GetField("Device", Members).SetValue(data, logger);
+                data.GetType().GetField("FuelConsInput", Members).SetValue(data, flow);
+                data.GetType().GetField("ResetSignalSource", Members).SetValue(data, flow);
+                typeof(WizardMeasurementSourceBase).GetMethod("createMeasurementSource", Members).Invoke(wizard, null);
+            }
+
+            FuelConsumption fuel = Assert.Single(vehicle.getDirectBoxElementList<FuelConsumption>());
+            Assert.Same(logger, fuel.ConfigDevice);
+            CmdStack.undo();
+            Assert.Empty(vehicle.getDirectBoxElementList<FuelConsumption>());
+        }
     }
 }
