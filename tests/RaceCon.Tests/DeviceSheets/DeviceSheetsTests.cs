@@ -7,6 +7,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
+using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using Xunit;
@@ -57,10 +58,15 @@ namespace RaceCon.Tests.DeviceSheets
         private static List<string> ShowTabs(Control control)
         {
             var sheets = new List<string>();
-            foreach (var tabs in Descendants(control).OfType<global::DevExpress.XtraTab.XtraTabControl>().ToList())
+            foreach (var tabs in new[] { control }.Concat(Descendants(control)).OfType<global::DevExpress.XtraTab.XtraTabControl>().ToList())
             {
                 foreach (global::DevExpress.XtraTab.XtraTabPage page in tabs.TabPages)
                 {
+                    if (Descendants(page).OfType<DDUS2PlusDisplaySettingsSheet>().Any())
+                    {
+                        // Shown under Mono, this sheet's layout never settles (README notes): it is only built.
+                        continue;
+                    }
                     tabs.SelectedTabPage = page;
                     Application.DoEvents();
                 }
@@ -114,6 +120,10 @@ namespace RaceCon.Tests.DeviceSheets
         {
             Form mainView = StartMainWindow();
             var model = (IBoxModel)Get(mainView, "mModel");
+            var errors = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+            var dialogs = new Start.ModalAnswers(f => false);
             try
             {
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
@@ -165,6 +175,76 @@ namespace RaceCon.Tests.DeviceSheets
                     new ConditionalSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<ConditionSourceContainer>()),
                     new CANConfigOverviewSheet(boxView, sensorBox),
                     new VariableContainerSheet(loggerView, logger.getDirectBoxElement<VariableContainer>())));
+                Assert.Empty(errors);
+                Assert.Empty(dialogs.Seen);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                Application.ThreadException -= onError;
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+    
+
+
+        private static T Field<T>(object owner, string field) => (T)Get(owner, field);
+
+        /// <summary>
+        /// The DDU8 alarm sheet's "Edit" entry (DisplayAlarmsSheet.tsmiEditEntries_Click) opens the
+        /// alarm wizard; its limits page sets the upper threshold, and OK stores the change as one
+        /// undoable command.
+        /// </summary>
+        [Fact]
+        public void A_display_alarms_threshold_is_set_in_the_alarm_sheets_wizard_stored_and_undone()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
+                var ddu8 = new PlatformLoggerDDU8();
+                var alarm = new XmlDisplayAlarmElement(DisplayTypes.DDU8);
+                var display = With(new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel), With(new DisplayPage(), alarm), new DisplayAlarmContainer());
+                ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
+                CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu8) }, "Add DDU8"), true);
+
+                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<DisplayAlarmsSheet>().Single();
+                var grid = Field<DataGridView>(sheet, "dgvAlarms");
+                Assert.Equal(1, grid.RowCount);
+                grid.Rows[0].Selected = true;
+
+                using (new Start.ModalAnswers(form =>
+                {
+                    if (!(form is DDUXMLAlarmWizard))
+                    {
+                        return false;
+                    }
+                    var tabs = Field<TabControl>(form, "wizardTabCtrl");
+                    tabs.SelectedIndex = 2;
+                    Application.DoEvents();
+                    object limits = Get(form, "dduxmlLimitCtrl1");
+                    var useUpper = Field<CheckBox>(limits, "cbUseUpperLimit");
+                    useUpper.Checked = true;
+                    limits.GetType().GetMethod("cbUseLowerLimit_Click", Members).Invoke(limits, new object[] { useUpper, EventArgs.Empty });
+                    Field<Control>(limits, "nudUpperLimit").Text = "120";
+                    Descendants(form).OfType<Button>().First(b => Equals(b.Tag, global::GardeVik.DialogForm.ButtonsType.Ok)).PerformClick();
+                    return true;
+                }))
+                {
+                    Field<ToolStripMenuItem>(sheet, "tsmiEditEntries").PerformClick();
+                }
+
+                Assert.True(alarm.UseUpperLimit);
+                Assert.Equal(120f, alarm.UpperLimitDeco.Limit);
+                CmdStack.undo();
+                Assert.False(alarm.UseUpperLimit);
+                Assert.NotEqual(120f, alarm.UpperLimitDeco.Limit);
             }
             finally
             {
