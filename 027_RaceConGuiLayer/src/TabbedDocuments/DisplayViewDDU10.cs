@@ -84,7 +84,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 // host gets SafeLayout before this view's host takes over.
                 LastActiveHost?.SafeLayout(null);
                 LastActiveHost = DisplayHost;
-                DisplayHost.SetLayout(null);
+                DisplayHost?.SetLayout(null);
             }
         }
 

@@ -143,8 +143,12 @@ namespace RaceCon.Tests.DeviceSheets
                 var casm3Display = With(new GroupDisplayCASM3(casm3, DisplaySwitches.Channel), new DisplayPage());
                 casm3.AddBoxElement(new BoxElement[] { casm3Display }, false, -1);
 
+                var ddu10 = new DDU10 { DLP = casm3.DLP };
+                var ddu10Display = new GroupDisplayDDU10(ddu10, DisplaySwitches.Channel);
+                ddu10.AddBoxElement(new BoxElement[] { ddu10Display }, false, -1);
+
                 var cmds = new List<ICmd>();
-                foreach (Device device in new Device[] { logger, sensorBox, fm40, ddu8, dduS2, casm3 })
+                foreach (Device device in new Device[] { logger, sensorBox, fm40, ddu8, dduS2, casm3, ddu10 })
                 {
                     cmds.Add(new CmdAddNode(vehicle, device));
                 }
@@ -164,6 +168,13 @@ namespace RaceCon.Tests.DeviceSheets
                 Assert.Subset(new HashSet<string>(sheets["DisplayView DDU8"]), new HashSet<string> { "DisplayCtrlSheetDDU8", "LEDSourceSheet", "DisplayAlarmsSheet", "DisplaySettingsSheet" });
                 Assert.Contains("DDUS2PlusDisplaySettingsSheet", sheets["DisplayView DDUS2Plus"]);
                 Assert.Contains("DisplayCtrlSheetCASM3", sheets["DisplayViewCASM3"]);
+
+                // A DDU10's sheets sit on its display host, which needs the toolbox and display
+                // template of its program archive: without them the view reports the renderer
+                // error and shows nothing (DisplayViewDDU10.InitializeAndGetBaseControl).
+                MessageModel.clear();
+                Assert.Empty(ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", ddu10Display)));
+                Assert.Contains(MessageModel.Messages, m => m.Message == string.Format(App.Properties.Resources.strErrRenderer, ddu10.GappDirectorySource));
 
                 // A sensor box's and a logger's own views stop at their settings sheet, which reads the
                 // device's A2L data (SettingSheetDeviceCtrl.updateControls): their 008 sheets are
@@ -251,6 +262,36 @@ namespace RaceCon.Tests.DeviceSheets
                 model.IsDirty = false;
                 mainView.Close();
                 mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
+        /// A DDU10 alarm's priority is its place in its alarm area: the DDU10 alarm sheet's move
+        /// buttons (DisplayDDU10AlarmSheet.BtnMoveClick) push a CmdIndexChanged. The sheet itself needs
+        /// the DDU10 display host, so the command runs as the sheet makes it.
+        /// </summary>
+        [Fact]
+        public void A_ddu10_alarms_priority_is_raised_by_the_move_command_and_undone()
+        {
+            using (var model = new BoxModel())
+            {
+                CmdStack.clear();
+                var vehicle = new Vehicle("Test car");
+                model.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+                var first = new DDUXAlarmElement();
+                var second = new DDUXAlarmElement();
+                var area = With(new DisplayAlarmArea(0, "Area", 0, 0, 100, 50), first, second);
+                var ddu10 = new DDU10();
+                ddu10.AddBoxElement(new BoxElement[] { With(new GroupDisplayDDU10(), With(new DisplayAlarmPage(), area)) }, false, -1);
+                CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu10) }, "Add DDU10"), true);
+
+                // "Move up" on the second row: index 1 to 0.
+                CmdStack.add(new CmdIndexChanged(second, 1, 0, "Increased priority"), true);
+                Assert.Equal(new[] { second, first }, area.getDirectBoxElementList<DDUXAlarmElement>());
+
+                CmdStack.undo();
+                Assert.Equal(new[] { first, second }, area.getDirectBoxElementList<DDUXAlarmElement>());
                 CmdStack.clear();
             }
         }
