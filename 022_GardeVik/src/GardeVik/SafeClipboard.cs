@@ -15,10 +15,17 @@ namespace GardeVik
         private const int Attempts = 5;
         private const int RetryDelayMs = 50;
 
+        // Mono's X11 clipboard carries text and images only: the objects put there by this
+        // process are kept here too, so they can be read back as the Windows clipboard gives them.
+        private static IDataObject sOwnData;
+
         public static void SetText(string text)
         {
             if (!string.IsNullOrEmpty(text))
+            {
+                sOwnData = null;
                 Run(null, () => Clipboard.SetText(text));
+            }
         }
 
         public static string GetText(TextDataFormat format)
@@ -34,7 +41,10 @@ namespace GardeVik
         public static void SetDataObject(object data, Control owner = null)
         {
             if (data != null)
+            {
+                sOwnData = data as IDataObject ?? new DataObject(data);
                 Run(owner, () => Clipboard.SetDataObject(data, true));
+            }
         }
 
         /// <summary>
@@ -56,12 +66,12 @@ namespace GardeVik
 
         public static T GetData<T>() where T : class
         {
-            return Run(null, () => Clipboard.GetDataObject()?.GetData(typeof(T)) as T);
+            return Run(null, () => Clipboard.GetDataObject()?.GetData(typeof(T)) as T) ?? sOwnData?.GetData(typeof(T)) as T;
         }
 
         public static bool GetDataPresent(Type type)
         {
-            return Run(null, () => Clipboard.GetDataObject()?.GetDataPresent(type) ?? false);
+            return Run(null, () => Clipboard.GetDataObject()?.GetDataPresent(type) ?? false) || (sOwnData?.GetDataPresent(type) ?? false);
         }
 
         public static bool GetDataPresent<T>()
