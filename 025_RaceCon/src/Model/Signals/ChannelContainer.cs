@@ -612,7 +612,7 @@ namespace RaceCon.Model.Signals
                             cmdStack.Add(new CmdAddNode(this, channel));
                         }
                         // Recorded as one undo step even when no channels were created.
-                        CmdStack.add(new CmdActionList(cmdStack, "Imported CAN channels."));
+                        CmdStack.add(new CmdActionList(cmdStack, "Imported CAN channels."), true);
                     }
                     finally
                     {
