@@ -48,6 +48,9 @@ namespace RaceCon.GuiLayer
             // InInit stops the change handlers from validating or rewriting values while the
             // controls are being filled.
             InInit = true;
+            // OK only leads to the signal page (Dlg_ButtonClicked); the right-hand button ends the dialog.
+            getButton(ButtonsType.OK).DialogResult = DialogResult.None;
+            getButton(ButtonsType.RIGHT).DialogResult = DialogResult.OK;
 
             mContainer = container;
             canOutCheck = platform.getCanOutCheck(mContainer);

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GardeVik;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using RaceCon.Tests.Start;
+using Xunit;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
+
+namespace RaceCon.Tests.CanMessages
+{
+    /// <summary>
+    /// CAN messages as the CAN configuration sheet of a logger defines them: its "add CAN in" and
+    /// "add CAN out" drop-downs list the logger's buses, an item opens the message dialog, and the
+    /// dialog's change set is stored as one undoable step; an existing CAN-in channel is edited
+    /// through the same dialog.
+    /// </summary>
+    [Collection("User settings")]
+    public class CanMessageDialogTests : IDisposable
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        private readonly Form mMainView;
+        private readonly IBoxModel mModel;
+        private readonly Form mHost = new Form { Width = 1200, Height = 800 };
+        private readonly List<string> mFailures = new List<string>();
+        private readonly ThreadExceptionEventHandler mOnError;
+        private readonly PlatformLoggerC60 mLogger;
+
+        private static object Get(object owner, string field)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, Members | BindingFlags.DeclaredOnly);
+                if (info != null)
+                    return info.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, field);
+        }
+
+        public CanMessageDialogTests()
+        {
+            Assert.True(RcSettings.LoadUserSettings());
+            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
+            LicenseVerifier.LoadStartupLicense();
+            mOnError = (s, e) => mFailures.Add(e.Exception.ToString());
+            Application.ThreadException += mOnError;
+            mMainView = (Form)Activator.CreateInstance(typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.MainView", true));
+            mModel = (IBoxModel)Get(mMainView, "mModel");
+            mMainView.Show();
+            Application.DoEvents();
+
+            Vehicle vehicle = mModel.Box.getDirectBoxElement<Vehicle>();
+            mLogger = new PlatformLoggerC60();
+            var bus = new CanBus();
+            CmdStack.add(new CmdAddNode(vehicle, mLogger), true);
+            CmdStack.add(new CmdAddNode(mLogger, new CalibrationItemsContainer()), true);
+            CmdStack.add(new CmdAddNode(mLogger, bus), true);
+            CmdStack.add(new CmdAddNode(bus, new ChannelContainer()), true);
+            CmdStack.add(new CmdAddNode(bus, new CanOutChannelContainer()), true);
+        }
+
+        /// <summary>The sheet as PlatformLoggerView builds it (that view's settings sheet needs the logger's A2L data), shown.</summary>
+        private CANConfigOverviewSheet ShowSheet()
+        {
+            var view = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformLoggerView>(mModel, mLogger);
+            var sheet = new CANConfigOverviewSheet(view, mLogger) { Dock = DockStyle.Fill };
+            var tabs = new global::RaceCon.GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
+            var page = new global::RaceCon.GuiLayer.DocView.FixedTabPage("CAN", (IImageProvider)mLogger);
+            page.Controls.Add(sheet);
+            tabs.TabPages.Add(page);
+            mHost.Controls.Add(tabs);
+            mHost.Show();
+            Application.DoEvents();
+            return sheet;
+        }
+
+        public void Dispose()
+        {
+            mHost.Close();
+            mHost.Dispose();
+            mModel.IsDirty = false;
+            mMainView.Close();
+            mMainView.Dispose();
+            Application.ThreadException -= mOnError;
+            CmdStack.clear();
+        }
+
+        private ChannelContainer CanIn => mLogger.getDirectBoxElement<CanBus>().getDirectBoxElement<ChannelContainer>();
+
+        private CanOutChannelContainer CanOut => mLogger.getDirectBoxElement<CanBus>().getDirectBoxElement<CanOutChannelContainer>();
+
+        /// <summary>Opens the sheet's drop-down (which lists the buses) and clicks the bus's item, with the dialog answered.</summary>
+        private List<string> AddThroughSheet(string dropDown, Func<Form, bool> answer)
+        {
+            var button = (ToolStripDropDownButton)Get(ShowSheet(), dropDown);
+            using (var answers = new ModalAnswers(answer))
+            {
+                button.ShowDropDown();
+                ToolStripItem item = button.DropDownItems.Cast<ToolStripItem>().Single();
+                button.HideDropDown();
+                item.PerformClick();
+                Application.DoEvents();
+                Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+                return answers.Seen;
+            }
+        }
+
+        private static bool Press(DialogForm dialog, DialogForm.ButtonsType type)
+        {
+            Button button = dialog.getButton(type);
+            if (button == null || !button.Enabled)
+                return false;
+            button.PerformClick();
+            return true;
+        }
+
+        /// <summary>Sets the id, adds two signals and presses OK.</summary>
+        private static bool DefineCanIn(Form form, uint id)
+        {
+            if (!(form is CANInMsgDlg dialog))
+                return false;
+            ((NumericUpDown)Get(dialog, "nudId")).Value = id;
+            var add = (Button)Get(dialog, "btnAdd");
+            add.PerformClick();
+            add.PerformClick();
+            return Press(dialog, DialogForm.ButtonsType.OK);
+        }
+
+        [Fact]
+        public void A_can_in_message_defined_in_its_dialog_is_stored_on_the_bus_and_undone()
+        {
+            List<string> seen = AddThroughSheet("tsbAddCanIn", form => DefineCanIn(form, 0x123));
+
+            Assert.Single(seen);
+            List<ChannelCan> channels = CanIn.getDirectBoxElementList<ChannelCan>();
+            Assert.Equal(new[] { "new_CAN_channel1", "new_CAN_channel2" }, channels.Select(c => c.Name));
+            Assert.All(channels, c => Assert.Equal(0x123u, c.CanId));
+            Assert.Equal(new ushort[] { 0, 1 }, channels.Select(c => c.DataStart));
+
+            CmdStack.undo();
+            Assert.Empty(CanIn.getDirectBoxElementList<ChannelCan>());
+        }
+
+        [Fact]
+        public void A_can_out_message_defined_in_its_dialog_is_stored_on_the_bus_and_undone()
+        {
+            List<string> seen = AddThroughSheet("tsbAddCanOut", form =>
+            {
+                if (!(form is CANOutMsgDlg dialog))
+                    return false;
+                ((NumericUpDown)Get(dialog, "nudId")).Value = 0x321;
+                // OK leads from the message page to the signal page, where a constant is added.
+                if (!Press(dialog, DialogForm.ButtonsType.OK) || dialog.DialogResult != DialogResult.None)
+                    return false;
+                ((ToolStripItem)Get(dialog, "tsmiAddConst")).PerformClick();
+                return Press(dialog, DialogForm.ButtonsType.RIGHT);
+            });
+
+            Assert.Single(seen);
+            CanMessage message = CanOut.getDirectBoxElementList<CanMessage>().Single();
+            Assert.Equal(0x321u, message.CanId);
+            Assert.Equal(new[] { "Constant" }, message.getBoxElementList<CanOutChannel>().Select(c => c.Name));
+
+            CmdStack.undo();
+            Assert.Empty(CanOut.getDirectBoxElementList<CanMessage>());
+        }
+
+        [Fact]
+        public void An_existing_can_in_messages_id_changed_in_its_dialog_is_stored_at_once_and_undone()
+        {
+            var channel = new ChannelCan { Name = "Speed", CanId = 0x100, BitOrByte = BitOrByteType.BYTE, DataLength = 2 };
+            CmdStack.add(new CmdAddNode(CanIn, channel), true);
+            CANConfigOverviewSheet sheet = ShowSheet();
+            ((DataGridView)Get(sheet, "dgvCanMessages")).Rows[0].Selected = true;
+            sheet.onIdle(0);
+
+            // A new id with the signal's rename pending: the dialog asks, and Yes stores both at
+            // once (the dialog then has nothing left to store, so it is left with Cancel).
+            var storedBeforeClose = new List<uint>();
+            using (var answers = new ModalAnswers(form =>
+            {
+                if (form is CANInMsgDlg dialog)
+                {
+                    ((TextBox)Get(dialog, "tbName")).Text = "Speed_front";
+                    ((NumericUpDown)Get(dialog, "nudId")).Value = 0x200;
+                    storedBeforeClose.Add(channel.CanId);
+                    return false;
+                }
+                form.DialogResult = DialogResult.Yes;
+                return true;
+            }))
+            {
+                ((ToolStripItem)Get(sheet, "tsbEdit")).PerformClick();
+                Application.DoEvents();
+                Assert.Equal(2, answers.Seen.Count);
+            }
+
+            Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+            Assert.Equal(new[] { 0x200u }, storedBeforeClose);
+            Assert.Same(channel, CanIn.getDirectBoxElementList<ChannelCan>().Single());
+            Assert.Equal("Speed_front", channel.Name);
+
+            CmdStack.undo();
+            Assert.Equal(0x100u, channel.CanId);
+            Assert.Equal("Speed", channel.Name);
+        }
+    }
+}
