@@ -213,5 +213,65 @@ namespace RaceCon.Tests.CanMessages
             Assert.Equal(0x100u, channel.CanId);
             Assert.Equal("Speed", channel.Name);
         }
+
+        [Fact]
+        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_and_a_mux_value_beyond_the_multiplexer_and_cut_a_standard_id()
+        {
+            // A message that holds a channel is not overwritten: on a logger below CAN-out version 4 its id stays taken.
+            var engine = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
+            CmdStack.add(new CmdAddNode(CanOut, engine), true);
+            CmdStack.add(new CmdAddNode(engine, new CanOutChannel()), true);
+            ShowSheet();
+
+            // Shown without blocking, as the sheet makes it; its handlers are driven as a user's edits raise them.
+            using (var dialog = new CANOutMsgDlg(CanOut))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                Button ok = dialog.getButton(DialogForm.ButtonsType.OK);
+                var id = (NumericUpDown)Get(dialog, "nudId");
+                id.Value = 0x100;
+                Assert.False(ok.Enabled);
+                id.Value = 0x101;
+                Assert.True(ok.Enabled);
+
+                var grid = (ComboBox)Get(dialog, "cmbGrid");
+                MethodInfo gridCommitted = typeof(CANOutMsgDlg).GetMethod("cmbGrid_SelectionChangeCommitted", Members);
+                object hundredHz = grid.SelectedItem;
+                grid.SelectedItem = CanMessage.GridTypes._Event.GetDescription();
+                gridCommitted.Invoke(dialog, new object[] { grid, EventArgs.Empty });
+                Assert.False(ok.Enabled);
+                grid.SelectedItem = hundredHz;
+                gridCommitted.Invoke(dialog, new object[] { grid, EventArgs.Empty });
+                Assert.True(ok.Enabled);
+                dialog.Close();
+            }
+
+            // Clearing "extended" cuts a 29-bit id to the largest standard one.
+            using (var dialog = new CANInMsgDlg(CanIn))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var extended = (CheckBox)Get(dialog, "chkExtended");
+                var id = (NumericUpDown)Get(dialog, "nudId");
+                extended.Checked = true;
+                id.Value = 0x1ABCDEF0;
+                extended.Checked = false;
+                Assert.Equal(0x7FFu, (uint)id.Value);
+
+                // A signal's multiplexer value must fit in the message's 8-bit multiplexer.
+                ((ToolStripItem)Get(dialog, "tsmiAddMux")).PerformClick();
+                ((Button)Get(dialog, "btnAdd")).PerformClick();
+                Button ok = dialog.getButton(DialogForm.ButtonsType.OK);
+                var muxValue = (NumericUpDown)Get(dialog, "nudMuxValue");
+                ((CheckGroupBox)Get(dialog, "gbMux")).Checked = true;
+                muxValue.Value = 255;
+                Assert.True(ok.Enabled);
+                muxValue.Value = 256;
+                Assert.False(ok.Enabled);
+                dialog.Close();
+            }
+            Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+        }
     }
 }
