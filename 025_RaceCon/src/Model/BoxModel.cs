@@ -219,7 +219,15 @@ namespace RaceCon.Model
             html.Append("</body></html>");
             string file = Path.Combine(outputPath, Path.GetFileNameWithoutExtension(OpenProjectFileName ?? mBox.ProjectName) + ".html");
             File.WriteAllText(file, html.ToString(), Encoding.UTF8);
-            Process.Start(new ProcessStartInfo(file) { UseShellExecute = true, Verb = openOnlyInBrowser ? "open" : "print" });
+            try
+            {
+                Process.Start(new ProcessStartInfo(file) { UseShellExecute = true, Verb = openOnlyInBrowser ? "open" : "print" });
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // No program is registered for the page (e.g. no desktop opener under Mono): it stays written.
+                RcLogger.Warn(this, "Unable to open the print page " + file + ": " + ex.Message);
+            }
         }
 
         #endregion
