@@ -64,7 +64,8 @@ namespace RaceCon.Tests.DeviceSheets
                 {
                     if (Descendants(page).OfType<DDUS2PlusDisplaySettingsSheet>().Any())
                     {
-                        // Shown under Mono, this sheet's layout never settles (README notes): it is only built.
+                        // Shown under Mono, this sheet never settles: its brightness grid (columns in Fill mode, in
+                        // the auto-sized table) repaints without end. It is only built.
                         continue;
                     }
                     tabs.SelectedTabPage = page;
