@@ -1395,7 +1395,10 @@ namespace RaceCon.GuiLayer
                 return true;
             }
 
+            // The name's error, set by canIn_PropertyChanged right before, outlives the clear: it is read below.
+            String nameError = epr.GetError(tbName);
             epr.Clear();
+            SetError(tbName, nameError);
             CheckSignalMuxLimit();
 
             if (!nudId.IsValid)

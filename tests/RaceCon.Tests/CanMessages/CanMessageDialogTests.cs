@@ -215,12 +215,13 @@ namespace RaceCon.Tests.CanMessages
         }
 
         [Fact]
-        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_and_a_mux_value_beyond_the_multiplexer_and_cut_a_standard_id()
+        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_and_a_mux_value_beyond_the_multiplexer_a_used_channel_name_and_cut_a_standard_id()
         {
             // A message that holds a channel is not overwritten: on a logger below CAN-out version 4 its id stays taken.
             var engine = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
             CmdStack.add(new CmdAddNode(CanOut, engine), true);
             CmdStack.add(new CmdAddNode(engine, new CanOutChannel()), true);
+            CmdStack.add(new CmdAddNode(CanIn, new ChannelCan { Name = "Speed", CanId = 0x10 }), true);
             ShowSheet();
 
             // Shown without blocking, as the sheet makes it; its handlers are driven as a user's edits raise them.
@@ -269,6 +270,14 @@ namespace RaceCon.Tests.CanMessages
                 Assert.True(ok.Enabled);
                 muxValue.Value = 256;
                 Assert.False(ok.Enabled);
+                muxValue.Value = 255;
+
+                // A signal's name must be free among the bus's channels.
+                var name = (TextBox)Get(dialog, "tbName");
+                name.Text = "Speed";
+                Assert.False(ok.Enabled);
+                name.Text = "Speed2";
+                Assert.True(ok.Enabled);
                 dialog.Close();
             }
             Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
