@@ -7,6 +7,7 @@ using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
+using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using Xunit;
@@ -57,10 +58,15 @@ namespace RaceCon.Tests.DeviceSheets
         private static List<string> ShowTabs(Control control)
         {
             var sheets = new List<string>();
-            foreach (var tabs in Descendants(control).OfType<global::DevExpress.XtraTab.XtraTabControl>().ToList())
+            foreach (var tabs in new[] { control }.Concat(Descendants(control)).OfType<global::DevExpress.XtraTab.XtraTabControl>().ToList())
             {
                 foreach (global::DevExpress.XtraTab.XtraTabPage page in tabs.TabPages)
                 {
+                    if (Descendants(page).OfType<DDUS2PlusDisplaySettingsSheet>().Any())
+                    {
+                        // Shown under Mono, this sheet's layout never settles (README notes): it is only built.
+                        continue;
+                    }
                     tabs.SelectedTabPage = page;
                     Application.DoEvents();
                 }
@@ -114,6 +120,10 @@ namespace RaceCon.Tests.DeviceSheets
         {
             Form mainView = StartMainWindow();
             var model = (IBoxModel)Get(mainView, "mModel");
+            var errors = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+            var dialogs = new Start.ModalAnswers(f => false);
             try
             {
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
@@ -133,8 +143,12 @@ namespace RaceCon.Tests.DeviceSheets
                 var casm3Display = With(new GroupDisplayCASM3(casm3, DisplaySwitches.Channel), new DisplayPage());
                 casm3.AddBoxElement(new BoxElement[] { casm3Display }, false, -1);
 
+                var ddu10 = new DDU10 { DLP = casm3.DLP };
+                var ddu10Display = new GroupDisplayDDU10(ddu10, DisplaySwitches.Channel);
+                ddu10.AddBoxElement(new BoxElement[] { ddu10Display }, false, -1);
+
                 var cmds = new List<ICmd>();
-                foreach (Device device in new Device[] { logger, sensorBox, fm40, ddu8, dduS2, casm3 })
+                foreach (Device device in new Device[] { logger, sensorBox, fm40, ddu8, dduS2, casm3, ddu10 })
                 {
                     cmds.Add(new CmdAddNode(vehicle, device));
                 }
@@ -155,6 +169,13 @@ namespace RaceCon.Tests.DeviceSheets
                 Assert.Contains("DDUS2PlusDisplaySettingsSheet", sheets["DisplayView DDUS2Plus"]);
                 Assert.Contains("DisplayCtrlSheetCASM3", sheets["DisplayViewCASM3"]);
 
+                // A DDU10's sheets sit on its display host, which needs the toolbox and display
+                // template of its program archive: without them the view reports the renderer
+                // error and shows nothing (DisplayViewDDU10.InitializeAndGetBaseControl).
+                MessageModel.clear();
+                Assert.Empty(ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", ddu10Display)));
+                Assert.Contains(MessageModel.Messages, m => m.Message == string.Format(App.Properties.Resources.strErrRenderer, ddu10.GappDirectorySource));
+
                 // A sensor box's and a logger's own views stop at their settings sheet, which reads the
                 // device's A2L data (SettingSheetDeviceCtrl.updateControls): their 008 sheets are
                 // built as PlatformSensorBoxView and PlatformLoggerView build them, in such a view.
@@ -165,12 +186,112 @@ namespace RaceCon.Tests.DeviceSheets
                     new ConditionalSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<ConditionSourceContainer>()),
                     new CANConfigOverviewSheet(boxView, sensorBox),
                     new VariableContainerSheet(loggerView, logger.getDirectBoxElement<VariableContainer>())));
+                Assert.Empty(errors);
+                Assert.Empty(dialogs.Seen);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                Application.ThreadException -= onError;
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+    
+
+
+        private static T Field<T>(object owner, string field) => (T)Get(owner, field);
+
+        /// <summary>
+        /// The DDU8 alarm sheet's "Edit" entry (DisplayAlarmsSheet.tsmiEditEntries_Click) opens the
+        /// alarm wizard; its limits page sets the upper threshold, and OK stores the change as one
+        /// undoable command.
+        /// </summary>
+        [Fact]
+        public void A_display_alarms_threshold_is_set_in_the_alarm_sheets_wizard_stored_and_undone()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
+                var ddu8 = new PlatformLoggerDDU8();
+                var alarm = new XmlDisplayAlarmElement(DisplayTypes.DDU8);
+                var display = With(new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel), With(new DisplayPage(), alarm), new DisplayAlarmContainer());
+                ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
+                CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu8) }, "Add DDU8"), true);
+
+                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<DisplayAlarmsSheet>().Single();
+                var grid = Field<DataGridView>(sheet, "dgvAlarms");
+                Assert.Equal(1, grid.RowCount);
+                grid.Rows[0].Selected = true;
+
+                using (new Start.ModalAnswers(form =>
+                {
+                    if (!(form is DDUXMLAlarmWizard))
+                    {
+                        return false;
+                    }
+                    var tabs = Field<TabControl>(form, "wizardTabCtrl");
+                    tabs.SelectedIndex = 2;
+                    Application.DoEvents();
+                    object limits = Get(form, "dduxmlLimitCtrl1");
+                    var useUpper = Field<CheckBox>(limits, "cbUseUpperLimit");
+                    useUpper.Checked = true;
+                    limits.GetType().GetMethod("cbUseLowerLimit_Click", Members).Invoke(limits, new object[] { useUpper, EventArgs.Empty });
+                    Field<Control>(limits, "nudUpperLimit").Text = "120";
+                    Descendants(form).OfType<Button>().First(b => Equals(b.Tag, global::GardeVik.DialogForm.ButtonsType.Ok)).PerformClick();
+                    return true;
+                }))
+                {
+                    Field<ToolStripMenuItem>(sheet, "tsmiEditEntries").PerformClick();
+                }
+
+                Assert.True(alarm.UseUpperLimit);
+                Assert.Equal(120f, alarm.UpperLimitDeco.Limit);
+                CmdStack.undo();
+                Assert.False(alarm.UseUpperLimit);
+                Assert.NotEqual(120f, alarm.UpperLimitDeco.Limit);
             }
             finally
             {
                 model.IsDirty = false;
                 mainView.Close();
                 mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
+        /// A DDU10 alarm's priority is its place in its alarm area: the DDU10 alarm sheet's move
+        /// buttons (DisplayDDU10AlarmSheet.BtnMoveClick) push a CmdIndexChanged. The sheet itself needs
+        /// the DDU10 display host, so the command runs as the sheet makes it.
+        /// </summary>
+        [Fact]
+        public void A_ddu10_alarms_priority_is_raised_by_the_move_command_and_undone()
+        {
+            using (var model = new BoxModel())
+            {
+                CmdStack.clear();
+                var vehicle = new Vehicle("Test car");
+                model.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+                var first = new DDUXAlarmElement();
+                var second = new DDUXAlarmElement();
+                var area = With(new DisplayAlarmArea(0, "Area", 0, 0, 100, 50), first, second);
+                var ddu10 = new DDU10();
+                ddu10.AddBoxElement(new BoxElement[] { With(new GroupDisplayDDU10(), With(new DisplayAlarmPage(), area)) }, false, -1);
+                CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu10) }, "Add DDU10"), true);
+
+                // "Move up" on the second row: index 1 to 0.
+                CmdStack.add(new CmdIndexChanged(second, 1, 0, "Increased priority"), true);
+                Assert.Equal(new[] { second, first }, area.getDirectBoxElementList<DDUXAlarmElement>());
+
+                CmdStack.undo();
+                Assert.Equal(new[] { first, second }, area.getDirectBoxElementList<DDUXAlarmElement>());
                 CmdStack.clear();
             }
         }
