@@ -652,6 +652,8 @@ namespace RaceCon.GuiLayer
         {
             if (InInit)
                 return;
+            // As the constructor sets it for a message: 29 bits when extended, 11 bits otherwise.
+            nudId.Maximum = chkExtended.Checked ? 0x1fffffff : 0x7ff;
 
             getButton(ButtonsType.OK).Enabled = CheckMsgPage();
             getButton(ButtonsType.RIGHT).Enabled = CheckAll();

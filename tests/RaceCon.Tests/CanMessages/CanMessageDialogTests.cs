@@ -215,7 +215,7 @@ namespace RaceCon.Tests.CanMessages
         }
 
         [Fact]
-        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_and_a_mux_value_beyond_the_multiplexer_a_used_channel_name_and_cut_a_standard_id()
+        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_a_mux_value_beyond_the_multiplexer_and_a_used_channel_name_and_size_the_id_by_extended()
         {
             // A message that holds a channel is not overwritten: on a logger below CAN-out version 4 its id stays taken.
             var engine = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
@@ -244,6 +244,11 @@ namespace RaceCon.Tests.CanMessages
                 Assert.False(ok.Enabled);
                 grid.SelectedItem = hundredHz;
                 gridCommitted.Invoke(dialog, new object[] { grid, EventArgs.Empty });
+                Assert.True(ok.Enabled);
+
+                // An extended id takes 29 bits.
+                ((CheckBox)Get(dialog, "chkExtended")).Checked = true;
+                id.Value = 0x1ABCDEF0;
                 Assert.True(ok.Enabled);
                 dialog.Close();
             }
