@@ -287,5 +287,37 @@ namespace RaceCon.Tests.CanMessages
             }
             Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
         }
+
+        [Fact]
+        public void An_existing_can_out_messages_id_changed_in_its_dialog_is_stored_and_undone()
+        {
+            var message = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
+            CmdStack.add(new CmdAddNode(CanOut, message), true);
+            CmdStack.add(new CmdAddNode(message, new CanOutChannel()), true);
+            CANConfigOverviewSheet sheet = ShowSheet();
+            ((DataGridView)Get(sheet, "dgvCanMessages")).Rows[0].Selected = true;
+            sheet.onIdle(0);
+
+            using (var answers = new ModalAnswers(form =>
+            {
+                if (!(form is CANOutMsgDlg dialog))
+                    return false;
+                ((NumericUpDown)Get(dialog, "nudId")).Value = 0x180;
+                return Press(dialog, DialogForm.ButtonsType.OK) && Press(dialog, DialogForm.ButtonsType.RIGHT);
+            }))
+            {
+                ((ToolStripItem)Get(sheet, "tsbEdit")).PerformClick();
+                Application.DoEvents();
+                Assert.Single(answers.Seen);
+            }
+
+            Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+            Assert.Same(message, CanOut.getDirectBoxElementList<CanMessage>().Single());
+            Assert.Equal(0x180u, message.CanId);
+            Assert.Single(message.getBoxElementList<CanOutChannel>());
+
+            CmdStack.undo();
+            Assert.Equal(0x100u, message.CanId);
+        }
     }
 }
