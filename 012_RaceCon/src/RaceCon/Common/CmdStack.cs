@@ -155,7 +155,7 @@ namespace RaceCon.Common
                 mCommands.RemoveRange(initialStackPointer + 1, newCommands.Count);
                 mStackPointer = initialStackPointer;
 
-                add(new CmdActionList(newCommands, groupDescription));
+                add(new CmdActionList(newCommands, groupDescription), false);
             });
         }
 
