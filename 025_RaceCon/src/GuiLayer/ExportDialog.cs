@@ -34,6 +34,8 @@ namespace RaceCon.GuiLayer
         {
             tvExport.TreeViewNodeSorter = new BoxElementSorter();
             mElementsToExport = elementsToExport;
+            // the Close button, relabelled, is the one ExportDialog_ButtonClicked exports with
+            Buttons = ButtonsType.Close | ButtonsType.Cancel;
             SetButtonText(ButtonsType.Close, App.Properties.Resources.strMenuExport);
             HeaderImage = App.Properties.Resources.Export_32;
             patchFileTooltip.SetToolTip(chkExportAsPatchFile, App.Properties.Resources.strPatchCheckboxTooltip);

@@ -55,7 +55,9 @@ namespace RaceCon.Common
         {
             return Try(retries, () =>
             {
-                if (File.Exists(destination))
+                // a missing source fails the move and leaves the destination (the import's
+                // rename of an old export's device.exp finds projectfile.xml already there)
+                if (File.Exists(destination) && File.Exists(source))
                 {
                     File.Delete(destination);
                 }
