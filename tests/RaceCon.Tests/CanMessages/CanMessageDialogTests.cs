@@ -215,12 +215,13 @@ namespace RaceCon.Tests.CanMessages
         }
 
         [Fact]
-        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_and_a_mux_value_beyond_the_multiplexer_and_cut_a_standard_id()
+        public void The_message_dialogs_refuse_an_id_in_use_an_event_without_trigger_a_mux_value_beyond_the_multiplexer_and_a_used_channel_name_and_size_the_id_by_extended()
         {
             // A message that holds a channel is not overwritten: on a logger below CAN-out version 4 its id stays taken.
             var engine = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
             CmdStack.add(new CmdAddNode(CanOut, engine), true);
             CmdStack.add(new CmdAddNode(engine, new CanOutChannel()), true);
+            CmdStack.add(new CmdAddNode(CanIn, new ChannelCan { Name = "Speed", CanId = 0x10 }), true);
             ShowSheet();
 
             // Shown without blocking, as the sheet makes it; its handlers are driven as a user's edits raise them.
@@ -243,6 +244,11 @@ namespace RaceCon.Tests.CanMessages
                 Assert.False(ok.Enabled);
                 grid.SelectedItem = hundredHz;
                 gridCommitted.Invoke(dialog, new object[] { grid, EventArgs.Empty });
+                Assert.True(ok.Enabled);
+
+                // An extended id takes 29 bits.
+                ((CheckBox)Get(dialog, "chkExtended")).Checked = true;
+                id.Value = 0x1ABCDEF0;
                 Assert.True(ok.Enabled);
                 dialog.Close();
             }
@@ -269,9 +275,49 @@ namespace RaceCon.Tests.CanMessages
                 Assert.True(ok.Enabled);
                 muxValue.Value = 256;
                 Assert.False(ok.Enabled);
+                muxValue.Value = 255;
+
+                // A signal's name must be free among the bus's channels.
+                var name = (TextBox)Get(dialog, "tbName");
+                name.Text = "Speed";
+                Assert.False(ok.Enabled);
+                name.Text = "Speed2";
+                Assert.True(ok.Enabled);
                 dialog.Close();
             }
             Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+        }
+
+        [Fact]
+        public void An_existing_can_out_messages_id_changed_in_its_dialog_is_stored_and_undone()
+        {
+            var message = new CanMessage(false) { Name = "Engine", CanId = 0x100 };
+            CmdStack.add(new CmdAddNode(CanOut, message), true);
+            CmdStack.add(new CmdAddNode(message, new CanOutChannel()), true);
+            CANConfigOverviewSheet sheet = ShowSheet();
+            ((DataGridView)Get(sheet, "dgvCanMessages")).Rows[0].Selected = true;
+            sheet.onIdle(0);
+
+            using (var answers = new ModalAnswers(form =>
+            {
+                if (!(form is CANOutMsgDlg dialog))
+                    return false;
+                ((NumericUpDown)Get(dialog, "nudId")).Value = 0x180;
+                return Press(dialog, DialogForm.ButtonsType.OK) && Press(dialog, DialogForm.ButtonsType.RIGHT);
+            }))
+            {
+                ((ToolStripItem)Get(sheet, "tsbEdit")).PerformClick();
+                Application.DoEvents();
+                Assert.Single(answers.Seen);
+            }
+
+            Assert.True(mFailures.Count == 0, string.Join("\n", mFailures));
+            Assert.Same(message, CanOut.getDirectBoxElementList<CanMessage>().Single());
+            Assert.Equal(0x180u, message.CanId);
+            Assert.Single(message.getBoxElementList<CanOutChannel>());
+
+            CmdStack.undo();
+            Assert.Equal(0x100u, message.CanId);
         }
     }
 }
