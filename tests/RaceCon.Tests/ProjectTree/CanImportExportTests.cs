@@ -133,5 +133,26 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Equal(0x100u, rpm.Id);
             Assert.Equal(0x200u, read.Signals.Single(s => s.Name == "Gear").Id);
         }
+
+        [Fact]
+        public void A_dbc_message_whose_signal_names_a_logger_channel_is_imported_as_a_can_output_message_sending_it()
+        {
+            var rpm = new ChannelCan(false) { Name = "RPM", CanId = 0x100, DataStart = 0, DataLength = 2 };
+            mCanIn.AddBoxElement(new BoxElement[] { rpm }, false, -1);
+            string file = Path.Combine(mFolder, "Out.dbc");
+            File.WriteAllText(file, "VERSION \"\"\n\nBU_: ECU DASH\n\n" +
+                                    "BO_ 768 Dash: 8 ECU\n SG_ RPM : 0|16@1+ (1,0) [0|16000] \"rpm\" DASH\n\n" +
+                                    "BO_ 769 Other: 8 ECU\n SG_ Unknown : 0|8@1+ (1,0) [0|255] \"\" DASH\n");
+            var canOut = mBus.getDirectBoxElement<CanOutChannelContainer>();
+
+            // the message whose signal matches a channel is preselected; the other is not
+            var answers = Click(canOut, App.Properties.Resources.strImportToCANOut, file, form =>
+                form.GetType().Name == "DbcImportToCanOutDlg" && ModalAnswers.Press(form, "btnDlgOK"));
+
+            var message = canOut.getDirectBoxElementList<CanMessage>().SingleOrDefault();
+            Assert.True(message != null, string.Join("\n", answers.Seen));
+            Assert.Equal(768u, message.getRawCANId());
+            Assert.Same(rpm, message.getBoxElement<CanOutChannel>().LinkedChannel);
+        }
     }
 }
