@@ -17,6 +17,13 @@ namespace GardeVik
         private bool mAdjusting;
         private int mLastPlaces = -1;
 
+        // The designer parts that set no Maximum hold values beyond NumericUpDown's 100 (the lap
+        // trigger's 4000 m, the math output's int.MaxValue).
+        public MSRNumericUpDown()
+        {
+            Maximum = int.MaxValue;
+        }
+
         [DefaultValue(null), Category("DORROVIK Gui Appearance"),
          Description("The coresponding description label for this control. Used for Mnemonic and Error Handler")]
         public Label MnemonicControl { get; set; }

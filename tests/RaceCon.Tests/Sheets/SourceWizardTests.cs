@@ -46,8 +46,7 @@ namespace RaceCon.Tests.Sheets
         /// The wizard of each source the toolbox offers opens (shown, its first page started) for
         /// a platform, or the vehicle for the vehicle's sources. Left out: the gear lookup and GPS
         /// trigger wizards read the platform's A2L description, which a platform gets from its
-        /// program archive only; the lap trigger wizard's distance field (MSRNumericUpDown) keeps
-        /// the maximum of 100 below the 4000 m it starts with.
+        /// program archive only.
         /// </summary>
         [Fact]
         public void Each_source_wizard_opens()
@@ -62,7 +61,7 @@ namespace RaceCon.Tests.Sheets
             Application.ThreadException += onError;
             try
             {
-                var left = new[] { typeof(GearLookupSource), typeof(GPSTriggerSource), typeof(LapTrigger) };
+                var left = new[] { typeof(GearLookupSource), typeof(GPSTriggerSource) };
                 var sources = typeof(MeasurementSourceBase).Assembly.GetTypes().Where(t => typeof(MeasurementSourceBase).IsAssignableFrom(t) && !t.IsAbstract
                     && t.GetMethod("getWizard").DeclaringType == t && !left.Contains(t)).ToList();
                 Assert.True(sources.Count >= 15);

@@ -8,6 +8,10 @@ namespace RaceCon.Model.Signals
     /// </summary>
     public static class CalcOutputType
     {
+        // FLOAT's range as the whole numbers a double holds exactly (2^53): the math output's
+        // limits take it as a long (MathOutputCtrl), which float's own range overflows.
+        private const double FloatWholeRange = 9007199254740992;
+
         public static double GetInternalMinValue(InputDataTypes dataType)
         {
             switch (dataType)
@@ -15,7 +19,7 @@ namespace RaceCon.Model.Signals
                 case InputDataTypes.SBYTE: return sbyte.MinValue;
                 case InputDataTypes.SSHORT: return short.MinValue;
                 case InputDataTypes.SLONG: return int.MinValue;
-                case InputDataTypes.FLOAT: return float.MinValue;
+                case InputDataTypes.FLOAT: return -FloatWholeRange;
                 default: return 0; // unsigned types
             }
         }
@@ -30,7 +34,7 @@ namespace RaceCon.Model.Signals
                 case InputDataTypes.USHORT: return ushort.MaxValue;
                 case InputDataTypes.SLONG: return int.MaxValue;
                 case InputDataTypes.ULONG: return uint.MaxValue;
-                case InputDataTypes.FLOAT: return float.MaxValue;
+                case InputDataTypes.FLOAT: return FloatWholeRange;
                 default: throw new ArgumentOutOfRangeException(nameof(dataType), dataType, null);
             }
         }
