@@ -9,9 +9,9 @@ using Xunit;
 namespace RaceCon.Tests.MainWindow
 {
     /// <summary>
-    /// The window group's Default layout item: the displays' stored layouts are dropped and a
-    /// hidden layout is not brought back afterwards. (The pages' default dock layouts are
-    /// placeholder resources here, so the panels keep their places.)
+    /// The window group's Default layout item: each page's dock layout from the resources comes
+    /// back, the displays' stored layouts are dropped and a hidden layout is not brought back
+    /// afterwards.
     /// </summary>
     [Collection("User settings")]
     public class LayoutItemsTests
@@ -31,6 +31,7 @@ namespace RaceCon.Tests.MainWindow
 
                 EditItemsTests.Click(view, "btnDefaultLayout");
                 Assert.False(hideAll.Checked);
+                AssertDefaultPanels(view);
                 Assert.Null(RcSettings.Default.DDULayout);
                 Assert.Null(RcSettings.Default.DDUAlarmLayout);
                 Assert.Equal(string.Empty, MainWindowTests.Get(view, "mTemporaryDockingLayout"));
@@ -41,6 +42,17 @@ namespace RaceCon.Tests.MainWindow
                 RcSettings.Default.DDUAlarmLayout = alarm;
                 MainWindowTests.Close(view);
             }
+        }
+
+        /// <summary>The designer's places: project left, toolbox right, data and logs below, properties hidden.</summary>
+        private static void AssertDefaultPanels(Form view)
+        {
+            DockPanel Panel(string name) => (DockPanel)MainWindowTests.Get(view, name);
+            Assert.Equal(DockingStyle.Left, Panel("dpProject").Dock);
+            Assert.Equal(DockingStyle.Right, Panel("dpToolbox").Dock);
+            Assert.Equal(DockingStyle.Bottom, Panel("panelContainer1").Dock);
+            Assert.All(new[] { "dpProject", "dpToolbox", "panelContainer1" }, n => Assert.Equal(DockVisibility.Visible, Panel(n).Visibility));
+            Assert.Equal(DockVisibility.Hidden, Panel("dpProperties").Visibility);
         }
     }
 }
