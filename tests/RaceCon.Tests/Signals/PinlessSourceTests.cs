@@ -26,14 +26,6 @@ namespace RaceCon.Tests.Signals
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
-        private static string Module(int type) =>
-            $"<EvaluationModules ASAPRawDataLabel=\"AWM_{type}\" AwmType=\"{type}\" Name_ENG=\"m{type}\" MaxInstances=\"4\"><Outputs>" +
-            "<BCOutput Name_ENG=\"phys\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalTypeEnum=\"boolean\" /></Outputs></EvaluationModules>";
-
-        private static readonly string Ecc =
-            "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
-            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(11) + Module(16) + "</EvaluationModules></BaseConfiguration></DLSDeskBaseConfig>";
-
         private readonly BoxModel mModel = new BoxModel();
         private readonly string mFile = Path.GetTempFileName();
         private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
@@ -46,14 +38,7 @@ namespace RaceCon.Tests.Signals
         {
             CmdStack.clear();
             MessageModel.clear();
-            File.WriteAllText(mFile, Ecc);
-            var vehicle = new Vehicle("Car");
-            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
-            vehicle.AddBoxElement(new BoxElement[] { mLogger }, false, -1);
-            mLogger.BaseConfig = ECC.deserialize(mFile);
-            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Any, null, new object[] { 0, true }, null);
-            mLogger.AddBoxElement(new BoxElement[] { bus, mContainer }, false, -1);
-            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { mRpm }, false, -1);
+            SourceConfigurationTests.Build(mModel, mFile, mLogger, mRpm, mContainer);
 
             mSheet = new MathSourceContainerSheet(null, mContainer) { Dock = DockStyle.Fill };
             mForm.Controls.Add(mSheet);
@@ -96,20 +81,7 @@ namespace RaceCon.Tests.Signals
             Assert.True(pressed);
         }
 
-        /// <summary>The source's entry as the logger's configuration writer writes it.</summary>
-        private XElement Written(string name)
-        {
-            object builder = mLogger.ConfigurationFileBuilder;
-            builder = ((IEnumerable<object>)builder.GetType().GetField("Builders", Any).GetValue(builder)).First();
-            Type type = builder.GetType();
-            while (type.GetMethod("BuildAWMConfig", Any) == null)
-            {
-                type = type.BaseType;
-            }
-            var inputs = mLogger.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels);
-            var stream = (MemoryStream)type.GetMethod("BuildAWMConfig", Any).Invoke(builder, new object[] { inputs });
-            return XDocument.Load(new MemoryStream(stream.ToArray())).Descendants("AWM").SingleOrDefault(a => (string)a.Attribute("name") == name);
-        }
+        private XElement Written(string name) => SourceConfigurationTests.Written(mLogger, name);
 
         private string RpmAddress => "0x" + mRpm.getRecordingAddress().ToString("X8");
 

@@ -31,14 +31,14 @@ namespace RaceCon.Tests.Signals
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
-        private static string Module(int type) =>
+        internal static string Module(int type) =>
             $"<EvaluationModules ASAPRawDataLabel=\"AWM_{type}\" AwmType=\"{type}\" Name_ENG=\"m{type}\" MaxInstances=\"4\"><Outputs>" +
             "<BCOutput Name_ENG=\"phys\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalTypeEnum=\"boolean\" /><BCOutput Name_ENG=\"fi\" Suffix=\"_fi\" />" +
             "<BCOutput Name_ENG=\"raw\" Prefix=\"raw_\" /><BCOutput Name_ENG=\"rawfi\" Prefix=\"raw_\" Suffix=\"_fi\" /></Outputs></EvaluationModules>";
 
-        private static readonly string Ecc =
+        internal static readonly string Ecc =
             "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
-            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + Module(12) + Module(13) + Module(15) + Module(16) + "</EvaluationModules>" +
+            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + Module(11) + Module(12) + Module(13) + Module(15) + Module(16) + "</EvaluationModules>" +
             "<Pins><Pin Name=\"ANA01\" ID=\"1\" ChNum=\"0\" Num=\"1\" Type=\"1\" /></Pins></BaseConfiguration></DLSDeskBaseConfig>";
 
         private readonly BoxModel mModel = new BoxModel();
@@ -50,14 +50,23 @@ namespace RaceCon.Tests.Signals
         {
             CmdStack.clear();
             MessageModel.clear();
-            File.WriteAllText(mFile, Ecc);
+            Build(mModel, mFile, mLogger, mRpm, new MathSourceContainer(), new ConditionSourceContainer(), new ComputedChannelsContainer());
+        }
+
+        /// <summary>
+        /// A vehicle with the logger, whose evaluation modules come from the description file, a CAN
+        /// bus holding the RPM channel, and the given containers.
+        /// </summary>
+        internal static void Build(BoxModel model, string file, PlatformLoggerC60 logger, ChannelCan rpm, params BoxElement[] containers)
+        {
+            File.WriteAllText(file, Ecc);
             var vehicle = new Vehicle("Car");
-            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
-            vehicle.AddBoxElement(new BoxElement[] { mLogger }, false, -1);
-            mLogger.BaseConfig = ECC.deserialize(mFile);
+            model.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            vehicle.AddBoxElement(new BoxElement[] { logger }, false, -1);
+            logger.BaseConfig = ECC.deserialize(file);
             var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Any, null, new object[] { 0, true }, null);
-            mLogger.AddBoxElement(new BoxElement[] { bus, new MathSourceContainer(), new ConditionSourceContainer(), new ComputedChannelsContainer() }, false, -1);
-            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { mRpm }, false, -1);
+            logger.AddBoxElement(new BoxElement[] { bus }.Concat(containers).ToArray(), false, -1);
+            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { rpm }, false, -1);
         }
 
         public void Dispose()
@@ -72,18 +81,21 @@ namespace RaceCon.Tests.Signals
         /// The source's entry as the logger's configuration writer writes it (the writer puts this
         /// file in the download of a measure-by-name logger, which comes from a program archive).
         /// </summary>
-        private XElement Written(string name)
+        private XElement Written(string name) => Written(mLogger, name);
+
+        /// <summary>The source's entry as the logger's configuration writer writes it; null when it has none.</summary>
+        internal static XElement Written(PlatformLoggerC60 logger, string name)
         {
-            object builder = mLogger.ConfigurationFileBuilder;
+            object builder = logger.ConfigurationFileBuilder;
             builder = ((IEnumerable<object>)builder.GetType().GetField("Builders", Any).GetValue(builder)).First();
             Type type = builder.GetType();
             while (type.GetMethod("BuildAWMConfig", Any) == null)
             {
                 type = type.BaseType;
             }
-            var inputs = mLogger.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels);
+            var inputs = logger.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels);
             var stream = (MemoryStream)type.GetMethod("BuildAWMConfig", Any).Invoke(builder, new object[] { inputs });
-            return XDocument.Load(new MemoryStream(stream.ToArray())).Descendants("AWM").Single(a => (string)a.Attribute("name") == name);
+            return XDocument.Load(new MemoryStream(stream.ToArray())).Descendants("AWM").SingleOrDefault(a => (string)a.Attribute("name") == name);
         }
 
         private static double Parameter(XElement awm, string name) =>
