@@ -33,14 +33,26 @@ namespace RaceCon.Tests.ProjectTree
         {
             CmdStack.clear();
             Directory.CreateDirectory(mFolder);
-            var box = ((IBoxModel)MainWindowTests.Get(mView, "mModel")).Box;
-            var vehicle = new Vehicle("Car");
-            box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            mBus = AddLoggerWithBus(mView);
+            mCanIn = mBus.getDirectBoxElement<ChannelContainer>();
+        }
+
+        /// <summary>
+        /// A C60 logger with its CAN bus on the vehicle; without one, on a new vehicle of the main
+        /// window's project.
+        /// </summary>
+        internal static CanBus AddLoggerWithBus(Form view, Vehicle vehicle = null)
+        {
+            if (vehicle == null)
+            {
+                vehicle = new Vehicle("Car");
+                ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            }
             var logger = new PlatformLoggerC60 { Name = "Logger" };
             vehicle.AddBoxElement(new BoxElement[] { logger }, false, -1);
-            mBus = (CanBus)Activator.CreateInstance(typeof(CanBus), Any, null, new object[] { 0, true }, null);
-            logger.AddBoxElement(new BoxElement[] { mBus }, false, -1);
-            mCanIn = mBus.getDirectBoxElement<ChannelContainer>();
+            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Any, null, new object[] { 0, true }, null);
+            logger.AddBoxElement(new BoxElement[] { bus }, false, -1);
+            return bus;
         }
 
         public void Dispose()

@@ -23,20 +23,13 @@ namespace RaceCon.Tests.ProjectTree
     {
         private readonly Form mView = MainWindowTests.StartMainWindow();
         private readonly string mFolder = Path.Combine(Path.GetTempPath(), "RaceConTree" + Guid.NewGuid().ToString("N"));
-        private readonly Vehicle mVehicle = new Vehicle("Car");
-        private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
         private readonly ChannelContainer mCanIn;
 
         public ExportImportTests()
         {
             CmdStack.clear();
             Directory.CreateDirectory(mFolder);
-            var box = ((IBoxModel)MainWindowTests.Get(mView, "mModel")).Box;
-            box.AddBoxElement(new BoxElement[] { mVehicle }, false, -1);
-            mVehicle.AddBoxElement(new BoxElement[] { mLogger }, false, -1);
-            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { 0, true }, null);
-            mLogger.AddBoxElement(new BoxElement[] { bus }, false, -1);
-            mCanIn = bus.getDirectBoxElement<ChannelContainer>();
+            mCanIn = CanImportExportTests.AddLoggerWithBus(mView).getDirectBoxElement<ChannelContainer>();
             mCanIn.AddBoxElement(new BoxElement[]
             {
                 new ChannelCan(false) { Name = "RPM", CanId = 0x100, DataStart = 0, DataLength = 2 },

@@ -28,11 +28,7 @@ namespace RaceCon.Tests.ProjectTree
         {
             CmdStack.clear();
             mVehicle = ((IBoxModel)MainWindowTests.Get(mView, "mModel")).Box.getDirectBoxElement<Vehicle>();
-            var logger = new PlatformLoggerC60 { Name = "Logger" };
-            mVehicle.AddBoxElement(new BoxElement[] { logger }, false, -1);
-            var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { 0, true }, null);
-            logger.AddBoxElement(new BoxElement[] { bus }, false, -1);
-            mCanIn = bus.getDirectBoxElement<ChannelContainer>();
+            mCanIn = CanImportExportTests.AddLoggerWithBus(mView, mVehicle).getDirectBoxElement<ChannelContainer>();
             mCanIn.AddBoxElement(new BoxElement[] { mRpm }, false, -1);
         }
 
