@@ -26,21 +26,10 @@ namespace RaceCon.Tests.DeviceSheets
     public class DeviceSheetsTests
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        private static readonly Assembly RaceConAssembly = typeof(BoxModel).Assembly;
 
-        private static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
+        private static object Get(object owner, string field) => Start.MainWindowTests.Get(owner, field);
 
-        private static Form StartMainWindow()
-        {
-            Assert.True(RcSettings.LoadUserSettings());
-            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
-            global::RaceCon.Common.Extensions.ConfigureLogger();
-            LicenseVerifier.LoadStartupLicense();
-            var view = (Form)Activator.CreateInstance(RaceConAssembly.GetType("RaceCon.GuiLayer.MainView", true));
-            view.Show();
-            Application.DoEvents();
-            return view;
-        }
+        private static Form StartMainWindow() => Start.MainWindowTests.StartMainWindow();
 
         private static T With<T>(T parent, params BoxElement[] children) where T : BoxElement
         {

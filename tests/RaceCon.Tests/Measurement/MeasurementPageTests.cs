@@ -39,14 +39,8 @@ namespace RaceCon.Tests.Measurement
 
         public MeasurementPageTests()
         {
-            Assert.True(RcSettings.LoadUserSettings());
-            Assert.True(global::RaceCon.Common.Extensions.LoadRequiredFiles());
-            global::RaceCon.Common.Extensions.ConfigureLogger();
-            LicenseVerifier.LoadStartupLicense();
             CmdStack.clear();
-            mView = (Form)Activator.CreateInstance(typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.MainView", true));
-            mView.Show();
-            Application.DoEvents();
+            mView = Start.MainWindowTests.StartMainWindow();
             mModel = (IBoxModel)mView.GetType().GetField("mModel", Members).GetValue(mView);
 
             // The project: a logger whose CAN bus has an imported RPM channel, a macro and a user characteristic.

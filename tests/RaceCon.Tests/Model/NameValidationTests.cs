@@ -24,7 +24,7 @@ namespace RaceCon.Tests.Model
         [InlineData("Oil_temp", false, NameValidationType.Identifier)]
         public void Names_keeping_the_rule_pass(string name, bool reservedAllowed, NameValidationType type)
         {
-            Conversion.ValidateName(name, reservedAllowed, type);
+            Assert.Null(Record.Exception(() => Conversion.ValidateName(name, reservedAllowed, type)));
         }
 
         [Fact]
