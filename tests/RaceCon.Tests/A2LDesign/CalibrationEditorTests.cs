@@ -48,7 +48,7 @@ namespace RaceCon.Tests.A2LDesign
             return curve;
         }
 
-        private static T Find<T>(Control parent) where T : Control
+        internal static T Find<T>(Control parent) where T : Control
         {
             foreach (Control c in parent.Controls)
             {

@@ -50,16 +50,7 @@ namespace RaceCon.Tests.A2LDesign
             return window;
         }
 
-        private static T Find<T>(Control parent) where T : Control
-        {
-            foreach (Control c in parent.Controls)
-            {
-                if (c is T t) return t;
-                var inner = Find<T>(c);
-                if (inner != null) return inner;
-            }
-            return null;
-        }
+        private static T Find<T>(Control parent) where T : Control => CalibrationEditorTests.Find<T>(parent);
 
         private static UltraGrid Grid(A2LHandler handler) => (UltraGrid)typeof(A2LHandler).GetField("uGridA2LData", Members).GetValue(handler);
 
