@@ -624,7 +624,6 @@ namespace RaceCon.GuiLayer
                 {
                     case BoxElementAction.Add:
                     case BoxElementAction.Remove:
-                    case BoxElementAction.XMLElementAdded:
                     case BoxElementAction.IndexChanged:
                     case BoxElementAction.MoveFrom:
                     case BoxElementAction.MoveTo:

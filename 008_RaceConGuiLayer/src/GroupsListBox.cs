@@ -480,7 +480,6 @@ namespace RaceCon.GuiLayer
             switch (action)
             {
                 case BoxElementAction.Add:
-                case BoxElementAction.Insert:
                 case BoxElementAction.Restore:
                     if (groupItem != null)
                         return;
@@ -549,7 +548,6 @@ namespace RaceCon.GuiLayer
                 switch (action)
                 {
                     case BoxElementAction.Add:
-                    case BoxElementAction.Insert:
                     case BoxElementAction.Restore:
                     case BoxElementAction.Remove:
                     case BoxElementAction.NameChanged:

@@ -577,7 +577,6 @@ namespace RaceCon.GuiLayer
                     mUpdatePending = true;
                     break;
                 case BoxElementAction.ElementAdded:
-                case BoxElementAction.ElementCreated:
                 case BoxElementAction.ElementDeleted:
                     mRebuildPending = true;
                     break;

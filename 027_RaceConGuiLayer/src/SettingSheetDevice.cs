@@ -55,7 +55,6 @@ namespace RaceCon.GuiLayer
                 switch (action)
                 {
                     case BoxElementAction.ChangedChilds:
-                    case BoxElementAction.ChangedProperty:
                     case BoxElementAction.ValueChanged:
                     case BoxElementAction.NameChanged:
                         mUpdateControls = true;

@@ -97,7 +97,6 @@ namespace RaceCon.GuiLayer
                         break;
                     case BoxElementAction.Add:
                     case BoxElementAction.Remove:
-                    case BoxElementAction.Delete:
                     case BoxElementAction.Reload:
                     case BoxElementAction.Import:
                     case BoxElementAction.Export:
@@ -117,7 +116,6 @@ namespace RaceCon.GuiLayer
                         break;
                     case BoxElementAction.Add:
                     case BoxElementAction.Remove:
-                    case BoxElementAction.Delete:
                     case BoxElementAction.Reload:
                     case BoxElementAction.Import:
                     case BoxElementAction.Export:

@@ -144,7 +144,6 @@ namespace RaceCon.GuiLayer
 				{
 					case BoxElementAction.Insert:
 					case BoxElementAction.Removed:
-					case BoxElementAction.Inserted:
 					case BoxElementAction.Moved:
 					case BoxElementAction.Replace:
 					case BoxElementAction.BatchEdit:

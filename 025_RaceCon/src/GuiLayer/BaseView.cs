@@ -42,7 +42,6 @@ namespace RaceCon.GuiLayer
         {
             switch (action)
             {
-                case (BoxElementAction.Changed):
                 case BoxElementAction.ValueChanged:
                 case (BoxElementAction.NameChanged):
                     if (object.Equals(BoxElement, element) || (BoxElement?.isChild(element) ?? false))

@@ -87,7 +87,6 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
         public override void Update(BoxElement element, BoxElementAction action) {
             switch(action) {
             case BoxElementAction.Add:
-            case BoxElementAction.Insert:
                 LoggingContainer container = element as LoggingContainer;
                 if(container != null) {
                     if(element.isChild(BoxElement)) {

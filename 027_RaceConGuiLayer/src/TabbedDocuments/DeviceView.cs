@@ -81,7 +81,6 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
             if(tabCtrl != null) {
                 switch(action) {
                 case BoxElementAction.Add:
-                case BoxElementAction.Insert:
                     if(element is MacroContainer macroContainer && element.isChild(BoxElement)) {
                         MacroContainerSheet macroContainerSheet = new MacroContainerSheet(this, macroContainer) { Dock = System.Windows.Forms.DockStyle.Fill };
                         FixedTabPage fixedTabPage = new FixedTabPage(macroContainer.Name, macroContainer);

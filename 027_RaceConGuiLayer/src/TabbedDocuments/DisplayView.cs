@@ -147,7 +147,6 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
         public override void Update(BoxElement element, BoxElementAction action) {
             switch(action) {
             case BoxElementAction.Add:
-            case BoxElementAction.Insert:
             case BoxElementAction.Replace:
                 if(object.Equals(element.Parent, BoxElement)) {
                     var position = -1;
@@ -285,7 +284,6 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
         public override void Update(BoxElement element, BoxElementAction action) {
             switch(action) {
             case BoxElementAction.Add:
-            case BoxElementAction.Insert:
             case BoxElementAction.Replace:
                 if(object.Equals(element.Parent, BoxElement)) {
                     var position = -1;

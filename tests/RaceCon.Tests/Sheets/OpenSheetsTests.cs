@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -103,6 +104,59 @@ namespace RaceCon.Tests.Sheets
                 CmdStack.clear();
             }
             Assert.Empty(failures);
+        }
+
+        /// <summary>
+        /// A math channel made with the math sheet's Add and a variable added to the logger show as
+        /// rows of their sheets, which the logger's view hands the model's actions on to. (The
+        /// view stops at its settings sheet, which needs the logger's A2L data: the two sheets are
+        /// put on its tabs as the view puts them.)
+        /// </summary>
+        [Fact]
+        public void A_math_channel_and_a_variable_added_show_in_the_loggers_sheets()
+        {
+            Form view = Start.MainWindowTests.StartMainWindow();
+            string file = Path.GetTempFileName();
+            try
+            {
+                var logger = new PlatformLoggerC60 { Name = "Logger" };
+                var maths = new MathSourceContainer();
+                var variables = new VariableContainer();
+                Signals.SourceConfigurationTests.Build((BoxModel)Get(view, "mModel"), file, logger, new ChannelCan(false) { Name = "RPM" }, maths, variables);
+                ((IMainViewController)Get(view, "mController")).OpenBoxElement(logger);
+                var loggerView = (GuiLayer.BaseView)((TabbedView)Get(view, "DocumentView")).Documents.Single(d => d.GetType().Name == "PlatformLoggerView");
+                var mathSheet = new GuiLayer.MathSourceContainerSheet(loggerView, maths) { Dock = DockStyle.Fill };
+                var variableSheet = new GuiLayer.VariableContainerSheet(loggerView, variables) { Dock = DockStyle.Fill };
+                var tabs = new GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
+                loggerView.Control = tabs;
+                view.Controls.Add(tabs);
+                tabs.BringToFront();
+                foreach (var (sheet, element) in new (Control, BoxElement)[] { (variableSheet, variables), (mathSheet, maths) })
+                {
+                    var page = new GuiLayer.DocView.FixedTabPage(element.Name, element);
+                    page.Controls.Add(sheet);
+                    tabs.TabPages.Add(page);
+                    tabs.SelectedTabPage = page;
+                    Application.DoEvents();
+                }
+
+                Signals.PinlessSourceTests.Add(mathSheet, "tsbAddMathChannel", "MathSourceDlg", form =>
+                {
+                    Signals.PinlessSourceTests.Field(form, "tbxName").Text = "Half";
+                    Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(form, "ctrlMathExpression"), "txtFormula").Text = "#Logger#RPM / 2";
+                });
+                Add(variables, new ChannelVariable("Gain", 1, 0, 10));
+                view.GetType().GetMethod("onIdle", Members).Invoke(view, null);
+
+                Assert.Equal(1, ((DataGridView)Get(mathSheet, "dgvChannels")).RowCount);
+                Assert.Equal(1, ((DataGridView)Get(variableSheet, "dgvChannels")).RowCount);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(view);
+                CmdStack.clear();
+                File.Delete(file);
+            }
         }
     }
 }

@@ -55,13 +55,15 @@ namespace RaceCon.Tests.Signals
             File.Delete(mFile);
         }
 
-        private static Control Field(object owner, string name) => (Control)owner.GetType().GetField(name, Any).GetValue(owner);
+        internal static Control Field(object owner, string name) => (Control)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        private void Add(string item, string dialog, Action<Form> fill) => Add(mSheet, item, dialog, fill);
 
         /// <summary>
         /// Presses one of the sheet's add items; the dialog it opens is filled and applied once
         /// (one still open after that is cancelled).
         /// </summary>
-        private void Add(string item, string dialog, Action<Form> fill)
+        internal static void Add(Control sheet, string item, string dialog, Action<Form> fill)
         {
             bool pressed = false;
             using (new Start.ModalAnswers(form =>
@@ -76,7 +78,7 @@ namespace RaceCon.Tests.Signals
                 return true;
             }))
             {
-                ((ToolStripItem)mSheet.GetType().GetField(item, Any).GetValue(mSheet)).PerformClick();
+                ((ToolStripItem)sheet.GetType().GetField(item, Any).GetValue(sheet)).PerformClick();
             }
             Assert.True(pressed);
         }
