@@ -46,14 +46,14 @@ namespace RaceCon.Model
         {
             if (Parent != null)
             {
-                // Always appended at the end first; the block below then moves it, relying on it
-                // being the last child.
+                // Always appended at the end first; the block below then moves it (observers of the
+                // addition may already have moved it from the end).
                 Parent.AddBoxElement(new[] { ElementToAdd }, false, -1);
 
                 //Re-insert the element at the requested index
                 if (mInsertIndex > -1 && mInsertIndex < Parent.ChildElements.Count)
                 {
-                    Parent.ChildElements.RemoveAt(Parent.ChildElements.Count - 1);
+                    Parent.ChildElements.Remove(ElementToAdd);
                     Parent.ChildElements.Insert(mInsertIndex, ElementToAdd);
                 }
 

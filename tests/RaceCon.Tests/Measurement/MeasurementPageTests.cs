@@ -159,22 +159,27 @@ namespace RaceCon.Tests.Measurement
             Assert.Equal("7", mBoost.ValueWP.getValues());
         }
 
+        /// <summary>The toolbox drags its item; the sheet creates the element once the drag is over.</summary>
+        private T Drop<T>(DesignSurface designer, T item, Point to) where T : MeasurementElement
+        {
+            int count = mPage.getDirectBoxElementList<T>().Count;
+            Point at = designer.PointToScreen(to);
+            Raise(designer, "OnDragDrop", new DragEventArgs(new DataObject(new ToolDataItem(item, typeof(T).Name, 0)), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            var until = DateTime.Now.AddSeconds(5);
+            while (mPage.getDirectBoxElementList<T>().Count == count && DateTime.Now < until)
+            {
+                Application.DoEvents();
+            }
+            return mPage.getDirectBoxElementList<T>().Last();
+        }
+
         [Fact]
         public void AGaugeDroppedFromTheToolboxIsPlacedOnThePageAndMovedThere()
         {
             NORREFENMeasurementSheet sheet = OpenSheet();
             DesignSurface designer = sheet.Designer;
 
-            // The toolbox drags its item; the sheet creates the element once the drag is over.
-            var tool = new DataObject(new ToolDataItem(new MeasurementGaugeElement(), "Gauge", 0));
-            Point at = designer.PointToScreen(new Point(40, 32));
-            Raise(designer, "OnDragDrop", new DragEventArgs(tool, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
-            var until = DateTime.Now.AddSeconds(5);
-            while (mPage.getDirectBoxElement<MeasurementGaugeElement>() == null && DateTime.Now < until)
-            {
-                Application.DoEvents();
-            }
-            var element = mPage.getDirectBoxElement<MeasurementGaugeElement>();
+            var element = Drop(designer, new MeasurementGaugeElement(), new Point(40, 32));
             Assert.Equal(new Point(40, 32), element.Location);
             var gauge = Control<Gauge>(sheet);
             Assert.Equal(element.Location, designer.GetAbsoluteLocation(gauge.Location));
@@ -188,6 +193,23 @@ namespace RaceCon.Tests.Measurement
 
             CmdStack.undo();
             Assert.Equal(new Point(40, 32), element.Location);
+        }
+
+        [Fact]
+        public void ThreeElementsDroppedOnAnOpenPageAreAllThereAndEachIsUndoneInOneStep()
+        {
+            DesignSurface designer = OpenSheet().Designer;
+
+            var gauge = Drop(designer, new MeasurementGaugeElement(), new Point(10, 10));
+            var numeric = Drop(designer, new MeasurementNumericElement(), new Point(220, 10));
+            var chart = Drop(designer, new MeasurementZGChartElement(), new Point(10, 220));
+
+            // Each drop goes in front of the page's elements.
+            Assert.Equal(new MeasurementElement[] { chart, numeric, gauge }, mPage.getDirectBoxElementList<MeasurementElement>());
+            CmdStack.undo();
+            Assert.Equal(new MeasurementElement[] { numeric, gauge }, mPage.getDirectBoxElementList<MeasurementElement>());
+            CmdStack.undo();
+            Assert.Equal(new MeasurementElement[] { gauge }, mPage.getDirectBoxElementList<MeasurementElement>());
         }
 
         [Fact]
