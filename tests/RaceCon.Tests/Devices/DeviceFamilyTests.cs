@@ -153,6 +153,28 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
+        public void A_logger_from_the_shipped_base_configuration_takes_a_math_channel_from_its_math_sheet()
+        {
+            var (logger, _, _, _) = LoggerWithCanChannels("RPM");
+            var maths = new MathSourceContainer();
+            CmdStack.add(new CmdAddNode(logger, maths), true);
+
+            using (var form = new Form())
+            {
+                var sheet = new MathSourceContainerSheet(null, maths);
+                form.Controls.Add(sheet);
+                form.Show();
+                Signals.PinlessSourceTests.Add(sheet, "tsbAddMathChannel", "MathSourceDlg", dialog =>
+                {
+                    Signals.PinlessSourceTests.Field(dialog, "tbxName").Text = "Half";
+                    Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(dialog, "ctrlMathExpression"), "txtFormula").Text = $"#{logger.Name}#RPM / 2";
+                });
+            }
+
+            Assert.Equal("Half", maths.getDirectBoxElementList<MathSource>().Single().Name);
+        }
+
+        [Fact]
         public void A_recordings_logged_channel_is_written_to_the_loggers_dat_and_dcp_files()
         {
             var (logger, recording, group, channels) = LoggerWithCanChannels("nmot");
