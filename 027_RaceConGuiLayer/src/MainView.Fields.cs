@@ -439,6 +439,8 @@ namespace RaceCon.GuiLayer
 
             mController = new MainViewController(model, this);
             model.registerObserver((IBoxElementObserver)new DataViewController(mController, model, mCtrlDataView));
+            new ProjectViewController(model, mCtrlProjectView);
+            model.registerObserver(new ProjectViewCtrlBoxElementObserver(mCtrlProjectView));
 
             dockPanel6_Container.Controls.Add(new InfoLog(mController) { Dock = DockStyle.Fill });
             dockPanel5_Container.Controls.Add(new CanLog { Dock = DockStyle.Fill });

@@ -152,6 +152,8 @@ namespace RaceCon.Model
             previousFile?.Dispose();
             mBox.Model = this;
             BoxElement.mBox = mBox;
+            // The views build the opened project from its vehicles' arrival (the tree rebuilds on a vehicle added).
+            mBox.addedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray(), false);
             OpenProjectFileName = fileName;
             IsDirty = IsConverted;
         }
@@ -197,6 +199,8 @@ namespace RaceCon.Model
         /// <summary>Drops the project: its devices' resources, the undo history and the open file.</summary>
         public void clear(object wnd = null)
         {
+            // The views drop the project with its vehicles (the tree and the property grid clear on a vehicle removed).
+            mBox?.removedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray());
             mBox?.clear();
             CmdStack.clear();
             SelectionController.clear();
