@@ -440,7 +440,9 @@ namespace RaceCon.GuiLayer
             mController = new MainViewController(model, this);
             model.registerObserver((IBoxElementObserver)new DataViewController(mController, model, mCtrlDataView));
             new ProjectViewController(model, mCtrlProjectView);
+            mCtrlProjectView.registerObserver(mController);
             model.registerObserver(new ProjectViewCtrlBoxElementObserver(mCtrlProjectView));
+            new PropertyViewController(model, mCtrlPropertyView);
 
             dockPanel6_Container.Controls.Add(new InfoLog(mController) { Dock = DockStyle.Fill });
             dockPanel5_Container.Controls.Add(new CanLog { Dock = DockStyle.Fill });

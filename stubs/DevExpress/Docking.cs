@@ -124,7 +124,8 @@ namespace DevExpress.XtraBars.Docking
             var doc = new XElement("DockLayout",
                 Panels.Items.Select(p => new XElement("Panel",
                     new XAttribute("ID", p.ID), new XAttribute("Name", p.Name ?? string.Empty), new XAttribute("Dock", p.Dock),
-                    new XAttribute("Width", p.Width), new XAttribute("Height", p.Height), new XAttribute("Visibility", p.Visibility))));
+                    new XAttribute("Width", p.Width), new XAttribute("Height", p.Height), new XAttribute("Visibility", p.Visibility),
+                    (p.Parent as DockPanel ?? p.SavedParent as DockPanel) is DockPanel parent ? new XAttribute("Parent", parent.ID) : null)));
             doc.Save(stream);
         }
 
@@ -142,6 +143,10 @@ namespace DevExpress.XtraBars.Docking
                     if (panel == null) continue;
                     panel.Dock = (DockingStyle)Enum.Parse(typeof(DockingStyle), (string)e.Attribute("Dock"));
                     panel.Size = new Size((int)e.Attribute("Width"), (int)e.Attribute("Height"));
+                    // a panel docked inside another panel names it; any other docks at the form's edge
+                    var parent = (string)e.Attribute("Parent");
+                    panel.SavedParent = parent == null ? null : Panels[Guid.Parse(parent)];
+                    panel.DockInPlace();
                     panel.Visibility = (DockVisibility)Enum.Parse(typeof(DockVisibility), (string)e.Attribute("Visibility"));
                 }
             }
@@ -241,8 +246,22 @@ namespace DevExpress.XtraBars.Docking
             {
                 if (visibility == value) return;
                 visibility = value;
+                if (value != DockVisibility.Hidden && SavedParent != null) DockInPlace();
                 Visible = value != DockVisibility.Hidden;
             }
+        }
+
+        /// <summary>
+        /// Puts the panel where it docks: inside its saved parent panel, above (saved index 0) or
+        /// below the parent's own controls, or else at the edge of its manager's form.
+        /// </summary>
+        internal void DockInPlace()
+        {
+            Control host = SavedParent as DockPanel ?? (Control)DockManager?.Form;
+            if (host == null) return;
+            if (Parent != host) host.Controls.Add(this);
+            if (host is DockPanel) base.Dock = SavedIndex > 0 ? DockStyle.Bottom : DockStyle.Top;
+            else Dock = dock;
         }
 
         public event DockPanelEventHandler ClosedPanel;

@@ -575,19 +575,30 @@ namespace RaceCon.GuiLayer
         /// <summary>
         /// A right click temporarily selects the clicked node for its context menu. The real
         /// selection is remembered in mActiveNode so it can be restored, and mInitialized is
-        /// cleared so the model is not notified.
+        /// cleared so the model is not notified. It is done on the press: Mono opens the menu
+        /// (cmsMain_Opening) before it raises NodeMouseClick.
         /// </summary>
-        private void tvMain_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        private void tvMain_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right && this.tvMain.SelectedNode != null)
+            var node = tvMain.GetNodeAt(e.Location);
+            if (e.Button == MouseButtons.Right && node != null && this.tvMain.SelectedNode != null)
             {
                 this.mInitialized = false;
                 this.mActiveNode = tvMain.SelectedNode;
 
-                SelectionController.setTempSelection(new BoxElementSet(e.Node.Tag as BoxElement));
+                SelectionController.setTempSelection(new BoxElementSet(node.Tag as BoxElement));
 
-                this.tvMain.SelectedNode = e.Node;
+                this.tvMain.SelectedNode = node;
                 this.mInitialized = true;
+            }
+        }
+
+        private void tvMain_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right && this.tvMain.SelectedNode != null)
+            {
+                // A right click took its node on the press (tvMain_MouseDown).
+                return;
             }
             else
             {
@@ -760,7 +771,8 @@ namespace RaceCon.GuiLayer
 
             var flagToEvaluate = e.Node.Bounds;
             var font = ((TreeView)tvMain).ContextMenuStrip.Font;
-            var flags = TextFormatFlags.LeftAndRightPadding;
+            // One line, as the node's text is: without it Mono wraps the text at the node's bounds (measured in the tree's font).
+            var flags = TextFormatFlags.LeftAndRightPadding | TextFormatFlags.SingleLine;
             var size = TextRenderer.MeasureText(e.Graphics, textToDraw, font, flagToEvaluate.Size, flags);
             flagToEvaluate.Width = size.Width;
 
@@ -1059,6 +1071,7 @@ namespace RaceCon.GuiLayer
             this.tvMain.AfterLabelEdit += new NodeLabelEditEventHandler(this.tvMain_AfterLabelEdit);
             this.tvMain.DragDrop += new DragEventHandler(this.tvMain_DragDrop);
             this.tvMain.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.tvMain_NodeMouseClick);
+            this.tvMain.MouseDown += new MouseEventHandler(this.tvMain_MouseDown);
             this.tvMain.BeforeSelect += new TreeViewCancelEventHandler(this.tvMain_BeforeSelect);
             this.tvMain.ItemDrag += new ItemDragEventHandler(this.tvMain_ItemDrag);
             this.tvMain.DragOver += new DragEventHandler(this.tvMain_DragOver);

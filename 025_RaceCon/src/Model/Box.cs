@@ -29,6 +29,7 @@ namespace RaceCon.Model
 
         private LinkDict mLinkList = new LinkDict();
         private int mSuppressNotifications;
+        private readonly List<KeyValuePair<BoxElement[], BoxElementAction>> mSuppressedNotifications = new List<KeyValuePair<BoxElement[], BoxElementAction>>();
         private bool mIpConflictCheckEnabled = true;
         private bool mWorkOffline;
 
@@ -132,7 +133,7 @@ namespace RaceCon.Model
             set => mLinkList = value ?? new LinkDict();
         }
 
-        /// <summary>While false, no model observer is notified of changes.</summary>
+        /// <summary>While false, no model observer is notified of changes (they are not kept either).</summary>
         [XmlIgnore]
         public bool EnableNotifications { get; set; } = true;
 
@@ -167,12 +168,10 @@ namespace RaceCon.Model
             ? Resources.strNewProject
             : Path.GetFileNameWithoutExtension(OpenProjectFileName);
 
-        /// <summary>True while notifications are suppressed or switched off.</summary>
-        internal bool NotificationsSuppressed => mSuppressNotifications > 0 || !EnableNotifications;
-
         /// <summary>
-        /// Suppresses model observer notifications until the returned token is disposed. Tokens
-        /// nest; notifications resume when the last one is disposed.
+        /// Holds back model observer notifications until the returned token is disposed. Tokens
+        /// nest; when the last one is disposed the observers hear the changes made meanwhile, in
+        /// their order (a delete, paste or import reaches the views once it is done).
         /// </summary>
         public IDisposable SuppressNotifyModelObservers()
         {
@@ -183,7 +182,15 @@ namespace RaceCon.Model
                 if (!disposed)
                 {
                     disposed = true;
-                    mSuppressNotifications--;
+                    if (--mSuppressNotifications == 0)
+                    {
+                        var notifications = mSuppressedNotifications.ToList();
+                        mSuppressedNotifications.Clear();
+                        foreach (var notification in notifications)
+                        {
+                            Notify(notification.Key, notification.Value);
+                        }
+                    }
                 }
             });
         }
@@ -215,10 +222,7 @@ namespace RaceCon.Model
         public override void changedBoxElementValue(BoxElement[] elements)
         {
             IsDirty = true;
-            if (!NotificationsSuppressed)
-            {
-                Model?.NotifyBoxElementObservers(elements, BoxElementAction.ValueChanged);
-            }
+            Notify(elements, BoxElementAction.ValueChanged);
         }
 
         // The tree's other changes reach the observers as their actions (the views switch on them).
@@ -238,7 +242,15 @@ namespace RaceCon.Model
 
         private void Notify(BoxElement[] elements, BoxElementAction action)
         {
-            if (!NotificationsSuppressed)
+            if (!EnableNotifications)
+            {
+                return;
+            }
+            if (mSuppressNotifications > 0)
+            {
+                mSuppressedNotifications.Add(new KeyValuePair<BoxElement[], BoxElementAction>(elements, action));
+            }
+            else
             {
                 Model?.NotifyBoxElementObservers(elements, action);
             }
@@ -248,6 +260,8 @@ namespace RaceCon.Model
         {
             Model?.notifyBoxElementsSelected(sender, elementSet, SelectionChangeMode.New);
         }
+
+        public override void selectedBoxElement(object sender, BoxElement element) => selectedBoxElementSet(sender, new BoxElementSet(element));
 
         /// <summary>
         /// Removes the project's content, links and settings.

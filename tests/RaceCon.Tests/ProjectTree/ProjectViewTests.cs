@@ -2,10 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using RaceCon.Tests.Start;
 using Xunit;
@@ -21,13 +28,37 @@ namespace RaceCon.Tests.ProjectTree
     {
         private readonly Form mView = MainWindowTests.StartMainWindow();
         private readonly IBoxModel mModel;
+        private readonly ProjectViewCtrl mTree;
+        private readonly TreeView mTreeView;
 
         public ProjectViewTests()
         {
             mModel = (IBoxModel)MainWindowTests.Get(mView, "mModel");
+            mTree = (ProjectViewCtrl)MainWindowTests.Get(mView, "mCtrlProjectView");
+            mTreeView = (TreeView)MainWindowTests.Get(mTree, "tvMain");
+            CmdStack.clear();
         }
 
-        public void Dispose() => MainWindowTests.Close(mView);
+        public void Dispose()
+        {
+            CmdStack.clear();
+            MainWindowTests.Close(mView);
+        }
+
+        private static object Call(object owner, string method, params object[] args) =>
+            owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+
+        private TreeNode Node(string text) => Idle(mView).Single(n => n.Text == text);
+
+        /// <summary>A right click on the node as Mono raises it: the press, then the menu's opening; the menu's items.</summary>
+        private List<ToolStripItem> Menu(TreeNode node)
+        {
+            mTreeView.ExpandAll();
+            Point at = new Point(node.Bounds.X + 2, node.Bounds.Y + node.Bounds.Height / 2);
+            Call(mTreeView, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, at.X, at.Y, 0));
+            Call(mTreeView.ContextMenuStrip, "OnOpening", new System.ComponentModel.CancelEventArgs());
+            return mTreeView.ContextMenuStrip.Items.Cast<ToolStripItem>().ToList();
+        }
 
         /// <summary>The window's idle pass; the tree's nodes after it.</summary>
         internal static List<TreeNode> Idle(Form view)
@@ -59,6 +90,90 @@ namespace RaceCon.Tests.ProjectTree
             var opened = Idle(mView);
             Assert.Same(mModel.Box.getDirectBoxElement<Vehicle>(), opened[0].Tag);
             Assert.Contains(opened, n => n.Tag is PlatformLoggerC60 logger && logger.Parent == opened[0].Tag);
+        }
+
+        [Fact]
+        public void A_lap_trigger_dropped_from_the_toolbox_on_the_vehicle_node_starts_its_wizard()
+        {
+            CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
+            TreeNode vehicle = Idle(mView)[0];
+            var drop = new DataObject(new MeasurementSourceTBProvider().ToolDataRoot.ToolDataCategories.SelectMany(c => c.ToolDataItems).First(i => i.Item is LapTrigger));
+            Point at = mTreeView.PointToScreen(new Point(vehicle.Bounds.X + 2, vehicle.Bounds.Y + 2));
+            using (var answers = new ModalAnswers(form => false))
+            {
+                Call(mTree, "tvMain_DragDrop", mTreeView, new DragEventArgs(drop, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                for (int i = 0; i < 20 && answers.Seen.Count == 0; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.Contains(answers.Seen, seen => seen.StartsWith("WizardLapTrigger"));
+            }
+        }
+
+        [Fact]
+        public void A_node_selected_in_the_tree_is_the_models_selection()
+        {
+            TreeNode sheet = Node("Sheet 2");
+            mTreeView.SelectedNode = sheet;
+            Assert.Same(sheet.Tag, SelectionController.SelectedElements.getFirstKey());
+        }
+
+        [Fact]
+        public void The_menus_open_opens_the_nodes_document()
+        {
+            Menu(Node("New measurement sheet")).Single(i => i.Text == App.Properties.Resources.strOpen).PerformClick();
+            Assert.Contains(((TabbedView)MainWindowTests.Get(mView, "DocumentView")).Documents, d => d.GetType().Name == "MeasurementFolderContainerView");
+        }
+
+        [Fact]
+        public void Windows_properties_shows_the_panel_in_the_project_panel_with_the_selection()
+        {
+            ((BarItem)MainWindowTests.Get(mView, "btnProperties")).PerformClick();
+            var properties = (DockPanel)MainWindowTests.Get(mView, "dpProperties");
+            Assert.Same(MainWindowTests.Get(mView, "dpProject"), properties.Parent);
+            Assert.True(properties.Visible);
+
+            mTreeView.SelectedNode = Node("Sheet 1");
+            Idle(mView);
+            Assert.Same(mTreeView.SelectedNode.Tag, ((PropertyView)MainWindowTests.Get(mView, "mCtrlPropertyView")).SelectedObject);
+        }
+
+        [Fact]
+        public void A_page_deleted_from_its_menu_leaves_the_tree_and_comes_back_on_undo()
+        {
+            mTreeView.SelectedNode = Node("Sheet 1");
+            Menu(Node("Sheet 2")).Single(i => i.Text == App.Properties.Resources.strMenuDelete).PerformClick();
+            Assert.DoesNotContain(Idle(mView), n => n.Text == "Sheet 2");
+            CmdStack.undo();
+            Assert.Contains(Idle(mView), n => n.Text == "Sheet 2");
+        }
+
+        [Fact]
+        public void A_right_click_opens_the_menu_of_the_clicked_node()
+        {
+            mTreeView.SelectedNode = Node("Sheet 1");
+            var items = Menu(Node("Sheet 2")).Select(i => i.Text).ToList();
+            Assert.Contains(App.Properties.Resources.strMenuMoveUp, items);
+            Assert.DoesNotContain(App.Properties.Resources.strMenuMoveDown, items);
+        }
+
+        [Fact]
+        public void A_label_is_drawn_whole()
+        {
+            TreeNode sheet = Node("New measurement sheet");
+            mTreeView.ExpandAll();
+            Font font = mTreeView.ContextMenuStrip.Font;
+            using (var bitmap = new Bitmap(1000, mTreeView.Height))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(SystemColors.Window);
+                Call(mTree, "tvMain_DrawNode", mTreeView, new DrawTreeNodeEventArgs(g, sheet, sheet.Bounds, TreeNodeStates.Default));
+                int inked = Enumerable.Range(0, bitmap.Width).Where(x => Enumerable.Range(sheet.Bounds.Y, sheet.Bounds.Height)
+                    .Any(row => bitmap.GetPixel(x, row).ToArgb() != SystemColors.Window.ToArgb())).DefaultIfEmpty(0).Max();
+                int firstWord = TextRenderer.MeasureText(g, "New measurement", font).Width;
+                Assert.True(inked > sheet.Bounds.X + firstWord, inked + " <= " + sheet.Bounds.X + " + " + firstWord);
+            }
         }
     }
 }
