@@ -63,9 +63,10 @@ namespace RaceCon.GuiLayer
             bool result;
             try
             {
-                // One inbound, message-mode, asynchronous instance: the tool connects, sends a
-                // single message, and the server disconnects and waits again.
-                mPipe = new NamedPipeServerStream(PipeKey, PipeDirection.In, 1, PipeTransmissionMode.Message, PipeOptions.Asynchronous);
+                // One inbound, asynchronous instance: the tool connects, sends a single message,
+                // and the server disconnects and waits again. Byte mode, which Mono also has: a
+                // connection carries one message.
+                mPipe = new NamedPipeServerStream(PipeKey, PipeDirection.In, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                 mPipe.BeginWaitForConnection((ar) =>
                 {
                     try
@@ -97,7 +98,7 @@ namespace RaceCon.GuiLayer
             {
                 if (InProgress)
                 {
-                    if (mPipe?.IsMessageComplete ?? false)
+                    if (mPipe != null)
                     {
                         var length = mPipe.EndRead(ar);
                         string msg = Encoding.Default.GetString(buffer, 0, length);
