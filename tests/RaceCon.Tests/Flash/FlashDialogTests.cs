@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using GardeVik;
 using RaceCon.Common;
+using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Tests.Start;
@@ -27,17 +28,26 @@ namespace RaceCon.Tests.Flash
             File.Delete(mFile);
         }
 
+        /// <summary>The archive: its files with their texts.</summary>
+        private void WriteArchive(params (string name, string text)[] files)
+        {
+            using (var zip = ZipFile.Open(mFile, ZipArchiveMode.Create))
+            {
+                foreach (var (name, text) in files)
+                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
+                {
+                    writer.Write(text);
+                }
+            }
+        }
+
         private static FileDialog OpenDialog =>
             (FileDialog)typeof(ApplicationPaths).GetField("mOpenFileDlg", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         [Fact]
         public void Update_others_refuses_the_archive_under_the_standard_licence_and_keeps_flash_disabled()
         {
-            using (var zip = ZipFile.Open(mFile, ZipArchiveMode.Create))
-            using (var writer = new StreamWriter(zip.CreateEntry("gpst_info.xml").Open()))
-            {
-                writer.Write("<?xml version=\"1.0\"?><IXDALIN_ECU_FLASH_CONTROL_FILE />");
-            }
+            WriteArchive(("gpst_info.xml", "<?xml version=\"1.0\"?><IXDALIN_ECU_FLASH_CONTROL_FILE />"));
 
             bool? flashEnabled = null;
             // the flash dialog: browse for the archive, note the Flash button, cancel;
@@ -75,19 +85,10 @@ namespace RaceCon.Tests.Flash
         public void Update_xcp_refuses_the_archive_without_the_parser_licence_and_keeps_program_disabled()
         {
             // a PSU archive: its description, the A2L and the firmware in the device's data path
-            using (var zip = ZipFile.Open(mFile, ZipArchiveMode.Create))
-            {
-                foreach (var (name, text) in new[]
-                {
-                    ("DeviceDescription.xml", "<DeviceDescription HostIP=\"127.0.0.1\"><ECU PID=\"1\" DeviceType=\"EngECU\" Description=\"PSU\" DataPath=\"PSU\" /></DeviceDescription>"),
-                    ("racecon/PSU/psu.a2l", "ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/begin MODULE M \"\"\n/end MODULE\n/end PROJECT\n"),
-                    ("racecon/PSU/psu.hex", ":00000001FF\n"),
-                })
-                using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
-                {
-                    writer.Write(text);
-                }
-            }
+            WriteArchive(
+                ("DeviceDescription.xml", "<DeviceDescription HostIP=\"127.0.0.1\"><ECU PID=\"1\" DeviceType=\"EngECU\" Description=\"PSU\" DataPath=\"PSU\" /></DeviceDescription>"),
+                ("racecon/PSU/psu.a2l", "ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/begin MODULE M \"\"\n/end MODULE\n/end PROJECT\n"),
+                ("racecon/PSU/psu.hex", ":00000001FF\n"));
             string info = null;
             bool? programEnabled = null;
             var dialogs = new ModalAnswers(form =>
@@ -111,6 +112,51 @@ namespace RaceCon.Tests.Flash
                 // turns the refusal into an invalid file): the file dialog is the only dialog
                 Assert.Equal(App.Properties.Resources.strValidationInvalidA2L, info);
                 Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Theory]
+        // the configuration and hex file load: the update program finds no CAN box
+        [InlineData("Application;APPL", "The CAN box is not installed.")]
+        // the reprogramming names a block the configuration lacks
+        [InlineData("Application;BOOT", "Cannot load full.cnf: ")]
+        public void Update_ms25_runs_the_update_program_on_the_archive_and_shows_its_answer(string reprogramming, string answer)
+        {
+            // the configuration: page size, a block, the reprogramming, the CAN ids, the seed-and-key library
+            WriteArchive(
+                ("racecon/full.cnf", "PageSize;100\nAPPL;00010000;0001FFFF\n--ReprogTypes--\n" + reprogramming + "\n--CanIDs--\nToolTx;7E0\nToolRx;7E8\n--SeedAndKeyDLL--\nseedkey.dll\n"),
+                ("racecon/app.hex", ":020000040001F9\n:10000000000102030405060708090A0B0C0D0E0F78\n:00000001FF\n"),
+                ("racecon/seedkey.dll", "MZ"));
+            string shown = null;
+            // the MS25 dialog: browse for the archive, start, wait for the program's answer through the pipe
+            var dialogs = new ModalAnswers(form =>
+            {
+                if (form is MS25FlashDlg flashDlg)
+                {
+                    ((Button)form.Controls.Find("btnPstFile", true).Single()).PerformClick();
+                    flashDlg.getButton(DialogForm.ButtonsType.Ok).PerformClick();
+                    Control label = form.Controls.Find("lblPercent", true).Single();
+                    for (DateTime until = DateTime.Now.AddSeconds(30); label.ForeColor != System.Drawing.Color.Red && DateTime.Now < until;)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    shown = label.Text;
+                    return false;
+                }
+                return ModalAnswers.Choose(form, OpenDialog, mFile);
+            });
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                ((BarItem)MainWindowTests.Get(view, "btnUpdateCanDevice")).PerformClick();
+
+                Assert.StartsWith(answer, shown);
             }
             finally
             {
