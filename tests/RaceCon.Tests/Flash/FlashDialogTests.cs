@@ -139,6 +139,8 @@ namespace RaceCon.Tests.Flash
                 if (form is MS25FlashDlg flashDlg)
                 {
                     ((Button)form.Controls.Find("btnPstFile", true).Single()).PerformClick();
+                    // the dialog stays open while the program runs
+                    form.FormClosed += (s, e) => shown = shown ?? "closed";
                     flashDlg.getButton(DialogForm.ButtonsType.Ok).PerformClick();
                     Control label = form.Controls.Find("lblPercent", true).Single();
                     for (DateTime until = DateTime.Now.AddSeconds(30); label.ForeColor != System.Drawing.Color.Red && DateTime.Now < until;)
@@ -146,7 +148,7 @@ namespace RaceCon.Tests.Flash
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(20);
                     }
-                    shown = label.Text;
+                    shown = shown ?? label.Text;
                     return false;
                 }
                 return ModalAnswers.Choose(form, OpenDialog, mFile);
