@@ -149,11 +149,7 @@ namespace NORREFEN.A2L
 		/// ASCII has the value 5.
 		/// </summary>
 		ASCII,
-		CurveByPoints,
-		/// <summary>
-		/// Axis points shared by curves (the handler compares their input quantities).
-		/// </summary>
-		CurveAxis
+		CurveByPoints
 	}
 
 	/// <summary>

@@ -506,7 +506,7 @@ namespace NORREFEN.A2L.Design
           }
           break;
 
-        case CharacteristicTypes.CurveAxis:
+        case CharacteristicTypes.Curve:
           {
             foundIrrelevantDifferences = false;
 

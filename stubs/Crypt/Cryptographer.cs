@@ -13,13 +13,11 @@ namespace Crypt
     public static class Cryptographer
     {
         private static readonly byte[] Preamble = Encoding.ASCII.GetBytes("RCCRYPT1");
-        private static readonly byte[] A2LKeyword = Encoding.ASCII.GetBytes("ASAP2_VERSION");
         private const string Passphrase = "Crypt stand-in";
         private const int SaltLength = 16;
 
         /// <summary>
-        /// True for a file that starts with the preamble, and for one that starts with the A2L
-        /// keyword ASAP2_VERSION (DecryptStream then hands its bytes back as they are).
+        /// True for a file that starts with the preamble, that is one this stand-in encrypted.
         /// </summary>
         public static bool IsEncrypted(string fileName)
         {
@@ -29,9 +27,9 @@ namespace Crypt
             }
             using (var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                var head = new byte[Math.Max(Preamble.Length, A2LKeyword.Length)];
+                var head = new byte[Preamble.Length];
                 int read = stream.Read(head, 0, head.Length);
-                return StartsWith(head, read, Preamble) || StartsWith(head, read, A2LKeyword);
+                return StartsWith(head, read, Preamble);
             }
         }
 

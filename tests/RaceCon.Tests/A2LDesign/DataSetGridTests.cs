@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using NORREFEN.A2L;
 using NORREFEN.A2L.Design;
@@ -47,6 +48,32 @@ namespace RaceCon.Tests.A2LDesign
                 Assert.Equal(new[] { "Same" }, results.EqualCharacteristics.ToArray());
                 Assert.Equal(new[] { "Changed" }, results.RelevantDifferentCharacteristics.ToArray());
                 Assert.Equal(new[] { "OnlyMaster" }, results.MissingCharacteristics.ToArray());
+            }
+        }
+    
+        [Fact]
+        public void CompareDataSet_ReportsACurveWhoseValuesDifferFromTwoDcmFiles()
+        {
+            string Dcm(string value) => "KONSERVIERUNG_FORMAT 2.0\n\nKENNLINIE Boost 2\n   ST/X 1000 2000\n   WERT 0.5 " + value + "\nEND\n";
+            var files = new[] { Path.GetTempFileName() + ".dcm", Path.GetTempFileName() + ".dcm" };
+            File.WriteAllText(files[0], Dcm("0.75"));
+            File.WriteAllText(files[1], Dcm("5"));
+            try
+            {
+                using (var handler = new A2LHandler())
+                {
+                    Assert.True(handler.LoadSimpleFile(files[0], true, true, out XDataSet master));
+                    Assert.True(handler.LoadSimpleFile(files[1], true, true, out XDataSet other));
+
+                    CompareResults results = handler.CompareDataSet(master, other);
+
+                    Assert.Equal(new[] { "Boost" }, results.RelevantDifferentCharacteristics.ToArray());
+                    Assert.Empty(results.EqualCharacteristics);
+                }
+            }
+            finally
+            {
+                foreach (var file in files) File.Delete(file);
             }
         }
     }

@@ -95,5 +95,31 @@ namespace RaceCon.Tests.Common
                 Assert.NotNull(RaceCon.FileWriter.DataFileBase.openDataFile(stream, false));
             }
         }
+
+        [Fact]
+        public void APlainA2LNamedAsEncryptedIsRefusedAndOnlyAnEncryptedOnePasses()
+        {
+            // a licence allowing both A2L types, put in use in-process for this test only
+            var setLicense = typeof(LicenseVerifier).GetMethod("SetLicense", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            setLicense.Invoke(null, new object[] { new LicenseProperties { AllowedFileExtensions = FileExtensions.A2L | FileExtensions.A2V }, null });
+            try
+            {
+                string a2l = "ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n";
+                Assert.True(LicenseVerifier.VerifyFileEncryptionState(Write("plain.a2l", a2l)));
+                Assert.False(LicenseVerifier.VerifyFileEncryptionState(Write("plain.a2v", a2l)));
+
+                string encrypted = Path.Combine(dir, "encrypted.a2v");
+                using (var input = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(a2l)))
+                using (var output = File.Create(encrypted))
+                {
+                    Crypt.Cryptographer.EncryptStream(input, false).CopyTo(output);
+                }
+                Assert.True(LicenseVerifier.VerifyFileEncryptionState(encrypted));
+            }
+            finally
+            {
+                LicenseVerifier.LoadStandardLicense();
+            }
+        }
     }
 }

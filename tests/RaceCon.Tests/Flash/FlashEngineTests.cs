@@ -171,5 +171,23 @@ namespace RaceCon.Tests.Flash
             var end = Assert.Single(events);
             Assert.False(end.Error);
         }
+
+        [Fact]
+        public void Kwp_cnf_check_passes_a_listed_project_and_refuses_another()
+        {
+            // KWPFlashDlg's OK validates the CNF file read for the chosen ECU type
+            string Cnf(string project)
+            {
+                string file = Path.Combine(mDir, project.Replace(' ', '_') + ".cnf");
+                File.WriteAllText(file, "PROJECT_NAME: " + project + "\r\nECU_ADDR: 0x10\r\nPROG_ST_ADDR: 0xF1\r\nPENDING_TIMEOUT: 5000\r\n"
+                    + "KWP2000_TP: 0, 20, 25, 50, 55, 5000, 5\r\nHIGH_BDR: 0, 115200, 1, 1\r\nSECURITY_ACCESS_MODE: 0, 1, 1\r\n"
+                    + "LOC_ROUTINE_ERASE: 1, 2, 0\r\nLOC_ROUTINE_CHK: 3, 4, 0\r\nERASE_MEM_AREA: 0, 1, 0, 0x1000, 0x1FFF\r\n"
+                    + "SOURCE_MEM_AREA: 0, 1, 0, 0x1000, 0x1FFF\r\nDEST_MEM_AREA: 0, 1, 0, 0x1000, 0x1FFF\r\nKWP2000_END\r\n");
+                return file;
+            }
+
+            Assert.True(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf("VDC Lite")), KWPFwFlash.EcuType.MS3_4));
+            Assert.False(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf("Other")), KWPFwFlash.EcuType.MS3_4));
+        }
     }
 }
