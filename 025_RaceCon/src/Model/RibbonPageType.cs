@@ -16,7 +16,6 @@ namespace RaceCon.Model
     // the page names the other parts use
     Back,
     Default,
-    Device,
     DisplayConfig,
     DisplayEditor,
     DisplayRbPg,
@@ -24,15 +23,11 @@ namespace RaceCon.Model
     Document,
     Edit,
     Home,
-    Input,
     Logging,
     LoggingSetup,
-    LoggingStatus,
     NotRibbonPage,
-    Output,
     Payload,
     Sheet,
-    Signals,
     Undefined,
     Unknown,
     Vehicle,
@@ -47,6 +42,12 @@ namespace RaceCon.Model
     // the pages the project tree opens its elements on (MainViewController.OpenBoxElement)
     Project = System,
     Online = Measurement,
-    Measuring = Measurement
+    Measuring = Measurement,
+    // the pages the data panel lists its channels for (DataViewController.GetAvailableDataViewChannels)
+    Device = System,
+    Output = Log,
+    LoggingStatus = Log,
+    Input = Dsp,
+    Signals = Measurement
   }
 }

@@ -92,23 +92,56 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Contains(opened, n => n.Tag is PlatformLoggerC60 logger && logger.Parent == opened[0].Tag);
         }
 
-        [Fact]
-        public void A_lap_trigger_dropped_from_the_toolbox_on_the_vehicle_node_starts_its_wizard()
+        /// <summary>
+        /// A measurement source dragged from the toolbox over the node and dropped there, as the
+        /// tree takes it (its drag over sets the drop's effect); the dialogs it opens.
+        /// </summary>
+        private List<string> DropFromToolbox<T>(TreeNode node)
         {
-            CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
-            TreeNode vehicle = Idle(mView)[0];
-            var drop = new DataObject(new MeasurementSourceTBProvider().ToolDataRoot.ToolDataCategories.SelectMany(c => c.ToolDataItems).First(i => i.Item is LapTrigger));
-            Point at = mTreeView.PointToScreen(new Point(vehicle.Bounds.X + 2, vehicle.Bounds.Y + 2));
+            mTreeView.ExpandAll();
+            var drop = new DataObject(new MeasurementSourceTBProvider().ToolDataRoot.ToolDataCategories.SelectMany(c => c.ToolDataItems).First(i => i.Item is T));
+            Point at = mTreeView.PointToScreen(new Point(node.Bounds.X + 2, node.Bounds.Y + 2));
+            var args = new DragEventArgs(drop, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.None);
+            Call(mTree, "tvMain_DragOver", mTreeView, args);
             using (var answers = new ModalAnswers(form => false))
             {
-                Call(mTree, "tvMain_DragDrop", mTreeView, new DragEventArgs(drop, 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                Call(mTree, "tvMain_DragDrop", mTreeView, args);
                 for (int i = 0; i < 20 && answers.Seen.Count == 0; i++)
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(50);
                 }
-                Assert.Contains(answers.Seen, seen => seen.StartsWith("WizardLapTrigger"));
+                return answers.Seen;
             }
+        }
+
+        [Fact]
+        public void A_lap_trigger_dropped_from_the_toolbox_on_the_vehicle_node_starts_its_wizard()
+        {
+            CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
+            Assert.Contains(DropFromToolbox<LapTrigger>(Idle(mView)[0]), seen => seen.StartsWith("WizardLapTrigger"));
+        }
+
+        [Fact]
+        public void A_lap_trigger_dropped_from_the_toolbox_on_a_loggers_node_starts_its_wizard()
+        {
+            var logger = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>()).getParent<PlatformLoggerC60>();
+            logger.BaseConfig = ECC.deserialize(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DLSBaseConfiguration", "DLS.ecc"));
+            Assert.Contains(DropFromToolbox<LapTrigger>(Idle(mView).Single(n => n.Tag == logger)), seen => seen.StartsWith("WizardLapTrigger"));
+        }
+
+        [Fact]
+        public void A_logger_selected_in_the_tree_lists_its_can_channels_in_the_data_panel()
+        {
+            var bus = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
+            var channels = bus.getDirectBoxElement<ChannelContainer>();
+            channels.AddBoxElement(new BoxElement[] { new ChannelCan(false) { Name = "RPM" }, new ChannelCan(false) { Name = "Speed" } }, false, -1);
+
+            mTreeView.SelectedNode = Idle(mView).Single(n => n.Tag == bus.Parent);
+            Idle(mView);
+
+            var data = (DataGridView)MainWindowTests.Get(MainWindowTests.Get(mView, "mCtrlDataView"), "dgvDataView");
+            Assert.Equal(2, data.RowCount);
         }
 
         [Fact]

@@ -181,6 +181,15 @@ namespace RaceCon.Model.Devices
             return true;
         }
 
+        /// <summary>
+        /// A computed or vehicle source from the toolbox is taken when the base configuration holds
+        /// its evaluation module: the project view hands it to its wizard with the platform
+        /// (ProjectViewController.addBoxElement).
+        /// </summary>
+        public override bool canDropFromGui(System.Windows.Forms.DragDropEffects effect, System.Windows.Forms.IDataObject data) =>
+            isEffectAllowed(effect, data) && (data.GetData(typeof(ToolDataItem)) as ToolDataItem)?.Item is MeasurementSourceBase source
+            && (source is VehicleMeasurementSource || source.isComputedSource()) && BaseConfig?.GetAWM(source.getEvaluationModule(this)) != null;
+
         public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
             BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
                 ? module.MaxInstances
