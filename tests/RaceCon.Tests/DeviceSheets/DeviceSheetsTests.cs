@@ -122,15 +122,14 @@ namespace RaceCon.Tests.DeviceSheets
                 var sensorBox = With(new MSI60(), new CalibrationItemsContainer(), new MathSourceContainer(), new ConditionSourceContainer(), With(new CanBus(), new ChannelContainer()));
                 var fm40 = new TelemetryFM40();
                 var ddu8 = new PlatformLoggerDDU8();
-                var ddu8Display = With(new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel),
-                    new DisplayPage(), new DisplayPageAll(), new LEDSource(), new DisplayAlarmContainer());
+                var ddu8Display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
                 ddu8.AddBoxElement(new BoxElement[] { ddu8Display }, false, -1);
                 var dduS2 = new DDUS2Plus();
                 var dduS2Display = new GroupDisplay(dduS2, DisplayTypes.DDU7, DisplaySwitches.Channel);
                 dduS2.AddBoxElement(new BoxElement[] { dduS2Display }, false, -1);
                 // A PPM2 device reads its logger description (the program archive's) on every selection.
                 var casm3 = new CASM3 { DLP = MS6DeviceDescription.deserialize(Descriptions.DescriptionFileTests.DataFile(System.IO.Path.Combine("..", "Descriptions", "DeviceDescription.xml"))).getLogger() };
-                var casm3Display = With(new GroupDisplayCASM3(casm3, DisplaySwitches.Channel), new DisplayPage());
+                var casm3Display = new GroupDisplayCASM3(casm3, DisplaySwitches.Channel);
                 casm3.AddBoxElement(new BoxElement[] { casm3Display }, false, -1);
 
                 var ddu10 = new DDU10 { DLP = casm3.DLP };
@@ -209,7 +208,8 @@ namespace RaceCon.Tests.DeviceSheets
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
                 var ddu8 = new PlatformLoggerDDU8();
                 var alarm = new XmlDisplayAlarmElement(DisplayTypes.DDU8);
-                var display = With(new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel), With(new DisplayPage(), alarm), new DisplayAlarmContainer());
+                var display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
+                With(display.getDirectBoxElement<DisplayPage>(), alarm);
                 ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
                 CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu8) }, "Add DDU8"), true);
 

@@ -90,8 +90,10 @@ namespace RaceCon.Tests.Devices
             }
         }
 
-        /// <summary>Drops a C60; the logger wizard gets the archive and Finish.</summary>
-        private bool AddC60() => Drop<PlatformLoggerWizard>(BoxElements.C60, new PlatformLoggerC60(), wizard =>
+        private bool AddC60() => AddLogger(BoxElements.C60, new PlatformLoggerC60());
+
+        /// <summary>Drops a logger; the logger wizard gets the archive and Finish.</summary>
+        private bool AddLogger(BoxElements type, IImportElement stub) => Drop<PlatformLoggerWizard>(type, stub, wizard =>
         {
             var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
             archiveBox.Text = mArchive;
@@ -117,6 +119,19 @@ namespace RaceCon.Tests.Devices
             // One undo takes the logger and its children off the vehicle.
             CmdStack.undo();
             Assert.Empty(mVehicle.getDirectBoxElementList<PlatformLoggerC60>());
+        }
+
+        [Fact]
+        public void A_ddu8_gets_the_page_all_pages_page_alarms_and_leds_its_display_sheets_open()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            Assert.True(AddLogger(BoxElements.DDU8, new PlatformLoggerDDU8()));
+
+            var display = mVehicle.getDirectBoxElement<PlatformLoggerDDU8>().getDirectBoxElement<GroupDisplay>();
+            Assert.Single(display.getDirectBoxElementList<DisplayPage>());
+            Assert.NotNull(display.getDirectBoxElement<DisplayPageAll>());
+            Assert.NotNull(display.getDirectBoxElement<DisplayAlarmContainer>());
+            Assert.NotNull(display.getDirectBoxElement<LEDSource>());
         }
 
         /// <summary>

@@ -63,7 +63,13 @@ namespace RaceCon.Model.Devices
         {
         }
 
+        /// <summary>A display with a page, the all-pages page, the alarms and the LEDs, the elements its sheets open (DisplayView).</summary>
         public GroupDisplay(Device device, DisplayTypes displayType, DisplaySwitches displaySwitch)
+            : this(device, displayType, displaySwitch, new DisplayPage(), new DisplayPageAll(), new DisplayAlarmContainer(), new LEDSource())
+        {
+        }
+
+        protected GroupDisplay(Device device, DisplayTypes displayType, DisplaySwitches displaySwitch, params BoxElement[] sheetElements)
         {
             Parent = device;
             mDisplayType = displayType;
@@ -73,7 +79,7 @@ namespace RaceCon.Model.Devices
                 new ConditionChannelRef(),
                 new PageSwitchChannelRef(),
                 new BrightnessChannelRef(),
-            }, false);
+            }.Concat(sheetElements).ToArray(), false);
         }
 
         public override string Name

@@ -12,7 +12,7 @@ namespace RaceCon.Model.Devices
         }
 
         public GroupDisplayCASM3(CASM3 device, DisplaySwitches displaySwitch)
-            : base(device, DisplayTypes.DDU9, displaySwitch)
+            : base(device, DisplayTypes.DDU9, displaySwitch, new DisplayPage())
         {
             AddBoxElement(new BoxElement[] { new VehicleSpeedChannelRef(), new YawRateChannelRef() }, false);
         }

@@ -16,7 +16,7 @@ namespace RaceCon.Model.Devices
         }
 
         public GroupDisplayDDU10(DDU10 device, DisplaySwitches displaySwitch)
-            : base(device, DisplayTypes.DDU10, displaySwitch)
+            : base(device, DisplayTypes.DDU10, displaySwitch, new BoxElement[0])
         {
         }
 
