@@ -115,6 +115,18 @@ namespace RaceCon.Tests.ProjectTree
         }
 
         [Fact]
+        public void A_dbc_files_signals_all_go_into_a_c60s_can_input_within_its_message_and_channel_limits()
+        {
+            string file = Path.Combine(mFolder, "Car.dbc");
+            File.WriteAllText(file, "VERSION \"\"\n\nBU_: ECU\n\nBO_ 256 Engine: 8 ECU\n SG_ RPM : 0|16@1+ (1,0) [0|16000] \"rpm\" ECU\n" +
+                                    " SG_ Temp : 16|8@1+ (1,0) [0|255] \"degC\" ECU\n\nBO_ 512 Gearbox: 8 ECU\n SG_ Gear : 0|8@1+ (1,0) [0|8] \"\" ECU\n");
+            var answers = Click(mCanIn, App.Properties.Resources.onImportToDBCFile, file, form =>
+                form.GetType().Name == "DbcChannelImportDlg" && ModalAnswers.Press(form, "btnAddAll") && ModalAnswers.Press(form, "btnDlgOK"));
+
+            Assert.True(mCanIn.getDirectBoxElementList<ChannelCan>().Count == 3, string.Join("\n", answers.Seen));
+        }
+
+        [Fact]
         public void A_cif_file_without_channels_is_refused_with_the_invalid_file_message()
         {
             string file = Cif("");

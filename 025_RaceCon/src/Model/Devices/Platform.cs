@@ -370,9 +370,15 @@ namespace RaceCon.Model.Devices
 
         protected internal virtual bool GetCanOutFloatSupport() => false;
 
-        public virtual short getNumCanInMessages() => 0;
+        /// <summary>
+        /// The CAN-in messages (ids) and channels the device takes, as its description's CAN limits
+        /// (CAN_IO, CANin) give them. A device made from an archive without a description (the C50,
+        /// C60, DDU7 and DDU8 loggers, the sensor boxes: an A2L and a base configuration, which names
+        /// no CAN limits) has nothing that says them: this build takes 64 messages and 256 channels.
+        /// </summary>
+        public virtual short getNumCanInMessages() => (short)(ECU != null ? ECU.Features.CAN_IO?.CANin?.Ids ?? 0 : 64);
 
-        public virtual short getNumCanInChannels() => 0;
+        public virtual short getNumCanInChannels() => (short)(ECU != null ? ECU.Features.CAN_IO?.CANin?.Channels ?? 0 : 256);
 
         public virtual short getNumCanOutMessages() => 0;
 
