@@ -60,5 +60,18 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Same(mModel.Box.getDirectBoxElement<Vehicle>(), opened[0].Tag);
             Assert.Contains(opened, n => n.Tag is PlatformLoggerC60 logger && logger.Parent == opened[0].Tag);
         }
+
+        [Fact]
+        public void A_loggers_document_opened_as_the_logger_page_opens_it_adds_no_telemetry_for_a_logger_without_one()
+        {
+            var logger = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>()).Parent;
+            var group = new GroupLogger();
+            logger.AddBoxElement(group);
+            group.AddBoxElement(new LoggingContainer());
+            // the Logger page opens each visible logger's document (RibbonManager's logger handler)
+            mView.GetType().GetMethod("CreateOrOpenDataLoggerDocument", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(mView, new object[] { logger });
+
+            Assert.DoesNotContain(Idle(mView), n => n.Tag is TelemetryFM40);
+        }
     }
 }

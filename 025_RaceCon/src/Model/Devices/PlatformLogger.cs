@@ -45,13 +45,14 @@ namespace RaceCon.Model.Devices
 
         /// <summary>
         /// The telemetry that sends this logger's data; with createIfNotExisting a new one is added
-        /// to the vehicle for this logger when there is none.
+        /// to the vehicle for this logger when there is none and the logger's description has
+        /// telemetry features (as Platform.GetAvailableTeleDevices asks); else null, no telemetry.
         /// </summary>
         public TelemetryFM40 GetTelemetry(bool createIfNotExisting)
         {
             Vehicle vehicle = getVehicle();
             TelemetryFM40 telemetry = vehicle?.getBoxElementList<TelemetryFM40>().FirstOrDefault(t => t.Logger == this);
-            if (telemetry == null && createIfNotExisting && vehicle != null)
+            if (telemetry == null && createIfNotExisting && vehicle != null && (ECU as DLP)?.Features.Telemetry != null)
             {
                 telemetry = new TelemetryFM40();
                 vehicle.AddBoxElement(telemetry);
