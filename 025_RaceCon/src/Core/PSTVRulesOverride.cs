@@ -13,7 +13,7 @@ namespace RaceCon.Core
     {
         public bool AskForUserConfirmation(string message)
         {
-            var answer = TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, message);
+            var answer = TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, message, string.Empty, TaskDialogButtons.YesNo);
             return answer == DialogResult.Yes;
         }
     }

@@ -886,7 +886,7 @@ namespace RaceCon.DeviceLayer
                     if (DialogResult.Yes ==TaskDialog.MessageBox(TaskDialog.MainFormHandle,
                                         device.Name,
                                         App.Properties.Resources.strAutoCreateMeasurementSheetsWarningTitle,
-                                        App.Properties.Resources.strAutoCreateMeasurementSheetsWarningContent))
+                                        App.Properties.Resources.strAutoCreateMeasurementSheetsWarningContent, TaskDialogButtons.YesNo))
                     vehicle.OnCreateMeasuringViews(null, EventArgs.Empty);
                 }
             }

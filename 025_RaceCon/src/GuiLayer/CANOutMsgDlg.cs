@@ -48,9 +48,12 @@ namespace RaceCon.GuiLayer
             // InInit stops the change handlers from validating or rewriting values while the
             // controls are being filled.
             InInit = true;
-            // OK only leads to the signal page (Dlg_ButtonClicked); the right-hand button ends the dialog.
+            // The OK-typed button leads to the signal page (Dlg_ButtonClicked), so it reads Next; the
+            // right-hand one ends the dialog and reads OK.
             getButton(ButtonsType.OK).DialogResult = DialogResult.None;
             getButton(ButtonsType.RIGHT).DialogResult = DialogResult.OK;
+            SetButtonText(ButtonsType.OK, Resources.strNext);
+            SetButtonText(ButtonsType.RIGHT, Resources.strOk);
 
             mContainer = container;
             canOutCheck = platform.getCanOutCheck(mContainer);
@@ -221,7 +224,7 @@ namespace RaceCon.GuiLayer
             // a DLC smaller than the signal layout.
             if (maxByteDataLength > DLC && DialogResult.No ==
                 TaskDialog.MessageBox(this, Application.ProductName, string.Format(Resources.strDLCWarnMain, DLC, maxByteDataLength),
-                Resources.strDLCWarnDesc))
+                Resources.strDLCWarnDesc, TaskDialogButtons.YesNo))
             {
                 e.Cancel = true;
             }

@@ -234,7 +234,7 @@ namespace RaceCon.GuiLayer
             {
                 // Declining restores both boxes from the device, so the page never shows
                 // uncommitted values.
-                if (DialogResult.No == TaskDialog.MessageBox(this, Application.ProductName, StrRes.strSetIpAddressHeader, StrRes.strSetIpAddressContent))
+                if (DialogResult.No == TaskDialog.MessageBox(this, Application.ProductName, StrRes.strSetIpAddressHeader, StrRes.strSetIpAddressContent, TaskDialogButtons.YesNo))
                 {
                     this.tbxIPAddress.Text = this.mDevice.IPAddress;
                     if (simDevice != null)
@@ -301,7 +301,7 @@ namespace RaceCon.GuiLayer
 
             // Guards re-entry: setting SelectedItem in the decline branch raises this event again.
             this.mIsSelectionHandled = false;
-            DialogResult yn = TaskDialog.MessageBox(this, Application.ProductName, StrRes.strSetWpAddressCalcHeader, StrRes.strSetWpAddressCalcContent);
+            DialogResult yn = TaskDialog.MessageBox(this, Application.ProductName, StrRes.strSetWpAddressCalcHeader, StrRes.strSetWpAddressCalcContent, TaskDialogButtons.YesNo);
             if (yn == DialogResult.Yes)
             {
                 // Combo items are enum descriptions; the text is mapped back to the enum value

@@ -158,7 +158,11 @@ namespace RaceCon.Tests.CanMessages
                 if (!(form is CANOutMsgDlg dialog))
                     return false;
                 ((NumericUpDown)Get(dialog, "nudId")).Value = 0x321;
-                // OK leads from the message page to the signal page, where a constant is added.
+                // The button typed OK leads from the message page to the signal page, where a constant is
+                // added: it reads Next, the one that ends the dialog reads OK.
+                if (dialog.getButton(DialogForm.ButtonsType.OK).Text != App.Properties.Resources.strNext ||
+                    dialog.getButton(DialogForm.ButtonsType.RIGHT).Text != App.Properties.Resources.strOk)
+                    return false;
                 if (!Press(dialog, DialogForm.ButtonsType.OK) || dialog.DialogResult != DialogResult.None)
                     return false;
                 ((ToolStripItem)Get(dialog, "tsmiAddConst")).PerformClick();
@@ -172,6 +176,25 @@ namespace RaceCon.Tests.CanMessages
 
             CmdStack.undo();
             Assert.Empty(CanOut.getDirectBoxElementList<CanMessage>());
+        }
+
+        [Fact]
+        public void A_can_out_message_left_without_signals_is_dropped_when_its_question_is_answered_yes()
+        {
+            List<string> seen = AddThroughSheet("tsbAddCanOut", form =>
+            {
+                if (form is CANOutMsgDlg dialog)
+                {
+                    // only a multiplexer on the signal page: the message counts as empty
+                    if (!Press(dialog, DialogForm.ButtonsType.OK))
+                        return false;
+                    ((ToolStripItem)Get(dialog, "tsmiAddMux")).PerformClick();
+                    return Press(dialog, DialogForm.ButtonsType.RIGHT);
+                }
+                return ModalAnswers.Press(form, "btnYes");
+            });
+
+            Assert.True(seen.Count == 2 && CanOut.getDirectBoxElementList<CanMessage>().Count == 0, string.Join("\n", seen));
         }
 
         [Fact]

@@ -135,6 +135,12 @@ namespace RaceCon.GuiLayer
 
         #region MessageBox
 
+        /// <summary>A question: the callers giving only the instruction and its content answer it with Yes or No.</summary>
+        public static DialogResult MessageBox(string mainInstruction, string content)
+        {
+            return MessageBox(mainInstruction, content, TaskDialogButtons.YesNo, SysIcons.Question);
+        }
+
         public static DialogResult MessageBox(string mainInstruction, string content = null, TaskDialogButtons buttons = TaskDialogButtons.OK,
                                               SysIcons miniIcon = SysIcons.None)
         {
@@ -162,7 +168,7 @@ namespace RaceCon.GuiLayer
 
         public static DialogResult MessageBox(IWin32Window owner, string applicationName, string title, string mainInstruction,
                                               string expandedInformation = null, string footer = null, string verificationText = null,
-                                              TaskDialogButtons buttons = TaskDialogButtons.OK, SysIcons mainIcon = SysIcons.None,
+                                              TaskDialogButtons buttons = TaskDialogButtons.YesNoCancel, SysIcons mainIcon = SysIcons.None,
                                               SysIcons footerIcon = SysIcons.None, bool isMultiLine = false, bool topMost = false)
         {
             return ShowTaskDialogBox(owner, applicationName, title, mainInstruction, expandedInformation, footer, verificationText, string.Empty,

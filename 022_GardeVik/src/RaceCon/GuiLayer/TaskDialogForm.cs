@@ -109,9 +109,10 @@ namespace RaceCon.GuiLayer
                 mBody.Controls.Add(foot);
             }
 
-            // With neither commands nor standard buttons, OK closes the dialog.
+            // With neither commands nor standard buttons the dialog is a question (its callers
+            // pass None to ask and test for Yes or No).
             if (buttons == TaskDialogButtons.None && commands.Length == 0)
-                buttons = TaskDialogButtons.OK;
+                buttons = TaskDialogButtons.YesNo;
             // Added right to left, so they read OK/Yes/No/Retry/Abort/Close/Cancel.
             AddButton(buttons, TaskDialogButtons.Cancel, "Cancel", "btnCancel", DialogResult.Cancel);
             AddButton(buttons, TaskDialogButtons.Close, "Close", "btnClose", DialogResult.Cancel);

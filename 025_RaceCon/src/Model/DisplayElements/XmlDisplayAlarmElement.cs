@@ -140,7 +140,7 @@ namespace RaceCon.Model.DisplayElements
             if ((LimitChannel != null) && (DialogResult.Yes != TaskDialog.MessageBox(TaskDialog.MainFormHandle,
                                                   Application.ProductName,
                                                   "Replace condition channel",
-                                                  string.Format(App.Properties.Resources.strReplaceChannel, LimitChannel.Name, newChannel.Name))))
+                                                  string.Format(App.Properties.Resources.strReplaceChannel, LimitChannel.Name, newChannel.Name), TaskDialogButtons.YesNo)))
             {
                 return;
             }
