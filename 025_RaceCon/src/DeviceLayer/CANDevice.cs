@@ -242,14 +242,14 @@ namespace RaceCon.DeviceLayer
       try
       {
         Devices = new CANDevice[] { new ELRONEXBox(), new Peak() };
-        AttachWatcher = new ManagementEventWatcher();
+        // Each watcher is made with its query, so a query that cannot be made (no WMI, as under
+        // Mono) leaves no half-made watcher to be finalized at exit.
+        AttachWatcher = new ManagementEventWatcher(new WqlEventQuery(string.Format(WmiEventFmt, (int)UsbState.Attached)));
         AttachWatcher.EventArrived += new EventArrivedEventHandler(watcher_EventChanged);
-        AttachWatcher.Query = new WqlEventQuery(string.Format(WmiEventFmt, (int)UsbState.Attached));
         AttachWatcher.Start();
 
-        RemoveWatcher = new ManagementEventWatcher();
+        RemoveWatcher = new ManagementEventWatcher(new WqlEventQuery(string.Format(WmiEventFmt, (int)UsbState.Removed)));
         RemoveWatcher.EventArrived += new EventArrivedEventHandler(watcher_EventChanged);
-        RemoveWatcher.Query = new WqlEventQuery(string.Format(WmiEventFmt, (int)UsbState.Removed));
         RemoveWatcher.Start();
       }
       catch (Exception ex)
