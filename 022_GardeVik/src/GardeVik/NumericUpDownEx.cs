@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace GardeVik
@@ -14,6 +15,15 @@ namespace GardeVik
         private bool mTextCleared;
         private bool mInWheel;
         private bool mWheelChanged;
+
+        /// <summary>
+        /// The text box is laid out last, so it fills what the spin buttons leave; docked first (as
+        /// Mono adds it) it runs under the buttons, where a right-aligned value is hidden.
+        /// </summary>
+        public NumericUpDownEx()
+        {
+            Controls.OfType<TextBox>().FirstOrDefault()?.BringToFront();
+        }
 
         /// <summary>Raised for each command key before the control handles it.</summary>
         public event KeyEventHandler OnHandleCmdKey;

@@ -1,6 +1,7 @@
 //------------------------------------------------------------------------------
 // The settings behind RaceCon.Common.RcSettings.Default: every value that the callers read or write,
-// user-scoped, with plain defaults.
+// user-scoped, with plain defaults, each within the control that shows it on the option pages (LogDepth 0 is
+// the Info level, the failsafe timeout starts at 10 s, the ping TTL stays under FlashTool's box maximum of 100).
 //------------------------------------------------------------------------------
 
 namespace Common.Properties {
@@ -1135,7 +1136,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("3")]
+        [global::System.Configuration.DefaultSettingValueAttribute("10")]
         public decimal FailsafeDetectionTimeout {
             get {
                 return ((decimal)(this["FailsafeDetectionTimeout"]));
@@ -1650,7 +1651,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("1000")]
+        [global::System.Configuration.DefaultSettingValueAttribute("0")]
         public int LogDepth {
             get {
                 return ((int)(this["LogDepth"]));
@@ -2224,7 +2225,7 @@ namespace Common.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("128")]
+        [global::System.Configuration.DefaultSettingValueAttribute("64")]
         public short PingTTL {
             get {
                 return ((short)(this["PingTTL"]));
