@@ -167,9 +167,10 @@ namespace DevExpress.XtraTab
             {
                 page.ShowImage();
                 OnTabPageAdded(page);
-                if (lastPage == null && SelectedTabPage != null)
+                // the first page added is the selected one (Mono selects it only after this call)
+                if (lastPage == null)
                 {
-                    lastPage = SelectedTabPage;
+                    lastPage = SelectedTabPage ?? page;
                     OnSelectedPageChanged(this, new ViewInfoTabPageChangedEventArgs(null, lastPage));
                 }
             }

@@ -53,10 +53,10 @@ namespace RaceCon.GuiLayer
             strImagePath = strImagePath.Replace(Application.ProductName, "RaceCon");
             if (File.Exists(strImagePath))
             {
-                // Copy the image into a new Bitmap so the file can be released when the using
-                // block disposes the loaded image. Image.FromFile keeps the file locked until
-                // disposal. The copy is rotated 90° to fit the upright car panel.
-                using (System.Drawing.Image image = System.Drawing.Image.FromFile(strImagePath))
+                // The image is read from the file's bytes (a path with backslashes reaches GDI+
+                // unmapped under Mono) and copied into a new Bitmap, which is rotated 90° to fit
+                // the upright car panel.
+                using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(File.ReadAllBytes(strImagePath))))
                 {
                     System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(image);
                     bitmap.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);

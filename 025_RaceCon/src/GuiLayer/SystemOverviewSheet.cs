@@ -445,9 +445,9 @@ namespace RaceCon.GuiLayer
          }
          // The old image is disposed before it is replaced to release its GDI handle.
          this.BackgroundImage?.Dispose();
-         // Image.FromFile keeps the file locked while the image lives, so a Bitmap copy is kept
-         // and the loaded image is disposed at once.
-         using(var stream = Image.FromFile(filename))
+         // The image is read from the file's bytes (a path with backslashes reaches GDI+ unmapped
+         // under Mono); a Bitmap copy is kept and the loaded image is disposed at once.
+         using(var stream = Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(filename))))
             BackgroundImage = new Bitmap(stream);
       }
 

@@ -99,10 +99,10 @@ namespace RaceCon.GuiLayer
             {
                 try
                 {
-                    // The old image is disposed before it is replaced, which releases its lock on
-                    // the file.
+                    // The old image is disposed before it is replaced; the new one is read from the
+                    // file's bytes (a path with backslashes reaches GDI+ unmapped under Mono).
                     pbxSystemOverviewImage.Image?.Dispose();
-                    pbxSystemOverviewImage.Image = Image.FromFile(mSourceFile);
+                    pbxSystemOverviewImage.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(mSourceFile)));
                 }
                 catch
                 {

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using RaceCon.Common;
+using RaceCon.GuiLayer;
+using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Vehicles;
+using RaceCon.Tests.Start;
+using Xunit;
+
+namespace RaceCon.Tests.MainWindow
+{
+    /// <summary>
+    /// The System page of a new project: the vehicle's overview with the picture installed in the
+    /// app data folder.
+    /// </summary>
+    [Collection("User settings")]
+    public class SystemPageTests
+    {
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        [Fact]
+        public void TheOverviewShowsTheVehicleWithThePictureCopiedIntoTheProject()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                var model = (IBoxModel)MainWindowTests.Get(view, "mModel");
+                Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
+                Assert.True(File.Exists(((Box)model.Box).ExpandedFilesPath + vehicle.SystemOverviewImageFile));
+
+                var overview = (BaseView)((TabbedView)MainWindowTests.Get(view, "DocumentView")).ActiveDocument;
+                Assert.Same(vehicle, overview.BoxElement);
+                SystemOverviewSheet sheet = Descendants(overview.Control).OfType<SystemOverviewSheet>().Single();
+                Assert.True(sheet.Visible);
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+            }
+        }
+    }
+}
