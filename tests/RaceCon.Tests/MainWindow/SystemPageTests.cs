@@ -17,7 +17,7 @@ namespace RaceCon.Tests.MainWindow
 {
     /// <summary>
     /// The System page of a new project: the vehicle's overview with the picture installed in the
-    /// app data folder.
+    /// app data folder, and the status button that shows each synchronizing device's state in turn.
     /// </summary>
     [Collection("User settings")]
     public class SystemPageTests
@@ -43,6 +43,31 @@ namespace RaceCon.Tests.MainWindow
             finally
             {
                 MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
+        public void TheStatusButtonShowsAConnectedDeviceWithTheOnlineImage()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                var model = (IBoxModel)MainWindowTests.Get(view, "mModel");
+                var logger = new PlatformLoggerC60();
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), logger), true);
+                MethodInfo tick = view.GetType().GetMethod("Rotatory_Tick", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                // offline, then online: the state images are offline, error, transferring, online, failsafe
+                Assert.Equal(1, logger.getStateImageIndex());
+                logger.setConnState(ConnectionState.Connected);
+                Assert.Equal(4, logger.getStateImageIndex());
+                tick.Invoke(view, new object[] { view, System.EventArgs.Empty });
+                Assert.Equal(logger.Name, ((BarItem)MainWindowTests.Get(view, "btnStatus")).Caption);
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+                CmdStack.clear();
             }
         }
     }

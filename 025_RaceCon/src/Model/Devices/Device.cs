@@ -505,6 +505,30 @@ namespace RaceCon.Model.Devices
 
         public virtual bool isPepSupported() => false;
 
+        /// <summary>
+        /// The state image, 1 to 5 in the order of the state image lists (offline, error,
+        /// transferring, online, failsafe): a connected device whose software or data is not in
+        /// step counts as error, a running transfer as transferring.
+        /// </summary>
+        public override int getStateImageIndex()
+        {
+            if (DeviceController?.DeviceState == DeviceState.Transferring)
+            {
+                return 3;
+            }
+            switch (ConnectionState)
+            {
+                case ConnectionState.Offline:
+                    return 1;
+                case ConnectionState.ConnectedFailsafe:
+                    return 5;
+                case ConnectionState.Connected:
+                    return 4;
+                default:
+                    return 2;
+            }
+        }
+
         /// <summary>Colour of the device's state in the project tree.</summary>
         public Color getStateColor()
         {
