@@ -418,6 +418,30 @@ namespace DevExpress.XtraBars.Ribbon
         public PopupControlContainer RightPaneControlContainer { get; set; }
         public PopupControlContainer BottomPaneControlContainer { get; set; }
         public bool ShowRightPane { get; set; }
+
+        /// <summary>
+        /// The right pane (shown when ShowRightPane is set) and the bottom pane follow the items, each as tall as
+        /// its docked content; they are lent to the menu while it is open.
+        /// </summary>
+        protected override void AddPanes(ContextMenuStrip strip)
+        {
+            foreach (var pane in new[] { ShowRightPane ? RightPaneControlContainer : null, BottomPaneControlContainer })
+            {
+                if (pane == null) continue;
+                var size = new Size(pane.Width, Math.Max(pane.Height, ContentHeight(pane)));
+                var holder = new Panel { Size = size, MinimumSize = size };
+                pane.Dock = DockStyle.Fill;
+                pane.Visible = true;
+                holder.Controls.Add(pane);
+                strip.Closed += (s, e) => holder.Controls.Remove(pane);
+                strip.Items.Add(new ToolStripSeparator());
+                strip.Items.Add(new ToolStripControlHost(holder) { AutoSize = false, Size = holder.Size, Margin = Padding.Empty, Padding = Padding.Empty });
+            }
+        }
+
+        private static int ContentHeight(Control control) =>
+            control.Controls.Cast<Control>().Where(c => c.Dock == DockStyle.Top || c.Dock == DockStyle.Bottom).Sum(c => c.Height) +
+            control.Controls.Cast<Control>().Where(c => c.Dock == DockStyle.Fill).Select(ContentHeight).DefaultIfEmpty(0).Max();
     }
 
     /// <summary>A gallery in the ribbon, shown as a plain item.</summary>

@@ -661,6 +661,7 @@ namespace DevExpress.XtraBars
                 if (l.BeginGroup && strip.Items.Count > 0) strip.Items.Add(new ToolStripSeparator());
                 strip.Items.Add(l.CreateView(true));
             }
+            AddPanes(strip);
             strip.Closed += (s, a) => CloseUp?.Invoke(this, EventArgs.Empty);
             Popup?.Invoke(this, EventArgs.Empty);
             strip.Show(screenPoint);
@@ -668,6 +669,9 @@ namespace DevExpress.XtraBars
 
         public void ShowPopup(BarManager manager, Point screenPoint) { Manager = manager; ShowPopup(screenPoint); }
         public void HidePopup() => strip?.Close();
+
+        /// <summary>Adds what the menu shows beside its items; a plain menu has nothing more.</summary>
+        protected virtual void AddPanes(ContextMenuStrip strip) { }
 
         protected override void Dispose(bool disposing)
         {

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraBars.Ribbon;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
@@ -64,6 +65,28 @@ namespace RaceCon.Tests.MainWindow
             finally
             {
                 dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
+        public void TheApplicationMenuShowsTheRecentProjects()
+        {
+            string file = Path.Combine(mFolder, "Recent.rlp");
+            RcSettings.Default.MRUFiles = new StringCollection { file };
+            Form view = MainWindowTests.StartMainWindow();
+            var menu = (ApplicationMenu)MainWindowTests.Get(view, "applicationMenu");
+            try
+            {
+                menu.ShowPopup(view.PointToScreen(System.Drawing.Point.Empty));
+                Application.DoEvents();
+                LinkLabel entry = ((Control)MainWindowTests.Get(view, "mruPane")).Controls.OfType<LinkLabel>().Single();
+                Assert.Equal("1 Recent.rlp", entry.Text);
+                Assert.True(entry.Visible && entry.TopLevelControl is ToolStripDropDown);
+            }
+            finally
+            {
+                menu.HidePopup();
                 MainWindowTests.Close(view);
             }
         }
