@@ -236,15 +236,11 @@ namespace RaceCon.GuiLayer
 
         private void btnSendFeedback_Click(object sender, ItemClickEventArgs e)
         {
-            // A copy of the open project goes with the feedback; Program deletes it afterwards.
-            string feedbackProject = null;
-            if (!string.IsNullOrEmpty(mModel.OpenProjectFileName))
-            {
-                // Program packs the project by its name from the app data folder.
-                feedbackProject = Path.Combine(ApplicationPaths.UnversionedAppDataPath,
-                    "Feedback" + Path.GetExtension(mModel.OpenProjectFileName));
-                mModel.SaveProject(feedbackProject, false);
-            }
+            // A copy of the project, saved or not, goes with the feedback; its name makes the report a
+            // feedback report, and Program packs it from the app data folder and deletes it afterwards.
+            string extension = string.IsNullOrEmpty(mModel.OpenProjectFileName) ? ".rlp" : Path.GetExtension(mModel.OpenProjectFileName);
+            string feedbackProject = Path.Combine(ApplicationPaths.UnversionedAppDataPath, "Feedback" + extension);
+            mModel.SaveProject(feedbackProject, false);
             Program.CreateAndSendFeedback(feedbackProject);
         }
 

@@ -20,7 +20,7 @@ namespace RaceCon.Tests.Start
     public class FeedbackTests
     {
         [Fact]
-        public void FeedbackItemPacksTheReportAndStartsTheAgentWithIt()
+        public void FeedbackItemPacksTheReportWithTheUnsavedProjectAndStartsTheAgentWithIt()
         {
             Type program = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.Program", true);
             FieldInfo agentField = program.GetField("mQfAgentProcess", BindingFlags.NonPublic | BindingFlags.Static);
@@ -39,13 +39,12 @@ namespace RaceCon.Tests.Start
             Environment.SetEnvironmentVariable("MONO_PATH", output);
             Process agent = null;
             var dialogs = new ModalAnswers(form => false);
-            string project = Path.Combine(Path.GetTempPath(), "rc-feedback-" + Guid.NewGuid().ToString("N") + ".rlp");
             try
             {
-                // the open project goes with the feedback
+                // the new project, never saved, goes with the feedback and stays unsaved
                 var model = (IBoxModel)MainWindowTests.Get(view, "mModel");
-                Assert.True(model.SaveProject(project, true).IsSuccess);
                 ((BarItem)MainWindowTests.Get(view, "btnSendFeedback")).PerformClick();
+                Assert.True(string.IsNullOrEmpty(model.OpenProjectFileName));
                 Assert.True(dialogs.Seen.Count == 0, string.Join("\n", dialogs.Seen));
                 agent = (Process)agentField.GetValue(null);
                 Assert.NotNull(agent);
@@ -68,7 +67,6 @@ namespace RaceCon.Tests.Start
             finally
             {
                 dialogs.Dispose();
-                File.Delete(project);
                 if (agent != null && !agent.HasExited)
                 {
                     agent.Kill();
