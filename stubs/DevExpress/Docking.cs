@@ -1,7 +1,7 @@
 // Stand-in for the outside DevExpress WinForms suite (not the suite's code): only what RaceCon calls.
 // A dock panel is a panel with a caption bar and a close button that docks at an edge of the form of
-// its dock manager and holds its controls in a ControlContainer. The manager saves and restores the
-// panels' dock, size and visibility as XML.
+// its dock manager and holds its controls in a ControlContainer; panels docked together in a tabbed
+// panel show as tabs. The manager saves and restores the panels' dock, size and visibility as XML.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -199,15 +199,47 @@ namespace DevExpress.XtraBars.Docking
         public int SavedIndex { get; set; }
         public DockingStyle SavedDock { get; set; }
 
-        /// <summary>Whether the child panels show as tabs; ActiveChild is the one in front.</summary>
-        public bool Tabbed { get; set; }
+        /// <summary>Whether the child panels show as tabs (a tab strip at the bottom); ActiveChild is the one in front.</summary>
+        public bool Tabbed
+        {
+            get => tabStrip != null;
+            set
+            {
+                if (value == Tabbed) return;
+                if (value) base.Controls.Add(tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden });
+                else { tabStrip.Dispose(); tabStrip = null; }
+                captionBar.Visible = !value;
+                UpdateTabs();
+            }
+        }
+        private ToolStrip tabStrip;
+        private readonly List<DockPanel> children = new List<DockPanel>();
 
         public DockPanel ActiveChild
         {
             get => activeChild;
-            set { activeChild = value; if (value != null && Tabbed) value.BringToFront(); }
+            set { activeChild = value; if (value != null && Tabbed) value.BringToFront(); UpdateTabs(); }
         }
         private DockPanel activeChild;
+
+        /// <summary>One tab per shown child panel, the active one checked; a click brings its panel to the front.</summary>
+        private void UpdateTabs()
+        {
+            if (tabStrip == null) return;
+            var shown = children.Where(p => p.Visibility != DockVisibility.Hidden).ToList();
+            if (activeChild == null || !shown.Contains(activeChild))
+            {
+                activeChild = shown.FirstOrDefault();
+                activeChild?.BringToFront();
+            }
+            foreach (var old in tabStrip.Items.Cast<ToolStripItem>().ToList()) old.Dispose();
+            foreach (var child in shown)
+            {
+                var tab = new ToolStripButton(child.TabText) { Checked = child == activeChild };
+                tab.Click += (s, e) => ActiveChild = child;
+                tabStrip.Items.Add(tab);
+            }
+        }
 
         /// <summary>How the panel lays itself out when it is resized.</summary>
         public DockLayout DockLayout { get; set; }
@@ -217,10 +249,10 @@ namespace DevExpress.XtraBars.Docking
         public override string Text
         {
             get => base.Text;
-            set { base.Text = value; if (caption != null) caption.Text = value; }
+            set { base.Text = value; if (caption != null) caption.Text = value; (Parent as DockPanel)?.UpdateTabs(); }
         }
 
-        public string TabText { get => tabText ?? Text; set => tabText = value; }
+        public string TabText { get => tabText ?? Text; set { tabText = value; (Parent as DockPanel)?.UpdateTabs(); } }
 
         public new DockingStyle Dock
         {
@@ -242,6 +274,7 @@ namespace DevExpress.XtraBars.Docking
                 if (visibility == value) return;
                 visibility = value;
                 Visible = value != DockVisibility.Hidden;
+                (Parent as DockPanel)?.UpdateTabs();
             }
         }
 
@@ -275,6 +308,13 @@ namespace DevExpress.XtraBars.Docking
         {
             base.OnControlAdded(e);
             if (e.Control is ControlContainer) e.Control.BringToFront();
+            if (e.Control is DockPanel panel) { children.Add(panel); UpdateTabs(); }
+        }
+
+        protected override void OnControlRemoved(ControlEventArgs e)
+        {
+            base.OnControlRemoved(e);
+            if (e.Control is DockPanel panel) { children.Remove(panel); UpdateTabs(); }
         }
     }
 }

@@ -54,5 +54,29 @@ namespace RaceCon.Tests.MainWindow
             Assert.All(new[] { "dpProject", "dpToolbox", "panelContainer1" }, n => Assert.Equal(DockVisibility.Visible, Panel(n).Visibility));
             Assert.Equal(DockVisibility.Hidden, Panel("dpProperties").Visibility);
         }
+
+        [Fact]
+        public void TheLogPanelsDockedTogetherShowAsTabs()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                DockPanel Panel(string name) => (DockPanel)MainWindowTests.Get(view, name);
+                DockPanel group = Panel("pnlDummy");
+                DockPanel[] logs = { Panel("dpInfoLog"), Panel("dpCANLog"), Panel("dpXCPLog"), Panel("dpSYSLog") };
+                ToolStrip tabs = group.Controls.OfType<ToolStrip>().Single();
+                Assert.True(tabs.Visible);
+                Assert.Equal(logs.Select(p => p.TabText), tabs.Items.Cast<ToolStripItem>().Select(t => t.Text));
+
+                tabs.Items[1].PerformClick();
+                Assert.Same(logs[1], group.ActiveChild);
+                Assert.Equal(logs[1], group.Controls.OfType<DockPanel>().First());
+                Assert.True(((ToolStripButton)tabs.Items[1]).Checked);
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+            }
+        }
     }
 }
