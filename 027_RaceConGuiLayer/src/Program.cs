@@ -458,11 +458,16 @@ namespace RaceCon.GuiLayer
                {
                   using (var bmp = ScreenCapture.Capture(mMainView.GetScaledBounds()))
                   {
-                     string scrFile = Path.Combine(ApplicationPaths.UnversionedAppDataPath, "RCScreenDump.png");
-                     bmp.Save(scrFile, System.Drawing.Imaging.ImageFormat.Png);
-                     // The empty directory argument puts the screenshot at the archive root rather
-                     // than under its full path.
-                     zip.AddFile(scrFile, string.Empty);
+                     // Capture gives null where the window cannot be captured (one reaching past the
+                     // screen): the report goes without the picture.
+                     if (bmp != null)
+                     {
+                        string scrFile = Path.Combine(ApplicationPaths.UnversionedAppDataPath, "RCScreenDump.png");
+                        bmp.Save(scrFile, System.Drawing.Imaging.ImageFormat.Png);
+                        // The empty directory argument puts the screenshot at the archive root rather
+                        // than under its full path.
+                        zip.AddFile(scrFile, string.Empty);
+                     }
                   }
                }
                var licenseDetails = new StringBuilder("License Information:" + Environment.NewLine + Environment.NewLine);

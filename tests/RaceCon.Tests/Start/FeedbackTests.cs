@@ -24,7 +24,10 @@ namespace RaceCon.Tests.Start
         {
             Type program = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.Program", true);
             FieldInfo agentField = program.GetField("mQfAgentProcess", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo mainViewField = program.GetField("mMainView", BindingFlags.NonPublic | BindingFlags.Static);
             Form view = MainWindowTests.StartMainWindow();
+            // the main window as Program.Main keeps it: the report takes its picture where the screen holds it all
+            mainViewField.SetValue(null, view);
             // The program looks for the agent beside its own executable (Application.StartupPath); in
             // a test run that is the test host's folder, so the built agent is put there for the
             // test, and the agent finds its libraries in this test's output folder (MONO_PATH).
@@ -73,6 +76,7 @@ namespace RaceCon.Tests.Start
                     agent.WaitForExit(5000);
                 }
                 agentField.SetValue(null, null);
+                mainViewField.SetValue(null, null);
                 Environment.SetEnvironmentVariable("MONO_PATH", monoPath);
                 if (placed)
                 {
