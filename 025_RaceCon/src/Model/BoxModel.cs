@@ -153,7 +153,21 @@ namespace RaceCon.Model
             mBox.Model = this;
             BoxElement.mBox = mBox;
             OpenProjectFileName = fileName;
+            NameAfterFile(fileName);
             IsDirty = IsConverted;
+        }
+
+        /// <summary>
+        /// A project (its vehicle) still under the new project's name takes the name of its file, as
+        /// the window title does; a name the user gave it stays.
+        /// </summary>
+        private void NameAfterFile(string fileName)
+        {
+            Vehicle vehicle = mBox?.getDirectBoxElement<Vehicle>();
+            if (vehicle != null && vehicle.Name == App.Properties.Resources.strNewProject)
+            {
+                vehicle.Name = Path.GetFileNameWithoutExtension(fileName);
+            }
         }
 
         /// <summary>
@@ -181,6 +195,10 @@ namespace RaceCon.Model
         {
             string previousFileName = ProjectFile.ProjectFilename;
             ProjectFile.ProjectFilename = fileName;
+            if (takeoverFilename)
+            {
+                NameAfterFile(fileName);
+            }
             SaveState state = ProjectFile.Store(null, mBox, null, null);
             if (state.IsSuccess && takeoverFilename)
             {

@@ -67,6 +67,8 @@ namespace RaceCon.Tests.Start
                 view = MainWindowTests.StartMainWindow();
                 Assert.True(file == Model(view).OpenProjectFileName, string.Join("\n", dialogs.Seen));
                 Assert.NotNull(Model(view).Box.getDirectBoxElement<Vehicle>());
+                // the project, saved under the new project's name, is named after its file: so is its document tab
+                Assert.Equal("Test project", ((global::DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView)MainWindowTests.Get(view, "DocumentView")).ActiveDocument.Caption);
 
                 Click(view, "btnNewProject");
                 Assert.True(string.IsNullOrEmpty(Model(view).OpenProjectFileName));
