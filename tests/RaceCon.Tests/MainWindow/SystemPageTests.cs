@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,9 +21,6 @@ namespace RaceCon.Tests.MainWindow
     [Collection("User settings")]
     public class SystemPageTests
     {
-        private static IEnumerable<Control> Descendants(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
         [Fact]
         public void TheOverviewShowsTheVehicleWithThePictureCopiedIntoTheProject()
         {
@@ -37,7 +33,7 @@ namespace RaceCon.Tests.MainWindow
 
                 var overview = (BaseView)((TabbedView)MainWindowTests.Get(view, "DocumentView")).ActiveDocument;
                 Assert.Same(vehicle, overview.BoxElement);
-                SystemOverviewSheet sheet = Descendants(overview.Control).OfType<SystemOverviewSheet>().Single();
+                SystemOverviewSheet sheet = MainWindowTests.Descendants(overview.Control).OfType<SystemOverviewSheet>().Single();
                 Assert.True(sheet.Visible);
             }
             finally

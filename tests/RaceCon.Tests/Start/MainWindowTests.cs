@@ -39,6 +39,10 @@ namespace RaceCon.Tests.Start
 
         internal static object Get(object owner, string field) => owner.GetType().GetField(field, Members).GetValue(owner);
 
+        /// <summary>Every control below <paramref name="control"/>, depth first.</summary>
+        internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
         /// <summary>Program.Main's steps up to Application.Run: the window shown, its first project made.</summary>
         internal static Form StartMainWindow()
         {

@@ -21,9 +21,6 @@ namespace RaceCon.Tests.Start
         private static Button OkButton(Form dialog) =>
             dialog.Controls.Find("pnlBottom", true).SelectMany(p => p.Controls.OfType<Button>()).First(b => DialogForm.ButtonsType.Ok.Equals(b.Tag));
 
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
         private static NumericUpDown CellWidth(Form dialog) => (NumericUpDown)dialog.Controls.Find("nudCANCellsWidth", true).Single(c => c.Visible);
 
         [Fact]
@@ -95,7 +92,7 @@ namespace RaceCon.Tests.Start
                         tree.SelectedNode = node;
                         pages.Add(node.Text);
                         // each number box shows its value beside its spin buttons (once laid out wider than them)
-                        foreach (var box in Descendants(form).OfType<NumericUpDownEx>().Where(b => b.Visible))
+                        foreach (var box in MainWindowTests.Descendants(form).OfType<NumericUpDownEx>().Where(b => b.Visible))
                         {
                             Control text = box.Controls.OfType<TextBox>().Single(), spin = box.Controls.Cast<Control>().Single(c => c != text);
                             Assert.True(box.ClientSize.Width <= spin.Width || text.Right <= spin.Left, node.Text + ": " + box.Name);
