@@ -155,7 +155,21 @@ namespace RaceCon.Model
             // The views build the opened project from its vehicles' arrival (the tree rebuilds on a vehicle added).
             mBox.addedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray(), false);
             OpenProjectFileName = fileName;
+            NameAfterFile(fileName);
             IsDirty = IsConverted;
+        }
+
+        /// <summary>
+        /// A project (its vehicle) still under the new project's name takes the name of its file, as
+        /// the window title does; a name the user gave it stays.
+        /// </summary>
+        private void NameAfterFile(string fileName)
+        {
+            Vehicle vehicle = mBox?.getDirectBoxElement<Vehicle>();
+            if (vehicle != null && vehicle.Name == App.Properties.Resources.strNewProject)
+            {
+                vehicle.Name = Path.GetFileNameWithoutExtension(fileName);
+            }
         }
 
         /// <summary>
@@ -183,6 +197,10 @@ namespace RaceCon.Model
         {
             string previousFileName = ProjectFile.ProjectFilename;
             ProjectFile.ProjectFilename = fileName;
+            if (takeoverFilename)
+            {
+                NameAfterFile(fileName);
+            }
             SaveState state = ProjectFile.Store(null, mBox, null, null);
             if (state.IsSuccess && takeoverFilename)
             {
