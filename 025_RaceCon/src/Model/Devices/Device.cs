@@ -229,8 +229,9 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public uint PasswordPGM { get; set; }
 
+        /// <summary>The data of the device's description; one with no description until an A2L is read.</summary>
         [XmlIgnore, Browsable(false)]
-        public A2LDataProvider A2LDataProvider => mA2LDataProvider;
+        public A2LDataProvider A2LDataProvider => mA2LDataProvider ?? new A2LDataProvider();
 
         [XmlIgnore, Browsable(false)]
         public DeviceMemory DeviceMemory => mDeviceMemory;
