@@ -51,38 +51,12 @@ namespace RaceCon.Tests.DeviceSheets
             {
                 foreach (global::DevExpress.XtraTab.XtraTabPage page in tabs.TabPages)
                 {
-                    if (Descendants(page).OfType<DDUS2PlusDisplaySettingsSheet>().Any())
-                    {
-                        // Shown under Mono, this sheet never settles: its brightness grid (columns in Fill mode, in
-                        // the auto-sized table) repaints without end. It is only built.
-                        continue;
-                    }
                     tabs.SelectedTabPage = page;
                     Application.DoEvents();
                 }
             }
             sheets.AddRange(Descendants(control).OfType<BaseSheet>().Select(s => s.GetType().Name));
             return sheets;
-        }
-
-        /// <summary>The sheets on tab pages of their own, in a window shown without blocking, each page shown once.</summary>
-        private static List<string> ShowSheets(params BaseSheet[] sheets)
-        {
-            using (var form = new Form { Width = 1200, Height = 800 })
-            {
-                var tabs = new global::RaceCon.GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
-                foreach (BaseSheet sheet in sheets)
-                {
-                    var page = new global::RaceCon.GuiLayer.DocView.FixedTabPage(sheet.BoxElement.Name, (IImageProvider)sheet.BoxElement);
-                    sheet.Dock = DockStyle.Fill;
-                    page.Controls.Add(sheet);
-                    tabs.TabPages.Add(page);
-                }
-                form.Controls.Add(tabs);
-                form.Show();
-                Application.DoEvents();
-                return ShowTabs(form);
-            }
         }
 
         private static IEnumerable<Control> Descendants(Control control)
@@ -166,16 +140,11 @@ namespace RaceCon.Tests.DeviceSheets
                 Assert.Empty(ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", ddu10Display)));
                 Assert.Contains(MessageModel.Messages, m => m.Message == string.Format(App.Properties.Resources.strErrRenderer, ddu10.GappDirectorySource));
 
-                // A sensor box's and a logger's own views stop at their settings sheet, which reads the
-                // device's A2L data (SettingSheetDeviceCtrl.updateControls): their 008 sheets are
-                // built as PlatformSensorBoxView and PlatformLoggerView build them, in such a view.
-                var boxView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformSensorBoxView>(model, sensorBox);
-                var loggerView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformLoggerView>(model, logger);
-                Assert.Equal(new[] { "MathSourceContainerSheet", "ConditionalSourceContainerSheet", "CANConfigOverviewSheet", "VariableContainerSheet" }, ShowSheets(
-                    new MathSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<MathSourceContainer>()),
-                    new ConditionalSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<ConditionSourceContainer>()),
-                    new CANConfigOverviewSheet(boxView, sensorBox),
-                    new VariableContainerSheet(loggerView, logger.getDirectBoxElement<VariableContainer>())));
+                // A sensor box's and a logger's own views, with no A2L read: their settings sheet shows what the device has.
+                Assert.Subset(new HashSet<string>(ShowTabs(Open(mainView, "CreateOrOpenDeviceDocument", sensorBox))), new HashSet<string>
+                    { "MathSourceContainerSheet", "ConditionalSourceContainerSheet", "CANConfigOverviewSheet", "PlatformSensorBoxSettingsSheet" });
+                Assert.Subset(new HashSet<string>(ShowTabs(Open(mainView, "CreateOrOpenDeviceDocument", logger))), new HashSet<string>
+                    { "VariableContainerSheet", "SettingSheetDevice" });
                 Assert.Empty(errors);
                 Assert.Empty(dialogs.Seen);
             }

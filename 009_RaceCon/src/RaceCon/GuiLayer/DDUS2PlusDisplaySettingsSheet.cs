@@ -597,6 +597,7 @@ namespace RaceCon.GuiLayer
             dgvBgBrightness.RowHeadersWidthSizeMode = DataGridViewRowHeadersWidthSizeMode.AutoSizeToAllHeaders;
             rowsCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
             dgvBgBrightness.RowsDefaultCellStyle = rowsCellStyle;
+            dgvBgBrightness.ScrollBars = ScrollBars.None;
             dgvBgBrightness.SelectionMode = DataGridViewSelectionMode.CellSelect;
             dgvBgBrightness.ShowCellErrors = false;
             dgvBgBrightness.ShowCellToolTips = false;
