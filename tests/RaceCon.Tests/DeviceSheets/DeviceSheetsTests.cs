@@ -72,7 +72,7 @@ namespace RaceCon.Tests.DeviceSheets
         }
 
         /// <summary>A MainView document call; the view it opened is the document view's active one.</summary>
-        private static BaseView Open(Form mainView, string method, BoxElement element)
+        internal static BaseView Open(Form mainView, string method, BoxElement element)
         {
             mainView.GetType().GetMethod(method, Members).Invoke(mainView, new object[] { element });
             var documents = (global::DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView)Get(mainView, "DocumentView");

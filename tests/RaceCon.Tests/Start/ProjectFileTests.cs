@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
+using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
 using Xunit;
 
@@ -77,6 +81,50 @@ namespace RaceCon.Tests.Start
             }
             finally
             {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        /// <summary>Devices as the program adds them (made from their program archive), the project saved and opened again.</summary>
+        [Fact]
+        public void AProjectWithALoggerADisplayAndAnEcuIsSavedAndOpenedWhole()
+        {
+            string file = Path.Combine(mFolder, "Devices.rlp");
+            var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mSaveFileDlg"), file) ||
+                                                   ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file));
+            var errors = new List<Exception>();
+            ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                Vehicle vehicle = Model(view).Box.getDirectBoxElement<Vehicle>();
+                ((Platform)ProjectTree.CanImportExportTests.AddLoggerWithBus(view, vehicle).Parent).ProgramArchive = "C60";
+                var ddu8 = new PlatformLoggerDDU8 { ProgramArchive = "DDU8" };
+                ddu8.AddBoxElement(new BoxElement[] { new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel) }, false, -1);
+                vehicle.AddBoxElement(new BoxElement[] { ddu8, new CustomEcu { Name = "Engine" }, new TelemetryFM40() }, false, -1);
+                Click(view, "btnSaveProject");
+                Click(view, "btnNewProject");
+                Click(view, "btnOpenProject");
+
+                Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+                vehicle = Model(view).Box.getDirectBoxElement<Vehicle>();
+                // nothing asks for the migration of loggers made before program archives
+                Assert.DoesNotContain(vehicle.getDirectBoxElementList<Platform>(), p => p.requiresV21Archive());
+                var logger = vehicle.getDirectBoxElement<PlatformLoggerC60>();
+                var display = vehicle.getDirectBoxElement<PlatformLoggerDDU8>().getDirectBoxElement<GroupDisplay>();
+                var ecu = vehicle.getDirectBoxElement<CustomEcu>();
+                var tree = ProjectTree.ProjectViewTests.Idle(view).Select(n => n.Tag).ToList();
+                Assert.All(new BoxElement[] { logger, display, ecu }, e => Assert.Contains(e, tree));
+                Assert.NotNull(DeviceSheets.DeviceSheetsTests.Open(view, "CreateOrOpenDeviceDocument", logger).Control);
+                Assert.NotNull(DeviceSheets.DeviceSheetsTests.Open(view, "CreateOrOpenDisplayDocument", display).Control);
+                Assert.NotNull(DeviceSheets.DeviceSheetsTests.Open(view, "CreateOrOpenDeviceDocument", ecu).Control);
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                Application.ThreadException -= onError;
                 dialogs.Dispose();
                 MainWindowTests.Close(view);
             }

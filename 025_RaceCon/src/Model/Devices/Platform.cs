@@ -244,7 +244,8 @@ namespace RaceCon.Model.Devices
 
         public virtual bool SupportsChannelConfiguratioXmlFileAsZippedAndEncrypted => false;
 
-        public virtual bool requiresV21Archive() => true;
+        /// <summary>A platform not made from a program archive (as before version 2.1) needs one: opening its project migrates it.</summary>
+        public virtual bool requiresV21Archive() => string.IsNullOrEmpty(ProgramArchive);
 
         public virtual bool SupportsVariables() => false;
 

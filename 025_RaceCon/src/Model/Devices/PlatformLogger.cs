@@ -942,10 +942,10 @@ namespace RaceCon.Model.Devices
             out Characteristic charMaxFileCntPart1,
             out Characteristic charMaxFileCntPart2)
         {
-            var coll = getDirectBoxElement<CalibrationItemsContainer>().ChildElements;
-            charLogggingTargetPart = coll.find<Characteristic>(strCharLogging2TargetPartition);
-            charMaxFileCntPart1 = coll.find<Characteristic>(strCharMaxFilesPart1);
-            charMaxFileCntPart2 = coll.find<Characteristic>(strCharMaxFilesPart2);
+            var coll = getDirectBoxElement<CalibrationItemsContainer>()?.ChildElements;
+            charLogggingTargetPart = coll?.find<Characteristic>(strCharLogging2TargetPartition);
+            charMaxFileCntPart1 = coll?.find<Characteristic>(strCharMaxFilesPart1);
+            charMaxFileCntPart2 = coll?.find<Characteristic>(strCharMaxFilesPart2);
         }
 
         public uint GetMaxFilesOnMeasPartition(uint measPartitionIndex)

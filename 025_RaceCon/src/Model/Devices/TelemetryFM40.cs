@@ -354,7 +354,7 @@ namespace RaceCon.Model.Devices
       try
       {
         CalibrationItemsContainer calibrationItemsContainer = systemLogger.getDirectBoxElement<CalibrationItemsContainer>();
-        if (!(calibrationItemsContainer.ChildElements.find<Characteristic>("TELEMETRY_MODE", false)?.ValueRP is Characteristic.CharacteristicValue value))
+        if (!(calibrationItemsContainer?.ChildElements.find<Characteristic>("TELEMETRY_MODE", false)?.ValueRP is Characteristic.CharacteristicValue value))
         {
           return;
         }
