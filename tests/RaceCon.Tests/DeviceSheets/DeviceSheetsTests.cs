@@ -163,6 +163,47 @@ namespace RaceCon.Tests.DeviceSheets
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
         /// <summary>
+        /// A toolbox element dragged from the main window's display elements onto a DDU8 page
+        /// (DisplayCtrlSheetDDU8's drag and drop) is placed there as the page's element, one undo step.
+        /// </summary>
+        [Fact]
+        public void A_toolbox_element_dropped_on_a_ddu8_page_is_placed_there_and_undone()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var ddu8 = new PlatformLoggerDDU8();
+                var display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
+                ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), ddu8), true);
+                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<DisplayCtrlSheetDDU8>().Single(s => s.BoxElement is DisplayPage);
+                var item = Field<ObmeTor.GuiLayer.Toolbox>(mainView, "mTbxDisplayElements").GetItemByName("Medium Element", "Numericals");
+                System.Drawing.Point at = sheet.PointToScreen(new System.Drawing.Point(110, 60));
+                var drag = new DragEventArgs(new DataObject(item), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.None);
+                foreach (string step in new[] { "OnDragOver", "OnDragDrop" })
+                {
+                    typeof(DisplayCtrlSheetDDU8).GetMethod(step, Members).Invoke(sheet, new object[] { drag });
+                }
+
+                var element = sheet.BoxElement.getDirectBoxElement<XmlDisplayNumericElement>();
+                Assert.Equal(new System.Drawing.Rectangle(100, 50, 96, 32), element.Bounds);
+                Assert.Single(Descendants(sheet), c => c.GetType().Name == "DisplayElementCtrlDDU8");
+                CmdStack.undo();
+                Assert.Null(sheet.BoxElement.getDirectBoxElement<XmlDisplayNumericElement>());
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
         /// The DDU8 alarm sheet's "Edit" entry (DisplayAlarmsSheet.tsmiEditEntries_Click) opens the
         /// alarm wizard; its limits page sets the upper threshold, and OK stores the change as one
         /// undoable command.

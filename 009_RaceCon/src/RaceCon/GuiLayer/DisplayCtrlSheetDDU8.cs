@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using ObmeTor.GuiLayer;
+using RaceCon.Common;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;
@@ -31,6 +32,7 @@ namespace RaceCon.GuiLayer
             Dock = DockStyle.Fill;
             AutoScroll = true;
             DoubleBuffered = true;
+            AllowDrop = true;
 
             AlertTab = new AlertTabStrip(this);
             Controls.Add(AlertTab);
@@ -152,6 +154,47 @@ namespace RaceCon.GuiLayer
             // A click beside the elements selects the page itself.
             hideAlertTabWindow();
             BoxElement.mBox?.selectedBoxElement(this, BoxElement);
+        }
+
+        /// <summary>
+        /// The new page element of each toolbox element the page takes (DisplayPageBase's rule: the
+        /// visible elements), made for the page's display.
+        /// </summary>
+        private static readonly Dictionary<System.Type, System.Func<DisplayTypes, XmlDisplayElementBase>> ToolboxElements =
+            new Dictionary<System.Type, System.Func<DisplayTypes, XmlDisplayElementBase>>
+            {
+                [typeof(DisplayNumericElement)] = display => new XmlDisplayNumericElement(),
+                [typeof(DisplayNumericLargeElement)] = display => new XmlDisplayNumericElement(),
+                [typeof(DisplayUnibarElement)] = display => new XmlDisplayBargraphElement(),
+                [typeof(DisplayAlarmElement)] = display => new XmlDisplayAlarmElement(display),
+            };
+
+        private static System.Func<DisplayTypes, XmlDisplayElementBase> ToolboxElement(IDataObject data)
+        {
+            var item = (data.GetData(typeof(ToolDataItem)) as ToolDataItem)?.Item;
+            return item != null && ToolboxElements.TryGetValue(item.GetType(), out var make) ? make : null;
+        }
+
+        protected override void OnDragOver(DragEventArgs e)
+        {
+            base.OnDragOver(e);
+            e.Effect = !Page.IsProtected(false) && ToolboxElement(e.Data) != null ? DragDropEffects.Copy : DragDropEffects.None;
+        }
+
+        /// <summary>The dropped toolbox element's page element is added at the drop point, as one undoable step.</summary>
+        protected override void OnDragDrop(DragEventArgs e)
+        {
+            base.OnDragDrop(e);
+            var make = ToolboxElement(e.Data);
+            if (make == null)
+            {
+                return;
+            }
+            XmlDisplayElementBase element = make(Page.getParent<GroupDisplay>().DisplayType);
+            var location = PointToClient(new Point(e.X, e.Y));
+            location.Offset(-DisplayRect.X - AutoScrollPosition.X, -DisplayRect.Y - AutoScrollPosition.Y);
+            element.Location = location;
+            CmdStack.add(new CmdAddNode(Page, element), true);
         }
 
         protected override void OnPaint(PaintEventArgs e)

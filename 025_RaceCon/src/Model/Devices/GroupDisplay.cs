@@ -32,8 +32,8 @@ namespace RaceCon.Model.Devices
         /// Editor geometry per display type (indexed by <see cref="DisplayTypes"/>): pixel size,
         /// snap grid and the factor from editor to display pixels. The sizes are those the device
         /// code states: 800x600 for DDU7, 800x480 for DDU10 (its device resolution) and the
-        /// 1280x1024 the device overview gives for the other types. Elements are placed pixel by
-        /// pixel (grid 1, factor 1).
+        /// 1280x1024 the device overview gives for the other types. Elements give their sizes in
+        /// the program's display grid (8x8, the DisplayGridSize setting's default); factor 1.
         /// </summary>
         public static readonly DisplayDefinition[] mDisplayDefinition =
         {
@@ -50,7 +50,7 @@ namespace RaceCon.Model.Devices
         private static DisplayDefinition Definition(int width, int height) => new DisplayDefinition
         {
             size = new Size(width, height),
-            sizeGrid = new Size(1, 1),
+            sizeGrid = new Size(8, 8),
             Factor = new PointF(1f, 1f),
         };
 
