@@ -51,38 +51,12 @@ namespace RaceCon.Tests.DeviceSheets
             {
                 foreach (global::DevExpress.XtraTab.XtraTabPage page in tabs.TabPages)
                 {
-                    if (Descendants(page).OfType<DDUS2PlusDisplaySettingsSheet>().Any())
-                    {
-                        // Shown under Mono, this sheet never settles: its brightness grid (columns in Fill mode, in
-                        // the auto-sized table) repaints without end. It is only built.
-                        continue;
-                    }
                     tabs.SelectedTabPage = page;
                     Application.DoEvents();
                 }
             }
             sheets.AddRange(Descendants(control).OfType<BaseSheet>().Select(s => s.GetType().Name));
             return sheets;
-        }
-
-        /// <summary>The sheets on tab pages of their own, in a window shown without blocking, each page shown once.</summary>
-        private static List<string> ShowSheets(params BaseSheet[] sheets)
-        {
-            using (var form = new Form { Width = 1200, Height = 800 })
-            {
-                var tabs = new global::RaceCon.GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
-                foreach (BaseSheet sheet in sheets)
-                {
-                    var page = new global::RaceCon.GuiLayer.DocView.FixedTabPage(sheet.BoxElement.Name, (IImageProvider)sheet.BoxElement);
-                    sheet.Dock = DockStyle.Fill;
-                    page.Controls.Add(sheet);
-                    tabs.TabPages.Add(page);
-                }
-                form.Controls.Add(tabs);
-                form.Show();
-                Application.DoEvents();
-                return ShowTabs(form);
-            }
         }
 
         private static IEnumerable<Control> Descendants(Control control)
@@ -98,7 +72,7 @@ namespace RaceCon.Tests.DeviceSheets
         }
 
         /// <summary>A MainView document call; the view it opened is the document view's active one.</summary>
-        private static BaseView Open(Form mainView, string method, BoxElement element)
+        internal static BaseView Open(Form mainView, string method, BoxElement element)
         {
             mainView.GetType().GetMethod(method, Members).Invoke(mainView, new object[] { element });
             var documents = (global::DevExpress.XtraBars.Docking2010.Views.Tabbed.TabbedView)Get(mainView, "DocumentView");
@@ -165,16 +139,11 @@ namespace RaceCon.Tests.DeviceSheets
                 Assert.Empty(ShowTabs(Open(mainView, "CreateOrOpenDisplayDocument", ddu10Display)));
                 Assert.Contains(MessageModel.Messages, m => m.Message == string.Format(App.Properties.Resources.strErrRenderer, ddu10.GappDirectorySource));
 
-                // A sensor box's and a logger's own views stop at their settings sheet, which reads the
-                // device's A2L data (SettingSheetDeviceCtrl.updateControls): their 008 sheets are
-                // built as PlatformSensorBoxView and PlatformLoggerView build them, in such a view.
-                var boxView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformSensorBoxView>(model, sensorBox);
-                var loggerView = DocumentFactory.CreateView<BaseViewController, global::RaceCon.GuiLayer.TabbedDocuments.PlatformLoggerView>(model, logger);
-                Assert.Equal(new[] { "MathSourceContainerSheet", "ConditionalSourceContainerSheet", "CANConfigOverviewSheet", "VariableContainerSheet" }, ShowSheets(
-                    new MathSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<MathSourceContainer>()),
-                    new ConditionalSourceContainerSheet(boxView, sensorBox.getDirectBoxElement<ConditionSourceContainer>()),
-                    new CANConfigOverviewSheet(boxView, sensorBox),
-                    new VariableContainerSheet(loggerView, logger.getDirectBoxElement<VariableContainer>())));
+                // A sensor box's and a logger's own views, with no A2L read: their settings sheet shows what the device has.
+                Assert.Subset(new HashSet<string>(ShowTabs(Open(mainView, "CreateOrOpenDeviceDocument", sensorBox))), new HashSet<string>
+                    { "MathSourceContainerSheet", "ConditionalSourceContainerSheet", "CANConfigOverviewSheet", "PlatformSensorBoxSettingsSheet" });
+                Assert.Subset(new HashSet<string>(ShowTabs(Open(mainView, "CreateOrOpenDeviceDocument", logger))), new HashSet<string>
+                    { "VariableContainerSheet", "SettingSheetDevice" });
                 Assert.Empty(errors);
                 Assert.Empty(dialogs.Seen);
             }
@@ -192,6 +161,47 @@ namespace RaceCon.Tests.DeviceSheets
 
 
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
+
+        /// <summary>
+        /// A toolbox element dragged from the main window's display elements onto a DDU8 page
+        /// (DisplayCtrlSheetDDU8's drag and drop) is placed there as the page's element, one undo step.
+        /// </summary>
+        [Fact]
+        public void A_toolbox_element_dropped_on_a_ddu8_page_is_placed_there_and_undone()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var ddu8 = new PlatformLoggerDDU8();
+                var display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
+                ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), ddu8), true);
+                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<DisplayCtrlSheetDDU8>().Single(s => s.BoxElement is DisplayPage);
+                var item = Field<ObmeTor.GuiLayer.Toolbox>(mainView, "mTbxDisplayElements").GetItemByName("Medium Element", "Numericals");
+                System.Drawing.Point at = sheet.PointToScreen(new System.Drawing.Point(110, 60));
+                var drag = new DragEventArgs(new DataObject(item), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.None);
+                foreach (string step in new[] { "OnDragOver", "OnDragDrop" })
+                {
+                    typeof(DisplayCtrlSheetDDU8).GetMethod(step, Members).Invoke(sheet, new object[] { drag });
+                }
+
+                var element = sheet.BoxElement.getDirectBoxElement<XmlDisplayNumericElement>();
+                Assert.Equal(new System.Drawing.Rectangle(100, 50, 96, 32), element.Bounds);
+                Assert.Single(Descendants(sheet), c => c.GetType().Name == "DisplayElementCtrlDDU8");
+                CmdStack.undo();
+                Assert.Null(sheet.BoxElement.getDirectBoxElement<XmlDisplayNumericElement>());
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
 
         /// <summary>
         /// The DDU8 alarm sheet's "Edit" entry (DisplayAlarmsSheet.tsmiEditEntries_Click) opens the
