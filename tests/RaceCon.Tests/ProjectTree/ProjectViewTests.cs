@@ -92,6 +92,19 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Contains(opened, n => n.Tag is PlatformLoggerC60 logger && logger.Parent == opened[0].Tag);
         }
 
+        [Fact]
+        public void A_loggers_document_opened_as_the_logger_page_opens_it_adds_no_telemetry_for_a_logger_without_one()
+        {
+            var logger = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>()).Parent;
+            var group = new GroupLogger();
+            logger.AddBoxElement(group);
+            group.AddBoxElement(new LoggingContainer());
+            // the Logger page opens each visible logger's document (RibbonManager's logger handler)
+            mView.GetType().GetMethod("CreateOrOpenDataLoggerDocument", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(mView, new object[] { logger });
+
+            Assert.DoesNotContain(Idle(mView), n => n.Tag is TelemetryFM40);
+        }
+
         /// <summary>
         /// A measurement source dragged from the toolbox over the node and dropped there, as the
         /// tree takes it (its drag over sets the drop's effect); the dialogs it opens.
