@@ -108,9 +108,7 @@ namespace RaceCon.Tests.Sheets
 
         /// <summary>
         /// A math channel made with the math sheet's Add and a variable added to the logger show as
-        /// rows of their sheets, which the logger's view hands the model's actions on to. (The
-        /// view stops at its settings sheet, which needs the logger's A2L data: the two sheets are
-        /// put on its tabs as the view puts them.)
+        /// rows of the logger view's sheets, which the view hands the model's actions on to.
         /// </summary>
         [Fact]
         public void A_math_channel_and_a_variable_added_show_in_the_loggers_sheets()
@@ -125,20 +123,16 @@ namespace RaceCon.Tests.Sheets
                 Signals.SourceConfigurationTests.Build((BoxModel)Get(view, "mModel"), file, logger, new ChannelCan(false) { Name = "RPM" }, maths, variables);
                 ((IMainViewController)Get(view, "mController")).OpenBoxElement(logger);
                 var loggerView = (GuiLayer.BaseView)((TabbedView)Get(view, "DocumentView")).Documents.Single(d => d.GetType().Name == "PlatformLoggerView");
-                var mathSheet = new GuiLayer.MathSourceContainerSheet(loggerView, maths) { Dock = DockStyle.Fill };
-                var variableSheet = new GuiLayer.VariableContainerSheet(loggerView, variables) { Dock = DockStyle.Fill };
-                var tabs = new GuiLayer.DocView.BaseTabControl { Dock = DockStyle.Fill };
-                loggerView.Control = tabs;
-                view.Controls.Add(tabs);
-                tabs.BringToFront();
-                foreach (var (sheet, element) in new (Control, BoxElement)[] { (variableSheet, variables), (mathSheet, maths) })
+                IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+                var tabs = All(loggerView.Control).OfType<GuiLayer.DocView.BaseTabControl>().First();
+                // each sheet loads when its tab is first shown
+                foreach (var page in tabs.TabPages.Cast<global::DevExpress.XtraTab.XtraTabPage>().Where(p => p.Text == variables.Name || p.Text == maths.Name).Reverse())
                 {
-                    var page = new GuiLayer.DocView.FixedTabPage(element.Name, element);
-                    page.Controls.Add(sheet);
-                    tabs.TabPages.Add(page);
                     tabs.SelectedTabPage = page;
                     Application.DoEvents();
                 }
+                var mathSheet = All(tabs).OfType<GuiLayer.MathSourceContainerSheet>().Single();
+                var variableSheet = All(tabs).OfType<GuiLayer.VariableContainerSheet>().Single();
 
                 Signals.PinlessSourceTests.Add(mathSheet, "tsbAddMathChannel", "MathSourceDlg", form =>
                 {
