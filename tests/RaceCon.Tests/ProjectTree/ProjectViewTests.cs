@@ -136,11 +136,14 @@ namespace RaceCon.Tests.ProjectTree
         }
 
         [Fact]
-        public void A_lap_trigger_dropped_from_the_toolbox_on_a_loggers_node_starts_its_wizard()
+        public void A_lap_trigger_a_fuel_consumption_and_a_calculated_speed_dropped_on_a_loggers_node_start_their_wizards()
         {
             var logger = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>()).getParent<PlatformLoggerC60>();
             logger.BaseConfig = ECC.deserialize(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DLSBaseConfiguration", "DLS.ecc"));
-            Assert.Contains(DropFromToolbox<LapTrigger>(Idle(mView).Single(n => n.Tag == logger)), seen => seen.StartsWith("WizardLapTrigger"));
+            TreeNode node = Idle(mView).Single(n => n.Tag == logger);
+            Assert.Contains(DropFromToolbox<LapTrigger>(node), seen => seen.StartsWith("WizardLapTrigger"));
+            Assert.Contains(DropFromToolbox<FuelConsumption>(node), seen => seen.StartsWith("WizardFuelConsumption"));
+            Assert.Contains(DropFromToolbox<SpeedCalculated>(node), seen => seen.StartsWith("WizardCalculatedSpeed"));
         }
 
         [Fact]
