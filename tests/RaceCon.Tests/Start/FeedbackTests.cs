@@ -20,11 +20,14 @@ namespace RaceCon.Tests.Start
     public class FeedbackTests
     {
         [Fact]
-        public void FeedbackItemPacksTheReportAndStartsTheAgentWithIt()
+        public void FeedbackItemPacksTheReportWithTheUnsavedProjectAndStartsTheAgentWithIt()
         {
             Type program = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.Program", true);
             FieldInfo agentField = program.GetField("mQfAgentProcess", BindingFlags.NonPublic | BindingFlags.Static);
+            FieldInfo mainViewField = program.GetField("mMainView", BindingFlags.NonPublic | BindingFlags.Static);
             Form view = MainWindowTests.StartMainWindow();
+            // the main window as Program.Main keeps it: the report takes its picture where the screen holds it all
+            mainViewField.SetValue(null, view);
             // The program looks for the agent beside its own executable (Application.StartupPath); in
             // a test run that is the test host's folder, so the built agent is put there for the
             // test, and the agent finds its libraries in this test's output folder (MONO_PATH).
@@ -39,13 +42,12 @@ namespace RaceCon.Tests.Start
             Environment.SetEnvironmentVariable("MONO_PATH", output);
             Process agent = null;
             var dialogs = new ModalAnswers(form => false);
-            string project = Path.Combine(Path.GetTempPath(), "rc-feedback-" + Guid.NewGuid().ToString("N") + ".rlp");
             try
             {
-                // the open project goes with the feedback
+                // the new project, never saved, goes with the feedback and stays unsaved
                 var model = (IBoxModel)MainWindowTests.Get(view, "mModel");
-                Assert.True(model.SaveProject(project, true).IsSuccess);
                 ((BarItem)MainWindowTests.Get(view, "btnSendFeedback")).PerformClick();
+                Assert.True(string.IsNullOrEmpty(model.OpenProjectFileName));
                 Assert.True(dialogs.Seen.Count == 0, string.Join("\n", dialogs.Seen));
                 agent = (Process)agentField.GetValue(null);
                 Assert.NotNull(agent);
@@ -68,13 +70,13 @@ namespace RaceCon.Tests.Start
             finally
             {
                 dialogs.Dispose();
-                File.Delete(project);
                 if (agent != null && !agent.HasExited)
                 {
                     agent.Kill();
                     agent.WaitForExit(5000);
                 }
                 agentField.SetValue(null, null);
+                mainViewField.SetValue(null, null);
                 Environment.SetEnvironmentVariable("MONO_PATH", monoPath);
                 if (placed)
                 {
