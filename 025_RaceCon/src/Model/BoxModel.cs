@@ -152,10 +152,10 @@ namespace RaceCon.Model
             previousFile?.Dispose();
             mBox.Model = this;
             BoxElement.mBox = mBox;
-            // The views build the opened project from its vehicles' arrival (the tree rebuilds on a vehicle added).
-            mBox.addedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray(), false);
             OpenProjectFileName = fileName;
             NameAfterFile(fileName);
+            // The views build the opened project from its vehicles' arrival (the tree rebuilds on a vehicle added).
+            mBox.addedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray(), false);
             IsDirty = IsConverted;
         }
 
