@@ -93,6 +93,19 @@ namespace RaceCon.Tests.ProjectTree
         }
 
         [Fact]
+        public void A_loggers_document_opened_as_the_logger_page_opens_it_adds_no_telemetry_for_a_logger_without_one()
+        {
+            var logger = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>()).Parent;
+            var group = new GroupLogger();
+            logger.AddBoxElement(group);
+            group.AddBoxElement(new LoggingContainer());
+            // the Logger page opens each visible logger's document (RibbonManager's logger handler)
+            mView.GetType().GetMethod("CreateOrOpenDataLoggerDocument", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(mView, new object[] { logger });
+
+            Assert.DoesNotContain(Idle(mView), n => n.Tag is TelemetryFM40);
+        }
+
+        [Fact]
         public void A_lap_trigger_dropped_from_the_toolbox_on_the_vehicle_node_starts_its_wizard()
         {
             CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
