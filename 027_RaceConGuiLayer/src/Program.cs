@@ -576,6 +576,8 @@ namespace RaceCon.GuiLayer
             SetNextProject2Load();
 
             mMainView = new MainView();
+            // The window made the UI thread's context current; the API backends and DialogUtils switch to it.
+            GlobalSyncHandler.SetSyncHandler(SynchronizationContext.Current);
             Application.Run(mMainView);
          }
          catch (ObjectDisposedException disposedException)

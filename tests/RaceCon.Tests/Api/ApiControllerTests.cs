@@ -2,9 +2,18 @@ using System;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using Google.Protobuf.WellKnownTypes;
+using Grpc.Core;
+using RaceCon.Api.CharacteristicService;
+using RaceCon.Api.MeasurementService;
 using RaceCon.Common;
 using RaceCon.Model;
+using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
+using RaceCon.Model.Vehicles;
+using RaceCon.Tests.ProjectTree;
 using RaceCon.Tests.Start;
 using Xunit;
 
@@ -51,6 +60,47 @@ namespace RaceCon.Tests.Api
                 RcSettings.Default.EnableAPI = enabled;
                 MainWindowTests.Close(view);
             }
+        }
+
+        [Fact]
+        public void WithTheApiRightAClientListsTheProjectsCharacteristicsAndChannelsFromTheUiThread()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            bool enabled = RcSettings.Default.EnableAPI;
+            object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
+            var channel = new Grpc.Core.Channel("localhost", 30060, ChannelCredentials.Insecure);
+            try
+            {
+                CanBus bus = CanImportExportTests.AddLoggerWithBus(view, ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.getDirectBoxElement<Vehicle>());
+                bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new ChannelCan { Name = "RPM" });
+                bus.getParent<Device>().AddBoxElement(new CharacteristicECUUser { Name = "Boost" });
+                // the licence check's answer with the API right, in this process only
+                api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
+                RcSettings.Default.EnableAPI = true;
+                view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
+
+                var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty()).ResponseAsync);
+                Assert.Contains(characteristics.Characteristics, c => c.DeviceName == "Logger" && c.CharacteristicName == "Boost");
+                var channels = Answer(new MeasurementService.MeasurementServiceClient(channel).GetChannelsAsync(new Empty()).ResponseAsync);
+                Assert.Contains(channels.Channels, c => c.DeviceName == "Logger" && c.ChannelName == "RPM");
+            }
+            finally
+            {
+                channel.ShutdownAsync().Wait();
+                RcSettings.Default.EnableAPI = enabled;
+                MainWindowTests.Close(view);
+            }
+        }
+
+        /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers.</summary>
+        private static T Answer<T>(Task<T> call)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!call.IsCompleted && DateTime.Now < end)
+            {
+                Application.DoEvents();
+            }
+            return call.Result;
         }
 
         private static int Refusals()

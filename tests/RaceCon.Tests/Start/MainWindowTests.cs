@@ -47,6 +47,7 @@ namespace RaceCon.Tests.Start
             global::RaceCon.Common.Extensions.ConfigureLogger();
             LicenseVerifier.LoadStartupLicense();
             var view = (Form)Activator.CreateInstance(RaceConAssembly.GetType("RaceCon.GuiLayer.MainView", true));
+            GlobalSyncHandler.SetSyncHandler(System.Threading.SynchronizationContext.Current);
             view.Show();
             Application.DoEvents();
             return view;
