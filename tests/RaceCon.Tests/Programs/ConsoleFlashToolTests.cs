@@ -53,5 +53,22 @@ namespace RaceCon.Tests.Programs
             Assert.Equal(2, code);
             Assert.Contains("The selected license does not allow flashing.", output);
         }
+
+        [Fact]
+        public void ALicenceFileThatIsNotValidEndsWithInvalidArguments()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lic");
+            File.WriteAllText(file, "<LicenseProperties><LicenseName>Unsigned</LicenseName></LicenseProperties>");
+            try
+            {
+                var (code, output) = Run("--mode ECU_ID --device MS6 --license " + file);
+                Assert.Equal(1, code);
+                Assert.Contains("The selected license is invalid.", output);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

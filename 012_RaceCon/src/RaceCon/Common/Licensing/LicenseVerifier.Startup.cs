@@ -7,7 +7,7 @@ namespace RaceCon.Common.Licensing
     {
         /// <summary>
         /// Puts the licence file named in the settings (in the licence store) in use if it is
-        /// valid, else the standard licence.
+        /// valid, else the standard licence; a refused file is cleared from the settings.
         /// </summary>
         public static global::RaceCon.Licensing.LicensingState LoadStartupLicense()
         {
@@ -19,6 +19,7 @@ namespace RaceCon.Common.Licensing
             var license = GetAndCheckLicense(Path.Combine(ApplicationPaths.LicensePath, fileName));
             if (license == null)
             {
+                RcSettings.Default.LicenseFile = null;
                 LoadStandardLicense();
                 return global::RaceCon.Licensing.LicensingState.LicenseInvalid;
             }
