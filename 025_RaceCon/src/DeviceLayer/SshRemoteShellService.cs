@@ -161,7 +161,8 @@ namespace RaceCon.DeviceLayer
 
             public void StartCloneExtract() => throw new NotSupportedException("Use CloneExtract over SSH.");
 
-            public bool IsFailsafeState() => throw new NotSupportedException("The SSH shell has no failsafe query.");
+            /// <summary>The same query as the Telnet shell's (this build's choice): 'failsafe' answers 1 in the failsafe state.</summary>
+            public bool IsFailsafeState() => Run("failsafe").FirstOrDefault()?.Trim() == "1";
 
             public bool Reset() => mRpc.reboot() == null;
 
@@ -175,9 +176,10 @@ namespace RaceCon.DeviceLayer
                     : Result<long, string>.Error("Unexpected answer to 'df': " + line);
             }
 
-            public List<string> ListMultiApps() => throw new NotSupportedException("The SSH shell has no multi apps.");
+            /// <summary>The multi app commands of the Telnet shell (this build's choice), run through 'sh'.</summary>
+            public List<string> ListMultiApps() => Run("multiapp -list");
 
-            public void RemoveMultiApp(int index) => throw new NotSupportedException("The SSH shell has no multi apps.");
+            public void RemoveMultiApp(int index) => Run("multiapp -remove " + index);
 
             /// <summary>SSH units hand their crash information over in the debug log (GetDbgLog).</summary>
             public List<string> GetCrashDump() => throw new NotSupportedException("Use GetDbgLog over SSH.");

@@ -8,7 +8,10 @@ namespace RaceCon.DeviceLayer
 {
     /// <summary>
     /// The Telnet session as the remote shell of the loggers that have no SSH: commands run at the
-    /// '>' prompt; the features that only the SSH shell has are refused.
+    /// '>' prompt. Nothing in the sources names the unit's shell commands for cloning, multi apps,
+    /// the crash dump, the system log and the failsafe query: the ones sent here are this build's
+    /// choice ("clone -check/-apply/-extract", "multiapp -list/-remove N", "crashdump",
+    /// "crashdump -erase", "syslog -flush", "failsafe").
     /// </summary>
     public sealed partial class TelnetClient : IRemoteShellService
     {
@@ -33,6 +36,7 @@ namespace RaceCon.DeviceLayer
         private sealed class Connection : IRemoteShellService.Connection
         {
             private static readonly Regex Prompt = new Regex(@"\>");
+            private static readonly Regex ProgressLine = new Regex(@"^(\d{1,3})\s*%$");
             private readonly TelnetClient mTelnet;
 
             internal Connection(TelnetClient telnet)
@@ -93,17 +97,65 @@ namespace RaceCon.DeviceLayer
                     : Result<long, string>.Error("Unexpected answer to 'df': " + line);
             }
 
-            public bool IsFailsafeState() => false;
+            /// <summary>The unit answers 'failsafe' with 1 while it runs in its failsafe state, else 0.</summary>
+            public bool IsFailsafeState() => RunJob("failsafe").FirstOrDefault()?.Trim() == "1";
 
-            public Result<Unit, string> CheckIfCloningIsSupported() => Result<Unit, string>.Error("Cloning needs the SSH shell.");
+            /// <summary>
+            /// The unit answers 'clone -check' with "supported" when it can clone (an MS6 10.1 cannot,
+            /// for the MAC check in its PMC); any other answer is the refusal.
+            /// </summary>
+            public Result<Unit, string> CheckIfCloningIsSupported()
+            {
+                var answer = RunJob("clone -check");
+                return answer.Any(l => l.Trim() == "supported")
+                    ? Result<Unit, string>.Success(Unit.Default)
+                    : Result<Unit, string>.Error(answer.Count > 0 ? string.Join(Environment.NewLine, answer) : "The device does not support cloning.");
+            }
 
-            public void StartCloneApply() => throw new NotSupportedException("Cloning needs the SSH shell.");
-            public void StartCloneExtract() => throw new NotSupportedException("Cloning needs the SSH shell.");
-            public List<string> ListMultiApps() => throw new NotSupportedException("Multi apps need the SSH shell.");
-            public void RemoveMultiApp(int index) => throw new NotSupportedException("Multi apps need the SSH shell.");
-            public List<string> GetCrashDump() => throw new NotSupportedException("Crash dumps need the SSH shell.");
-            public void EraseCrashDump() => throw new NotSupportedException("Crash dumps need the SSH shell.");
-            public void FlushSysLog() => throw new NotSupportedException("The system log needs the SSH shell.");
+            /// <summary>Applies the clone files uploaded to the unit's download folder.</summary>
+            public void StartCloneApply() => RunJob("clone -apply");
+
+            /// <summary>Writes the unit's clone files into its upload folder, where the file service fetches them.</summary>
+            public void StartCloneExtract() => RunJob("clone -extract");
+
+            /// <summary>One line per app: its index, a tab or spaces, its name.</summary>
+            public List<string> ListMultiApps() => RunJob("multiapp -list");
+            public void RemoveMultiApp(int index) => RunJob("multiapp -remove " + index);
+            /// <summary>The crash dump's lines; none when the unit holds no dump.</summary>
+            public List<string> GetCrashDump() => RunJob("crashdump");
+            public void EraseCrashDump() => RunJob("crashdump -erase");
+            public void FlushSysLog() => RunJob("syslog -flush");
+
+            /// <summary>
+            /// Runs a job of the unit's shell up to its prompt; the wait for each reply data counts
+            /// the command timeout. Reply lines "NN%" are raised as progress, lines beginning with
+            /// "error" as errors. Returns the reply without the echo and the prompt.
+            /// </summary>
+            private List<string> RunJob(string command)
+            {
+                mTelnet.Send(command);
+                int reported = 0;
+                while (true)
+                {
+                    // The last piece is a line still coming in, or the prompt.
+                    string[] lines = mTelnet.mReceived.ToString().Split('\n');
+                    for (; reported < lines.Length - 1; reported++)
+                        Report(command, lines[reported].Trim());
+                    if (lines[lines.Length - 1].TrimEnd().EndsWith(">"))
+                        return mTelnet.GetReceivedBuffer(true, true);
+                    if (!mTelnet.ReadMore(mTelnet.mCommandTimeout))
+                        throw new TimeoutException("Timed out waiting for the prompt after: " + command);
+                }
+            }
+
+            private void Report(string command, string line)
+            {
+                var progress = ProgressLine.Match(line);
+                if (progress.Success)
+                    mTelnet.OnProgress?.Invoke(mTelnet, new RemoteShellEventArgs(EventType.STATUS, command, line, int.Parse(progress.Groups[1].Value)));
+                else if (line.StartsWith("error", StringComparison.OrdinalIgnoreCase))
+                    mTelnet.OnError?.Invoke(mTelnet, new RemoteShellEventArgs(EventType.ERROR, command, line, -1));
+            }
 
             public void Dispose()
             {

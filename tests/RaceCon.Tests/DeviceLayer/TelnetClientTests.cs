@@ -15,39 +15,55 @@ namespace RaceCon.Tests.DeviceLayer
     /// </summary>
     public class TelnetClientTests
     {
-        private sealed class LocalShell : System.IDisposable
+        /// <summary>The shell, one connection after the other; Sent is all the text it received.</summary>
+        internal sealed class LocalShell : System.IDisposable
         {
             private readonly TcpListener mListener = new TcpListener(IPAddress.Loopback, 0);
             public readonly List<byte> Received = new List<byte>();
             public int Port => ((IPEndPoint)mListener.LocalEndpoint).Port;
+
+            public string Sent
+            {
+                get { lock (Received) return Encoding.ASCII.GetString(Received.ToArray()); }
+            }
 
             public LocalShell(Dictionary<string, string> answers)
             {
                 mListener.Start();
                 Task.Run(() =>
                 {
-                    using (var client = mListener.AcceptTcpClient())
-                    using (var stream = client.GetStream())
+                    while (true)
                     {
-                        // IAC DO ECHO, then the banner and the prompt.
-                        var hello = new List<byte> { 255, 253, 1 };
-                        hello.AddRange(Encoding.ASCII.GetBytes("ECU shell\r\n>"));
-                        stream.Write(hello.ToArray(), 0, hello.Count);
-                        var line = new StringBuilder();
-                        int b;
-                        while ((b = stream.ReadByte()) >= 0)
+                        try
                         {
-                            lock (Received) Received.Add((byte)b);
-                            if (b == 255) { var cmd2 = (byte)stream.ReadByte(); var opt = (byte)stream.ReadByte(); lock (Received) Received.AddRange(new[] { cmd2, opt }); continue; }
-                            if (b == '\r') continue;
-                            if (b != '\n') { line.Append((char)b); continue; }
-                            var cmd = line.ToString();
-                            line.Clear();
-                            if (answers.TryGetValue(cmd, out var answer))
+                            using (var client = mListener.AcceptTcpClient())
+                            using (var stream = client.GetStream())
                             {
-                                var reply = Encoding.ASCII.GetBytes(cmd + "\r\n" + answer);
-                                stream.Write(reply, 0, reply.Length);
+                                // IAC DO ECHO, then the banner and the prompt.
+                                var hello = new List<byte> { 255, 253, 1 };
+                                hello.AddRange(Encoding.ASCII.GetBytes("ECU shell\r\n>"));
+                                stream.Write(hello.ToArray(), 0, hello.Count);
+                                var line = new StringBuilder();
+                                int b;
+                                while ((b = stream.ReadByte()) >= 0)
+                                {
+                                    lock (Received) Received.Add((byte)b);
+                                    if (b == 255) { var cmd2 = (byte)stream.ReadByte(); var opt = (byte)stream.ReadByte(); lock (Received) Received.AddRange(new[] { cmd2, opt }); continue; }
+                                    if (b == '\r') continue;
+                                    if (b != '\n') { line.Append((char)b); continue; }
+                                    var cmd = line.ToString();
+                                    line.Clear();
+                                    if (answers.TryGetValue(cmd, out var answer))
+                                    {
+                                        var reply = Encoding.ASCII.GetBytes(cmd + "\r\n" + answer);
+                                        stream.Write(reply, 0, reply.Length);
+                                    }
+                                }
                             }
+                        }
+                        catch (System.IO.IOException)
+                        {
+                            // the client closed its connection
                         }
                     }
                 });
