@@ -79,9 +79,9 @@ namespace RaceCon.Tests.Api
                 RcSettings.Default.EnableAPI = true;
                 view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
 
-                var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty()).ResponseAsync);
+                var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty(), deadline: DateTime.UtcNow.AddSeconds(20)).ResponseAsync);
                 Assert.Contains(characteristics.Characteristics, c => c.DeviceName == "Logger" && c.CharacteristicName == "Boost");
-                var channels = Answer(new MeasurementService.MeasurementServiceClient(channel).GetChannelsAsync(new Empty()).ResponseAsync);
+                var channels = Answer(new MeasurementService.MeasurementServiceClient(channel).GetChannelsAsync(new Empty(), deadline: DateTime.UtcNow.AddSeconds(20)).ResponseAsync);
                 Assert.Contains(channels.Channels, c => c.DeviceName == "Logger" && c.ChannelName == "RPM");
             }
             finally
@@ -92,11 +92,10 @@ namespace RaceCon.Tests.Api
             }
         }
 
-        /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers.</summary>
+        /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers or its deadline passes.</summary>
         private static T Answer<T>(Task<T> call)
         {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!call.IsCompleted && DateTime.Now < end)
+            while (!call.IsCompleted)
             {
                 Application.DoEvents();
             }
