@@ -66,6 +66,7 @@ namespace RaceCon.Tests.Api
         public void WithTheApiRightAClientListsTheProjectsCharacteristicsAndChannelsFromTheUiThread()
         {
             Form view = MainWindowTests.StartMainWindow();
+            PostToThisThread();
             bool enabled = RcSettings.Default.EnableAPI;
             object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
             var channel = new Grpc.Core.Channel("localhost", 30060, ChannelCredentials.Insecure);
@@ -90,6 +91,18 @@ namespace RaceCon.Tests.Api
                 RcSettings.Default.EnableAPI = enabled;
                 MainWindowTests.Close(view);
             }
+        }
+
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts through one control, made on the first
+        /// thread that used it; the test host runs tests on more than one thread, so it is made
+        /// again on this test's UI thread.
+        /// </summary>
+        private static void PostToThisThread()
+        {
+            var control = new Control();
+            control.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, control);
         }
 
         /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers or its deadline passes.</summary>
