@@ -1,7 +1,7 @@
 // Stand-in for the outside DevExpress WinForms suite (not the suite's code): only what RaceCon calls.
 // A dock panel is a panel with a caption bar and a close button that docks at an edge of the form of
-// its dock manager and holds its controls in a ControlContainer. The manager saves and restores the
-// panels' dock, size and visibility as XML.
+// its dock manager and holds its controls in a ControlContainer; panels docked together in a tabbed
+// panel show as tabs. The manager saves and restores the panels' dock, size and visibility as XML.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -124,7 +124,8 @@ namespace DevExpress.XtraBars.Docking
             var doc = new XElement("DockLayout",
                 Panels.Items.Select(p => new XElement("Panel",
                     new XAttribute("ID", p.ID), new XAttribute("Name", p.Name ?? string.Empty), new XAttribute("Dock", p.Dock),
-                    new XAttribute("Width", p.Width), new XAttribute("Height", p.Height), new XAttribute("Visibility", p.Visibility))));
+                    new XAttribute("Width", p.Width), new XAttribute("Height", p.Height), new XAttribute("Visibility", p.Visibility),
+                    (p.Parent as DockPanel ?? p.SavedParent as DockPanel) is DockPanel parent ? new XAttribute("Parent", parent.ID) : null)));
             doc.Save(stream);
         }
 
@@ -142,6 +143,10 @@ namespace DevExpress.XtraBars.Docking
                     if (panel == null) continue;
                     panel.Dock = (DockingStyle)Enum.Parse(typeof(DockingStyle), (string)e.Attribute("Dock"));
                     panel.Size = new Size((int)e.Attribute("Width"), (int)e.Attribute("Height"));
+                    // a panel docked inside another panel names it; any other docks at the form's edge
+                    var parent = (string)e.Attribute("Parent");
+                    panel.SavedParent = parent == null ? null : Panels[Guid.Parse(parent)];
+                    panel.DockInPlace();
                     panel.Visibility = (DockVisibility)Enum.Parse(typeof(DockVisibility), (string)e.Attribute("Visibility"));
                 }
             }
@@ -199,15 +204,47 @@ namespace DevExpress.XtraBars.Docking
         public int SavedIndex { get; set; }
         public DockingStyle SavedDock { get; set; }
 
-        /// <summary>Whether the child panels show as tabs; ActiveChild is the one in front.</summary>
-        public bool Tabbed { get; set; }
+        /// <summary>Whether the child panels show as tabs (a tab strip at the bottom); ActiveChild is the one in front.</summary>
+        public bool Tabbed
+        {
+            get => tabStrip != null;
+            set
+            {
+                if (value == Tabbed) return;
+                if (value) base.Controls.Add(tabStrip = new ToolStrip { Dock = DockStyle.Bottom, GripStyle = ToolStripGripStyle.Hidden });
+                else { tabStrip.Dispose(); tabStrip = null; }
+                captionBar.Visible = !value;
+                UpdateTabs();
+            }
+        }
+        private ToolStrip tabStrip;
+        private readonly List<DockPanel> children = new List<DockPanel>();
 
         public DockPanel ActiveChild
         {
             get => activeChild;
-            set { activeChild = value; if (value != null && Tabbed) value.BringToFront(); }
+            set { activeChild = value; if (value != null && Tabbed) value.BringToFront(); UpdateTabs(); }
         }
         private DockPanel activeChild;
+
+        /// <summary>One tab per shown child panel, the active one checked; a click brings its panel to the front.</summary>
+        private void UpdateTabs()
+        {
+            if (tabStrip == null) return;
+            var shown = children.Where(p => p.Visibility != DockVisibility.Hidden).ToList();
+            if (activeChild == null || !shown.Contains(activeChild))
+            {
+                activeChild = shown.FirstOrDefault();
+                activeChild?.BringToFront();
+            }
+            foreach (var old in tabStrip.Items.Cast<ToolStripItem>().ToList()) old.Dispose();
+            foreach (var child in shown)
+            {
+                var tab = new ToolStripButton(child.TabText) { Checked = child == activeChild };
+                tab.Click += (s, e) => ActiveChild = child;
+                tabStrip.Items.Add(tab);
+            }
+        }
 
         /// <summary>How the panel lays itself out when it is resized.</summary>
         public DockLayout DockLayout { get; set; }
@@ -217,10 +254,10 @@ namespace DevExpress.XtraBars.Docking
         public override string Text
         {
             get => base.Text;
-            set { base.Text = value; if (caption != null) caption.Text = value; }
+            set { base.Text = value; if (caption != null) caption.Text = value; (Parent as DockPanel)?.UpdateTabs(); }
         }
 
-        public string TabText { get => tabText ?? Text; set => tabText = value; }
+        public string TabText { get => tabText ?? Text; set { tabText = value; (Parent as DockPanel)?.UpdateTabs(); } }
 
         public new DockingStyle Dock
         {
@@ -241,8 +278,23 @@ namespace DevExpress.XtraBars.Docking
             {
                 if (visibility == value) return;
                 visibility = value;
+                if (value != DockVisibility.Hidden && SavedParent != null) DockInPlace();
                 Visible = value != DockVisibility.Hidden;
+                (Parent as DockPanel)?.UpdateTabs();
             }
+        }
+
+        /// <summary>
+        /// Puts the panel where it docks: inside its saved parent panel, above (saved index 0) or
+        /// below the parent's own controls, or else at the edge of its manager's form.
+        /// </summary>
+        internal void DockInPlace()
+        {
+            Control host = SavedParent as DockPanel ?? (Control)DockManager?.Form;
+            if (host == null) return;
+            if (Parent != host) host.Controls.Add(this);
+            if (host is DockPanel) base.Dock = SavedIndex > 0 ? DockStyle.Bottom : DockStyle.Top;
+            else Dock = dock;
         }
 
         public event DockPanelEventHandler ClosedPanel;
@@ -275,6 +327,13 @@ namespace DevExpress.XtraBars.Docking
         {
             base.OnControlAdded(e);
             if (e.Control is ControlContainer) e.Control.BringToFront();
+            if (e.Control is DockPanel panel) { children.Add(panel); UpdateTabs(); }
+        }
+
+        protected override void OnControlRemoved(ControlEventArgs e)
+        {
+            base.OnControlRemoved(e);
+            if (e.Control is DockPanel panel) { children.Remove(panel); UpdateTabs(); }
         }
     }
 }
