@@ -844,7 +844,7 @@ namespace RaceCon.GuiLayer
 			// A null group means recording view: every channel below mBoxElement is listed.
 			var lcs = (loggingGroup?.getDirectBoxElementList<LoggingChannelBase>()) ?? mBoxElement.getBoxElementList<LoggingChannelBase>();
 			mLoggingChannels.Clear();
-			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectView, lcs));
+			mLoggingChannels.AddRange(BoxElement.removeInvisibleObjectsForGUI(VisibilityType.ProjectAndDataView, lcs));
 
 			dgvChannels_FilterUpdate(this, EventArgs.Empty);
 		}
@@ -1184,7 +1184,7 @@ namespace RaceCon.GuiLayer
 						mLoggingChannels.Clear();
 
 					mLoggingChannels.AddRange(loggingGroup.getDirectBoxElementList<LoggingChannelBase>()
-						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.ProjectView)));
+						.Where(c => BoxElement.IsVisibleObjectsForGUI(c, VisibilityType.ProjectAndDataView)));
 					UpdateTablePending = true;
 					break;
 			}

@@ -38,6 +38,14 @@ namespace RaceCon.GuiLayer
             mLoggingSheet  = loggingSheet;
         }
 
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            // Mono brings the selected row into view here; a list not laid out yet has no rows' height
+            // and is scrolled past its last row, where it paints out of range: start at the top.
+            this.TopIndex = 0;
+        }
+
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             // An owner-drawn list can request a draw with no items; there is nothing to draw then.

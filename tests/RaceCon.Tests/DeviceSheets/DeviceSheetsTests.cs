@@ -160,6 +160,52 @@ namespace RaceCon.Tests.DeviceSheets
     
 
 
+        /// <summary>
+        /// A C60's recording sheet opens, as a new user's settings have it, on its group ("Group: 1"),
+        /// and a channel added to that group, as the channel dialog adds it, is listed in the sheet's table.
+        /// </summary>
+        [Fact]
+        public void A_loggers_recording_sheet_opens_on_its_group_and_lists_a_channel_added_to_it()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            var errors = new List<Exception>();
+            System.Threading.ThreadExceptionEventHandler onError = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += onError;
+            bool kept = RcSettings.Default.LogGroupView;
+            RcSettings.Default.LogGroupView = (bool)new System.Configuration.SettingsPropertyValue(RcSettings.Default.Properties["LogGroupView"]).PropertyValue;
+            try
+            {
+                var recording = (LoggingContainer)Activator.CreateInstance(typeof(LoggingContainer), Members, null, new object[] { 0, null, RecType.DatFile_m01, "Recording" }, null);
+                var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), Members, null, new object[] { 0, true }, null);
+                var rpm = new ChannelCan(false) { Name = "RPM" };
+                bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { rpm }, false, -1);
+                var logger = With(new PlatformLoggerC60(), With(new GroupLogger(), recording), bus);
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), logger), true);
+                BaseView view = Open(mainView, "CreateOrOpenDataLoggerDocument", logger);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<LoggingSheet>().Single();
+                var group = recording.getDirectBoxElement<LoggingGroupC60>();
+                Assert.Same(group, sheet.SelectedGroup);
+
+                var channel = new LoggingChannelC60(rpm);
+                CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(group, channel), new CmdAddLink(channel, rpm) }, "Add channel"), true);
+                sheet.onIdle(0);
+                Application.DoEvents();
+                Assert.Equal(1, Field<DataGridView>(Get(sheet, "mChannelTable"), "dgvChannels").RowCount);
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                RcSettings.Default.LogGroupView = kept;
+                Application.ThreadException -= onError;
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
         /// <summary>
