@@ -10,6 +10,7 @@ using RaceCon.Core;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
 using RaceCon.Licensing;
+using RaceCon.Tests.Start;
 using Xunit;
 using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
 
@@ -41,6 +42,11 @@ namespace RaceCon.Tests.DeviceLayer
         {
             RcSettings.Default.TelnetPortNumber = mShell.Port;
             Directory.CreateDirectory(mDir);
+            UseLicenceWithCg3Right();
+        }
+
+        private static void UseLicenceWithCg3Right()
+        {
             LicenseProperties licence = LicenseProperties.MakeStandardLicense();
             licence.LicenseCG3 = true;
             typeof(LicenseVerifier).GetField("mLicenseProperties", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, licence);
@@ -77,6 +83,45 @@ namespace RaceCon.Tests.DeviceLayer
                 Assert.Equal(new[] { 50, 100 }, events.Where(e => e.UpdateProgress && e.Status == CloneStatus.Extract).Select(e => e.Progress));
                 Assert.Contains(events, e => e.Error && e.ErrorDetails == "error: apps:/ is empty");
             }
+        }
+
+        [Fact]
+        public void TheToolsCloneExtractItemsDialogStartsTheCloneOnOkAndShowsHowItEnded()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            UseLicenceWithCg3Right();
+            string finished = null;
+            using (new ModalAnswers(form =>
+            {
+                // the dialog stays open while the clone runs, then shows how it ended and is closed
+                Control clone = MainWindowTests.Descendants(form).Single(c => c is CloneEcuCtrl);
+                clone.ControlAdded += (s, e) => clone.BeginInvoke((Action)(() =>
+                {
+                    if (e.Control.GetType().Name == "CloneEcuFinish")
+                    {
+                        finished = string.Join(" | ", MainWindowTests.Descendants(e.Control).OfType<Label>().Select(l => l.Text));
+                        form.DialogResult = DialogResult.Cancel;
+                    }
+                }));
+                ComboBox type = MainWindowTests.Descendants(form).OfType<ComboBox>().Single();
+                type.SelectedItem = type.Items.Cast<ProfetEcu>().Single(e => e.Name == "CG3");
+                MainWindowTests.Descendants(form).OfType<Button>().Single(b => Equals(b.Tag, global::GardeVik.DialogForm.ButtonsType.Ok)).PerformClick();
+                return true;
+            }))
+            {
+                try
+                {
+                    ((global::DevExpress.XtraBars.BarItem)MainWindowTests.Get(view, "btnCloneExtract")).PerformClick();
+                }
+                finally
+                {
+                    MainWindowTests.Close(view);
+                }
+            }
+
+            // no FTP server answers on 127.0.0.1: after the shell's part the run ends at the file service
+            Assert.Contains("clone -check\r\nclone -extract\r\n", mShell.Sent);
+            Assert.Contains(App.Properties.Resources.strErrDevConn, finished);
         }
 
         [Fact]
