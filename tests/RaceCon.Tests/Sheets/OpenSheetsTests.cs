@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -103,6 +104,53 @@ namespace RaceCon.Tests.Sheets
                 CmdStack.clear();
             }
             Assert.Empty(failures);
+        }
+
+        /// <summary>
+        /// A math channel made with the math sheet's Add and a variable added to the logger show as
+        /// rows of the logger view's sheets, which the view hands the model's actions on to.
+        /// </summary>
+        [Fact]
+        public void A_math_channel_and_a_variable_added_show_in_the_loggers_sheets()
+        {
+            Form view = Start.MainWindowTests.StartMainWindow();
+            string file = Path.GetTempFileName();
+            try
+            {
+                var logger = new PlatformLoggerC60 { Name = "Logger" };
+                var maths = new MathSourceContainer();
+                var variables = new VariableContainer();
+                Signals.SourceConfigurationTests.Build((BoxModel)Get(view, "mModel"), file, logger, new ChannelCan(false) { Name = "RPM" }, maths, variables);
+                ((IMainViewController)Get(view, "mController")).OpenBoxElement(logger);
+                var loggerView = (GuiLayer.BaseView)((TabbedView)Get(view, "DocumentView")).Documents.Single(d => d.GetType().Name == "PlatformLoggerView");
+                IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));
+                var tabs = All(loggerView.Control).OfType<GuiLayer.DocView.BaseTabControl>().First();
+                // each sheet loads when its tab is first shown
+                foreach (var page in tabs.TabPages.Cast<global::DevExpress.XtraTab.XtraTabPage>().Where(p => p.Text == variables.Name || p.Text == maths.Name).Reverse())
+                {
+                    tabs.SelectedTabPage = page;
+                    Application.DoEvents();
+                }
+                var mathSheet = All(tabs).OfType<GuiLayer.MathSourceContainerSheet>().Single();
+                var variableSheet = All(tabs).OfType<GuiLayer.VariableContainerSheet>().Single();
+
+                Signals.PinlessSourceTests.Add(mathSheet, "tsbAddMathChannel", "MathSourceDlg", form =>
+                {
+                    Signals.PinlessSourceTests.Field(form, "tbxName").Text = "Half";
+                    Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(form, "ctrlMathExpression"), "txtFormula").Text = "#Logger#RPM / 2";
+                });
+                Add(variables, new ChannelVariable("Gain", 1, 0, 10));
+                view.GetType().GetMethod("onIdle", Members).Invoke(view, null);
+
+                Assert.Equal(1, ((DataGridView)Get(mathSheet, "dgvChannels")).RowCount);
+                Assert.Equal(1, ((DataGridView)Get(variableSheet, "dgvChannels")).RowCount);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(view);
+                CmdStack.clear();
+                File.Delete(file);
+            }
         }
     }
 }
