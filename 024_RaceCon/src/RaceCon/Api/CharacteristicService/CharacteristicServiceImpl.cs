@@ -115,7 +115,7 @@ namespace RaceCon.Api.CharacteristicService
             return message;
         }
 
-        private static Values ToMessage(CharacteristicValues values)
+        internal static Values ToMessage(CharacteristicValues values)
         {
             if (values == null) return null;
             return values.IsEnum
@@ -123,7 +123,7 @@ namespace RaceCon.Api.CharacteristicService
                 : new Values { PhysicalValues = { values.PhysicalValues } };
         }
 
-        private static CharacteristicValues FromMessage(Values values)
+        internal static CharacteristicValues FromMessage(Values values)
             => values.IsEnum
                 ? new CharacteristicValues(values.EnumValues.ToList())
                 : new CharacteristicValues(values.PhysicalValues.ToList());
