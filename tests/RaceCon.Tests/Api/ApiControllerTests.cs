@@ -67,17 +67,13 @@ namespace RaceCon.Tests.Api
         {
             Form view = MainWindowTests.StartMainWindow();
             bool enabled = RcSettings.Default.EnableAPI;
-            object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
             var channel = new Grpc.Core.Channel("localhost", 30060, ChannelCredentials.Insecure);
             try
             {
                 CanBus bus = CanImportExportTests.AddLoggerWithBus(view, ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.getDirectBoxElement<Vehicle>());
                 bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new ChannelCan { Name = "RPM" });
                 bus.getParent<Device>().AddBoxElement(new CharacteristicECUUser { Name = "Boost" });
-                // the licence check's answer with the API right, in this process only
-                api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
-                RcSettings.Default.EnableAPI = true;
-                view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
+                StartApi(view);
 
                 var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty()).ResponseAsync);
                 Assert.Contains(characteristics.Characteristics, c => c.DeviceName == "Logger" && c.CharacteristicName == "Boost");
@@ -90,6 +86,18 @@ namespace RaceCon.Tests.Api
                 RcSettings.Default.EnableAPI = enabled;
                 MainWindowTests.Close(view);
             }
+        }
+
+        /// <summary>
+        /// The main window's idle pass starts the API, with the licence check's answer for the API right in
+        /// this process only.
+        /// </summary>
+        internal static void StartApi(Form view)
+        {
+            object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
+            api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
+            RcSettings.Default.EnableAPI = true;
+            view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
         }
 
         /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers.</summary>
