@@ -153,7 +153,23 @@ namespace RaceCon.Model
             mBox.Model = this;
             BoxElement.mBox = mBox;
             OpenProjectFileName = fileName;
+            NameAfterFile(fileName);
+            // The views build the opened project from its vehicles' arrival (the tree rebuilds on a vehicle added).
+            mBox.addedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray(), false);
             IsDirty = IsConverted;
+        }
+
+        /// <summary>
+        /// A project (its vehicle) still under the new project's name takes the name of its file, as
+        /// the window title does; a name the user gave it stays.
+        /// </summary>
+        private void NameAfterFile(string fileName)
+        {
+            Vehicle vehicle = mBox?.getDirectBoxElement<Vehicle>();
+            if (vehicle != null && vehicle.Name == App.Properties.Resources.strNewProject)
+            {
+                vehicle.Name = Path.GetFileNameWithoutExtension(fileName);
+            }
         }
 
         /// <summary>
@@ -181,6 +197,10 @@ namespace RaceCon.Model
         {
             string previousFileName = ProjectFile.ProjectFilename;
             ProjectFile.ProjectFilename = fileName;
+            if (takeoverFilename)
+            {
+                NameAfterFile(fileName);
+            }
             SaveState state = ProjectFile.Store(null, mBox, null, null);
             if (state.IsSuccess && takeoverFilename)
             {
@@ -197,6 +217,8 @@ namespace RaceCon.Model
         /// <summary>Drops the project: its devices' resources, the undo history and the open file.</summary>
         public void clear(object wnd = null)
         {
+            // The views drop the project with its vehicles (the tree and the property grid clear on a vehicle removed).
+            mBox?.removedBoxElement(mBox.getDirectBoxElementList<Vehicle>().ToArray());
             mBox?.clear();
             CmdStack.clear();
             SelectionController.clear();

@@ -75,9 +75,9 @@ namespace RaceCon.Tests.Api
                 bus.getParent<Device>().AddBoxElement(new CharacteristicECUUser { Name = "Boost" });
                 StartApi(view);
 
-                var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty()).ResponseAsync);
+                var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty(), deadline: DateTime.UtcNow.AddSeconds(20)).ResponseAsync);
                 Assert.Contains(characteristics.Characteristics, c => c.DeviceName == "Logger" && c.CharacteristicName == "Boost");
-                var channels = Answer(new MeasurementService.MeasurementServiceClient(channel).GetChannelsAsync(new Empty()).ResponseAsync);
+                var channels = Answer(new MeasurementService.MeasurementServiceClient(channel).GetChannelsAsync(new Empty(), deadline: DateTime.UtcNow.AddSeconds(20)).ResponseAsync);
                 Assert.Contains(channels.Channels, c => c.DeviceName == "Logger" && c.ChannelName == "RPM");
             }
             finally
@@ -90,21 +90,33 @@ namespace RaceCon.Tests.Api
 
         /// <summary>
         /// The main window's idle pass starts the API, with the licence check's answer for the API right in
-        /// this process only.
+        /// this process only; the backends post to this thread.
         /// </summary>
         internal static void StartApi(Form view)
         {
+            PostToThisThread();
             object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
             api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
             RcSettings.Default.EnableAPI = true;
             view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
         }
 
-        /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers.</summary>
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts through one control, made on the first
+        /// thread that used it; the test host runs tests on more than one thread, so it is made
+        /// again on this test's UI thread.
+        /// </summary>
+        private static void PostToThisThread()
+        {
+            var control = new Control();
+            control.CreateControl();
+            typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, control);
+        }
+
+        /// <summary>The backends switch to the UI thread: its messages are pumped until the call answers or its deadline passes.</summary>
         private static T Answer<T>(Task<T> call)
         {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!call.IsCompleted && DateTime.Now < end)
+            while (!call.IsCompleted)
             {
                 Application.DoEvents();
             }

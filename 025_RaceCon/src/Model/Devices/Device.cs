@@ -229,8 +229,9 @@ namespace RaceCon.Model.Devices
         [Browsable(false)]
         public uint PasswordPGM { get; set; }
 
+        /// <summary>The data of the device's description; one with no description until an A2L is read.</summary>
         [XmlIgnore, Browsable(false)]
-        public A2LDataProvider A2LDataProvider => mA2LDataProvider;
+        public A2LDataProvider A2LDataProvider => mA2LDataProvider ?? new A2LDataProvider();
 
         [XmlIgnore, Browsable(false)]
         public DeviceMemory DeviceMemory => mDeviceMemory;
@@ -504,6 +505,30 @@ namespace RaceCon.Model.Devices
         }
 
         public virtual bool isPepSupported() => false;
+
+        /// <summary>
+        /// The state image, 1 to 5 in the order of the state image lists (offline, error,
+        /// transferring, online, failsafe): a connected device whose software or data is not in
+        /// step counts as error, a running transfer as transferring.
+        /// </summary>
+        public override int getStateImageIndex()
+        {
+            if (DeviceController?.DeviceState == DeviceState.Transferring)
+            {
+                return 3;
+            }
+            switch (ConnectionState)
+            {
+                case ConnectionState.Offline:
+                    return 1;
+                case ConnectionState.ConnectedFailsafe:
+                    return 5;
+                case ConnectionState.Connected:
+                    return 4;
+                default:
+                    return 2;
+            }
+        }
 
         /// <summary>Colour of the device's state in the project tree.</summary>
         public Color getStateColor()

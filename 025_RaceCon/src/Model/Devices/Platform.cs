@@ -181,6 +181,15 @@ namespace RaceCon.Model.Devices
             return true;
         }
 
+        /// <summary>
+        /// A computed or vehicle source from the toolbox is taken when the base configuration holds
+        /// its evaluation module: the project view hands it to its wizard with the platform
+        /// (ProjectViewController.addBoxElement).
+        /// </summary>
+        public override bool canDropFromGui(System.Windows.Forms.DragDropEffects effect, System.Windows.Forms.IDataObject data) =>
+            isEffectAllowed(effect, data) && (data.GetData(typeof(ToolDataItem)) as ToolDataItem)?.Item is MeasurementSourceBase source
+            && (source is VehicleMeasurementSource || source.isComputedSource()) && BaseConfig?.GetAWM(source.getEvaluationModule(this)) != null;
+
         public virtual int GetEvalModuleMaxCount(int evalModuleNum) =>
             BaseConfig?.BaseCon.EvalModulesDict != null && BaseConfig.BaseCon.EvalModulesDict.TryGetValue(evalModuleNum, out EvaluationModulesType module)
                 ? module.MaxInstances
@@ -244,7 +253,8 @@ namespace RaceCon.Model.Devices
 
         public virtual bool SupportsChannelConfiguratioXmlFileAsZippedAndEncrypted => false;
 
-        public virtual bool requiresV21Archive() => true;
+        /// <summary>A platform not made from a program archive (as before version 2.1) needs one: opening its project migrates it.</summary>
+        public virtual bool requiresV21Archive() => string.IsNullOrEmpty(ProgramArchive);
 
         public virtual bool SupportsVariables() => false;
 
@@ -370,9 +380,15 @@ namespace RaceCon.Model.Devices
 
         protected internal virtual bool GetCanOutFloatSupport() => false;
 
-        public virtual short getNumCanInMessages() => 0;
+        /// <summary>
+        /// The CAN-in messages (ids) and channels the device takes, as its description's CAN limits
+        /// (CAN_IO, CANin) give them. A device made from an archive without a description (the C50,
+        /// C60, DDU7 and DDU8 loggers, the sensor boxes: an A2L and a base configuration, which names
+        /// no CAN limits) has nothing that says them: this build takes 64 messages and 256 channels.
+        /// </summary>
+        public virtual short getNumCanInMessages() => (short)(ECU != null ? ECU.Features.CAN_IO?.CANin?.Ids ?? 0 : 64);
 
-        public virtual short getNumCanInChannels() => 0;
+        public virtual short getNumCanInChannels() => (short)(ECU != null ? ECU.Features.CAN_IO?.CANin?.Channels ?? 0 : 256);
 
         public virtual short getNumCanOutMessages() => 0;
 
