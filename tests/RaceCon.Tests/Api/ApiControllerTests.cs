@@ -66,19 +66,14 @@ namespace RaceCon.Tests.Api
         public void WithTheApiRightAClientListsTheProjectsCharacteristicsAndChannelsFromTheUiThread()
         {
             Form view = MainWindowTests.StartMainWindow();
-            PostToThisThread();
             bool enabled = RcSettings.Default.EnableAPI;
-            object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
             var channel = new Grpc.Core.Channel("localhost", 30060, ChannelCredentials.Insecure);
             try
             {
                 CanBus bus = CanImportExportTests.AddLoggerWithBus(view, ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.getDirectBoxElement<Vehicle>());
                 bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new ChannelCan { Name = "RPM" });
                 bus.getParent<Device>().AddBoxElement(new CharacteristicECUUser { Name = "Boost" });
-                // the licence check's answer with the API right, in this process only
-                api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
-                RcSettings.Default.EnableAPI = true;
-                view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
+                StartApi(view);
 
                 var characteristics = Answer(new CharacteristicService.CharacteristicServiceClient(channel).GetCharacteristicsAsync(new Empty(), deadline: DateTime.UtcNow.AddSeconds(20)).ResponseAsync);
                 Assert.Contains(characteristics.Characteristics, c => c.DeviceName == "Logger" && c.CharacteristicName == "Boost");
@@ -91,6 +86,19 @@ namespace RaceCon.Tests.Api
                 RcSettings.Default.EnableAPI = enabled;
                 MainWindowTests.Close(view);
             }
+        }
+
+        /// <summary>
+        /// The main window's idle pass starts the API, with the licence check's answer for the API right in
+        /// this process only; the backends post to this thread.
+        /// </summary>
+        internal static void StartApi(Form view)
+        {
+            PostToThisThread();
+            object api = MainWindowTests.Get(MainWindowTests.Get(view, "mController"), "ApiController");
+            api.GetType().GetField("Licensed", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(api, true);
+            RcSettings.Default.EnableAPI = true;
+            view.GetType().GetMethod("onIdle", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, null);
         }
 
         /// <summary>
