@@ -921,11 +921,23 @@ namespace RaceCon.Model.Devices
 
         public virtual List<ToolStripItem> getDeviceCMItems() => getCMItems(default);
 
+        public override bool canCopy() => true;
+
+        public override bool canDelete() => !IsProtected(false);
+
+        /// <summary>The basic entries (cut, copy, paste, properties, delete) that device menus build on.</summary>
+        public override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
+        {
+            var items = base.getCMItems(ribbonView);
+            getBasicCMItems(BasicBoxElementTasks.Delete | BasicBoxElementTasks.CutAndCopy | BasicBoxElementTasks.Paste | BasicBoxElementTasks.Properties, items);
+            return items;
+        }
+
+        /// <summary>The basic entries carry their task as Tag (BoxElement.getBasicCMItems).</summary>
         protected List<ToolStripItem> removeItemsCopyPasteDelete(List<ToolStripItem> items)
         {
-            items.RemoveAll(i => i.Name == BasicBoxElementTasks.CutAndCopy.ToString()
-                                 || i.Name == BasicBoxElementTasks.Paste.ToString()
-                                 || i.Name == BasicBoxElementTasks.Delete.ToString());
+            items.RemoveAll(i => i.Tag is BasicBoxElementTasks task
+                                 && (task == BasicBoxElementTasks.CutAndCopy || task == BasicBoxElementTasks.Paste || task == BasicBoxElementTasks.Delete));
             return items;
         }
 
