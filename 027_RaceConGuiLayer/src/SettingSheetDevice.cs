@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using GardeVik;
 using RaceCon.Model;
@@ -12,24 +14,28 @@ namespace RaceCon.GuiLayer
     /// </summary>
     public sealed class SettingSheetDevice : BaseSheet
     {
-        private readonly HeaderPanel pnlHeader = new HeaderPanel { Dock = DockStyle.Top };
+        private readonly HeaderPanel pnlHeader = new HeaderPanel { Dock = DockStyle.Fill };
         private readonly SettingSheetDeviceCtrl ctrlSettings = new SettingSheetDeviceCtrl { Dock = DockStyle.Fill };
         private bool mUpdateControls;
 
         public SettingSheetDevice()
         {
-            Controls.Add(ctrlSettings);
+            pnlHeader.Controls.Add(ctrlSettings);
             Controls.Add(pnlHeader);
         }
 
         public SettingSheetDevice(BaseView view, BoxElement element) : base(view, element)
         {
-            Controls.Add(ctrlSettings);
+            Size settingsSize = ctrlSettings.Size;
+            pnlHeader.Controls.Add(ctrlSettings);
             Controls.Add(pnlHeader);
             AutoScroll = true;
             pnlHeader.HeaderImage = element.getImageSmall3D();
             pnlHeader.LabelText = string.Format(StrRes.strDevSettings, element.Name);
             ctrlSettings.Initialize((Device)element);
+            // The page centres a sheet that does not fill it at the sheet's own size (BaseTabPage):
+            // the settings below the header's strip.
+            Size = new Size(settingsSize.Width, settingsSize.Height + pnlHeader.Controls.Cast<Control>().Single(c => c != ctrlSettings).Height);
         }
 
         public override bool IsSupported(object element)
