@@ -25,6 +25,21 @@ namespace RaceCon.GuiLayer
             Controls.Add(mEditor);
             mEditor.BringToFront();
             mEditor.Init(ledSource, pattern, logger);
+            ShowWholeEditor(this, mEditor);
+        }
+
+        /// <summary>
+        /// Makes the dialog as large as the editor's groups need. The groups keep the size they
+        /// were laid out at: Mono measures a group that sizes itself by its filling content's
+        /// bounds, so each layout pass would grow it by its padding and push the condition down.
+        /// </summary>
+        internal static void ShowWholeEditor(DialogForm dialog, LEDPatternEditorCtrl editor)
+        {
+            foreach (GroupBox group in editor.Controls.Find("tlpMain", false).SelectMany(t => t.Controls.OfType<GroupBox>()))
+            {
+                group.AutoSize = false;
+            }
+            dialog.adjustClientSize(new System.Drawing.Size(editor.Width, editor.Controls["tlpMain"].PreferredSize.Height + editor.Padding.Vertical));
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)

@@ -33,6 +33,7 @@ namespace RaceCon.GuiLayer
             Controls.Add(mEditor);
             mEditor.BringToFront();
             mEditor.Init(ledSource, mPattern, logger);
+            LEDPatternEditorDlg.ShowWholeEditor(this, mEditor);
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
