@@ -925,12 +925,26 @@ namespace RaceCon.Model.Devices
 
         public override bool canDelete() => !IsProtected(false);
 
-        /// <summary>The basic entries (cut, copy, paste, properties, delete) that device menus build on.</summary>
+        /// <summary>
+        /// The basic entries (cut, copy, paste, properties, delete) that device menus build on;
+        /// paste, as DeviceMS5x offers it, only while the device is not protected.
+        /// </summary>
         public override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
             var items = base.getCMItems(ribbonView);
-            getBasicCMItems(BasicBoxElementTasks.Delete | BasicBoxElementTasks.CutAndCopy | BasicBoxElementTasks.Paste | BasicBoxElementTasks.Properties, items);
+            getBasicCMItems(BasicBoxElementTasks.Delete | BasicBoxElementTasks.CutAndCopy | BasicBoxElementTasks.Properties
+                            | (IsProtected(false) ? BasicBoxElementTasks.None : BasicBoxElementTasks.Paste), items);
             return items;
+        }
+
+        /// <summary>A device that asks again for the paste entry its menu has (DeviceMS5x) keeps the one.</summary>
+        protected override void getBasicCMItems(BasicBoxElementTasks taskSet, List<ToolStripItem> toolStrips)
+        {
+            if (toolStrips.Any(i => Equals(i.Tag, BasicBoxElementTasks.Paste)))
+            {
+                taskSet &= ~BasicBoxElementTasks.Paste;
+            }
+            base.getBasicCMItems(taskSet, toolStrips);
         }
 
         /// <summary>The basic entries carry their task as Tag (BoxElement.getBasicCMItems).</summary>
