@@ -209,6 +209,38 @@ namespace RaceCon.Tests.DeviceSheets
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
         /// <summary>
+        /// A C60 made from its program archive shows its whole settings on its Settings tab: the
+        /// sheet its page centres holds them down to the program archive's box.
+        /// </summary>
+        [Fact]
+        public void A_loggers_settings_tab_shows_its_settings_down_to_the_program_archive()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var logger = Devices.DeviceFamilyTests.AddLogger<PlatformLoggerC60>(model.Box.getDirectBoxElement<Vehicle>(), BoxElements.C60);
+                BaseView view = Open(mainView, "CreateOrOpenDeviceDocument", logger);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<SettingSheetDevice>().Single();
+                var page = (global::DevExpress.XtraTab.XtraTabPage)sheet.Parent;
+                page.TabControl.SelectedTabPage = page;
+                Application.DoEvents();
+
+                var archive = Field<TextBox>(Descendants(sheet).Single(c => c.GetType().Name == "SettingSheetDeviceCtrl"), "tbxProgramArchive");
+                Assert.Equal(logger.ProgramArchive, archive.Text);
+                Assert.True(sheet.ClientRectangle.Contains(sheet.RectangleToClient(archive.RectangleToScreen(archive.ClientRectangle))), sheet.Size.ToString());
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
         /// A toolbox element dragged from the main window's display elements onto a DDU8 page
         /// (DisplayCtrlSheetDDU8's drag and drop) is placed there as the page's element, one undo step.
         /// </summary>

@@ -43,9 +43,11 @@ namespace RaceCon.Tests.Devices
         }
 
         /// <summary>A program archive: its files below "racecon/", as PaExtractor reads them.</summary>
-        private void MakeArchive(params (string name, byte[] content)[] files)
+        private void MakeArchive(params (string name, byte[] content)[] files) => MakeArchive(mArchive, files);
+
+        private static void MakeArchive(string archive, params (string name, byte[] content)[] files)
         {
-            using (var zip = ZipFile.Open(mArchive, ZipArchiveMode.Create))
+            using (var zip = ZipFile.Open(archive, ZipArchiveMode.Create))
             {
                 foreach (var (name, content) in files)
                 {
@@ -93,12 +95,34 @@ namespace RaceCon.Tests.Devices
         private bool AddC60() => AddLogger(BoxElements.C60, new PlatformLoggerC60());
 
         /// <summary>Drops a logger; the logger wizard gets the archive and Finish.</summary>
-        private bool AddLogger(BoxElements type, IImportElement stub) => Drop<PlatformLoggerWizard>(type, stub, wizard =>
+        private bool AddLogger(BoxElements type, IImportElement stub) => Drop<PlatformLoggerWizard>(type, stub, wizard => Answer(wizard, mArchive));
+
+        private static void Answer(PlatformLoggerWizard wizard, string archive)
         {
             var archiveBox = (Control)typeof(PlatformLoggerWizard).GetField("txtLoggerProgramArchive", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
-            archiveBox.Text = mArchive;
+            archiveBox.Text = archive;
             wizard.DialogResult = DialogResult.OK;
-        });
+        }
+
+        /// <summary>
+        /// A logger dropped from the toolbox on the vehicle and made, as the tests here make it, from a
+        /// program archive with the shipped base configuration.
+        /// </summary>
+        internal static T AddLogger<T>(Vehicle vehicle, BoxElements type) where T : PlatformLogger, new()
+        {
+            string archive = Path.Combine(Path.GetTempPath(), "RaceConTest_" + Guid.NewGuid().ToString("N") + ".pst");
+            try
+            {
+                MakeArchive(archive, ("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+                Assert.True(Answering<PlatformLoggerWizard, bool>(wizard => Answer(wizard, archive),
+                    () => new ControllerBase().addDevice(vehicle, new ToolBoxDevice(type, new T(), type.ToString(), string.Empty), System.Drawing.Point.Empty)));
+                return vehicle.getDirectBoxElementList<T>().Last();
+            }
+            finally
+            {
+                File.Delete(archive);
+            }
+        }
 
         [Fact]
         public void A_logger_from_an_archive_with_the_base_configuration_gets_its_recording_and_computed_channels()

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using RaceCon.Common;
+using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
@@ -74,6 +75,23 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Empty(mCanIn.getDirectBoxElementList<ChannelCan>());
             CmdStack.undo();
             Assert.Same(mRpm, mCanIn.getDirectBoxElementList<ChannelCan>().Single());
+        }
+
+        [Fact]
+        public void A_logger_made_from_its_archive_is_deleted_undone_copied_and_pasted_on_its_vehicle()
+        {
+            var logger = Devices.DeviceFamilyTests.AddLogger<PlatformLoggerC60>(mVehicle, BoxElements.C60);
+            int loggers = mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Count;
+
+            Click(logger, App.Properties.Resources.strMenuDelete);
+            Assert.DoesNotContain(logger, mVehicle.ChildElements);
+            CmdStack.undo();
+            Assert.Contains(logger, mVehicle.ChildElements);
+
+            // The copy pasted on the logger goes where the insert rules take it: beside it on the vehicle.
+            Click(logger, App.Properties.Resources.strMenuCopy);
+            Click(logger, App.Properties.Resources.strMenuPaste);
+            Assert.Equal(loggers + 1, mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Count);
         }
 
         [Fact]

@@ -53,3 +53,57 @@ namespace RaceCon.Tests.Sheets
         }
     }
 }
+
+namespace RaceCon.Tests.Sheets
+{
+    /// <summary>The LED source sheet's pattern editor as a DDU8 made from its program archive opens it.</summary>
+    [Collection("User settings")]
+    public class LedPatternEditorTests
+    {
+        [Fact]
+        public void A_ddu8s_add_pattern_dialog_keeps_its_condition_group_above_its_buttons()
+        {
+            System.Windows.Forms.Form mainView = Start.MainWindowTests.StartMainWindow();
+            var model = (IBoxModel)Start.MainWindowTests.Get(mainView, "mModel");
+            var bottoms = new List<int>();
+            int footerTop = 0;
+            try
+            {
+                var ddu8 = Devices.DeviceFamilyTests.AddLogger<RaceCon.Model.Devices.PlatformLoggerDDU8>(model.Box.getDirectBoxElement<Vehicle>(), RaceCon.GuiLayer.BoxElements.DDU8);
+                var view = DeviceSheets.DeviceSheetsTests.Open(mainView, "CreateOrOpenDisplayDocument", ddu8.getDirectBoxElement<RaceCon.Model.Devices.GroupDisplay>());
+                var sheet = System.Linq.Enumerable.Single(System.Linq.Enumerable.OfType<RaceCon.GuiLayer.LEDSourceSheet>(Start.MainWindowTests.Descendants(view.Control)));
+                var page = (global::DevExpress.XtraTab.XtraTabPage)sheet.Parent;
+                page.TabControl.SelectedTabPage = page;
+                System.Windows.Forms.Application.DoEvents();
+
+                // The editor laid out again, as a chosen condition or a shown error lays it out.
+                using (new Start.ModalAnswers(dialog =>
+                {
+                    var layout = dialog.Controls.Find("tlpMain", true)[0];
+                    var condition = dialog.Controls.Find("gbCondition", true)[0];
+                    for (int i = 0; i < 3; i++)
+                    {
+                        layout.PerformLayout();
+                        bottoms.Add(dialog.RectangleToClient(condition.RectangleToScreen(condition.ClientRectangle)).Bottom);
+                    }
+                    footerTop = ((DialogForm)dialog).PnlFooterBounds.Top;
+                    return false;
+                }))
+                {
+                    ((System.Windows.Forms.ToolStripItem)Start.MainWindowTests.Get(sheet, "tsbAddLEDPattern")).PerformClick();
+                }
+
+                Assert.NotEmpty(bottoms);
+                Assert.All(bottoms, bottom => Assert.InRange(bottom, 0, footerTop));
+                Assert.Single(System.Linq.Enumerable.Distinct(bottoms));
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+    }
+}
