@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 
 namespace GardeVik
 {
@@ -617,7 +618,7 @@ namespace GardeVik
 		private Button CreateButton(ref Point rightAlignedLocation, ref Point leftAlignedLocation, string text, ButtonsType buttonType, EventHandler handler, 
 			bool enabled, int tabIndex, string name)
 		{
-			var button = new Button();
+			var button = new DialogButton();
 
 			// Auto map size to the contents
 			button.AutoSize = true;
@@ -956,6 +957,49 @@ namespace GardeVik
 		}
 
 		#endregion Label
+
+		#region Button
+
+		/// <summary>
+		/// A footer button that closes the modal dialog for its DialogResult after its Click handlers, as .NET
+		/// does, so a handler keeps the dialog open by setting the dialog's DialogResult back to None. Mono's
+		/// Button gives the dialog its result before raising Click, and the dialog closes at once.
+		/// </summary>
+		[DesignTimeVisible(false)]
+		private sealed class DialogButton : Button
+		{
+			// Mono's field behind Form.DialogResult; .NET has none by this name and keeps the order itself.
+			private static readonly FieldInfo sFormDialogResult = typeof(Form).GetField("dialog_result", BindingFlags.Instance | BindingFlags.NonPublic);
+
+			protected override void OnClick(EventArgs e)
+			{
+				var form = FindForm();
+				var result = DialogResult;
+				if (sFormDialogResult == null || form == null || !form.Modal || result == DialogResult.None)
+				{
+					base.OnClick(e);
+					return;
+				}
+
+				// The dialog holds the result while the handlers run, then closes if it still holds one.
+				sFormDialogResult.SetValue(form, result);
+				DialogResult = DialogResult.None;
+				try
+				{
+					base.OnClick(e);
+				}
+				finally
+				{
+					DialogResult = result;
+				}
+				if (form.DialogResult != DialogResult.None)
+				{
+					form.DialogResult = form.DialogResult;
+				}
+			}
+		}
+
+		#endregion Button
 
 		#region Panel
 

@@ -41,9 +41,6 @@ namespace RaceCon.GuiLayer
             // Starts as Cancel so closing the dialog without an explicit OK reports a
             // cancellation.
             this.DialogResult = DialogResult.Cancel;
-            // OK starts the clone and keeps the dialog open (CloneEcuCtrl); Mono would already
-            // close it for the button's own result.
-            getButton(ButtonsType.Ok).DialogResult = DialogResult.None;
 
             cloneEcuCtrl = new CloneEcuCtrl(device, cloneAction, this)
             {

@@ -26,9 +26,6 @@ namespace RaceCon.GuiLayer
             mFileUsage = fileUsage;
             SuspendLayout();
             Buttons = ButtonsType.OkCancel;
-            // OK starts (or retries) the flash and keeps the dialog open (OnButtonClicked); Mono
-            // would already close it for the button's own result.
-            getButton(ButtonsType.Ok).DialogResult = DialogResult.None;
             ClientSize = new System.Drawing.Size(550, 407);
             MinimumSize = new System.Drawing.Size(558, 441);
             HeaderText = "Flash program firmware";

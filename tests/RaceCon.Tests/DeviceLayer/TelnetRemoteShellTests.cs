@@ -152,6 +152,51 @@ namespace RaceCon.Tests.DeviceLayer
         }
 
         [Fact]
+        public void ToolsUploadSyslogRunsTheUploadInItsDialogAndShowsHowItEnded()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            UseLicenceWithCg3Right();
+            string lastDevice = RcSettings.Default.LastCFDevice;
+            bool closed = false, openAtEnd = false;
+            var dialogs = new ModalAnswers(form =>
+            {
+                if (form is UploadSyslogDlg upload)
+                {
+                    // Upload starts the upload and the dialog stays open until it ends
+                    form.FormClosed += (s, e) => closed = true;
+                    var device = (ComboBox)form.Controls.Find("cmbDatalogger", true).Single();
+                    device.SelectedItem = device.Items.Cast<ProfetEcu>().Single(e => e.Name == "CG3");
+                    form.Controls.Find("tbLocalPath", true).Single().Text = mDir;
+                    upload.getButton(global::GardeVik.DialogForm.ButtonsType.Ok).PerformClick();
+                    Control progress = form.Controls.Find("progressBar", true).Single();
+                    for (DateTime until = DateTime.Now.AddSeconds(30); progress.Visible && DateTime.Now < until;)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    return false;
+                }
+                openAtEnd = !closed;
+                return ModalAnswers.Press(form, "btnOK");
+            });
+            try
+            {
+                ((global::DevExpress.XtraBars.BarItem)MainWindowTests.Get(view, "btnUploadSyslog")).PerformClick();
+            }
+            finally
+            {
+                dialogs.Dispose();
+                RcSettings.Default.LastCFDevice = lastDevice;
+                MainWindowTests.Close(view);
+            }
+
+            // the unit's shell part ran; no FTP server answers on 127.0.0.1, which the dialog shows
+            Assert.Contains("crashdump -erase\r\nsyslog -flush\r\n", mShell.Sent);
+            Assert.True(openAtEnd);
+            Assert.Contains(string.Format(App.Properties.Resources.strSLUpErr, "CG3"), dialogs.Seen.Last());
+        }
+
+        [Fact]
         public void TheFailsafeQueryReadsTheUnitsState()
         {
             IRemoteShellService service = Ecu("CG3").MakeRemoteShellService("127.0.0.1");
