@@ -555,13 +555,17 @@ namespace RaceCon.GuiLayer {
 					}
 					cbBaudRate.Enabled = true;
 					// Index 0 is set first so a valid selection exists even when neither preferred
-					// rate below is in the list; assigning an item that is not present leaves the
-					// selection unchanged.
+					// rate below is in the list; a preferred rate is assigned only when listed, as
+					// Mono clears the selection for an item that is not present.
 					cbBaudRate.SelectedIndex = 0;
-					cbBaudRate.SelectedItem = "105600";
+					if(cbBaudRate.Items.Contains("105600")) {
+						cbBaudRate.SelectedItem = "105600";
+					}
 					// The later assignment wins when both rates are listed, so 83200 is preferred
 					// over 105600, which is preferred over the first entry.
-					cbBaudRate.SelectedItem = "83200";
+					if(cbBaudRate.Items.Contains("83200")) {
+						cbBaudRate.SelectedItem = "83200";
+					}
 					// mBaudRate is read back through the index because the combo holds only the
 					// text of each rate; the CNF list stays the source of the numeric value.
 					mBaudRate = mCNF.BaudRateList[cbBaudRate.SelectedIndex].BaudRate;

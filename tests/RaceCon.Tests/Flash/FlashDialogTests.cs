@@ -120,6 +120,38 @@ namespace RaceCon.Tests.Flash
             }
         }
 
+        [Fact]
+        public void Update_ms4_takes_a_cnf_whose_baud_rates_lack_the_preferred_ones()
+        {
+            // a CNF whose one high baud rate is 115200 (neither 83200 nor 105600)
+            File.WriteAllText(mFile, "HIGH_BDR:1,115200,1,1\nKWP2000_END\n");
+            string rate = null;
+            var dialogs = new ModalAnswers(form =>
+            {
+                if (form is KWPFlashDlg)
+                {
+                    ((Button)form.Controls.Find("btnSelectCNFFile", true).Single()).PerformClick();
+                    rate = form.Controls.Find("cbBaudRate", true).Single().Text;
+                    return false;
+                }
+                return ModalAnswers.Choose(form, OpenDialog, mFile) || ModalAnswers.Press(form, "btnOK");
+            });
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                ((BarItem)MainWindowTests.Get(view, "btnUpdateMS4")).PerformClick();
+
+                // the file's first rate is taken, and no failure to open it is shown
+                Assert.Equal("115200", rate);
+                Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
         [Theory]
         // the configuration and hex file load: the update program finds no CAN box
         [InlineData("Application;APPL", "The CAN box is not installed.")]
