@@ -962,36 +962,38 @@ namespace GardeVik
 
 		/// <summary>
 		/// A footer button that closes the modal dialog for its DialogResult after its Click handlers, as .NET
-		/// does, so a handler keeps the dialog open by setting the dialog's DialogResult back to None. Mono's
-		/// Button gives the dialog its result before raising Click, and the dialog closes at once.
+		/// does: the dialog holds the result while they run, and a handler keeps it open by setting the dialog's
+		/// DialogResult back to None. Mono's Button gives the dialog its result before raising Click, and Mono's
+		/// dialog closes at once for a result it is given.
 		/// </summary>
 		[DesignTimeVisible(false)]
 		private sealed class DialogButton : Button
 		{
-			// Mono's field behind Form.DialogResult; .NET has none by this name and keeps the order itself.
-			private static readonly FieldInfo sFormDialogResult = typeof(Form).GetField("dialog_result", BindingFlags.Instance | BindingFlags.NonPublic);
+			// Mono's mark that a form's closing is under way; while it is set, a result given to the form does
+			// not close it. .NET has no field by this name and keeps the order itself.
+			private static readonly FieldInfo sCloseRaised = typeof(Form).GetField("close_raised", BindingFlags.Instance | BindingFlags.NonPublic);
 
 			protected override void OnClick(EventArgs e)
 			{
 				var form = FindForm();
-				var result = DialogResult;
-				if (sFormDialogResult == null || form == null || !form.Modal || result == DialogResult.None)
+				if (sCloseRaised == null || form == null || !form.Modal || DialogResult == DialogResult.None)
 				{
 					base.OnClick(e);
 					return;
 				}
 
-				// The dialog holds the result while the handlers run, then closes if it still holds one.
-				sFormDialogResult.SetValue(form, result);
-				DialogResult = DialogResult.None;
+				// The button gives the dialog its result and raises Click while the mark is set.
+				var closeRaised = sCloseRaised.GetValue(form);
+				sCloseRaised.SetValue(form, true);
 				try
 				{
 					base.OnClick(e);
 				}
 				finally
 				{
-					DialogResult = result;
+					sCloseRaised.SetValue(form, closeRaised);
 				}
+				// The dialog closes for the result the handlers left it.
 				if (form.DialogResult != DialogResult.None)
 				{
 					form.DialogResult = form.DialogResult;
