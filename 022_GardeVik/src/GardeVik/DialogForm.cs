@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 
 namespace GardeVik
 {
@@ -617,7 +618,7 @@ namespace GardeVik
 		private Button CreateButton(ref Point rightAlignedLocation, ref Point leftAlignedLocation, string text, ButtonsType buttonType, EventHandler handler, 
 			bool enabled, int tabIndex, string name)
 		{
-			var button = new Button();
+			var button = new DialogButton();
 
 			// Auto map size to the contents
 			button.AutoSize = true;
@@ -956,6 +957,51 @@ namespace GardeVik
 		}
 
 		#endregion Label
+
+		#region Button
+
+		/// <summary>
+		/// A footer button that closes the modal dialog for its DialogResult after its Click handlers, as .NET
+		/// does: the dialog holds the result while they run, and a handler keeps it open by setting the dialog's
+		/// DialogResult back to None. Mono's Button gives the dialog its result before raising Click, and Mono's
+		/// dialog closes at once for a result it is given.
+		/// </summary>
+		[DesignTimeVisible(false)]
+		private sealed class DialogButton : Button
+		{
+			// Mono's mark that a form's closing is under way; while it is set, a result given to the form does
+			// not close it. .NET has no field by this name and keeps the order itself.
+			private static readonly FieldInfo sCloseRaised = typeof(Form).GetField("close_raised", BindingFlags.Instance | BindingFlags.NonPublic);
+
+			protected override void OnClick(EventArgs e)
+			{
+				var form = FindForm();
+				if (sCloseRaised == null || form == null || !form.Modal || DialogResult == DialogResult.None)
+				{
+					base.OnClick(e);
+					return;
+				}
+
+				// The button gives the dialog its result and raises Click while the mark is set.
+				var closeRaised = sCloseRaised.GetValue(form);
+				sCloseRaised.SetValue(form, true);
+				try
+				{
+					base.OnClick(e);
+				}
+				finally
+				{
+					sCloseRaised.SetValue(form, closeRaised);
+				}
+				// The dialog closes for the result the handlers left it.
+				if (form.DialogResult != DialogResult.None)
+				{
+					form.DialogResult = form.DialogResult;
+				}
+			}
+		}
+
+		#endregion Button
 
 		#region Panel
 
