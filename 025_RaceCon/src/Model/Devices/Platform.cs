@@ -55,6 +55,7 @@ namespace RaceCon.Model.Devices
                 mEccFilename = copyFileToLocalStore(eccFile, false);
             }
             PathToStaticFiles = pathToStaticFiles;
+            resynchronizeContainers();
         }
 
         #region base configuration
@@ -256,7 +257,14 @@ namespace RaceCon.Model.Devices
         /// <summary>A platform not made from a program archive (as before version 2.1) needs one: opening its project migrates it.</summary>
         public virtual bool requiresV21Archive() => string.IsNullOrEmpty(ProgramArchive);
 
-        public virtual bool SupportsVariables() => false;
+        /// <summary>
+        /// True while the base configuration offers a module of a source whose adjustment value may
+        /// be a variable (the analog sensors' offset and curve, the group adjustment channel).
+        /// </summary>
+        public virtual bool SupportsVariables() => Offers(MeasurementSourceBase.ModulIds.SensOffset, MeasurementSourceBase.ModulIds.CharCurve,
+            MeasurementSourceBase.ModulIds.PLGroupAdjustmentChannel);
+
+        private bool Offers(params MeasurementSourceBase.ModulIds[] modules) => modules.Any(m => GetEvalModuleMaxCount((int)m) > 0);
 
         /// <summary>The variables of the platform; with <paramref name="visibleOnly"/> only those the user may see.</summary>
         public IEnumerable<ChannelVariable> GetAvailableVariables(bool visibleOnly) =>
@@ -670,6 +678,37 @@ namespace RaceCon.Model.Devices
                 removeBoxElement(container);
             }
             return true;
+        }
+
+        /// <summary>
+        /// The containers the platform's sheets work on stand: its calibration items and macros; the
+        /// math and the condition containers while the base configuration offers a module of their
+        /// sources; the variables while it supports them. True when one was added (on a project's
+        /// load that marks the project changed); a saved project holds those it had.
+        /// </summary>
+        private protected bool resynchronizeContainers()
+        {
+            var parts = new (Type type, bool offered)[]
+            {
+                (typeof(CalibrationItemsContainer), true),
+                (typeof(MathSourceContainer), Offers(MeasurementSourceBase.ModulIds.Math, MeasurementSourceBase.ModulIds.ConditionalFunction)),
+                (typeof(ConditionSourceContainer), Offers(MeasurementSourceBase.ModulIds.ConditionEvaluation, MeasurementSourceBase.ModulIds.ConditionCombination)),
+                (typeof(VariableContainer), SupportsVariables()),
+                (typeof(MacroContainer), true),
+            };
+            BoxElement[] missing = parts.Where(p => p.offered && !mChildElements.Any(c => c.GetType() == p.type))
+                .Select(p => (BoxElement)Activator.CreateInstance(p.type)).ToArray();
+            if (missing.Length > 0)
+            {
+                AddBoxElement(missing, false, -1);
+            }
+            return missing.Length > 0;
+        }
+
+        protected override bool checkProjectLoadState(RaceCon.Licensing.ApplicationVersion versionLastWritten, BoxElement parentElement, bool calledFromImport)
+        {
+            bool changed = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
+            return (!calledFromImport && resynchronizeContainers()) || changed;
         }
 
         /// <summary>The master device group stands while the description offers CCP or XCP master devices.</summary>

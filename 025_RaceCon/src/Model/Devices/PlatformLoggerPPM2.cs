@@ -110,6 +110,7 @@ namespace RaceCon.Model.Devices
             InitializeCanInterfaces(this.DLP);
 
             resynchronizeGroupAdjustment(false);
+            resynchronizeContainers();
 
             // Masterdevice
             if (GetNumCCPMrDevices() > 0 || GetNumXCPMrDevices() > 0)
@@ -496,6 +497,7 @@ namespace RaceCon.Model.Devices
                 resynchronizeMasterDevices();
 
                 resynchronizeGroupAdjustment(false);
+                resynchronizeContainers();
 
                 // for configured sensors
                 resynchronizeSensors(BaseConfig, getConfiguredSensors(notPresentOnly: false, channelsOnly: true));
@@ -761,6 +763,7 @@ namespace RaceCon.Model.Devices
                 BaseConfig = CreateECCFromDeviceDescriptionContent();
 
                 result |= resynchronizeGroupAdjustment(true);
+                result |= resynchronizeContainers();
 
                 UpdateSensorsCache();
             }
