@@ -59,10 +59,9 @@ namespace RaceCon.Tests.CanMessages
             Application.DoEvents();
 
             Vehicle vehicle = mModel.Box.getDirectBoxElement<Vehicle>();
-            mLogger = new PlatformLoggerC60();
+            mLogger = Devices.DeviceFamilyTests.C60();
             var bus = new CanBus();
             CmdStack.add(new CmdAddNode(vehicle, mLogger), true);
-            CmdStack.add(new CmdAddNode(mLogger, new CalibrationItemsContainer()), true);
             CmdStack.add(new CmdAddNode(mLogger, bus), true);
             CmdStack.add(new CmdAddNode(bus, new ChannelContainer()), true);
             CmdStack.add(new CmdAddNode(bus, new CanOutChannelContainer()), true);

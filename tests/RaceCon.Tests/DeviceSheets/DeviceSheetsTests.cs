@@ -92,8 +92,8 @@ namespace RaceCon.Tests.DeviceSheets
             {
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
 
-                var logger = With(new PlatformLoggerC60(), With(new GroupLogger(), new LoggingContainer()), new CalibrationItemsContainer(), new VariableContainer());
-                var sensorBox = With(new MSI60(), new CalibrationItemsContainer(), new MathSourceContainer(), new ConditionSourceContainer(), With(new CanBus(), new ChannelContainer()));
+                var logger = Devices.DeviceFamilyTests.C60();
+                var sensorBox = With(Devices.DeviceFamilyTests.Msi60(), With(new CanBus(), new ChannelContainer()));
                 var fm40 = new TelemetryFM40();
                 var ddu8 = new PlatformLoggerDDU8();
                 var ddu8Display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);

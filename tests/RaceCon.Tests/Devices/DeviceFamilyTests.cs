@@ -10,6 +10,8 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
+using RaceCon.Licensing;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
 using Xunit;
 
 namespace RaceCon.Tests.Devices
@@ -55,8 +57,29 @@ namespace RaceCon.Tests.Devices
             }
         }
 
-        private static byte[] ShippedBaseConfiguration() =>
-            File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(typeof(Box).Assembly.Location), "DLSBaseConfiguration", "DLS.ecc"));
+        private static string ShippedBaseConfigurationFile => Path.Combine(Path.GetDirectoryName(typeof(Box).Assembly.Location), "DLSBaseConfiguration", "DLS.ecc");
+
+        private static byte[] ShippedBaseConfiguration() => File.ReadAllBytes(ShippedBaseConfigurationFile);
+
+        /// <summary>
+        /// A C60 as the toolbox drop makes it (ControllerBase.addDevice) from an archive whose base
+        /// configuration is <paramref name="eccFile"/> (by default the shipped one).
+        /// </summary>
+        internal static PlatformLoggerC60 C60(string eccFile = null) =>
+            new PlatformLoggerC60(DevicePids.C50, null, null, eccFile ?? ShippedBaseConfigurationFile, null, null, OutingCounterModes.RaceTrack, null);
+
+        /// <summary>An MSI60 as the toolbox drop makes it from an archive holding the shipped base configuration.</summary>
+        internal static MSI60 Msi60()
+        {
+            string archive = Path.Combine(Path.GetTempPath(), "RaceConTest_" + Guid.NewGuid().ToString("N") + ".pst");
+            using (var zip = ZipFile.Open(archive, ZipArchiveMode.Create))
+                zip.CreateEntryFromFile(ShippedBaseConfigurationFile, "racecon/DLS.ecc");
+            var extractor = new PaExtractor();
+            typeof(PaExtractor).GetMethod("Extract", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(FileExtensions) }, null)
+                .Invoke(extractor, new object[] { archive, LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles) });
+            File.Delete(archive);
+            return new MSI60(DevicePids.M60_FL, extractor, MSI60.PowerSupplyType.V5, MSI60.PowerSupplyType.V5);
+        }
 
         private static readonly byte[] Description = System.Text.Encoding.ASCII.GetBytes("ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n");
 
@@ -122,6 +145,23 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
+        public void A_logger_from_the_shipped_base_configuration_gets_the_containers_its_sheets_work_on_once()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            Assert.True(AddC60());
+            var logger = mVehicle.getDirectBoxElementList<PlatformLoggerC60>().Single();
+            var parts = new[] { typeof(CalibrationItemsContainer), typeof(MathSourceContainer), typeof(ConditionSourceContainer), typeof(VariableContainer), typeof(MacroContainer) };
+            foreach (var type in parts)
+                Assert.Single(logger.ChildElements.OfType<BoxElement>(), c => c.GetType() == type);
+
+            // A project's load (the parts are saved with it) adds none a second time.
+            typeof(BoxElement).GetMethod("checkProjectLoadState", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(logger, new object[] { new RaceCon.Licensing.ApplicationVersion("9.9.9.9"), mVehicle, false });
+            foreach (var type in parts)
+                Assert.Single(logger.ChildElements.OfType<BoxElement>(), c => c.GetType() == type);
+        }
+
+        [Fact]
         public void A_ddu8_gets_the_page_all_pages_page_alarms_and_leds_its_display_sheets_open()
         {
             MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
@@ -171,8 +211,7 @@ namespace RaceCon.Tests.Devices
         public void A_logger_from_the_shipped_base_configuration_takes_a_math_channel_from_its_math_sheet()
         {
             var (logger, _, _, _) = LoggerWithCanChannels("RPM");
-            var maths = new MathSourceContainer();
-            CmdStack.add(new CmdAddNode(logger, maths), true);
+            var maths = logger.getDirectBoxElement<MathSourceContainer>();
 
             using (var form = new Form())
             {

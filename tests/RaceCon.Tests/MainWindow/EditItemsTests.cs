@@ -33,10 +33,9 @@ namespace RaceCon.Tests.MainWindow
             {
                 // a logger's macro list with one macro
                 Vehicle vehicle = ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.getVehicle();
-                var logger = new PlatformLoggerC60();
-                var macros = new MacroContainer();
+                var logger = Devices.DeviceFamilyTests.C60();
+                var macros = logger.getDirectBoxElement<MacroContainer>();
                 CmdStack.add(new CmdAddNode(vehicle, logger), true);
-                CmdStack.add(new CmdAddNode(logger, macros), true);
                 CmdStack.add(new CmdAddNode(macros, new Macro("Start")), true);
                 CmdStack.clear();
                 int Macros() => macros.getDirectBoxElementList<Macro>().Count;

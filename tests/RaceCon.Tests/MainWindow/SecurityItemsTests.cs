@@ -22,11 +22,10 @@ namespace RaceCon.Tests.MainWindow
             try
             {
                 Vehicle vehicle = ((IBoxModel)MainWindowTests.Get(view, "mModel")).Box.getVehicle();
-                var logger = new PlatformLoggerC60();
-                var macros = new MacroContainer();
+                var logger = Devices.DeviceFamilyTests.C60();
+                var macros = logger.getDirectBoxElement<MacroContainer>();
                 var macro = new Macro("Start");
                 CmdStack.add(new CmdAddNode(vehicle, logger), true);
-                CmdStack.add(new CmdAddNode(logger, macros), true);
                 CmdStack.add(new CmdAddNode(macros, macro), true);
                 CmdStack.clear();
                 EditItemsTests.Select(macro);

@@ -53,14 +53,12 @@ namespace RaceCon.Tests.Sheets
                 var controller = (IMainViewController)Get(view, "mController");
                 var documents = (TabbedView)Get(view, "DocumentView");
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
-                var logger = new PlatformLoggerC60();
+                var logger = Devices.DeviceFamilyTests.C60();
                 var bus = new CanBus();
-                var loggerGroup = new GroupLogger();
                 Add(vehicle, logger, new M60(), new CustomEcu());
-                Add(logger, new CalibrationItemsContainer(), new MathSourceContainer(), new ConditionSourceContainer(), new VariableContainer(), new MacroContainer(),
-                    new EventContainer(), bus, new CanRouting(), loggerGroup);
+                // what nothing makes for a C60 (its A2L would say it)
+                Add(logger, new EventContainer(), bus, new CanRouting());
                 Add(bus, new ChannelContainer(), new CanOutChannelContainer());
-                Add(loggerGroup, new LoggingContainer());
                 Add(logger, new MasterDeviceGroup(), new PLGroupAdjustmentContainer());
                 var display = new PlatformLoggerDDU7();
                 Add(vehicle, display);
@@ -117,10 +115,11 @@ namespace RaceCon.Tests.Sheets
             string file = Path.GetTempFileName();
             try
             {
-                var logger = new PlatformLoggerC60 { Name = "Logger" };
-                var maths = new MathSourceContainer();
-                var variables = new VariableContainer();
-                Signals.SourceConfigurationTests.Build((BoxModel)Get(view, "mModel"), file, logger, new ChannelCan(false) { Name = "RPM" }, maths, variables);
+                var logger = Devices.DeviceFamilyTests.C60();
+                logger.Name = "Logger";
+                Signals.SourceConfigurationTests.Build((BoxModel)Get(view, "mModel"), file, logger, new ChannelCan(false) { Name = "RPM" });
+                var maths = logger.getDirectBoxElement<MathSourceContainer>();
+                var variables = logger.getDirectBoxElement<VariableContainer>();
                 ((IMainViewController)Get(view, "mController")).OpenBoxElement(logger);
                 var loggerView = (GuiLayer.BaseView)((TabbedView)Get(view, "DocumentView")).Documents.Single(d => d.GetType().Name == "PlatformLoggerView");
                 IEnumerable<Control> All(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(All));

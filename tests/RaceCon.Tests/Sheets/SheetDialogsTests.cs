@@ -35,15 +35,16 @@ namespace RaceCon.Tests.Sheets
         {
             var vehicle = new Vehicle("Test car");
             mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
-            var logger = new PlatformLoggerC60();
+            var logger = Devices.DeviceFamilyTests.C60();
             var bus = new CanBus();
             var canIn = new ChannelContainer();
             var canOut = new CanOutChannelContainer();
-            var macros = new MacroContainer();
+            var macros = logger.getDirectBoxElement<MacroContainer>();
             var events = new EventContainer();
-            var variables = new VariableContainer();
+            var variables = logger.getDirectBoxElement<VariableContainer>();
             CmdStack.add(new CmdAddNode(vehicle, logger), true);
-            foreach (BoxElement element in new BoxElement[] { new CalibrationItemsContainer(), bus, macros, events, variables })
+            // what nothing makes for a C60 (its A2L would say it)
+            foreach (BoxElement element in new BoxElement[] { bus, events })
                 CmdStack.add(new CmdAddNode(logger, element), true);
             CmdStack.add(new CmdAddNode(bus, canIn), true);
             CmdStack.add(new CmdAddNode(bus, canOut), true);

@@ -28,9 +28,9 @@ namespace RaceCon.Tests.Signals
 
         private readonly BoxModel mModel = new BoxModel();
         private readonly string mFile = Path.GetTempFileName();
-        private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
+        private readonly PlatformLoggerC60 mLogger;
         private readonly ChannelCan mRpm = new ChannelCan(false) { Name = "RPM", Max = 16000 };
-        private readonly MathSourceContainer mContainer = new MathSourceContainer();
+        private readonly MathSourceContainer mContainer;
         private readonly Form mForm = new Form();
         private readonly MathSourceContainerSheet mSheet;
 
@@ -38,7 +38,11 @@ namespace RaceCon.Tests.Signals
         {
             CmdStack.clear();
             MessageModel.clear();
-            SourceConfigurationTests.Build(mModel, mFile, mLogger, mRpm, mContainer);
+            File.WriteAllText(mFile, SourceConfigurationTests.Ecc);
+            mLogger = Devices.DeviceFamilyTests.C60(mFile);
+            mLogger.Name = "Logger";
+            SourceConfigurationTests.Build(mModel, mFile, mLogger, mRpm);
+            mContainer = mLogger.getDirectBoxElement<MathSourceContainer>();
 
             mSheet = new MathSourceContainerSheet(null, mContainer) { Dock = DockStyle.Fill };
             mForm.Controls.Add(mSheet);

@@ -43,14 +43,17 @@ namespace RaceCon.Tests.Signals
 
         private readonly BoxModel mModel = new BoxModel();
         private readonly string mFile = Path.GetTempFileName();
-        private readonly PlatformLoggerC60 mLogger = new PlatformLoggerC60 { Name = "Logger" };
+        private readonly PlatformLoggerC60 mLogger;
         private readonly ChannelCan mRpm = new ChannelCan(false) { Name = "RPM", Max = 16000 };
 
         public SourceConfigurationTests()
         {
             CmdStack.clear();
             MessageModel.clear();
-            Build(mModel, mFile, mLogger, mRpm, new MathSourceContainer(), new ConditionSourceContainer(), new ComputedChannelsContainer());
+            File.WriteAllText(mFile, Ecc);
+            mLogger = Devices.DeviceFamilyTests.C60(mFile);
+            mLogger.Name = "Logger";
+            Build(mModel, mFile, mLogger, mRpm);
         }
 
         /// <summary>
