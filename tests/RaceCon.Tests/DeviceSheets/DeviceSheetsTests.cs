@@ -93,7 +93,7 @@ namespace RaceCon.Tests.DeviceSheets
                 Vehicle vehicle = model.Box.getDirectBoxElement<Vehicle>();
 
                 var logger = Devices.DeviceFamilyTests.C60();
-                var sensorBox = With(Devices.DeviceFamilyTests.Msi60(), With(new CanBus(), new ChannelContainer()));
+                var sensorBox = With(new MSI60(DevicePids.M60_FL, Devices.DeviceFamilyTests.BaseConfigurationArchive(), MSI60.PowerSupplyType.V5, MSI60.PowerSupplyType.V5), With(new CanBus(), new ChannelContainer()));
                 var fm40 = new TelemetryFM40();
                 var ddu8 = new PlatformLoggerDDU8();
                 var ddu8Display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);

@@ -68,8 +68,11 @@ namespace RaceCon.Tests.Devices
         internal static PlatformLoggerC60 C60(string eccFile = null) =>
             new PlatformLoggerC60(DevicePids.C50, null, null, eccFile ?? ShippedBaseConfigurationFile, null, null, OutingCounterModes.RaceTrack, null);
 
-        /// <summary>An MSI60 as the toolbox drop makes it from an archive holding the shipped base configuration.</summary>
-        internal static MSI60 Msi60()
+        /// <summary>
+        /// The files of an archive holding the shipped base configuration, as the toolbox drop of a
+        /// sensor box hands them to its constructor.
+        /// </summary>
+        internal static PaExtractor BaseConfigurationArchive()
         {
             string archive = Path.Combine(Path.GetTempPath(), "RaceConTest_" + Guid.NewGuid().ToString("N") + ".pst");
             using (var zip = ZipFile.Open(archive, ZipArchiveMode.Create))
@@ -78,7 +81,7 @@ namespace RaceCon.Tests.Devices
             typeof(PaExtractor).GetMethod("Extract", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string), typeof(FileExtensions) }, null)
                 .Invoke(extractor, new object[] { archive, LicenseVerifier.computeAllowedDataFileTypes(FileTypeCategory.DataFiles) });
             File.Delete(archive);
-            return new MSI60(DevicePids.M60_FL, extractor, MSI60.PowerSupplyType.V5, MSI60.PowerSupplyType.V5);
+            return extractor;
         }
 
         private static readonly byte[] Description = System.Text.Encoding.ASCII.GetBytes("ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n");

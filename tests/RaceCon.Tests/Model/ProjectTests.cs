@@ -65,7 +65,11 @@ namespace RaceCon.Tests.Model
                 Assert.Single(vehicle.getDirectBoxElementList<CustomEcu>());
                 // The vehicle's own children of a new project come back too.
                 Assert.NotNull(vehicle.getDirectBoxElement<DatasetManager>());
-                Assert.False(reopened.IsDirty);
+                // The platforms, saved without the containers their sheets work on (as before they
+                // were made), get them on the load, which marks the project changed.
+                Assert.NotNull(vehicle.getDirectBoxElement<PlatformLoggerC60>().getDirectBoxElement<MacroContainer>());
+                Assert.NotNull(vehicle.getDirectBoxElement<M60>().getDirectBoxElement<CalibrationItemsContainer>());
+                Assert.True(reopened.IsDirty);
             }
         }
 
