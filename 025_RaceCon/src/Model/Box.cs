@@ -282,7 +282,8 @@ namespace RaceCon.Model
 
         /// <summary>
         /// Files the project's elements refer to, by file name in the project archive, mapped to their
-        /// path below <paramref name="expandedFilesPath"/>. Files that do not exist are left out.
+        /// path below <paramref name="expandedFilesPath"/> in the form "\dir\file" the elements give
+        /// and the archive writer takes. Files that do not exist are left out.
         /// </summary>
         public Dictionary<string, string> saveAndGetReferencedFiles(string expandedFilesPath)
         {
@@ -295,15 +296,14 @@ namespace RaceCon.Model
                 }
                 foreach (string file in element.getReferencedFiles(expandedFilesPath) ?? new List<string>())
                 {
-                    string fullPath = Path.IsPathRooted(file) ? file : Path.Combine(expandedFilesPath, file);
+                    string fullPath = file.StartsWith(expandedFilesPath, StringComparison.OrdinalIgnoreCase)
+                        ? file : Path.Combine(expandedFilesPath, file.TrimStart('\\', '/'));
                     if (!File.Exists(fullPath))
                     {
                         continue;
                     }
-                    string relative = fullPath.StartsWith(expandedFilesPath, StringComparison.OrdinalIgnoreCase)
-                        ? fullPath.Substring(expandedFilesPath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)
-                        : Path.GetFileName(fullPath);
-                    files[relative] = fullPath;
+                    string relative = fullPath.Substring(expandedFilesPath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                    files[relative] = "\\" + relative.Replace('/', '\\');
                 }
             }
             return files;

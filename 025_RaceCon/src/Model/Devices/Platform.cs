@@ -104,6 +104,17 @@ namespace RaceCon.Model.Devices
 
         private protected virtual string getECCFileName() => mEccFilename;
 
+        /// <summary>The device's files and its base configuration, which the project keeps with it.</summary>
+        public override List<string> getReferencedFiles(string expandedFilesPath)
+        {
+            var files = base.getReferencedFiles(expandedFilesPath);
+            if (!string.IsNullOrEmpty(getECCFileName()))
+            {
+                files.Add(getECCFileName());
+            }
+            return files;
+        }
+
         /// <summary>Outputs of an evaluation module, as the base configuration defines them.</summary>
         public OutputsList getOutputChannels(int evaluationModule)
         {
