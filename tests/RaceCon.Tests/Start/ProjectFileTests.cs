@@ -2,17 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraBars.Ribbon;
+using GardeVik;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
+using RaceCon.Licensing;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
+using RaceCon.Model.Signals;
 using RaceCon.Model.Vehicles;
 using Xunit;
+using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
 
 namespace RaceCon.Tests.Start
 {
@@ -127,6 +134,95 @@ namespace RaceCon.Tests.Start
             finally
             {
                 Application.ThreadException -= onError;
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        /// <summary>
+        /// Gives a saved project the version RaceCon.exe writes into it: Application.ProductVersion is
+        /// the entry assembly's informational version, under the test host the host's.
+        /// </summary>
+        private static void AsRaceConWritesIt(string file)
+        {
+            string version = typeof(Box).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion;
+            string zip = file + ".zip";
+            Assert.True(EncryptDecryptFile.DecryptFile(file, zip));
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Update))
+            {
+                ZipArchiveEntry entry = archive.GetEntry(RCProjectFile.XMLFileName);
+                string xml;
+                using (var reader = new StreamReader(entry.Open()))
+                    xml = reader.ReadToEnd();
+                entry.Delete();
+                using (var writer = new StreamWriter(archive.CreateEntry(RCProjectFile.XMLFileName).Open()))
+                    writer.Write(Regex.Replace(xml, "<VersionLastWritten>[^<]*<", "<VersionLastWritten>" + version + "<"));
+            }
+            EncryptDecryptFile.EncryptFile(zip, file);
+            File.Delete(zip);
+        }
+
+        /// <summary>
+        /// A C60 added from the logger page's new-device wizard with a program archive holding the
+        /// shipped base configuration, CAN-in channels on its bus, saved, and opened again as
+        /// RaceCon.exe wrote it: it opens as a current project with its channels and base configuration.
+        /// </summary>
+        [Fact]
+        public void ALoggerProjectAsRaceConWritesItOpensWithItsCanInputAndBaseConfiguration()
+        {
+            string file = Path.Combine(mFolder, "Logger.rlp");
+            string archive = Path.Combine(mFolder, "C60.pst");
+            using (var zip = ZipFile.Open(archive, ZipArchiveMode.Create))
+            {
+                zip.CreateEntryFromFile(Path.Combine(Path.GetDirectoryName(typeof(Box).Assembly.Location), "DLSBaseConfiguration", "DLS.ecc"), "racecon/DLS.ecc");
+                using (var writer = new StreamWriter(zip.CreateEntry("racecon/Logger.a2l").Open()))
+                    writer.Write("ASAP2_VERSION 1 60\n/begin PROJECT P \"\"\n/end PROJECT\n");
+            }
+            bool AddC60(Form form)
+            {
+                if (form.GetType().Name == "WizardNewDevice")
+                {
+                    form.Controls.Find("pnlBottom", true).Single().Controls.OfType<Button>().Single(b => DialogForm.ButtonsType.Ok.Equals(b.Tag)).PerformClick();
+                    return true;
+                }
+                if (!(form is PlatformLoggerWizard))
+                {
+                    return false;
+                }
+                // its archive check needs the licensed ASAP2 parser: the archive is put in and the wizard finished
+                ((Control)MainWindowTests.Get(form, "txtLoggerProgramArchive")).Text = archive;
+                form.DialogResult = DialogResult.OK;
+                return true;
+            }
+            var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mSaveFileDlg"), file) ||
+                                                   ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file) || AddC60(form));
+            Form view = MainWindowTests.StartMainWindow();
+            LicenseProperties licence = LicenseProperties.MakeStandardLicense();
+            licence.LicenseDLP = true;
+            typeof(LicenseVerifier).GetField("mLicenseProperties", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, licence);
+            try
+            {
+                var ribbon = (RibbonControl)MainWindowTests.Get(view, "rbnMain");
+                ribbon.SelectedPage = ribbon.TotalPages.Single(p => p.Name == "pagLog");
+                var logger = Model(view).Box.getBoxElementList<PlatformLoggerC60>().Single();
+                var bus = (CanBus)Activator.CreateInstance(typeof(CanBus), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { 0, true }, null);
+                CmdStack.add(new CmdAddNode(logger, bus), true);
+                foreach (string name in new[] { "RPM", "Speed" })
+                    CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), new ChannelCan { Name = name }, -1), true);
+                Click(view, "btnSaveProject");
+                AsRaceConWritesIt(file);
+                Click(view, "btnNewProject");
+                Click(view, "btnOpenProject");
+
+                Assert.True(file == Model(view).OpenProjectFileName, string.Join("\n", dialogs.Seen));
+                Assert.False(Model(view).IsDirty);
+                logger = Model(view).Box.getBoxElementList<PlatformLoggerC60>().Single();
+                Assert.Equal(new[] { "RPM", "Speed" }, logger.getDirectBoxElement<CanBus>().getDirectBoxElement<ChannelContainer>().getDirectBoxElementList<ChannelCan>().Select(c => c.Name));
+                Assert.NotNull(logger.BaseConfig);
+            }
+            finally
+            {
+                LicenseVerifier.LoadStandardLicense();
                 dialogs.Dispose();
                 MainWindowTests.Close(view);
             }
