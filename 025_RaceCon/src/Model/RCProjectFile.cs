@@ -23,9 +23,11 @@ namespace RaceCon.Model
     /// </summary>
     public sealed class RCProjectFile : IDisposable
     {
-        // The element types of ChildElements; a name that two types share stays out (the one in use comes by its container's XmlInclude).
+        // The element types of ChildElements, also those whose parameterless constructor is kept for serialization only
+        // (non-public); a name that two types share stays out (the one in use comes by its container's XmlInclude).
         internal static readonly System.Xml.Serialization.XmlSerializer Serializer = SafeXmlSerializerFactory.create(typeof(Box),
-            typeof(Box).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(BoxElement)) && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructor(Type.EmptyTypes) != null)
+            typeof(Box).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(BoxElement)) && !t.IsAbstract && !t.ContainsGenericParameters &&
+                                                      t.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
                 .GroupBy(t => t.Name).Where(g => g.Count() == 1).Select(g => g.Single()).ToArray());
         public const string ImportDir = "import";
         public const string ImageDir = "Images";

@@ -164,8 +164,9 @@ namespace RaceCon.Tests.Start
 
         /// <summary>
         /// A C60 added from the logger page's new-device wizard with a program archive holding the
-        /// shipped base configuration, CAN-in channels on its bus, saved, and opened again as
-        /// RaceCon.exe wrote it: it opens as a current project with its channels and base configuration.
+        /// shipped base configuration, CAN-in channels on its bus and a math channel of one, saved, and
+        /// opened again as RaceCon.exe wrote it: it opens as a current project with its channels and
+        /// base configuration.
         /// </summary>
         [Fact]
         public void ALoggerProjectAsRaceConWritesItOpensWithItsCanInputAndBaseConfiguration()
@@ -194,8 +195,9 @@ namespace RaceCon.Tests.Start
                 form.DialogResult = DialogResult.OK;
                 return true;
             }
+            // the math channel's dialog is answered by the math sheet's add
             var dialogs = new ModalAnswers(form => ModalAnswers.Choose(form, Dialog("mSaveFileDlg"), file) ||
-                                                   ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file) || AddC60(form));
+                                                   ModalAnswers.Choose(form, Dialog("mOpenFileDlg"), file) || AddC60(form) || form.GetType().Name == "MathSourceDlg");
             Form view = MainWindowTests.StartMainWindow();
             LicenseProperties licence = LicenseProperties.MakeStandardLicense();
             licence.LicenseDLP = true;
@@ -209,6 +211,19 @@ namespace RaceCon.Tests.Start
                 CmdStack.add(new CmdAddNode(logger, bus), true);
                 foreach (string name in new[] { "RPM", "Speed" })
                     CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), new ChannelCan { Name = name }, -1), true);
+                var maths = new MathSourceContainer();
+                CmdStack.add(new CmdAddNode(logger, maths), true);
+                using (var form = new Form())
+                {
+                    var sheet = new MathSourceContainerSheet(null, maths);
+                    form.Controls.Add(sheet);
+                    form.Show();
+                    Signals.PinlessSourceTests.Add(sheet, "tsbAddMathChannel", "MathSourceDlg", dialog =>
+                    {
+                        Signals.PinlessSourceTests.Field(dialog, "tbxName").Text = "Half";
+                        Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(dialog, "ctrlMathExpression"), "txtFormula").Text = $"#{logger.Name}#RPM / 2";
+                    });
+                }
                 Click(view, "btnSaveProject");
                 AsRaceConWritesIt(file);
                 Click(view, "btnNewProject");
@@ -219,6 +234,7 @@ namespace RaceCon.Tests.Start
                 logger = Model(view).Box.getBoxElementList<PlatformLoggerC60>().Single();
                 Assert.Equal(new[] { "RPM", "Speed" }, logger.getDirectBoxElement<CanBus>().getDirectBoxElement<ChannelContainer>().getDirectBoxElementList<ChannelCan>().Select(c => c.Name));
                 Assert.NotNull(logger.BaseConfig);
+                Assert.Equal("Half", logger.getDirectBoxElement<MathSourceContainer>().getDirectBoxElementList<MathSource>().Single().Name);
             }
             finally
             {
