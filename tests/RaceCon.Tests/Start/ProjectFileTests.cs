@@ -211,8 +211,7 @@ namespace RaceCon.Tests.Start
                 CmdStack.add(new CmdAddNode(logger, bus), true);
                 foreach (string name in new[] { "RPM", "Speed" })
                     CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), new ChannelCan { Name = name }, -1), true);
-                var maths = new MathSourceContainer();
-                CmdStack.add(new CmdAddNode(logger, maths), true);
+                var maths = logger.getDirectBoxElement<MathSourceContainer>();
                 using (var form = new Form())
                 {
                     var sheet = new MathSourceContainerSheet(null, maths);
