@@ -61,12 +61,13 @@ namespace RaceCon.Tests.Sheets
     public class LedPatternEditorTests
     {
         [Fact]
-        public void A_ddu8s_add_pattern_dialog_keeps_its_condition_group_above_its_buttons()
+        public void A_ddu8s_add_pattern_dialog_names_the_new_pattern_and_keeps_its_condition_group_above_its_buttons()
         {
             System.Windows.Forms.Form mainView = Start.MainWindowTests.StartMainWindow();
             var model = (IBoxModel)Start.MainWindowTests.Get(mainView, "mModel");
             var bottoms = new List<int>();
             int footerTop = 0;
+            string title = null;
             try
             {
                 var ddu8 = Devices.DeviceFamilyTests.AddLogger<RaceCon.Model.Devices.PlatformLoggerDDU8>(model.Box.getDirectBoxElement<Vehicle>(), RaceCon.GuiLayer.BoxElements.DDU8);
@@ -87,6 +88,7 @@ namespace RaceCon.Tests.Sheets
                         bottoms.Add(dialog.RectangleToClient(condition.RectangleToScreen(condition.ClientRectangle)).Bottom);
                     }
                     footerTop = ((DialogForm)dialog).PnlFooterBounds.Top;
+                    title = dialog.Text;
                     return false;
                 }))
                 {
@@ -96,6 +98,8 @@ namespace RaceCon.Tests.Sheets
                 Assert.NotEmpty(bottoms);
                 Assert.All(bottoms, bottom => Assert.InRange(bottom, 0, footerTop));
                 Assert.Single(System.Linq.Enumerable.Distinct(bottoms));
+                // The title names the new pattern's number, as the undo entry does.
+                Assert.Equal(string.Format(App.Properties.Resources.strAddLedPattern, 1), title);
             }
             finally
             {

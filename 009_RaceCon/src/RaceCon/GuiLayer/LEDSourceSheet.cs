@@ -641,7 +641,7 @@ namespace RaceCon.GuiLayer
 
             using (LEDPatternEditorDlg dlg = new LEDPatternEditorDlg(
                 this.LEDSource, patternVM, this.BoxElement.getDevice() as Platform,
-                Resources.strAddLedPattern))
+                string.Format(Resources.strAddLedPattern, elementVM.Patterns.Count)))
             {
                 if (DialogResult.OK != dlg.ShowDialog(this))
                 {
