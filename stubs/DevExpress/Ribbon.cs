@@ -314,6 +314,13 @@ namespace DevExpress.XtraBars.Ribbon
                 ti.Alignment = ToolStripItemAlignment.Right;
                 headerStrip.Items.Add(ti);
             }
+            // The items' shortcuts work with their menus closed: each item that has one and a link is an entry
+            // of a hidden menu of the header strip, whose keys Windows Forms takes while the ribbon's form has them.
+            var keys = new ToolStripMenuItem { Visible = false };
+            foreach (var item in Items.Items.Where(i => i.ItemShortcut != null && i.ItemShortcut.IsExist && i.Links.Count > 0))
+                keys.DropDownItems.Add(item.Links[0].CreateView(true));
+            keys.Disposed += (s, e) => DisposeItems(keys.DropDown);
+            headerStrip.Items.Add(keys);
 
             DisposeItems(pageStrip);
             if (selectedPage != null)
