@@ -1,7 +1,7 @@
 // Stand-in for the outside DevExpress WinForms suite (not the suite's code): only what RaceCon calls.
 // The tree list holds nodes with a value per column and shows them in a Windows Forms TreeView, one
 // cell per visible column; the custom draw events let the caller paint a cell or a state image. A
-// click on a cell whose column edits with a check box toggles the cell.
+// click on a cell whose column edits with a check box toggles the cell as the edit ends (after CheckedChanged).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -293,7 +293,9 @@ namespace DevExpress.XtraTreeList
         public void SelectNode(TreeListNode node) => Selection.Add(node);
         public void BestFitColumns() { foreach (var c in Columns) c.BestFit(); header.Invalidate(); view.Invalidate(); }
         public void BestFitColumns(bool applyAutoWidth) => BestFitColumns();
-        public void EndCurrentEdit() { }
+        private Action pendingEdit;
+        /// <summary>Puts the value of the cell's open editor into the cell.</summary>
+        public void EndCurrentEdit() { var edit = pendingEdit; pendingEdit = null; edit?.Invoke(); }
         public void BeginUpdate() { updateCount++; view.BeginUpdate(); }
         public void EndUpdate() { if (updateCount > 0) { updateCount--; view.EndUpdate(); view.Invalidate(); } }
         public void BeginUnboundLoad() => BeginUpdate();
@@ -347,9 +349,11 @@ namespace DevExpress.XtraTreeList
             if (column.ColumnEdit is RepositoryItemCheckEdit check && column.OptionsColumn.AllowEdit)
             {
                 SetFocusedNode(node, true);
+                // the check box's value reaches the cell when the edit ends, after its CheckedChanged
                 var value = node.GetValue(column);
-                node.SetValue(column, !(value is bool b && b));
+                pendingEdit = () => node.SetValue(column, !(value is bool b && b));
                 check.RaiseCheckedChanged(this);
+                EndCurrentEdit();
             }
         }
 
