@@ -987,6 +987,9 @@ namespace ObmeTor.GuiLayer
                 try
                 {
                     this.BeginUpdate();
+                    // Mono pages and scrolls an owner-drawn list by ItemHeight rows: the tallest row keeps
+                    // every row in reach.
+                    this.ItemHeight = this.mViewMode == ToolboxViewMode.SmallIcons ? mItemHeight : mLargeItemHeight + 20;
                     this.Items.Clear();
                     int selectedIndex = -1;
                     for (int i = 0; i < mTDR.ToolDataCategories.Count; i++)
