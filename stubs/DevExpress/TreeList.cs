@@ -346,15 +346,15 @@ namespace DevExpress.XtraTreeList
             var column = ColumnAt(node.view, p.X);
             if (column == null) return;
             FocusedColumn = column;
-            if (column.ColumnEdit is RepositoryItemCheckEdit check && column.OptionsColumn.AllowEdit)
-            {
-                SetFocusedNode(node, true);
-                // the check box's value reaches the cell when the edit ends, after its CheckedChanged
-                var value = node.GetValue(column);
-                pendingEdit = () => node.SetValue(column, !(value is bool b && b));
-                check.RaiseCheckedChanged(this);
-                EndCurrentEdit();
-            }
+            if (!(column.ColumnEdit is RepositoryItemCheckEdit check)) return;
+            // the row is focused first, as its BeforeFocusNode may allow the edit
+            SetFocusedNode(node, true);
+            if (!column.OptionsColumn.AllowEdit) return;
+            // the check box's value reaches the cell when the edit ends, after its CheckedChanged
+            var value = node.GetValue(column);
+            pendingEdit = () => node.SetValue(column, !(value is bool b && b));
+            check.RaiseCheckedChanged(this);
+            EndCurrentEdit();
         }
 
         private void DrawNode(object sender, DrawTreeNodeEventArgs e)
