@@ -50,6 +50,27 @@ namespace RaceCon.Tests.DevExpress
         }
 
         [Fact]
+        public void F11PressedInTheMainWindowWithItsMenusClosedOpensRaceMode()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                using (var answers = new ModalAnswers(form => false))
+                {
+                    // the key as the form's message loop hands it over, to the project tree that has the focus
+                    Control tree = view.Controls.Find("tvMain", true).First();
+                    var key = Message.Create(tree.Handle, 0x100, (System.IntPtr)Keys.F11, System.IntPtr.Zero);
+                    tree.PreProcessMessage(ref key);
+                    Assert.Contains(answers.Seen, seen => seen.StartsWith("RaceModeForm"));
+                }
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
         public void TypingInTheChannelListsSearchBoxFiltersItAndTheClearButtonEmptiesIt()
         {
             const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic;
