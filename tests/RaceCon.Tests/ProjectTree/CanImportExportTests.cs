@@ -178,5 +178,34 @@ namespace RaceCon.Tests.ProjectTree
             Assert.Equal(768u, message.getRawCANId());
             Assert.Same(rpm, message.getBoxElement<CanOutChannel>().LinkedChannel);
         }
+
+        [Fact]
+        public void A_dbc_message_ticked_in_its_import_column_is_imported_into_can_out()
+        {
+            string file = Path.Combine(mFolder, "Car.dbc");
+            File.WriteAllText(file, "VERSION \"\"\n\nBU_: ECU DASH\n\n" +
+                                    "BO_ 100 Engine: 8 ECU\n SG_ RPM : 0|16@1+ (1,0) [0|16000] \"rpm\" DASH\n SG_ Temp : 16|8@1+ (1,0) [0|255] \"C\" DASH\n\n" +
+                                    "BO_ 200 Gearbox: 8 ECU\n SG_ Gear : 0|8@1+ (1,0) [0|8] \"\" DASH\n");
+            var canOut = mBus.getDirectBoxElement<CanOutChannelContainer>();
+
+            // no signal names a channel, so nothing is preselected: Engine's Import cell is clicked once,
+            // OK pressed and the question about its signals without channels answered with Yes
+            var answers = Click(canOut, App.Properties.Resources.strImportToCANOut, file, form =>
+            {
+                if (form.GetType().Name != "DbcImportToCanOutDlg")
+                    return ModalAnswers.Press(form, "btnYes");
+                var treeList = (global::DevExpress.XtraTreeList.TreeList)form.GetType().GetField("tlImport", Any).GetValue(form);
+                var view = treeList.Controls.OfType<TreeView>().Single();
+                TreeNode engine = view.Nodes[0].Nodes[0];
+                int x = Math.Max(treeList.Columns[0].Width, engine.Bounds.Left + 20) + treeList.Columns[1].Width / 2;
+                typeof(TreeView).GetMethod("OnNodeMouseClick", Any).Invoke(view, new object[] { new TreeNodeMouseClickEventArgs(engine, MouseButtons.Left, 1, x, engine.Bounds.Top + 2) });
+                // with nothing ticked OK stays disabled and the dialog is cancelled
+                return form.Controls.Find("btnDlgOK", true)[0].Enabled && ModalAnswers.Press(form, "btnDlgOK");
+            });
+
+            var message = canOut.getDirectBoxElementList<CanMessage>().SingleOrDefault();
+            Assert.True(message != null, string.Join("\n", answers.Seen));
+            Assert.Equal(100u, message.getRawCANId());
+        }
     }
 }
