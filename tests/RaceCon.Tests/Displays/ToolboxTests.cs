@@ -1,12 +1,16 @@
+using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag.MxaEntryEditType;
+using RaceCon.Tests.Start;
 using Xunit;
 
 namespace RaceCon.Tests.Displays
 {
     // The display editor reads the device's toolbox (DDU10.GetToolbox → XmlDomToolBox.Init): the
     // display size, the element categories with their sections of entries, and the alarm areas.
+    [Collection("User settings")]
     public class ToolboxTests
     {
         private const string Toolbox =
@@ -56,5 +60,32 @@ namespace RaceCon.Tests.Displays
             Assert.Equal("Top", Assert.Single(toolbox.MxeAlarms.Areas).MxaName);
             Assert.Empty(toolbox.MxeAlarms.Templates);
         }
+
+        [Fact]
+        public void TheMainWindowsMeasurementSourcesToolboxScrollsWithTheWheelToItsLastItem()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                foreach (Button header in All(view).OfType<Button>().Where(b => b.Text.Replace("&", "") == App.Properties.Resources.strProviderMeasurementSources))
+                    header.PerformClick();
+                Application.DoEvents();
+                var toolbox = (ObmeTor.GuiLayer.Toolbox)MainWindowTests.Get(view, "mTbxMeasurementSources");
+                ListBox list = toolbox.listBox;
+                Assert.True(list.Visible);
+
+                // the wheel turned down far over the list shows its last row
+                typeof(Control).GetMethod("OnMouseWheel", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(list, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, -120 * list.Items.Count) });
+                Application.DoEvents();
+                Assert.True(list.GetItemRectangle(list.Items.Count - 1).Bottom <= list.ClientSize.Height, $"top {list.TopIndex} of {list.Items.Count}");
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
     }
 }
