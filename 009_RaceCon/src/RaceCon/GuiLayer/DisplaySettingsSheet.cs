@@ -703,7 +703,9 @@ namespace RaceCon.GuiLayer
                 byte brightness;
                 // Only whole numbers 1 to 99 pass; "0", "100", "-5", "abc" or an empty cell keep
                 // the cell in edit mode. byte.TryParse already rejects anything outside 0 to 255.
-                e.Cancel = !byte.TryParse(e.FormattedValue as string, out brightness) || brightness < 1 || brightness > 99;
+                // Mono hands over the value parsed into the cell's value type (a byte once the sheet
+                // has filled the cell), Windows Forms the typed text: both read as the same text.
+                e.Cancel = !byte.TryParse(Convert.ToString(e.FormattedValue), out brightness) || brightness < 1 || brightness > 99;
             }
 
             internal void OnCellValueChanged(GroupDisplay groupDisplay, DataGridViewCellEventArgs e)
@@ -717,8 +719,8 @@ namespace RaceCon.GuiLayer
                 // Taken from the edited cell only and used just for the undo description.
                 byte oldValue = e.RowIndex == 0 ? brightnessSettings[e.ColumnIndex].Brightness : brightnessSettings[e.ColumnIndex].LEDsBrightness[0];
                 // Cell text is parsed as a byte; typed input reaches here only after
-                // OnCellValidating accepted it.
-                byte newValue = byte.Parse((Rows[e.RowIndex].Cells[e.ColumnIndex].Value) as string);
+                // OnCellValidating accepted it (under Mono the cell holds it as a byte).
+                byte newValue = byte.Parse(Convert.ToString(Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
 
                 bool changed = false;
 
