@@ -209,6 +209,49 @@ namespace RaceCon.Tests.DeviceSheets
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
         /// <summary>
+        /// A brightness typed into the DDUS2Plus display settings' grid is kept by the display (one undo
+        /// step); a value outside 1 to 99 keeps the cell in edit mode and the display's value.
+        /// </summary>
+        [Fact]
+        public void A_brightness_typed_into_the_ddus2plus_settings_grid_is_kept_by_the_display()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var dduS2 = new DDUS2Plus();
+                var display = new GroupDisplay(dduS2, DisplayTypes.DDU7, DisplaySwitches.Channel);
+                dduS2.AddBoxElement(new BoxElement[] { display }, false, -1);
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), dduS2), true);
+                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+                ShowTabs(view);
+                var grid = Field<DataGridView>(Descendants(view.Control).OfType<DDUS2PlusDisplaySettingsSheet>().Single(), "dgvBgBrightness");
+                bool Type(string text)
+                {
+                    grid.CurrentCell = grid.Rows[0].Cells[1];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = text;
+                    grid.NotifyCurrentCellDirty(true);
+                    return grid.EndEdit();
+                }
+
+                Assert.False(Type("150"));
+                grid.CancelEdit();
+                Assert.Equal((byte)76, display.Brightness[1].Brightness);
+                Assert.True(Type("50"));
+                Assert.Equal((byte)50, display.Brightness[1].Brightness);
+                Assert.Single(CmdStack.getUndoStringList(), u => u.Contains("Brightness"));
+            }
+            finally
+            {
+                model.IsDirty = false;
+                mainView.Close();
+                mainView.Dispose();
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
         /// A toolbox element dragged from the main window's display elements onto a DDU8 page
         /// (DisplayCtrlSheetDDU8's drag and drop) is placed there as the page's element, one undo step.
         /// </summary>
