@@ -234,12 +234,10 @@ namespace RaceCon.Tests.Devices
             return (logger, recording, recording.getDirectBoxElement<LoggingGroupC60>(), channels);
         }
 
-        [Fact]
-        public void A_logger_from_the_shipped_base_configuration_takes_a_math_channel_from_its_math_sheet()
+        /// <summary>The math channel "Half" (the logger's RPM / 2) added from the logger's math sheet.</summary>
+        internal static MathSourceContainer AddHalfOfRpm(Platform logger)
         {
-            var (logger, _, _, _) = LoggerWithCanChannels("RPM");
             var maths = logger.getDirectBoxElement<MathSourceContainer>();
-
             using (var form = new Form())
             {
                 var sheet = new MathSourceContainerSheet(null, maths);
@@ -251,6 +249,14 @@ namespace RaceCon.Tests.Devices
                     Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(dialog, "ctrlMathExpression"), "txtFormula").Text = $"#{logger.Name}#RPM / 2";
                 });
             }
+            return maths;
+        }
+
+        [Fact]
+        public void A_logger_from_the_shipped_base_configuration_takes_a_math_channel_from_its_math_sheet()
+        {
+            var (logger, _, _, _) = LoggerWithCanChannels("RPM");
+            var maths = AddHalfOfRpm(logger);
 
             Assert.Equal("Half", maths.getDirectBoxElementList<MathSource>().Single().Name);
         }

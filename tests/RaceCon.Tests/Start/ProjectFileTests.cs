@@ -211,18 +211,7 @@ namespace RaceCon.Tests.Start
                 CmdStack.add(new CmdAddNode(logger, bus), true);
                 foreach (string name in new[] { "RPM", "Speed" })
                     CmdStack.add(new CmdPasteNode(bus.getDirectBoxElement<ChannelContainer>(), new ChannelCan { Name = name }, -1), true);
-                var maths = logger.getDirectBoxElement<MathSourceContainer>();
-                using (var form = new Form())
-                {
-                    var sheet = new MathSourceContainerSheet(null, maths);
-                    form.Controls.Add(sheet);
-                    form.Show();
-                    Signals.PinlessSourceTests.Add(sheet, "tsbAddMathChannel", "MathSourceDlg", dialog =>
-                    {
-                        Signals.PinlessSourceTests.Field(dialog, "tbxName").Text = "Half";
-                        Signals.PinlessSourceTests.Field(Signals.PinlessSourceTests.Field(dialog, "ctrlMathExpression"), "txtFormula").Text = $"#{logger.Name}#RPM / 2";
-                    });
-                }
+                Devices.DeviceFamilyTests.AddHalfOfRpm(logger);
                 Click(view, "btnSaveProject");
                 AsRaceConWritesIt(file);
                 Click(view, "btnNewProject");
