@@ -208,6 +208,17 @@ namespace RaceCon.Tests.DeviceSheets
 
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
+        /// <summary>A display of <paramref name="device"/> added to the vehicle (one undo step), its view opened on every tab.</summary>
+        private static (GroupDisplay, BaseView) OpenNewDisplay(Form mainView, Platform device, DisplayTypes type)
+        {
+            var display = new GroupDisplay(device, type, DisplaySwitches.Channel);
+            device.AddBoxElement(new BoxElement[] { display }, false, -1);
+            CmdStack.add(new CmdAddNode(((IBoxModel)Get(mainView, "mModel")).Box.getDirectBoxElement<Vehicle>(), device), true);
+            BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
+            ShowTabs(view);
+            return (display, view);
+        }
+
         /// <summary>
         /// A C60 made from its program archive shows its whole settings on its Settings tab: the
         /// sheet its page centres holds them down to the program archive's box.
@@ -251,12 +262,7 @@ namespace RaceCon.Tests.DeviceSheets
             var model = (IBoxModel)Get(mainView, "mModel");
             try
             {
-                var dduS2 = new DDUS2Plus();
-                var display = new GroupDisplay(dduS2, DisplayTypes.DDU7, DisplaySwitches.Channel);
-                dduS2.AddBoxElement(new BoxElement[] { display }, false, -1);
-                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), dduS2), true);
-                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
-                ShowTabs(view);
+                var (display, view) = OpenNewDisplay(mainView, new DDUS2Plus(), DisplayTypes.DDU7);
                 var grid = Field<DataGridView>(Descendants(view.Control).OfType<DDUS2PlusDisplaySettingsSheet>().Single(), "dgvBgBrightness");
                 bool Type(string text)
                 {
@@ -294,12 +300,7 @@ namespace RaceCon.Tests.DeviceSheets
             var model = (IBoxModel)Get(mainView, "mModel");
             try
             {
-                var ddu8 = new PlatformLoggerDDU8();
-                var display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
-                ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
-                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), ddu8), true);
-                BaseView view = Open(mainView, "CreateOrOpenDisplayDocument", display);
-                ShowTabs(view);
+                var (display, view) = OpenNewDisplay(mainView, new PlatformLoggerDDU8(), DisplayTypes.DDU8);
                 var sheet = Descendants(view.Control).OfType<DisplayCtrlSheetDDU8>().Single(s => s.BoxElement is DisplayPage);
                 var item = Field<ObmeTor.GuiLayer.Toolbox>(mainView, "mTbxDisplayElements").GetItemByName("Medium Element", "Numericals");
                 System.Drawing.Point at = sheet.PointToScreen(new System.Drawing.Point(110, 60));
