@@ -8,7 +8,9 @@ using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Docking2010.Views.Tabbed;
+using DevExpress.XtraBars.Ribbon;
 using RaceCon.Common;
+using RaceCon.Core.DataPanel;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
@@ -158,6 +160,23 @@ namespace RaceCon.Tests.ProjectTree
 
             var data = (DataGridView)MainWindowTests.Get(MainWindowTests.Get(mView, "mCtrlDataView"), "dgvDataView");
             Assert.Equal(2, data.RowCount);
+        }
+
+        [Fact]
+        public void The_measurement_pages_data_panel_lists_every_can_in_channel_of_a_logger()
+        {
+            var bus = CanImportExportTests.AddLoggerWithBus(mView, mModel.Box.getDirectBoxElement<Vehicle>());
+            bus.getDirectBoxElement<ChannelContainer>().AddBoxElement(new BoxElement[] { new ChannelCan(false) { Name = "RPM" }, new ChannelCan(false) { Name = "Speed" } }, false, -1);
+
+            var ribbon = (RibbonControl)MainWindowTests.Get(mView, "rbnMain");
+            ribbon.SelectedPage = ribbon.TotalPages.Single(p => p.Name == "pagCM");
+            Idle(mView);
+
+            object dataView = MainWindowTests.Get(mView, "mCtrlDataView");
+            var listed = ((IEnumerable<DataPanelModel>)MainWindowTests.Get(dataView, "DisplayedElements"))
+                .Select(m => (string)dataView.GetType().GetMethod("GetName", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dataView, new object[] { m }));
+            Assert.Contains("RPM", listed);
+            Assert.Contains("Speed", listed);
         }
 
         [Fact]

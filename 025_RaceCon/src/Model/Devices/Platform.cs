@@ -373,8 +373,8 @@ namespace RaceCon.Model.Devices
 
         public int getCanOutIdsCount() => getBoxElementList<CanMessage>().Where(m => m.getParent<CanOutChannelContainer>() != null).Select(m => m.CanId).Distinct().Count();
 
-        /// <summary>Address the platform stores the value of a CAN input channel at.</summary>
-        public uint getCanInChannelAddress(ChannelCan channel) => (uint)Math.Max(0, getCanChannelsSorted().IndexOf(channel));
+        /// <summary>Address the platform stores the value of a CAN input channel at: the platform's id in the top byte, then the channel's index.</summary>
+        public uint getCanInChannelAddress(ChannelCan channel) => ((uint)MsiType << 24) | (uint)Math.Max(0, getCanChannelsSorted().IndexOf(channel));
 
         public virtual int getCanInVersion() => 1;
 
