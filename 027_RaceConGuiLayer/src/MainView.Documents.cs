@@ -142,7 +142,7 @@ namespace RaceCon.GuiLayer
 
         public void CreateOrOpenSystemOverViewDocument(Vehicle vehicle)
         {
-            DocumentFactory.CreateOrOpenDocument<BaseViewController, SystemOverview>(mModel, vehicle, DocumentView);
+            DocumentFactory.CreateOrOpenDocument<ControllerBase, SystemOverview>(mModel, vehicle, DocumentView);
         }
 
         public void CreateOrOpenGroupAdjustmentDocument(PLGroupAdjustmentContainer container)

@@ -131,17 +131,18 @@ namespace RaceCon.Tests.Devices
         }
 
         /// <summary>
-        /// A logger dropped from the toolbox on the vehicle and made, as the tests here make it, from a
-        /// program archive with the shipped base configuration.
+        /// A logger dropped from the toolbox on the vehicle (or handed to <paramref name="drop"/>) and
+        /// made, as the tests here make it, from a program archive with the shipped base configuration.
         /// </summary>
-        internal static T AddLogger<T>(Vehicle vehicle, BoxElements type) where T : PlatformLogger, new()
+        internal static T AddLogger<T>(Vehicle vehicle, BoxElements type, Func<ToolBoxDevice, bool> drop = null) where T : PlatformLogger, new()
         {
+            drop = drop ?? (device => new ControllerBase().addDevice(vehicle, device, System.Drawing.Point.Empty));
             string archive = Path.Combine(Path.GetTempPath(), "RaceConTest_" + Guid.NewGuid().ToString("N") + ".pst");
             try
             {
                 MakeArchive(archive, ("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
                 Assert.True(Answering<PlatformLoggerWizard, bool>(wizard => Answer(wizard, archive),
-                    () => new ControllerBase().addDevice(vehicle, new ToolBoxDevice(type, new T(), type.ToString(), string.Empty), System.Drawing.Point.Empty)));
+                    () => drop(new ToolBoxDevice(type, new T(), type.ToString(), string.Empty))));
                 return vehicle.getDirectBoxElementList<T>().Last();
             }
             finally

@@ -9,6 +9,7 @@ using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Vehicles;
+using RaceCon.Tests.Devices;
 using RaceCon.Tests.Start;
 using Xunit;
 
@@ -39,6 +40,31 @@ namespace RaceCon.Tests.MainWindow
             finally
             {
                 MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
+        public void ALoggerDroppedOnTheOverviewIsAddedThroughItsWizard()
+        {
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                var overview = (BaseView)((TabbedView)MainWindowTests.Get(view, "DocumentView")).ActiveDocument;
+                SystemOverviewSheet sheet = MainWindowTests.Descendants(overview.Control).OfType<SystemOverviewSheet>().Single();
+                MethodInfo dragDrop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                DeviceFamilyTests.AddLogger<PlatformLoggerC60>((Vehicle)overview.BoxElement, BoxElements.C60, device =>
+                {
+                    var data = new DataObject(new ToolDataItem(device, device.Name, 0));
+                    dragDrop.Invoke(sheet, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    Application.DoEvents();
+                    return true;
+                });
+            }
+            finally
+            {
+                MainWindowTests.Close(view);
+                CmdStack.clear();
             }
         }
 
