@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using App.Properties;
 using RaceCon.Model;
 using Xunit;
@@ -20,6 +21,14 @@ namespace RaceCon.Tests.Resources
             Assert.NotNull(CachedResources.Copy);
             Assert.Equal(new Size(16, 16), CachedResources.FeatLocked.Size);
             Assert.NotNull(App.Properties.Resources.app);
+        }
+
+        [Fact]
+        public void TheSplashsCopyrightLineNamesTheProgramsCompanyAfterItsYear()
+        {
+            // Metadata.GetCopyrightString puts the symbol and the year before it
+            string company = typeof(Box).Assembly.GetCustomAttribute<AssemblyCompanyAttribute>().Company;
+            Assert.Equal(company, App.Properties.Resources.strSplashCopyrightWithoutYearAndCSymbol);
         }
     }
 }
