@@ -151,9 +151,7 @@ namespace RaceCon.Tests.DeviceSheets
             {
                 dialogs.Dispose();
                 Application.ThreadException -= onError;
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
@@ -199,9 +197,7 @@ namespace RaceCon.Tests.DeviceSheets
             {
                 RcSettings.Default.LogGroupView = kept;
                 Application.ThreadException -= onError;
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
@@ -244,9 +240,7 @@ namespace RaceCon.Tests.DeviceSheets
             }
             finally
             {
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
@@ -259,7 +253,6 @@ namespace RaceCon.Tests.DeviceSheets
         public void A_brightness_typed_into_the_ddus2plus_settings_grid_is_kept_by_the_display()
         {
             Form mainView = StartMainWindow();
-            var model = (IBoxModel)Get(mainView, "mModel");
             try
             {
                 var (display, view) = OpenNewDisplay(mainView, new DDUS2Plus(), DisplayTypes.DDU7);
@@ -282,9 +275,7 @@ namespace RaceCon.Tests.DeviceSheets
             }
             finally
             {
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
@@ -297,7 +288,6 @@ namespace RaceCon.Tests.DeviceSheets
         public void A_toolbox_element_dropped_on_a_ddu8_page_is_placed_there_and_undone()
         {
             Form mainView = StartMainWindow();
-            var model = (IBoxModel)Get(mainView, "mModel");
             try
             {
                 var (display, view) = OpenNewDisplay(mainView, new PlatformLoggerDDU8(), DisplayTypes.DDU8);
@@ -318,9 +308,7 @@ namespace RaceCon.Tests.DeviceSheets
             }
             finally
             {
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
@@ -381,9 +369,7 @@ namespace RaceCon.Tests.DeviceSheets
             }
             finally
             {
-                model.IsDirty = false;
-                mainView.Close();
-                mainView.Dispose();
+                Start.MainWindowTests.Close(mainView);
                 CmdStack.clear();
             }
         }
