@@ -281,14 +281,14 @@ namespace RaceCon.A2L
     #region  Required
 
     /// <summary>
-    /// Timestamp ticks per second, e.g. TimestampTicks 1 with UNIT_1US gives 1000000; an unhandled
-    /// unit leaves the raw tick count.
+    /// Timestamp ticks per second, e.g. TimestampTicks 1 with UNIT_1US gives 1000000 and
+    /// TimestampTicks 10 gives 100000; an unhandled unit counts as one second per unit.
     /// </summary>
     public ulong TsTicksPerSec
     {
       get
       {
-        ulong multiplier = TimestampTicks;
+        ulong multiplier = 1;
         switch (TimestampResolution)
         {
           case TimeUnit.UNIT_1NS: multiplier *= 1000000000; break;
@@ -305,7 +305,7 @@ namespace RaceCon.A2L
           case TimeUnit.UNIT_100PS: multiplier *= 10000000000; break;
         }
 
-        return multiplier;
+        return TimestampTicks == 0 ? 0 : multiplier / TimestampTicks;
       }
     }
 
@@ -324,6 +324,16 @@ namespace RaceCon.A2L
       : base(src)
     {
       Media = src.Media;
+      CANIdCmd = src.CANIdCmd;
+      CANIdRsp = src.CANIdRsp;
+      IPAddress = src.IPAddress;
+      Port = src.Port;
+      Baudrate = src.Baudrate;
+      SamplePoint = src.SamplePoint;
+      BTLCycles = src.BTLCycles;
+      SJW = src.SJW;
+      SyncEdge = src.SyncEdge;
+      MaxDLCRequired = src.MaxDLCRequired;
       TransportLayerIdx = src.TransportLayerIdx;
       ProtocolVersion = src.ProtocolVersion;
       TransportLayerInstance = src.TransportLayerInstance;
@@ -478,9 +488,11 @@ namespace RaceCon.A2L
     internal int SortDAQSources(DAQSource x, DAQSource y)
     {
       uint frequencyLeft = x.Frequency;
+      uint frequencyRight = y.Frequency;
+      if (frequencyLeft == frequencyRight)
+        return 0;
       if (frequencyLeft == 0)
         return 1;
-      uint frequencyRight = y.Frequency;
       if (frequencyRight == 0)
         return -1;
       return frequencyLeft.CompareTo(frequencyRight);

@@ -97,10 +97,13 @@ namespace RaceCon.A2L {
         /// </summary>
         internal static int RasterComparer(DAQSource x, DAQSource y) {
             uint xFrequency = x.Frequency;
+            uint yFrequency = y.Frequency;
+            if (xFrequency == yFrequency) {
+                return 0;
+            }
             if (xFrequency == 0) { // ASAM CCP V2.1 p. 148: The cycle time depends upon the event which can only be defined through the As2l file
                 return 1;
             }
-            uint yFrequency = y.Frequency;
             if (yFrequency == 0) {
                 return -1;
             }
