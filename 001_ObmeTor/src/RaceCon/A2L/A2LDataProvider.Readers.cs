@@ -1484,7 +1484,7 @@ namespace RaceCon.A2L
                         {
                             // Any non-empty parameter enables seed-and-key; the first one found is
                             // enough.
-                            if (!String.IsNullOrEmpty(param.ToString()))
+                            if (!String.IsNullOrEmpty(Convert.ToString(param.Value)))
                             {
                                 ccp.RequestSeed = true;
                                 break;
