@@ -31,7 +31,7 @@ namespace NORREFEN.Common
                 // Steps one below the first index so that the increment at the top of the loop
                 // lands on the first tuple.
                 indices[indices.Length - 1]--;
-                var isDone = false;
+                var isDone = array.Length == 0;
                 while (!isDone)
                 {
                     indices[numberOfDimensions - 1]++;
@@ -49,8 +49,8 @@ namespace NORREFEN.Common
                             if (isFirstDimension)
                             {
                                 // Overflowing the first dimension means every tuple has been
-                                // produced. This also ends at once when any dimension is empty,
-                                // giving an empty list.
+                                // produced. An array with any empty dimension never enters the
+                                // loop, giving an empty list.
                                 isDone = true;
                             }
                             else
