@@ -16,9 +16,9 @@ namespace NORREFEN.Common
 
             var valueType = value.GetType();
             // For a combined or undefined value, ToString gives no single field name. GetField
-            // then returns null and the next line throws.
+            // then returns null and the value's name is used.
             var fieldInfo = valueType.GetField(value.ToString());
-            var description = (DescriptionAttribute)fieldInfo.GetCustomAttribute(typeof(DescriptionAttribute), false);
+            var description = (DescriptionAttribute)fieldInfo?.GetCustomAttribute(typeof(DescriptionAttribute), false);
             if (description != null)
             {
                 result = description.Description;
