@@ -165,6 +165,7 @@ namespace NORREFEN.Common.Hardware
             infoRefreshThread = new Thread(RefreshThreadEntryPoint);
             infoRefreshThread.Name = "Hardware MemoryInfo refresh thread. Computer hardware " + Name;
             infoRefreshThread.Priority = ThreadPriority.BelowNormal;
+            infoRefreshThreadRunning = true;
             infoRefreshThread.Start();
         }
 
@@ -173,8 +174,6 @@ namespace NORREFEN.Common.Hardware
         /// </summary>
         private void RefreshThreadEntryPoint()
         {
-            infoRefreshThreadRunning = true;
-
             while (true)
             {
                 try

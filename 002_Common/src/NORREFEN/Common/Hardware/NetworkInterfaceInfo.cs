@@ -157,6 +157,7 @@ namespace NORREFEN.Common.Hardware
             refreshingThread = new Thread(RefreshThreadEntryPoint);
             refreshingThread.Name = "Hardware NetworkInterfaceInfo refresh thread. Computer hardware " + Name;
             refreshingThread.Priority = ThreadPriority.BelowNormal;
+            utilizationRefreshThreadRunning = true;
             refreshingThread.Start();
         }
 
@@ -170,8 +171,6 @@ namespace NORREFEN.Common.Hardware
             IPv4InterfaceStatistics statisticsOld;
             IPv4InterfaceStatistics statisticsNew;
             const int msRefreshInterval = 1000;
-
-            utilizationRefreshThreadRunning = true;
 
             while (true)
             {

@@ -164,13 +164,12 @@ namespace NORREFEN.Common.Hardware
                 Priority = ThreadPriority.BelowNormal
             };
 
+            _refreshFlag = true;
             _refreshThread.Start();
         }
 
         private void RefreshHardwareInfo()
         {
-            _refreshFlag = true;
-
             while (true)
             {
                 try
