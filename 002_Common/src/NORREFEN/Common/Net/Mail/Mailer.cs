@@ -213,7 +213,7 @@ namespace NORREFEN.Common.Net.Mail
                     // pause within about 10 ms.
                     if (shouldBeRun == false)
                     {
-                        return;
+                        break;
                     }
                 }
                 actualTimeForSleep = 1;
@@ -261,7 +261,7 @@ namespace NORREFEN.Common.Net.Mail
             shouldBeRun = false;
             // Blocks until the worker has exited, so the client is not disposed while a send is in
             // progress.
-            thread.WaitForStatus(System.Threading.ThreadState.Stopped | System.Threading.ThreadState.Aborted);
+            thread?.WaitForStatus(System.Threading.ThreadState.Stopped | System.Threading.ThreadState.Aborted);
             thread = null;
             try
             {
