@@ -132,7 +132,8 @@ namespace NORREFEN.Data.VCCCommunication
 			// And remove them from our mapping.
 			foreach (IPAddress address in missingAddresses)
 			{
-				addressMap.Remove(address);
+				lock (sync)
+					addressMap.Remove(address);
 				modified = true;
 			}
 			// Then add all new ones.
@@ -142,13 +143,14 @@ namespace NORREFEN.Data.VCCCommunication
 				// keeps its old index and does not count as a modification.
 				if (addressMap.ContainsKey(address.Key) == false)
 				{
-					addressMap.Add(address.Key, address.Value);
+					lock (sync)
+						addressMap.Add(address.Key, address.Value);
 					modified = true;
 				}
 			}
 			if(modified)
 			{
-				// Only the snapshot swap is under the lock. Subscribers are notified outside it.
+				// The snapshot swap is under the lock too. Subscribers are notified outside it.
 				lock(sync)
 					localAddresses = addressMap.Keys.ToList();
 				InvokeActiveLocalIPAddressesChanged();
@@ -167,8 +169,9 @@ namespace NORREFEN.Data.VCCCommunication
 		public int GetInterfaceIndex(IPAddress address)
 		{
 			// Returns -1 for an address that was not mapped during the last fetch.
-			if (addressMap.ContainsKey(address))
-				return addressMap[address];
+			lock (sync)
+				if (addressMap.ContainsKey(address))
+					return addressMap[address];
 			return -1;
 		}
 		#endregion

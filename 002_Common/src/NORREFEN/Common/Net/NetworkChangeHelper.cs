@@ -85,7 +85,7 @@ namespace NORREFEN.Common.Net
             }
             foreach (IPAddress address in removedAddresses)
             {
-                _activeLocalIPAddresses.Remove(address);
+                lock (_activeLocalIPAddresses) { _activeLocalIPAddresses.Remove(address); }
                 modified = true;
             }
 
@@ -95,7 +95,7 @@ namespace NORREFEN.Common.Net
             {
                 if (!_activeLocalIPAddresses.ContainsKey(newAddress.Key))
                 {
-                    _activeLocalIPAddresses.Add(newAddress.Key, newAddress.Value);
+                    lock (_activeLocalIPAddresses) { _activeLocalIPAddresses.Add(newAddress.Key, newAddress.Value); }
                     modified = true;
                 }
             }
@@ -122,12 +122,15 @@ namespace NORREFEN.Common.Net
         {
             int interfaceIndex = -1;
 
-            if (!_activeLocalIPAddresses.ContainsKey(address))
+            lock (_activeLocalIPAddresses)
             {
-                return interfaceIndex;
-            }
+                if (!_activeLocalIPAddresses.ContainsKey(address))
+                {
+                    return interfaceIndex;
+                }
 
-            interfaceIndex = _activeLocalIPAddresses[address];
+                interfaceIndex = _activeLocalIPAddresses[address];
+            }
             return interfaceIndex;
         }
 
