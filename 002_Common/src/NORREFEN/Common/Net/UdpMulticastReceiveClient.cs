@@ -328,10 +328,10 @@ namespace NORREFEN.Common.Net
 
                 // Polls the listener table every millisecond until the port no longer appears or
                 // maxWaitTimeMs has passed; with maxWaitTimeMs of zero or less there is no
-                // stopwatch and the loop only ends once the port is free.
+                // stopwatch and the loop does not keep waiting.
                 Thread.Sleep(1);
 
-                if (!startSw) continue;
+                if (!startSw) break;
                 if (sw.ElapsedMilliseconds >= maxWaitTimeMs) break;
             } // while (true)
 
