@@ -185,7 +185,7 @@ namespace NORREFEN.Common.Runtime.InteropServices
                 instance = InvertAllFieldsEndianess(instance);
 
             // Convert the instance into a pointer.
-            Marshal.StructureToPtr(instance, ptr, true);
+            Marshal.StructureToPtr(instance, ptr, false);
 
             // Allocate a buffer and return the data from the pointer.
             var buffer = new byte[alignedSize];
@@ -254,7 +254,8 @@ namespace NORREFEN.Common.Runtime.InteropServices
                     }
 
                     // If the target is of the base type, the sub fields are copied as well.
-                    if (candidate.FieldType == fields[i].FieldType.BaseType)
+                    if (string.Compare(candidate.Name, fields[i].Name, StringComparison.Ordinal) == 0 &&
+                        candidate.FieldType == fields[i].FieldType.BaseType)
                     {
                         targetFieldInfo = candidate;
                         isBaseTypeTarget = true;
@@ -262,7 +263,8 @@ namespace NORREFEN.Common.Runtime.InteropServices
                     }
 
                     // For invalid implementations abort.
-                    if (candidate.FieldType.BaseType == fields[i].FieldType)
+                    if (string.Compare(candidate.Name, fields[i].Name, StringComparison.Ordinal) == 0 &&
+                        candidate.FieldType.BaseType == fields[i].FieldType)
                         throw new NotImplementedException();
                 }
 
@@ -271,7 +273,7 @@ namespace NORREFEN.Common.Runtime.InteropServices
                     throw new NotImplementedException();
 
                 // Copy any sub classes.
-                if(isBaseTypeTarget)
+                if(isBaseTypeTarget && fields[i].GetValue(instance) != null && targetFieldInfo.GetValue(target) != null)
                     CopyAllPossibleFieldsTo(fields[i].GetValue(instance), targetFieldInfo.GetValue(target));
 
                 // Set the value after that all sub classes are set.
