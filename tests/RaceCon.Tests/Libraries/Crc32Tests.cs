@@ -14,6 +14,17 @@ namespace RaceCon.Tests.Libraries
         }
 
         [Fact]
+        public void ANegativeStartValueContinuesTheChecksum()
+        {
+            var data = Encoding.ASCII.GetBytes("123456789");
+            var whole = CRC32.Calculate(data, 0, data.Length, 0xFFFFFFFFL);
+            Assert.Equal(whole, CRC32.Calculate(data, 0, data.Length, -1L));
+            var first = CRC32.Calculate(data, 0, 2, 0xFFFFFFFFL);
+            Assert.True(first < 0);
+            Assert.Equal(whole, CRC32.Calculate(data, 2, data.Length - 2, first));
+        }
+
+        [Fact]
         public void ExcludedChecksumFieldIsLeftOut()
         {
             var withField = new byte[] { 1, 2, 3, 4, 0xAA, 0xBB, 0xCC, 0xDD, 5, 6 };

@@ -34,9 +34,9 @@ namespace NORREFEN.Common.Security.Cryptography
             // Invalid arguments return 0 rather than throwing, which cannot be told apart from a
             // real checksum of 0.
             Int32 ret = 0;
-            // A negative start value is reinterpreted as its 64-bit two's-complement pattern; only
-            // the low 32 bits survive the final cast.
-            UInt64 Value = (UInt64) startValue;
+            // Only the low 32 bits of the start value are used, so a negative start value is taken
+            // as its 32-bit two's-complement pattern.
+            UInt64 Value = (UInt32) startValue;
 
             if (data == null)
             {
