@@ -11,8 +11,10 @@ namespace NORREFEN.Common.Threading
             if (thread != null)
             {
                 // Polls until the thread state shares any bit with state. Running is zero, so
-                // waiting for Running never ends. A null thread returns at once.
-                while (!thread.ThreadState.HasAnyFlag(state))
+                // waiting for Running polls until the thread has left Unstarted. A null thread returns at once.
+                while (state == ThreadState.Running
+                           ? (thread.ThreadState & ThreadState.Unstarted) != 0
+                           : !thread.ThreadState.HasAnyFlag(state))
                 {
                     Thread.Sleep(1);
                 }
