@@ -21,8 +21,8 @@ sealed class WindowsTemperatureReader : TemperatureReader
         try
         {
             outputString = CommonProcessAssistant.RunShellScriptAndGetResult(ShellExecutable, ResourceStrings.ProcessorInfoTemperatureWindows);
-            // Example: an output of "3182" gives 318.2 - 271 = 47.2.
-            value = (float.Parse(outputString) / 10) - 271;
+            // Example: an output of "3182" gives 318.2 - 273.15 = 45.05.
+            value = (float.Parse(outputString) / 10) - 273.15f;
         }
         catch (Exception e)
         {
