@@ -42,7 +42,7 @@ internal class EntryMapper
 		var fileIndexEntryType = typeof(FileIndexEntry);
 		// Sequential layout with the given packing lets Marshal.SizeOf and the byte copy follow
 		// field order and alignment.
-		var classBuilder = ModuleBuilder.DefineType($"{fileIndexEntryType.Name}v{version}", fileIndexEntryType.Attributes | TypeAttributes.SequentialLayout, typeof(object), alignment);
+		var classBuilder = ModuleBuilder.DefineType($"{fileIndexEntryType.Name}v{version}_{Guid.NewGuid():N}", fileIndexEntryType.Attributes | TypeAttributes.SequentialLayout, typeof(object), alignment);
 		var fieldInfos = fileIndexEntryType.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic);
 
 		MagicIdentifierData = GenerateMagicIdentifierDataFor(version);
