@@ -4,8 +4,8 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
   using System.Collections.Generic;
 
   /// <summary>
-  /// Orders entries by name and always places the terminator after every other entry, even when
-  /// both sides are terminators.
+  /// Orders entries by name and always places the terminator after every other entry; two
+  /// terminators compare as equal.
   /// </summary>
   public class FileEntryComparer : IComparer<FileEntry>
   {
@@ -14,7 +14,7 @@ namespace NORREFEN.Data.Embedded.FileContainer.Entries
       int returnValue;
 
       if (x.IsTerminator)
-        returnValue = 1;
+        returnValue = y.IsTerminator ? 0 : 1;
       else if (y.IsTerminator)
         returnValue = -1;
       else
