@@ -127,6 +127,11 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
             // These keys must match the tool keys created in InitializeComponent. The toolbar
             // buttons and the context menu entries share the same keys, so both reach these
             // handlers.
+            if (Worker != null && Worker.IsAlive)
+            {
+                return;
+            }
+
             switch (e.Tool.Key)
             {
                 case "Upload":
@@ -327,7 +332,8 @@ namespace NORREFEN.Data.PowerboxManagement.Ftp
 
         private void StartAction(Action action)
         {
-            // Only the latest thread is kept in Worker. Closing the form aborts that one thread.
+            // ToolClick starts nothing while Worker is alive, so closing the form aborts the only
+            // running thread.
             Worker = new Thread(new ThreadStart(action));
             Worker.Start();
         }
