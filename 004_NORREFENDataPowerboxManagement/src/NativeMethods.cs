@@ -24,7 +24,7 @@ namespace NORREFEN.Data.PowerboxManagement
         public struct SHFILEINFO
         {
             public nint hIcon;
-            public nint iIcon;
+            public int iIcon;
             public uint dwAttributes;
 
             /// <summary>
