@@ -118,7 +118,8 @@ namespace NORREFEN.Data.VCCCommunication
             }
             if (typeof(T) == typeof(string))
             {
-                return (T)(object)System.Text.Encoding.UTF8.GetString(_data);
+                byte[] bytes = protocolVersion == 0 ? _data.Reverse().ToArray() : _data;
+                return (T)(object)System.Text.Encoding.UTF8.GetString(bytes);
             }
             throw new System.NotImplementedException($"Type {typeof(T).Name} is not supported.");
         }

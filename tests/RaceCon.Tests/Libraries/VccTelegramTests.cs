@@ -45,6 +45,7 @@ namespace RaceCon.Tests.Libraries
             Assert.Equal(new[] { 5, 7, 0x010203 }, back.ConnectorEntries.Select(e => e.ConnectorId));
             Assert.True(back.ConnectorEntries[0].GetData<bool>(version));
             Assert.Equal(ConnectorEntry.FromData(7, "gear", version).Data, back.ConnectorEntries[1].Data);
+            Assert.Equal("gear", back.ConnectorEntries[1].GetData<string>(version));
             Assert.Equal(42, back.ConnectorEntries[2].GetData<int>(version));
         }
 
