@@ -42,6 +42,7 @@ namespace NORREFEN.Data.VCCCommunication.FileManagement
         public ConfigTriple(string tripleName)
         {
             InitializeFields(tripleName);
+            TripleName = tripleName;
         }
 
         /// <summary>
@@ -149,12 +150,12 @@ namespace NORREFEN.Data.VCCCommunication.FileManagement
 
                 if (!returnfirstConfigTripleNumber)
                 {
-                    // One pass counts up from 1 and only advances when the current entry matches
-                    // the candidate, so it finds the lowest gap only if entries are sorted by
-                    // number; e.g. 1,2,4 gives 3, but 2,1 gives 2.
+                    // One pass over the entries sorted by number counts up from 1 and only advances
+                    // when the current entry matches the candidate, so it finds the lowest gap;
+                    // e.g. 1,2,4 gives 3, and 2,1 gives 3.
                     lowestFreeId = 1;
                     int currentID = lowestFreeId;
-                    foreach (ConfigEntry oConfigFolder in existingEntries)
+                    foreach (ConfigEntry oConfigFolder in existingEntries.OrderBy(e => GetConfigNumberFromConfigTripleName(e.ContainerName)))
                     {
                         currentID = GetConfigNumberFromConfigTripleName(oConfigFolder.ContainerName);
                         if (currentID == lowestFreeId)

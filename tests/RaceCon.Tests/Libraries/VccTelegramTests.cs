@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using NORREFEN.Data.VCCCommunication;
+using NORREFEN.Data.VCCCommunication.FileManagement;
 using Xunit;
 
 namespace RaceCon.Tests.Libraries
@@ -47,6 +49,13 @@ namespace RaceCon.Tests.Libraries
             Assert.Equal(ConnectorEntry.FromData(7, "gear", version).Data, back.ConnectorEntries[1].Data);
             Assert.Equal("gear", back.ConnectorEntries[1].GetData<string>(version));
             Assert.Equal(42, back.ConnectorEntries[2].GetData<int>(version));
+        }
+
+        [Fact]
+        public void NextFreeConfigTripleSkipsNumbersInUseInAnyOrder()
+        {
+            var entries = new List<ConfigEntry> { new ConfigEntry(1, "FBCFG002.CFG", "b"), new ConfigEntry(1, "FBCFG001.CFG", "a") };
+            Assert.Equal("FBCFG003", ConfigTriple.GetNextFreeConfigTripleName(entries, "c", 1));
         }
 
         [Fact]
