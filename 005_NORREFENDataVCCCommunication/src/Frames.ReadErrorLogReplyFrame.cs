@@ -52,6 +52,7 @@ namespace NORREFEN.Data.VCCCommunication
             if (data.Length - offset < (ReadErrorLogReplyFrame.FrameHeaderLength + errCount * ErrorLogEntry.Length)) return null;
             offset += ReadErrorLogReplyFrame.FrameHeaderLength;
             ReadErrorLogReplyFrame returnValue = new ReadErrorLogReplyFrame();
+            returnValue.Version = errType;
             for (Int32 count = 0; count < errCount; count++)
             {
                 ErrorLogEntry entry = ErrorLogEntry.Deserialize(data, offset, protocolVersion);
