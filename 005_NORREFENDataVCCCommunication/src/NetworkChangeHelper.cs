@@ -90,7 +90,7 @@ namespace NORREFEN.Data.VCCCommunication
 		#region Static constructor
 		static NetworkChangeHelper()
 		{
-			DefaultRouteMask = IPAddress.Parse("0.0.0.0");
+			DefaultRouteMask = IPAddress.Parse("255.255.0.0");
 			SpecialMask = IPAddress.Parse("169.254.0.0");
 		}
 		#endregion
