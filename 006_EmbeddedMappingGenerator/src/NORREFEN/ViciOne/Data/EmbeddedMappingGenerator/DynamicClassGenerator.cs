@@ -138,7 +138,7 @@ namespace NORREFEN.ViciOne.Data.EmbeddedMappingGenerator
             FieldBuilder fieldBuilder = typeBuilder.DefineField(propertyName, propertyType, FieldAttributes.Public);
 
             //Set MarshalAs(UnmanagedType.ByValTStr) when need to handle string as not System.StringBuilder
-            if (propertyType == typeof(string))
+            if (propertyType == typeof(string) && sizeConst >= 0)
             {
                 // One attribute builder is cached per SizeConst and reused for every string field
                 // of that length.
