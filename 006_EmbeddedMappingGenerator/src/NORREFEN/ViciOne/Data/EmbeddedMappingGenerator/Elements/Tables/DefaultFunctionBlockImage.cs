@@ -131,9 +131,12 @@ namespace NORREFEN.ViciOne.Data.EmbeddedMappingGenerator.Elements.Tables {
             break;
 
             case NotifyCollectionChangedAction.Reset: {
-                    // Clear gives no OldItems, so the total is reset; this also drops the cache
-                    // entry's share while cacheEntry stays set.
+                    // Clear gives no OldItems, so the total is reset to the cache entry's share
+                    // alone, or zero when no cache entry is set.
                     dataSize = 0;
+                    if(cacheEntry != null) {
+                        dataSize = MarshalExtensions.CalculateSizeAccordingAlignment(Marshal.SizeOf(cacheEntry), System.Reflection.Emit.PackingSize.Size4);
+                    }
                 }
 
             break;
