@@ -341,7 +341,7 @@ namespace NORREFEN.ViciOne.Data.EmbeddedMappingGenerator
                     IOSubType = emebddedType.EmbeddedSubDataType,
                     PoolingMode = pollingMode,
                     EvenEnabled = false,
-                    IOLength = IOLength
+                    IOLength = entryIOLength
                   }
                 },
                 SourceBlockImageStart = 0,
