@@ -80,7 +80,8 @@ namespace RaceCon.GuiLayer
 
             if (this.bus.IsFDSupported)
             {
-                var valueFD = EnumDesc.GetValue<CanBus.BaudrateFD>((string)this.cmbNom.SelectedItem);
+                this.gbData.Enabled = true;
+                var valueFD = EnumDesc.GetValue<CanBus.BaudrateFD>((string)this.cmbData.SelectedItem);
                 this.nudSJWNom.Enabled = this.nudTseg2Nom.Enabled = this.nudTseg1Nom.Enabled = (valueFD > 0);
             }
         }
