@@ -594,7 +594,7 @@ namespace RaceCon.GuiLayer
 
             // Property changes on the device or its descendants refresh both the table and the
             // capacity controls.
-            if (element == BoxElement || BoxElement.isChild(element))
+            if (element == BoxElement || element.isChild(BoxElement))
             {
                 switch (action)
                 {
@@ -1190,8 +1190,11 @@ namespace RaceCon.GuiLayer
             if(container != null)
             {
                 CanInCheck check = Platform.getCanInCheck(container);
-                mCANInIDs.setValue(check.MaxCanInIds, Platform.getCanInIdsCount());
-                mCANInChannels.setValue(check.MaxCanInChannels, Platform.getCanInChannelsCount());
+                if (check != null)
+                {
+                    mCANInIDs.setValue(check.MaxCanInIds, Platform.getCanInIdsCount());
+                    mCANInChannels.setValue(check.MaxCanInChannels, Platform.getCanInChannelsCount());
+                }
             }
 
             CanOutChannelContainer outContainer = BoxElement.getBoxElement<CanOutChannelContainer>();
