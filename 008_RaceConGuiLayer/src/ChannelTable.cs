@@ -513,7 +513,7 @@ namespace RaceCon.GuiLayer
 				var dstChn = data.getElements<Channel>()[0];
 				if (mChannelsCache == null || mChannelsGroupType != lg.GetType())
 					BuildChannelCache(lg);
-				if (mChannelsCache.Contains(dstChn))
+				if (mChannelsCache?.Contains(dstChn) == true)
 				{
 					var cp = dgvChannels.PointToClient(new Point(e.X, e.Y));
 					var ht = dgvChannels.HitTest(cp.X, cp.Y);
@@ -542,7 +542,7 @@ namespace RaceCon.GuiLayer
 				// group.
 				for (int i = channels.Count - 1; i >= 0; i--)
 				{
-					if (mChannelsCache.Contains(channels[i]))
+					if (mChannelsCache?.Contains(channels[i]) == true)
 					{
 						e.Effect = e.AllowedEffect;
 						return;
@@ -574,7 +574,7 @@ namespace RaceCon.GuiLayer
 					{
 						var dstChn = data.getElements<Channel>()[0];
 						// Relies on the mChannelsCache filled during DragOver for this same drag.
-						if (mChannelsCache.Contains(dstChn) && lg.canAdd(dstChn))
+						if (mChannelsCache?.Contains(dstChn) == true && lg.canAdd(dstChn))
 						{
 							var cp = dgvChannels.PointToClient(new Point(e.X, e.Y));
 							var ht = dgvChannels.HitTest(cp.X, cp.Y);
@@ -1284,7 +1284,7 @@ namespace RaceCon.GuiLayer
 		{
 			int tmpIdx;
 			var selection = dgvChannels.getSelectedItems(mDisplayedLCs, out tmpIdx)?.
-				OfType<LoggingChannelC60>().Where(x => !x.IsProtected() || !x.isDataVisible(true));
+				OfType<LoggingChannelC60>().Where(x => !x.IsProtected() && x.isDataVisible(true));
 			if (selection == null || !selection.Any())
 				return false;
 
