@@ -475,7 +475,7 @@ namespace RaceCon.GuiLayer
                         cell.Images = new[] { CachedResources.condition_offline };
                         // The cell shows the offline icon and "---" unless the channel has a valid
                         // measured value.
-                        if (sourceMSI.isMeasuredValueValid())
+                        if (sourceMSI != null && sourceMSI.isMeasuredValueValid())
                         {
                             double measuredValue = sourceMSI.getValue(true);
                             if (sourceMSI.isVerbalConversion())
@@ -967,10 +967,10 @@ namespace RaceCon.GuiLayer
                     case 2:
                         {
                             PinChannelMsi xmsi = x.getDirectBoxElement<PinChannelMsi>();
-                            string strX = xmsi.isMeasuredValueValid() ? xmsi.getValue(true).ToString("N") : "---";
+                            string strX = xmsi != null && xmsi.isMeasuredValueValid() ? xmsi.getValue(true).ToString("N") : "---";
 
                             PinChannelMsi ymsi = y.getDirectBoxElement<PinChannelMsi>();
-                            string strY = ymsi.isMeasuredValueValid() ? ymsi.getValue(true).ToString("N") : "---";
+                            string strY = ymsi != null && ymsi.isMeasuredValueValid() ? ymsi.getValue(true).ToString("N") : "---";
 
                             // The value column compares formatted text, not numbers, so "10.00"
                             // sorts before "9.00".
