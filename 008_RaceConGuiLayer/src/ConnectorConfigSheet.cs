@@ -256,9 +256,14 @@ namespace RaceCon.GuiLayer
         {
             ConfigurableConnectors = ((ECU)ppm2.DLP).Features.GetConfigurableConnectors().ToList();
             // With no configurable connectors the hosting parent is disposed and no rows are
-            // built.
+            // built. Before the sheet has a parent, the rebuild waits for the next idle tick.
             if (ConfigurableConnectors.Count == 0)
             {
+                if (Parent == null)
+                {
+                    rebuildSheet = true;
+                    return;
+                }
                 Parent.Dispose();
                 return;
             }
