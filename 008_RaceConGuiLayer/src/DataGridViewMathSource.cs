@@ -37,7 +37,7 @@ namespace RaceCon.GuiLayer
             // not drawn twice.
             paintParts = (paintParts & ~DataGridViewPaintParts.ContentForeground);
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
-            string text = value.ToString();
+            string text = value?.ToString() ?? string.Empty;
             bool flag = (cellState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected;
             // Every character advances by the width of 'M'; boxes line up with the text only for a
             // monospaced font.
