@@ -234,6 +234,7 @@ private void updateTelemetryChannel(BoxElement boxElement, BoxElementAction acti
    {
    case BoxElementAction.Added:
    case BoxElementAction.Changed:
+   case BoxElementAction.Removed:
       mUpdatePending = true;
       break;
    }
