@@ -167,6 +167,7 @@ namespace RaceCon.GuiLayer
         pnlInfo.Text = Resources.strFmtUSBWait;
 
         // Do Format
+        mErrorCode = 0;
         mBFSDevice.formatCard( (uint) cmbMaxFiles.SelectedItem);        
         }
       }
@@ -233,8 +234,8 @@ namespace RaceCon.GuiLayer
 
     void IDeviceControllerObserver.onError(IDeviceController device, uint deviceErrorCode)
       {
-      // Only stored here; it is read when progress reaches its maximum. It is never reset, so
-      // after one failure a later format also reports failure.
+      // Only stored here; it is read when progress reaches its maximum. It is reset each time
+      // a format is started.
       mErrorCode = deviceErrorCode;
       }
 
