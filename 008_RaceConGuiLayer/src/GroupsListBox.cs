@@ -335,6 +335,18 @@ namespace RaceCon.GuiLayer
 
         private void textBoxRenameGroup_Leave(object sender, EventArgs e)
         {
+            LoggingGroup loggingGroup = tbRename.Tag as LoggingGroup;
+            try
+            {
+                if (loggingGroup != null)
+                    loggingGroup.ValidateName(tbRename.Text, loggingGroup.Parent);
+            }
+            catch (NameValidationException)
+            {
+                // An invalid name is dropped when focus leaves, as with Escape.
+                hideTextBox();
+                return;
+            }
             this.renameGroup();
             hideTextBox();
         }
