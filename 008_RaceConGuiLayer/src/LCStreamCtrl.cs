@@ -91,6 +91,7 @@ namespace RaceCon.GuiLayer
          // Update control data
          // Enable logging stream
          cbEnable.Checked = lc.EnableLoggingStream;
+         tlpMain.Visible = true;
          // Settings stay editable only while lc is unprotected and the stream is enabled.
          tlpMain.Enabled = !isProtected && cbEnable.Checked;
 
@@ -116,7 +117,7 @@ namespace RaceCon.GuiLayer
 
          // Targets are compared by reference, index by index, and the list is rebuilt only when
          // they differ, so otherwise the current selection stays.
-         bool targetsAreSame = cmbDevice.Items.Count > 0 &&
+         bool targetsAreSame = cmbDevice.Items.Count == targets.Length &&
             !targets.Where((t, v) => t != cmbDevice.Items[v]).Any();
          if (!targetsAreSame)
          {
