@@ -148,6 +148,8 @@ namespace RaceCon.GuiLayer
 
         private void updateFromGUI(object sender, System.EventArgs e)
         {
+            if (!mInitialized)
+                return;
             Control ctrl = (Control) sender;
 
             if (sender == cmbApp)
