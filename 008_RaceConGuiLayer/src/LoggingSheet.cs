@@ -323,9 +323,11 @@ public sealed class LoggingSheet : BaseSheet, ISupportsKeyboardDrop
     {
         bool isProtected = BoxElement?.IsProtected(false) ?? false;
 
-        tsbAddChannel.Enabled = IsAddChannelEnabled();
-        tsbEditChannel.Enabled = IsEditChannelEnabled();
-        tsbDeleteChannel.Enabled = IsDeleteChannelEnabled();
+        enableToolStripButtons(mChannelTable.GetSelection()?.OfType<LoggingChannelBase>().ToList());
+        if (isProtected)
+        {
+            tsbAddChannel.Enabled = tsbEditChannel.Enabled = tsbDeleteChannel.Enabled = false;
+        }
 
         // The table is rebuilt on the next idle pass, not here.
         mChannelTable.UpdateTablePending = true;
@@ -483,6 +485,9 @@ public sealed class LoggingSheet : BaseSheet, ISupportsKeyboardDrop
             switch (keyData)
             {
                 case Keys.Delete:
+                    if (!IsContentShown || mGroupSettingsCtrl.ContainsFocus)
+                        break;
+
                     if (tsbDeleteChannel.Enabled)
                         tsbDeleteChannel_Click(tsbDeleteChannel, EventArgs.Empty);
 
