@@ -90,7 +90,7 @@ namespace RaceCon.GuiLayer
                 //
                 // Special update mechanisms for descendants:
                 //
-                if (object.Equals(element, BoxElement) || BoxElement.isChild(element))
+                if (object.Equals(element, BoxElement) || element.isChild(BoxElement))
                 {
                     if (action == BoxElementAction.eGATshowGroups)
                     {
