@@ -570,7 +570,7 @@ namespace RaceCon.GuiLayer
                     case 0: e.FilterContents[source.Name] = source.Name; break;
                     case 1:
                         {
-                            var f = source is MathSource ? (source as MathSource).Formula : source.Description;
+                            var f = source is MathSource msf ? MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(msf, msf.Formula, typeof(MathChannelRef)) : source.Description;
                             e.FilterContents[f] = f;
                             break;
                         }
