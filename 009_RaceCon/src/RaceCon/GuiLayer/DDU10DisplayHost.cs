@@ -154,9 +154,13 @@ namespace RaceCon.GuiLayer
 
           break;
         case DDUXElement de:
-          // A changed display element replaces the selection as the element whose properties are
-          // shown.
-          selected = de;
+          // A changed display element refreshes the properties only when it is the selected
+          // element.
+          if (de != selected)
+          {
+            return;
+          }
+
           break;
       }
 
