@@ -59,7 +59,7 @@ namespace RaceCon.GuiLayer
                         result = textX.CompareTo(textY);
                         break;
 
-                    case 4:  // Condition
+                    case 3:  // Condition
                         XmlDisplayAlarmElement alarmX = x as XmlDisplayAlarmElement;
                         XmlDisplayAlarmIconElement alarmIconX = x as XmlDisplayAlarmIconElement;
                         Channel channelX = ((alarmX != null) ? alarmX.LimitChannel : alarmIconX.LimitChannel);
@@ -83,6 +83,17 @@ namespace RaceCon.GuiLayer
                             result = -1;
                         }
 
+                        break;
+
+                    case 4:  // Device
+                        Channel limitX = DisplayAlarmsSheet.getLimitChannel(x);
+                        Channel limitY = DisplayAlarmsSheet.getLimitChannel(y);
+                        Device deviceX = (limitX != null) ? limitX.getDevice() : null;
+                        Device deviceY = (limitY != null) ? limitY.getDevice() : null;
+                        string deviceNameX = (deviceX != null) ? deviceX.Name : string.Empty;
+                        string deviceNameY = (deviceY != null) ? deviceY.Name : string.Empty;
+
+                        result = deviceNameX.CompareTo(deviceNameY);
                         break;
 
                     case 5:  // Expression
