@@ -572,7 +572,9 @@ namespace RaceCon.GuiLayer {
                 btnTemplate.Text = menu.Text;
                 btnTemplate.Tag = menu.Tag;
 
-                AddAlarmElement(SelectedArea, menu.Tag as MxeElement);
+                if (SelectedArea is DisplayAlarmArea alarmArea) {
+                    AddAlarmElement(alarmArea, menu.Tag as MxeElement);
+                }
             }
         }
 
