@@ -120,5 +120,16 @@ namespace RaceCon.Tests.Displays
             CmdStack.undo();
             Assert.Empty(top.ChildElements.OfType<MenuPage>());
         }
+
+        [Fact]
+        public void A_menu_element_selected_in_another_view_is_selected_in_the_tree()
+        {
+            MenuPage top = mMenu.getDirectBoxElement<MenuPage>();
+            var tree = Field<TreeView>("tvMenuItems");
+            tree.SelectedNode = null;
+
+            mSheet.ElementSelect(this, new BoxElementSet(top), SelectionChangeMode.New);
+            Assert.Same(top, tree.SelectedNode?.Tag);
+        }
     }
 }

@@ -182,7 +182,7 @@ namespace RaceCon.GuiLayer
             base.ElementSelect(sender, boxElementSet, selectionChangeMode);
 
             // Ignores selections that are not menu elements or that belong to another menu.
-            if (!IsHandleCreated || !(boxElementSet.getFirstKey() is MenuElement menuElement) || !BoxElement.isChild(menuElement))
+            if (!IsHandleCreated || !(boxElementSet.getFirstKey() is MenuElement menuElement) || !menuElement.isChild(BoxElement))
                 return;
 
             tvMenuItems.SelectedNode = TryGetNodeByTag(menuElement);
