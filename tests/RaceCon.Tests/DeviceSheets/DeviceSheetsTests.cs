@@ -281,6 +281,35 @@ namespace RaceCon.Tests.DeviceSheets
         }
 
         /// <summary>
+        /// A brightness typed into the display settings' grid (DisplaySettingsSheet.BrightnessDataGrid)
+        /// is undone: the display gets its old value back.
+        /// </summary>
+        [Fact]
+        public void A_brightness_typed_into_the_display_settings_grid_is_undone()
+        {
+            Form mainView = StartMainWindow();
+            try
+            {
+                var (display, view) = OpenNewDisplay(mainView, new DDUS2Plus(), DisplayTypes.DDU7);
+                var grid = Field<DataGridView>(Descendants(view.Control).OfType<DDUS2PlusDisplaySettingsSheet>().Single(), "dgvBgBrightness");
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "50";
+                grid.NotifyCurrentCellDirty(true);
+                Assert.True(grid.EndEdit());
+                Assert.Equal((byte)50, display.Brightness[1].Brightness);
+
+                CmdStack.undo();
+                Assert.Equal((byte)76, display.Brightness[1].Brightness);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(mainView);
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
         /// A toolbox element dragged from the main window's display elements onto a DDU8 page
         /// (DisplayCtrlSheetDDU8's drag and drop) is placed there as the page's element, one undo step.
         /// </summary>

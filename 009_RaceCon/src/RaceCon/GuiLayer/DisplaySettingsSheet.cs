@@ -714,7 +714,7 @@ namespace RaceCon.GuiLayer
                 if (e.RowIndex < 0 || e.RowIndex >= RowCount || e.ColumnIndex < 0 || e.ColumnIndex >= ColumnCount)
                     return;
 
-                BoxElement.DisplayBrightness[] brightnessSettings = groupDisplay.Brightness;
+                BoxElement.DisplayBrightness[] brightnessSettings = groupDisplay.Brightness.Select(b => (BoxElement.DisplayBrightness)b.Clone()).ToArray();
 
                 // Taken from the edited cell only and used just for the undo description.
                 byte oldValue = e.RowIndex == 0 ? brightnessSettings[e.ColumnIndex].Brightness : brightnessSettings[e.ColumnIndex].LEDsBrightness[0];
