@@ -72,9 +72,9 @@ namespace RaceCon.GuiLayer
             Common.MS6DeviceDescription.Entry selectedEntry = (Common.MS6DeviceDescription.Entry)this.cmbType.SelectedItem;
             this.pnlLabelToDisplay.Text = selectedEntry.Tooltip;
 
-            Model.MenuFunctionSpecialFunction msf = (Model.MenuFunctionSpecialFunction)this.item.Function;
+            Model.MenuFunctionSpecialFunction msf = this.item.Function as Model.MenuFunctionSpecialFunction;
 
-            if (!object.Equals(selectedEntry, msf.Entry))
+            if ((msf == null) || !object.Equals(selectedEntry, msf.Entry))
             {
                 Common.CmdStack.add(new Model.CmdValueChanged(
                     this.item,
