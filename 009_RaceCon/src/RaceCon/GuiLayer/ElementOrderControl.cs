@@ -64,6 +64,9 @@ namespace RaceCon.GuiLayer
 				}
 			}
 
+			if (Page == null)
+				return;
+
 			Reselect(newSelection);
 		}
 
@@ -97,7 +100,7 @@ namespace RaceCon.GuiLayer
 					// The order changed, so rows are rebuilt and the selection is mapped onto its
 					// new row positions.
 					SetPage(Page);
-					Reselect(SelectionController.SelectedElements.Keys.ToList());
+					Reselect(SelectionController.SelectedElements.Keys.Where(x => Page.ChildElements.IndexOf(x) >= 0).ToList());
 					break;
 				case BoxElementAction.TemplateAllocationUpdate:
 					dgvDisplayElements.Invalidate();
