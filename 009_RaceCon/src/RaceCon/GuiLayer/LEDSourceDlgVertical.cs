@@ -224,7 +224,7 @@ namespace RaceCon.GuiLayer
             {
                 DialogResult res = TaskDialog.MessageBox(this, Application.ProductName,
                     string.Format(Resources.strDeleteLedSourcesTitle, selectedIndexes.Count),
-                    Resources.strDeleteLedSourcesContent, TaskDialogButtons.None, SysIcons.Question);
+                    Resources.strDeleteLedSourcesContent, TaskDialogButtons.Yes | TaskDialogButtons.No, SysIcons.Question);
                 if (res == DialogResult.No)
                 {
                     return;
