@@ -944,10 +944,10 @@ namespace RaceCon.GuiLayer
                             this.dgvLEDPatterns.UpdateCellValue(1, i);
                         }
                         break;
-                    // Any style other than Off, BlinkFast and BlinkSlow throws here on the timer
-                    // tick.
+                    // Any style other than BlinkFast and BlinkSlow is drawn steady, so the timer
+                    // tick leaves it alone.
                     default:
-                        throw new NotSupportedException(pattern.Style.ToString());
+                        break;
                 }
             }
         }
