@@ -406,6 +406,7 @@ namespace RaceCon.Common
             public Int32 MaxInstances;
 
             public List<BCOutput> Outputs;
+            [XmlIgnore]
             public List<AwmConfig> AwmConfigs
             {
                 get
@@ -423,6 +424,19 @@ namespace RaceCon.Common
                             AwmConfigsDict[cfg.name] = cfg;
                         }
                     }
+                }
+            }
+
+            [XmlArray("AwmConfigs")]
+            public AwmConfig[] AwmConfigsArray
+            {
+                get
+                {
+                    return AwmConfigsDict.Values.ToArray();
+                }
+                set
+                {
+                    AwmConfigs = value == null ? null : new List<AwmConfig>(value);
                 }
             }
         }
