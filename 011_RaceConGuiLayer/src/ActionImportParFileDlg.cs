@@ -169,7 +169,7 @@ namespace RaceCon.GuiLayer
             {
                 // Starts from the folder of the current entry, for example "C:\data" for
                 // "C:\data\*.par".
-                folderBrowserDlg.SelectedPath = Path.GetDirectoryName(ImportFileName);
+                folderBrowserDlg.SelectedPath = string.IsNullOrEmpty(ImportFileName) ? string.Empty : Path.GetDirectoryName(ImportFileName);
                 if (folderBrowserDlg.ShowDialog(this) == DialogResult.OK)
                 {
                     // A chosen folder becomes a "*.par" pattern, which satisfies the wildcard
