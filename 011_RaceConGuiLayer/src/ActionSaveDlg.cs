@@ -83,6 +83,7 @@ namespace RaceCon.GuiLayer
             }
 
             mParentDevice = parentDevice;
+            nudCounterStartValue.Maximum = uint.MaxValue;
 
             mToolTip.SetToolTip(txtFilenamePattern, Resources.strActionSaveFileNamePatternDesc);
             mToolTip.SetToolTip(nudCounterStartValue, Resources.strActionSaveStartValueDesc);
@@ -106,7 +107,7 @@ namespace RaceCon.GuiLayer
                 txtFilenamePattern.Text = string.IsNullOrEmpty(((MacroActionRepresentationSaveWP)action).FileNamePattern) ? RcSettings.Default.ActionSaveWpFilePattern : ((MacroActionRepresentationSaveWP)action).FileNamePattern;
                 txtSavePath.Text = string.IsNullOrEmpty(((MacroActionRepresentationSaveWP)action).PathName) ? ApplicationPaths.AppLastActionWpSavePath : ((MacroActionRepresentationSaveWP)action).PathName;
                 // The counter start comes only from the remembered setting, never from the action,
-                // and the maximum is only raised later at line 147.
+                // and the maximum is already raised before this point.
                 nudCounterStartValue.Value = RcSettings.Default.ActionSaveWpFileCount;
                 // The reset target is the pattern the action already had, falling back to the
                 // remembered setting, so Reset restores the action's own pattern rather than a

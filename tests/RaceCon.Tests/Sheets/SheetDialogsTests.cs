@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RaceCon.Common;
@@ -78,6 +79,26 @@ namespace RaceCon.Tests.Sheets
             finally
             {
                 Application.ThreadException -= onError;
+            }
+        }
+
+        [Fact]
+        public void The_save_work_page_action_dialog_opens_with_a_remembered_counter_above_100()
+        {
+            uint remembered = RcSettings.Default.ActionSaveWpFileCount;
+            RcSettings.Default.ActionSaveWpFileCount = 500;
+            try
+            {
+                var action = new MacroActionRepresentationSaveWP(new ActionSaveWP()) { FileExtension = "hex" };
+                Type dialogType = typeof(CANInMsgDlg).Assembly.GetType("RaceCon.GuiLayer.ActionSaveDlg", true);
+                using (var dialog = (Form)Activator.CreateInstance(dialogType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new Macro("Save"), action, null }, null))
+                {
+                    Assert.Equal(500, ((NumericUpDown)dialog.Controls.Find("nudCounterStartValue", true)[0]).Value);
+                }
+            }
+            finally
+            {
+                RcSettings.Default.ActionSaveWpFileCount = remembered;
             }
         }
     }
