@@ -222,11 +222,10 @@ namespace RaceCon.GuiLayer
         {
             Button btn = this.getButton(GardeVik.DialogForm.ButtonsType.OK);
 
-            // OK needs an input channel plus the selected comparison target: non-empty constant
-            // text, or a compare channel. Text that fails to parse still enables OK and is saved
-            // as NaN.
+            // OK needs an input channel plus the selected comparison target: constant text that
+            // parses as a number, or a compare channel.
             btn.Enabled = this.cmbInputChannel.SelectedItem != null &&
-                            (this.rbConstantValue.Checked && this.tbConstantValue.Text.Length > 0
+                            (this.rbConstantValue.Checked && this.tbConstantValue.getValue(out double _)
                             || !this.rbConstantValue.Checked && this.cmbCompareChannel.SelectedItem != null);
         }
 
