@@ -30,17 +30,21 @@ namespace RaceCon.GuiLayer
 
     ~DragDropMenuController()
     {
-      Dispose();
+      Dispose(false);
     }
 
     public DragDropMenu DragDropMenuHandler { get; set; }
 
     public void Dispose()
     {
-      if (mnuOptions != null)
+      Dispose(true);
+    }
+
+    private void Dispose(bool disposing)
+    {
+      if (disposing && mnuOptions != null)
       {
-        // Teardown is posted to the menu's UI thread because Dispose can also run on the finalizer
-        // thread.
+        // Teardown is posted to the menu's UI thread. The menu is not touched during finalization.
         mnuOptions.BeginInvoke((Action) delegate
         {
           mnuOptions.ItemClicked -= MnuItemsItemClicked;
