@@ -347,6 +347,7 @@ namespace RaceCon.GuiLayer.Measurement
             if (!macro.Execute(true, null))
             {
                 unregisterMacroExecution(macro);
+                SetExecutionFinishedStates(false, macro);
             }
         }
 
