@@ -1289,6 +1289,10 @@ namespace RaceCon.GuiLayer.Measurement
             {
                 List<ICmd> list = new List<ICmd>();
                 clearOSCI(list);
+                foreach (ICmd cmd in list)
+                {
+                    CmdStack.add(cmd, true);
+                }
                 addElement();
             }
 
