@@ -189,8 +189,8 @@ namespace RaceCon.GuiLayer.Measurement
 				num.DescriptionWidthRatio = (float)sac.AutoCellWidth[0] / (float)sac.Size.Width;
 			}
       num.AlarmBlinking = sac.AlarmBlinking;
-      num.AlarmLowEnabled = sac.AlarmBlinking;
-      num.AlarmHighEnabled = sac.AlarmBlinking;
+      num.AlarmLowEnabled = sac.AlarmLowEnabled;
+      num.AlarmHighEnabled = sac.AlarmHighEnabled;
       num.AlarmLow = sac.AlarmLow;
       num.AlarmHigh = sac.AlarmHigh;
       num.AlarmHighColor = sac.AlarmHighColor;

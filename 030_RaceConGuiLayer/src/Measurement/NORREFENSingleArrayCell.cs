@@ -38,8 +38,8 @@ namespace RaceCon.GuiLayer.Measurement
             if (me.Size.Width > 0)
                 ctrl.DescriptionWidthRatio = me.AutoCellWidth[0] / (double)me.Size.Width;
             ctrl.AlarmBlinking = me.AlarmBlinking;
-            ctrl.AlarmLowEnabled = me.AlarmBlinking;
-            ctrl.AlarmHighEnabled = me.AlarmBlinking;
+            ctrl.AlarmLowEnabled = me.AlarmLowEnabled;
+            ctrl.AlarmHighEnabled = me.AlarmHighEnabled;
             ctrl.AlarmLow = me.AlarmLow;
             ctrl.AlarmHigh = me.AlarmHigh;
             ctrl.AlarmHighColor = me.AlarmHighColor;
