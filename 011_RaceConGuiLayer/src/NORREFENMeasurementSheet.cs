@@ -873,7 +873,7 @@ namespace RaceCon.GuiLayer
 				{
 					// Lock and protection flags are re-read each time the sheet is shown, since
 					// they may have changed while it was hidden.
-					mDesigner.ReadOnly = (BoxElement as MeasurementPage).isDesignModeLocked(false) || (BoxElement as MeasurementPage).IsProtected(false); 
+					mDesigner.ReadOnly = mIsRaceMode || (BoxElement as MeasurementPage).isDesignModeLocked(false) || (BoxElement as MeasurementPage).IsProtected(false); 
 				}
 
 				UpdateTimer.Start();
@@ -1037,6 +1037,14 @@ namespace RaceCon.GuiLayer
 
 		internal void createDesigner()
 		{
+			CmdStack.removeObserver( this );
+			CmdStack.registerObserver( this );
+			foreach (KeyValuePair<Type, BarButtonItem> item in measurementElementAlternatives)
+			{
+				item.Value.ItemClick -= new ItemClickEventHandler(btnChangeToNew_ItemClick);
+				item.Value.ItemClick += new ItemClickEventHandler(btnChangeToNew_ItemClick);
+			}
+
 			mDesigner = new DesignSurface();
 
 			MeasurementPage page = BoxElement as MeasurementPage;
@@ -1509,7 +1517,7 @@ namespace RaceCon.GuiLayer
 		            MeasurementPage page = BoxElement as MeasurementPage;
 		            if (page != null)
 		            {
-		                mDesigner.ReadOnly = page.isDesignModeLocked(false) || page.IsProtected(false);
+		                mDesigner.ReadOnly = mIsRaceMode || page.isDesignModeLocked(false) || page.IsProtected(false);
 		            }
 		        }
 

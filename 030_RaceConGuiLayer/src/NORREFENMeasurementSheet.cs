@@ -213,7 +213,7 @@ namespace RaceCon.GuiLayer
 					// properties and looks may have changed in page or a child item
 					if (action == BoxElementAction.Changed || action == BoxElementAction.Resized)
 					{
-						mDesigner.ReadOnly = page.isDesignModeLocked(false) || page.IsProtected(false);
+						mDesigner.ReadOnly = mIsRaceMode || page.isDesignModeLocked(false) || page.IsProtected(false);
 						BackColor = mDesigner.BackColor = page.BackColor;
 						Invalidate();
 					}
@@ -353,7 +353,7 @@ namespace RaceCon.GuiLayer
 				}
 
 				if (BoxElement is MeasurementPage page)
-					mDesigner.ReadOnly = page.isDesignModeLocked(false) || page.IsProtected(false);
+					mDesigner.ReadOnly = mIsRaceMode || page.isDesignModeLocked(false) || page.IsProtected(false);
 
 				mSelectedContainer = null;
 				Focus();
