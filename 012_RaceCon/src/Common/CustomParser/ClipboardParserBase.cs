@@ -31,8 +31,8 @@ namespace Common.CustomParser {
 
             for (Int32 i = 0; i < lines.Length; i++) {
                 var vals = lines[i].Split(new[] { columnSeparator }, StringSplitOptions.None);
-                // A row with a different field count is skipped, and its matrix row stays null.
-                if (vals.Length != columnCount) {
+                // A row with a different field count, unless its quoted last field holds separators, is skipped, and its matrix row stays null.
+                if (vals.Length < columnCount || (vals.Length > columnCount && !vals[columnCount - 1].StartsWith("\""))) {
                     RcLogger.Warn(typeof (ClipboardParserBase), "Invalid line in data to parse: " + lines[i]);
                     continue;
                 }
