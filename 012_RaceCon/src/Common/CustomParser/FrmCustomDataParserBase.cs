@@ -253,7 +253,7 @@ namespace Common.CustomParser
 
             // Only a right-click on the header row opens the menu; clicks on cells or other
             // buttons are ignored.
-            if(pos.RowIndex != -1 || e.Button != MouseButtons.Right) return;
+            if(pos.RowIndex != -1 || pos.ColumnIndex < 0 || e.Button != MouseButtons.Right) return;
 
             foreach(ToolStripItem item in cmsColumnHeader.Items)
             {
