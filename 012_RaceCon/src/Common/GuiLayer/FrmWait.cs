@@ -34,9 +34,24 @@ namespace Common.GuiLayer {
 
         #region Event Handler #########################################
 
+        private bool sysCloseRequested;
+
+        protected override void WndProc(ref Message m) {
+            const int WM_SYSCOMMAND = 0x0112;
+            const int SC_CLOSE = 0xF060;
+            if (m.Msg == WM_SYSCOMMAND && (m.WParam.ToInt64() & 0xFFF0) == SC_CLOSE) {
+                sysCloseRequested = true;
+            }
+            try {
+                base.WndProc(ref m);
+            } finally {
+                sysCloseRequested = false;
+            }
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e) {
             // The user must not close the wait dialog; it is closed by the running operation
-            if (e.CloseReason == CloseReason.UserClosing) {
+            if (e.CloseReason == CloseReason.UserClosing && sysCloseRequested) {
                 e.Cancel = true;
             }
             base.OnFormClosing(e);
