@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -97,12 +98,21 @@ namespace Common.GuiLayer.Utils {
                 return;
             }
             var dialog = dialogFactory();
+            Exception error = null;
             dialog.Shown += (__, ___) => {
-                execute();
-                dialog.Close();
-                dialog.Dispose();
+                try {
+                    execute();
+                } catch (Exception e) {
+                    error = e;
+                } finally {
+                    dialog.Close();
+                    dialog.Dispose();
+                }
             };
             dialog.ShowDialog(owner);
+            if (error != null) {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
         }
 
         public static TReturn RunWithDialog<T, TReturn>(Func<T> dialogFactory, Func<TReturn> execute, IWin32Window owner, bool withDialog = true) where T : Form {
@@ -117,12 +127,21 @@ namespace Common.GuiLayer.Utils {
             }
             var dialog = dialogFactory();
             var result = default(TReturn);
+            Exception error = null;
             dialog.Shown += (__, ___) => {
-                result = execute();
-                dialog.Close();
-                dialog.Dispose();
+                try {
+                    result = execute();
+                } catch (Exception e) {
+                    error = e;
+                } finally {
+                    dialog.Close();
+                    dialog.Dispose();
+                }
             };
             dialog.ShowDialog(owner);
+            if (error != null) {
+                ExceptionDispatchInfo.Capture(error).Throw();
+            }
             return result;
         }
     }
