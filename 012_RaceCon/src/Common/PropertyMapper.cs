@@ -325,8 +325,7 @@ namespace Common
         /// <returns>The value of the property on the supplied <paramref name="left"/> object.</returns>
         public object GetLeft(object left)
         {
-            // The converter is applied only when reading for assignment; PropertiesAreEqual
-            // compares the raw values without it.
+            // The converter is applied both when reading for assignment and in PropertiesAreEqual.
             return LeftConverter(Left.GetValue(left, null));
         }
 
@@ -348,9 +347,9 @@ namespace Common
         /// <returns>True if the two values are equal, false otherwise.</returns>
         public bool PropertiesAreEqual(object leftOwner, object rightOwner)
         {
-            // Compares the raw values without the converters, so a converter changes what is
-            // written but not whether a mapping counts as changed.
-            return Comparer(Left.GetValue(leftOwner, null), Right.GetValue(rightOwner, null));
+            // Compares the converted values, so a converter changes both what is written and
+            // whether a mapping counts as changed.
+            return Comparer(GetLeft(leftOwner), GetRight(rightOwner));
         }
 
         /// <summary>
