@@ -33,6 +33,19 @@ namespace RaceCon.Tests.Libraries
         }
 
         [Fact]
+        public void DataReachingPastBothEndsOfASegmentFillsOnlyTheSegment()
+        {
+            var file = (DataFileBase)DataFileBase.openDataFile(new MemoryStream(Encoding.ASCII.GetBytes(":10100000101112131415161718191A1B1C1D1E1F68\n:00000001FF\n")), false);
+            var input = Enumerable.Range(0x80, 32).Select(b => (byte)b).ToArray();
+
+            Assert.False(file.setDataBytes(0x0FF8, input));
+
+            Assert.Equal(16u, file.MemorySegmentList.Single().Size);
+            Assert.True(file.getDataBytes(0x1000, 16, out byte[] read));
+            Assert.Equal(input.Skip(8).Take(16), read);
+        }
+
+        [Fact]
         public void ARecordWithAWrongChecksumIsRefused()
         {
             var bad = Encoding.ASCII.GetBytes(":10100000101112131415161718191A1B1C1D1E1F00\n:00000001FF\n");

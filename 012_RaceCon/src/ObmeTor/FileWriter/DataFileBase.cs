@@ -164,6 +164,9 @@ namespace RaceCon.FileWriter
                     // lenToCopy is limited to length of buffer to copy from
                     lenToCopy = (lenToCopy > lenIn) ? lenIn : lenToCopy;
 
+                    // lenToCopy is limited to the room left in seg from offset
+                    lenToCopy = (lenToCopy > seg.Size - offset) ? seg.Size - offset : lenToCopy;
+
                     // Check for segment overlapping
                     if (lenToCopy > seg.Size)
                     {
