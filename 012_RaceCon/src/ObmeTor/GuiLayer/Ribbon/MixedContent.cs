@@ -372,7 +372,7 @@ namespace ObmeTor.GuiLayer.Ribbon
             // Refresh is passed on to every contributor whether or not it is already showing.
             // Nested mixed providers pass it further down.
             foreach (IRibbonContentProvider provider in Providers)
-                provider.RefreshRibbonContent(resources);
+                provider?.RefreshRibbonContent(resources);
         }
 
         /// <summary>
@@ -384,7 +384,7 @@ namespace ObmeTor.GuiLayer.Ribbon
             //For each content provider
             foreach (IRibbonContentProvider provider in Providers)
                 //If content doesn't registered previously
-                if (!RibbonContentManager.Instance.IsShowed(provider))
+                if (provider != null && !RibbonContentManager.Instance.IsShowed(provider))
                     //Registers content provider
                     provider.RegisterRibbonHandler(resources);
         }
@@ -398,7 +398,7 @@ namespace ObmeTor.GuiLayer.Ribbon
             //For each content provider
             foreach (IRibbonContentProvider provider in Providers)
                 //If content is not registered currently in the scope
-                if (!RibbonContentManager.Instance.IsShowed(provider))
+                if (provider != null && !RibbonContentManager.Instance.IsShowed(provider))
                     //Unregisters content provider
                     provider.UnregisterRibbonHandler(resources);
         }
