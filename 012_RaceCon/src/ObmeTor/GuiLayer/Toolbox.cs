@@ -127,8 +127,10 @@ namespace ObmeTor.GuiLayer
             // The lookup state is kept in static fields shared by all Toolbox instances. The
             // search only runs when the name differs from the previous call, so repeated calls
             // with the same name walk on through that category. Names match ignoring case.
-            if (mPrevCategoryName != categoryName)
+            if (categoryName != null && mPrevCategoryName != categoryName)
             {
+                mPrevCategory = null;
+                mPrevCategoryName = null;
                 for (int i = 0; i < this.listBox.ToolDataRoot.ToolDataCategories.Count; i++)
                 {
                     cat = this.listBox.ToolDataRoot.ToolDataCategories[i] as ToolDataCategory;
