@@ -65,9 +65,16 @@ namespace RaceCon.Common
         /// <returns>A hash code for the current Object.</returns>
         public override int GetHashCode()
         {
-            // The hash is reference based, so two lists that are Equals can still hash differently
-            // and do not match as dictionary keys.
-            return base.GetHashCode();
+            // The hash is built from the values in order, so two lists that are Equals hash alike.
+            int hash = this.Count;
+            unchecked
+            {
+                for (int i=0; i<this.Count; i++)
+                {
+                    hash = hash * 31 + (this[i] == 0 ? 0 : this[i].GetHashCode());
+                }
+            }
+            return hash;
         }
 
         #endregion /Overriding Object class methods
