@@ -89,8 +89,8 @@ namespace RaceCon.Common
         /// </summary>
         public static void execute()
         {
-            // Being called with mStackPointer at -1 would throw on the index below.
-            if (mCommands.Count <= mStackPointer)
+            // A negative mStackPointer would throw on the index below, so it returns early.
+            if (mStackPointer < 0 || mCommands.Count <= mStackPointer)
             {
                 return; // nothing to do
             }
@@ -368,9 +368,11 @@ namespace RaceCon.Common
                 notifyActionListProcessed();
             }
 
-            // On an empty stack this moves the pointer to -2. Only a later add() brings it back to
-            // -1 or higher; undo and execute behave differently below -1.
-            mStackPointer--;
+            // On an empty stack the pointer stays at -1.
+            if (mStackPointer > -1)
+            {
+                mStackPointer--;
+            }
 
             foreach (var observer in mObservers)
             {
