@@ -31,13 +31,17 @@ namespace RaceCon.Common
 		private static FieldInfo[] GetFields(Type t)
 		{
 			FieldInfo[] results;
-			return Fields.TryGetValue(t, out results) ? results : Trampoline.Run(() => CollectFields(t, Trampoline.Done));
+			bool found;
+			lock (Fields) found = Fields.TryGetValue(t, out results);
+			return found ? results : Trampoline.Run(() => CollectFields(t, Trampoline.Done));
 		}
 		
 		internal static Trampoline.Bounce<FieldInfo[]> CollectFields(Type t, Func<FieldInfo[], Trampoline.Bounce<FieldInfo[]>> continuation)
 		{
 			FieldInfo[] results;
-			if (Fields.TryGetValue(t, out results)) return Trampoline.Continue(() => continuation(results));
+			bool found;
+			lock (Fields) found = Fields.TryGetValue(t, out results);
+			if (found) return Trampoline.Continue(() => continuation(results));
 		
 			// don't flatten the hierarchy just yet as shallow clone should work on all fields including private ones
 			var mine = t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic |
@@ -45,13 +49,13 @@ namespace RaceCon.Common
 			Type baseType = t.BaseType;
 			if (baseType == null)
 			{
-				Fields[t] = mine;
+				lock (Fields) Fields[t] = mine;
 				return Trampoline.Continue(() => continuation(mine));
 			}
 			return Trampoline.Continue(() => CollectFields(baseType, fromBaseType =>
 			{
 				var typeFields = fromBaseType.Concat(mine).ToArray();
-				Fields[t] = typeFields;
+				lock (Fields) Fields[t] = typeFields;
 				return continuation(typeFields);
 			}));
 		}
