@@ -46,6 +46,7 @@ namespace RaceCon.Tests.Common
             Assert.Null(FormulaEvaluator.checkFormulaSyntax("max(a, b) + 1", functions));
             Assert.Equal("wrong parameter count in max.", FormulaEvaluator.checkFormulaSyntax("max(a) + 1", functions));
             Assert.NotNull(FormulaEvaluator.checkFormulaSyntax("a ** b", functions));
+            Assert.Null(FormulaEvaluator.checkFormulaSyntax("max(a, maxspeed) + 1", functions));
             Assert.True(FormulaEvaluator.isReservedName("SIN"));
             Assert.False(FormulaEvaluator.isReservedName("speed"));
         }

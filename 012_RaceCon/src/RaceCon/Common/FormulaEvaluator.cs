@@ -355,7 +355,7 @@ namespace RaceCon.Common
                             return string.Format("wrong parameter count in {0}.", kvPair.Key);
                         }
                         // replace it with the local functionality
-                        sb.Replace(kvPair.Key, definedFunction.LocalLibFunction);
+                        sb = new StringBuilder(Regex.Replace(sb.ToString(), @"\b" + Regex.Escape(kvPair.Key) + @"\b", m => definedFunction.LocalLibFunction));
                     }
                 }
             }
@@ -477,7 +477,7 @@ namespace RaceCon.Common
             if (quantizationBitArrayMatch.Success)
             {
                 // cannot support designator replacement into quantization bitarray string
-                return newDesignator;
+                return source;
             }
 
             return mDesignatorRegEx.Replace(source, caseSensitive ? MatchEvaluatorDesignator : (MatchEvaluator)MatchEvaluatorDesignatorCaseInsensitive);
