@@ -228,7 +228,7 @@ namespace RaceCon.GuiLayer
                         {
                             TypeConverter converter = (TypeConverter)Activator.CreateInstance(converterType);
 
-                            if (converter.CanConvertFrom(value.GetType()))
+                            if (value != null && converter.CanConvertFrom(value.GetType()))
                             {
                                 value = converter.ConvertFrom(value);
                                 break;
