@@ -66,7 +66,9 @@ namespace RaceCon.Model
 				foreach(var link in linkList)
 				{
                     var id = link.getLinkedId(idCard);
-				    Links[id].Remove(link);
+				    List<Link> otherList;
+				    if (Links.TryGetValue(id, out otherList))
+				        otherList.Remove(link);
                 }
 			}
 		}
