@@ -308,15 +308,15 @@ namespace NORREFEN.A2L.Design
             mChartCurve.XAxisDecimalPlaces = DecimalPlacesX;
             mGridView.XAxisDecimalPlaces = DecimalPlacesX;
             object[]? xValues = null;
-            // A map has no separate axis here, so its points are numbered 1 to n from the length
-            // of its value array; e.g. three values give 1, 2, 3.
+            // A map has no separate axis here, so its points are numbered 1 to n from the first
+            // dimension of its value array; e.g. three rows give 1, 2, 3.
             if (mCharacteristic.CharacteristicType == CharacteristicTypes.Curve)
             {
                 xValues = mCharacteristic.GetXAxisValue();
             }
             else if (mCharacteristic.Value != null)
             {
-                xValues = new object[((Array)mCharacteristic.Value).Length];
+                xValues = new object[((Array)mCharacteristic.Value).GetLength(0)];
                 for (int i = 0; i < xValues.Length; i++)
                     xValues[i] = (double)(i + 1);
             }
