@@ -831,7 +831,7 @@ namespace NORREFEN.A2L
             axisPoints.mByteOrder = mByteOrder;
 
             // First get the functions without any more information.
-            foreach (string key in GetFunctions(true).Keys)
+            foreach (string key in (Module != null) ? (System.Collections.Generic.IEnumerable<string>)GetFunctions(true).Keys : mFunctions)
             {
                 // Register new functions under the new module that owns no functions.
                 if ((module != null) && (!module.Functions.ContainsKey(key)))
