@@ -1464,7 +1464,7 @@ namespace NORREFEN.A2L
       characteristic.mFormat = mFormat;
       characteristic.mByteOrder = mByteOrder;
       characteristic.mBitMask = mBitMask;
-      foreach (string functionName in GetFunctions(true).Keys)
+      foreach (string functionName in (Module != null ? (IEnumerable<string>) GetFunctions(true).Keys : mFunctions))
       {
         if (module != null)
         {
@@ -2361,10 +2361,10 @@ namespace NORREFEN.A2L
                           startValue = startValue + (endValue - startValue) / 2;
                           object axisPointValue = FromDouble(sourceCompuMethod, startValue, message);
                           sourceMaximizedArrayValue.SetValue(axisPointValue, addedIndexes[0], y, z);
-                          addedIndexes.RemoveAt(0);
                         }
                       }
                     }
+                    addedIndexes.RemoveAt(0);
                   }
                 }
                 else
@@ -2421,10 +2421,10 @@ namespace NORREFEN.A2L
                           startValue = startValue + (endValue - startValue) / 2;
                           object axisPointValue = FromDouble(sourceCompuMethod, startValue, message);
                           sourceMaximizedArrayValue.SetValue(axisPointValue, x, addedIndexes[0], z);
-                          addedIndexes.RemoveAt(0);
                         }
                       }
                     }
+                    addedIndexes.RemoveAt(0);
                   }
                 }
                 value = CopyArrayValue(destinationCharacteristic, destinationDataType, destinationCompuMethod, sourceCompuMethod, sourceMaximizedArrayValue, sourceIsFloat, copyMode, message);
@@ -2780,7 +2780,7 @@ namespace NORREFEN.A2L
     {
       // Create space for it
       Array destinationArrayValue;
-      if (destinationAxisCompuMethod.ConversionType == ConversionTypes.TableVerbal)
+      if (sourceCompuMethod.ConversionType == ConversionTypes.TableVerbal)
       {
         destinationArrayValue = new String[sourcePhysicalArrayValue.GetLength(0), sourcePhysicalArrayValue.GetLength(1), sourcePhysicalArrayValue.GetLength(2)];
       }
