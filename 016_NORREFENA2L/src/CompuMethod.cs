@@ -263,10 +263,10 @@ public class CompuMethod : UniqueA2LObject, ICloneableA2LObject, ICloneable, IEq
                 }
             }
             double raw = Double.NaN;
-            // If no text entry matches, the text is parsed as a number in the current culture.
-            // Double.TryParse overwrites the NaN with 0 when parsing fails, so unparsable text
-            // returns 0.
-            Double.TryParse(physical, out raw);
+            // If no text entry matches, the text is parsed as an invariant-culture number.
+            // Unparsable text returns NaN.
+            if (!Double.TryParse(physical, NumberStyles.Float, CultureInfo.InvariantCulture, out raw))
+                raw = Double.NaN;
             return raw;
         }
         else
@@ -503,6 +503,20 @@ public class CompuMethod : UniqueA2LObject, ICloneableA2LObject, ICloneable, IEq
         if (other is null)
             return false;
         if (this.mConversionType != other.mConversionType)
+            return false;
+        if (!String.Equals(this.mUnit, other.mUnit)
+            || !String.Equals(this.mConversionTable, other.mConversionTable) || !String.Equals(this.mReferenceUnit, other.mReferenceUnit))
+            return false;
+        if ((this.mCoefficients == null) != (other.mCoefficients == null))
+            return false;
+        if (this.mCoefficients != null && (this.mCoefficients.A != other.mCoefficients.A || this.mCoefficients.B != other.mCoefficients.B
+            || this.mCoefficients.C != other.mCoefficients.C || this.mCoefficients.D != other.mCoefficients.D
+            || this.mCoefficients.E != other.mCoefficients.E || this.mCoefficients.F != other.mCoefficients.F))
+            return false;
+        if ((this.mFormula == null) != (other.mFormula == null))
+            return false;
+        if (this.mFormula != null && (!String.Equals(this.mFormula.Value, other.mFormula.Value)
+            || !String.Equals(this.mFormula.FormulaInverted, other.mFormula.FormulaInverted)))
             return false;
         return true;
     }
