@@ -27,11 +27,10 @@ namespace NORREFEN.A2L
     public short ZDimension { get { return mZDimension; } set { mZDimension = value; } }
 
     /// <summary>
-    /// The product of the three axes. Any axis left at 0 gives 0, so (5,4) without Z yields 0
-    /// values. Each short is promoted to int before multiplying, so the int product can overflow
-    /// before it is widened to long, for example at 32767 on all three axes.
+    /// The product of the three axes. An unset Y or Z axis (0) counts as 1, so (5,4) without Z
+    /// yields 20 values. The product is computed in long, so it does not overflow.
     /// </summary>
-    public long NumberOfValues { get { return mXDimension * mYDimension * mZDimension; } }
+    public long NumberOfValues { get { return (long)mXDimension * (mYDimension == 0 ? 1 : mYDimension) * (mZDimension == 0 ? 1 : mZDimension); } }
 
     #endregion
     #region Constructors
