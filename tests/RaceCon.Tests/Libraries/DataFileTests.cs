@@ -1,6 +1,8 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using NORREFEN.A2L;
+using NORREFEN.A2L.Data.Parser;
 using RaceCon.FileWriter;
 using Xunit;
 
@@ -50,6 +52,15 @@ namespace RaceCon.Tests.Libraries
         {
             var bad = Encoding.ASCII.GetBytes(":10100000101112131415161718191A1B1C1D1E1F00\n:00000001FF\n");
             Assert.ThrowsAny<System.Exception>(() => DataFileBase.openDataFile(new MemoryStream(bad), false) ?? throw new InvalidDataException());
+        }
+
+        [Fact]
+        public void Float64ValuesAreWrittenInEitherByteOrder()
+        {
+            var hex = new HexS19();
+            byte[] bytes = System.BitConverter.GetBytes(1.5);
+            Assert.Equal(bytes, hex.GetSingleRawValueBuffer(1.5, DataTypes.Float64, ByteOrders.LittleEndian));
+            Assert.Equal(bytes.Reverse(), hex.GetSingleRawValueBuffer(1.5, DataTypes.Float64, ByteOrders.BigEndian));
         }
     }
 }

@@ -450,8 +450,11 @@ namespace NORREFEN.A2L.Data.Parser
 					}
 				}
 			}
-			// If the bytes cannot be fetched, arrays of the default value are returned (zeros or
-			// nulls), not null, so the caller cannot tell this apart from a successful read.
+			else
+			{
+				// The bytes cannot be fetched, so null is returned.
+				return null;
+			}
 			if (conversion.ConversionType == ConversionTypes.TableVerbal)
 			{
 				return axisValuesVerbal;
@@ -528,9 +531,8 @@ namespace NORREFEN.A2L.Data.Parser
 					physValues[i] = (double)((object[])axisPoints.Value)[i];
 				}
 			}
-			// Only positions 1 and 2 are visited here, while the read path goes up to 3. Layouts
-			// that place a field at position 3 are not written.
-			for (int i = 1; i < 3; i++)
+			// Positions 1 to 3 are visited here, as in the read path.
+			for (int i = 1; i <= 3; i++)
 			{
 				if (axisCountLayout.Position == i)
 				{
@@ -1013,10 +1015,11 @@ namespace NORREFEN.A2L.Data.Parser
 							if (value is string)
 							{
 								var strVal = value as string;
-								// Text is written from offset 0 over the existing bytes. Bytes
-								// beyond the string keep their old contents and are not padded
-								// with zeros.
-								Array.Copy(System.Text.Encoding.Default.GetBytes(strVal), fileBuffer, strVal.Length);
+								// Text is written from offset 0. Bytes beyond the string are
+								// padded with zeros, and text longer than the block is cut off.
+								byte[] strBytes = System.Text.Encoding.Default.GetBytes(strVal);
+								Array.Clear(fileBuffer, 0, fileBuffer.Length);
+								Array.Copy(strBytes, fileBuffer, Math.Min(strBytes.Length, fileBuffer.Length));
 								dataFile.setDataBytes(searchAddress, fileBuffer);
 								return true;
 							}
@@ -1087,10 +1090,10 @@ namespace NORREFEN.A2L.Data.Parser
 								&& xAxisCountLayout.Position == i
 								&& xDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
-								// The count is written at the offset before it is aligned up,
-								// while the read path aligns first, so the two agree only when no
-								// padding is needed.
+								// The offset is aligned up before the count is written, as in
+								// the read path.
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(xAxisCountLayout.DataType);
+								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								if (req == ValueRequestType.XAxis)
 								{
 									// The stored count is the number of values supplied, while the
@@ -1100,7 +1103,6 @@ namespace NORREFEN.A2L.Data.Parser
 									byte[] temp = GetSingleRawValueBuffer((value as object[]).Length, xAxisCountLayout.DataType, characteristic.ByteOrder);
 									Array.Copy(temp, 0, fileBuffer, offset, temp.Length);
 								}
-								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								offset += onestepbytes;
 							}
 							else if (yAxisCountLayout != null
@@ -1108,12 +1110,12 @@ namespace NORREFEN.A2L.Data.Parser
 								&& yDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(yAxisCountLayout.DataType);
+								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								if (req == ValueRequestType.YAxis)
 								{
 									byte[] temp = GetSingleRawValueBuffer((value as object[]).Length, yAxisCountLayout.DataType, characteristic.ByteOrder);
 									Array.Copy(temp, 0, fileBuffer, offset, temp.Length);
 								}
-								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
 								offset += onestepbytes;
 							}
 							else if (xAxisLayout != null
@@ -1663,8 +1665,17 @@ namespace NORREFEN.A2L.Data.Parser
 						buffer = BitConverter.GetBytes(t.InvertEndianness());
 					}
 					break;
-				// FLOAT64_IEEE values can be read but not written; writing one ends up here and
-				// throws.
+				case DataTypes.Float64:
+					UInt64 t64 = BitConverter.ToUInt64(BitConverter.GetBytes(rawValue), 0);
+					if (byteOrder == ByteOrders.LittleEndian)
+					{
+						buffer = BitConverter.GetBytes(t64);
+					}
+					else
+					{
+						buffer = BitConverter.GetBytes(t64.InvertEndianness());
+					}
+					break;
 				default:
 					throw new NotSupportedException("DataType '" + dataType.ToString() + "' currently not supported");
 			}
