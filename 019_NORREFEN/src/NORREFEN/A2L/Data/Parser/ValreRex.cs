@@ -1002,7 +1002,7 @@ namespace NORREFEN.A2L.Data.Parser
 			}
 
 			// [BYTE_ORDER {ENUM [MSB_LAST, MSB_FIRST]}]
-			if (GetBlockedEnum(block, da.BYTE_ORDER, da.Mode, ByteOrdersTranslator.Default, out enumValue))
+			if (GetBlockedEnum(block, da.BYTE_ORDER, da.ByteOrder, ByteOrdersTranslator.Default, out enumValue))
 			{
 				ap.ByteOrder = (ByteOrders)enumValue;
 			}
@@ -1745,7 +1745,7 @@ namespace NORREFEN.A2L.Data.Parser
 			measurement.Writable = ExistsElement(block, da.READ_WRITE);
 
 			// [FORMAT {STRING}]
-			if (GetBlockedString(block, da.Format_, da.FormatString, out value))
+			if (GetBlockedString(block, da.FORMAT, da.FormatString, out value))
 			{
 				measurement.Format = value;
 			}
