@@ -204,6 +204,7 @@ namespace ObmeTor.FileWriter
                         }
                         if (sseg != null)
                             l = l > sseg.Address - address ? sseg.Address - address : l;
+                        l = l > seg.Size ? seg.Size : l;
                     }
                     byte[] newData = new byte[l];
                     // The source index is this segment's first written address minus the request
