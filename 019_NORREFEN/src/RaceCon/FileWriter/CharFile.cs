@@ -1123,9 +1123,9 @@ namespace RaceCon.FileWriter
                     dcmParameter.AppendFormat("{0} {1}{2}", mDcmFunction, Functions, Environment.NewLine);
                 }
                 dcmParameter.AppendFormat("{0} \"{1}\"{2}", mDcmUnitW, Unit, Environment.NewLine);
-                // The first element decides between TEXT and WERT for the whole block, so the
-                // block must not be empty.
-                bool isText = (mValues[0] is string);
+                // The first element decides between TEXT and WERT for the whole block. An empty
+                // block is written as WERT.
+                bool isText = (mValues.Count > 0 && mValues[0] is string);
                 dcmParameter.Append(isText ? "TEXT " : "WERT ");
                 for (int contentByteID = 0; contentByteID < mValues.Count; contentByteID++)
                 {
