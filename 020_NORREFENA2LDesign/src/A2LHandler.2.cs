@@ -521,7 +521,7 @@ namespace NORREFEN.A2L.Design
 
             // The master index is used only if its group exists. Otherwise the first data set
             // becomes master, which keeps MasterDataSet valid for the comparison that follows.
-            if (MasterDataSet != -1 && uGridA2LData.DisplayLayout.Bands[0].Groups.Count > MasterDataSet)
+            if (MasterDataSet > 0 && uGridA2LData.DisplayLayout.Bands[0].Groups.Count > MasterDataSet)
             {
                 uGridA2LData.DisplayLayout.Bands[0].Groups[MasterDataSet].Header.Caption += " (Master)";
             }
@@ -658,6 +658,7 @@ namespace NORREFEN.A2L.Design
         private Compare CompareAxesValues(NORREFEN.A2L.Characteristic obj1, NORREFEN.A2L.Characteristic obj2, bool withYAxis, bool masterWithA2L, bool slaveWithA2L)
         {
             Compare comp = Compare.Equal;
+            bool irr = false;
             object[] valueMaster = obj1.GetXAxisValue();
             object[] valueSlave = obj2.GetXAxisValue();
             // If exactly one side has no axis values, the axes count as relevantly different. If
@@ -714,11 +715,15 @@ namespace NORREFEN.A2L.Design
 
                                 comp = CheckDoubleValues((double)valueMaster[i], dblSlave_X, obj1.XAxisDescription.Format, obj2.XAxisDescription.Format, quant, quantDigits);
                                 // The first relevant difference or undefined point ends the
-                                // comparison. An IrrelevantDifferent result is only held in comp
-                                // and can be overwritten by a later Equal point.
+                                // comparison. An IrrelevantDifferent result is remembered, so a
+                                // later Equal point cannot hide it.
                                 if (comp == Compare.RelevantDifferent || comp == Compare.Undefined)
                                 {
                                     return comp;
+                                }
+                                else if (comp == Compare.IrrelevantDifferent)
+                                {
+                                    irr = true;
                                 }
 
                             }
@@ -802,6 +807,10 @@ namespace NORREFEN.A2L.Design
                                     {
                                         return comp;
                                     }
+                                    else if (comp == Compare.IrrelevantDifferent)
+                                    {
+                                        irr = true;
+                                    }
 
                                 }
                                 else if (valueMaster[i] is string && valueSlave[i] is string)
@@ -826,7 +835,7 @@ namespace NORREFEN.A2L.Design
                     }
                 }
             }
-            return comp;
+            return irr ? Compare.IrrelevantDifferent : comp;
         }
         /// <summary>
         /// Gets the value(s) of a characteristic depending on the type and compares it.
@@ -980,11 +989,18 @@ namespace NORREFEN.A2L.Design
                 return Compare.RelevantDifferent;
             }
             // Round(masterValue, decimalPlaces) == Round(slaveValue, decimalPlaces)
-            if (Math.Round((decimal)masterValue, decimalPlaces, MidpointRounding.AwayFromZero) ==
-                Math.Round((decimal)slaveValue, decimalPlaces, MidpointRounding.AwayFromZero))
-                return Compare.IrrelevantDifferent;
-            else
-                return Compare.RelevantDifferent;
+            try
+            {
+                if (Math.Round((decimal)masterValue, decimalPlaces, MidpointRounding.AwayFromZero) ==
+                    Math.Round((decimal)slaveValue, decimalPlaces, MidpointRounding.AwayFromZero))
+                    return Compare.IrrelevantDifferent;
+                else
+                    return Compare.RelevantDifferent;
+            }
+            catch (OverflowException)
+            {
+                return masterValue.Equals(slaveValue) ? Compare.IrrelevantDifferent : Compare.RelevantDifferent;
+            }
         }
 
         #endregion private functions
