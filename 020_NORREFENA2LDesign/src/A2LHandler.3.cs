@@ -756,10 +756,10 @@ namespace NORREFEN.A2L.Design
       foreach (UltraGridRow row in filteredRows)
       {
         // Rows are skipped when they are hidden or have no Characteristic column for this file.
-        // The cell value is cast directly, so a DBNull there would throw.
-        if (!row.Hidden && row.Cells.Exists(xDat.Key + "|" + "Characteristic"))
+        // Rows whose cell holds no characteristic, such as a DBNull, are skipped as well.
+        if (!row.Hidden && row.Cells.Exists(xDat.Key + "|" + "Characteristic") && row.Cells[xDat.Key + "|" + "Characteristic"].Value is Characteristic characteristic)
         {
-          refCharacteristics.Add((Characteristic)row.Cells[xDat.Key + "|" + "Characteristic"].Value);
+          refCharacteristics.Add(characteristic);
         }
       }
 
