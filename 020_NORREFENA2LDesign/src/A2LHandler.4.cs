@@ -368,9 +368,11 @@ namespace NORREFEN.A2L.Design
                 this.listLogging.Items.AddRange(this.stackList.ToArray());
             }
 
-            // Index 0 is brought into view. This assumes the monitor list holds at least one item
-            // at this point.
-            this.listLogging.EnsureVisible(0);
+            // Index 0 is brought into view when the monitor list holds at least one item.
+            if (this.listLogging.Items.Count > 0)
+            {
+                this.listLogging.EnsureVisible(0);
+            }
             this.ResizeListViewColumns(this.listLogging);
 
             this.stackList.Clear();
