@@ -220,10 +220,12 @@ namespace NORREFEN.A2L.Design
             // Tag.
             if (string.IsNullOrEmpty(characteristicName))
                 characteristicName = DetailViewControl.Tag as string;
-            // CloseDetailView does not end this method, so the rest still runs with the empty
-            // name.
+            // Without a name there is nothing to show, so the view is closed and the method ends.
             if (string.IsNullOrEmpty(characteristicName))
+            {
                 CloseDetailView();
+                return;
+            }
             DetailViewControl.Tag = characteristicName;
             DockableWindow p = DetailViewControl.Parent as DockableWindow;
             if (p != null && p.Pane != null)
@@ -360,6 +362,8 @@ namespace NORREFEN.A2L.Design
             }
 
             // SetText throws on an empty string, which is what an empty selection produces here.
+            if (sb.Length == 0)
+                return;
             System.Windows.Forms.Clipboard.SetText(sb.ToString(), System.Windows.Forms.TextDataFormat.UnicodeText);
         }
         private void SelectAllLoggingItems()
