@@ -75,6 +75,8 @@ namespace NORREFEN.A2L.Design
                 {
                     WriteLogLine("Destination has no data set.", PrioLevel.Error);
                     errors++;
+                    Cursor = Cursors.Default;
+                    return;
                 }
 
                 foreach (UltraGridRow row in list)
