@@ -231,11 +231,11 @@ namespace NORREFEN.A2L.Design
 						{
 							SourceTable.Rows[selectedRow.ListIndex][DragKey + "|" + cc.Name] = DBNull.Value;
 						}
-						// After the clear, a row whose characteristic cell is empty is deleted;
+						// After the clear, a row whose characteristic cells are all empty is deleted;
 						// otherwise its remaining values are compared again.
 						if (selectedRow.Cells.Exists(DragKey + "|Characteristic"))
 						{
-							if (selectedRow.Cells[DragKey + "|Characteristic"].Value != DBNull.Value)
+							if (selectedRow.Cells.Cast<UltraGridCell>().Any(c => c.Column.Key.EndsWith("|Characteristic", StringComparison.Ordinal) && c.Value != DBNull.Value))
 							{
 								CompareValuesOfRow(selectedRow);
 							}
@@ -309,9 +309,9 @@ namespace NORREFEN.A2L.Design
 						maxValueLength = (int)charac.MatrixDimension.NumberOfValues;
 					}
 				}
-				// The check runs on the text before the pressed key is added, so the text can
-				// reach one character over the limit before keys are blocked.
-				if (editText.Length > maxValueLength)
+				// The check runs on the text before the pressed key is added, so a printable key
+				// is blocked once the text has reached the limit; control keys always pass.
+				if (!char.IsControl(e.KeyChar) && editText.Length >= maxValueLength)
 				{
 					WriteLogLine("You can't enter a value against number of characters for the characteristic " + charac.Name + ".", PrioLevel.Warning);
 					e.Handled = true;
