@@ -600,7 +600,7 @@ namespace NORREFEN.A2L.Design
 
         if (index == this.MasterDataSet ||
           this.DataSets.Count == 1)
-          this.MasterDataSet = -1;
+          this.mMasterDataSet = -1;
 
         // Only the first group in the collection is examined. If it sits at visible position 1,
         // its index becomes the new master. Otherwise nothing changes.
@@ -690,6 +690,7 @@ namespace NORREFEN.A2L.Design
       // null entries in compareDataSets are skipped.
       this.DataSets.Clear();
       this.DataSets.Add(master);
+      this.mMasterDataSet = 1;
 
       CompareResults results;
 
