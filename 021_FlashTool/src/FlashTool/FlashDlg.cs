@@ -95,7 +95,7 @@ namespace FlashTool
 			SetButtonText(ButtonsType.Customized1, App.Properties.Resources.strECUIdent);
 			DialogResult = DialogResult.Cancel;
 			// Reopen the tab that was active when the dialog was last closed.
-			tcMain.SelectedIndex = Math.Min(RcSettings.Default.FTTaskIdx, tcMain.TabCount);
+			tcMain.SelectedIndex = Math.Min(RcSettings.Default.FTTaskIdx, tcMain.TabCount - 1);
 			// This is called directly because assigning the index the control already has raises
 			// no SelectedIndexChanged. Without it, the buttons would not match the first tab.
 			tcMain_SelectedIndexChanged(tcMain, EventArgs.Empty);
