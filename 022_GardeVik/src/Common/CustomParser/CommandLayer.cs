@@ -128,6 +128,7 @@ namespace Common.GuiLayer.UserControls
 
             // The size is recomputed on every popup, so it follows the current items and label
             // text.
+            LbxCommandsSelectedIndexChanged(this, EventArgs.Empty);
             Width = GetOptimumWidth();
             Height = GetOptimumHeight();
 
