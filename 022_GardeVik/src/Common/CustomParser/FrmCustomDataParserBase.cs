@@ -267,7 +267,7 @@ namespace Common.CustomParser
     {
       var hitTest = dgvDataMapping.HitTest(e.X, e.Y);
       // RowIndex -1 means the click hit the column header row.
-      if (hitTest.RowIndex == -1 && e.Button == MouseButtons.Right)
+      if (hitTest.RowIndex == -1 && hitTest.ColumnIndex >= 0 && e.Button == MouseButtons.Right)
       {
         //Check the menu item of the current column mapping.
         foreach (var control in cmsColumnHeader.Items)
