@@ -22,11 +22,34 @@ namespace Common.GuiLayer
             return new FrmWait();
         }
 
+        private bool systemCloseRequested;
+
+        protected override void WndProc(ref Message m)
+        {
+            // WM_SYSCOMMAND with SC_CLOSE comes from the close button or Alt+F4, not from Close().
+            bool isSystemClose = m.Msg == 0x0112 && (m.WParam.ToInt64() & 0xFFF0) == 0xF060;
+            if (isSystemClose)
+            {
+                systemCloseRequested = true;
+            }
+            try
+            {
+                base.WndProc(ref m);
+            }
+            finally
+            {
+                if (isSystemClose)
+                {
+                    systemCloseRequested = false;
+                }
+            }
+        }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             // Closing by the user (close button, Alt+F4) is cancelled, so the form only closes
             // from code.
-            if (e.CloseReason == CloseReason.UserClosing)
+            if (e.CloseReason == CloseReason.UserClosing && systemCloseRequested)
             {
                 e.Cancel = true;
             }

@@ -28,13 +28,30 @@ namespace RaceCon.GuiLayer
             return new FrmWait();
         }
 
+        private bool systemCloseRequested;
+
+        protected override void WndProc(ref Message m)
+        {
+            // WM_SYSCOMMAND with SC_CLOSE comes from the close button or Alt+F4, not from Close().
+            bool isSystemClose = m.Msg == 0x0112 && (m.WParam.ToInt64() & 0xFFF0) == 0xF060;
+            if (isSystemClose) systemCloseRequested = true;
+            try
+            {
+                base.WndProc(ref m);
+            }
+            finally
+            {
+                if (isSystemClose) systemCloseRequested = false;
+            }
+        }
+
         /// <summary>
-        /// Every close reported as UserClosing is cancelled, so the user cannot dismiss the wait
-        /// dialog.
+        /// Closing by the user (close button, Alt+F4) is cancelled, so the user cannot dismiss the
+        /// wait dialog; Close() from code still closes it.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            if (e.CloseReason == CloseReason.UserClosing) e.Cancel = true;
+            if (e.CloseReason == CloseReason.UserClosing && systemCloseRequested) e.Cancel = true;
 
             base.OnFormClosing(e);
         }
