@@ -39,9 +39,11 @@ namespace Common.GuiLayer.Utils
         public static TReturn RunWithDialogIfNeeded<T, TReturn>(Func<T> dialogFactory, Func<TReturn> execute, IWin32Window owner, int timeout = 200)
             where T : Form
         {
+            var started = false;
             try
             {
                 var syncContext = GlobalSyncHandler.SyncContext;
+                started = true;
 
                 // Off the GUI sync context, execute runs on the calling thread and no dialog is
                 // shown.
@@ -81,9 +83,9 @@ namespace Common.GuiLayer.Utils
                     DialogCount--;
                 }
             }
-            catch (ApplicationException)
+            catch (ApplicationException) when (!started)
             {
-                // An ApplicationException falls back to running execute on the calling thread.
+                // An ApplicationException raised before execute starts falls back to running execute on the calling thread.
                 return execute(); //no gui thread / not visible
             }
         }
@@ -105,11 +107,13 @@ namespace Common.GuiLayer.Utils
         public static TReturn RunWithDialog<T, TReturn>(Func<T> dialogFactory, Func<TReturn> execute, IWin32Window owner, bool withDialog = true)
             where T : Form
         {
+            var started = false;
             try
             {
                 var syncContext = GlobalSyncHandler.SyncContext;
                 if (!withDialog || !syncContext.Equals(SynchronizationContext.Current))
                 {
+                    started = true;
                     return execute(); //no gui thread no dialog
                 }
 
@@ -122,6 +126,7 @@ namespace Common.GuiLayer.Utils
                     {
                         try
                         {
+                            started = true;
                             result = execute();
                         }
                         finally
@@ -133,7 +138,7 @@ namespace Common.GuiLayer.Utils
                 dialog.ShowDialog(owner);
                 return result;
             }
-            catch (ApplicationException)
+            catch (ApplicationException) when (!started)
             {
                 return execute(); //no gui thread / not visible
             }
