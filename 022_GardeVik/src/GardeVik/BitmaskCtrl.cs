@@ -705,6 +705,7 @@ namespace GardeVik
                 //until one bit will not shrink
                 while ((bitTextSize.Width * mBitCount / mCountLines > mBitsDrawRect.Width) && mCountLines < mBitCount)
                     mCountLines <<= 1;
+                mCountLines = Math.Max(1, Math.Min(mCountLines, mBitCount));
             }
             Invalidate();
         }
