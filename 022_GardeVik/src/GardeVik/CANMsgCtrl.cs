@@ -409,11 +409,12 @@ namespace GardeVik {
             }
             // Rounds the highest bit up to bytes; for maxBit 63 this gives 7 + 1 = 8. The message
             // is only grown here, never shrunk.
-            int requiredMaxBytes = Math.Max(maxBytes, maxBit / 8 + (maxBit % 8 > 0 ? 1 : 0));
+            int requiredMaxBytes = Math.Max(maxBytes, maxBit / 8 + 1);
             if (requiredMaxBytes != maxBytes) {
                 // Setting CountBytes recalculates layout but does not call SignalsChanged, so the
-                // overlap set is only rebuilt in the else branch.
+                // overlap set is rebuilt here as well.
                 CountBytes = requiredMaxBytes;
+                SignalsChanged();
             } else {
                 SignalsChanged();
             }
@@ -641,7 +642,7 @@ namespace GardeVik {
         protected override void OnDragOver(DragEventArgs e) {
             base.OnDragOver(e);
 
-            if (!e.Data.GetDataPresent(typeof(DragElement))) {
+            if (dragElement == null || !e.Data.GetDataPresent(typeof(DragElement))) {
                 e.Effect = DragDropEffects.None;
                 return;
             }
