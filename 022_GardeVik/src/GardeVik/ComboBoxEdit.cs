@@ -580,7 +580,7 @@ namespace GardeVik
 
                     // Set the location of the drop-down, set it visible and begin a modal
                     // message loop.
-                    mDropDownForm.SetBounds(location.X, location.Y, Math.Min(ctl.MinimumSize.Width, bounds.Width), dropDownSize.Height);
+                    mDropDownForm.SetBounds(location.X, location.Y, Math.Max(ctl.MinimumSize.Width, bounds.Width), dropDownSize.Height);
                     mDropDownForm.Visible = true;
                     ctl.Focus();
                     // Sleep(1) keeps the polling loop from spinning a core at full speed.
@@ -784,6 +784,12 @@ namespace GardeVik
         private void cmbCondition_ValueChanged(object sender, EventArgs e)
         {
             updateEditButtonState();
+            EditingControlFormattedValue = SelectedItem;
+            if (EditingControlDataGridView != null)
+            {
+                EditingControlValueChanged = true;
+                EditingControlDataGridView.NotifyCurrentCellDirty(true);
+            }
             //pass event to owner
             ValueChanged?.Invoke(this, e);
             // Items without IImageListObjectEditable's sibling IToolTipProvider get an empty
