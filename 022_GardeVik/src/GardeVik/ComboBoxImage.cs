@@ -78,7 +78,7 @@ namespace GardeVik
                         if (img1 != null)
                         {
                             // The source image is drawn first, then the small image.
-                            arr = new Image[] { img1, img2 };
+                            arr = img2 != null ? new Image[] { img1, img2 } : new Image[] { img1 };
                         }
                         else if (img2 != null)
                         {
@@ -182,6 +182,7 @@ namespace GardeVik
         protected override void OnDropDownClosed(EventArgs e)
         {
             toolTip.Hide(this);
+            base.OnDropDownClosed(e);
         }
 
         [DefaultValue(System.Windows.Forms.DrawMode.OwnerDrawFixed)]
