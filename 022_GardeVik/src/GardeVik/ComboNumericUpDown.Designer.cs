@@ -231,7 +231,7 @@ namespace GardeVik
 		}
 
 		public bool IsExplicitValueSelected {
-			get { return _comboBox.SelectedIndex > 0; }
+			get { return _comboBox.SelectedIndex == 0; }
 		}
 
 		[System.ComponentModel.DesignerSerializationVisibilityAttribute(System.ComponentModel.DesignerSerializationVisibility.Hidden)]
@@ -284,6 +284,8 @@ namespace GardeVik
 			_addItem = addItem;
 			_editItem = editItem;
 			_getDisplayValue = getDisplayValue;
+			UpdateComboBoxItems();
+			SetVisibilityFromFlags();
 		}
 
 		public void Initialize(IEnumerable<object> items, Func<object> addItem = null, 
@@ -411,7 +413,9 @@ namespace GardeVik
 					_isSelectingIndex = true;
 					_comboBox.SelectedIndex = _comboBox.Items.Count - 1;
 					_isSelectingIndex = false;
+					ComboBox_SelectedIndexChanged(sender, e);
 				}
+				return;
 			}
 			else if (selectedIndex > 0 && ItemList.Any()) {
 				_numericUpDown.Hide();
