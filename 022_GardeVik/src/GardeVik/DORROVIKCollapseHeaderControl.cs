@@ -586,9 +586,9 @@ namespace GardeVik
 							mAnimationTimer.Enabled = false;
 							ControlState = ControlStatus.Collapsed;
 
-							if (Parent != null && mHideControlsDuringAnimation)
+							if (Parent != null && mHideControlsDuringAnimation && !mHideControlsIfCollapsed)
 								foreach (Control child in Parent.Controls)
-									if (child != (Control)this) child.Visible = false;
+									if (child != (Control)this) child.Visible = true;
 
 							if (Collapsed != null) Collapsed();
 						}
