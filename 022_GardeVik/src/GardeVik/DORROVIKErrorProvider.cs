@@ -162,7 +162,10 @@ namespace GardeVik
 
 		public string GetError(IMnemonicControl control)
 		{
-			return mErrorText;
+			var aControl = control as Control;
+			BlinkControlDetails aControlDetails;
+			return aControl != null && mOriginalControlColors.TryGetValue(aControl, out aControlDetails)
+				? aControlDetails.ErrorString : string.Empty;
 		}
 
 		public void SetError(IMnemonicControl control, string value)
@@ -218,6 +221,7 @@ namespace GardeVik
 					// delete last error image
 					mnemonicControl.MnemonicControl.Text = mnemonicControl.MnemonicControl.Text.TrimStart();
 					mnemonicControl.MnemonicControl.Image = null; 
+					mToolTip.SetToolTip(mnemonicControl.MnemonicControl, null);
 					mnemonicControl.MnemonicControl.Invalidate(); // For our control on the form
 				}
 			}
