@@ -114,6 +114,7 @@ namespace GardeVik
             // Create a graphic object to measure the text's width and height.
             Graphics objGraphics = this.CreateGraphics();
             SizeF objStringSize = objGraphics.MeasureString(this.Text, this.Font);
+            objGraphics.Dispose();
 
             // Calculating the height resize factor
             float textHeightRatio = this.ClientRectangle.Height / objStringSize.Height;
