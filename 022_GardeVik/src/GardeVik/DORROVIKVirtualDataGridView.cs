@@ -54,10 +54,9 @@ namespace GardeVik
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            mSearchTimer.Stop();
-
             if (OnSearchForItem != null && (char.IsLetterOrDigit(e.KeyChar) || e.KeyChar == '_'))
             {
+                mSearchTimer.Stop();
                 mSearchStr.Append(e.KeyChar);
                 var v = new SearchForItemEventArgs(mSearchStr.ToString());
                 OnSearchForItem(this, v);
@@ -350,10 +349,10 @@ namespace GardeVik
                     index += keyData == Keys.Up ? -1 : 1;
                     break;
                 case Keys.Shift | Keys.Up:
-                    index = this.SelectedRows.Cast<DataGridViewRow>().Min(x => x.Index) - 1;
+                    index = this.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).DefaultIfEmpty(index + 1).Min() - 1;
                     break;
                 case Keys.Shift | Keys.Down:
-                    index = this.SelectedRows.Cast<DataGridViewRow>().Max(x => x.Index) + 1;
+                    index = this.SelectedRows.Cast<DataGridViewRow>().Select(x => x.Index).DefaultIfEmpty(index - 1).Max() + 1;
                     break;
             }
             // Clamped into the grid. For example, 50 rows, index 48 and PageDown with 20 displayed
@@ -588,7 +587,7 @@ namespace GardeVik
                     if (v.Visible)
                     {
                         visCount++;
-                        colIndex = i;
+                        colIndex = cmsHeaderMenu.Items.Count - 1;
                     }
                 }
             }
