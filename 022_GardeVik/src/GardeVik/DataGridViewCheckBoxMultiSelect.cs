@@ -25,7 +25,7 @@ namespace GardeVik
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Space toggles only the first checkbox column.
-            if ((keyData == Keys.Space) && (SelectedRows.Count > 0))
+            if ((keyData == Keys.Space) && (SelectedRows.Count > 0) && (EditingControl == null))
             {
                 foreach (var column in Columns)
                 {
@@ -50,8 +50,8 @@ namespace GardeVik
                 {
                     indizesChanged.Add(row.Index);
 
-                    // Each selected row's cell must hold a bool, because the cast accepts no null.
-                    row.Cells[cbCol.Index].Value = !((bool) row.Cells[cbCol.Index].Value);
+                    // A selected row's cell that holds no bool counts as unchecked.
+                    row.Cells[cbCol.Index].Value = !(row.Cells[cbCol.Index].Value is bool isChecked && isChecked);
                 }
             }
 
@@ -78,7 +78,7 @@ namespace GardeVik
         protected override void OnCellMouseUp(DataGridViewCellMouseEventArgs e)
         {
             var cbCol = e.ColumnIndex >= 0 ? Columns?[e.ColumnIndex] as DataGridViewCheckBoxColumn : null;
-            if (cbCol == null || e.Button != MouseButtons.Left)
+            if (cbCol == null || e.RowIndex < 0 || e.Button != MouseButtons.Left)
             {
                 base.OnCellMouseUp(e);
                 return;
