@@ -65,9 +65,9 @@ namespace GardeVik
                 {
                     grfx.SmoothingMode = SmoothingMode.HighQuality;
                     dragElement.CreateDragImage(grfx, cursorOffset, SystemFonts.DefaultFont);
-                    // The copy cursor is drawn at four times its own size over the preview, while
-                    // the no-drop cursor below is drawn at the copy cursor's plain size.
-                    DefaultCopyCursor.Draw(grfx, new Rectangle(0, 0, 4 * DefaultCopyCursor.Size.Width, 4 * DefaultCopyCursor.Size.Height));
+                    // The copy cursor is drawn at its own size over the preview, like the no-drop
+                    // cursor below.
+                    DefaultCopyCursor.Draw(grfx, new Rectangle(0, 0, DefaultCopyCursor.Size.Width, DefaultCopyCursor.Size.Height));
                 }
 
                 // Hotspot 0,0 puts the click point at the top left, where the overlaid cursor
