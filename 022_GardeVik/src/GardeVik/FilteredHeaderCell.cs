@@ -212,6 +212,7 @@ namespace GardeVik
                         // settings. A user-defined filter is always a substring filter, not a word
                         // filter.
                         var ft = OwningColumn.Tag == null ? new FilterType() : (FilterType)OwningColumn.Tag;
+                        var wasWordFilter = ft.IsWordFilter;
                         ft.IsWordFilter = false;
 
                         System.Collections.Generic.SortedDictionary<string, object> val;
@@ -226,7 +227,16 @@ namespace GardeVik
                         }
 
                         using (var dlg = new DORROVIKFilterDataGridDlg(ft, val))
-                            OwningColumn.Tag = dlg.ShowDialog(DataGridView.TopLevelControl) != DialogResult.OK ? null : dlg.FilterType;
+                        {
+                            if (dlg.ShowDialog(DataGridView.TopLevelControl) == DialogResult.OK)
+                            {
+                                OwningColumn.Tag = dlg.FilterType;
+                            }
+                            else
+                            {
+                                ft.IsWordFilter = wasWordFilter;
+                            }
+                        }
                         break;
                     case 2: // only empty Items
                         // An empty FilterValue with the default operator keeps only rows whose
