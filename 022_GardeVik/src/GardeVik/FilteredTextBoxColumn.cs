@@ -86,7 +86,7 @@ namespace GardeVik
 
                     if (checkValue.IndexOf(ft.FilterValue, System.StringComparison.OrdinalIgnoreCase) >= 0)
                     {
-                        if (System.Text.RegularExpressions.Regex.IsMatch(checkValue, "\\b" + System.Text.RegularExpressions.Regex.Escape(ft.FilterValue) + "\\b"))
+                        if (System.Text.RegularExpressions.Regex.IsMatch(checkValue, "\\b" + System.Text.RegularExpressions.Regex.Escape(ft.FilterValue) + "\\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                         {
                             return false;
                         }
