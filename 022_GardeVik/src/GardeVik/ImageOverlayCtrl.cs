@@ -103,7 +103,7 @@ namespace GardeVik
             e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
             Rectangle src = new Rectangle(Point.Empty, mOverlayImage.Size);
-            e.Graphics.DrawImage(mOverlayImage, e.ClipRectangle, src, GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(mOverlayImage, ClientRectangle, src, GraphicsUnit.Pixel);
         }
 
         [Category("ImageOverlayCtrl"), Description("Sets the overlay image (should be an transparent one of course!)")]
