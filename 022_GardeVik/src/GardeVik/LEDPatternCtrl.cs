@@ -246,12 +246,13 @@ namespace GardeVik
                     mSelectionRect.Location = e.Location;
                     mSelectionRect.Size = Size.Empty;
 
-                    // Hit-testing uses only the 'on' half. Each pair is updated through i + half.
+                    // Hit-testing uses the half that is shown. Each pair is updated through i + half.
                     int half = mLEDs.Length / 2;
+                    int shown = visibleOffset();
                     for (int i = half - 1; i >= 0; i--)
                     {
                         var ledMain = mLEDs[i];
-                        if (ledMain.contains(e.Location))
+                        if (mLEDs[i + shown].contains(e.Location))
                         {
                             // Ctrl or Shift toggles only the clicked LED and leaves the others as
                             // they are.
@@ -300,10 +301,11 @@ namespace GardeVik
                     if (mLEDs != null)
                     {
                         half = mLEDs.Length / 2;
+                        shown = visibleOffset();
                         for (int i = half - 1; i >= 0; i--)
                         {
                             var ledMain = mLEDs[i];
-                            if (ledMain.contains(e.Location))
+                            if (mLEDs[i + shown].contains(e.Location))
                             {
                                 // The colour menu is assigned here. Its Opening handler then finds
                                 // the LED under the cursor again.
@@ -315,8 +317,7 @@ namespace GardeVik
 
                     // The pattern menu needs both EnablePatternContextMenu to be set and
                     // ContextMenuHidden to be clear.
-                    if (mPatternContextMenu && !mContextMenuHidden)
-                        ContextMenuStrip = cmsLEDPatternMenu;
+                    ContextMenuStrip = (mPatternContextMenu && !mContextMenuHidden) ? cmsLEDPatternMenu : null;
                     break;
             }
         }
@@ -373,13 +374,14 @@ namespace GardeVik
                 if (mLEDs != null && (mSelectionDrawRect.Size.Width >= 5 || mSelectionDrawRect.Size.Height >= 5))
                 {
                     int half = mLEDs.Length / 2;
+                    int shown = visibleOffset();
                     for (int i = half - 1; i >= 0; i--)
                     {
                         var led = mLEDs[i];
                         // Every pair whose last drawn rectangle touches the band is selected, and
                         // every other pair is deselected. An LED not drawn yet has an empty
                         // rectangle.
-                        if (mSelectionDrawRect.Contains(led.ClientRectangle) || mSelectionDrawRect.IntersectsWith(led.ClientRectangle))
+                        if (mSelectionDrawRect.Contains(mLEDs[i + shown].ClientRectangle) || mSelectionDrawRect.IntersectsWith(mLEDs[i + shown].ClientRectangle))
                             led.State = mLEDs[i + half].State = led.State | LEDState.Selected;
                         else
                             led.State = mLEDs[i + half].State = led.State & ~LEDState.Selected;
@@ -764,6 +766,14 @@ namespace GardeVik
 
         #region Private functions
 
+        private int visibleOffset()
+        {
+            if (mLEDs == null || mStyle == LEDPatternStyle.Solid)
+                return 0;
+            bool off = mDemoEnabled ? mLEDTimeCounter % 2 != 0 : mDisplayState == DisplayState.Off;
+            return off ? mLEDs.Length / 2 : 0;
+        }
+
         /// <summary>
         /// Pushes mStyle, mDisplayState and mDemoEnabled into the timer and the menu item states.
         /// The timer runs only for a blinking style in demo mode.
@@ -857,12 +867,13 @@ namespace GardeVik
             cmsLEDMenu.SuspendLayout();
             try
             {
+                cmsLEDMenu.Items.Clear();
                 int halfLength = mLEDs.Length / 2;
                 for (int i = halfLength - 1; i >= 0; i--)
                 {
                     SingleLED led = mLEDs[i];
                     // Uses the current cursor position, not the mouse-down point.
-                    if (led.contains(PointToClient(Cursor.Position)))
+                    if (mLEDs[i + visibleOffset()].contains(PointToClient(Cursor.Position)))
                     {
                         // Right-clicking an unselected LED makes its pair the only selection.
                         // Right-clicking a selected LED keeps a multi-selection, so one colour can
