@@ -390,11 +390,11 @@ namespace GardeVik
 
             if ((x is IImageItem) && !(y is IImageItem)) return -1;
             if (!(x is IImageItem) && (y is IImageItem)) return 1;
-            if (sx == LTPin) return (y is IImageItem) ? 1 : -1; 
-            if (sy == LTPin) return (x is IImageItem) ? -1 : 1;
+            if (sx == LTPin && sy != LTPin) return (y is IImageItem) ? 1 : -1; 
+            if (sy == LTPin && sx != LTPin) return (x is IImageItem) ? -1 : 1;
 
-            if (sx == GPSPin) return (y is IImageItem) ? 1 : -1; 
-            if (sy == GPSPin) return (x is IImageItem) ? -1 : 1; 
+            if (sx == GPSPin && sy != GPSPin) return (y is IImageItem) ? 1 : -1; 
+            if (sy == GPSPin && sx != GPSPin) return (x is IImageItem) ? -1 : 1; 
 
             int res = sx.CompareTo(sy);
             if (0 != res) return res;
