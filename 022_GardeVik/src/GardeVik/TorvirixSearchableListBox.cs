@@ -123,8 +123,8 @@ namespace GardeVik
                     // digital keypad (48=alphabetical digit keys, 96=digital keypad keys)
                     if (inkey >= System.Windows.Forms.Keys.NumPad0 && inkey <= System.Windows.Forms.Keys.NumPad9)
                         inkey = (System.Windows.Forms.Keys)(48 + (inkey - System.Windows.Forms.Keys.NumPad0));
-                    // The mask keeps only the key code bits of keyData.
-                    Boolean isValid = Char.IsLetterOrDigit((Char)(0xffff & (Int32)inkey));
+                    // Only the key codes A-Z and D0-D9 count as search characters.
+                    Boolean isValid = (inkey >= System.Windows.Forms.Keys.A && inkey <= System.Windows.Forms.Keys.Z) || (inkey >= System.Windows.Forms.Keys.D0 && inkey <= System.Windows.Forms.Keys.D9);
                     // Backspace on an empty buffer changes nothing, so the key falls through to
                     // the base.
                     if (System.Windows.Forms.Keys.Back == inkey)
@@ -152,6 +152,7 @@ namespace GardeVik
                         String text = this.Items[i].Text ?? String.Empty;
                         if (text.StartsWith(s, !this.mCaseSensitive, CultureInfo.InvariantCulture))
                         {
+                            this.SelectedIndices.Clear();
                             this.SelectedIndices.Add(i);
                             this.EnsureVisible(i);
                             return true;
