@@ -104,17 +104,15 @@ namespace GardeVik
                     return;
                 }
 
-                // A next target that is empty or not registered moves the index to Count, which is
-                // treated as finishing.
-                mWizardIndex = mNameMap.ContainsKey(wp.NavigateNextTarget)
-                    ? mWizardPanels.IndexOf(mNameMap[wp.NavigateNextTarget])
-                    : mWizardPanels.Count;
-
-                if (mWizardIndex == mWizardPanels.Count)
+                // A next target that is empty or not registered is treated as finishing, and the
+                // index stays on the current panel.
+                if (!mNameMap.ContainsKey(wp.NavigateNextTarget))
                 {
                     Wizard_NavigateFinish(sender, e);
                     return;
                 }
+
+                mWizardIndex = mWizardPanels.IndexOf(mNameMap[wp.NavigateNextTarget]);
 
                 IWizardPanel nextPanel = mWizardPanels[mWizardIndex];
                 initPanel(nextPanel);

@@ -87,6 +87,22 @@ namespace RaceCon.Tests.GardeVik
         }
 
         [Fact]
+        public void NextToAnUnknownPageFinishes()
+        {
+            using (var wizard = new Wizard())
+            {
+                var first = new First { Target = "no such page" };
+                wizard.Controller.AddPanel(first);
+                wizard.Show();
+                wizard.Controller.StartWizard(0);
+
+                Click(wizard.NavigateNext);
+                Assert.Equal(LeaveAction.Finish, first.LastLeave);
+                Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            }
+        }
+
+        [Fact]
         public void PagesNeedUniqueNamesAndTheWizardStartsOnce()
         {
             using (var wizard = new Wizard())
