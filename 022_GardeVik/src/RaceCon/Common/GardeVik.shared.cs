@@ -195,7 +195,7 @@ namespace RaceCon.Common
 
             try
             {
-                using (var stream = new MemoryStream(System.Text.Encoding.Default.GetBytes(layout)))
+                using (var stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(layout)))
                 {
                     manager.RestoreLayoutFromStream(stream);
                 }
