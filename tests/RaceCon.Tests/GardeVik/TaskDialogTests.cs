@@ -88,5 +88,31 @@ namespace RaceCon.Tests.GardeVik
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(2, TaskDialog.RadioButtonResult);
         }
+
+        [Fact]
+        public void WaitDialogClosesWhenTheSlowWorkEnds()
+        {
+            System.Threading.SynchronizationContext previous = null;
+            try { previous = global::RaceCon.Common.GlobalSyncHandler.SyncContext; } catch (ApplicationException) { }
+            using (var control = new Control())
+            using (var watchdog = new Timer { Interval = 5000 })
+            {
+                var handle = control.Handle; // the UI context the work runs on
+                global::RaceCon.Common.GlobalSyncHandler.SetSyncHandler(System.Threading.SynchronizationContext.Current);
+                // A wait dialog still open after 5 s is disposed here and counts as stuck.
+                bool stuck = false;
+                watchdog.Tick += (s, e) => { watchdog.Stop(); stuck = true; Application.OpenForms.Cast<Form>().Last().Dispose(); };
+                watchdog.Start();
+                try
+                {
+                    Assert.Equal(7, DialogUtils.RunWithDialogIfNeeded(FrmWait.Instance, () => { System.Threading.Thread.Sleep(500); return 7; }, 50));
+                    Assert.False(stuck);
+                }
+                finally
+                {
+                    global::RaceCon.Common.GlobalSyncHandler.SetSyncHandler(previous);
+                }
+            }
+        }
     }
 }

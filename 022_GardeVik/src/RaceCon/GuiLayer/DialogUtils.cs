@@ -50,6 +50,7 @@ namespace RaceCon.GuiLayer
         /// <returns>Function return value</returns>
         public static TReturn RunWithDialogIfNeeded<T, TReturn>(Func<T> dialogFactory, Func<TReturn> execute, int timeout = 200) where T : Form
         {
+            bool executed = false;
             // Runtime Exceptions are thrown when running unit tests - use simple invoke if tests are running
             try
             {                
@@ -59,9 +60,11 @@ namespace RaceCon.GuiLayer
                 // dialog is shown.
                 if (!synchContext.Equals(SynchronizationContext.Current))
                 {                    
+                    executed = true;
                     return execute();
                 }
 
+                executed = true;
                 var backgroundTask = Task.Factory.StartNew(execute);
                 // Work that finishes within timeout (200 ms by default) returns without a dialog.
                 if (backgroundTask.Wait(timeout))
@@ -69,10 +72,10 @@ namespace RaceCon.GuiLayer
 
                 T dialog = null;
 
-                // Once the dialog handle exists, a task posts an empty BeginInvoke to the dialog.
-                EventHandler handler = (o, args) => Task.Factory.StartNew(() =>
+                // Once the dialog handle exists, a continuation of the background task closes the dialog.
+                EventHandler handler = (o, args) => backgroundTask.ContinueWith(t =>
                                                                               {
-                                                                                  MethodInvoker method = () => { };
+                                                                                  MethodInvoker method = () => dialog.Close();
                                                                                   dialog.BeginInvoke(method);
                                                                               });
                 DialogCount++;
@@ -81,8 +84,7 @@ namespace RaceCon.GuiLayer
                     dialog = dialogFactory();
                     dialog.HandleCreated += handler;
 
-                    // Blocks in a modal loop until something closes the dialog; the factory's form
-                    // decides when.
+                    // Blocks in a modal loop until the continuation above closes the dialog.
                     dialog.ShowDialog(TaskDialog.TopmostFormHandle);
 
                     // Result waits for the task if it is still running and throws an
@@ -102,7 +104,9 @@ namespace RaceCon.GuiLayer
             }
             catch (ApplicationException)
             {
-                // Here execute can run a second time even when the background task already ran it.
+                // Here execute runs only if it has not been started above.
+                if (executed)
+                    throw;
                 return execute();
             }
 
