@@ -119,9 +119,9 @@ namespace RaceCon.GuiLayer
 
         public override bool IsReadOnly
         {
-            // Only ReadOnly(true) counts. Contains compares by equality, so ReadOnly(false) leaves
-            // the property writable.
-            get { return this.Attributes.Contains(new ReadOnlyAttribute(true)); }
+            // A property without a setter is read-only; otherwise only ReadOnly(true) counts.
+            // Contains compares by equality, so ReadOnly(false) leaves the property writable.
+            get { return !mPi.CanWrite || this.Attributes.Contains(new ReadOnlyAttribute(true)); }
         }
 
         public override Type PropertyType
