@@ -177,8 +177,9 @@ public class MeasurementServiceBackend : IMeasurementClient
             }
 
             var config = device.GetDeviceConfiguration();
-            // Assumed non-null here, although subscriptions skip devices without a controller.
-            var controller = device.DeviceController!;
+            // Devices without a configuration or controller are skipped, as in subscriptions.
+            if (config == null) continue;
+            if (device.DeviceController is not { } controller) continue;
             var channelsByName = GetMeasurableChannels(device).ToDictionary(c => c.Name, StringComparer.InvariantCultureIgnoreCase);
             var dict = new Dictionary<Channel, int>();
             foreach (var rateGroup in group.GroupBy(x => x.Frequency))
