@@ -22,6 +22,11 @@ namespace RaceCon.Common
         internal readonly IList<ICmd> Commands;
 
         /// <summary>
+        /// The commands that the last Execute did not reach because an earlier command threw.
+        /// </summary>
+        private ICmd[] mNotRun = new ICmd[0];
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="CmdActionList"/> class.
         /// </summary>
         /// <param name="commands">A list of actions.</param>
@@ -38,12 +43,15 @@ namespace RaceCon.Common
 
         public override void Execute()
         {
+            int started = 0;
+            mNotRun = new ICmd[0];
             try
             {
                 // Commands run in list order; All() is used only for iteration because the lambda
                 // always returns true.
                 Commands.All(x =>
                 {
+                    started++;
                     x.Execute();
 
                     return true;
@@ -52,8 +60,9 @@ namespace RaceCon.Common
             catch (Exception e)
             {
                 // An exception stops the remaining commands and is only logged, so the earlier
-                // commands stay applied.
+                // commands stay applied; the commands that never ran are left out of Undo.
                 RcLogger.Error(this, "An error occured while executing a command action list.", e);
+                mNotRun = Commands.Skip(started).ToArray();
             }
         }
 
@@ -61,7 +70,7 @@ namespace RaceCon.Common
         {
             // Undo runs in reverse order so each command sees the state its own Execute left
             // behind.
-            Commands.Reverse().All(x =>
+            Commands.Reverse().Where(x => !mNotRun.Contains(x)).All(x =>
             {
                 x.Undo();
                 
