@@ -200,6 +200,11 @@ namespace RaceCon.Common
                         };
                     }
 
+                    while (mCommands.Count > mStackPointer + 1)
+                    {
+                        mCommands.RemoveAt(mStackPointer + 1);
+                    }
+
                     if (execute)
                     {
                         command.Execute();
@@ -208,6 +213,7 @@ namespace RaceCon.Common
                     foreach (ICmdStackObserver observer in mObservers)
                     {
                         observer.canUndo(App.Properties.Resources.strUndo + ": " + mCommands[mStackPointer].Description);
+                        observer.canRedo(null);
                     }
 
                     return;
@@ -383,8 +389,11 @@ namespace RaceCon.Common
                 notifyActionListProcessed();
             }
 
-            // The pointer decreases even when no undo happened; at -1 it can fall lower.
-            mStackPointer--;
+            // The pointer decreases even when no undo happened, but not below -1.
+            if (mStackPointer > -1)
+            {
+                mStackPointer--;
+            }
 
             foreach (ICmdStackObserver observer in mObservers)
             {
