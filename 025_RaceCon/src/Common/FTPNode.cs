@@ -56,9 +56,9 @@ namespace RaceCon.Common
                     var destFile = this.mUseTempName ? Path.Combine(this.mDestination, Path.GetRandomFileName()) : Path.Combine(this.mDestination, filename);
                     var sourceFile = Path.Combine(this.mSource, filename);
 
-                    // The destination must contain a directory separator, otherwise IndexOf
-                    // returns -1 and Substring throws; for example "a\b" yields the partition "a".
-                    var requestedFtpDisk = this.mDestination.Substring(0, this.mDestination.IndexOf(Path.DirectorySeparatorChar));
+                    // The destination must contain a directory separator of either kind, otherwise
+                    // IndexOfAny returns -1 and Substring throws; for example "a\b" yields the partition "a".
+                    var requestedFtpDisk = this.mDestination.Substring(0, this.mDestination.IndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }));
                     // The current directory may use either separator; if it contains neither,
                     // IndexOf returns -1 and Substring throws.
                     var currentFtpDisk = ftp.CurrentDirectory.Contains(Path.DirectorySeparatorChar.ToString()) ? ftp.CurrentDirectory.Substring(0, ftp.CurrentDirectory.IndexOf(Path.DirectorySeparatorChar)) : ftp.CurrentDirectory.Substring(0, ftp.CurrentDirectory.IndexOf(Path.AltDirectorySeparatorChar));

@@ -60,7 +60,7 @@ namespace RaceCon.Common
                         // one.
                         if (mDestination.Contains(":"))
                         {
-                            var destinationPartition = mDestination.Substring(0, mDestination.IndexOf(Path.DirectorySeparatorChar));
+                            var destinationPartition = mDestination.Substring(0, mDestination.IndexOfAny(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }));
                             // The current directory may use either separator, so the backslash is
                             // tried first and the slash otherwise.
                             var currentPartition = connection.CurrentDirectory.Contains(Path.DirectorySeparatorChar.ToString()) ?
