@@ -55,6 +55,9 @@ namespace RaceCon.Common
                                 var ftpActions = new List<FileNode>();
                                 foreach (XmlNode oneFTPAction in oneNode.ChildNodes)
                                 {
+                                    if (oneFTPAction is XmlComment)
+                                        continue;
+
                                     // A failed parse leaves the default value, PutFile.
                                     System.Enum.TryParse<FileAction>(oneFTPAction.GetAttrValueWithFallback("Exec", ""), out var execAction);
                                     var filePattern = oneFTPAction.GetAttrValueWithFallback("Pattern", "");
@@ -72,7 +75,7 @@ namespace RaceCon.Common
                             case "Commands":
                                 foreach (XmlNode command in oneNode.ChildNodes)
                                 {
-                                    // Comments are skipped here only; in Actions and Files a
+                                    // Comments are skipped here and in Files; in Actions a
                                     // comment child would also become a node.
                                     if (command is XmlComment)
                                         continue;
