@@ -912,7 +912,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
             // keyed by multiplexer value, so each multiplexer page of a message gets its own range
             // entry.
             var definedMessages = new Dictionary<ulong, uint>();
-            var definedEntries = new Dictionary<ulong, uint>();
+            var definedEntries = new Dictionary<Tuple<ulong, ulong>, uint>();
             int maxInterfaces = this.Device.getNumCanInterfaces();
 
             int messageCount = 0;
@@ -928,7 +928,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 int canIntf = channelCan.getCanInterfaceIndex();
 
                 // unique can messages
-                ulong canId_as_key = (((UInt64)raw_canID << 32) + (UInt64)channelCan.MultiplexerValue + (UInt64)channelCan.getCanInterfaceIndex());
+                Tuple<ulong, ulong> canId_as_key = Tuple.Create((((UInt64)canIntf << 32) + (UInt64)raw_canID), (UInt64)channelCan.MultiplexerValue);
                 // The interface goes in the upper 32 bits and the raw ID in the lower bits. For
                 // example, interface 1 with ID 0x100 gives 0x1_00000100.
                 ulong canId_as_key2 = (((UInt64)canIntf << 32) + (UInt64)raw_canID);
@@ -1031,7 +1031,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 cfgMats[Ch_data_pos].Values[endRzCfg] = start;
                 cfgMats[Ch_data_format].Values[endRzCfg] = length;
 
-                double[] arr = cfgMats[Ch_interface_num].Values;
+                double[] arr = cfgMats[Ch_interface_num]?.Values;
                 if (arr != null)
                 {
                     arr[endRzCfg] = canIntf;
@@ -1050,7 +1050,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
 
             foreach (Device.CfgMatData item in cfgMats.Values)
             {
-                item.Write();
+                item?.Write();
             }
 
             return true;
@@ -1254,7 +1254,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
             if (charA != null)
             {
                 valResA = Convert.ToUInt32(charA.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
-                valResB = Convert.ToUInt32(charA.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
+                valResB = Convert.ToUInt32(charA.ValueRP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
                 if (valResA != valResB)
                 {
                     return true;
@@ -1267,7 +1267,7 @@ namespace RaceCon.Core.CharacteristicConfigurationService
                 return false;
             }
             valResA = Convert.ToUInt32(charA.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
-            valResB = Convert.ToUInt32(charA.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
+            valResB = Convert.ToUInt32(charA.ValueRP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, true, null));
 
             if (valResA != valResB)
             {
