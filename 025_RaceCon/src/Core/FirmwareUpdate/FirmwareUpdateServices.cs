@@ -27,9 +27,9 @@ internal abstract class DialogBasedFirmwareUpdateService : IFirmwareUpdateServic
         // dialog and any update have finished.
         var disconnectFun = Device.Disconnect();
         var fileName = ShowFlashDialog();
-        // An empty program file means the dialog was cancelled or gave no program file, and then
-        // nothing is applied.
-        if (!string.IsNullOrEmpty(fileName.PstFile))
+        // An empty program file and description file means the dialog was cancelled or gave no
+        // file, and then nothing is applied.
+        if (!string.IsNullOrEmpty(fileName.PstFile) || !string.IsNullOrEmpty(fileName.A2lFile))
         {
             SetNewConfigFromFlashWithDialog(fileName);
         }
