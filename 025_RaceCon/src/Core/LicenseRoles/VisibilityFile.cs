@@ -232,7 +232,11 @@ public static class VisibilityFile {
 
         // Covers header lines where a spreadsheet appended a trailing separator, such as "RaceCon
         // Visibility File v2;". That last character is then adopted as the separator. An empty
-        // line throws here, because Last needs at least one character.
+        // line is rejected first, because Last needs at least one character.
+        if (line.Length == 0) {
+            return ValidationResult<(HeaderInfo, bool), string>.Error("File is not a RaceCon visibility file");
+        }
+
         var lastCharacter = line.Last();
         // TrimEnd removes every trailing copy of the character, not just one, so several trailing
         // separators are also accepted.
