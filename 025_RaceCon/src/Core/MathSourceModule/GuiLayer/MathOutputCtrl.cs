@@ -208,6 +208,12 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
         {
             // The items come from Units.getSortedUnitGroups in the constructor.
             ECC.UnitGroup selectedUnitGroup = (ECC.UnitGroup) unitGroupComboBox.SelectedItem;
+            if (selectedUnitGroup == null)
+            {
+                unitComboBox.Items.Clear();
+                return;
+            }
+
             object[] groupUnits = selectedUnitGroup.UnitsDict.Values.Cast<object>().ToArray();
 
             unitComboBox.Items.Clear();
