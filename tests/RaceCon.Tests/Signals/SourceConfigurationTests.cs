@@ -184,6 +184,14 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
+        public void A_channel_name_ending_another_referenced_name_is_stored_as_its_own_ref_only()
+        {
+            // Speed (a vehicle channel, by its bare name) comes first, so it is replaced first.
+            Assert.Equal("ref1 + ref2 * ref3", MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs("Speed + FrontSpeed * #Logger#Speed",
+                new[] { ("Speed", "ref1"), ("FrontSpeed", "ref2"), ("#Logger#Speed", "ref3") }));
+        }
+
+        [Fact]
         public void A_hysteresis_made_by_its_wizard_is_added_and_written_with_its_thresholds_and_input()
         {
             var hysteresis = FromWizard<HysteresisSource>(new HysteresisSource(), mLogger, "Hot", data =>

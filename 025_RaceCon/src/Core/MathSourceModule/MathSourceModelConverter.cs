@@ -239,7 +239,9 @@ namespace RaceCon.Core.MathSourceModule
             {
                 // The trailing word boundary stops a pattern from matching the start of a longer
                 // name, so "#Dev#Speed" does not rewrite part of "#Dev#SpeedFront".
-                var regex = new Regex(Regex.Escape(oldValue) + @"\b");
+                // The leading check stops a bare name from matching the tail of a longer name,
+                // such as "Speed" in "FrontSpeed" or in "#Dev#Speed".
+                var regex = new Regex(@"(?<![\w#])" + Regex.Escape(oldValue) + @"\b");
                 currentFormula = regex.Replace(currentFormula, newValue);
             }
             return currentFormula;
