@@ -232,14 +232,18 @@ namespace RaceCon.Core.MathSourceModule
             {
                 var formula = formulas[formulaIdx];
                 Match functionMatch; //shall not be evaluated
+                int searchStart = 0;
 
                 //Remove all shall not be evaluated function matches from the formula
-                while ((functionMatch = regExMathFunc.Match(formula)).Success)
+                while ((functionMatch = regExMathFunc.Match(formula, searchStart)).Success)
                 {
                     if (functionMatch.Index != 0)
                     {
                         if (formula[functionMatch.Index - 1] == '#')
-                            break; //Function is preceded by hashtag meaning it is device function not a math function
+                        {
+                            searchStart = functionMatch.Index + functionMatch.Length;
+                            continue; //Function is preceded by hashtag meaning it is device function not a math function
+                        }
                     }
 
                     formula = formula.Remove(functionMatch.Index, functionMatch.Length);
