@@ -196,8 +196,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
 
         /// <summary>
         /// Replaces the contents of /upload with the given files. A missing local file is skipped
-        /// with an error, but the first failed PutFile stops the loop, and both cases still return
-        /// Success.
+        /// with an error, but the first failed PutFile stops the loop and returns Failure.
         /// </summary>
         public CancelableSuccessFailureResult uploadFiles(IRemoteFileService.Connection connection, IDictionary<string, string> srcdestNames, IMainView statusReporter, bool downloadWillFormatPartition, bool isSystemLogger = false)
         {
@@ -210,9 +209,9 @@ namespace RaceCon.Core.RemoteFileConfiguration
                 if (statusReporter != null && device != null)
                     statusReporter.UpdateProgramStatusText(string.Format(Resources.strDownloadingFilesMsg, device.Name), LogLevel.Message);
 
-                // The directory change result is ignored; ClearCurrentDirectory then deletes
-                // whatever directory the connection is in.
-                connection.ChangeDirectory("/upload");
+                // A failed directory change aborts before ClearCurrentDirectory deletes anything.
+                if (!connection.ChangeDirectory("/upload"))
+                    return CancelableSuccessFailureResult.Failure();
                 connection.ClearCurrentDirectory();
 
                 foreach (var source_dest in srcdestNames)
@@ -225,7 +224,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     }
 
                     if (!connection.PutFile(source_dest.Key, source_dest.Value))
-                        break;
+                        return CancelableSuccessFailureResult.Failure();
                 }
 
                 connection.SendCustomCommandsAfterConfigurationUpload();
