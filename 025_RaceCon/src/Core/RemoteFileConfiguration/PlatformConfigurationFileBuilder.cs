@@ -681,7 +681,7 @@ namespace RaceCon.Core.RemoteFileConfiguration
                             }
                             chn.GetAddressAndPid( out uint add, out int pid, out var dev );
                             signal.GetQuantisation( true, out var isSigned, out var isFloat, out var fact, out var offs, chn );
-                            var cs = ( Device.IsMeasByNameSink() && dev.IsMeasByNameSource() )
+                            var cs = ( Device.IsMeasByNameSink() && dev?.IsMeasByNameSource() == true )
                                 ? new Can.CANOUT.CanSignal( dev.Name, chn.GetMbnName(), isSigned, isFloat, version )
                                 : new Can.CANOUT.CanSignal( add, pid, chn.getBitmask(), chn.DataType, isSigned, isFloat );
                             oSignal = cs;
