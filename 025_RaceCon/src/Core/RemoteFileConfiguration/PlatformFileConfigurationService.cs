@@ -352,11 +352,10 @@ namespace RaceCon.Core.RemoteFileConfiguration
                     }
                     else
                     {
-                        // A failed PutFile stops the loop, but the method still sends the custom
-                        // commands and returns Success.
+                        // A failed PutFile stops the upload and the method returns Failure.
                         if (!connection.PutFile(file.Key, file.Value, 0))
                         {
-                            break;
+                            return CancelableSuccessFailureResult.Failure();
                         }
                     }
                 }
