@@ -246,22 +246,30 @@ namespace RaceCon.DeviceLayer
 
             // Boot sector
             uint cOut = mBfsApi.partIO_write(partInfo.Slot, 0, bPtr, 512);
+            bool allWritten = cOut == 512;
 
             // 1. FAT
             bPtr = new IntPtr(bPtr.ToInt32() + 512);
             // The same FAT buffer is written twice, to sectors 1 and 2, so both FAT copies match.
             cOut = mBfsApi.partIO_write(partInfo.Slot, 512, bPtr, 512);
+            allWritten &= cOut == 512;
 
             // 2. FAT
             cOut = mBfsApi.partIO_write(partInfo.Slot, 1024, bPtr, 512);
+            allWritten &= cOut == 512;
 
             // root directory
             bPtr = new IntPtr(bPtr.ToInt32() + 512);
             cOut = mBfsApi.partIO_write(partInfo.Slot, 1536, bPtr, 512);
+            allWritten &= cOut == 512;
 
             // The buffer is freed only on the normal path; if a write throws, the memory is not
             // released.
             Marshal.FreeHGlobal(ptr);
+            if (!allWritten)
+            {
+                throw new InvalidOperationException("partIO_write failed for partition " + partInfo.Slot);
+            }
         }
 
         /// <summary>
@@ -389,9 +397,10 @@ namespace RaceCon.DeviceLayer
             }
             catch (Exception e)
             {
-                // Unexpected exceptions are only logged. No error or final progress is sent, so
-                // listeners may wait for a completion event that never arrives.
+                // Unexpected exceptions are logged and reported like the other failure paths.
                 RcLogger.Error(logType, "generic formatCard error", e);
+                notifyOnError(uint.MaxValue);
+                notifyOnTransferProgress((int) DataEvent.FormatSequence, (uint) DataEvent.FormatSequence);
             }
         }
 
