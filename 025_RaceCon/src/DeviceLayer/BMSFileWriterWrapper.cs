@@ -298,7 +298,16 @@ namespace RaceCon.DeviceLayer
                                                 .Subtract(TimeSpan.FromTicks(minTime));
                 if (bufferedtime.TotalSeconds > RecordingSecondsToKeepBuffered)
                 {
-                    this.IsWriteToBMSAsync = true;
+                    lock (this.WriteDataBuffer)
+                    {
+                        if (this.IsWriteToBMSAsync)
+                        {
+                            return;
+                        }
+
+                        this.IsWriteToBMSAsync = true;
+                    }
+
                     // The cut-off leaves the newest configured span buffered. For example, with
                     // min 0 s, max 12 s and 10 s kept, the pass writes up to 2 s.
                     var bufferTime = minTime +
