@@ -307,7 +307,7 @@ namespace RaceCon.DeviceLayer
         // The lock is held while callbacks run, so a callback that calls addCallback or
         // removeCallback from another thread will block until dispatch ends. uint.MaxValue
         // subscribes to every Id.
-        foreach (var entry in mListenTo)
+        foreach (var entry in mListenTo.ToList())
           if (entry.Value == uint.MaxValue || frame.Id == entry.Value)
             entry.Key(sender, evt);
       }
