@@ -1413,12 +1413,12 @@ namespace RaceCon.DeviceLayer
 
           if (continouedBytes > 0) // handle received value which is continued in next ODT
           {
-            retVal = CcpApi_SetDaqPtr(mCCP, ref ackObj, daqNr, (byte)(firstODT + 1), (byte)(entryNr + entryOffset + 1));
+            retVal = CcpApi_SetDaqPtr(mCCP, ref ackObj, daqNr, (byte)(firstODT + 1), 0);
             TransferErrorCode = (uint)retVal;
             if (TransferErrorCode != 0)
               return false;
 
-            address = address + (uint)continouedBytes;
+            address = address + (uint)size;
             retVal = CcpApi_WriteDaq(mCCP, ref ackObj, (byte)continouedBytes, addressExtension, (changeEndianess ? Conversion.changeEndianess(address) : address));
             TransferErrorCode = (uint)retVal;
             if (TransferErrorCode != 0)
