@@ -43,9 +43,9 @@ namespace RaceCon.DeviceLayer.Cpal
         internal const uint CAN_SPEED_10 = 10000;
         internal const uint CAN_SPEED_20 = 20000;
         /// <summary>
-        /// The value is 30000 although the name suggests 50 kbit/s; callers get 30000.
+        /// 50 kbit/s; callers get 50000.
         /// </summary>
-        internal const uint CAN_SPEED_50 = 30000;
+        internal const uint CAN_SPEED_50 = 50000;
         internal const uint CAN_SPEED_62 = 62500;
         internal const uint CAN_SPEED_75 = 75000;
         internal const uint CAN_SPEED_83 = 83300;
