@@ -73,7 +73,7 @@ namespace RaceCon.DeviceLayer
             internal int cbSize = Marshal.SizeOf(typeof(SP_DEVINFO_DATA));
             internal readonly Guid classGuid = Guid.Empty;
             internal int devInst;
-            internal int reserved;
+            internal IntPtr reserved;
         }
         
         struct DEVICEINTERFACE
