@@ -208,6 +208,7 @@ namespace RaceCon.DeviceLayer
                     MessageModel.AddLogMessage(LogLevel.Warning,msg);
                     // On failure the instance handle is cleared so a later open starts over with a
                     // new client.
+                    Cpal.Wrapper.CpalApi_DeregisterClient(ref client, mCANInstance);
                     mCANInstance = IntPtr.Zero;
                     return false;
                 }
@@ -394,7 +395,7 @@ namespace RaceCon.DeviceLayer
         private void receiveCanData(ref T_CAN_DATA canMsg)
         {
             //calculate timestamp
-            var timestamp = canMsg.Kind == T_CANKIND.TX && txTick > 0 ? txTick : Conversion.Stopwatch.Elapsed.Ticks;
+            var timestamp = canMsg.Kind == T_CANKIND.TX && txTick > 0 ? txTick : Conversion.Stopwatch.ElapsedTicks;
             
             // Cleared after every frame so a stored send tick is used for at most one frame.
             txTick = 0;
