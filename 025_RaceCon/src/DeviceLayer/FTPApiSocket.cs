@@ -572,6 +572,7 @@ namespace RaceCon.DeviceLayer
                     return false;
                 }
 
+                var receiveFailed = false;
                 try
                 {
                     using (var writeStream = new FileStream(strLocalFile, FileMode.Create))
@@ -600,6 +601,7 @@ namespace RaceCon.DeviceLayer
                 catch (Exception e)
                 {
                     RcLogger.Error(this, "An error occurred while receiving data from passive receive socket to the connected FTP server \"" + mHost + "\"", e);
+                    receiveFailed = true;
                 }
 
                 if (socket.Connected)
@@ -613,6 +615,11 @@ namespace RaceCon.DeviceLayer
                 if (!ValidateFtpStatusCode(response.Code))
                 {
                     LogState(cmd, response);
+                    return false;
+                }
+
+                if (receiveFailed)
+                {
                     return false;
                 }
 
