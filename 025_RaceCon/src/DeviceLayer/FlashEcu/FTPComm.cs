@@ -173,7 +173,9 @@ namespace RaceCon.DeviceLayer.FlashEcu
 		internal void CleanupFiles()
 		{
 			// target always flashes via this file
-			mFtp.ChangeDirectory(IOOperation.GetDirectoryName(ProfetFile.Instance.Telnet.Flashing.DownloadDir));
+			if (!mFtp.ChangeDirectory(IOOperation.GetDirectoryName(ProfetFile.Instance.Telnet.Flashing.DownloadDir))) {
+				throw new Exception("Change to download directory failed.");
+			}
 			// Clears the download directory on the target so no stale blocks are flashed.
 			mFtp.ClearDirectory();
 		}
@@ -223,13 +225,19 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
 					// may already be there;
 					if (!mFtp.CurrentDirectory.Equals(ftpDest, StringComparison.OrdinalIgnoreCase)) {
-						mFtp.ChangeDirectory(ftpDest);
+						if (!mFtp.ChangeDirectory(ftpDest)) {
+							throw new Exception("Change Directory to " + ftpDest + " failed.");
+						}
 					}
 
-					mFtp.PutFile(Path.GetFileName(f.mSource), Path.GetFileName(f.mDestination));
+					if (!mFtp.PutFile(Path.GetFileName(f.mSource), Path.GetFileName(f.mDestination))) {
+						throw new Exception("Copying file " + Path.GetFileName(f.mSource) + " to device failed.");
+					}
 					// Each destination is resolved against ftpHome, so every iteration must start
 					// back there.
-					mFtp.ChangeDirectory(ftpHome);
+					if (!mFtp.ChangeDirectory(ftpHome)) {
+						throw new Exception("Change Directory to " + ftpHome + " failed.");
+					}
 				}
 			}
 			finally {

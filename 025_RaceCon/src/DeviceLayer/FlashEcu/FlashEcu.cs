@@ -566,8 +566,10 @@ namespace RaceCon.DeviceLayer.FlashEcu {
         /// and after flashing. Throws if no FTP connection exists.
         /// </summary>
         protected void CleanupFiles() {
-            RemoteFileServiceConnection.ChangeDirectory(
-                IOOperation.GetDirectoryName(ProfetFile.Instance.Telnet.Flashing.DownloadDir));
+            if(!RemoteFileServiceConnection.ChangeDirectory(
+                IOOperation.GetDirectoryName(ProfetFile.Instance.Telnet.Flashing.DownloadDir))) {
+                throw new Exception("Change to download directory failed.");
+            }
             RemoteFileServiceConnection.ClearCurrentDirectory();
         }
 
@@ -615,16 +617,22 @@ namespace RaceCon.DeviceLayer.FlashEcu {
 
                     if(!RemoteFileServiceConnection.CurrentDirectory.Equals(directory,
                         StringComparison.OrdinalIgnoreCase)) {
-                        RemoteFileServiceConnection.ChangeDirectory(directory);
+                        if(!RemoteFileServiceConnection.ChangeDirectory(directory)) {
+                            throw new Exception("Change Directory to " + directory + " failed.");
+                        }
                     }
 
 
 
-                    RemoteFileServiceConnection.PutFile(GetFileName(fileSet.Source), GetFileName(fileSet.Destination), 0);
+                    if(!RemoteFileServiceConnection.PutFile(GetFileName(fileSet.Source), GetFileName(fileSet.Destination), 0)) {
+                        throw new Exception("Copying file " + GetFileName(fileSet.Source) + " to device failed.");
+                    }
                     
                     // return to the file root
 
-                    RemoteFileServiceConnection.ChangeDirectory(ftpWorkingDirectory);
+                    if(!RemoteFileServiceConnection.ChangeDirectory(ftpWorkingDirectory)) {
+                        throw new Exception("Change Directory to " + ftpWorkingDirectory + " failed.");
+                    }
                     
                 }
             }
@@ -893,8 +901,8 @@ namespace RaceCon.DeviceLayer.FlashEcu {
             try {
                 // A null MaxPST or FreeSpace string converts to 0 through Convert.ToInt64, so only
                 // the other value is checked.
-                long maxPST = Convert.ToInt64(FlashingNode?.MaxPST.Split(' ')[0]);
-                long freeSpace = Convert.ToInt64(FlashingNode?.FreeSpace.Split(' ')[0]);
+                long maxPST = Convert.ToInt64(FlashingNode?.MaxPST?.Split(' ')[0]);
+                long freeSpace = Convert.ToInt64(FlashingNode?.FreeSpace?.Split(' ')[0]);
                 if(!CheckFreeSpace(maxPST, freeSpace)) {
                     throw new Exception(Resources.strFlashErrorNoSpaceDetails);
                 }

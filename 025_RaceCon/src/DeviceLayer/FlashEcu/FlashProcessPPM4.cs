@@ -122,7 +122,8 @@ namespace RaceCon.DeviceLayer.FlashEcu
 
                 // The upload folder is emptied first so files from an earlier attempt do not count
                 // against free space or get installed.
-                RemoteFileServiceConnection.ChangeDirectory("/upload");
+                if (!RemoteFileServiceConnection.ChangeDirectory("/upload"))
+                    throw new Exception("Change to /upload directory failed.");
                 RemoteFileServiceConnection.ClearCurrentDirectory();
             }
             catch (Exception ex)
