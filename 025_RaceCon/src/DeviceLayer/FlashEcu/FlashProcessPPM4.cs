@@ -159,8 +159,11 @@ namespace RaceCon.DeviceLayer.FlashEcu
             }
 
             //Run FlashingNodes
+            var failed = false;
             foreach(var node in FlashingNode.PPM4FlashNodes)
             {
+                if (failed)
+                    break;
                 node.Execute(putFile =>
                 {
                     try
@@ -176,10 +179,12 @@ namespace RaceCon.DeviceLayer.FlashEcu
                             FlashFirmware.SendError("Not enough free space",
                                 "Not enough free space on the device for " + putFile.Destination + ". " +
                                 string.Format("Required: {0} bytes, available: {1} bytes.", fileSize, availableSpace), null);
+                            failed = true;
                             return;
                         }
 
-                        RemoteFileServiceConnection.PutFile(file_path, putFile.Destination, putFile.Permissions);
+                        if (!RemoteFileServiceConnection.PutFile(file_path, putFile.Destination, putFile.Permissions))
+                            throw new Exception("Upload of " + putFile.Destination + " did not succeed.");
                         // Only subtracted after a successful upload so a failed transfer does not
                         // use up the budget.
                         availableSpace -= fileSize;
@@ -187,6 +192,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
                     catch (Exception ex)
                     {
                         FlashFirmware.SendError("Transferring " + putFile.Destination + " failed", "Transferring " + putFile.Destination + " failed", ex.Message);
+                        failed = true;
                     }
                 },
                 ssh =>
@@ -230,6 +236,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
                     {
                         RcLogger.Error(this, ex);
                         FlashFirmware.SendError("Extracting failed", "Extracting " + extractTar.Source + " failed", ex.Message);
+                        failed = true;
                     }
                 });
             }            
