@@ -156,7 +156,7 @@ namespace RaceCon.Tests.Flash
         }
     
         [Fact]
-        public void Kwp_flash_without_an_interface_ends_without_flashing_or_an_error()
+        public void Kwp_flash_without_an_interface_ends_with_the_interface_error_before_flashing()
         {
             // KWPFlashDlg's OK: the CNF file read, then the engine with the firmware file and baud rate
             string cnf = Path.Combine(mDir, "ecu.cnf");
@@ -165,11 +165,13 @@ namespace RaceCon.Tests.Flash
             File.WriteAllText(hex, ":00000001FF\r\n");
             var flash = new KWPFwFlash(new RaceCon.FileWriter.CNFFile(cnf), hex, null, KWPFwFlash.EcuType.MS3_4, 10400);
 
-            // no K-line interface registers a client: the run ends at once, having sent nothing else
+            // no K-line interface registers a client: the run ends at once with the interface error, having sent nothing else
             var events = Run<KWPFwFlash.FlashEventArgs>(h => flash.mFlashEvents += new KWPFwFlash.FlashEventHandler(h), flash.Start, e => e.Finished);
 
-            var end = Assert.Single(events);
-            Assert.False(end.Error);
+            Assert.Equal(2, events.Count);
+            Assert.True(events[0].Error);
+            Assert.Equal("The ELRONEX-Box interface could not be opened.", events[0].ErrorMessage);
+            Assert.True(events[1].Finished);
         }
 
         [Fact]
@@ -188,6 +190,25 @@ namespace RaceCon.Tests.Flash
 
             Assert.True(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf("VDC Lite")), KWPFwFlash.EcuType.MS3_4));
             Assert.False(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf("Other")), KWPFwFlash.EcuType.MS3_4));
+        }
+
+        [Fact]
+        public void Kwp_cnf_check_for_an_ms15_refuses_fewer_than_four_memory_segments()
+        {
+            // KWPFlashDlg's OK for an MS15: the flash writes segments 0, 2 and 3 of each area list
+            string Cnf(int segments)
+            {
+                string file = Path.Combine(mDir, "ms15_" + segments + ".cnf");
+                string areas = string.Concat(Enumerable.Range(1, segments).SelectMany(i => new[] { "ERASE", "SOURCE", "DEST" }
+                    .Select(kind => kind + "_MEM_AREA: 0, 1, 0, 0x" + i + "000, 0x" + i + "FFF\r\n")));
+                File.WriteAllText(file, "PROJECT_NAME: VDC Lite\r\nECU_ADDR: 0x10\r\nPROG_ST_ADDR: 0xF1\r\nPENDING_TIMEOUT: 5000\r\n"
+                    + "KWP2000_TP: 0, 20, 25, 50, 55, 5000, 5\r\nHIGH_BDR: 0, 115200, 1, 1\r\nSECURITY_ACCESS_MODE: 0, 1, 1\r\n"
+                    + "LOC_ROUTINE_ERASE: 1, 2, 0\r\nLOC_ROUTINE_CHK: 3, 4, 0\r\n" + areas + "KWP2000_END\r\n");
+                return file;
+            }
+
+            Assert.True(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf(4)), KWPFwFlash.EcuType.MS15));
+            Assert.False(KWPFwFlash.ValidateCNF(new RaceCon.FileWriter.CNFFile(Cnf(3)), KWPFwFlash.EcuType.MS15));
         }
     }
 }

@@ -146,6 +146,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
                 if (IntPtr.Zero == mKWP)
                 {
                     RcLogger.Error(this, "unable to start new KWP session");
+                    this.SendError("K-Line", "The ELRONEX-Box interface could not be opened.", "CpalApi_RegisterClient() did not succeed.");
                     return;                  
                 }
 
@@ -545,7 +546,7 @@ namespace RaceCon.DeviceLayer.FlashEcu
         private static bool ValidateMS15(CNFFile cnf)
         {
             // memory segments
-            if (cnf.EraseMemAreas.Length < 3 || cnf.SourceMemAreas.Length < 3 || cnf.DestMemAreas.Length < 3)
+            if (cnf.EraseMemAreas.Length < 4 || cnf.SourceMemAreas.Length < 4 || cnf.DestMemAreas.Length < 4)
             {
                 RcLogger.Warn(typeof(KWPFwFlash), "CNF does not contain sufficent memory segments (expect 4)");
                 return false;
