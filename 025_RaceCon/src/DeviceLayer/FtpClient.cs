@@ -115,7 +115,7 @@ namespace RaceCon.DeviceLayer
                           verificationText: string.Empty,
                           mainIcon: SysIcons.Warning,
                           buttons: TaskDialogButtons.OKCancel);
-                        if(dlgRes == DialogResult.No)
+                        if(dlgRes == DialogResult.Cancel)
                             return CancelableSuccessFailureResult.Cancelled();
                     }
                     break;
@@ -215,8 +215,8 @@ namespace RaceCon.DeviceLayer
                     }
                 }
 
-                // A missing local file is logged and skipped, but a failed transfer stops the loop
-                // without a failure result, so the upload is still reported as successful.
+                // A missing local file is logged and skipped, and a failed transfer stops the
+                // upload with a failure result.
                 foreach(KeyValuePair<string, string> entry in srcdestNames)
                 {
                     if(!File.Exists(entry.Key))
@@ -225,7 +225,10 @@ namespace RaceCon.DeviceLayer
                         continue;
                     }
                     if(!this.mFtp.PutFile(entry.Key, entry.Value))
-                        break;
+                    {
+                        RcLogger.Error(typeof(FtpClient), "Error in uploadFiles: Transfer of " + entry.Key + " to " + entry.Value + " failed!");
+                        return CancelableSuccessFailureResult.Failure();
+                    }
                 }
 
                 const string CMD_FLUSH_FILE_SYTEM = "site bfsflush meas:";
