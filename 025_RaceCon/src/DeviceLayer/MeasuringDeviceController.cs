@@ -103,7 +103,7 @@ namespace RaceCon.DeviceLayer
             // as long. Otherwise this reports success without doing anything.
             if (RPCheckSums == null || WPCheckSums == null || RPCheckSums.Length < WPCheckSums.Length)
                 return TransferResult.Success();
-            RPCheckSums.CopyTo(WPCheckSums, 0);
+            Array.Copy(RPCheckSums, WPCheckSums, WPCheckSums.Length);
             return TransferResult.Success();
         }
 
