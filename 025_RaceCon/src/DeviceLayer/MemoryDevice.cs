@@ -142,7 +142,7 @@ namespace RaceCon.DeviceLayer
         {
             RcLogger.Info(logType, "Waiting for card plugin");
 
-            bool releaseMutex = true;
+            bool releaseMutex = false;
             bool wasConnected = false;
             SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
             MutexSecurity mSec = new MutexSecurity();
@@ -176,6 +176,7 @@ namespace RaceCon.DeviceLayer
                     {
                     }
 
+                    releaseMutex = true;
                     FlashApi.InitFlashApiService(true);
                     FlashApi.StartFunkLANCommunication();
                     mBlockingCallDone = true;
