@@ -481,11 +481,18 @@ namespace RaceCon.DeviceLayer
                     {
                         if (handleIndex == 1)
                         {
-                            // Reads until the driver returns no more frames or returns an empty or
-                            // non-data frame; anything left is read on the next signal.
-                            while (ReadFrame(out CANFrame frame))
+                            try
                             {
-                                RcvMsg(frame);
+                                // Reads until the driver returns no more frames or returns an empty or
+                                // non-data frame; anything left is read on the next signal.
+                                while (ReadFrame(out CANFrame frame))
+                                {
+                                    RcvMsg(frame);
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                MessageModel.AddLogMessage(LogLevel.Warning, ex.Message);
                             }
                         }
                     }
