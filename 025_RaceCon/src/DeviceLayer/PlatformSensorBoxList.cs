@@ -176,6 +176,7 @@ namespace RaceCon.DeviceLayer
         {
             mAlive.Clear();
             Clear();
+            mIsUpdated = false;
         }
 
         internal void removeInvalidDevices()
