@@ -228,8 +228,9 @@ namespace RaceCon.DeviceLayer
                     result.Add(c);
                 }
             }
-            // Running out of data mid-line throws rather than returning a partial line; ExecuteRpc
-            // relies on this to end the wait after a streamed payload.
+            // A stream that ends at a line boundary yields null; running out of data mid-line
+            // throws rather than returning a partial line.
+            if (result.Count == 0) return null;
             throw new EndOfStreamException("The stream ended before SSH line was completed!");
         }
 
@@ -248,6 +249,7 @@ namespace RaceCon.DeviceLayer
                     // Non-JSON lines are treated as progress text and forwarded to the event
                     // handler, so reading continues until the first parsable JSON line.
                     line = ReadLine(stdout);
+                    if (line is null) return null;
                     try
                     {
                         var resp = JToken.Parse(line);
