@@ -135,9 +135,9 @@ namespace RaceCon.DeviceLayer
 
         public sealed override bool disconnect()
         {
-            // Only states above Connected send DISCONNECT; channel rates are reset to -1 in every
-            // case.
-            if (DeviceState > DeviceState.Connected)
+            // Only states from Connected upwards send DISCONNECT; channel rates are reset to -1 in
+            // every case.
+            if (DeviceState >= DeviceState.Connected)
             {
                 xcp.Disconnect();
                 DeviceState = DeviceState.Opened;
