@@ -256,9 +256,9 @@ namespace RaceCon.DeviceLayer
             /// </returns>
             internal byte ToByte()
             {
-                // Assumes ToString yields a decimal number; a value that matches named enum
-                // members returns names instead, which Byte.Parse rejects.
-                return Byte.Parse(Privilege.ToString());
+                // Casts the flag combination directly to its numeric byte value, since ToString
+                // would return member names rather than digits.
+                return (byte)Privilege;
             }
         }
 
