@@ -118,6 +118,8 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Model
             }
             ApiReturnType apiReturn = this.mCommunication.SetVariable("channel", this.ToRaw(), "1s0 channel",
                 this.AssociatedElement.Name);
+            if (!apiReturn.IsSuccess)
+                return false;
             // With a value-name table, the table is created, each entry is filled, and then the
             // table is selected by name. A failed entry returns false before the selection step.
             // Without a table, an empty table name is set instead.
