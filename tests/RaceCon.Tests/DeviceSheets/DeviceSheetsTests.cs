@@ -247,7 +247,8 @@ namespace RaceCon.Tests.DeviceSheets
 
         /// <summary>
         /// A brightness typed into the DDUS2Plus display settings' grid is kept by the display (one undo
-        /// step); a value outside 1 to 99 keeps the cell in edit mode and the display's value.
+        /// step, which gives the old value back); a value outside 1 to 99 keeps the cell in edit mode
+        /// and the display's value.
         /// </summary>
         [Fact]
         public void A_brightness_typed_into_the_ddus2plus_settings_grid_is_kept_by_the_display()
@@ -272,32 +273,6 @@ namespace RaceCon.Tests.DeviceSheets
                 Assert.True(Type("50"));
                 Assert.Equal((byte)50, display.Brightness[1].Brightness);
                 Assert.Single(CmdStack.getUndoStringList(), u => u.Contains("Brightness"));
-            }
-            finally
-            {
-                Start.MainWindowTests.Close(mainView);
-                CmdStack.clear();
-            }
-        }
-
-        /// <summary>
-        /// A brightness typed into the display settings' grid (DisplaySettingsSheet.BrightnessDataGrid)
-        /// is undone: the display gets its old value back.
-        /// </summary>
-        [Fact]
-        public void A_brightness_typed_into_the_display_settings_grid_is_undone()
-        {
-            Form mainView = StartMainWindow();
-            try
-            {
-                var (display, view) = OpenNewDisplay(mainView, new DDUS2Plus(), DisplayTypes.DDU7);
-                var grid = Field<DataGridView>(Descendants(view.Control).OfType<DDUS2PlusDisplaySettingsSheet>().Single(), "dgvBgBrightness");
-                grid.CurrentCell = grid.Rows[0].Cells[1];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = "50";
-                grid.NotifyCurrentCellDirty(true);
-                Assert.True(grid.EndEdit());
-                Assert.Equal((byte)50, display.Brightness[1].Brightness);
 
                 CmdStack.undo();
                 Assert.Equal((byte)76, display.Brightness[1].Brightness);
