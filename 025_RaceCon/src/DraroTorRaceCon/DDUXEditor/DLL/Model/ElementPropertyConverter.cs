@@ -1137,10 +1137,10 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Model
                 return false;
             }
 
-            // This uses the current culture and ushort, so negative text or a value above 65535
-            // throws here instead of returning false.
-            value.X = Convert.ToUInt16(xText);
-            value.Y = Convert.ToUInt16(yText);
+            // This uses the current culture. X and Y may be negative; Width and Height use ushort,
+            // so negative text or a value above 65535 for them throws here instead of returning false.
+            value.X = Convert.ToInt32(xText);
+            value.Y = Convert.ToInt32(yText);
             value.Width = Convert.ToUInt16(widthText);
             value.Height = Convert.ToUInt16(heightText);
             return true;
