@@ -20,10 +20,10 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.views
             InitializeComponent();
 
             // Because the designer behaves bad ... (will result in an exception)
-            nudX.Maximum = int.MaxValue;
-            nudY.Maximum = int.MaxValue;
-            nudWidth.Maximum = int.MaxValue;
-            nudHeight.Maximum = int.MaxValue;
+            nudX.Maximum = ushort.MaxValue;
+            nudY.Maximum = ushort.MaxValue;
+            nudWidth.Maximum = ushort.MaxValue;
+            nudHeight.Maximum = ushort.MaxValue;
         }
 
         /// <summary>
