@@ -75,13 +75,13 @@ namespace DraroTorRaceCon.DDUXEditor.Model.Types
 
             public override int GetHashCode()
             {
-                // Hash uses the dictionary's reference, not its contents, so tables with equal
-                // contents held in different dictionaries can land in different buckets.
+                // Hash uses the dictionary's entry count, not its reference, so tables with equal
+                // contents held in different dictionaries land in the same bucket.
                 unchecked
                 {
                     var hashCode = (Name != null ? Name.GetHashCode() : 0);
                     hashCode = (hashCode * 397) ^ (DefaultValue != null ? DefaultValue.GetHashCode() : 0);
-                    hashCode = (hashCode * 397) ^ (VerbsDict != null ? VerbsDict.GetHashCode() : 0);
+                    hashCode = (hashCode * 397) ^ (VerbsDict != null ? VerbsDict.Count : 0);
                     hashCode = (hashCode * 397) ^ (Unit != null ? Unit.GetHashCode() : 0);
                     return hashCode;
                 }
