@@ -18,8 +18,8 @@ namespace DraroTorRaceCon.DDUXEditor.Model.Types
             Max = tickType.Max;
             // The copy owns its own tick table and mark mode, so edits on the clone don't reach
             // the source.
-            Tics = tickType.Tics.Copy();
-            TickMarkMode = tickType.TickMarkMode.Clone();
+            Tics = tickType.Tics?.Copy();
+            TickMarkMode = tickType.TickMarkMode?.Clone();
         }
 
         private TickType() { }
@@ -153,9 +153,9 @@ namespace DraroTorRaceCon.DDUXEditor.Model.Types
             {
                 var hashCode = (Min != null ? Min.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Max != null ? Max.GetHashCode() : 0);
-                // Hash uses the table reference, so equal tables held in different DataTable
-                // objects can hash differently.
-                hashCode = (hashCode * 397) ^ (Tics != null ? Tics.GetHashCode() : 0);
+                // Hash uses the table's row count, so equal tables held in different DataTable
+                // objects hash alike.
+                hashCode = (hashCode * 397) ^ (Tics != null ? Tics.Rows.Count : 0);
                 hashCode = (hashCode * 397) ^ (TickMarkMode != null ? TickMarkMode.GetHashCode() : 0);
                 return hashCode;
             }
