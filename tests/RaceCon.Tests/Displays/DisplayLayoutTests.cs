@@ -138,5 +138,16 @@ namespace RaceCon.Tests.Displays
 
             Assert.Throws<XmlException>(() => ReadProperties("<Item Name='posx' Type='UInt16'>wide</Item>"));
         }
+
+        [Fact]
+        public void Stored_items_without_a_type_or_name_are_passed_over()
+        {
+            // Read aside, so a reader that stays on such an item fails the test instead of hanging the run.
+            var read = System.Threading.Tasks.Task.Run(() => ReadProperties(
+                "<Item>old</Item><Item Name='text'>Oil</Item>" +
+                "<Item Name='posx' Type='UInt16'>12</Item>"));
+            Assert.True(read.Wait(10000), "the properties were not read");
+            Assert.Equal((ushort)12, Assert.Single(read.Result).Value.GetValue);
+        }
     }
 }

@@ -191,14 +191,14 @@ namespace DraroTorRaceCon.DDUXEditor
                 // read data
                 while ((reader.Name == "Item" && reader.NodeType == XmlNodeType.Element) || reader.Read())
                 {
-                    if (reader.NodeType == XmlNodeType.Element && reader.Name == "Item" && reader.HasAttributes)
+                    if (reader.NodeType == XmlNodeType.Element && reader.Name == "Item")
                     {
                         string type = reader.GetAttribute("Type");
                         string name = reader.GetAttribute("Name");
 
                         // Items without both a type and a name are passed over without a log
                         // entry.
-                        if (!String.IsNullOrEmpty(type) && !String.IsNullOrEmpty(name))
+                        if (reader.HasAttributes && !String.IsNullOrEmpty(type) && !String.IsNullOrEmpty(name))
                         {
                             ElementPropertyBase property = ElementPropertyByDataType.GetElementPropertyInstance(type, name);
 
@@ -219,6 +219,8 @@ namespace DraroTorRaceCon.DDUXEditor
                                 this[name] = property;
                             }
                         }
+                        else
+                            reader.Skip();
                     }
 
                     // if we reached the end of our element then cancle the while loop
@@ -314,12 +316,13 @@ namespace DraroTorRaceCon.DDUXEditor
                     mInternalDictionary[key].PropertyChanged -= InternalPropertyChanged;
                     mInternalDictionary[key] = value;
                 }
+                else
+                    return;
             }
             else
                 mInternalDictionary[key] = value;
 
-            // Runs on every insert, so storing an equal instance again subscribes it a second time
-            // and each change is then forwarded twice.
+            // Runs on every insert that stores the value, so each stored value is subscribed once.
             value.PropertyChanged += InternalPropertyChanged;
         }
 
