@@ -149,5 +149,20 @@ namespace RaceCon.Tests.Displays
             Assert.True(read.Wait(10000), "the properties were not read");
             Assert.Equal((ushort)12, Assert.Single(read.Result).Value.GetValue);
         }
+
+        [Fact]
+        public void An_edit_after_the_selection_moved_from_two_elements_to_one_of_them_and_another_reaches_both()
+        {
+            PropertyDictionary Element(string id) => ReadProperties("<Item Name='text' Type='String' CtrId='" + id + "'>Oil</Item>");
+            PropertyDictionary a = Element("1"), b = Element("2"), c = Element("3");
+            // A text box's tag, given each multi-selection (Section.PropertiesChanged) and then the typed text.
+            Type type = typeof(PropertyDictionary).Assembly.GetType("DraroTorRaceCon.DDUXEditor.Views.Utilities.TagOfControl", true);
+            object tag = Activator.CreateInstance(type, (EventHandler)null, "text", "string");
+            type.GetMethod("InjectProperties").Invoke(tag, new object[] { new List<PropertyDictionary> { a, b }, null });
+            type.GetMethod("InjectProperties").Invoke(tag, new object[] { new List<PropertyDictionary> { a, c }, null });
+            type.GetMethod("SetValueHelper").Invoke(tag, new object[] { "Fuel", null, null });
+
+            Assert.Equal(new object[] { "Fuel", "Oil", "Fuel" }, new[] { a, b, c }.Select(p => p["text"].GetValue));
+        }
     }
 }

@@ -35,8 +35,8 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
 
         /// <summary>
         /// The first call fills the map; later calls keep it only while every incoming control id
-        /// is already known. One unknown id clears it, so switching selection starts a new set,
-        /// while ids seen before that point are also dropped.
+        /// is already known. One unknown id clears every entry not stored in the same call, so
+        /// switching selection starts a new set.
         /// </summary>
         public void InjectProperties(IList<PropertyDictionary> propertiesDictionary, IDeviceDynConfig device)
         {
@@ -55,6 +55,7 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
             }
             else
             {
+                var storedIds = new HashSet<string>();
                 foreach (var propertyDict in propertiesDictionary)
                 {
                     var ctrIds = propertyDict.Values.Select(x => x.CtrId).ToList();
@@ -63,10 +64,14 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
                     {
                         // An id outside the current set means the selection changed, so entries
                         // from the previous selection are discarded before the new one is stored.
-                        propertyDictionary.Clear();
+                        foreach (var staleId in propertyDictionary.Keys.Where(k => !storedIds.Contains(k)).ToList())
+                        {
+                            propertyDictionary.Remove(staleId);
+                        }
                     }
 
                     propertyDictionary[ctrId] = propertyDict;
+                    storedIds.Add(ctrId);
                 }
             }
         }
@@ -172,7 +177,7 @@ namespace DraroTorRaceCon.DDUXEditor.Views.Utilities
                             // empty filename a unique name is generated from the png files there.
                             var fullfilePath = Path.Combine(device.GappDirectorySource, "Images", newFilename.GetStyleDirectoryName());
                             
-                            var filename = string.IsNullOrEmpty(newFilename.Filename) ? GetSecureUniqueFileName(newFilename, fullfilePath) : newFilename.Filename;
+                            var filename = string.IsNullOrEmpty(newFilename.Filename) ? GetSecureUniqueFileName(newFilename, fullfilePath + Path.DirectorySeparatorChar) : newFilename.Filename;
                             var newFilenameValue = new FileType(filename, newFilename.StyleIndex);
                             
                             actions.Add(new CmdChangeDduxProperty<FileType>(dict[PropertyName], ((ElementProperty<FileType>)dict[PropertyName]).Value, newFilenameValue, string.Format(App.Properties.Resources.strChangedElementProperty, dict[PropertyName].PropertyName)));

@@ -833,7 +833,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 
 					// The stored value is the generated file name inside the image directory, not
 					// the path the user picked.
-					string fileName = TagOfControl.GetSecureUniqueFileName(fileType, imageDir);
+					string fileName = TagOfControl.GetSecureUniqueFileName(fileType, imageDir + Path.DirectorySeparatorChar);
 					img.Save(Path.Combine(imageDir, fileName), ImageFormat.Png);
 
 					tagOfControl.SetValueHelper(new FileType(fileName, 0), tagOfControl.Device);
