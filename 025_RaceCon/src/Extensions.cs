@@ -332,6 +332,10 @@ namespace RaceCon
             {
                 Delta = 2.0 / Math.Pow(10, exp);
             }
+            else
+            {
+                Delta = Delta / Math.Pow(10, exp);
+            }
 
             // The factor is internal counts per physical unit; a step of 0.5 gives factor 2.
             retVal[1] = 1.0 / Delta;//Factor
