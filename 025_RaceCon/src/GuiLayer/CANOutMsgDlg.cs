@@ -215,9 +215,9 @@ namespace RaceCon.GuiLayer
             if (DialogResult != DialogResult.OK)
                 return;
 
-            // Bytes touched by the furthest-reaching signal, using integer division. For example,
-            // start 56 and length 8 give 64 / 8 = 8, and start 60 and length 8 give 68 / 8 = 8.
-            var maxByteDataLength = ctrlMsg.Signals.Count > 0 ? ctrlMsg.Signals.Max(x => (x.Start + x.Len) / 8) : 0;
+            // Bytes touched by the furthest-reaching signal, rounded up. For example,
+            // start 56 and length 8 give 64 / 8 = 8, and start 60 and length 8 give 9.
+            var maxByteDataLength = ctrlMsg.Signals.Count > 0 ? ctrlMsg.Signals.Max(x => (x.Start + x.Len + 7) / 8) : 0;
             var DLC = (byte)cmbDLC.SelectedItem;
 
             // The dialog stays open only when the user answers No. Any other answer closes it with
@@ -971,10 +971,10 @@ namespace RaceCon.GuiLayer
                 // Add a linked channel
                 custom.SourceType = CANOutType.Linked;
                 // Default linked channel: the first one offered by the channel control. A list
-                // with no channels is not handled here.
+                // with no channels leaves the signal unlinked with the default length.
                 Channel channel = (Channel)((FrmCanOutChannel)SpecificControls[CANOutType.Linked]).Channels.FirstOrDefault();
                 custom.LinkedChannel = channel;
-                aliasName = channel.Name ?? "New channel";
+                aliasName = channel?.Name ?? "New channel";
 
                 len = FrmCanOutChannel.GetDefaultChannelLen(channel);
             }
@@ -1139,10 +1139,10 @@ namespace RaceCon.GuiLayer
                 const ulong allBitsSet = 0xFFFFFFFFFFFFFFFF;
                 var frameSize = (byte)(UseFD ? 64 : 8);
 
-                // A value with nearly every frame bit set is taken as the default. For a classic
-                // frame that threshold is 8 * 8 - 1 = 63 bits, and the byte bit is then moved to
+                // A value with nearly every bit of the constant set is taken as the default. That
+                // threshold is 64 - 1 = 63 bits, and the byte bit is then moved to
                 // the new start.
-                if (Conversion.GetBitCount(ctrlType.ConstValue) >= (frameSize * 8) - 1) // Seems to be not configured
+                if (Conversion.GetBitCount(ctrlType.ConstValue) >= (sizeof(ulong) * 8) - 1) // Seems to be not configured
                 {
                     ctrlType.ConstValue = allBitsSet & ~bufByte;
                 }
