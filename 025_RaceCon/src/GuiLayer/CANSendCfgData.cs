@@ -271,7 +271,7 @@ namespace RaceCon.GuiLayer
             {
                 case 1:
                     {
-                        val = (byte)newVal;
+                        val = (byte)(long)newVal;
                         break;
                     }
 
@@ -280,11 +280,11 @@ namespace RaceCon.GuiLayer
                         // Big endian swaps the bytes before the value is shifted into position.
                         if (canData.Endianess == CANSendCfgData.Endianess.BigEndian)
                         {
-                            val = Conversion.changeEndianess((ushort)newVal);
+                            val = Conversion.changeEndianess((ushort)(long)newVal);
                         }
                         else
                         {
-                            val = (ushort)newVal;
+                            val = (ushort)(long)newVal;
                         }
                         break;
                     }
@@ -293,11 +293,11 @@ namespace RaceCon.GuiLayer
                     {
                         if (canData.Endianess == CANSendCfgData.Endianess.BigEndian)
                         {
-                            val = Conversion.changeEndianess((uint)newVal);
+                            val = Conversion.changeEndianess((uint)(long)newVal);
                         }
                         else
                         {
-                            val = (uint)newVal;
+                            val = (uint)(long)newVal;
                         }
                         break;
                     }
@@ -322,22 +322,36 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
-        /// The running send thread is aborted first. Constructing the deserialized instance starts
+        /// The running send thread is aborted once loading succeeds. Constructing the deserialized instance starts
         /// a new thread bound to the loaded channel list.
         /// </summary>
         public static CANSendCfgData deserialize(string filename)
         {
-            if (mCANSendThread != null)
-            {
-                mCANSendThread.Abort();
-                mCANSendThread = null;
-            }
+            Thread oldThread = mCANSendThread;
+            mCANSendThread = null;
 
-            using (FileStream stream = new FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+            try
             {
-                // This factory is used for both reading and writing, so the two stay consistent.
-                XmlSerializer deserializer = SafeXmlSerializerFactory.create(typeof(CANSendCfgData));
-                return (CANSendCfgData)deserializer.Deserialize(stream);
+                using (FileStream stream = new FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
+                {
+                    // This factory is used for both reading and writing, so the two stay consistent.
+                    XmlSerializer deserializer = SafeXmlSerializerFactory.create(typeof(CANSendCfgData));
+                    CANSendCfgData result = (CANSendCfgData)deserializer.Deserialize(stream);
+                    if (oldThread != null)
+                    {
+                        oldThread.Abort();
+                    }
+                    return result;
+                }
+            }
+            catch
+            {
+                if (mCANSendThread != null)
+                {
+                    mCANSendThread.Abort();
+                }
+                mCANSendThread = oldThread;
+                throw;
             }
         }
 
