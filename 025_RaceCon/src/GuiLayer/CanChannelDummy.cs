@@ -242,7 +242,7 @@ namespace RaceCon.GuiLayer
         {
             int bitCount = 0;
             ulong bit = 1;
-            for (int i = 0; i < sizeof(ulong); i++)
+            for (int i = 0; i < sizeof(ulong) * 8; i++)
             {
                 bitCount += ((bit & ConstValue) > 0) ? 1 : 0;
                 bit <<= 1;
