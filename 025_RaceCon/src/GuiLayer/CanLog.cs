@@ -311,34 +311,52 @@ namespace RaceCon.GuiLayer
             // Counted before filtering, so the rate label shows bus traffic, not displayed rows.
             mReceivedMessageCount += canData.Count;
 
-            if (mSaveLog)
+            StreamWriter logFile = mLogFile;
+            if (mSaveLog && (logFile != null))
             {
-                lock (mLogFile)
+                lock (logFile)
                 {
+                    if (mLogFile != logFile)
+                    {
+                        logFile = null;
+                    }
+                }
+            }
+
+            if (logFile != null)
+            {
+                lock (logFile)
+                {
+                    if (mLogFile != logFile)
+                    {
+                        return;
+                    }
+
                     // The file checks run at most once per 10,000 received messages rather than
                     // per batch, because querying drive free space on every batch would be costly
                     // at bus rates.
-                    if ((mReceivedMessageCount - mLastFileCheckCount) > 10000)
+                    mLastFileCheckCount += canData.Count;
+                    if (mLastFileCheckCount > 10000)
                     {
                         // The free space floor is 0x20000000 bytes (512 MiB). Below it, or near
                         // the stream position limit, saving is switched off instead of letting
                         // writes fail.
                         if ((mDriveInfo.AvailableFreeSpace < mMinFreeSpace)
-                            || (mLogFile.BaseStream.Position > (long.MaxValue - 10000)))
+                            || (logFile.BaseStream.Position > (long.MaxValue - 10000)))
                         {
                             // Stopping is posted to the UI thread because this method runs on the
                             // device callback thread. Calling the save toggle there unchecks the
                             // button and closes the file under the same lock.
                             BeginInvoke(new EventHandler(tsbSaveLog_Click), this, EventArgs.Empty);
                         }
-                        mLastFileCheckCount = mReceivedMessageCount;
+                        mLastFileCheckCount = 0;
                     }
 
                     // Every received message is written to the file, whatever the display filters
                     // are.
                     for (int i = 0; i < canData.Count; i++)
                     {
-                        mLogFile.WriteLine(canData[i].toString(";"));
+                        logFile.WriteLine(canData[i].toString(";"));
                     }
                 }
             }
