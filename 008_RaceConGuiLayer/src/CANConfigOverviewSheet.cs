@@ -365,12 +365,10 @@ namespace RaceCon.GuiLayer
 
             public override int GetHashCode()
             {
-                // The hash uses the channel and the multiplexer config, while Equals uses name,
-                // channel Id and bus name. Any change to either must keep equal objects producing
-                // equal hashes.
-                int hashCode = base.GetHashCode();
-                hashCode = (hashCode * 397) ^ (CanChannel != null ? CanChannel.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (mCanMuxConfig != null ? mCanMuxConfig.GetHashCode() : 0);
+                // Built from the same values that Equals compares: name, channel Id and bus name.
+                int hashCode = Name?.GetHashCode() ?? 0;
+                hashCode = (hashCode * 397) ^ ((CanChannel?.Id)?.GetHashCode() ?? 0);
+                hashCode = (hashCode * 397) ^ (GetCanBusStr()?.GetHashCode() ?? 0);
                 return hashCode;
             }
         }

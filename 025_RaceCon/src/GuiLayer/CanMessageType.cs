@@ -347,11 +347,10 @@ namespace RaceCon.GuiLayer
 		{
 			unchecked
 			{
-                // The base hash is per-instance, so equal objects under Equals can still hash
-                // differently.
-                var hashCode = base.GetHashCode();
-                int num = ((hashCode * 397) ^ ((CanChannel != null ? CanChannel.GetHashCode() : 0)));
-				return (num * 397) ^ ((mCanMuxConfig != null ? mCanMuxConfig.GetHashCode() : 0));
+                // Built from the same values that Equals compares.
+                var hashCode = Name?.GetHashCode() ?? 0;
+                int num = ((hashCode * 397) ^ ((CanChannel?.Id)?.GetHashCode() ?? 0));
+				return (num * 397) ^ (GetCanBusStr()?.GetHashCode() ?? 0);
 			}
 		}
 	}
