@@ -340,7 +340,7 @@ namespace RaceCon.GuiLayer
                             }
                             return;
                         case DialogResult.No:
-                            canOut.ConstValue = (byte)(0xFF & ~bit);
+                            canOut.ConstValue = (byte)(((byte)canOut.ConstValue) & ~bit);
                             break;
                     }
                 }
