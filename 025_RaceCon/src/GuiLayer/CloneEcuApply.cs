@@ -107,6 +107,7 @@ public sealed class CloneEcuApply : CloneEcuBase
                 {
                     var (title, message) = result.ForceError();
                     SendAndLogError( title, message );
+                    return;
                 }
             }
             catch (Exception ex)
@@ -134,7 +135,12 @@ public sealed class CloneEcuApply : CloneEcuBase
         var rshConnection = rsh.Connect();
 
         if( !rshConnection.IsSuccess )
+        {
+            SendAndLogError(
+                Properties.Resources.strErrDevConn,
+                string.Format( Properties.Resources.strVersionDetails, data.Ecu.Name, data.IpAddress ) );
             return;
+        }
 
         using var rshConn = rshConnection.Force();
         // The handlers are attached only after connecting and are detached in finally, so this run
