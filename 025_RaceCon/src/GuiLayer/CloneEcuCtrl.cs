@@ -119,6 +119,8 @@ namespace RaceCon.GuiLayer
                     }
                     break;
                 case ButtonsType.Button3:
+                    if (mInputCtrl.Ecu == null)
+                        break;
                     using (var identDlg = new EcuIdentDlg(mInputCtrl.Ecu.Name, mInputCtrl.IpAddress))
                         identDlg.ShowDialog(this);
                     break;
