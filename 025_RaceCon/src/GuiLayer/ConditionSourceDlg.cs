@@ -665,8 +665,9 @@ namespace RaceCon.GuiLayer
                         dgvConstant.Rows[0].Cells[0].Value = mConstantValue;
                         string unit = string.IsNullOrEmpty(c.Unit) ? string.Empty : c.Unit;
                         lblConstUnit.Text = unit;
-                        // The table's visibility follows whether the channel has a unit.
-                        tblConstant.Visible = (!string.IsNullOrEmpty(unit));
+                        // The unit panel's visibility follows whether the channel has a unit.
+                        tblConstant.Visible = true;
+                        pnlSingleUnit.Visible = (!string.IsNullOrEmpty(unit));
                     }
                     break;
 
@@ -678,6 +679,17 @@ namespace RaceCon.GuiLayer
                         dgvConstList.Columns[1].Visible = true;
                         dgvConstList.Columns[0].Visible = !dgvConstList.Columns[1].Visible;
                         pnlMulitConstUnit.Visible = false;
+                        for (int i = 0; i < dgvConstList.Rows.Count; i++)
+                        {
+                            DataGridViewComboBoxCell comboBoxCell = (DataGridViewComboBoxCell)dgvConstList.Rows[i].Cells[1];
+                            comboBoxCell.Items.Clear();
+                            comboBoxCell.Value = null;
+                            comboBoxCell.Items.Add(string.Empty);
+                            foreach (var item in mModifiedVerbalDic)
+                            {
+                                comboBoxCell.Items.Add(item.Value);
+                            }
+                        }
 
                         if (condition != null && condition.MultiConst != null)
                         {
@@ -698,20 +710,6 @@ namespace RaceCon.GuiLayer
                                     }
                                 }
                                 dgvConstList.Rows[i].Cells[0].ErrorText = string.Empty;
-                            }
-                        }
-                        else
-                        {
-                            for (int i = 0; i < dgvConstList.Rows.Count; i++)
-                            {
-                                DataGridViewComboBoxCell comboBoxCell = (DataGridViewComboBoxCell)dgvConstList.Rows[i].Cells[1];
-                                comboBoxCell.Items.Clear();
-                                comboBoxCell.Value = null;
-                                comboBoxCell.Items.Add(string.Empty);
-                                foreach (var item in mModifiedVerbalDic)
-                                {
-                                    comboBoxCell.Items.Add(item.Value);
-                                }
                             }
                         }
                     }
