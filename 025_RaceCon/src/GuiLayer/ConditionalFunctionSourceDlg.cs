@@ -63,7 +63,7 @@ namespace RaceCon.GuiLayer
             ctrlOutput.Raster.SelectedItem = EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath._10);
 
             // On-demand is removed after the default selection is set. The raster list therefore
-            // never offers it, although an existing source may still select it in OnLoad.
+            // offers it only when OnLoad adds it back for an existing source that uses it.
             ctrlOutput.Raster.Items.Remove(EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath.On_Demand));
 
             // Initialize first page
@@ -112,7 +112,10 @@ namespace RaceCon.GuiLayer
                 ctrlOutput.ForceQuantization = this.condition.ForceQuantization;
 
                 ctrlOutput.DataTypes.SelectedItem = EnumDesc.GetDescription(this.condition.MathOutputType);
-                ctrlOutput.Raster.SelectedItem = EnumDesc.GetDescription(this.condition.MathRaster);
+                var rasterItem = EnumDesc.GetDescription(this.condition.MathRaster);
+                if (!ctrlOutput.Raster.Items.Contains(rasterItem))
+                    ctrlOutput.Raster.Items.Add(rasterItem);
+                ctrlOutput.Raster.SelectedItem = rasterItem;
 
                 // Undo history is cleared so that undo cannot revert to the empty text that
                 // existed before loading.

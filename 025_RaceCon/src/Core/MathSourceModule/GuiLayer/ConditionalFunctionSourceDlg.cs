@@ -96,9 +96,8 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
             this.ctrlOutput.DataTypes.SelectedItem = EnumDesc.GetDescription(OutputDataTypeMath.FLOAT);
             this.ctrlOutput.Raster.Items.AddRange(EnumDesc.GetDescriptionArray(typeof(PinLessMeasurementSource.GridTypesMath)));
             this.ctrlOutput.Raster.SelectedItem = EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath._10);
-            // On_Demand is removed only after the default raster is selected, so it is never
-            // offered. An existing model whose raster is On_Demand will therefore not match any
-            // item when OnLoad selects it.
+            // On_Demand is removed only after the default raster is selected, so it is offered
+            // only when OnLoad adds it back for an existing model that uses it.
             this.ctrlOutput.Raster.Items.Remove(EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath.On_Demand));
 
             this.SetWizardPage(WizardPage.Function);
@@ -139,7 +138,10 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
                 this.ctrlOutput.ForceQuantization = this.condition.ForceQuantization;
 
                 this.ctrlOutput.DataTypes.SelectedItem = EnumDesc.GetDescription(this.condition.MathOutputType);
-                this.ctrlOutput.Raster.SelectedItem = EnumDesc.GetDescription(this.condition.MathRaster);
+                var rasterItem = EnumDesc.GetDescription(this.condition.MathRaster);
+                if (!this.ctrlOutput.Raster.Items.Contains(rasterItem))
+                    this.ctrlOutput.Raster.Items.Add(rasterItem);
+                this.ctrlOutput.Raster.SelectedItem = rasterItem;
 
                 // Undo history is cleared after the stored formulas are loaded, so the first undo
                 // cannot bring back the empty boxes the dialog started with.
