@@ -411,9 +411,13 @@ namespace RaceCon.GuiLayer
 				{
 					// Setting the image and its name happens on the element directly. If loading
 					// throws, the element keeps its previous image and name.
-					this.mElement.Image = Image.FromStream(fileStream);
+					var memoryStream = new MemoryStream();
+					fileStream.CopyTo(memoryStream);
+					memoryStream.Position = 0;
+					this.mElement.Image = Image.FromStream(memoryStream);
 					this.mElement.ImageName = Path.GetFileNameWithoutExtension(mSourceImage);
 					btnBrowse.Text = this.mElement.ImageName;
+					this.mBitmapChanged = true;
 				}
 			}
 			catch (Exception ex)
@@ -504,7 +508,7 @@ namespace RaceCon.GuiLayer
 
 		private readonly XmlDisplayAlarmIconElement mElement;
 		private readonly XmlDisplayAlarmIconElement mClonedElement;
-		private readonly bool mBitmapChanged;
+		private bool mBitmapChanged;
 		private readonly Channel mClonedLimitChannel;
 		private string mSourceImage;
 		private readonly GroupDisplay mGroupDisplay;
