@@ -559,12 +559,13 @@ namespace RaceCon.GuiLayer
             switch ((ButtonsType)(sender as Button).Tag)
             {
                 case ButtonsType.Apply:
-                    // Apply records the session as undoable commands.
+                case ButtonsType.OK:
+                    // Apply and OK record the session as undoable commands.
                     setElementChanges(false);
                     break;
+                case ButtonsType.Cancel:
                 case ButtonsType.Close:
-                case ButtonsType.OK:
-                    // OK and Close both call with revertChanges true.
+                    // Cancel and Close call with revertChanges true.
                     setElementChanges(true);
                     break;
             }

@@ -378,6 +378,58 @@ namespace RaceCon.Tests.DeviceSheets
             }
         }
 
+        /// <summary>The element on the page of a DDU8 display added to a new project's vehicle.</summary>
+        private static T OnDdu8Page<T>(BoxModel model, T element) where T : BoxElement
+        {
+            CmdStack.clear();
+            var vehicle = new Vehicle("Test car");
+            model.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var ddu8 = new PlatformLoggerDDU8();
+            var display = new GroupDisplay(ddu8, DisplayTypes.DDU8, DisplaySwitches.Channel);
+            With(display.getDirectBoxElement<DisplayPage>(), element);
+            ddu8.AddBoxElement(new BoxElement[] { display }, false, -1);
+            CmdStack.add(new CmdActionList(new List<ICmd> { new CmdAddNode(vehicle, ddu8) }, "Add DDU8"), true);
+            return element;
+        }
+
+        /// <summary>The element's wizard as the DDU8 sheet opens it (DisplayCtrlSheetDDU8.OpenWizard): edited, then closed with the button.</summary>
+        private static void EditInWizard(BoxElement element, Action<Form> edit, global::GardeVik.DialogForm.ButtonsType button)
+        {
+            using (new Start.ModalAnswers(form =>
+            {
+                edit(form);
+                Descendants(form).OfType<Button>().First(b => Equals(b.Tag, button)).PerformClick();
+                return true;
+            }))
+            {
+                typeof(DisplayCtrlSheetDDU8).GetMethod("OpenWizard", Members).Invoke(null, new object[] { element, System.Drawing.Rectangle.Empty });
+            }
+        }
+
+        /// <summary>
+        /// The DDU8 bargraph wizard edits its element live: OK keeps the edit as one undoable
+        /// command, Cancel puts the element back as it was.
+        /// </summary>
+        [Fact]
+        public void A_bargraph_wizards_ok_keeps_the_edit_as_one_undo_step_and_cancel_reverts_it()
+        {
+            using (var model = new BoxModel())
+            {
+                var bargraph = OnDdu8Page(model, new XmlDisplayBargraphElement());
+                string title = bargraph.Title;
+                Action<Form> edit = form => Field<TextBox>(form, "tbxTitle").Text = "Oil temperature";
+
+                EditInWizard(bargraph, edit, global::GardeVik.DialogForm.ButtonsType.Ok);
+                Assert.Equal("Oil temperature", bargraph.Title);
+                CmdStack.undo();
+                Assert.Equal(title, bargraph.Title);
+
+                EditInWizard(bargraph, edit, global::GardeVik.DialogForm.ButtonsType.Cancel);
+                Assert.Equal(title, bargraph.Title);
+                CmdStack.clear();
+            }
+        }
+
         /// <summary>
         /// A DDU10 alarm's priority is its place in its alarm area: the DDU10 alarm sheet's move
         /// buttons (DisplayDDU10AlarmSheet.BtnMoveClick) push a CmdIndexChanged. The sheet itself needs
