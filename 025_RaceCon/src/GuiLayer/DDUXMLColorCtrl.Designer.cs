@@ -142,7 +142,7 @@ namespace RaceCon.GuiLayer
              || mElementDecoType.TitleBGCol.ToColor() != mClonedElementDecoType.TitleBGCol.ToColor()
              || mElementDecoType.TitleFGCol.ToColor() != mClonedElementDecoType.TitleFGCol.ToColor())
             return true;
-         if (mElement is XmlDisplayAlphaNumericElement)
+         if (mElement is XmlDisplayAlphaNumericElement || mElement is XmlDisplayLabelElement)
          {
             if (((AlphaNumDecoType)mElementDecoType).TextBGCol.ToColor() != ((AlphaNumDecoType)mClonedElementDecoType).TextBGCol.ToColor()
                 || ((AlphaNumDecoType)mElementDecoType).TextFGCol.ToColor() != ((AlphaNumDecoType)mClonedElementDecoType).TextFGCol.ToColor())
