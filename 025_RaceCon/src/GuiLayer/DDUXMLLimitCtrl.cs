@@ -187,7 +187,7 @@ namespace RaceCon.GuiLayer
             {
                 if(revertChanges)
                 {
-                    mElement.UseUpperLimit = cbUseUpperLimit.Checked;
+                    mElement.UseUpperLimit = mClonedElement.UseUpperLimit;
                     mElement.UpperLimitDeco = mClonedElement.UpperLimitDeco;
                 }
                 else

@@ -431,6 +431,31 @@ namespace RaceCon.Tests.DeviceSheets
         }
 
         /// <summary>
+        /// Cancel in the DDU8 alarm wizard also takes back an upper limit ticked on its limits page
+        /// (DDUXMLLimitCtrl).
+        /// </summary>
+        [Fact]
+        public void Cancel_in_the_alarm_wizard_takes_back_a_ticked_upper_limit()
+        {
+            using (var model = new BoxModel())
+            {
+                var alarm = OnDdu8Page(model, new XmlDisplayAlarmElement(DisplayTypes.DDU8));
+                EditInWizard(alarm, form =>
+                {
+                    Field<TabControl>(form, "wizardTabCtrl").SelectedIndex = 2;
+                    Application.DoEvents();
+                    object limits = Get(form, "dduxmlLimitCtrl1");
+                    var useUpper = Field<CheckBox>(limits, "cbUseUpperLimit");
+                    useUpper.Checked = true;
+                    limits.GetType().GetMethod("cbUseLowerLimit_Click", Members).Invoke(limits, new object[] { useUpper, EventArgs.Empty });
+                }, global::GardeVik.DialogForm.ButtonsType.Cancel);
+
+                Assert.False(alarm.UseUpperLimit);
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
         /// A DDU10 alarm's priority is its place in its alarm area: the DDU10 alarm sheet's move
         /// buttons (DisplayDDU10AlarmSheet.BtnMoveClick) push a CmdIndexChanged. The sheet itself needs
         /// the DDU10 display host, so the command runs as the sheet makes it.
