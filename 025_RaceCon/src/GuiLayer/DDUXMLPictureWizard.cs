@@ -150,6 +150,13 @@ namespace RaceCon.GuiLayer
             {
                 case ButtonsType.Apply:
                     SetElementChanges(false);
+                    mClonedElement.UseTransparency = mElement.UseTransparency;
+                    mClonedElement.TransparentColor = mElement.TransparentColor;
+                    mClonedElement.TransTol = mElement.TransTol;
+                    mClonedElement.Image = mElement.Image;
+                    mClonedElement.ImageName = mElement.ImageName;
+                    mClonedElement.Bounds = mElement.Bounds;
+                    mBitmapChanged = false;
                     break;
                 case ButtonsType.Cancel:
                 case ButtonsType.Close:
@@ -194,10 +201,14 @@ namespace RaceCon.GuiLayer
                     return;
                 }
 
-                // The stream is closed on leaving the block while the image built from it is kept.
+                // The file stream is closed on leaving the block; the image keeps its own in-memory
+                // copy of the data.
                 using (var fileStream = new FileStream(this.txtPicture.Text, FileMode.Open, FileAccess.Read))
                 {
-                    this.mElement.Image = System.Drawing.Image.FromStream(fileStream);
+                    var memoryStream = new MemoryStream();
+                    fileStream.CopyTo(memoryStream);
+                    memoryStream.Position = 0;
+                    this.mElement.Image = System.Drawing.Image.FromStream(memoryStream);
                     this.mElement.ImageName = Path.GetFileNameWithoutExtension(this.txtPicture.Text);
                 }
             }
