@@ -75,10 +75,10 @@ namespace RaceCon.GuiLayer
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
             // True paints light green and false misty rose, inset by 2 pixels; the text uses the
             // same colour as background.
-            Brush brush = (bool)this.Value ? Brushes.LightGreen : Brushes.MistyRose;
-            Color color = (bool)this.Value ? Color.LightGreen : Color.MistyRose;
+            Brush brush = Equals(true, value) ? Brushes.LightGreen : Brushes.MistyRose;
+            Color color = Equals(true, value) ? Color.LightGreen : Color.MistyRose;
             graphics.FillRectangle(brush, new Rectangle(cellBounds.X + 2, cellBounds.Y + 2, cellBounds.Width - 4, cellBounds.Height - 4));
-            TextRenderer.DrawText(graphics, this.Value.ToString(), cellStyle.Font, cellBounds, cellStyle.ForeColor, color
+            TextRenderer.DrawText(graphics, Convert.ToString(value), cellStyle.Font, cellBounds, cellStyle.ForeColor, color
                 , TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
         }
 
