@@ -237,7 +237,7 @@ namespace RaceCon.GuiLayer
 			// while a name is being edited.
 			if (Keys.Delete == keyData &&
 				tsbDatasetDelete.Enabled &&
-				!dgvDatasets.CurrentCell.IsInEditMode)
+				(dgvDatasets.CurrentCell == null || !dgvDatasets.CurrentCell.IsInEditMode))
 			{
 				tsbDatasetDelete.PerformClick();
 				return true;

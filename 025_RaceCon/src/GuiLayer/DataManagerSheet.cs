@@ -228,7 +228,7 @@ namespace RaceCon.GuiLayer
         {
             // The Delete key triggers deletion only while the grid is not editing, so Delete keeps
             // working inside a cell editor.
-            if (keyData == Keys.Delete && tsbDatasetDelete.Enabled && !dgvDatasets.CurrentCell.IsInEditMode)
+            if (keyData == Keys.Delete && tsbDatasetDelete.Enabled && (dgvDatasets.CurrentCell == null || !dgvDatasets.CurrentCell.IsInEditMode))
             {
                 // Shortcut for delete datasets operation got pressed.
                 tsbDatasetDelete.PerformClick();
