@@ -175,10 +175,6 @@ namespace RaceCon.GuiLayer.DataView
                 xPropertyValue = _dataViewController.GetPropertyObject(x, property);
                 _valueCache[x] = xPropertyValue;
             }
-            // A value that is null or not comparable sorts after the other item, whatever the
-            // direction.
-            if (xPropertyValue == null || !(xPropertyValue is IComparable))
-                return 1;
 
             object yPropertyValue;
             if (!_valueCache.TryGetValue(y, out yPropertyValue))
@@ -186,6 +182,10 @@ namespace RaceCon.GuiLayer.DataView
                 yPropertyValue = _dataViewController.GetPropertyObject(y, property);
                 _valueCache[y] = yPropertyValue;
             }
+            // A value that is null or not comparable sorts after the other item, whatever the
+            // direction; two such values are equal.
+            if (xPropertyValue == null || !(xPropertyValue is IComparable))
+                return (yPropertyValue == null || !(yPropertyValue is IComparable)) ? 0 : 1;
             // A null value, or one of a different type from x, sorts before x, so mixed columns
             // still give a result without throwing.
             if (yPropertyValue == null || yPropertyValue.GetType() != xPropertyValue.GetType())
