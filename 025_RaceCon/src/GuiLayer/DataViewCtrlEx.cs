@@ -365,7 +365,11 @@ namespace RaceCon.GuiLayer
                             || keyData >= Keys.NumPad0 && keyData <= Keys.NumPad9)
                         {
                             tbSearch.Focus();
-                            tbSearch.Text           = keyData.ToString().ToLower();
+                            tbSearch.Text           = keyData >= Keys.NumPad0 && keyData <= Keys.NumPad9
+                                                          ? (keyData - Keys.NumPad0).ToString()
+                                                          : keyData >= Keys.D0 && keyData <= Keys.D9
+                                                              ? (keyData - Keys.D0).ToString()
+                                                              : keyData.ToString().ToLower();
                             tbSearch.SelectionStart = tbSearch.Text.Length;
                             return true;
                         }
