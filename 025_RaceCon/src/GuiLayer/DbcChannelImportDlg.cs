@@ -186,11 +186,12 @@ namespace RaceCon.GuiLayer
                 remainingChannels++;
                 SignalAndChannel overwriteData;
                 // A channel that the pending batch overwrites is counted under the signal's
-                // message id rather than its current id. It adds nothing to newChannelsCount,
-                // because the batch loop below already counts it once.
+                // message id rather than its current id. It adds one to newChannelsCount here,
+                // because the batch loop below skips signals that update a channel.
                 if (newChannels.TryGetValue(existing.Name, out overwriteData) &&
                     overwriteData.ChannelToUpdate != null)
                 {
+                    newChannelsCount++;
                     newMessages.Add(overwriteData.Signal.Id);
                     remainingMessages.Add(overwriteData.Signal.Id);
                 }
@@ -333,6 +334,15 @@ namespace RaceCon.GuiLayer
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Information);
                 return false;
+            }
+
+            // Without Yes, matched signals become new channels, so they are counted as such.
+            if (dr != DialogResult.Yes)
+            {
+                foreach (string key in newChannels.Keys.ToList())
+                {
+                    newChannels[key] = new SignalAndChannel(newChannels[key].Signal);
+                }
             }
 
             int availableChannels, availableMessages;
