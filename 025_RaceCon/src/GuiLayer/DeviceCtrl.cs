@@ -445,9 +445,9 @@ namespace RaceCon.GuiLayer
 
             if (boxElement != null)
             {
-                // A protected element swallows all remaining keys, including unmatched ones, so
-                // they never reach base handling while this control has focus.
-                if (boxElement.IsProtected(false))
+                // A protected element swallows the move keys without moving. Unmatched keys still
+                // reach base handling.
+                if (boxElement.IsProtected(false) && (dx != 0 || dy != 0))
                 {
                     return true;
                 }
