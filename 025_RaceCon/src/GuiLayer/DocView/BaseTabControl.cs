@@ -339,12 +339,12 @@ namespace RaceCon.GuiLayer.DocView
         index = 0;
         foreach (BaseTabPage page in sortablePages)
         {
-          TabPages.Move(index, sortablePages[index]);
+          TabPages.Move(unsortedPages.Count + index, sortablePages[index]);
           // Each sorted page's icon is refreshed from its sheet's box element.
           BaseSheet sheet = sortablePages[index].GetSheet(true) as BaseSheet;
           if (sheet != null && sheet.BoxElement != null)
           {
-            TabPages[index].Image = sheet.BoxElement.getImageSmall2D();
+            TabPages[unsortedPages.Count + index].Image = sheet.BoxElement.getImageSmall2D();
           }
           index++;
         }
@@ -377,7 +377,7 @@ namespace RaceCon.GuiLayer.DocView
 
       BaseSheet baseSheet = page.GetSheet(true) as BaseSheet;
       if (baseSheet == null || 
-        baseSheet.BoxElement.IsProtected())
+        baseSheet.BoxElement == null || baseSheet.BoxElement.IsProtected())
       {
         return false;
       }
