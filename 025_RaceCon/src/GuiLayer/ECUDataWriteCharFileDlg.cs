@@ -70,10 +70,12 @@ namespace RaceCon.GuiLayer
     protected override void OnClosing(CancelEventArgs e)
     {
       base.OnClosing(e);
-      if (!this.bgwDownload.CancellationPending && this.bgwDownload.IsBusy)
+      if (this.bgwDownload.IsBusy)
       {
-        this.bgwDownload.CancelAsync();
+        if (!this.bgwDownload.CancellationPending)
+          this.bgwDownload.CancelAsync();
         e.Cancel = true;
+        return;
       }
       if (!this.mSwitchedToWorkpage)
         return;
