@@ -390,10 +390,10 @@ namespace RaceCon.GuiLayer
                 {
                     mStartBrokenCableDetection =
                         calibDB.ChildElements.find<Characteristic>(App.Properties.Resources.strCharCableBreakDetectionMacro, false);
-                    // Only a Platform needs the characteristic; any other device type shows the
-                    // button whether or not it was found.
+                    // Only a Platform gets the button, and only when the characteristic was
+                    // found.
                     btnStartCableBreaksDetection.Visible = btnStartCableBreaksDetection.Enabled =
-                        !(mDevice is Platform) || mStartBrokenCableDetection != null;
+                        mDevice is Platform && mStartBrokenCableDetection != null;
                 }
                 else
                 {
@@ -830,9 +830,8 @@ namespace RaceCon.GuiLayer
         /// <param name="e">Event arguments</param>
         private void btnStartCableBreaksDetection_Click(object sender, EventArgs e)
         {
-            // This hard cast assumes that the button can only be pressed on a Platform. For other
-            // devices the button may be visible (see updateFromData), and the cast would then
-            // throw.
+            // The button is shown only for platforms (see updateFromData), so this cast assumes a
+            // Platform device.
             var platform = (Platform) mDevice;
 
             if (platform.ConnectionState != ConnectionState.Connected)

@@ -245,9 +245,9 @@ namespace RaceCon.GuiLayer
 				if (directBoxElement != null)
 				{
 					mStartBrokenCableDetection = directBoxElement.ChildElements.find<Characteristic>(Resources.strCharCableBreakDetectionMacro, recursive: false);
-					// Non-platform devices always get the button. Platforms get it only when the
-					// macro characteristic exists.
-					btnStartCableBreaksDetection.Visible = (btnStartCableBreaksDetection.Enabled = mDevice is Platform == false || mStartBrokenCableDetection != null);
+					// Only platforms get the button, and only when the macro characteristic
+					// exists.
+					btnStartCableBreaksDetection.Visible = (btnStartCableBreaksDetection.Enabled = mDevice is Platform && mStartBrokenCableDetection != null);
 				}
 				else
 				{
@@ -520,8 +520,7 @@ namespace RaceCon.GuiLayer
 
 		private void btnStartCableBreaksDetection_Click(object sender, EventArgs e)
 		{
-			// The button is enabled for non-platform devices too, so this cast assumes a Platform
-			// device.
+			// The button is shown only for platforms, so this cast assumes a Platform device.
 			Platform platform = (Platform)mDevice;
 			if (platform.ConnectionState != RaceCon.Model.ConnectionState.Connected)
 			{

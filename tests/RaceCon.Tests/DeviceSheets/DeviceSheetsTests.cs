@@ -484,5 +484,30 @@ namespace RaceCon.Tests.DeviceSheets
                 CmdStack.clear();
             }
         }
+
+        /// <summary>
+        /// An ECU's fault memory sheet (MainView.OpenFaultMemorySheet) offers no cable-break detection,
+        /// even with a calibration container: the button runs a platform's macro.
+        /// </summary>
+        [Fact]
+        public void An_ecus_fault_memory_sheet_offers_no_cable_break_detection()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var ecu = With(new CustomEcu { Name = "Engine" }, new CalibrationItemsContainer());
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), ecu), true);
+
+                BaseView view = Open(mainView, "OpenFaultMemorySheet", ecu);
+                var sheet = Descendants(view.Control).Single(c => c.GetType().Name == "ECUFaultMemorySheet");
+                Assert.False(Field<Button>(sheet, "btnStartCableBreaksDetection").Enabled);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(mainView);
+                CmdStack.clear();
+            }
+        }
     }
 }
