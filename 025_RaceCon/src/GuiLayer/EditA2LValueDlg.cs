@@ -121,7 +121,7 @@ namespace RaceCon.GuiLayer
             nudAddress.Maximum = address_end - element.DataType.GetDataWidthInBytes() - 1; // already specify space for two-byte access
 
             // make sure it is in correct range
-            nudAddress.Value = Math.Max(address_start, Math.Min(address_end, Element.Address));
+            nudAddress.Value = Math.Max(address_start, Math.Min(nudAddress.Maximum, Element.Address));
         }
         #endregion
 
