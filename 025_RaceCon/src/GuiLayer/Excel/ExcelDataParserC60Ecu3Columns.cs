@@ -52,10 +52,13 @@ namespace RaceCon.GuiLayer.Excel
                     continue;
 
                 // The channel is marked as added before the drop check, so a rejected channel is
-                // skipped silently and nothing goes into notAddedChannels.
+                // reported once in notAddedChannels.
                 addedChannels.Add(channel);
                 if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel))))
+                {
+                    notAddedChannels.Add(channel);
                     continue;
+                }
                 
                 // A tele mode that cannot be parsed falls back to None and leaves a hint for the
                 // user.

@@ -148,11 +148,14 @@ namespace RaceCon.GuiLayer.Excel
                 if (addedChannels.Contains(channel))
                     continue;
 
-                // As in the ECU parser, a channel the group will not accept is left out without
-                // being listed.
+                // As in the ECU parser, a channel the group will not accept is reported once in
+                // notAddedChannels.
                 addedChannels.Add(channel);
                 if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel))))
+                {
+                    notAddedChannels.Add(channel);
                     continue;
+                }
 
                 // The rate cell may hold "rate/trueRate"; for example "10 ms/1 ms" gives a rate of
                 // "10 ms" and a true rate of "1 ms".

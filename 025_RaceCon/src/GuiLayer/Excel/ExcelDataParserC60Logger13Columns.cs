@@ -169,7 +169,7 @@ namespace RaceCon.GuiLayer.Excel
                 // the first one was rejected.
                 if (added.Contains(channel)) continue;
                 added.Add(channel);
-                if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel)))) continue;
+                if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel)))) { notAddedChannels.Add(channel); continue; }
                 // The rate cell holds "sampling/true"; only the sampling part is stripped of the
                 // master suffix.
                 var rates = dataMatrix[row, 4].Split(RateStringDelimiter);

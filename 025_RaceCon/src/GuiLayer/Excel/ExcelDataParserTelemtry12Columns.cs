@@ -61,7 +61,7 @@ namespace RaceCon.GuiLayer.Excel
                 var addName = loggingGroupName == dln2Normal ? loggingGroupName  + "_" + teleChannelName : name;
                 if (added.Contains(addName)) continue;
                 added.Add(addName);
-                if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel)))) continue;
+                if (!loggingGroup.canDropFromGui(DragDropEffects.Copy, new DataObject(new BoxElementSet(channel)))) { notAdded.Add(channel); continue; }
 
                 if (!Enum.TryParse(dataMatrix[row, 4], out TeleModes mode))
                 {
@@ -82,8 +82,8 @@ namespace RaceCon.GuiLayer.Excel
                     addName
                 });
             }
-            // Fails only when nothing was added or reported; rows skipped by duplicates, drop
-            // checks or mode None alone yield this error.
+            // Fails only when nothing was added or reported; rows skipped by duplicates or mode
+            // None alone yield this error.
             if (result.Count == 0 && notAdded.Count == 0 && notAddedNames.Count == 0)
             {
                 return ClipboardParserResult.Error(Resources.strNoChannelsParsedFromClipboard);

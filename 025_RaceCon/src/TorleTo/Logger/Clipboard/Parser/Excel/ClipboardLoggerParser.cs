@@ -237,6 +237,7 @@ namespace TorleTo.Logger.Clipboard.Parser.Excel {
         dataChannelParsed.Add(ch);
         if (!loggingGroup.canDropFromGui(System.Windows.Forms.DragDropEffects.Copy, new System.Windows.Forms.DataObject(new RaceCon.Model.BoxElementSet(ch)))) {
           //Double check for adding channels, that cannot be added based on logger settings (if they appear in the clipboard).
+          notAddedChannels.Add(ch);
           continue;
         }
         // The rate cell may hold "rate/trueRate". Example: "10 ms/100 ms" gives rate "10 ms" and
@@ -425,6 +426,7 @@ namespace TorleTo.Logger.Clipboard.Parser.Excel {
         dataChannelParsed.Add(key);
         if (!loggingGroup.canDropFromGui(System.Windows.Forms.DragDropEffects.Copy, new System.Windows.Forms.DataObject(new RaceCon.Model.BoxElementSet(ch)))) {
           //Double check for adding channels, that cannot be added based on logger settings (if they appear in the clipboard).
+          notAddedChannels.Add(ch);
           continue;
         }
 
