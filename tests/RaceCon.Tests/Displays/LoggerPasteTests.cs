@@ -71,5 +71,18 @@ namespace RaceCon.Tests.Displays
 
             Assert.False(Assert.Single(mGroup.getDirectBoxElementList<LoggingChannelC60>()).Logged);
         }
+
+        [Fact]
+        public void A_row_with_a_conditional_rate_and_a_pretrigger_that_is_no_number_is_still_pasted()
+        {
+            string rates = SamplingRate.getRate(SamplingRateTypesLog.Rate_100_ms).Name + "/" + SamplingRate.getRate(SamplingRateTypesLog.Rate_10_ms).Name;
+
+            // The 13-column logger table, then the 12-column one without telemetry: the pretrigger is column 9.
+            mGroup.pasteFromExcel(string.Join("\t", "", "", "Speed", "Engine", rates, "", "", "", "", "-", "", "", "") + Environment.NewLine, false, '\t');
+            Assert.Same(mSpeed, Assert.Single(mGroup.getDirectBoxElementList<LoggingChannelC60>()).LinkedChannel);
+            CmdStack.undo();
+            mGroup.pasteFromExcel(string.Join("\t", "", "", "Speed", "Engine", rates, "", "", "", "", "-", "", "") + Environment.NewLine, false, '\t');
+            Assert.Same(mSpeed, Assert.Single(mGroup.getDirectBoxElementList<LoggingChannelC60>()).LinkedChannel);
+        }
     }
 }

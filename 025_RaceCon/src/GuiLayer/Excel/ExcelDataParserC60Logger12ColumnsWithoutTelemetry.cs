@@ -203,9 +203,8 @@ namespace RaceCon.GuiLayer.Excel
                         // and only from the first space-separated token.
                         if (rates.Length > 1)
                         {
-                            // uint.Parse throws on text that is not a number, and that exception
-                            // ends the whole paste in PasteExcel's catch block.
-                            pretriggerTime = uint.Parse(pretriggerParams[0].Trim());
+                            // Text that is not an unsigned number gives a pretrigger of 0.
+                            if (!uint.TryParse(pretriggerParams[0].Trim(), out pretriggerTime)) pretriggerTime = 0;
                             // For example, if the maximum is 500, a pasted 800 is cut to 500 and
                             // the user is told.
                             if (pretriggerTime > pretriggerTimeMax)

@@ -216,8 +216,8 @@ namespace RaceCon.GuiLayer.Excel
                         {
                             // Pretrigger is only read when the rate cell has a true rate part; the
                             // first space-separated token must be an unsigned integer, or
-                            // uint.Parse throws.
-                            pretrigger = uint.Parse(parts[0].Trim());
+                            // the pretrigger defaults to 0.
+                            if (!uint.TryParse(parts[0].Trim(), out pretrigger)) pretrigger = 0;
                             if (pretrigger > pretriggerMax)
                             {
                                 additionalMessages[channel] = string.Format(Resources.strPasteFromExcelPretriggerMaxViolated, pretriggerMax);

@@ -291,10 +291,10 @@ namespace TorleTo.Logger.Clipboard.Parser.Excel {
           if (!string.IsNullOrEmpty(storageConditionString)) {
             string[] storageConditionParts = storageConditionString.Split(new char[] { ' ' });
             // The pretrigger value is read only when the rate cell contained a "/" true rate. Its
-            // first space-separated token must be an unsigned integer.
+            // first space-separated token must be an unsigned integer, or it is 0.
             if (rateParts.Length > 1) //Only applicable for debug runtime.
             {
-              storageCondition = uint.Parse(storageConditionParts[0].Trim());
+              if (!uint.TryParse(storageConditionParts[0].Trim(), out storageCondition)) storageCondition = 0;
               // Values above the configured maximum are clamped to that maximum and reported.
               if (storageCondition > Common.Properties.Settings.Default.PretriggerTrueRateSwitchMax) {
                 addMessages[ch] = string.Format(App.Properties.Resources.strPasteFromExcelPretriggerMaxViolated, Common.Properties.Settings.Default.PretriggerTrueRateSwitchMax);
