@@ -68,8 +68,7 @@ namespace RaceCon.GuiLayer
 					if (Controls.Contains(mResetCtrl)) {
 						FinishProcess(doReset:false);
 					}
-
-					if (Controls.Contains(mInputCtrl)) {
+					else if (Controls.Contains(mInputCtrl)) {
 						Dlg.Close();
 					}
 					else if (Controls.Contains(mProgressCtrl)) {
