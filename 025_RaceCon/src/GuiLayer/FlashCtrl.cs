@@ -324,6 +324,7 @@ namespace RaceCon.GuiLayer
             var ecuIdentButton = Dlg.getButton(DialogForm.ButtonsType.EcuIdent);
             cancelButton.Text = App.Properties.Resources.strCancel;
             okButton.Text = App.Properties.Resources.strOk;
+            okButton.Visible = true;
             cancelButton.Enabled = okButton.Enabled = ecuIdentButton.Enabled = true;
             Controls.Clear();
             Controls.Add(mInputCtrl);
