@@ -122,7 +122,7 @@ namespace RaceCon.GuiLayer
                 timerUSBStick.Stop();
 
                 TaskDialog.MessageBox(this, Application.ProductName, App.Properties.Resources.strFmtUSBExcpt,
-                    string.Format(exc.Message), TaskDialogButtons.OK, SysIcons.Error);
+                    exc.Message, TaskDialogButtons.OK, SysIcons.Error);
             }
         }
 
