@@ -54,6 +54,7 @@ namespace RaceCon.GuiLayer
 			if (this.chkAdjust.Checked)
 			{
 				// Suppresses UpdateFromUI for the name edits; it runs once below.
+				var wasInInit = this.InInit;
 				this.InInit = true;
 				var idx = this.txtName.Text.LastIndexOf('_');
 				if (idx > -1)
@@ -68,7 +69,7 @@ namespace RaceCon.GuiLayer
 					this.txtName.Text += "_" + this.txtValue.Text;
 				}
 
-				this.InInit = false;
+				this.InInit = wasInInit;
 			}
 
 			this.UpdateFromUI(sender, e);

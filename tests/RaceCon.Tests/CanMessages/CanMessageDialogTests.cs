@@ -178,6 +178,36 @@ namespace RaceCon.Tests.CanMessages
         }
 
         [Fact]
+        public void A_constant_selected_after_another_keeps_its_own_right_shift_with_the_name_adjusted_to_the_value()
+        {
+            bool adjust = RcSettings.Default.ConstantAdjustName;
+            RcSettings.Default.ConstantAdjustName = true;
+            try
+            {
+                AddThroughSheet("tsbAddCanOut", form =>
+                {
+                    if (!(form is CANOutMsgDlg dialog) || !Press(dialog, DialogForm.ButtonsType.OK))
+                        return false;
+                    // the first constant gets a value and a right shift; adding the second selects it
+                    var addConst = (ToolStripItem)Get(dialog, "tsmiAddConst");
+                    addConst.PerformClick();
+                    Control first = ((Panel)Get(dialog, "pnlCfg")).Controls[0];
+                    ((TextBox)Get(first, "txtValue")).Text = "1F";
+                    ((NumericUpDown)Get(first, "nudRightShift")).Value = 3;
+                    addConst.PerformClick();
+                    return Press(dialog, DialogForm.ButtonsType.RIGHT);
+                });
+            }
+            finally
+            {
+                RcSettings.Default.ConstantAdjustName = adjust;
+            }
+
+            CanMessage message = CanOut.getDirectBoxElementList<CanMessage>().Single();
+            Assert.Equal(new[] { "Constant_0:0", "Constant_1F:3" }, message.getBoxElementList<CanOutChannel>().Select(c => c.Name + ":" + c.RightShift).OrderBy(x => x));
+        }
+
+        [Fact]
         public void A_can_out_message_left_without_signals_is_dropped_when_its_question_is_answered_yes()
         {
             List<string> seen = AddThroughSheet("tsbAddCanOut", form =>
