@@ -99,10 +99,10 @@ namespace RaceCon.GuiLayer
                 .ToList();
 
             // Minimum DLC the multiplexer needs, in bytes. In BIT mode the end bit is divided by
-            // 8, e.g. start 8 + length 8 = 16 bits gives 2; in BYTE mode start and length are
+            // 8 and rounded up, e.g. start 8 + length 8 = 16 bits gives 2; in BYTE mode start and length are
             // already bytes, e.g. 2 + 2 gives 4.
             int dlcMinimumValue = muxRepresentation == BitOrByteType.BIT ?
-                ((int)(nudMultiplexerStart.Value + nudMultiplexerLength.Value) / 8) :
+                ((int)(nudMultiplexerStart.Value + nudMultiplexerLength.Value + 7) / 8) :
                 (int)(nudMultiplexerStart.Value + nudMultiplexerLength.Value);
             //if multiplexer is not used, consider DLC value of 0, value don't have any effect on final calculation
             dlcMinimumValue = grpMultiplexer.Checked ? dlcMinimumValue : 0;
@@ -111,10 +111,10 @@ namespace RaceCon.GuiLayer
             // need more bytes.
             if (channels.Count > 0)
             {
-                // Each channel's end bit is divided by 8 and the larger of this and the
+                // Each channel's end bit is divided by 8, rounded up, and the larger of this and the
                 // multiplexer need is kept, e.g. a channel at bit 16 with length 8 ends at 24 and
                 // needs 3 bytes.
-                dlcMinimumValue = Math.Max(dlcMinimumValue, channels.Max(z => z.StartBit + z.BitLength) / 8);
+                dlcMinimumValue = Math.Max(dlcMinimumValue, channels.Max(z => z.StartBit + z.BitLength + 7) / 8);
 
                 if (dlcMinimumValue > nudDLC.Value)
                 {
