@@ -273,6 +273,7 @@ namespace RaceCon.GuiLayer
         private DataTable GetParsedDataFromClipboard(DataTable template, string[,] parsedResults)
         {
             var parsedData = new DataTable();
+            var matchedColumns = new List<int>();
 
             // Only parsed headers that match a template column name become columns, in the parsed
             // order, and they take the template column's data type.
@@ -283,10 +284,21 @@ namespace RaceCon.GuiLayer
                     if (templateCol.ColumnName.Equals(parsedResults[0, col]))
                     {
                         parsedData.Columns.Add(parsedResults[0, col], templateCol.DataType);
+                        matchedColumns.Add(col);
                         break;
                     }
                 }
             }
+
+            var matchedResults = new string[parsedResults.GetLength(0), matchedColumns.Count];
+            for (int row = 0; row < parsedResults.GetLength(0); row++)
+            {
+                for (int col = 0; col < matchedColumns.Count; col++)
+                {
+                    matchedResults[row, col] = parsedResults[row, matchedColumns[col]];
+                }
+            }
+            parsedResults = matchedResults;
 
             int destinationRowCount = parsedResults.GetLength(0);
             // Row 0 is the header, so the limit is maxRows + 1. With maxRows = 10 and 25 parsed
@@ -392,7 +404,7 @@ namespace RaceCon.GuiLayer
             else
             {
                 // Only runs on success. It fills the empty parsed cells from the current grid data
-                // at the same row and column index.
+                // at the same row index, in the column of the same name.
                 ParsedDataMerging(parsedData, template);
             }
 
@@ -653,7 +665,7 @@ namespace RaceCon.GuiLayer
                     {
                         if (string.IsNullOrEmpty(parsedData.Rows[rowNumber][colNumber].ToString()))
                         {
-                            parsedData.Rows[rowNumber][colNumber] = dataToMerge.Rows[rowNumber][colNumber];
+                            parsedData.Rows[rowNumber][colNumber] = dataToMerge.Rows[rowNumber][parsedData.Columns[colNumber].ColumnName];
                         }
                     }
                 }
