@@ -264,8 +264,12 @@ namespace RaceCon.GuiLayer
             case Keys.Home   :
             case Keys.Up     :
             case Keys.Down   :
-                BoxElement be = mDisplayedLogList[lvView.FocusedItem.Index].GetBoxElement(BoxElement.mBox);
-                if (be != null) { ((Box)BoxElement.mBox).Model.notifyBoxElementsSelected(this, new BoxElementSet(be), SelectionChangeMode.Add); }
+                // Runs after the list has moved the focus to the new row.
+                BeginInvoke((MethodInvoker)delegate {
+                    if (lvView.FocusedItem == null || lvView.FocusedItem.Index >= mDisplayedLogList.Count) { return; }
+                    BoxElement be = mDisplayedLogList[lvView.FocusedItem.Index].GetBoxElement(BoxElement.mBox);
+                    if (be != null) { ((Box)BoxElement.mBox).Model.notifyBoxElementsSelected(this, new BoxElementSet(be), SelectionChangeMode.Add); }
+                });
                 break;
             case Keys.Return : tsmiOpenSource_Click(null, EventArgs.Empty); break;
             case Keys.Left   :

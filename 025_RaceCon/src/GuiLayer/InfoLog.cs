@@ -513,13 +513,20 @@ namespace RaceCon.GuiLayer
                 case Keys.Down:
                 case Keys.Home:
                 case Keys.End:
+                    BeginInvoke((MethodInvoker)delegate
                     {
+                        // Runs after the list has moved the focus to the new row.
+                        if (lvView.FocusedItem == null || lvView.FocusedItem.Index >= mDisplayedLogList.Count)
+                        {
+                            return;
+                        }
+
                         BoxElement be = mDisplayedLogList[lvView.FocusedItem.Index].GetBoxElement(BoxElement.mBox);
                         if (be != null)
                         {
                             ((Box)BoxElement.mBox).Model.notifyBoxElementsSelected(this, new BoxElementSet(be), SelectionChangeMode.New);
                         }
-                    }
+                    });
                     break;
 
                 case Keys.Return:
