@@ -163,7 +163,7 @@ namespace RaceCon.GuiLayer
             if (ctrlMathOutput.Raster.SelectedItem == null) {
                 ctrlMathOutput.Raster.SelectedItem = ctrlMathExpression.ContainsEnhFunc ? EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath._1) : superSample16;
             }
-            else {
+            {
                 ctrlMathOutput.containsEnhFunc = ctrlMathExpression.ContainsEnhFunc;
                 //SuperSample is not allowed for enhanced hysteresis function(s) - switch to default raster 1ms
                 if (!RcSettings.Default.UserInterfaceExpert && ctrlMathExpression.ContainsEnhFunc && Equals(ctrlMathOutput.Raster.SelectedItem, superSample16)) {

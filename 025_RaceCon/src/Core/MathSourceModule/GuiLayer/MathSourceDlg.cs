@@ -159,11 +159,9 @@ namespace RaceCon.Core.MathSourceModule.GuiLayer
             if (this.ctrlMathOutput.Raster.SelectedItem == null)
             {
                 // When no default matched, this picks 1 Hz if enhanced functions are present and
-                // On Demand otherwise. The early return skips the removal step below.
+                // On Demand otherwise.
                 this.ctrlMathOutput.Raster.SelectedItem = this.ctrlMathExpression.ContainsEnhFunc ? EnumDesc.GetDescription(PinLessMeasurementSource.GridTypesMath._1) : onDemand;
-                return;
             }
-            else
             {
                 this.ctrlMathOutput.containsEnhFunc = this.ctrlMathExpression.ContainsEnhFunc;
                 // Outside expert mode, a stored On Demand selection is moved to 1 Hz when the
