@@ -229,9 +229,10 @@ namespace RaceCon.GuiLayer
             this.nudAdjustmentValue.Enabled = chkUseAdjustmentValue.Checked;
             if(!chkUseAdjustmentValue.Checked)
             {
-                // Clearing the check also resets the value to 0. The value is still saved in
+                // Clearing the check also resets the value to 0, or to the nearest limit when 0
+                // lies outside them. The value is still saved in
                 // BeforePanelLeave, and UseAdjustmentOffset tells whether it is used.
-                this.nudAdjustmentValue.Value = 0;
+                this.nudAdjustmentValue.Value = Math.Min(Math.Max(0m, this.nudAdjustmentValue.Minimum), this.nudAdjustmentValue.Maximum);
             }
         }
                 
