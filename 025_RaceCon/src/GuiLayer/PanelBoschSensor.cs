@@ -176,6 +176,7 @@ namespace RaceCon.GuiLayer
             catch (Exception ex)
             {
                 RcLogger.Error(this, "Error initializing the bosch sensor wizard data.", ex);
+                return;
             }
 
             // The order matters: groups depend on the category text and the list depends on both.
