@@ -82,7 +82,7 @@ namespace RaceCon.GuiLayer
 			}
 
 			// Only the index is compared, so SpeedInputTypes.ExternalSpeed must equal the position
-			// of "External speed" in the sorted list; the same index test decides which panel is
+			// of "External speed" in the list; the same index test decides which panel is
 			// shown.
 			if (cmbInputSource.SelectedIndex == (int)SpeedInputTypes.ExternalSpeed)
 			{
@@ -150,10 +150,10 @@ namespace RaceCon.GuiLayer
 			if (result)
 			{
 				CalculatedSpeedWizardData.Device = cmbDevice.SelectedItem as Ecu;
-				// Index 0 is stored as value 1 and index 1 as value 0, while validation and panel
-				// visibility compare the raw index with the enum; changing either list order or
-				// the enum values breaks one of them.
-				CalculatedSpeedWizardData.SpeedInputType = (SpeedInputTypes)(cmbInputSource.SelectedIndex == 0 ? 1 : 0);
+				// The index is stored as the enum value, as validation and panel visibility also
+				// compare the raw index with the enum; changing either list order or the enum
+				// values breaks them.
+				CalculatedSpeedWizardData.SpeedInputType = (SpeedInputTypes)cmbInputSource.SelectedIndex;
 				// Same four-character prefix rule as in validation; an unmatched description
 				// leaves DriveType unchanged.
 				switch (cmbDriveShaft.SelectedItem.ToString().ToLower().Substring(0, 4))
@@ -169,7 +169,7 @@ namespace RaceCon.GuiLayer
 						break;
 				}
 
-				CalculatedSpeedWizardData.InputChannel = cmbInputSource.SelectedItem as Channel;
+				CalculatedSpeedWizardData.InputChannel = cmbExternalSpeed.SelectedItem as Channel;
 				// All four wheel channels are stored whatever the drive layout, including the
 				// disabled pair, so consumers must use DriveType to pick the relevant ones.
 				CalculatedSpeedWizardData.SpeedFL = cmbInputFL.SelectedItem as Channel;
@@ -195,12 +195,13 @@ namespace RaceCon.GuiLayer
 				enabled = false;
 			cmbInputSource.Enabled = enabled;
 
-			// Selecting index 1 raises the input source handler, which only updates panel
+			// Selecting wheel speeds raises the input source handler, which only updates panel
 			// visibility.
-			cmbInputSource.SelectedIndex = 1;
-			// platform is null when the device is not a Platform, which makes this call throw; the
-			// disabled source box does not stop it.
-			var tempSpeedSignalList = new List<object>(platform.getAvailableSpeedInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, null).ToArray());
+			cmbInputSource.SelectedIndex = (int)SpeedInputTypes.WheelSpeed;
+			// platform is null when the device is not a Platform; no channels are offered then.
+			var tempSpeedSignalList = platform != null
+				? new List<object>(platform.getAvailableSpeedInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, null).ToArray())
+				: new List<object>();
 			cmbInputFL.fillItemList(tempSpeedSignalList);
 			cmbInputFR.fillItemList(tempSpeedSignalList);
 			cmbInputRL.fillItemList(tempSpeedSignalList);
@@ -346,7 +347,6 @@ namespace RaceCon.GuiLayer
 			this.cmbInputSource.Location = new System.Drawing.Point(145, 61);
 			this.cmbInputSource.Name = "cmbInputSource";
 			this.cmbInputSource.Size = new System.Drawing.Size(416, 21);
-			this.cmbInputSource.Sorted = true;
 			this.cmbInputSource.TabIndex = 3;
 			this.cmbInputSource.SelectedIndexChanged += new System.EventHandler(this.cmbInputSource_SelectedIndexChanged);
 			// 

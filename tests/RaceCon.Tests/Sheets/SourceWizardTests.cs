@@ -121,6 +121,49 @@ namespace RaceCon.Tests.Sheets
             Assert.Empty(computed.getDirectBoxElementList<GearLookupSource>());
         }
 
+        private static Control FindPanel(Form wizard, string name)
+        {
+            IEnumerable<Control> all(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(all));
+            return all(wizard).First(c => c.GetType().Name == name);
+        }
+
+        private static object Field(object owner, string name) => owner.GetType().GetField(name, Members).GetValue(owner);
+
+        /// <summary>The calculated speed's page: the input source shown is the one stored, with the external channel chosen.</summary>
+        [Fact]
+        public void A_calculated_speed_made_by_its_wizard_takes_the_input_source_and_external_channel_chosen()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var logger = new PlatformLoggerC60();
+            var gps = new ChannelCan { Name = "GPS speed", Unit = "km/h" };
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(logger, new ComputedChannelsContainer()), true);
+            CmdStack.add(new CmdAddNode(vehicle, new ChannelCan { Name = "Wheel speed", Unit = "km/h" }), true);
+            CmdStack.add(new CmdAddNode(vehicle, gps), true);
+
+            using (WizardMeasurementSourceBase wizard = new SpeedCalculated().getWizard(logger))
+            {
+                wizard.Show();
+                Application.DoEvents();
+                Control panel = FindPanel(wizard, "PanelCalculatedSpeed");
+                var source = (ComboBox)Field(panel, "cmbInputSource");
+                // wheel speeds to start with, then the external speed
+                Assert.Equal("Wheel speeds", source.SelectedItem);
+                Assert.True(((Control)Field(panel, "pnlWheelInput")).Visible);
+                source.SelectedItem = "External speed";
+                Assert.True(((Control)Field(panel, "pnlExternalInput")).Visible);
+                ((ComboBoxEdit)Field(panel, "cmbExternalSpeed")).SelectedItem = gps;
+                Assert.True((bool)panel.GetType().GetMethod("IsInputValid", new[] { typeof(LeaveAction) }).Invoke(panel, new object[] { LeaveAction.Next }));
+                Assert.NotNull(typeof(WizardMeasurementSourceBase).GetMethod("createMeasurementSource", Members).Invoke(wizard, null));
+                wizard.Close();
+            }
+
+            SpeedCalculated speed = Assert.Single(vehicle.getDirectBoxElementList<SpeedCalculated>());
+            Assert.Equal(SpeedInputTypes.ExternalSpeed, speed.getDirectBoxElement<SpeedInputSelect>().SpeedInputType);
+            Assert.Same(gps, speed.getDirectBoxElement<SpeedChannelRef_FL>().Channel);
+        }
+
         /// <summary>A vehicle source's wizard (dropped on the vehicle) adds it to the vehicle, linked to the logger chosen on its page.</summary>
         [Fact]
         public void A_fuel_consumption_made_by_its_wizard_stands_in_the_vehicle_linked_to_its_logger()
