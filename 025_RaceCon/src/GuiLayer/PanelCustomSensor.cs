@@ -158,8 +158,8 @@ namespace RaceCon.GuiLayer
             try
             {
                 // On failure mSensorDirectory keeps its old value, which is null on the first
-                // load. The update calls below still run, and updateCmbSensorCategory reads
-                // mSensorDirectory without a null check.
+                // load. The update calls below still run, and updateCmbSensorCategory binds
+                // nothing while mSensorDirectory is null.
                 this.mSensorDirectory = new CustomSensorDirectory(false);
                 // The "All" pseudo-category is offered only when the directory holds more than one
                 // category.
@@ -630,7 +630,7 @@ namespace RaceCon.GuiLayer
             this.cmbSensorCategory.DataSource = null;
             // Setting DataSource to null first forces a rebind even when the same list instance is
             // assigned again.
-            this.cmbSensorCategory.DataSource = this.mSensorDirectory.CategoryList;
+            this.cmbSensorCategory.DataSource = this.mSensorDirectory != null ? this.mSensorDirectory.CategoryList : null;
         }
 
         /// <summary>
@@ -726,7 +726,7 @@ namespace RaceCon.GuiLayer
                             // The test is substring containment, not an equality test. A special
                             // unit that is part of a prohibited name is hidden as well, and an
                             // empty special unit is always hidden when any unit is prohibited.
-                            if (!prohibitedSpecialUnit.Contains(def.SpecialUnit))
+                            if (!prohibitedSpecialUnit.Contains(def.SpecialUnit ?? string.Empty))
                             {
                                 sensorList.Add(sensor);
                             }
