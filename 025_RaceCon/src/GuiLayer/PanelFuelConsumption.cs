@@ -186,9 +186,11 @@ namespace RaceCon.GuiLayer
             isInputValid();
 
             // Filled only on the first visit because of the guard above, so items are not added
-            // twice; the first unit is always preselected, regardless of the stored display unit.
+            // twice; the stored display unit is preselected, or the first unit if it is not listed.
             cmbDisplayUnit.Items.AddRange(FuelConsumption.DisplayUnits.Values.Select(x => x.Item1).ToArray());
             cmbDisplayUnit.SelectedIndex = 0;
+            if (FuelConsumption.DisplayUnits.ContainsKey(FuelConsumptionWizardData.SelectedDisplayUnitFuel))
+                cmbDisplayUnit.SelectedItem = FuelConsumption.DisplayUnits[FuelConsumptionWizardData.SelectedDisplayUnitFuel].Item1;
 
             mInitialized = true;
         }
