@@ -210,26 +210,31 @@ namespace RaceCon.GuiLayer
                 // 0..50 does not keep the fixed 90/80 defaults. Example: Max = 50 gives A->B =
                 // trunc(50/100*90) = 45 and B->A = trunc(40) = 40.
                 if ((double)nudThresholdAB.Value >= channel.Max || channel.Max < 100.0f)
-                    nudThresholdAB.Value = Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 90.0f)); // 90%
+                    nudThresholdAB.Value = clampThreshold(Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 90.0f))); // 90%
                 else
-                    nudThresholdAB.Value = 90;
+                    nudThresholdAB.Value = clampThreshold(90);
 
                 if ((double)nudThresholdBA.Value >= channel.Max || channel.Max < 100.0f)
                 {
-                    nudThresholdBA.Value = Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 80.0f)); // 80%
+                    nudThresholdBA.Value = clampThreshold(Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 80.0f))); // 80%
                     // For small maxima the truncated 90% and 80% can coincide, which would fail
                     // the A->B > B->A check. Example: Max = 5 gives trunc(4.5) = 4 and trunc(4.0)
                     // = 4, so B->A falls back to trunc(3.0) = 3.
                     if (nudThresholdBA.Value == nudThresholdAB.Value) // ensure not same value
-                        nudThresholdBA.Value = Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 60.0f)); // 60%
+                        nudThresholdBA.Value = clampThreshold(Convert.ToDecimal(Math.Truncate((channel.Max / 100) * 60.0f))); // 60%
                 }
                 else
-                    nudThresholdBA.Value = 80;
+                    nudThresholdBA.Value = clampThreshold(80);
             }
 
             drawZedGraph();
 
             UpdateNavigation();
+        }
+
+        private decimal clampThreshold(decimal value)
+        {
+            return Math.Min(nudThresholdAB.Maximum, Math.Max(nudThresholdAB.Minimum, value));
         }
 
         /// <summary>

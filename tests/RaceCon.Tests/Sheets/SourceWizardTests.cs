@@ -5,11 +5,13 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using GardeVik;
 using RaceCon.Common;
 using RaceCon.GuiLayer;
 using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.Signals;
+using RaceCon.Model.Signals.Transformations;
 using RaceCon.Model.Vehicles;
 using RaceCon.Tests.Start;
 using Xunit;
@@ -128,6 +130,29 @@ namespace RaceCon.Tests.Sheets
         }
 
         private static object Field(object owner, string name) => owner.GetType().GetField(name, Members).GetValue(owner);
+
+        /// <summary>The hysteresis wizard's input page: the thresholds follow a chosen channel whose range lies above them.</summary>
+        [Fact]
+        public void A_hysteresis_input_channel_ranging_above_the_default_thresholds_moves_them_into_its_range()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var logger = new PlatformLoggerC60();
+            var oil = new ChannelCan { Name = "Oil temperature", Min = 95, Max = 200 };
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(logger, new ComputedChannelsContainer()), true);
+            CmdStack.add(new CmdAddNode(vehicle, oil), true);
+
+            using (WizardMeasurementSourceBase wizard = new HysteresisSource().getWizard(logger))
+            {
+                wizard.Show();
+                Application.DoEvents();
+                Control panel = FindPanel(wizard, "PanelHysteresisInput");
+                ((ComboBoxEdit)Field(panel, "cmbInputChannel")).SelectedItem = oil;
+                Assert.Equal(95m, ((NumericUpDown)Field(panel, "nudThresholdAB")).Value);
+                wizard.Close();
+            }
+        }
 
         /// <summary>The calculated speed's page: the input source shown is the one stored, with the external channel chosen.</summary>
         [Fact]
