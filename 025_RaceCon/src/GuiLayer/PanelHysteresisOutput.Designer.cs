@@ -103,6 +103,7 @@ namespace RaceCon.GuiLayer
             this.nudOffset.Dock = DockStyle.Top;
             this.nudOffset.Location = new Point(63, 98);
             this.nudOffset.Maximum = new decimal(new int[] { -1, -1, -1, 0 });
+            this.nudOffset.Minimum = new decimal(new int[] { -1, -1, -1, -2147483648 });
             this.nudOffset.Name = "nudOffset";
             this.nudOffset.Size = new Size(105, 20);
             this.nudOffset.TabIndex = 7;
