@@ -247,6 +247,7 @@ namespace RaceCon.GuiLayer
                 else
                 {
                     this.LapTriggerWizardData.SignalSource = channel;
+                    this.LapTriggerWizardData.UseGpsLaptrigger = false;
                 }
             }
 
