@@ -371,7 +371,7 @@ namespace RaceCon.GuiLayer
                 this,
                 parsedPoints.Count,
                 this.dgvAdjustmentPoints.RowCount,
-                this.dgvAdjustmentPoints.SelectedCells.Count == 0 ? 1 : this.dgvAdjustmentPoints.SelectedCells[0].RowIndex + 1);
+                this.dgvAdjustmentPoints.SelectedCells.Count == 0 ? 1 : this.getfirstSelectedCellRowIndex() + 1);
 
             if (replaceMode == DialogResult.Cancel)
             {
@@ -381,7 +381,7 @@ namespace RaceCon.GuiLayer
             // When the user chooses Yes, pasting starts at the first row. Otherwise it starts at
             // the row of the first selected cell, or at the first row when nothing is selected.
             int pasteFromCell = replaceMode == DialogResult.Yes || this.dgvAdjustmentPoints.SelectedCells.Count == 0 
-                ? 0 : this.dgvAdjustmentPoints.SelectedCells[0].RowIndex;
+                ? 0 : this.getfirstSelectedCellRowIndex();
 
             foreach (double value in parsedPoints)
             {
