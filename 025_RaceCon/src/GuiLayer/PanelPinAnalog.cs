@@ -129,7 +129,7 @@ namespace RaceCon.GuiLayer
                 AnalogSourceWizardData.SignalType = (InputSignal)EnumDesc.GetValue(typeof(InputSignal), cbSignalType.SelectedItem.ToString());
             }
 
-            if (cbSensorType.Visible)
+            if (cbSensorType.Visible && cbSensorType.SelectedItem != null)
             {
                 AnalogSourceWizardData.HardwareInterfaceTypeStr = cbSensorType.SelectedItem.ToString();
             }
