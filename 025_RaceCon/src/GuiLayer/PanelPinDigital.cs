@@ -37,7 +37,7 @@ namespace RaceCon.GuiLayer
 
             // Recomputed here because the wizard data is only available once the panel is
             // initialised.
-            lblPullup.Visible = cbPullup.Visible = getPnlPullUpVisibility();
+            lblPullup.Visible = cbPullup.Visible = getPnlPullUpVisibility(PullUpWizardData.Pin);
 
             setPullupValues(PullUpWizardData.Pin);
         }
@@ -96,17 +96,17 @@ namespace RaceCon.GuiLayer
                       PullUpWizardData.Pin;
 
             setPullupValues(pin);
-            lblPullup.Visible = cbPullup.Visible = getPnlPullUpVisibility();
+            lblPullup.Visible = cbPullup.Visible = getPnlPullUpVisibility(pin);
         }
 
         /// <summary>
         /// Hidden for LVDT pins, except when the wizard creates a custom sensor, and hidden
         /// whenever the x-axis unit is WEGSignal.
         /// </summary>
-        private bool getPnlPullUpVisibility()
+        private bool getPnlPullUpVisibility(Pin pin)
         {
             if ((!isWizardCreateCustomSensor()) &&
-                (PullUpWizardData.Pin is PinLVDT))
+                (pin is PinLVDT))
             {
                 return false;
             }
