@@ -73,7 +73,7 @@ namespace RaceCon.GuiLayer
             cmbSensorCategory.ValueMember = "Name";
             // The list is bound by Name, so Text is the category name used for lookups and folder
             // names.
-            cmbSensorCategory.DataSource = mSensorDirectory.CategoryList;
+            cmbSensorCategory.DataSource = mSensorDirectory?.CategoryList;
 
         }//end default ctor
 
@@ -508,6 +508,7 @@ namespace RaceCon.GuiLayer
 
             // get family list
             if (!string.IsNullOrEmpty(cmbSensorCategory.Text.Trim()) &&
+                mSensorDirectory != null &&
                 mSensorDirectory.ContainsKey(cmbSensorCategory.Text.Trim()))
             {
                 // get the sensor family items
