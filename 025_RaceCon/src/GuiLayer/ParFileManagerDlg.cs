@@ -823,6 +823,7 @@ namespace RaceCon.GuiLayer
 		private void UpdateAutomaticDcmRecentFiles(String newPath)
 		{
 			System.Collections.Specialized.StringCollection col = RcSettings.Default.RecentDcmFiles;
+			String selectedPath = cmbRecentDcmFiles.SelectedIndex > 0 ? cmbRecentDcmFiles.SelectedItem.ToString() : null;
 
 			// A path already in the list is moved to the front instead of being added again, so
 			// the count does not grow.
@@ -845,7 +846,7 @@ namespace RaceCon.GuiLayer
 
 			RcSettings.Default.RecentDcmFiles = col;
 			RcSettings.Default.SelectedDcmFile = newPath;
-			SaveAutomaticDcmSettings();
+			RcSettings.Default.LastSelectedDcmFileIndex = selectedPath != null ? col.IndexOf(selectedPath) : -1;
 			// Rebuilds the combo box so that it shows the reordered list right after the settings
 			// change.
 			LoadAutomaticDcmSettings();
