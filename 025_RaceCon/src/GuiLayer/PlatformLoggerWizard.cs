@@ -118,6 +118,7 @@ namespace RaceCon.GuiLayer
                         // Only a PLMS55 device visits the ECU page, so Previous from Settings goes
                         // back to it only for that device. For any other device it returns to the
                         // Logger page.
+                        this.SetButtonState(ButtonsType.Finish, false);
                         this.setPage(this.mDevicePid == DevicePids.PLMS55 ? WizardPages.Ecu : WizardPages.Logger);
                         break;
                     }
@@ -187,7 +188,7 @@ namespace RaceCon.GuiLayer
             var dlg = ApplicationPaths.GetOpenFileDlg();
             dlg.InitialDirectory = ApplicationPaths.GetLastConfigFilePath(this.mEcuType);
 
-            var fileCategory = PaExtractor.GetProgramArchiveFileTypeCategoryForDevice(this.mLoggerType);
+            var fileCategory = PaExtractor.GetProgramArchiveFileTypeCategoryForDevice(this.mEcuType);
             var expectedData = LicenseVerifier.computeAllowedDataFileTypes(fileCategory);
             SetFilter(dlg, expectedData);
 
