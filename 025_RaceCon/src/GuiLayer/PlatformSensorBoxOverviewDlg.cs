@@ -159,10 +159,10 @@ namespace RaceCon.GuiLayer
             {
                 foreach (Control ctrl in ctrLegend.Controls)
                 {
-                    if (ctrl.Visible && ctrl as Label != null)
+                    if (!ctrl.Visible && ctrl as Label != null)
                     {
-                        // Each visible label in the legend table takes 15 px off the header panel.
-                        // For example, 3 visible labels make it 45 px shorter.
+                        // Each hidden label in the legend table takes 15 px off the header panel.
+                        // For example, 3 hidden labels make it 45 px shorter.
                         pnlHeader.Height -= 15;
                     }
                 }
@@ -233,6 +233,7 @@ namespace RaceCon.GuiLayer
         {
             // Without a device name the dialog is a plain overview, so Ok is enabled even with no
             // row selected. While offline, both buttons are disabled.
+            online = online && AdministratorDevice.IsNetworkOnline;
             SetButtonState(ButtonsType.Ok, online && (mSensorBoxListController.CtrlList.SelectedRows.Count > 0 || mDeviceName == null));
             // Continue needs at least one device from the list controller.
             SetButtonState(ButtonsType.Continue, online && mSensorBoxListController.Out.GetDevices(false).Count > 0);
