@@ -91,16 +91,17 @@ namespace RaceCon.GuiLayer
 
                 var visitor = ToolboxInsertionRules.Make(vehicle);
                 var ar = elem.Accept(visitor);
-                // A failed check with an empty message still blocks nothing: the drop goes ahead,
-                // so a rule that wants to refuse silently is not honoured here.
-                if (!ar.IsSuccess && !string.IsNullOrEmpty(ar.Message))
+                // A failed check with an empty message blocks the drop without showing a dialog,
+                // so a rule that wants to refuse silently is honoured here.
+                if (!ar.IsSuccess)
                 {
-                    TaskDialog.MessageBox(TaskDialog.MainFormHandle,
-                        System.Windows.Forms.Application.ProductName,
-                        App.Properties.Resources.strNotAllowed,
-                        ar.Message,
-                        TaskDialogButtons.OK,
-                        SysIcons.Error, false);
+                    if (!string.IsNullOrEmpty(ar.Message))
+                        TaskDialog.MessageBox(TaskDialog.MainFormHandle,
+                            System.Windows.Forms.Application.ProductName,
+                            App.Properties.Resources.strNotAllowed,
+                            ar.Message,
+                            TaskDialogButtons.OK,
+                            SysIcons.Error, false);
                     return;
                 }
 
