@@ -140,10 +140,9 @@ namespace RaceCon.GuiLayer
 							if (Path.GetFileName(fileInfo.FullName).ToLower().StartsWith(Family.Name.ToLower())) {
 								// Open the bitmap (otherwise the graphics will remain open).
 								using (FileStream stream = new FileStream(fileInfo.FullName, FileMode.Open, FileAccess.Read)) {
-									// Image.FromStream keeps reading from its stream, so the image
-									// is used after the stream is closed here; the unguarded read
-									// only happens inside the try.
-									mImage = Image.FromStream(stream);
+									// Image.FromStream keeps reading from its stream, so a copy is
+									// kept that does not depend on the stream.
+									using (Image loaded = Image.FromStream(stream)) mImage = new Bitmap(loaded);
 								}
 								return mImage;
 							}
@@ -156,7 +155,7 @@ namespace RaceCon.GuiLayer
 						try {
 							// Open the bitmap (otherwise the graphics will remain open).
 							using (FileStream stream = new FileStream(fileInfo.FullName, FileMode.Open, FileAccess.Read)) {
-								mImage = Image.FromStream(stream);
+								using (Image loaded = Image.FromStream(stream)) mImage = new Bitmap(loaded);
 							}
 							return mImage;
 						}
@@ -343,7 +342,7 @@ namespace RaceCon.GuiLayer
 								if (Path.GetFileName(fileInfo.FullName).ToLower().StartsWith(Name.ToLower())) {
 									// Open the bitmap (otherwise the graphics will remain open).
 									using (FileStream stream = new FileStream(fileInfo.FullName, FileMode.Open, FileAccess.Read)) {
-										mFamilyPicture = Image.FromStream(stream);
+										using (Image loaded = Image.FromStream(stream)) mFamilyPicture = new Bitmap(loaded);
 									}
 									return mFamilyPicture;
 								}
@@ -356,7 +355,7 @@ namespace RaceCon.GuiLayer
 							try {
 								// Open the bitmap (otherwise the graphics will remain open).
 								using (FileStream stream = new FileStream(fileInfo.FullName, FileMode.Open, FileAccess.Read)) {
-									mFamilyPicture = Image.FromStream(stream);
+									using (Image loaded = Image.FromStream(stream)) mFamilyPicture = new Bitmap(loaded);
 								}
 								return mFamilyPicture;
 							}
@@ -503,8 +502,8 @@ namespace RaceCon.GuiLayer
 					// Add "All" at the beginning of the list and to the dictionary.
 					if (mAddCategoryItem_All && !ContainsKey(IxdalinSensorFamily.mAllEntryName)) {
 						mFamilyList.Insert(0, getAllFamiliesListEntry());
-						// Once "[All]" is inserted it stays in the dictionary, so SensorList and
-						// SensorDict built afterwards also walk the "[All]" family.
+						// Once "[All]" is inserted it stays in the dictionary; SensorList and
+						// SensorDict skip the "[All]" family.
 						this[mFamilyList[0].Name] = mFamilyList[0];
 					}
 				}
@@ -521,6 +520,7 @@ namespace RaceCon.GuiLayer
 				// without the "[All]" entry.
 				if (mAddCategoryItem_All != value) {
 					mAddCategoryItem_All = value;
+					if (!value && mAllFamilies != null) Remove(IxdalinSensorFamily.mAllEntryName);
 
 					// Update the list.
 					mFamilyList = null;
@@ -538,6 +538,7 @@ namespace RaceCon.GuiLayer
 				if (mSensorList == null) {
 					mSensorList = new List<IxdalinSensor> {};
 					foreach (var entry in this) {
+						if (entry.Value == mAllFamilies) continue;
 						foreach (var sensorEntry in entry.Value) {
 							mSensorList.Add(sensorEntry.Value);
 						}
@@ -558,6 +559,7 @@ namespace RaceCon.GuiLayer
 				if (mSensorDict == null) {
 					mSensorDict = new Dictionary<String, IxdalinSensor>();
 					foreach (var entry in this) {
+						if (entry.Value == mAllFamilies) continue;
 						foreach (var sensorEntry in entry.Value) {
 							// The order number must be unique across families; on a duplicate the
 							// first one found is kept and the rest are only logged.
