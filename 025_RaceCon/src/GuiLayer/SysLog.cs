@@ -970,8 +970,17 @@ namespace RaceCon.GuiLayer
             {
                 if (!mStopped)
                 {
-                    mUdpClient.Close();
                     mStopped = true;
+                    mUdpClient.Close();
+                }
+                if (mLogFile != null)
+                {
+                    mSaveLog = false;
+                    lock (mLogFile)
+                    {
+                        mLogFile.Close();
+                        mLogFile = null;
+                    }
                 }
                 components.Dispose();
             }

@@ -79,5 +79,22 @@ namespace RaceCon.Tests.Sheets
                 Assert.Equal(new[] { "Local4", "ecu1", "Engine started" }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Skip(2).Select(s => s.Text));
             }
         }
+
+        [Fact]
+        public void The_log_file_being_saved_is_written_out_and_closed_when_the_panel_is_disposed()
+        {
+            using (var form = new Form())
+            {
+                var log = new SysLog { Dock = DockStyle.Fill };
+                form.Controls.Add(log);
+                form.Show();
+                Application.DoEvents();
+                ((ToolStripButton)Get(log, "tsbSysLogSave")).PerformClick();
+                string file = (string)Get(log, "mLogFilename");
+
+                log.Dispose();
+                Assert.Equal(new[] { "Severity;Date;Time;Facility;Sender;Message" }, System.IO.File.ReadAllLines(file));
+            }
+        }
     }
 }
