@@ -16,6 +16,11 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private string mSourceFile = string.Empty;
 
+        /// <summary>
+        /// Holds the user-defined image path, being the loaded file or the one last browsed to.
+        /// </summary>
+        private string mUserFile = string.Empty;
+
 
 
         public SystemoverviewBitmapDlg(Model.Vehicles.Vehicle vehicle)
@@ -57,6 +62,7 @@ namespace RaceCon.GuiLayer
                         rbnLmpImage.Checked = true;
                         break;
                     default:
+                        mUserFile = mSourceFile;
                         rbnUserDefinedImage.Checked = true;
                         break;
                 }
@@ -92,9 +98,13 @@ namespace RaceCon.GuiLayer
             {
                 mSourceFile = Common.ApplicationPaths.UnversionedAppDataPath + @"\SystemOverviewImages\scheme_lmp.png";
             }
+            else if (sender == rbnUserDefinedImage && !string.IsNullOrEmpty(mUserFile))
+            {
+                mSourceFile = mUserFile;
+            }
 
-            // For the user-defined button mSourceFile is left as it is, being the loaded file or
-            // the one just browsed to.
+            // For the user-defined button mSourceFile is the loaded file or the one just
+            // browsed to.
             if (File.Exists(mSourceFile))
             {
                 try
@@ -134,6 +144,7 @@ namespace RaceCon.GuiLayer
                 rbnUserDefinedImage.Checked = false;
             }
 
+            mUserFile = oFD.FileName;
             mSourceFile = oFD.FileName;
             rbnUserDefinedImage.Checked = true;
         }
