@@ -421,14 +421,15 @@ namespace RaceCon.GuiLayer
 				specialChannels.AddRange(Logger.getAvailableTeleChannels(false));
 			}
 			//Remove already linked channels from list
+			List<object> items = new List<object>(specialChannels);
 			foreach (ComboBoxEdit cb in mDictComboEditChannelType.Values)
 			{
 				if (cb == cbe)
 					continue;
 				if (cb.SelectedItem is Channel ch)
-					specialChannels.Remove(ch);
+					items.Remove(ch);
 			}
-			cbe.fillItemList(specialChannels);
+			cbe.fillItemList(items);
 		}
 
 		void cmbTelemetryChannel_EditButton_Clicked(object sender, EventArgs e)
@@ -528,7 +529,7 @@ namespace RaceCon.GuiLayer
 					nudDataRate.Value = decimal.Zero;
 				}
 
-				UpdateDataRateMaximum(maxDataRate);
+				UpdateDataRateMaximum(maxDataRate > 0 ? maxDataRate : MaxDataRateDefault);
 			}
 			catch (OverflowException)
 			{
@@ -731,7 +732,7 @@ namespace RaceCon.GuiLayer
 			
 			// Unchanged values push no command, so redundant events leave the undo stack
 			// untouched.
-			if (!oldVal.Equals(newVal))
+			if (!Equals(oldVal, newVal))
 				CmdStack.add(new CmdValueChanged(element, name, oldVal, newVal));
 		}
 		#region Folder menu items
@@ -813,7 +814,8 @@ namespace RaceCon.GuiLayer
 				DataRate = (uint)nudDataRate.Value,
 				FolderMode = (WDServerFolderMode)btnFolder.Tag,
 				CloudStatistics = cbCloudStats.Checked,
-				StartCondition = cmbStartCondition.SelectedItem as Channel
+				StartCondition = cmbStartCondition.SelectedItem as Channel,
+				Separator = (string)cmbSeparator.SelectedItem
 			};
 
 			// If the key does not parse, the telemetry keeps its own default key.

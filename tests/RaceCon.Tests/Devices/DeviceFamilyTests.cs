@@ -478,6 +478,21 @@ namespace RaceCon.Tests.Devices
             Assert.Empty(mVehicle.getDirectBoxElementList<Device>());
         }
 
+        [Fact]
+        public void A_telemetry_takes_the_data_rate_and_separator_its_wizard_shows()
+        {
+            // a logger whose firmware has telemetry and names no data-rate limit
+            var dlp = new MS6DeviceDescription.DLP();
+            dlp.Features.Telemetry = new MS6DeviceDescription.TELEMETRY { Version = 1 };
+            mVehicle.AddBoxElement(new BoxElement[] { new PlatformLoggerMS6 { Name = "Logger", DLP = dlp } }, false, -1);
+
+            Assert.True(Drop<TelemetryWizard>(BoxElements.Telemetry, new TelemetryFM40(), wizard => wizard.DialogResult = DialogResult.OK));
+
+            var telemetry = mVehicle.getDirectBoxElement<TelemetryFM40>();
+            Assert.Equal(115u, telemetry.DataRate);
+            Assert.Equal("\\", telemetry.Separator);
+        }
+
         private static System.Collections.Generic.IEnumerable<string> Texts(Control c) => new[] { c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(Texts));
 
         [Fact]
