@@ -43,7 +43,7 @@ namespace RaceCon.Model
 
     [Description("Angular degrees")]
     SU_ANGULAR_DEGREES = 100,
-    [Description("Cycle 720 degrees")]
+    [Description("Revolutions 360 degrees")]
     SU_REVOLUTIONS_360DEGREES = 101,
     [Description("Cycle 720 degrees")]
     SU_CYCLE_720_DEGREES = 102,
