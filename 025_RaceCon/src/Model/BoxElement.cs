@@ -233,6 +233,7 @@ namespace RaceCon.Model
 
             elementVisibleTo = element.elementVisibleTo;
             elementDataVisibleTo = element.elementDataVisibleTo;
+            elementProtected = element.elementProtected;
         }
 
         /// <summary>
