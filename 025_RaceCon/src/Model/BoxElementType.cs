@@ -220,7 +220,7 @@ namespace RaceCon.Model
         public static BoxElementType TelemetryChannel = new BoxElementType() { flags0 = 1UL << 33 };
 
         [System.ComponentModel.Description("Pin")]
-        public static BoxElementType Pin = new BoxElementType() { flags0 = 1 << 2 };
+        public static BoxElementType Pin = new BoxElementType() { flags0 = 1UL << 34 };
 
         [System.ComponentModel.Description("Measurement source")]
         public static BoxElementType MeasurementSource = new BoxElementType() { flags0 = 1UL << 35 };
