@@ -278,9 +278,9 @@ namespace RaceCon.Model
 
         public override ImportReturnType Visit(Signals.PWMOutSource element)
         {
-            // PWM out sources are checked against their own pin, using the pin insert rules,
+            // PWM out sources are checked against the destination's pin, using the pin insert rules,
             // instead of the channel path.
-            if (element.GetType() != Target.GetType() || !(element.Parent is Signals.Pin pin))
+            if (element.GetType() != Target.GetType() || !(Target.Parent is Signals.Pin pin))
             {
                 return ImportReturnType.Error();
             }
