@@ -54,9 +54,9 @@ namespace RaceCon.Model
             var linksOfNewElement = mNewElement.getLinks();
             parent.removeBoxElement(new BoxElement[] { mNewElement });
             parent.AddBoxElement(new BoxElement[] { mOldElement }, false, -1);
-            // Clears the old macro's parent reference after it is re-added.
-            mOldElement.Parent = null;
-            mOldElement.ParentId = sId.Empty;
+            // Clears the new macro's parent reference after it is removed.
+            mNewElement.Parent = null;
+            mNewElement.ParentId = sId.Empty;
 
             foreach(var link in linksOfNewElement)
             {
