@@ -94,8 +94,8 @@ namespace RaceCon.Model
                     break;
 
                 case int[] _:
-                    // An empty array throws because Aggregate needs at least one item.
-                    value = "[" + offsetvec.Select( x => x.ToString() ).Aggregate( ( s1, s2 ) => s1 + "," + s2 ) + "]";
+                    // An empty array shows as empty brackets.
+                    value = "[" + String.Join( ",", offsetvec.Select( x => x.ToString() ) ) + "]";
                     break;
                 case Point vec:
                     value = $"{vec.X},{vec.Y}";
