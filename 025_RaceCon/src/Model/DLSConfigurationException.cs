@@ -12,7 +12,7 @@ namespace RaceCon.Model
     public sealed class DLSConfigurationException : ApplicationException
     {
         /// <summary>
-        /// May be null; HandleException dereferences it when the dialog is requested.
+        /// May be null.
         /// </summary>
         private readonly BoxElement mBoxElement;
 
@@ -51,7 +51,7 @@ namespace RaceCon.Model
                 TaskDialog.MessageBox(
                     TaskDialog.MainFormHandle,
                     System.Windows.Forms.Application.ProductName,
-                    string.Format(Resources.strFailedToCreateLoggerConfigMsg, mBoxElement.Name),
+                    string.Format(Resources.strFailedToCreateLoggerConfigMsg, mBoxElement != null ? mBoxElement.Name : string.Empty),
                     Message,
                     InnerException != null ? InnerException.Message : string.Empty,
                     string.Empty,
