@@ -440,7 +440,7 @@ namespace RaceCon.Model
 					var a2lmod = savingParance.Modules[moduleName].Par;
 					// The target dataset is found by module name and by EPK, with whitespace
 					// trimmed. The first active dataset that matches receives the data.
-					if (modPar.Epk?.Trim() == a2lmod.EPK.Trim())
+					if (modPar.Epk?.Trim() == a2lmod.EPK?.Trim())
 					{
 						datasetForSaving = dataset;
 						break;
