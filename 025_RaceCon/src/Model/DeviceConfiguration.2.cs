@@ -208,7 +208,8 @@ namespace RaceCon.Model
 
 		public override string GetMeasurementRateName(int index)
 		{
-			// DAQSources is not null-checked here, unlike in the sibling methods.
+			// DAQSources is null-checked here, as in the sibling methods.
+			if (this.DAQSources == null) return string.Empty;
 			if ((index < 0) || (index >= this.DAQSources.Length))
 			{
 				return string.Empty;
