@@ -73,5 +73,23 @@ namespace RaceCon.Tests.Devices
             Assert.Equal(new[] { string.Format(App.Properties.Resources.strActionSwitchPage, "WP") }, MessagesOfMacro(LogLevel.Message));
             Assert.Equal(new[] { App.Properties.Resources.strMissWaitChn }, MessagesOfMacro(LogLevel.Error));
         }
+
+        [Fact]
+        public void Two_macros_that_call_each_other_start_and_stop_at_the_first_failing_action()
+        {
+            // The run first gathers the channels of all called macros (ActionCall.GetChannelsToMeasure).
+            var other = new Macro("Back");
+            mMacro.Parent.AddBoxElement(new BoxElement[] { other }, false, -1);
+            var callOther = new ActionCall();
+            var callBack = new ActionCall();
+            mMacro.AddBoxElement(new BoxElement[] { new ActionWaitUntil(), callOther }, false, -1);
+            other.AddBoxElement(new BoxElement[] { callBack }, false, -1);
+            callOther.Macro = other;
+            callBack.Macro = mMacro;
+
+            Run();
+
+            Assert.Equal(new[] { App.Properties.Resources.strMissWaitChn }, MessagesOfMacro(LogLevel.Error));
+        }
     }
 }

@@ -143,6 +143,11 @@ namespace RaceCon.Model.Devices
     /// <returns>The channels to measure.</returns>
     internal override IEnumerable<MeasChannelAndRate> GetChannelsToMeasure(HashSet<MacroAction> usedSet)
     {
+      if (!usedSet.Add(this))
+      {
+        return Enumerable.Empty<MeasChannelAndRate>();
+      }
+
       var macro = Macro;
       // Each nested action passes usedSet along. That set is what the actions use to avoid
       // measuring the same action twice and to avoid looping forever on macros that call each
