@@ -100,7 +100,7 @@ namespace RaceCon.Model.Devices
             var type = cell.DataType;
             // Integer types use the raw number itself. Float types are replaced below by their
             // IEEE bit pattern, so the masks act on the stored bits and not on the number.
-            UInt64 iUint64Value = (UInt64)rawValue;
+            UInt64 iUint64Value = rawValue < 0 ? unchecked((UInt64)(Int64)rawValue) : (UInt64)rawValue;
             switch (type)
             {
                 case DataTypes.FLOAT32:
@@ -134,7 +134,9 @@ namespace RaceCon.Model.Devices
                 iBitMask = iBitMask << 1;
             }
 
-            double modifiedValue = iValueBits;
+            double modifiedValue = rawValue < 0
+                ? (double)(unchecked((Int64)iValueBits << (64 - bitLength)) >> (64 - bitLength))
+                : iValueBits;
             switch (type)
             {
                 case DataTypes.FLOAT32:
