@@ -123,10 +123,10 @@ namespace RaceCon.Model.Devices
             // GetTickCount64 does not wrap around. The deadline is the current tick count plus
             // mTimeout.
             long until = (long)Kernel32Imports.GetTickCount64() + mTimeout;
-            // Waits while neither channel is valid. It stops as soon as either one becomes valid,
-            // so each is checked again below.
-            while (!actionWaitChannel.isMeasuredValueValid()
-                && (condChannel == null || !condChannel.isMeasuredValueValid())
+            // Waits while either channel is not yet valid. It stops once both are valid or the
+            // time is up, so each is checked again below.
+            while ((!actionWaitChannel.isMeasuredValueValid()
+                || (condChannel != null && !condChannel.isMeasuredValueValid()))
                 && (long)Kernel32Imports.GetTickCount64() < until)
             {
                 // WaitOne(1) also sets the polling pace at about 1 ms. A cancel ends the step as a
