@@ -507,7 +507,7 @@ namespace RaceCon.Model.Devices
                     case CCPMasterCondition.ComparisonOp.Smaller:
                         return ConditionSourceEvaluation.Operators.Smaller;
                     case CCPMasterCondition.ComparisonOp.SmallerSame:
-                        return ConditionSourceEvaluation.Operators.GreaterAs;
+                        return ConditionSourceEvaluation.Operators.SmallerAs;
                     default:
                         throw new NotSupportedException(srcOp.ToString());
                 }
