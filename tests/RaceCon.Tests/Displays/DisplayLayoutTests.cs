@@ -119,6 +119,34 @@ namespace RaceCon.Tests.Displays
             }
         }
 
+        [Fact]
+        public void A_ddu10_whose_archive_brought_no_plugins_is_saved_with_its_display_files()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            string dlp = Path.Combine(((Box)mModel.Box).ExpandedFilesPath, "DLP");
+            Directory.CreateDirectory(dlp);
+            File.WriteAllText(Path.Combine(dlp, "car.TOOLBOX"), Toolbox);
+            var ddu = new DDU10 { DLP = new MS6DeviceDescription.DLP(), ToolBoxDefinitionFile = "car.TOOLBOX" };
+            Run(new CmdAddNode(vehicle, ddu));
+            // The display folder the archive brought, with an image folder that is not a style folder.
+            string images = Path.Combine(ddu.GappDirectorySource, "Images", "Lifestyle");
+            Directory.CreateDirectory(images);
+            File.WriteAllText(Path.Combine(ddu.GappDirectorySource, "display.gapp"), "gapp");
+            File.WriteAllText(Path.Combine(images, "logo.png"), "png");
+
+            SaveState saved = mModel.SaveProject(mFile, true);
+            Assert.True(saved.IsSuccess, saved.Description);
+
+            using (var reopened = new BoxModel())
+            {
+                reopened.openProject(mFile);
+                string display = reopened.Box.getBoxElementList<DDU10>().Single().GappDirectorySource;
+                Assert.True(File.Exists(Path.Combine(display, "display.gapp")));
+                Assert.True(File.Exists(Path.Combine(display, "Images", "Lifestyle", "logo.png")));
+            }
+        }
+
         private static PropertyDictionary ReadProperties(string items)
         {
             using var reader = XmlReader.Create(new StringReader("<Properties>" + items + "</Properties>"));

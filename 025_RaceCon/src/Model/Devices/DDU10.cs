@@ -252,6 +252,7 @@ namespace RaceCon.Model.Devices
                         if (!ioResult.IsSuccess)
                         {
                             RcLogger.Error(this, string.Format("An error occurred while trying to move directoy \"{0}\" to \"{1}\": {2}", displayDirToCopy, GappDirectorySource, ioResult.Message));
+                            CopyStyleRelatedFiles(tempImagesForTextImageFilter, Path.Combine(GappDirectorySource, "Images"));
                             return;
                         }
                     }
@@ -458,7 +459,7 @@ namespace RaceCon.Model.Devices
         private void AddReferencedFiles(string path, string expandedFilesPath, List<string> baseList)
         {
             var a2lwPath = Path.Combine(expandedFilesPath, Path.GetDirectoryName(mToolBoxDefinitionFile));
-            if (Directory.Exists(a2lwPath))
+            if (Directory.Exists(a2lwPath) && Directory.Exists(path))
             {
                 foreach (var file in Directory.EnumerateFiles(path, "*.*", System.IO.SearchOption.AllDirectories))
                 {
@@ -468,9 +469,9 @@ namespace RaceCon.Model.Devices
                     var currentFileDirectory = Path.GetDirectoryName(file);
                     if (!string.IsNullOrEmpty(currentFileDirectory))
                     {
-                        // Any path containing "style" anywhere in its directory part is skipped,
-                        // not only the last folder name.
-                        var styleDirIndexInString = currentFileDirectory.LastIndexOf("style", System.StringComparison.Ordinal);
+                        // A file is skipped when any folder below the given path has a name
+                        // starting with "style".
+                        var styleDirIndexInString = currentFileDirectory.Substring(path.Length).LastIndexOf(Path.DirectorySeparatorChar + "style", System.StringComparison.Ordinal);
                         var hasAtLeastOnePrefix = styleDirIndexInString != -1;
                         if (hasAtLeastOnePrefix)
                         {
