@@ -191,7 +191,7 @@ namespace RaceCon.Model.Devices
         {
             if (base.activateDataset(dataSet))
             {
-                return CreateHexFileAndFlash(TransferResult.Success()).IsSuccess;
+                return CreateHexFileAndFlash(TransferResult.Error(uint.MaxValue, "Flashing the device was cancelled or failed.")).IsSuccess;
             }
             return false;
         }
