@@ -435,9 +435,9 @@ namespace RaceCon.Model.Devices
                         ((EcuArchiveBased) existingDevice).ProgramArchive = Path.GetFileNameWithoutExtension(pstFile);
                     else
                     {
-                        // New parts are built from the temporary copy and take the host IP from
-                        // the device description.
-                        var addDevice = CreateDevicePart(devDesc.HostIP, exDevice, programArchiveRootPath, DevicePartGuid);
+                        // New parts are built from the original PST file and take the host IP
+                        // from the device description.
+                        var addDevice = CreateDevicePart(devDesc.HostIP, exDevice, pstFile, DevicePartGuid);
                         if (addDevice is null)
                         {
                             RcLogger.Warn(this, $"Unable to create the device part \"{exDevice.DataPath}\", defined in the device description.");

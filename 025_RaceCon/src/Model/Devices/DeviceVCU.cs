@@ -196,10 +196,9 @@ namespace RaceCon.Model.Devices
                     }
                     else // Create device
                     {
-                        // The new part is built from the extracted temp folder and not from the
-                        // original PST file, and it reuses this device's DevicePartGuid so it is
-                        // grouped with the existing parts.
-                        var deviceToAdd = CreateDevicePart(devDesc.HostIP, exDevice, targetDir, DevicePartGuid);
+                        // The new part is built from the original PST file, and it reuses this
+                        // device's DevicePartGuid so it is grouped with the existing parts.
+                        var deviceToAdd = CreateDevicePart(devDesc.HostIP, exDevice, pstFile, DevicePartGuid);
                         if (deviceToAdd == null)
                         {
                             RcLogger.Warn(this, "Unable to create the device part \"" + exDevice.DataPath + "\", defined in the device description.");

@@ -344,9 +344,9 @@ namespace TorleTo.ECUs
                             if (!devicePartList.ContainsKey(newEcuDef.DataPath))
                             {
                                 // A data path that does not exist yet gets a new part built from
-                                // the temp archive copy. The returned instance is added to the
+                                // the original archive. The returned instance is added to the
                                 // vehicle, and no archive name is set on it here.
-                                BoxElement newDevicePart = CreateTypeDependentDevicePart(desc.HostIP, newEcuDef, mainProgramArchivePath, DevicePartGuid);
+                                BoxElement newDevicePart = CreateTypeDependentDevicePart(desc.HostIP, newEcuDef, pstFile, DevicePartGuid);
 
                                 if (newDevicePart == null)
                                 {
