@@ -324,9 +324,9 @@ namespace RaceCon.Model.Devices
             // If the shifted group would cross the right or bottom edge, that axis moves to
             // coordinate 0 instead. This drops both the paste offset and the original position.
             if (elementsArea.Right > displaySize.Width)
-                offset.X = -elementsArea.X;
+                offset.X -= elementsArea.X;
             if (elementsArea.Bottom > displaySize.Height)
-                offset.Y = -elementsArea.Y;
+                offset.Y -= elementsArea.Y;
             // Pass 3: Set the offset to all dropped elements and correct the sizes
             foreach (DDUXElement dduxElement in dduxElements)
             {
