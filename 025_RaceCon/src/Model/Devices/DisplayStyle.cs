@@ -258,7 +258,7 @@ namespace RaceCon.Model.Devices
             ActivateWithoutReset();
 
             var ddu = getParent<DDU10>();
-            var shellService = ddu.RemoteShellService;
+            var shellService = ddu?.RemoteShellService;
             if (shellService == null)
             {
                 RcLogger.Error(this, "Remote shell service is not configured.");
