@@ -81,6 +81,7 @@ namespace RaceCon.Model.Devices {
             try {
                 string toUpper = Path.GetExtension(programArchive).ToUpper();
                 ValidationResult r;
+                var previousEcu = ECU;
                 // Extension comparison is on the upper-cased form, so ".pst" and ".Pst" are
                 // accepted too.
                 if (toUpper == ".PST" || toUpper == ".PSV") {
@@ -153,12 +154,12 @@ namespace RaceCon.Model.Devices {
                 // When the current ECU's PID is absent, FirstOrDefault gives null and
                 // ecu.IsDiscoverable throws, which the catch turns into a false return.
                 if (r.DeviceDescription is var description && description != null) {
-                    var ecu = ECU != null ?
-                        description.Devices.FirstOrDefault(x => x.PID == ECU.PID):
+                    var ecu = previousEcu != null ?
+                        description.Devices.FirstOrDefault(x => x.PID == previousEcu.PID):
                         description.Devices[0];
                     // Switching from a discoverable to a non-discoverable definition relocates the
                     // device using the new PID.
-                    if (ECU?.IsDiscoverable == true && !ecu.IsDiscoverable) {
+                    if (previousEcu?.IsDiscoverable == true && !ecu.IsDiscoverable) {
                         SetLocation((DevicePids)ecu.PID);
                     }
                     ECU = ecu;
