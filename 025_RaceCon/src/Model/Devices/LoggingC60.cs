@@ -847,7 +847,7 @@ namespace RaceCon.Model.Devices
                 // means a slower rate.
                 rateType = (minimum)
                     ? ((uint)mRateTypeLog < (uint)mTrueRateTypeLog) ? mTrueRateTypeLog : mRateTypeLog
-                    : ((uint)mRateTypeLog > (uint)mTrueRateTypeLog) ? mRateTypeLog : mTrueRateTypeLog;
+                    : ((uint)mRateTypeLog > (uint)mTrueRateTypeLog) ? mTrueRateTypeLog : mRateTypeLog;
             }
             var container = getParent<PlatformLogger>();
             // Engine-speed-based rates need the mean engine speed and synchros per revolution of
