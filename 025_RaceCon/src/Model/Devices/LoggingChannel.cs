@@ -436,12 +436,14 @@ namespace RaceCon.Model.Devices
 
             SamplingRateTypesLog newRateTypeLog = SamplingRate.getSamplingRateType(newSelectedItem);
             string newRate = SamplingRate.getRate(newRateTypeLog).Name;
-            // The cast assumes this is a LoggingChannelC60; on any other LoggingChannel this line
-            // throws a NullReferenceException.
-            SamplingRateTypesLog oldRateTypeLog = (this as LoggingChannelC60).RateTypeLog;
-            if (newRateTypeLog != oldRateTypeLog)
+            // The rate type is only changed on a LoggingChannelC60; other LoggingChannels get no rate command.
+            if (this is LoggingChannelC60 rateChannelC60)
             {
-                commands.Add(new CmdValueChanged(this, nameof(LoggingChannelC60.RateTypeLog), oldRateTypeLog, newRateTypeLog));
+                SamplingRateTypesLog oldRateTypeLog = rateChannelC60.RateTypeLog;
+                if (newRateTypeLog != oldRateTypeLog)
+                {
+                    commands.Add(new CmdValueChanged(this, nameof(LoggingChannelC60.RateTypeLog), oldRateTypeLog, newRateTypeLog));
+                }
             }
 
             //TrueLog
