@@ -49,8 +49,10 @@ namespace RaceCon.Model.Devices
         public override string GetPreTriggerTableValue()
         {
             // The pretrigger is read from the parent group, so all channels in one group show the
-            // same value. getParent is expected to find a LoggingGroupC60ECU ancestor here.
-            uint preTrigger = getParent<LoggingGroupC60ECU>().PreTriggerRateSwitch;
+            // same value. Without a LoggingGroupC60ECU ancestor the cell stays empty.
+            var parentGroup = getParent<LoggingGroupC60ECU>();
+            if (parentGroup == null) return string.Empty;
+            uint preTrigger = parentGroup.PreTriggerRateSwitch;
             // A pretrigger of zero is shown as an empty cell rather than "0 ms"; any other value
             // is shown in milliseconds, e.g. 200 gives "200 ms".
             return preTrigger == 0 ? string.Empty : string.Format("{0} ms", preTrigger);
