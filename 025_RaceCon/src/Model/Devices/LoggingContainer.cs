@@ -1374,7 +1374,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
         var input = new ConfigBase.Input
                     {
                         parName = null,
-                        adrType = ConfigBase.AdrType.device,
+                        adrType = type,
                         idx = idx
                     };
 
