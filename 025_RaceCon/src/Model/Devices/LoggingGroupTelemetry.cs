@@ -51,6 +51,7 @@ namespace RaceCon.Model.Devices
             else if (recorderBESet.contains<TelemetryChannel>())
             {
                 Device selfDevice = getDevice();
+                bool anyFromElsewhere = false;
                 // All dropped telemetry channels must belong to this group's device. The first one
                 // from another device refuses the whole drop.
                 foreach (TelemetryChannel recorderChannel in recorderBESet.getElements<TelemetryChannel>())
@@ -59,10 +60,11 @@ namespace RaceCon.Model.Devices
                         // A channel from the same device that is already in this group does not
                         // count. At least one channel must come from somewhere else.
                         if (recorderChannel?.Parent?.Equals(this) != true)
-                            return true;
+                            anyFromElsewhere = true;
                     }
                     else
                         return false;
+                return anyFromElsewhere;
             }
             return false;
         }
@@ -205,7 +207,7 @@ namespace RaceCon.Model.Devices
                 return;
 
             // Get existing telemetry channels
-            Dictionary<Channel, TelemetryChannel> existingReferences = lg.Parent.getBoxElementList<TelemetryChannel>().Where((x) => x.getLinkedChannel() != null).ToDictionary((key) => key.getLinkedChannel(), (value) => value);
+            Dictionary<Channel, TelemetryChannel> existingReferences = lg.Parent.getBoxElementList<TelemetryChannel>().Where((x) => x.getLinkedChannel() != null).GroupBy((x) => x.getLinkedChannel()).ToDictionary((g) => g.Key, (g) => g.First());
             // Special channels are keyed as group, device and name joined by underscores, so two
             // special channels with the same name on different devices get different keys. A
             // repeated key makes ToDictionary throw.
@@ -347,7 +349,7 @@ namespace RaceCon.Model.Devices
                     return;
                 TelemetryFM40 fm40 = getParent<TelemetryFM40>();
                 Channel refChannel = dlg.RefChannel;
-                TelemetryChannel telemetry = new TelemetryChannel(dlg.RefChannel, TeleModes.Slow);
+                TelemetryChannel telemetry = new TelemetryChannel(dlg.RefChannel, fm40.GetTeleMode(refChannel, TeleModes.Slow));
                 List<ICmd> commands = new List<ICmd>()
                 {
                     new CmdAddNode(this, telemetry),
