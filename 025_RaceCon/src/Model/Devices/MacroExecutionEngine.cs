@@ -263,10 +263,11 @@ namespace RaceCon.Model.Devices
             IList<Macro> checkMacros;
             lock (ExecuteLock)
             {
-                // With a list given, only those entries that resolve to a macro and are executing
-                // are checked; a null list means every registered macro.
-                checkMacros = affectedMacros?.Select(x => x.GetMacro())
-                    .Where(m => m != null && IsExecuting(m)).ToList()
+                // With a list given, the registered runs that call, or are called by, an entry that
+                // resolves to a macro are checked; a null list means every registered macro.
+                checkMacros = affectedMacros?.Select(x => x.GetMacro()).Where(m => m != null)
+                    .SelectMany(m => CancellationEvents.Keys.Where(k => callsOrIs(k, m) || callsOrIs(m, k)))
+                    .Distinct().ToList()
                     ?? CancellationEvents.Keys.ToList(); // if none specified, look if ANY macro is running
             }
 
@@ -284,6 +285,18 @@ namespace RaceCon.Model.Devices
             return true;
         }
 
+
+        // returns whether root is target or calls target (to any depth)
+        private static bool callsOrIs(Macro root, Macro target)
+        {
+            var hash = new HashSet<Macro> { root };
+            var pending = new Stack<Macro>(hash);
+            while (pending.Count > 0)
+                foreach (var called in pending.Pop().getDirectBoxElementList<ActionCall>().Select(x => x.Macro))
+                    if (called != null && hash.Add(called))
+                        pending.Push(called);
+            return hash.Contains(target);
+        }
 
         // list of running macros, guarded by ExecuteLock
         private readonly Dictionary<Macro, ManualResetEvent> CancellationEvents = new Dictionary<Macro, ManualResetEvent>();
