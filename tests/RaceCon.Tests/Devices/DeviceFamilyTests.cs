@@ -173,6 +173,17 @@ namespace RaceCon.Tests.Devices
         }
 
         [Fact]
+        public void A_logger_archive_that_requires_the_running_major_and_minor_version_is_taken()
+        {
+            MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));
+            using (var zip = ZipFile.Open(mArchive, ZipArchiveMode.Update))
+            using (var s = new StreamWriter(zip.CreateEntry("DeviceDescription.xml").Open()))
+                s.Write("<DeviceDescription RequiredRaceConVersion='2.10'/>");
+
+            Assert.True(AddC60());
+        }
+
+        [Fact]
         public void A_logger_from_the_shipped_base_configuration_gets_the_containers_its_sheets_work_on_once()
         {
             MakeArchive(("Logger.a2l", Description), ("DLS.ecc", ShippedBaseConfiguration()));

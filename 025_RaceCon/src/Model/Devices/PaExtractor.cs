@@ -166,7 +166,7 @@ namespace RaceCon.Model.Devices
                                 // Only major.minor is allowed. "2.11" gives Build and Revision -1
                                 // and passes, "2.11.0" gives Build 0 and passes, "2.11.1" is
                                 // rejected.
-                                if(reqVersion.Revision != 0 || reqVersion.Build != 0)
+                                if(reqVersion.Revision > 0 || reqVersion.Build > 0)
                                 {
                                     return ValidationResult.Error(deviceDescription.RequiredRaceConVersion + " is not a valid RequiredRaceConVersion. RequiredRaceConVersion can have up to 2 numbers (major and minor). Build and patch must be 0.");
                                 }
