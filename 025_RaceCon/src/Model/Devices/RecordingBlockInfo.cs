@@ -10,8 +10,8 @@ using System.Linq;
 namespace RaceCon.Model.Devices
 {
     /// <summary>
-    /// Key that decides which channels share a recording block; Source and Rate are deliberately
-    /// left out of equality.
+    /// Key that decides which channels share a recording block; Source is deliberately left out
+    /// of equality.
     /// </summary>
     public readonly struct RecordingSource
     {
@@ -49,9 +49,7 @@ namespace RaceCon.Model.Devices
         }
 
         /// <summary>
-        /// Hashes only fields that Equals also compares, so equal keys always hash the same. Rate
-        /// is hashed but not compared, so sources that differ only in Rate compare equal but
-        /// usually land in different buckets.
+        /// Hashes only fields that Equals also compares, so equal keys always hash the same.
         /// </summary>
         public override int GetHashCode()
         {
@@ -73,6 +71,7 @@ namespace RaceCon.Model.Devices
             return Recording == other.Recording &&
                    Device == other.Device &&
                    Type == other.Type &&
+                   Rate == other.Rate &&
                    Condition == other.Condition &&
                    (Condition == null || CondRate == other.CondRate);
         }
