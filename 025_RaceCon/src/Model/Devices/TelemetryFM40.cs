@@ -973,8 +973,14 @@ namespace RaceCon.Model.Devices
       items.Insert(0, new ToolStripSeparator());
       items.Insert(0, new ToolStripMenuItem("Generate WD Server INI", null, (_, _) =>
       {
-        var fmt = Logger.GetLoggerFileFormat();
-        GetRecordingCfg(Logger, false, fmt);
+        var logger = Logger;
+        if (logger == null)
+        {
+          return;
+        }
+
+        var fmt = logger.GetLoggerFileFormat();
+        GetRecordingCfg(logger, false, fmt);
       }));
       return items;
     }
