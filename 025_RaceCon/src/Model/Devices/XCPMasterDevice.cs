@@ -178,7 +178,7 @@ namespace RaceCon.Model.Devices
                 }
                 // To display them at the next levels we increment after the "continue"
                 numCHNs++;
-                rates.Add(chn.Rate);
+                rates.Add(rate);
             }
 
             // if no channels are present, of course no DAQs are available
