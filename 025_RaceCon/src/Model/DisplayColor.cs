@@ -51,9 +51,8 @@ namespace RaceCon.Model
                 return;
 
             mColors = new Color[CountDDUDisplayColors];
-            // Reads cp.Entries[i] for all 256 slots, so a palette with fewer entries throws
-            // IndexOutOfRangeException here.
-            for (int i = mColors.Length - 1; i >= 0; i--)
+            // Copies the palette entries; slots beyond a smaller palette keep their default value.
+            for (int i = cp.Entries.Length - 1; i >= 0; i--)
             {
                 mColors[i] = cp.Entries[i];
             }
