@@ -110,7 +110,7 @@ namespace RaceCon.Model.DisplayElements
                 TypeName = typeName;
                 Name = name;
                 Device = device;
-                Description = string.Format("<test>{0}</test>", description);
+                Description = description;
             }
 
             /// <summary>
@@ -539,7 +539,7 @@ namespace RaceCon.Model.DisplayElements
             {
                 if (DialogResult.Yes == GuiLayer.TaskDialog.MessageBox(GuiLayer.TaskDialog.MainFormHandle, Application.ProductName, "Replace Channel", string.Format(App.Properties.Resources.strReplaceChannel, linkedChannel.Name, newChannel.Name), GuiLayer.TaskDialogButtons.YesNo, GuiLayer.SysIcons.Warning))
                 {
-                    cmds.Add(new CmdRemoveLink(linkedChannel, this));
+                    cmds.Add(new CmdRemoveLink(this, linkedChannel));
                 }
                 else
                     return;
