@@ -735,9 +735,18 @@ namespace RaceCon.Model.DisplayElements
             // explicitly. All other keys missing from the toolbox are removed.
             var toolboxPropertyNames = new [] { "TypeOfDisplayElement", "TemplateOfCtrl" }.Concat(newPropertyDictionary.Keys);
             List<string> obsoletePropertyNames = Properties.Keys.Except(toolboxPropertyNames).ToList();
-            // Missing entries are added as the cached instances themselves, so they are shared
-            // with the cache dictionary.
+            // Missing entries are taken from a freshly built set, so they are not shared with the
+            // cache dictionary or with other elements.
             List<KeyValuePair<string, ElementPropertyBase>> missingProperties = newPropertyDictionary.Where(kvp => !Properties.ContainsKey(kvp.Key)).ToList();
+            if (missingProperties.Count > 0)
+            {
+                PropertyDictionary freshPropertyDictionary = new PropertyDictionary();
+
+                foreach (MxeEntry mxeEntry in entryList)
+                    PropertyDictionaryConstruction.CreateProperty(freshPropertyDictionary, mxeEntry, device);
+
+                missingProperties = freshPropertyDictionary.Where(kvp => !Properties.ContainsKey(kvp.Key)).ToList();
+            }
             string displayElementType = Properties["TypeOfDisplayElement"].GetValue.ToString();
 
             foreach (string propertyName in obsoletePropertyNames)
