@@ -57,7 +57,7 @@ namespace RaceCon.Model.DisplayElements
         /// <returns>The format of the object.</returns>
         public object Clone()
         {
-            DisplayElementFormat def = new DisplayElementFormat();
+            DisplayElementFormat def = (DisplayElementFormat)this.MemberwiseClone();
             def.mIndex = this.mIndex;
             def.mTimeDisplayFormat = this.mTimeDisplayFormat;
             def.mInternalFormat = this.mInternalFormat;
