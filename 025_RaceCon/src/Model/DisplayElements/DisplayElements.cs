@@ -166,6 +166,7 @@ namespace RaceCon.Model.DisplayElements {
             #region ICloneable Member
             public object Clone() {
                 LED2Rev val = new LED2Rev();
+                val.mGearName = this.mGearName;
                 for (int i = 0; i < this.mValueList.Count; i++) {
                     val.mValueList.Add(this.mValueList[i]);
                 }
@@ -223,7 +224,7 @@ namespace RaceCon.Model.DisplayElements {
             public object Clone() {
                 LEDGears val = new LEDGears();
                 for (int i = 0; i < this.Count; i++) {
-                    val.Add(this[i]);
+                    val.Add((LED2Rev)this[i].Clone());
                 }
                 return val;
             }
