@@ -625,7 +625,7 @@ namespace RaceCon.Model.DisplayElements
         }
         public virtual string getFormat(bool isLinked)
         {
-            if (isLinked == false)
+            if (isLinked == false && requiresValueLink())
             {
                 return App.Properties.Resources.strNotLinked;
             }
@@ -679,8 +679,8 @@ namespace RaceCon.Model.DisplayElements
 
         internal override void createInXMLDisplay(List<DDUXMLDisplay.BaseElement> displayElementsList, PointF factor)
         {
-            // When no channel is linked, the exported format is the not-linked text instead of
-            // mFormat.
+            // When no channel is linked and the format needs a value, the exported format is the
+            // not-linked text instead of mFormat.
             Channel ch = getLinkedElement<Channel>();
 
             DDUXMLDisplay.AlphaNumeric alphaNum = new DDUXMLDisplay.AlphaNumeric(
@@ -809,7 +809,7 @@ namespace RaceCon.Model.DisplayElements
             if (versionLastWritten < BoxElement.mRCVersion2_5_0_2000 && LinkedChannel != null)
             {
                 Match m = XmlDisplayElementBase.mDEFormatMatcher.Match(mFormat);
-                if (m.Groups.Count >= 3 && DispMode == 0)
+                if (m.Success && m.Groups.Count >= 3 && DispMode == 0)
                 {
                     if (System.Convert.ToInt32(m.Groups[1].Value) > 1)
                     {
