@@ -70,7 +70,7 @@ namespace RaceCon.Model.DisplayElements
             // border type. Bar-graph styling must be converted afterwards if needed.
             this.mValue = srcElement.Val.ToString();
             this.mTitle = srcElement.Title;
-            this.mDeco = new DecoType( new AlphaNumDecoType( toBorderStyle( srcElement.BorderType ), srcElement.Background.ToColor(), srcElement.TitleBackground.ToColor(), srcElement.TitleForeground.ToColor(), srcElement.BorderBackground.ToColor(), srcElement.BorderForeground.ToColor(), srcElement.TextBackground.ToColor(), srcElement.TitleForeground.ToColor() ) );
+            this.mDeco = new DecoType( new AlphaNumDecoType( toBorderStyle( srcElement.BorderType ), srcElement.Background.ToColor(), srcElement.TitleBackground.ToColor(), srcElement.TitleForeground.ToColor(), srcElement.BorderBackground.ToColor(), srcElement.BorderForeground.ToColor(), srcElement.TextBackground.ToColor(), srcElement.TextForeground.ToColor() ) );
         }
 
         [XmlIgnore]
