@@ -86,6 +86,10 @@ namespace RaceCon.Model
             {
                 prod = 2 / Math.Pow(10, power);
             }
+            else
+            {
+                prod = prod / Math.Pow(10, power);
+            }
 
             erg[1] = (1 / prod);
             // The offset centres the physical midpoint on the internal midpoint, which is

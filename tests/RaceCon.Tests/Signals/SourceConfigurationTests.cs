@@ -358,5 +358,16 @@ namespace RaceCon.Tests.Signals
             Assert.Equal(1, flag.toPhysical(1));
             Assert.Equal(1, flag.toRaw(1));
         }
+
+        [Fact]
+        public void An_integer_output_whose_range_is_a_tenth_of_the_types_is_written_in_steps_of_a_tenth()
+        {
+            MathSource math = AddMath("Tenths", "#Logger#RPM / 4");
+            math.MathOutputType = OutputDataTypeMath.SSHORT;
+            math.Min = 0;
+            math.Max = 6553.5;
+
+            Assert.Equal(0.1, (double)Written("Tenths").Element("config").Attribute("fact"), 6);
+        }
     }
 }
