@@ -250,6 +250,17 @@ namespace RaceCon.Tests.Measurement
         }
 
         [Fact]
+        public void ABitFieldDroppedForAChannelIsLinkedWithADescriptionForEachOfItsBits()
+        {
+            // The RPM signal is 16 bits wide.
+            Place(mRpm, new Point(10, 10), typeof(MeasurementBitElement));
+            var bits = mPage.getDirectBoxElement<MeasurementBitElement>();
+
+            Assert.Same(mRpm, bits.getLinkedElement<Channel>());
+            Assert.Equal(16, bits.BitDescriptions.Count);
+        }
+
+        [Fact]
         public void APageDroppedOnAnotherTakesItsPlace()
         {
             var pages = mPage.Parent.getDirectBoxElementList<MeasurementPage>();

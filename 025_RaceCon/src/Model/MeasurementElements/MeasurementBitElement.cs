@@ -409,6 +409,7 @@ namespace RaceCon.Model.MeasurementElements
             set
             {
                 this.SetValue(ref mBitCount, value);
+                synchronizeErrorDescriptions();
             }
         }
 
@@ -501,7 +502,13 @@ namespace RaceCon.Model.MeasurementElements
         /// <summary>When BitCount has been changed in the properties, the BitDescription element needs to be resized as well.</summary>
         private void synchronizeErrorDescriptions()
         {
-            // Expects mBitDescriptionsArr to be non-null; a null array throws here.
+            // A null array is created with placeholders for every bit.
+            if (mBitDescriptionsArr == null)
+            {
+                initErrorDescriptions();
+                return;
+            }
+
             if (mBitCount == mBitDescriptionsArr.Length)
             {
                 // up-to-date --> nothing to do
