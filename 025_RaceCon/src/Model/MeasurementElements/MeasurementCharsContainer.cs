@@ -1681,13 +1681,13 @@ namespace RaceCon.Model.MeasurementElements
             /// Color used for gauge control.
             /// </summary>
             [DefaultValue(unchecked((int)0xFFFF0000))]
-            public int AlarmHighColorARGB { get; set; } = Color.Yellow.ToArgb();
+            public int AlarmHighColorARGB { get; set; } = Color.Red.ToArgb();
 
             /// <summary>
             /// Color used for gauge control.
             /// </summary>
             [DefaultValue(unchecked((int)0xFFFFA500))]
-            public int AlarmLowColorARGB { get; set; } = Color.Yellow.ToArgb();
+            public int AlarmLowColorARGB { get; set; } = Color.Orange.ToArgb();
 
             /// <summary>
             /// Color used for gauge control.
@@ -1699,7 +1699,7 @@ namespace RaceCon.Model.MeasurementElements
             /// Color used for gauge control.
             /// </summary>
             [DefaultValue(unchecked((int)0xFF008000))]
-            public int MinimumColorARGB { get; set; } = Color.Red.ToArgb();
+            public int MinimumColorARGB { get; set; } = Color.Green.ToArgb();
 
             /// <summary>
             /// Color used for gauge control.
