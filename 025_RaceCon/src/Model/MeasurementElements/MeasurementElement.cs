@@ -53,8 +53,7 @@ namespace RaceCon.Model.MeasurementElements
 
         /// <summary>
         /// Each access to the getter returns the same cached instance. Callers that change it in
-        /// place, such as Add and Remove in addUserDefaults, change the cache but not the stored
-        /// settings string.
+        /// place assign it back, so the settings string is stored as well.
         /// </summary>
         private static DefaultElementsCollection ControlsData
         {
@@ -232,15 +231,19 @@ namespace RaceCon.Model.MeasurementElements
         /// </summary>
         private void addUserDefaults()
         {
+            DefaultElementsCollection collection = ControlsData;
             // first remove
-            ControlsData.Remove(this.GetType());
+            collection.Remove(this.GetType());
             // then add
-            ControlsData.Add((MeasurementElement)this.Clone());
+            collection.Add((MeasurementElement)this.Clone());
+            ControlsData = collection;
         }
 
         private void removeUserDefaults()
         {
-            ControlsData.Remove(this.GetType());
+            DefaultElementsCollection collection = ControlsData;
+            collection.Remove(this.GetType());
+            ControlsData = collection;
         }
 
         private void menuHandlerSetUserDefault(object sender, EventArgs e)
