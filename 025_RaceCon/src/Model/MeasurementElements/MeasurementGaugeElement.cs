@@ -127,7 +127,7 @@ namespace RaceCon.Model.MeasurementElements
         /// Must equal Color.FromArgb(240, Color.SlateGray).ToArgb() from the constructor. Otherwise
         /// the serializer writes a value or skips one incorrectly.
         /// </summary>
-        [DefaultValue(-268435456)]
+        [DefaultValue(-261062512)]
         [Browsable(false)]
         public int ArrowCircleColorARGB
         {
@@ -307,7 +307,7 @@ namespace RaceCon.Model.MeasurementElements
         }
 
         // ValueFollowSegment
-        [DefaultValue(-1)]
+        [DefaultValue(-16777216)]
         [Browsable(false)]
         public int ValueFollowSegmentsBorderColorARGB
         {
