@@ -271,10 +271,9 @@ namespace RaceCon.Model.MeasurementElements
             // be replaced while the picture is shown. The stream wraps a private copy of the
             // bytes.
             byte[] bytes = File.ReadAllBytes( path );
-            using ( MemoryStream ms = new MemoryStream( bytes ) )
-            {
-                return System.Drawing.Image.FromStream(ms);
-            }
+            // The stream is not disposed here: the decoded picture reads from it for its whole life.
+            MemoryStream ms = new MemoryStream( bytes );
+            return System.Drawing.Image.FromStream(ms);
         }
 
         private string GetRelativeImageFilePath()
