@@ -1089,7 +1089,7 @@ namespace RaceCon.Model
                 containerLocationNew.X += cellSize.Width;
                 containerLocationNew.Y = curSensorLoc.Y;
 
-                int insertedElementCount2 = createSensorsCharacteristics(sensor, ref containerLocationNew, cellSize, charaList, container, cellWidthBtn, null, calibrationParaIndex);
+                int insertedElementCount2 = createSensorsCharacteristics(sensor, ref containerLocationNew, cellSize, charaList, container, cellWidthBtn, calibrationDataArray, calibrationParaIndex);
 
                 containerLocationNew.X += cellSize.Width;
                 containerLocationNew.Y = curSensorLoc.Y;
