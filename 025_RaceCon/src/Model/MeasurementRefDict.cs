@@ -101,9 +101,9 @@ namespace RaceCon.Model
                 }
                 else
                 {
-                    // For an existing entry the result is true when the new rate equals the stored
+                    // For an existing entry the result is true when the new rate differs from the stored
                     // one; the stored rate is overwritten either way.
-                    rateChanged = val.MeasRate == measAndRate.MeasRate;
+                    rateChanged = val.MeasRate != measAndRate.MeasRate;
                     val.MeasRate = measAndRate.MeasRate;
                 }
 
