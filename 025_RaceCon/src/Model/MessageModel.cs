@@ -224,9 +224,9 @@ namespace RaceCon.Model
                 }
             }
 
-            // Returns false even after a successful write; a failed write surfaces as an exception
+            // Returns true after a successful write; a failed write surfaces as an exception
             // from StreamWriter.
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -277,7 +277,6 @@ namespace RaceCon.Model
                             {
                                 var boxElement = boxElements[j];
                                 if (!message.BoxElementId.Equals(sId.Invalid) &&
-                                    message.BoxElementId.Equals(boxElement.Id) &&
                                     boxElement.getBoxElement(message.BoxElementId) != null)
                                 {
                                     // Handlers showing the removed message get a null
