@@ -53,16 +53,11 @@ namespace RaceCon.Model
                     if (elementProperty != null)
                     {
                         //If the images are not copied, leave the filepath empty.
-                        if (!string.IsNullOrEmpty(elementProperty.Value?.Filename))
+                        // Without a source directory the copied file cannot be found, so the
+                        // property keeps its old filename unchanged.
+                        if (!string.IsNullOrEmpty(elementProperty.Value?.Filename) && element.CopyDisplayDirectoryPath != null)
                         {
                             //Get the absolute path for the new file.
-                            if (element.CopyDisplayDirectoryPath == null)
-                            {
-                                // Without a source directory the copied file cannot be found, so
-                                // the property keeps its old filename unchanged.
-                                continue;
-                            }
-
                             string copymerge = Path.Combine(element.CopyDisplayDirectoryPath, elementProperty.Value.Filename);
                             if (string.IsNullOrEmpty(copymerge))
                             {
