@@ -85,8 +85,8 @@ namespace RaceCon.Model
 
         public string Convert(object value, TypeConverter typeConverter)
         {
-            // ConverterType is not used here; the base converter is always used.
-            PrintTypeConverter converter = new PrintTypeConverter();
+            // The converter configured in ConverterType is used.
+            PrintTypeConverter converter = (PrintTypeConverter)Activator.CreateInstance(ConverterType);
             return converter.getPropertyValueString(value, typeConverter);
         }
     }
