@@ -76,6 +76,7 @@ namespace RaceCon.Model
                 // All the nodes to be removed shouldn't be altered in ToUpdate or ToAdd.
                 foreach (IProjectTreeNode node in Enumerate(removed.Node))
                 {
+                    ToUpdate.Remove(node);
                     processed.Add(node);
                 }
             }
