@@ -110,8 +110,8 @@ namespace RaceCon.Model
                 case SamplingModeTypes.Synchro:
                     // Unlike GetKbPerSecRate, nothing is checked here. A null speed converts to 0,
                     // which gives a frequency of 0. For example, 6000 rpm with 2 synchros and Freq
-                    // 1 gives 100 × 2 / 0.001 = 200000.
-                    return Convert.ToDouble(engineSpeed) / 60d * Convert.ToDouble(synchrosPerRotation) / (sr.Freq / 1000.0);
+                    // 1 gives 100 × 2 / 1 = 200.
+                    return Convert.ToDouble(engineSpeed) / 60d * Convert.ToDouble(synchrosPerRotation) / sr.Freq;
                 default:
                     throw new NotSupportedException(string.Format("{0}", sr.Mode));
             }
