@@ -97,9 +97,14 @@ namespace RaceCon.Model
             // these elements and remove all from current selection and the temp selection.
             if (action == BoxElementAction.Removed)
             {
-                // The ancestors of each removed element are dropped as well, so no selected
+                // The selected descendants of each removed element are dropped as well, so no selected
                 // element is left pointing into a removed subtree.
-                List<BoxElement> removedElements = boxElements.SelectMany(be => be.GetAncestors().Append(be)).ToList();
+                HashSet<BoxElement> removedRoots = new HashSet<BoxElement>(boxElements);
+                List<BoxElement> removedElements = SelectedElements.Keys
+                    .Concat(mInactiveClones?.Keys ?? Enumerable.Empty<BoxElement>())
+                    .Where(be => removedRoots.Contains(be) || be.GetAncestors().Any(removedRoots.Contains))
+                    .Distinct()
+                    .ToList();
                 foreach (BoxElement boxElement in removedElements)
                 {
                     // This runs without the lock and goes through the property, unlike the other
