@@ -190,10 +190,9 @@ namespace RaceCon.Model.Signals
                             addInfoMessage(null, channel, InfoMsgType.DataPartRowCounterOverlap, infoMessages);
                         }
                         muxCfg.GetLimits(out var min, out var max);
-                        // The upper limit applies only to multiplexed channels, the lower limit to
-                        // every channel.
-                        if ((channel.SignalType == CanBus.CanSignalTypes.MultiplexedSignal && channel.MultiplexerValue > max) ||
-                            channel.MultiplexerValue < min)
+                        // The upper and lower limits apply only to multiplexed channels.
+                        if (channel.SignalType == CanBus.CanSignalTypes.MultiplexedSignal &&
+                            (channel.MultiplexerValue > max || channel.MultiplexerValue < min))
                         {
                             result = false;
                             infoMessages.Add(string.Format(App.Properties.Resources.strCanOutCheckMuxValueValidation,
