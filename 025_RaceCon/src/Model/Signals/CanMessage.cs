@@ -485,8 +485,10 @@ namespace RaceCon.Model.Signals
                 }
                 // The null-conditional check also treats a null current value as a change.
                 // Equality compares only the layout fields (representation, start, length, byte
-                // order), so a change to only Factor or Offset raises no change notification.
-                if (mMultiplexerConfig?.Equals(value) != true)
+                // order), so Factor and Offset are compared here as well.
+                if (mMultiplexerConfig?.Equals(value) != true
+                    || mMultiplexerConfig.Factor != value.Factor
+                    || mMultiplexerConfig.Offset != value.Offset)
                 {
                     this.mMultiplexerConfig = value;
                     this.changedBoxElementValue(this);
