@@ -589,14 +589,13 @@ namespace RaceCon.Model.Signals
 				}
 			}
 
-			// The short-circuit skips the base check once an earlier step reported a change.
-			bRes = bRes || base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
+			// The base check always runs, and its result is combined with bRes.
+			bRes = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport) || bRes;
 
 			if (versionLastWritten < mRCVersion1_7_0_7)
 			{
-				// The short-circuit skips the conversion when bRes is already true, so rowCtrPos
-				// can stay unconverted in that case.
-				bRes = bRes || convertDatabaseToVersion1_7_0_7();
+				// The conversion always runs, and its result is combined with bRes.
+				bRes = convertDatabaseToVersion1_7_0_7() || bRes;
 			}
 
 			if (versionLastWritten <= mRCVersion1_7_0_9)
