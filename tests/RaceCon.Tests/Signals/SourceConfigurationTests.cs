@@ -184,6 +184,20 @@ namespace RaceCon.Tests.Signals
         }
 
         [Fact]
+        public void An_old_projects_computation_ahead_of_a_can_channel_becomes_a_math_channel_on_load()
+        {
+            // As a project written before 2.1 holds them: a computation channel among the CAN channels.
+            var computation = new ChannelComputation { Name = "Doubled", ConversionStr = "#Logger#RPM * 2" };
+            mRpm.Parent.AddBoxElement(new BoxElement[] { computation, new ChannelCan(false) { Name = "Speed" } }, false, -1);
+
+            var box = (Box)mModel.Box;
+            box.VersionLastWritten = "2.0.0.0";
+            box.checkProjectLoadState(false);
+
+            Assert.Equal(new[] { "Doubled" }, mLogger.getDirectBoxElement<MathSourceContainer>().getDirectBoxElementList<MathSource>().Select(m => m.Name));
+        }
+
+        [Fact]
         public void A_channel_name_ending_another_referenced_name_is_stored_as_its_own_ref_only()
         {
             // Speed (a vehicle channel, by its bare name) comes first, so it is replaced first.

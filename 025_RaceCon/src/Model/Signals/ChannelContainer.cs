@@ -175,9 +175,9 @@ namespace RaceCon.Model.Signals
             {
                 var can = channel as ChannelCan;
 
-                // isDataVisible is called before the null test below, so every visible child must
-                // be a ChannelCan here.
-                bool inputValid = can.isDataVisible();
+                // isDataVisible is only asked of CAN channels; other children are skipped by the
+                // null test below.
+                bool inputValid = (can != null) && can.isDataVisible();
 
                 if ((can != null) && can.Print && can.isObjectVisible())
                 {
@@ -365,14 +365,14 @@ namespace RaceCon.Model.Signals
             var mathSourceContainer = logger.getDirectBoxElement<MathSourceContainer>();
             var conditionSourceContainer = logger.getDirectBoxElement<ConditionSourceContainer>();
 
-            // Each loop walks back from the end and stops at the first child that is not a
-            // ChannelComputation, so earlier children are not migrated. Going backward keeps
+            // Each loop walks back from the end and skips children that are not a
+            // ChannelComputation. Going backward keeps
             // RemoveAt(i) from shifting entries still to be visited.
             for (int i = mChildElements.Count - 1; i >= 0; i--)
             {
                 if (!(mChildElements[i] is ChannelComputation math))
                 {
-                    break;
+                    continue;
                 }
 
                 switch (math.Type)
@@ -394,7 +394,7 @@ namespace RaceCon.Model.Signals
             {
                 if (!(mChildElements[i] is ChannelComputation conditionalFunction))
                 {
-                    break;
+                    continue;
                 }
 
                 switch (conditionalFunction.Type)
@@ -419,7 +419,7 @@ namespace RaceCon.Model.Signals
             {
                 if (!(mChildElements[i] is ChannelComputation alert))
                 {
-                    break;
+                    continue;
                 }
 
                 switch (alert.Type)
