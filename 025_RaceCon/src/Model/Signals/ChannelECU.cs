@@ -159,7 +159,7 @@ namespace RaceCon.Model.Signals
 			// Case-insensitive prefix test under the current culture.
 			return name.StartsWith(strBurstElement, StringComparison.CurrentCultureIgnoreCase);
 		}
-		private static readonly Regex mA2LArrayMatcher = new Regex(@"_\d{1,3}");
+		private static readonly Regex mA2LArrayMatcher = new Regex(@"_\d{1,3}$");
 		private const string strBurstElement = "BURST_";
 
 
