@@ -394,9 +394,9 @@ namespace RaceCon.Model.Signals
             // TR_5_ms; 300 Hz gives 0.0033 and falls to the next shorter raster, TR_2_ms.
             double? cycle = rasterFrequency is null ? null : factor / rasterFrequency;
 
-            // Without a device configuration the cycle is null, no comparison is true, and First
-            // throws.
-            return RasterConverter.First(x => cycle >= x.time).raster;
+            // Without a device configuration the cycle is null, no comparison is true, and the
+            // default raster is returned.
+            return RasterConverter.FirstOrDefault(x => cycle >= x.time).raster;
         }
     }
 }
