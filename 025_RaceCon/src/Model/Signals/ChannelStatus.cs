@@ -195,9 +195,9 @@ namespace RaceCon.Model.Signals
 					myArraySize *= iSize;
 				}
 
-				// The array size can only shrink here; when no characteristic set it, it is still
-				// 0, so the minimum stays 0.
-				this.ArraySize = Math.Min(this.ArraySize, myArraySize);
+				// The array size can only shrink here when a characteristic set it; otherwise the
+				// parsed array size is taken as is.
+				this.ArraySize = characteristic != null ? Math.Min(this.ArraySize, myArraySize) : myArraySize;
 			}
 		}
 
