@@ -48,7 +48,7 @@ namespace RaceCon.Tests.Api
                 sheet.Range["D5"].Value2 = "7";
                 Characteristics.SetCharacteristics();
                 Run(sheet, "Characteristics written successfully");
-                Assert.Equal("7", gear.ValueWP.getValues());
+                Assert.Equal(7d, gear.ValueWP.getValues());
                 Assert.Equal(boostValue, boost.ValueWP.getValues());
             }
             finally

@@ -150,13 +150,13 @@ namespace RaceCon.Tests.Measurement
         [Fact]
         public void ATextEditedInTheCharacteristicsBoxReachesTheCharacteristic()
         {
-            // A user characteristic is a text (ASCII): dropped on the page it gets a text box in a list.
+            // A user characteristic is a number (VALUE): dropped on the page it gets a value box in a list.
             Place(mBoost, new Point(10, 10), null);
-            var box = Control<DescribedTextBox>(OpenSheet());
+            var box = Control<DescribedNumericUpDown>(OpenSheet());
 
             Enter(box, "7");
 
-            Assert.Equal("7", mBoost.ValueWP.getValues());
+            Assert.Equal(7d, mBoost.ValueWP.getValues());
         }
 
         /// <summary>The toolbox drags its item; the sheet creates the element once the drag is over.</summary>

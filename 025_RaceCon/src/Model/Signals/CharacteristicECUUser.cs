@@ -224,7 +224,7 @@ namespace RaceCon.Model.Signals
         [XmlIgnore]
         public override A2LCharacteristicType Type
         {
-            get { return A2LCharacteristicType.ASCII; }
+            get { return A2LCharacteristicType.VALUE; }
         }
         protected override NameUniqueType NameUniqueType
         {
@@ -281,6 +281,16 @@ namespace RaceCon.Model.Signals
         public override A2LCompuMethod getA2LCompuMethod()
         {
             return mA2LCompuMethod;
+        }
+
+        /// <summary>
+        /// No hard limits (there is no A2L entry): the whole double range, as for a dynamic
+        /// characteristic, so a value box on a measurement page is not held at 0.
+        /// </summary>
+        public override void getHardLimits(bool physical, ValueRequestType requestType, ref double lower, ref double upper)
+        {
+            lower = double.MinValue;
+            upper = double.MaxValue;
         }
 
         protected override BoxElement GetNameUniqueRegion(BoxElement parent)
