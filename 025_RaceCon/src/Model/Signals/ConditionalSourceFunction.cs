@@ -323,7 +323,7 @@ namespace RaceCon.Model.Signals
                     }
                 }
 
-                for (int i = 0; i < childReferences.Count; i++)
+                for (int i = 0; i < childReferences.Count && i < previousDefinedChannels.Count; i++)
                 {
                     var currentChannel = childReferences[i];
                     // A channel that is itself a child of this source is not put into a slot.
