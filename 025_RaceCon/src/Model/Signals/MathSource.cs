@@ -460,7 +460,7 @@ namespace RaceCon.Model.Signals
                     List<MathChannelRef> newMathChannelRefList = this.getDirectBoxElementList<MathChannelRef>();
 
                     // references already point to an existing channel, now only set the pointer
-                    for (int i = 0; i < channelRefs.Count; i++)
+                    for (int i = 0; i < channelRefs.Count && i < newMathChannelRefList.Count; i++)
                     {
                         Channel channel = channels.Find(x => x.Id.Id == channelRefs[i].BoxModelId) as Channel;
                         //math sources that are self-referencing would create a loop, hence not valid
@@ -474,6 +474,7 @@ namespace RaceCon.Model.Signals
                         else
                         {
                             channelRefs.RemoveAt(i);
+                            i--;
                         }
                     }
                     // The unmodified legacyFormula is converted, so text changes made by the
