@@ -130,7 +130,7 @@ namespace RaceCon.Model.Signals
             // list
             CharacteristicDynamic chanList = dynamicList.find(prefix + "CHANS");
             // The array length is fixed by the parameter definition. If more sensors are adjusted
-            // than it holds, the loop below overruns it and throws.
+            // than it holds, only as many as fit are written.
             double[] values = chanList.ValueWP.getValues(ValueObjectFormat.Raw, ValueRequestType.FncValues) as double[];
             for (int i = 0; i < values.Length; i++)
             {
@@ -139,7 +139,7 @@ namespace RaceCon.Model.Signals
             }
             int k = 0;
             List<MeasurementSourceBase> sensors = logger.getConfiguredSensors(false, false);
-            for (int i = 0; i < sensors.Count; i++)
+            for (int i = 0; i < sensors.Count && k < values.Length; i++)
             {
                 MeasurementSourceBase sensor = sensors[i];
                 if (sensor.IsMarkedAsActive && sensor.isAdjusted(mName))
