@@ -94,6 +94,7 @@ namespace RaceCon.Model.Signals
       addLink(inputChannelRef, curve);
 
      
+      if (logger != null)
       {
         int module = getEvaluationModule(logger, wizardData.Pin);
         const ChannelType ctype = ChannelType.Physical;
@@ -103,9 +104,9 @@ namespace RaceCon.Model.Signals
         // The output channel is placed at the same X position as the frequency box (399), at a Y
         // of 127, so the two stack in one column.
         inputPinChannelMsi = new PinChannelMsi(ctype, output, location, pos, new Rectangle(399, 127, 150, 50));
+        AddBoxElement(new BoxElement[] { inputPinChannelMsi });
+        addLink(curve, inputPinChannelMsi);
       }
-      AddBoxElement(new BoxElement[] { inputPinChannelMsi });
-      addLink(curve, inputPinChannelMsi);
     }
 
     /// <summary>
@@ -117,6 +118,7 @@ namespace RaceCon.Model.Signals
       : base(type, string.Empty, string.Empty)
     {
       Platform logger = wizardData.Pin.getDevice() as Platform;
+      if (logger != null)
       {
         int module = getEvaluationModule(logger, wizardData.Pin);
         const ChannelType ctype = ChannelType.Physical;
