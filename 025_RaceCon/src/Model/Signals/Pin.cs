@@ -341,7 +341,7 @@ namespace RaceCon.Model.Signals
                 foreach (var pair in dropElements)
                 {
                     var source = pair.Key as MeasurementSourceBase;
-                    if (source is VehicleMeasurementSource || source.isComputedSource())
+                    if (source == null || source is VehicleMeasurementSource || source.isComputedSource())
                     {
                         return false;
                     }
