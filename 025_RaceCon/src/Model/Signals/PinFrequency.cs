@@ -45,9 +45,9 @@ namespace RaceCon.Model.Signals
             {
                 case HardwareInterface.HardwareInterfaceTypes.Inductive:
                     hwtIndex |= 0x00000002;
-                    // The goto targets DF11 in effect by falling through to it, so Inductive (0x2)
+                    // The goto targets DF11, so Inductive (0x2)
                     // also gets DF11's 0x1 and ends as 3.
-                    goto case HardwareInterface.HardwareInterfaceTypes.Halleffect;
+                    goto case HardwareInterface.HardwareInterfaceTypes.DF11;
                 case HardwareInterface.HardwareInterfaceTypes.DF11:
                     hwtIndex |= 0x00000001;
                     goto case HardwareInterface.HardwareInterfaceTypes.Halleffect;
