@@ -252,9 +252,9 @@ namespace RaceCon.Model.Signals
 			// so that loading marks the project as changed.
 			if (versionLastWritten < mRCVersion1_5_0_0)
 			{
-				if (mUnit != RcSettings.Default.strDefUnitGroupRevolution)
+				if (mUnit != RcSettings.Default.strDefUnitRevolution)
 				{
-					mUnit = RcSettings.Default.strDefUnitGroupRevolution;
+					mUnit = RcSettings.Default.strDefUnitRevolution;
 					changed = true;
 				}
 			}
