@@ -106,12 +106,12 @@ namespace RaceCon.GuiLayer
 
         protected void DrawRectangle(GraphPane pane, double x, double y, double width, double height)
         {
-            // Coordinates are fractions: x of the chart rect, y of the whole pane, so 0..1 spans
-            // them. The fill is semi-transparent green behind the grid.
+            // x is a fraction of the chart rect, so 0..1 spans it; y is in scale units. The fill is
+            // semi-transparent green behind the grid.
             BoxObj rect = new BoxObj(x, y, width, height, Color.Empty, Color.FromArgb(100, Color.LightGreen))
             {
                 ZOrder               = ZOrder.F_BehindGrid,
-                Location             = { CoordinateFrame = CoordType.XChartFractionYPaneFraction },
+                Location             = { CoordinateFrame = CoordType.XChartFractionYScale },
                 IsClippedToChartRect = true
             };
 

@@ -488,7 +488,7 @@ namespace RaceCon.Model.Signals
          var box = new BoxObj(0.0, mMax, 1.0, mMax - mMin, Color.Empty, Color.FromArgb(255, Color.LightGreen));
          gp.GraphObjList.Clear();
          box.ZOrder = ZOrder.F_BehindGrid;
-         box.Location.CoordinateFrame = CoordType.XChartFractionYPaneFraction;
+         box.Location.CoordinateFrame = CoordType.XChartFractionYScale;
          box.IsClippedToChartRect = true;
          gp.GraphObjList.Add(box);
          chart.AxisChange();
