@@ -57,6 +57,10 @@ namespace RaceCon.Model.Signals
         internal SpeedCalculated(CalculatedSpeedWizardData wizardData, String name, String description)
             : base(PinType.None, name, description)
         {
+            mCategoryIndex = 2;
+            mUnitGroup = "velocity";
+            mUnit = "velocity (km/h)";
+
             // With an external speed source, its channel is stored in the front-left slot. The
             // parameter and characteristic code reads it back from there.
             Channel speedChannel = wizardData.SpeedInputType == SpeedInputTypes.ExternalSpeed
