@@ -438,8 +438,11 @@ namespace RaceCon.Model.Signals
         public bool startMacro( string macroName )
         {
             var configPlatform = ConfigDevice as Platform;
-            // A null ConfigDevice or a non-Platform device passes both checks. The dynamic list
-            // below dereferences configPlatform, so it then throws a NullReferenceException.
+            // A null ConfigDevice or a non-Platform device cannot run a macro, so it returns false.
+            if( configPlatform == null )
+            {
+                return false;
+            }
             if( configPlatform != null && configPlatform.ConnectionState != ConnectionState.Connected )
             {
                 MessageModel.AddLogMessage( LogLevel.Warning, string.Format( App.Properties.Resources.strExMacroDevNotReadyMsg, getLogMessageName() ), configPlatform );
