@@ -92,9 +92,9 @@ namespace RaceCon.Model.Signals
             this.addLink(frequencyOffset, product);
             this.addLink(increments, product);
             this.addLink(product, wheelCircumference);
-            // The Saturation element is added but not linked in this chain, so wheelCircumference
-            // feeds outputDataType directly.
-            this.addLink(wheelCircumference, outputDataType);
+            // The Saturation element limits the speed between wheelCircumference and outputDataType.
+            this.addLink(wheelCircumference, saturation);
+            this.addLink(saturation, outputDataType);
             this.addLink(outputDataType, cPhys);
             this.addLink(frequencyOffset, cRaw);
             this.addLink(cRaw, cRawFiltered);
