@@ -511,7 +511,7 @@ namespace RaceCon.GuiLayer
                 // first linked element. An empty selection only removes the old link.
                 if (mOrgMessage.LinkedElements.Count == 0)
                 {
-                    if (cmbTriggerChannel.SelectedItem != null)
+                    if (cmbTriggerChannel.SelectedItem is BoxElement)
                     {
                         cmds.Add(new CmdAddLink(mOrgMessage, (BoxElement)cmbTriggerChannel.SelectedItem));
                     }
@@ -519,7 +519,7 @@ namespace RaceCon.GuiLayer
                 else if (!object.Equals(cmbTriggerChannel.SelectedItem, mOrgMessage.LinkedElements[0]))
                 {
                     cmds.Add(new CmdRemoveLink(mOrgMessage, mOrgMessage.LinkedElements[0]));
-                    if (cmbTriggerChannel.SelectedItem != null)
+                    if (cmbTriggerChannel.SelectedItem is BoxElement)
                     {
                         cmds.Add(new CmdAddLink(mOrgMessage, (BoxElement)cmbTriggerChannel.SelectedItem));
                     }

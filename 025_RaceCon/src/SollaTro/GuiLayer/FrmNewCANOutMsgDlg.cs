@@ -282,7 +282,7 @@ namespace SollaTro.GuiLayer
 				// add, and selecting nothing removes the link only.
 				if (mOriginalCanOutMessage.LinkedElements.Count == 0)
 				{
-					if (cmbTriggerChannel.SelectedItem != null)
+					if (cmbTriggerChannel.SelectedItem is BoxElement)
 					{
 						changeSet.Add(new CmdAddLink(mOriginalCanOutMessage, (BoxElement) cmbTriggerChannel.SelectedItem));
 					}
@@ -292,7 +292,7 @@ namespace SollaTro.GuiLayer
 					if (!Equals(cmbTriggerChannel.SelectedItem, mOriginalCanOutMessage.LinkedElements[0]))
 					{
 						changeSet.Add(new CmdRemoveLink(mOriginalCanOutMessage, mOriginalCanOutMessage.LinkedElements[0]));
-						if (cmbTriggerChannel.SelectedItem != null)
+						if (cmbTriggerChannel.SelectedItem is BoxElement)
 						{
 							changeSet.Add(
 								new CmdAddLink(mOriginalCanOutMessage, (BoxElement) cmbTriggerChannel.SelectedItem));
