@@ -157,7 +157,7 @@ namespace RaceCon.GuiLayer
             {
                 // Rows with either cell empty, including the placeholder, are dropped silently.
                 // Only the first character of the output cell is stored.
-                if (dgvMapping.Rows[i].Cells[0].Value != null && dgvMapping.Rows[i].Cells[1].Value != null)
+                if (dgvMapping.Rows[i].Cells[0].Value != null && dgvMapping.Rows[i].Cells[1].Value != null && dgvMapping.Rows[i].Cells[1].Value.ToString().Length > 0)
                 {
                     GearLookupSourceWizardData.MappingList.Add(new GearLookupItem(
                         dgvMapping.Rows[i].Cells[0].Value.ToString(),
