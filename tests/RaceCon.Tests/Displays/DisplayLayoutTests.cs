@@ -59,17 +59,23 @@ namespace RaceCon.Tests.Displays
 
         private static void Run(params ICmd[] cmds) => CmdStack.add(new CmdActionList(new List<ICmd>(cmds), "test"), true);
 
-        [Fact]
-        public void An_alarm_made_from_the_toolbox_and_edited_is_saved_and_read_back()
+        /// <summary>A DDU10 in a new vehicle, with the toolbox folder its program archive brings into the project.</summary>
+        private DDU10 AddDdu10()
         {
             var vehicle = new Vehicle("Test car");
             mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
-            // The toolbox and display folders a DDU10's program archive brings into the project.
             string dlp = Path.Combine(((Box)mModel.Box).ExpandedFilesPath, "DLP");
             Directory.CreateDirectory(dlp);
             File.WriteAllText(Path.Combine(dlp, "car.TOOLBOX"), Toolbox);
             var ddu = new DDU10 { DLP = new MS6DeviceDescription.DLP(), ToolBoxDefinitionFile = "car.TOOLBOX" };
             Run(new CmdAddNode(vehicle, ddu));
+            return ddu;
+        }
+
+        [Fact]
+        public void An_alarm_made_from_the_toolbox_and_edited_is_saved_and_read_back()
+        {
+            DDU10 ddu = AddDdu10();
             Directory.CreateDirectory(ddu.GappDirectorySource);
             Directory.CreateDirectory(ddu.PluginsDirectorySource);
             var display = new GroupDisplayDDU10(ddu, DisplaySwitches.Channel);
@@ -122,13 +128,7 @@ namespace RaceCon.Tests.Displays
         [Fact]
         public void A_ddu10_whose_archive_brought_no_plugins_is_saved_with_its_display_files()
         {
-            var vehicle = new Vehicle("Test car");
-            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
-            string dlp = Path.Combine(((Box)mModel.Box).ExpandedFilesPath, "DLP");
-            Directory.CreateDirectory(dlp);
-            File.WriteAllText(Path.Combine(dlp, "car.TOOLBOX"), Toolbox);
-            var ddu = new DDU10 { DLP = new MS6DeviceDescription.DLP(), ToolBoxDefinitionFile = "car.TOOLBOX" };
-            Run(new CmdAddNode(vehicle, ddu));
+            DDU10 ddu = AddDdu10();
             // The display folder the archive brought, with an image folder that is not a style folder.
             string images = Path.Combine(ddu.GappDirectorySource, "Images", "Lifestyle");
             Directory.CreateDirectory(images);
