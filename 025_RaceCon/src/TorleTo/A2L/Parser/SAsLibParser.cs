@@ -38,8 +38,12 @@ namespace TorleTo.A2L.Parser
             if (Cryptographer.IsEncrypted(filename))
             {
                 // The decrypted copy is written next to the source file with an .a2l extension. If
-                // the encrypted file already has that extension, this path is the source itself.
+                // the encrypted file already has that extension, a unique name is used instead.
                 var tempFileName = Path.ChangeExtension(filename, ".a2l");
+                if (string.Equals(tempFileName, filename, StringComparison.OrdinalIgnoreCase))
+                {
+                    tempFileName = Path.ChangeExtension(filename, Guid.NewGuid().ToString("N") + ".a2l");
+                }
 
                 try
                 {
@@ -1403,9 +1407,8 @@ namespace TorleTo.A2L.Parser
                 }
             }
 
-            // Each non-fixed DAQ list fills every event slot that is still -1. So the first
-            // non-fixed list in file order claims all remaining events, and later free lists claim
-            // none.
+            // Each non-fixed DAQ list, in file order, claims the first event slot that is still
+            // -1.
             foreach (tDaqList iDAQ in ifDataXCP.daq.optional.daqs)
             {
                 tDaqList daq = iDAQ;
@@ -1417,6 +1420,7 @@ namespace TorleTo.A2L.Parser
                         if (Evt2Daq[i] == -1)
                         {
                             Evt2Daq[i] = (int)daq.daqListNumber;
+                            break;
                         }
                     }
                 }
