@@ -37,12 +37,12 @@ namespace TorleTo.Display.Menu.Functions
         }
 
         /// <summary>
-        /// Throws when Entry is null, which happens after the parameterless constructor or a read
+        /// Returns 0 when Entry is null, which happens after the parameterless constructor or a read
         /// with no Entry child.
         /// </summary>
         public override int GetHashCode()
         {
-            return Entry.GetHashCode();
+            return Entry != null ? Entry.GetHashCode() : 0;
         }
 
         public override void SerializeTo(XmlTextWriter xmlTextWriter, int index)
@@ -110,7 +110,7 @@ namespace TorleTo.Display.Menu.Functions
         /// </summary>
         private bool Equals(MenuFunctionSpecialFunction other)
         {
-            return Entry.Equals(other.Entry);
+            return object.Equals(Entry, other.Entry);
         }
     }
 }
