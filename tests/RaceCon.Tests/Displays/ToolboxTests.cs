@@ -62,6 +62,16 @@ namespace RaceCon.Tests.Displays
         }
 
         [Fact]
+        public void Init_KeysASectionsSecondGroupWithoutAttributesApart()
+        {
+            var toolbox = new XmlDomToolBox();
+            toolbox.Init(XElement.Parse(Toolbox.Replace("</row></group></section>", "</row></group><group/></section>")));
+
+            var groups = toolbox.MxeCategories["Gauges"][0].MxeSections["Value"].Groups;
+            Assert.Equal(new[] { "DummyGroup", "DummyGroup2" }, groups.Keys);
+        }
+
+        [Fact]
         public void TheMainWindowsMeasurementSourcesToolboxScrollsWithTheWheelToItsLastItem()
         {
             Form view = MainWindowTests.StartMainWindow();

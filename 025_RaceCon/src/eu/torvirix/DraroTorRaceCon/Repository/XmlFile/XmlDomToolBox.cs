@@ -174,10 +174,11 @@ namespace eu.torvirix.DraroTorRaceCon.Repository.XmlFile
         MxaCollapsed = xeSection.Attribute("collapsed")?.Value
       };
 
-      // Groups without attributes are keyed by the value carried over from the previous group, so
-      // two attribute-less groups in one section throw on the duplicate key. A group that has
-      // attributes but no alias yields a null key, and Dictionary.Add throws on null.
+      // Groups without attributes are keyed "DummyGroup", and later ones in the same section get a
+      // numbered suffix. A group that has attributes but no alias yields a null key, and
+      // Dictionary.Add throws on null.
       string alias = "DummyGroup";
+      int dummyCount = 0;
 
       foreach (XElement xeGroup in xeSection.Elements())
       {
@@ -198,6 +199,8 @@ namespace eu.torvirix.DraroTorRaceCon.Repository.XmlFile
         // entries have been parsed.
         if (xeGroup.HasAttributes)
           alias = xeGroup.Attribute("alias")?.Value;
+        else
+          alias = dummyCount++ == 0 ? "DummyGroup" : "DummyGroup" + dummyCount;
 
         section.Groups.Add(alias, sectionBasis);
       }
