@@ -281,19 +281,25 @@ namespace QFAgent
             // with it still set.
             Cursor = Cursors.WaitCursor;
 
+            // UploadResult is a struct held in a field. The worker writes through the form
+            // instance, so the callback reads the values the worker set. The reset puts every
+            // attempt in the failed state until an upload reports success.
+            mUploadResult.Success = false;
+            mUploadResult.Message = string.Empty;
+
             string tmpFileName = MakeADumpFileCopy();
             RebuildZipFile(tmpFileName);
+            if (!string.IsNullOrEmpty(mUploadResult.Message))
+            {
+                ShowErrorAndResetGui();
+                return;
+            }
 
             ModifyControlStateForUploading(false);
             pBarUploading.Visible = true;
 
             Action sendZipFile = SendZipFileWorker(tmpFileName);
             AsyncCallback callback = SendZipFileCallback;
-            // UploadResult is a struct held in a field. The worker writes through the form
-            // instance, so the callback reads the values the worker set. The reset puts every
-            // attempt in the failed state until an upload reports success.
-            mUploadResult.Success = false;
-            mUploadResult.Message = string.Empty;
             AsyncOperation async = AsyncOperationManager.CreateOperation(null);
             // The worker runs on a thread pool thread. The async operation is passed only as the
             // state object.
