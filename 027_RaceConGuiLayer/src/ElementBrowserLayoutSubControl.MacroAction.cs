@@ -334,8 +334,9 @@ namespace RaceCon.GuiLayer {
         sbCellParam.Append($"{EnumDesc.GetDescription(Operator)[0]} ");
         double cellOperatorValue = OperatorValue;
         // Convert.ToInt64 rounds to nearest with ties to even, so 2.5 becomes 2 and 3.5 becomes 4.
-        // It throws OverflowException for NaN or for values outside the long range.
-        long cellOperatorValueInt = Convert.ToInt64(cellOperatorValue);
+        // It throws OverflowException for NaN or for values outside the long range, so it runs
+        // only where the verbal and Hex cases need it.
+        long cellOperatorValueInt() => Convert.ToInt64(cellOperatorValue);
         A2LCompuMethod compuMethod = null;
         // Every type except Channel needs the cell's computation method. A cell that is not a
         // Characteristic shows nothing at all.
@@ -345,7 +346,7 @@ namespace RaceCon.GuiLayer {
           // A verbal method maps the rounded integer to its text. That text replaces any numeric
           // formatting, whatever ValueType says.
           if (compuMethod is A2LCompuMethodVerbal compuMethodv) {
-            sbCellParam.Append(compuMethodv.ToPhysical(cellOperatorValueInt));
+            sbCellParam.Append(compuMethodv.ToPhysical(cellOperatorValueInt()));
             return sbCellParam.ToString();
           }
         }
@@ -374,7 +375,7 @@ namespace RaceCon.GuiLayer {
               // digits, up to int16 gives four, and anything else gives eight. For example, 255
               // becomes "0xFF" for an 8-bit cell and "0x00FF" for a 16-bit cell. Other types
               // append nothing.
-              sbCellParam.Append("0x" + cellOperatorValueInt.ToString(ch.DataType <= ECCFile.ECCDef.VALUE_TYPE.int8 ? "X02" : ch.DataType <= ECCFile.ECCDef.VALUE_TYPE.int16 ? "X04" : "X08"));
+              sbCellParam.Append("0x" + cellOperatorValueInt().ToString(ch.DataType <= ECCFile.ECCDef.VALUE_TYPE.int8 ? "X02" : ch.DataType <= ECCFile.ECCDef.VALUE_TYPE.int16 ? "X04" : "X08"));
             }
             break;
           }

@@ -62,8 +62,9 @@ namespace RaceCon.Model.Devices
 
         double opVal = OperatorValue;
         // Convert.ToInt64 rounds to the nearest value, with halves going to even (2.5 becomes 2).
-        // It throws OverflowException outside the Int64 range.
-        Int64 opLong = Convert.ToInt64(opVal);
+        // It throws OverflowException outside the Int64 range, so it runs only where the verbal
+        // and HEX cases need it.
+        Int64 opLong() => Convert.ToInt64(opVal);
 
         // is there a link between the value to be written and a compu method?
         A2LCompuMethod cm = null;
@@ -78,7 +79,7 @@ namespace RaceCon.Model.Devices
             A2LCompuMethodVerbal verbal = (A2LCompuMethodVerbal)cm;
             // With a verbal compu method, the text for the rounded raw value replaces any
             // type-specific formatting.
-            cellValue.Append(verbal.ToPhysical(opLong)); // major assumption here ...
+            cellValue.Append(verbal.ToPhysical(opLong())); // major assumption here ...
             return cellValue.ToString();
           }
         }
@@ -104,7 +105,7 @@ namespace RaceCon.Model.Devices
           case ActionWriteCell.VALUE_TYPE.HEX:
             // Hex width follows the data type order: byte types give 2 digits, word types 4, and
             // everything else 8. For example, 255 on WORD shows as 0x00FF.
-            cellValue.Append("0x" + opLong.ToString(ValueCell.DataType <= RaceCon.A2L.DataTypes.SBYTE ? "X02" : ValueCell.DataType <= RaceCon.A2L.DataTypes.SWORD ? "X04" : "X08"));
+            cellValue.Append("0x" + opLong().ToString(ValueCell.DataType <= RaceCon.A2L.DataTypes.SBYTE ? "X02" : ValueCell.DataType <= RaceCon.A2L.DataTypes.SWORD ? "X04" : "X08"));
             break;
 
           case ActionWriteCell.VALUE_TYPE.VARIABLE:
