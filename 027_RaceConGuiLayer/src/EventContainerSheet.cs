@@ -47,7 +47,7 @@ namespace RaceCon.GuiLayer
                         // A linked event sorts after one without a channel.
                         if (xChannel != null)
                             comparison = yChannel != null ? Interop.StrCmpLogicalW(xChannel.Name, yChannel.Name) : +1;
-                        else comparison = -1;
+                        else comparison = yChannel != null ? -1 : 0;
                         break;
                 }
 
@@ -479,7 +479,7 @@ namespace RaceCon.GuiLayer
         private bool SwitchActive()
         {
             var selEvts = dgvEvents.getSelectedItems(displayedEvts, out var _)?
-                .Where(x => !x.IsProtected() || !x.isDataVisible(true));
+                .Where(x => !x.IsProtected() && x.isDataVisible(true));
             if (selEvts == null || !selEvts.Any())
                 return false;
 
