@@ -592,11 +592,15 @@ namespace RaceCon.GuiLayer
             switch (result)
             {
                 case DialogResult.Yes:
-                    // The project is closed even when saving fails, so unsaved changes can be lost
-                    // on this path.
+                    // Unless race mode was requested, the project stays open when saving fails,
+                    // so unsaved changes are kept on this path.
                     if (mController.Save(false).IsSuccess)
                     {
                         updateMRUFiles(mController.OpenProjectFileName);
+                    }
+                    else if (!startRaceMode)
+                    {
+                        return false;
                     }
                     break;
                 case DialogResult.No:
@@ -877,6 +881,10 @@ namespace RaceCon.GuiLayer
                         if (mController.Save(false).IsSuccess)
                         {
                             updateMRUFiles(mController.OpenProjectFileName);
+                        }
+                        else
+                        {
+                            return;
                         }
                         break;
                 }

@@ -261,6 +261,29 @@ namespace RaceCon.Tests.Start
         }
 
         [Fact]
+        public void ChangedProjectStaysOpenWhenItsSaveBeforeClosingIsNotDone()
+        {
+            // Yes to the save question; the Save As dialog that follows is cancelled
+            var dialogs = new ModalAnswers(form => ModalAnswers.Press(form, "btnYes"));
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                Vehicle vehicle = Model(view).Box.getDirectBoxElement<Vehicle>();
+                Model(view).IsDirty = true;
+                var close = view.GetType().GetMethod("ForceCloseProject", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.False((bool)close.Invoke(view, new object[] { false }));
+                Assert.True(dialogs.Seen.Count == 2, string.Join("\n", dialogs.Seen));
+                Assert.Same(vehicle, Model(view).Box.getDirectBoxElement<Vehicle>());
+                Assert.True(Model(view).IsDirty);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
         public void CorruptProjectFileIsRefusedAndANewProjectTakesItsPlace()
         {
             string file = Path.Combine(mFolder, "Corrupt.rlp");
