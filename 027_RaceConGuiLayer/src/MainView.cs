@@ -25,9 +25,9 @@ namespace RaceCon.GuiLayer {
       if ((bool)bsiFaultMemoryStatus.Tag) {
         return;
       }
-      // An empty list returns before the old entries are disposed, so the previous menu and
-      // caption stay visible.
-      if (ecus != null && ecus.Count == 0) {
+      // A missing or empty list returns before the old entries are disposed, so the previous
+      // menu and caption stay visible.
+      if (ecus == null || ecus.Count == 0) {
         return;
       }
       // Old entries are removed first so repeated calls do not stack duplicate items.
