@@ -245,7 +245,7 @@ namespace RaceCon.GuiLayer
 
                     // The migration and telemetry steps can show dialogs, so they are skipped when
                     // running under unit tests.
-                    if (!UnitTestDetector.IsRunningFromUnitTest)
+                    if (!UnitTestDetector.IsRunningFromUnitTest && vehicle != null)
                     {
                         Cursor.Current = Cursors.Default;
 
