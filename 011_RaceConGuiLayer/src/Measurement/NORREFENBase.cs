@@ -1206,12 +1206,13 @@ namespace RaceCon.GuiLayer.Measurement
         #endregion
 
         /// <summary>
-        /// Fires on every open and appends items to the same strip without clearing it first. Build
+        /// Fires on every open and rebuilds the strip, replacing the items of the last open. Build
         /// order: change-to, rate menu, remove source, reset name, separator, standard items, then
         /// channel info inserted at the top.
         /// </summary>
         private void Control_ContextMenuStrip_Opened(object sender, EventArgs e)
         {
+            mNORREFENControl.ContextMenuStrip.Items.Clear();
             var bHadMenuItems = false;
 
             // init

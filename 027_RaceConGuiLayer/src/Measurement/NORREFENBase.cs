@@ -1356,6 +1356,7 @@ namespace RaceCon.GuiLayer.Measurement
         /// <param name="e">event args</param>
         private void ContextMenuStrip_Opening(object sender, EventArgs e)
         {
+            mNORREFENControl.ContextMenuStrip.Items.Clear();
             var needsSeparator = false;
 
             var parent = mMeasurementElement.getParent<RaceCon.Model.MeasurementPage>();

@@ -283,5 +283,18 @@ namespace RaceCon.Tests.Measurement
             Assert.NotEmpty(items);
             Assert.DoesNotContain(items, i => i.Text == App.Properties.Resources.strAddMeasPage);
         }
+
+        [Fact]
+        public void AnElementsMenuOpenedTwiceHoldsItsEntriesOnce()
+        {
+            Place(mRpm, new Point(10, 10), typeof(MeasurementGaugeElement));
+            ContextMenuStrip menu = Control<Gauge>(OpenSheet()).ContextMenuStrip;
+
+            Raise(menu, "OnOpened", EventArgs.Empty);
+            int count = menu.Items.Count;
+            Raise(menu, "OnOpened", EventArgs.Empty);
+
+            Assert.Equal(count, menu.Items.Count);
+        }
     }
 }
