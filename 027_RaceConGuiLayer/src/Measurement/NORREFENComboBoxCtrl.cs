@@ -176,7 +176,7 @@ namespace RaceCon.GuiLayer.Measurement
 
                 case "Format":
                     valueOld = norrefenMeElement.Format;
-                    norrefenMeElement.Format = (ValueObjectType)valueNew;
+                    norrefenMeElement.Format = (ValueObjectTypes)valueNew;
                     return true;
 
                 case "DecimalPlaces":
