@@ -136,6 +136,7 @@ namespace RaceCon.GuiLayer
                         {
                             treeView.SelectedNode = GetTreeNodeOfOptionView(treeView.Nodes[0], mUserControls[i]);
                             base.DialogResult = DialogResult.None;
+                            return;
                         }
                         mUserControls[i].apply();
                     }
