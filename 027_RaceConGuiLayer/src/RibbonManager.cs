@@ -1654,9 +1654,9 @@ namespace RaceCon.GuiLayer
                     switch (element)
                     {
                         case XmlDisplayLabelElement _:
-                            // Labels leave the method here, so none of the enable states at its
-                            // end are applied to them.
-                            return;
+                            // Labels keep their colours and styles; the enable states at the end
+                            // disable their limit editors.
+                            break;
                         case XmlDisplayAlphaNumericElement anElement:
                             lwrForeground.EditValue = lowerDeco.AlphaNumDeco.TextFGCol.ToColor();
                             lwrBackground.EditValue = lowerDeco.AlphaNumDeco.TextBGCol.ToColor();
@@ -1702,6 +1702,9 @@ namespace RaceCon.GuiLayer
 
                     switch (element)
                     {
+                        // As above; the default branch would write 0 into a label's limits.
+                        case XmlDisplayLabelElement _:
+                            break;
                         case XmlDisplayAlphaNumericElement anElement1:
                             uprForeground.EditValue = upperDeco.AlphaNumDeco.TextFGCol.ToColor();
                             uprBackground.EditValue = upperDeco.AlphaNumDeco.TextBGCol.ToColor();

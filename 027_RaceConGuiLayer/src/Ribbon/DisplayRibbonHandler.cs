@@ -382,10 +382,10 @@ namespace RaceCon.GuiLayer.Ribbon
 
                 switch (selection)
                 {
-                    // For a label the method returns before the mask, the limit value and the Use
-                    // toggles are set, so those controls keep their previous values.
+                    // For a label the colours and border styles are left untouched; its limit
+                    // editors are disabled further below.
                     case XmlDisplayLabelElement _:
-                        return;
+                        break;
                     case XmlDisplayAlphaNumericElement numericElement:
                         lowFGCol.EditValue = lowerDeco.AlphaNumDeco.TextFGCol.ToColor();
                         lowBGCol.EditValue = lowerDeco.AlphaNumDeco.TextBGCol.ToColor();
@@ -434,6 +434,10 @@ namespace RaceCon.GuiLayer.Ribbon
 
                 switch (selection)
                 {
+                    // As above, a label is left untouched; the default branch would write 0 into
+                    // its limits.
+                    case XmlDisplayLabelElement _:
+                        break;
                     case XmlDisplayAlphaNumericElement numericElement:
                         upFGCol.EditValue = upperDeco.AlphaNumDeco.TextFGCol.ToColor();
                         upBGCol.EditValue = upperDeco.AlphaNumDeco.TextBGCol.ToColor();
@@ -461,7 +465,7 @@ namespace RaceCon.GuiLayer.Ribbon
                             XmlDisplayAlphaNumericElement.getIntAndDecPlaces(bargraph.LinkedChannel.Format + "f", out format_INT);
 
                         break;
-                    // Reached for a channel-source element that is neither alpha-numeric nor
+                    // Reached for a channel-source element that is no label, alpha-numeric or
                     // bargraph. Both limit sections are blanked, switched off and disabled. Lines
                     // 439-450 then set Down and Enabled again from the element.
                     default:
