@@ -229,7 +229,7 @@ namespace RaceCon.GuiLayer.Ribbon
                 else
                 {
                     // Everything that is not a PlatformLogger is treated as telemetry, which
-                    // matches GetDevices only returning group loggers and FM40 units.
+                    // matches GetDevices only returning group loggers and FM40 or FM60 units.
                     documents.Add(document = this.mainView.CreateOrOpenTelemetryDocument(device));
                 }
 
@@ -292,9 +292,8 @@ namespace RaceCon.GuiLayer.Ribbon
                 foreach (Device o in list)
                 {
                     // Devices are kept only if they sit directly under a GroupLogger or are FM40
-                    // telemetry units; FM60 appears in the supported list but is not collected
-                    // here.
-                    if (o.getDirectBoxElement<GroupLogger>() != null || o is TelemetryFM40) 
+                    // or FM60 telemetry units.
+                    if (o.getDirectBoxElement<GroupLogger>() != null || o is TelemetryFM40 || o is TelemetryFM60) 
                     {
                         devices.Add(o);
                     }
