@@ -143,7 +143,9 @@ namespace RaceCon.GuiLayer.Ribbon
                 this.mainView.rbnMainPageSystemGroupSecuritySheetLocked.Down = false;
                 this.mainView.rbnMainPageSystemGroupSecuritySheetLocked.Enabled = false;
 
+                this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules.CheckedChanged -= this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules_CheckedChanged;
                 this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules.Down = false;
+                this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules.CheckedChanged += this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules_CheckedChanged;
                 this.mainView.rbnMainPageSystemGroupSecurityOverridePsvRules.Enabled = false;
 
                 // Rotate is disabled only for an empty selection; no other path here enables or
