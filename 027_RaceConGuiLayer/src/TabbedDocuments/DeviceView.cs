@@ -85,23 +85,31 @@ namespace RaceCon.GuiLayer.TabbedDocuments {
                         MacroContainerSheet macroContainerSheet = new MacroContainerSheet(this, macroContainer) { Dock = System.Windows.Forms.DockStyle.Fill };
                         FixedTabPage fixedTabPage = new FixedTabPage(macroContainer.Name, macroContainer);
                         fixedTabPage.Controls.Add(macroContainerSheet);
-                        // The fixed index 2 assumes the info tab and the fault memory tab come
-                        // first; for devices with fewer leading tabs, the new tab lands in a
-                        // different position.
-                        tabCtrl.TabPages.Insert(2, fixedTabPage);
+                        // The macro tab goes right after the leading info and fault memory tabs,
+                        // whichever of them the device has.
+                        tabCtrl.TabPages.Insert(LeadingTabCount(), fixedTabPage);
                         tabCtrl.SelectedTabPage = fixedTabPage;
                     } else if(element is EventContainer ec && ec.isChild(BoxElement)) {
                         EventContainerSheet ecSheet = new EventContainerSheet(this, ec) { Dock = System.Windows.Forms.DockStyle.Fill };
                         FixedTabPage fixedTabPage = new FixedTabPage(ec.Name, ec);
                         fixedTabPage.Controls.Add(ecSheet);
-                        // The fixed index 3 expects the macro tab to be at index 2 in front of it.
-                        tabCtrl.TabPages.Insert(3, fixedTabPage);
+                        // The event tab goes after the leading tabs and the macro tab, if any.
+                        int ecIndex = LeadingTabCount() + (((Device)BoxElement).getDirectBoxElement<MacroContainer>() != null ? 1 : 0);
+                        tabCtrl.TabPages.Insert(ecIndex, fixedTabPage);
                         tabCtrl.SelectedTabPage = fixedTabPage;
                     }
                     break;
                 }
             }
             base.Update(element, action);
+        }
+
+        private int LeadingTabCount() {
+            var device = (Device)BoxElement;
+            if(device is SimDevice || device is DevicePSU) {
+                return 0;
+            }
+            return BoxElement is Ecu ? 2 : 1;
         }
     }
 }

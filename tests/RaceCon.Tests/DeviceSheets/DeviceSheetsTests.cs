@@ -509,5 +509,30 @@ namespace RaceCon.Tests.DeviceSheets
                 CmdStack.clear();
             }
         }
+
+        /// <summary>
+        /// A macro container added to a PSU whose view is open (no info or fault memory tab) gets
+        /// its tab where the view puts it on opening (DeviceView.Update): first, before Settings.
+        /// </summary>
+        [Fact]
+        public void A_macro_container_added_to_an_open_psu_gets_the_first_tab()
+        {
+            Form mainView = StartMainWindow();
+            try
+            {
+                var psu = new DevicePSU { Name = "PSU" };
+                CmdStack.add(new CmdAddNode(((IBoxModel)Get(mainView, "mModel")).Box.getDirectBoxElement<Vehicle>(), psu), true);
+                var tabs = (global::DevExpress.XtraTab.XtraTabControl)Open(mainView, "CreateOrOpenDeviceDocument", psu).Control;
+
+                var macros = new MacroContainer();
+                CmdStack.add(new CmdAddNode(psu, macros), true);
+                Assert.Equal(macros.Name, tabs.TabPages[0].Text);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(mainView);
+                CmdStack.clear();
+            }
+        }
     }
 }
