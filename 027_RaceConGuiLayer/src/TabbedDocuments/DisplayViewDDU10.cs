@@ -146,7 +146,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
 
                     break;
                 case BoxElementAction.Changed2:
-                    if (object.Equals(element, base.BoxElement))
+                    if (!object.Equals(element, base.BoxElement))
                     {
                         return;
                     }
