@@ -41,7 +41,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 case BoxElementAction.Changed:
                 case BoxElementAction.MultiChanged:
                     {
-                        if (element is MasterDeviceBase masterDevice && masterDevice.isChild(base.BoxElement))
+                        if (action == BoxElementAction.Added && element is MasterDeviceBase masterDevice && masterDevice.isChild(base.BoxElement))
                         {
                             CreateDeviceSheet(masterDevice, true);
                         }

@@ -9,6 +9,7 @@ using RaceCon.Model;
 using RaceCon.Model.Devices;
 using RaceCon.Model.DisplayElements;
 using RaceCon.Model.Signals;
+using RaceCon.Model.Signals.Transformations;
 using RaceCon.Model.Vehicles;
 using Xunit;
 using LicenseVerifier = RaceCon.Common.Licensing.LicenseVerifier;
@@ -527,6 +528,31 @@ namespace RaceCon.Tests.DeviceSheets
                 var macros = new MacroContainer();
                 CmdStack.add(new CmdAddNode(psu, macros), true);
                 Assert.Equal(macros.Name, tabs.TabPages[0].Text);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(mainView);
+                CmdStack.clear();
+            }
+        }
+
+        /// <summary>
+        /// A change of a master device keeps its one tab in the open master devices view
+        /// (MasterDeviceView.Update makes a tab only for an added master device).
+        /// </summary>
+        [Fact]
+        public void A_changed_master_device_keeps_its_one_tab()
+        {
+            Form mainView = StartMainWindow();
+            try
+            {
+                var master = With(new CCPMasterDevice { Name = "Master" }, new BaseChannelRef());
+                var group = With(new MasterDeviceGroup(), master);
+                CmdStack.add(new CmdAddNode(((IBoxModel)Get(mainView, "mModel")).Box.getDirectBoxElement<Vehicle>(), With(Devices.DeviceFamilyTests.C60(), group)), true);
+                var tabs = Descendants(Open(mainView, "CreateOrOpenGroupCCPMasterDocument", group).Control).OfType<global::DevExpress.XtraTab.XtraTabControl>().Single();
+
+                master.StartDelayTime = 5;
+                Assert.Equal(1, tabs.TabPages.Count);
             }
             finally
             {
