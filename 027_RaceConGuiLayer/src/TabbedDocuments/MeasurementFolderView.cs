@@ -126,8 +126,14 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 case BoxElementAction.Update:
                     if (element is MeasurementPage && Equals(element.Parent, BoxElement))
                     {
-                        // Each inserted, moved or updated page gets a new tab here, and nothing
-                        // removes an existing tab for that page first.
+                        // Each inserted, moved or updated page gets a new tab here, after any
+                        // existing tab for that page is removed.
+                        var oldTab = mTabCtrl?.TabPages.OfType<MeassurementTabPage>().FirstOrDefault(p => p.Page == element);
+                        if (oldTab != null)
+                        {
+                            mTabCtrl.TabPages.Remove(oldTab);
+                            oldTab.Dispose();
+                        }
                         AddPages(new[] { (MeasurementPage)element });
 
                         if (mTabCtrl != null)

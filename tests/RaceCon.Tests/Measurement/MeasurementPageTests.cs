@@ -296,5 +296,16 @@ namespace RaceCon.Tests.Measurement
 
             Assert.Equal(count, menu.Items.Count);
         }
+
+        [Fact]
+        public void APageWhoseTabColourIsSetKeepsOneTab()
+        {
+            var tabs = (global::DevExpress.XtraTab.XtraTabControl)OpenSheet().Parent.Parent;
+            int count = tabs.TabPages.Count;
+
+            mPage.TabBackgroundColor = Color.Red.ToArgb();
+
+            Assert.Equal(count, tabs.TabPages.Count);
+        }
     }
 }
