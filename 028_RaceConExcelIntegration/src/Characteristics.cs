@@ -48,9 +48,6 @@ namespace RaceCon.ExcelIntegration
                     }
                 }
 
-                // The sheet is cleared only after the listed names have been read, because
-                // clearing first would lose the filter for a partial refresh.
-                sheet.UsedRange.Clear();
                 RaceConSheet.SetStatus(sheet, "Loading characteristics...");
 
                 var characteristics = (await Client.GetCharacteristics()).ToList();
@@ -61,6 +58,9 @@ namespace RaceCon.ExcelIntegration
                     characteristics = characteristics.Where(c => listedCharacteristics.Contains((c.DeviceName, c.CharacteristicName))).ToList();
                 }
 
+                // The sheet is cleared only after the listed names have been read and the
+                // characteristics have been loaded, so the listed rows stay if loading fails.
+                sheet.UsedRange.Clear();
                 PrintCharacteristics(sheet, characteristics, out int filteredCharacteristics);
                 if (filteredCharacteristics > 0)
                 {
@@ -224,8 +224,8 @@ namespace RaceCon.ExcelIntegration
                     .Where(c => characteristicsToRefresh.Contains((c.DeviceName, c.CharacteristicName)))
                     .ToList();
                 // Only rows that matched a known characteristic are reprinted, starting at
-                // HeaderLength. Rows left over from the old layout beyond the new count are not
-                // cleared.
+                // HeaderLength. The old rows are cleared first so none are left over.
+                sheet.UsedRange.Clear();
                 PrintCharacteristics(sheet, refreshedCharacteristics, out _);
 
                 RaceConSheet.SetStatus(sheet, $"Characteristics written successfully at {DateTime.Now.ToString("T", CultureInfo.InvariantCulture)}");
@@ -258,7 +258,7 @@ namespace RaceCon.ExcelIntegration
                     var characteristicsArray = PrepareCharacteristicValues(characteristics, maxCellLength, out filteredCharacteristics);
                     var characterisicsRangeAddress = $"A{HeaderLength}:I{HeaderLength + characteristics.Count - 1}";
                     Range characteristicsRange = sheet.Range[characterisicsRangeAddress];
-                    characteristicsRange.Value2 = characteristicsArray;
+                    if (characteristics.Count > 0) characteristicsRange.Value2 = characteristicsArray;
                     break; // done
                 }
                 catch (OutOfMemoryException ex)

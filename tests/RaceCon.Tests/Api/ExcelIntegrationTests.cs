@@ -59,6 +59,28 @@ namespace RaceCon.Tests.Api
             }
         }
 
+        [Fact]
+        public void AGetOfTheListedCharacteristicsThatFailsKeepsThemOnTheSheet()
+        {
+            // No main window, so RaceCon's API is off and loading fails.
+            var excel = new Microsoft.Office.Interop.Excel.Application { ActiveWorkbook = new Workbook() };
+            ExcelDnaUtil.Application = excel;
+            try
+            {
+                Worksheet sheet = RaceConSheet.InitializeSheet(excel, "Characteristics");
+                sheet.Range["A4:B4"].Value2 = new object[,] { { "Logger", "Boost" } };
+
+                Characteristics.GetCharacteristics(false);
+                object[,] cells = Run(sheet, "Error occurred while loading characteristics");
+                Assert.Equal(4, cells.GetLength(0));
+                Assert.Equal("Logger/Boost", cells[4, 1] + "/" + cells[4, 2]);
+            }
+            finally
+            {
+                ExcelDnaUtil.Application = null;
+            }
+        }
+
         /// <summary>The add-in's command runs on the window's messages until its status (A1) is no longer "...".</summary>
         private static object[,] Run(Worksheet sheet, string status)
         {
