@@ -994,7 +994,7 @@ namespace RaceCon.SasLibWrapper
             // Same copy-in step as in getCompuTab, but nothing is copied back. Any change the
             // native side makes to the block is lost when the block is freed.
             IntPtr ptrCompuTab = Marshal.AllocHGlobal(Marshal.SizeOf(compuTab));
-            Marshal.StructureToPtr(compuTab, ptrCompuTab, true);
+            Marshal.StructureToPtr(compuTab, ptrCompuTab, false);
             TSAsLibReturnCode ret = SAsLib_CreateCompuTab(mSAsInstance, moduleName, ptrCompuTab);
             Marshal.FreeHGlobal(ptrCompuTab);
             return ret;
