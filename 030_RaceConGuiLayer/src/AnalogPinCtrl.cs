@@ -500,7 +500,7 @@ namespace RaceCon.GuiLayer
                 var value = values[index * 7]; // *7 is the dictionary definition
                 if (double.IsNaN(value) || double.IsInfinity(value))
                 {
-                    RcLogger.Error(this, $"Calibration value not set for {this.mSensitivity.Name}, index {index}");
+                    RcLogger.Error(this, $"Calibration value not set for {this.mSensor.Name}, index {index}");
                     return 0.0;
                 }
                 return value;
@@ -581,7 +581,7 @@ namespace RaceCon.GuiLayer
             double min = this.mCurve.SamplingPoints.getMinYValue() + offset;
             double max = this.mCurve.SamplingPoints.getMaxYValue() + offset;
 
-            RaceCon.Model.Signals.Transformations.PinPullUp pullUp = this.mPullup != null ? this.mPullup.getDirectBoxElement<RaceCon.Model.Signals.Transformations.PinPullUp>() : null;
+            RaceCon.Model.Signals.Transformations.PinPullUp pullUp = this.mPullup;
             // When the pin has no pull-up, 3010 kOhm is used for converting Ohm sampling points to
             // mV.
             uint pintPullUpValue = 3010;
