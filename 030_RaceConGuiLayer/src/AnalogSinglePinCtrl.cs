@@ -37,6 +37,7 @@ namespace RaceCon.GuiLayer
 
         protected override void updateProps() {
             if (this.mPullup != null) {
+                this.pnlPinSettings.Visible = true;
                 this.lblPullupValue.Text = EnumDesc.GetDescription(this.mPullup.Value);
             } else {
                 this.pnlPinSettings.Visible = false;
