@@ -179,21 +179,21 @@ namespace RaceCon.GuiLayer
             switch (canData.Length)
             {
                 case 1:
-                    v = (byte) val;
+                    v = (byte) (long) val;
                     break;
 
                 case 2:
                     // BigEndian swaps the bytes inside the value field before it is shifted into
                     // position; a 1-byte value has no order to swap.
                     v = (canData.Endianess == Endianess.BigEndian)
-                        ? Conversion.changeEndianess((ushort) val)
-                        : (ushort) val;
+                        ? Conversion.changeEndianess((ushort) (long) val)
+                        : (ushort) (long) val;
                     break;
 
                 case 4:
                     v = (canData.Endianess == Endianess.BigEndian)
-                        ? Conversion.changeEndianess((uint) val)
-                        : (uint) val;
+                        ? Conversion.changeEndianess((uint) (long) val)
+                        : (uint) (long) val;
                     break;
             }
 
