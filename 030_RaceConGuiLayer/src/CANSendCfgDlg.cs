@@ -313,6 +313,7 @@ internal sealed class CANSendCfgDlg : DialogForm
 		cANData.Active = listViewItem.Checked;
 		cANData.Name = tbLabel.Text;
 		cANData.FrameType = EnumDesc.GetValue<FrameType>((string)cmbFrameType.SelectedItem);
+		nudId.Maximum = (decimal)(cbExtendedId.Checked ? 536870911 : 2047);
 		cANData.Id = (uint)nudId.Value | (cbExtendedId.Checked ? 0x80000000u : 0u);
 		cANData.Endianess = EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem);
 		cANData.Start = (byte)cbStart.SelectedIndex;
@@ -614,6 +615,7 @@ internal sealed class CANSendCfgDlg : DialogForm
 		this.cmbEndian.Name = "cmbEndian";
 		this.cmbEndian.Size = new System.Drawing.Size(106, 21);
 		this.cmbEndian.TabIndex = 1;
+		this.cmbEndian.SelectedIndexChanged += onUIChanged;
 		this.lblOffset.AutoSize = true;
 		this.lblOffset.Location = new System.Drawing.Point(3, 192);
 		this.lblOffset.Margin = new Padding(3, 5, 3, 0);

@@ -205,7 +205,8 @@ namespace RaceCon.GuiLayer
             data.Active = lvi.Checked;
             data.Name = tbLabel.Text;
             // This puts the extended flag back into bit 31, the reverse of the split done when
-            // loading.
+            // loading. The limit follows the Extended ID box first.
+            nudId.Maximum = cbExtendedId.Checked ? 0x1FFFFFFF : 0x7FFU;
             data.Id = (uint)(uint)nudId.Value | (uint)(cbExtendedId.Checked ? 0x80000000 : 0);
             data.Endianess = rbBigEndian.Checked ? CANSendCfgData.Endianess.BigEndian : CANSendCfgData.Endianess.LittleEndian;
             data.Start = (byte)cbStart.SelectedIndex;

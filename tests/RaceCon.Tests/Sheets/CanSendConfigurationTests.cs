@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
 using Xunit;
@@ -43,6 +45,28 @@ namespace RaceCon.Tests.Sheets
             Assert.Equal(CANSendCfgData.Timing._100ms, read.ValueTiming);
             CANSendCfgData.buildCANMessage(read, out CANDevice.CANFrame again);
             Assert.Equal(frame.Data, again.Data);
+        }
+
+        [Fact]
+        public void The_dialogs_ID_limit_follows_the_Extended_ID_box()
+        {
+            var cfg = new CANSendCfgData();
+            var msg = new CANSendCfgData.CANData(cfg.CANChannelList.getNewCANChannelName()) { Id = 0x123 };
+            cfg.CANChannelList.Add(msg);
+            using (var dialog = (Form)Activator.CreateInstance(typeof(CANSendCfgData).Assembly.GetType("RaceCon.GuiLayer.CANSendCfgDlg", true), cfg))
+            {
+                dialog.Show();
+                Control Field(string name) => (Control)dialog.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                var extended = (CheckBox)Field("cbExtendedId");
+                var id = (NumericUpDown)Field("nudId");
+
+                extended.Checked = true;
+                id.Value = 0x1234567;
+                Assert.Equal(0x81234567u, msg.Id);
+                // back to a standard ID: the ID is cut to the 11-bit limit
+                extended.Checked = false;
+                Assert.Equal(0x7FFu, msg.Id);
+            }
         }
     }
 }
