@@ -291,16 +291,16 @@ namespace RaceCon.GuiLayer
             //show input source only in platforms
             lblInputSource.Visible = cmbInputSource.Visible = speedCalculated.ConfigDevice is Platform;
             // On a protected element every editor is disabled and the return skips the drive shaft
-            // rules below. cmbExternalSpeed is not in this list.
+            // rules below. cmbExternalSpeed is included in this list.
             if (BoxElement.IsProtected(false))
             {
                 cmbDevice.Enabled = cmbInputSource.Enabled = cmbDriveShaft.Enabled
-                    = nudSpeedDifference.Enabled
+                    = nudSpeedDifference.Enabled = cmbExternalSpeed.Enabled
                     = cmbInputFL.Enabled = cmbInputFR.Enabled = cmbInputRL.Enabled = cmbInputRR.Enabled = false;
                 return;
             }
             //disable combo boxes, that are not needed together with cmbDriveShaft
-            cmbDevice.Enabled = cmbInputSource.Enabled = cmbDriveShaft.Enabled = nudSpeedDifference.Enabled = true;
+            cmbDevice.Enabled = cmbInputSource.Enabled = cmbDriveShaft.Enabled = nudSpeedDifference.Enabled = cmbExternalSpeed.Enabled = true;
             // SelectedIndex is compared with the DriveShaftType values. This holds only while the
             // descriptions added in OnLoad keep the same order and start at zero like the enum.
             switch (cmbDriveShaft.SelectedIndex)
