@@ -153,12 +153,11 @@ namespace RaceCon.GuiLayer
                 }
             }
 
-            // The count check runs outside the lock, so it can read a stale count; the RemoveRange
-            // inside re-reads Count, and trimming from index 0 drops the oldest frames so the
-            // displayed list never exceeds maxCount.
-            if (this.mDisplayedLogList.Count > maxCount)
+            // The count check and the RemoveRange run under the same lock, and trimming from index
+            // 0 drops the oldest frames so the displayed list never exceeds maxCount.
+            lock (this.mDisplayedLogList)
             {
-                lock (this.mDisplayedLogList)
+                if (this.mDisplayedLogList.Count > maxCount)
                 {
                     this.mDisplayedLogList.RemoveRange(0, this.mDisplayedLogList.Count - maxCount);
                 }
@@ -352,9 +351,12 @@ namespace RaceCon.GuiLayer
             {
                 this.mDisplayedLogList.Clear();
             }
-            // Cleared without the lock that receiveCanData takes on this set, unlike the two lists
+            // Cleared under the lock that receiveCanData takes on this set, like the two lists
             // above.
-            this.mCanIdHash.Clear();
+            lock (this.mCanIdHash)
+            {
+                this.mCanIdHash.Clear();
+            }
             this.tsbClear.Enabled = false;
             this.lvLog.VirtualListSize = 0;
         }

@@ -556,7 +556,11 @@ namespace RaceCon.GuiLayer
             {
                 mDisplayedLogList.Clear();
             }
-            mCanIdHash.Clear();
+            // Under the lock the receive callback takes on this table.
+            lock (mCanIdHash.SyncRoot)
+            {
+                mCanIdHash.Clear();
+            }
 
             mReceivedMessageCount = 0;
             tsbClear.Enabled = false;
