@@ -126,7 +126,7 @@ namespace RaceCon.GuiLayer
             List<ToolStripItem> items = new List<ToolStripItem>();
             foreach (ToolDataItem tdi in toolboxElements)
             {
-                Image img = mToolbox.listBox.ToolImages?.Images.Count > tdi.ImageIndex
+                Image img = mToolbox.listBox.ToolImages?.Images.Count > tdi.ImageIndex + 2
                     ? mToolbox.listBox.ToolImages.Images[tdi.ImageIndex + 2]
                     : null;
                 items.Add(new ToolStripMenuItem(tdi.Name, img, MnuItem_Click) { Tag = tdi });
