@@ -281,9 +281,10 @@ namespace RaceCon.GuiLayer
                         break;
                 }
             }
-            // Both channels are registered for measurement even when the search found no partner,
-            // so a null entry can reach the list.
-            Measurements.AddRange(new[] { mPhysicalChannel, mRawChannel });
+            // Only the channels found are registered for measurement; a missing partner stays null
+            // and is left out of the list.
+            if (mPhysicalChannel != null) Measurements.Add(mPhysicalChannel);
+            if (mRawChannel != null) Measurements.Add(mRawChannel);
 
             chartCtrl.GraphPane.IsFontsScaled = false;
             chartCtrl.GraphPane.Title.Text = string.Empty;
@@ -309,7 +310,7 @@ namespace RaceCon.GuiLayer
 
             // Both channels must hold a valid value; otherwise the readouts show NaN and the point
             // and its label are hidden, and the chart is not recomputed.
-            if (!mRawChannel.isMeasuredValueValid() || !mPhysicalChannel.isMeasuredValueValid())
+            if (mRawChannel == null || mPhysicalChannel == null || !mRawChannel.isMeasuredValueValid() || !mPhysicalChannel.isMeasuredValueValid())
             {
                 numRawValue.Value = double.NaN;
                 numPhysicalValue.Value = double.NaN;
@@ -356,6 +357,8 @@ namespace RaceCon.GuiLayer
 
         private void updateChart()
         {
+            if (mPhysicalChannel == null) return;
+
             // A missing quantization counts as 1, which leaves the expected line unscaled.
             var quantisation = mQuantization != null ? mQuantization.QuantizationValue : 1;
             double numFrequencyIncrements = mIncrements.NumberOfIncrements;
@@ -440,14 +443,14 @@ namespace RaceCon.GuiLayer
             lblLimits.Text = mSaturation != null ? $"{mSaturation.Min}..{mSaturation.Max} {mSensor.Unit}" : string.Empty;
 
             tbxWheelCirc.Text = mWheelCircumference != null ? mWheelCircumference.WheelCircumferenceValue.ToString() + " mm" : string.Empty;
-            tbxFreqOffs.Text = mFrequencyOffset != null ? $"{mFrequencyOffset.FrequencyOffsetValue} {mRawChannel.Unit}" : string.Empty;
+            tbxFreqOffs.Text = mFrequencyOffset != null ? $"{mFrequencyOffset.FrequencyOffsetValue} {mRawChannel?.Unit}" : string.Empty;
 
             // Raw values and the point label are shown with one decimal place.
             numRawValue.Decimal = 1;
             chartCtrl.PointValueFormat = "F1";
 
-            lblRawUnit.Text = mRawChannel.Unit;
-            lblPhysicalUnit.Text = mPhysicalChannel.Unit;
+            lblRawUnit.Text = mRawChannel?.Unit ?? string.Empty;
+            lblPhysicalUnit.Text = mPhysicalChannel?.Unit ?? string.Empty;
 
             chartCtrl.GraphPane.XAxis.Title.Text = lblRawUnit.Text;
             chartCtrl.GraphPane.YAxis.Title.Text = lblPhysicalUnit.Text;
