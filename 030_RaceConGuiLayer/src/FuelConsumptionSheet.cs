@@ -220,10 +220,9 @@ namespace RaceCon.GuiLayer
 				lblReleaseThresholdUnit.Text = activeChannel.Unit;
 				if (!string.IsNullOrEmpty(activeChannel.Unit) && activeChannel.Unit != "none")
 				{
-					// The release threshold starts at half the channel maximum, clamped to the
-					// spinner range 0..5000. For example, Max 12000 gives 6000, which is shown as
-					// 5000.
-					double middleValue = activeChannel.Max / 2;
+					// The release threshold shows the stored value, clamped to the
+					// spinner range 0..5000.
+					double middleValue = fuel.ResetSourceReleaseThreshold;
 					if (middleValue > (double)nudReleaseThreshold.Maximum)
 						nudReleaseThreshold.Value = nudReleaseThreshold.Maximum;
 					else if (middleValue < (double)nudReleaseThreshold.Minimum)

@@ -200,20 +200,48 @@ namespace RaceCon.Tests.Sheets
             CmdStack.add(new CmdAddNode(vehicle, logger), true);
             CmdStack.add(new CmdAddNode(vehicle, flow), true);
 
-            using (WizardMeasurementSourceBase wizard = new FuelConsumption().getWizard(vehicle))
-            {
-                // the page's choices, then Finish
-                object data = wizard.WizardData;
-                data.GetType().GetField("Device", Members).SetValue(data, logger);
-                data.GetType().GetField("FuelConsInput", Members).SetValue(data, flow);
-                data.GetType().GetField("ResetSignalSource", Members).SetValue(data, flow);
-                typeof(WizardMeasurementSourceBase).GetMethod("createMeasurementSource", Members).Invoke(wizard, null);
-            }
+            FuelConsumption fuel = MakeFuelConsumption(vehicle, logger, flow);
 
-            FuelConsumption fuel = Assert.Single(vehicle.getDirectBoxElementList<FuelConsumption>());
+            Assert.Same(fuel, Assert.Single(vehicle.getDirectBoxElementList<FuelConsumption>()));
             Assert.Same(logger, fuel.ConfigDevice);
             CmdStack.undo();
             Assert.Empty(vehicle.getDirectBoxElementList<FuelConsumption>());
+        }
+
+        /// <summary>The fuel consumption's sheet opens with the release threshold stored, not half the reset channel's maximum.</summary>
+        [Fact]
+        public void The_fuel_consumption_sheet_shows_the_stored_release_threshold()
+        {
+            var vehicle = new Vehicle("Test car");
+            mModel.Box.AddBoxElement(new BoxElement[] { vehicle }, false, -1);
+            var logger = new PlatformLoggerC60();
+            var pressure = new ChannelCan { Name = "Fuel pressure", Unit = "mbar", Max = 4000 };
+            CmdStack.add(new CmdAddNode(vehicle, logger), true);
+            CmdStack.add(new CmdAddNode(vehicle, pressure), true);
+            FuelConsumption fuel = MakeFuelConsumption(vehicle, logger, pressure);
+            fuel.ResetSourceReleaseThreshold = 100;
+
+            using (var form = new Form())
+            using (var sheet = new FuelConsumptionSheet(null, fuel) { Dock = DockStyle.Fill })
+            {
+                form.Controls.Add(sheet);
+                form.Show();
+                Application.DoEvents();
+                Assert.Equal(100m, ((NumericUpDown)Field(sheet, "nudReleaseThreshold")).Value);
+            }
+        }
+
+        /// <summary>The fuel consumption's wizard page's choices on the vehicle, then Finish.</summary>
+        private static FuelConsumption MakeFuelConsumption(Vehicle vehicle, Ecu logger, Channel channel)
+        {
+            using (WizardMeasurementSourceBase wizard = new FuelConsumption().getWizard(vehicle))
+            {
+                object data = wizard.WizardData;
+                data.GetType().GetField("Device", Members).SetValue(data, logger);
+                data.GetType().GetField("FuelConsInput", Members).SetValue(data, channel);
+                data.GetType().GetField("ResetSignalSource", Members).SetValue(data, channel);
+                return (FuelConsumption)typeof(WizardMeasurementSourceBase).GetMethod("createMeasurementSource", Members).Invoke(wizard, null);
+            }
         }
     }
 }
