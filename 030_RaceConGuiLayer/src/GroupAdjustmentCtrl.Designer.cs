@@ -151,14 +151,14 @@ namespace RaceCon.GuiLayer
 			// colCalibrate
 			// 
 			this.colCalibrate.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.AllCells;
-			this.colCalibrate.FalseValue = "";
+			this.colCalibrate.FalseValue = false;
 			this.colCalibrate.FillWeight = 5.076142F;
 			this.colCalibrate.HeaderText = "Calibrate";
 			this.colCalibrate.IndeterminateValue = "";
 			this.colCalibrate.Name = "colCalibrate";
 			this.colCalibrate.Resizable = System.Windows.Forms.DataGridViewTriState.True;
 			this.colCalibrate.ToolTipText = "Calibrate the sensor within this group?";
-			this.colCalibrate.TrueValue = "";
+			this.colCalibrate.TrueValue = true;
 			this.colCalibrate.Width = 53;
 			// 
 			// GroupAdjustmentCtrl
