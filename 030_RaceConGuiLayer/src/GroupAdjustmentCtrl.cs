@@ -200,7 +200,7 @@ namespace RaceCon.GuiLayer
 
 		private void dgvGroupAdjustment_CurrentCellDirtyStateChanged(object sender, EventArgs e)
 		{
-			if (!mInitialized) return;
+			if (!mInitialized || !dgvGroupAdjustment.IsCurrentCellDirty) return;
 
 			// Pushes the checkbox click into the cell value at once, so the value cast below is
 			// the new state rather than the old one.
