@@ -930,11 +930,12 @@ namespace RaceCon.GuiLayer.Measurement
         }
 
         /// <summary>
-        /// Builds the context menu anew each time it opens, adding entries to the items already
+        /// Builds the context menu anew each time it opens, replacing the items already
         /// present.
         /// </summary>
         void ContextMenuStrip_Opening(object sender, EventArgs e)
         {
+            NORREFENControl.ContextMenuStrip.Items.Clear();
             bool anyAdded = false;
 
             #region Change type of chart menu
