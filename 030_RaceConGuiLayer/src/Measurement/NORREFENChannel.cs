@@ -84,7 +84,7 @@ namespace RaceCon.GuiLayer.Measurement
 
          // For non-raw formats the limits are converted to raw values, because the box compares
          // them against the raw value it is given.
-         if ( me.Format != RaceCon.Model.ValueObjectType.Raw )
+         if ( me.Format != NORREFEN.Ixdalin.Controls.ValueObjectTypes.Raw )
          {
             Channel ch = MeasurementElement.getLinkedDragDropElement() as Channel;
 
