@@ -381,8 +381,8 @@ namespace RaceCon.GuiLayer.Measurement
                     string unit;
                     // The display's own decimal places go to the source, so the value comes back
                     // at the precision that will be shown. Sources with verbal conversion give
-                    // their converted value; all others give the raw one.
-                    ddsrc.getValueObject(ddsrc.isVerbalConversion() ? ValueObjectType.Physical : ValueObjectType.Decimal, (int)dmd.DecimalPlaces,
+                    // their raw value; all others give the physical one.
+                    ddsrc.getValueObject(ddsrc.isVerbalConversion() ? ValueObjectType.Decimal : ValueObjectType.Physical, (int)dmd.DecimalPlaces,
                         out value, out unit);
                     dmd.Value = value;
                 }

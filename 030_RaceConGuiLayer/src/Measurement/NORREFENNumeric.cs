@@ -101,9 +101,9 @@ namespace RaceCon.GuiLayer.Measurement
             if (source != null && source.isMeasuredValueValid())
             {
                 DotMatrixDisplay NORREFENCntrl = (DotMatrixDisplay)NORREFENControl;
-                // Verbal conversions are read as physical and other channels as raw, rounded to
+                // Verbal conversions are read as raw and other channels as physical, rounded to
                 // the display's decimal places; the format string is not used.
-                source.getValueObject(source.isVerbalConversion() ? ValueObjectType.Physical : ValueObjectType.Raw, NORREFENCntrl.DecimalPlaces, out double val, out string format);
+                source.getValueObject(source.isVerbalConversion() ? ValueObjectType.Raw : ValueObjectType.Physical, NORREFENCntrl.DecimalPlaces, out double val, out string format);
 
                 NORREFENCntrl.Value = val;
             }

@@ -139,6 +139,24 @@ namespace RaceCon.Tests.Measurement
             Assert.Equal(4321, numeric.Value);
         }
 
+        [Fact]
+        public void ANumericShowsThePhysicalValueOfAScaledChannel()
+        {
+            double[] coeffs = mRpm.Coeffs.ToArray();
+            coeffs[1] = 10; // physical = raw / 10
+            mRpm.Coeffs = coeffs;
+            Place(mRpm, new Point(220, 10), typeof(MeasurementNumericElement));
+            var numeric = Control<DotMatrixDisplay>(OpenSheet());
+            mLogger.setConnState(ConnectionState.Connected);
+            mRpm.ActualMeasurementRate = 10;
+            typeof(Channel).GetMethod("AddSample", Members).Invoke(mRpm, new object[] { BitConverter.GetBytes((ushort)4321), 0, false, DateTime.Now, false });
+
+            // The sheet's update timer's step for the numeric.
+            numeric.Tag.GetType().GetMethod("cyclicUpdateData", Members).Invoke(numeric.Tag, null);
+
+            Assert.Equal(432.1, numeric.Value, 6);
+        }
+
         /// <summary>The user types into a box and presses Enter.</summary>
         private static void Enter(Control box, string text)
         {
