@@ -356,7 +356,8 @@ namespace RaceCon.GuiLayer.Measurement
                 if (value > NORREFENCntrl.Maximum)
                     value = NORREFENCntrl.Maximum;
 
-                writeValue(value);
+                mLastStringSet = null; // force refresh
+                ch.writeValue(value, ValueObjectFormat.Raw);
             }
             else // PHYS mode or raw increment
                 ch.IncDecRawValueAndWrite(true);
@@ -389,7 +390,8 @@ namespace RaceCon.GuiLayer.Measurement
                 if (value < NORREFENCntrl.Minimum)
                     value = NORREFENCntrl.Minimum;
 
-                writeValue(value);
+                mLastStringSet = null; // force refresh
+                ch.writeValue(value, ValueObjectFormat.Raw);
             }
             else // PHYS mode or raw increment
                 ch.IncDecRawValueAndWrite(false);
