@@ -34,8 +34,8 @@ namespace RaceCon.GuiLayer
         }
 
         /// <summary>
-        /// Maps each edited channel to its chosen combo index, or to MeasurementRateOff. Channels
-        /// never edited are absent.
+        /// Maps each edited channel to the index of its chosen rate in its own rate list, or to
+        /// MeasurementRateOff. Channels never edited are absent.
         /// </summary>
         internal readonly Dictionary<Channel, int> SelectedChannels = new Dictionary<Channel, int>();
 
@@ -148,8 +148,8 @@ namespace RaceCon.GuiLayer
                 return;
 
             int index = cbDesiredRate.SelectedIndex;
-            // The last item is Off and maps to -2; any other index is stored as it is. Example:
-            // with three rates plus Off, index 3 stores -2 and index 1 stores 1.
+            // The last item is Off and maps to -2; any other rate is stored as its index in each
+            // channel's own rate list. Example: with three rates plus Off, index 3 stores -2.
             if (index == cbDesiredRate.Items.Count - 1)
                 index = MeasurementRateOff;
 
@@ -158,11 +158,13 @@ namespace RaceCon.GuiLayer
             for (int i = 0; i < lstChannels.SelectedItems.Count; i++)
             {
                 Channel channel = (Channel)lstChannels.SelectedItems[i];
-                if (IsChannelValid(channel) != null)
+                if (IsChannelValid(channel) is A2L.DeviceConfiguration deviceConfiguration)
                 {
                     // The choice is applied to every selected channel that has a device
                     // configuration.
-                    SelectedChannels[channel] = index;
+                    SelectedChannels[channel] = index == MeasurementRateOff
+                        ? MeasurementRateOff
+                        : deviceConfiguration.GetMeasurementRates().IndexOf(desiredRateText);
                 }
             }
         }
