@@ -915,7 +915,8 @@ namespace RaceCon.GuiLayer
 								continue; // don't have to process widths/heights here
 
 							// In a multi-command transaction, AutoCellWidth changes on one object
-							// are merged. The first change is held back. Each later change keeps
+							// are merged. The first change is held back when a later one for the
+							// same object follows. Each later change keeps
 							// the first change's [0] entry and takes its own [1] entry. So [40,60]
 							// followed by [55,90] is stored as [40,90].
 							if (TransactionCommands.Count > 1 && valueCmd.Name == "AutoCellWidth")
@@ -923,7 +924,8 @@ namespace RaceCon.GuiLayer
 								if (!autoCellMerge.TryGetValue(valueCmd.Object, out var lastW))
 								{
 									autoCellMerge[valueCmd.Object] = lastW = (int[])valueCmd.NewValue;
-									continue;
+									if (TransactionCommands.Skip(i + 1).OfType<CmdValueChanged>().Any(x => x.Object == valueCmd.Object && x.Name == "AutoCellWidth"))
+										continue;
 								}
 								else
 									valueCmd.NewValue = new[] { lastW[0], ((int[])valueCmd.NewValue)[1] };
