@@ -50,7 +50,7 @@ namespace RaceCon.GuiLayer
             /// <summary>
             /// A hidden FD row (None or a device without CAN FD) yields a data rate of 0.
             /// </summary>
-            public int DataRate => !cmbDataRate.Visible ? 0 : (int)EnumDesc.GetValue<CANDevice.BaudrateData>((string)cmbDataRate.SelectedItem);
+            public int DataRate => Type == CANConfiguration.HWType.None || !CANDevice.Get(Type).CanUseFD ? 0 : (int)EnumDesc.GetValue<CANDevice.BaudrateData>((string)cmbDataRate.SelectedItem);
 
             #endregion
 

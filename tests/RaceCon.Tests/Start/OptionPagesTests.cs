@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using RaceCon.Common;
+using RaceCon.DeviceLayer;
 using RaceCon.GuiLayer;
 using Xunit;
 
@@ -78,6 +80,33 @@ namespace RaceCon.Tests.Start
                 RcSettings.Default.DisplayGridSize = grid;
             }
         }
+
+        [Fact]
+        public void CanPageStoresTheChosenFdDataRateWhileThePageIsNotShown()
+        {
+            CANConfiguration[] saved = RcSettings.Default.CANCfg;
+            RcSettings.Default.CANCfg = null;
+            try
+            {
+                using (var page = CreatePage("OptionCAN"))
+                {
+                    Control grid = page.Controls[0];
+                    Assert.NotEqual(IntPtr.Zero, grid.Handle);
+                    ComboBox[] combos = grid.Controls.OfType<ComboBox>().ToArray();
+                    combos[0].SelectedItem = EnumDesc.GetDescription(CANConfiguration.HWType.Peak);
+                    combos[3].SelectedItem = EnumDesc.GetDescription(CANDevice.BaudrateData._2M);
+                    // the dialog hides a page when another chapter is chosen and applies it on OK all the same
+                    page.Visible = false;
+                    ((IOptionView)page).apply();
+                }
+                Assert.Equal(2000000, RcSettings.Default.CANCfg.Single(x => x.IsActive).DataRate);
+            }
+            finally
+            {
+                RcSettings.Default.CANCfg = saved;
+            }
+        }
+
         [Fact]
         public void LoggerPageMapsTheTelemetryConflictChoiceToTheStoredAnswer()
         {
