@@ -154,7 +154,7 @@ namespace RaceCon.GuiLayer
                     tbRecordingPath.Left = cmbPathWds.Left;
                     tbRecordingPath.Width = cmbPathWds.Width;
                     lblWdsSteamUrlPrefix.Visible = false;
-                    tbRecordingPath.Text = RcSettings.Default.AppLastRecordingPath;
+                    tbRecordingPath.Text = ApplicationPaths.AppLastRecordingPath;
                     tbRecordingPath.TabStop = false;
                     label6.Enabled = nudRecordingCount.Enabled =
                         lblFilenamePattern.Enabled = tbFilenamePattern.Enabled =

@@ -120,7 +120,7 @@ namespace RaceCon.GuiLayer
 					this.tbPath.ReadOnly = true;
 					this.tbPath.PromptText = string.Empty;
 					lblPrefix.Visible = false;
-					this.tbPath.Text = RcSettings.Default.AppLastRecordingPath;
+					this.tbPath.Text = ApplicationPaths.AppLastRecordingPath;
 					break;
 
 				default:     // isRecordingToStream()
