@@ -266,7 +266,13 @@ namespace RaceCon.GuiLayer
                             grfx.DrawLine(linePen, pointTo, new Point(mid, pointTo.Y));
                             grfx.DrawLine(linePen, new Point(mid, pointFrom.Y), new Point(mid, pointTo.Y));
                         }
-                        if (pointFrom.Y > pointTo.Y)
+                        // The double bend ends in a leftward horizontal leg, so its arrow points
+                        // to smaller X.
+                        if (doubleBend)
+                        {
+                            arrowDirection = ArrowDirection.ToEast;
+                        }
+                        else if (pointFrom.Y > pointTo.Y)
                         {
                             arrowDirection = ArrowDirection.ToNorth;
                         }
