@@ -67,6 +67,7 @@ namespace RaceCon.GuiLayer
                     if (element.isChild(hostBoxElement))
                     {
                         TransformationItemCtrl removedCtrl = getTransformationItemControl(element, this);
+                        bool removedFromSheet = removedCtrl != null && removedCtrl.Parent == this;
                         if (removedCtrl != null && removedCtrl.Parent != null)
                         {
                             Control removedControlParent = removedCtrl.Parent;
@@ -74,7 +75,7 @@ namespace RaceCon.GuiLayer
                         }
 
                         // realign
-                        if (removedCtrl != null)
+                        if (removedFromSheet)
                         {
                             foreach (Control ctrl in Controls)
                             {

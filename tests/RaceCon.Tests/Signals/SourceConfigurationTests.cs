@@ -342,6 +342,40 @@ namespace RaceCon.Tests.Signals
                 awm.Element("curve").Elements("value").Select(v => ((double)v.Attribute("x"), (double)v.Attribute("y"))));
         }
 
+        /// <summary>
+        /// Deleting an item inside a pin's source control closes no gap on the pin's sheet: the
+        /// item's position is inside its source, not on the sheet.
+        /// </summary>
+        [Fact]
+        public void Deleting_an_item_of_a_pins_first_source_leaves_the_second_source_in_place()
+        {
+            var pins = new InputChannelsContainer();
+            var pin = new PinAnalog(1);
+            mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
+            pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
+            pin.createTransformations(mLogger);
+            foreach (string name in new[] { "Oil", "Water" })
+            {
+                FromWizard<CharCurveSource>(new CharCurveSource(PinType.Analog, "Curve", string.Empty), pin, name, data =>
+                    Set(data, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 150), new SamplingPoint(4990, 20) })));
+            }
+            using (var form = new Form())
+            {
+                var sheet = new GuiLayer.PinToChannelSheet();
+                typeof(GuiLayer.BaseSheet).GetProperty("BoxElement").SetValue(sheet, pin);
+                form.Controls.Add(sheet);
+                form.Show();
+                var sources = sheet.Controls.OfType<GuiLayer.TransformationItemCtrl>().Where(c => c.HostedBoxElement is CharCurveSource).OrderBy(c => c.Top).ToList();
+                var item = sources[0].Controls.OfType<GuiLayer.TransformationItemCtrl>().OrderBy(c => c.Top).First();
+                int top = sources[1].Top;
+                Assert.True(item.Top < top);
+
+                sheet.ElementUpdate(item.HostedBoxElement, BoxElementAction.Delete);
+
+                Assert.Equal(top, sources[1].Top);
+            }
+        }
+
         [Fact]
         public void A_sources_output_channels_turn_the_loggers_raw_values_into_physical_values_and_back()
         {
