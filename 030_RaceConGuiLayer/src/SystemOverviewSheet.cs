@@ -506,7 +506,7 @@ namespace RaceCon.GuiLayer
             var ctrl = (DeviceCtrl)sender;
 
             //device is not moveable
-            if (!this.mIsMoving || !ctrl.Selected
+            if (!this.mIsMoving || !ctrl.Capture || !ctrl.Selected
                 || e.Button != MouseButtons.Left || ModifierKeys != Keys.None)
                 return;
 
