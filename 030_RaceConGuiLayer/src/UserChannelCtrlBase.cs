@@ -57,7 +57,9 @@ namespace RaceCon.GuiLayer
                 pnlHeader.LabelText = String.IsNullOrEmpty(chl.Description)
                     ? chl.Name
                     : chl.Name + " - " + chl.Description;
-                GetTabPage().Text = BoxElement.Name;
+                BaseTabPage tabPage = GetTabPage();
+                if (tabPage != null)
+                    tabPage.Text = BoxElement.Name;
             }
 
             base.ElementUpdate(element, action);
