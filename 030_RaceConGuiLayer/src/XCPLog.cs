@@ -143,18 +143,20 @@ namespace RaceCon.GuiLayer
         private void tscbDeviceFilter_DropDown(object sender, EventArgs e)
         {
             tscbDeviceFilter.BeginUpdate();
-            // Items are cleared before the index is read, so selIndex is normally -1 here and the
-            // fallback selects the empty entry. The list is rebuilt from destinations seen so far,
-            // so a device only appears once it has logged traffic.
+            // The selected device is read before the items are cleared and selected again after
+            // the rebuild. The list is rebuilt from destinations seen so far, so a device only
+            // appears once it has logged traffic, apart from the one currently selected.
+            var selItem = tscbDeviceFilter.SelectedItem as string;
             tscbDeviceFilter.Items.Clear();
-            var selIndex = tscbDeviceFilter.SelectedIndex;
 
             tscbDeviceFilter.Items.Add(string.Empty);
             lock (mLogList)
             {
                 tscbDeviceFilter.Items.AddRange(Destinations.ToArray());
             }
-            tscbDeviceFilter.SelectedIndex = selIndex < tscbDeviceFilter.Items.Count ? selIndex : 0;
+            if (!string.IsNullOrEmpty(selItem) && !tscbDeviceFilter.Items.Contains(selItem)) tscbDeviceFilter.Items.Add(selItem);
+            var selIndex = selItem != null ? tscbDeviceFilter.Items.IndexOf(selItem) : -1;
+            tscbDeviceFilter.SelectedIndex = selIndex >= 0 ? selIndex : 0;
             tscbDeviceFilter.EndUpdate();
         }
 
