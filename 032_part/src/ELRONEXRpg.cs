@@ -304,8 +304,8 @@ partial class ELRONEXRpg : ReprogHAL
         {
             uint tmp = addressCur + hexFile.pageSize;
             // addressCur advances by a full page each time; the transfer exits once the next page
-            // would reach addressMaxBlkCurr.
-            if (tmp >= addressMaxBlkCurr)
+            // would start past addressMaxBlkCurr.
+            if (tmp > addressMaxBlkCurr)
             {
                 lstServices[7].idxNextService = 8;
             }
