@@ -459,8 +459,8 @@ public abstract class ReprogHAL
                         {
                             pageSize = Convert.ToUInt16(tabConfig[1], 16);
                             sm = 1;
-                            line = ecuconfigStream.ReadLine();
                         };
+                        line = ecuconfigStream.ReadLine();
                         break;
                     case 1:
                         if (tabConfig.Length == 3)
@@ -491,12 +491,12 @@ public abstract class ReprogHAL
                     case 3:
                         if (0 == tabConfig[0].CompareTo("ToolTx"))
                         {
-                            readIdTx = Convert.ToUInt16(tabConfig[1], 16); ;
+                            readIdTx = Convert.ToUInt32(tabConfig[1], 16); ;
                             line = ecuconfigStream.ReadLine();
                         }
                         else if (0 == tabConfig[0].CompareTo("ToolRx"))
                         {
-                            readIdRx = Convert.ToUInt16(tabConfig[1], 16); ;
+                            readIdRx = Convert.ToUInt32(tabConfig[1], 16); ;
                             line = ecuconfigStream.ReadLine();
                         }
                         else if (0 == tabConfig[0].CompareTo("--SeedAndKeyDLL--"))

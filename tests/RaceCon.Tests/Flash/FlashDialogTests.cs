@@ -157,11 +157,13 @@ namespace RaceCon.Tests.Flash
         [InlineData("Application;APPL", "The CAN box is not installed.")]
         // the reprogramming names a block the configuration lacks
         [InlineData("Application;BOOT", "Cannot load full.cnf: ")]
-        public void Update_ms25_runs_the_update_program_on_the_archive_and_shows_its_answer(string reprogramming, string answer)
+        // a title line before the page size is passed over
+        [InlineData("Application;APPL", "The CAN box is not installed.", "MS25 update\nPageSize;100\nAPPL;00010000;0001FFFF")]
+        public void Update_ms25_runs_the_update_program_on_the_archive_and_shows_its_answer(string reprogramming, string answer, string start = "PageSize;100\nAPPL;00010000;0001FFFF")
         {
-            // the configuration: page size, a block, the reprogramming, the CAN ids, the seed-and-key library
+            // the configuration: its start (page size, a block), the reprogramming, the CAN ids, the seed-and-key library
             WriteArchive(
-                ("racecon/full.cnf", "PageSize;100\nAPPL;00010000;0001FFFF\n--ReprogTypes--\n" + reprogramming + "\n--CanIDs--\nToolTx;7E0\nToolRx;7E8\n--SeedAndKeyDLL--\nseedkey.dll\n"),
+                ("racecon/full.cnf", start + "\n--ReprogTypes--\n" + reprogramming + "\n--CanIDs--\nToolTx;7E0\nToolRx;7E8\n--SeedAndKeyDLL--\nseedkey.dll\n"),
                 ("racecon/app.hex", ":020000040001F9\n:10000000000102030405060708090A0B0C0D0E0F78\n:00000001FF\n"),
                 ("racecon/seedkey.dll", "MZ"));
             string shown = null;
