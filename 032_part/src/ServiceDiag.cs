@@ -396,8 +396,13 @@ public abstract class ReprogHAL
         addressCur = ad2load;
 
         nameCurrBlock = block2beRead;
-        // Moves the hex stream to this block's start. The setBaseAddress result is not checked.
-        hexFile.setBaseAddress(ad2load);
+        // Moves the hex stream to this block's start. A block the hex file does not hold from its
+        // start stops the reprogramming.
+        if (!hexFile.setBaseAddress(ad2load))
+        {
+            lasterror = REPROG_HEX_NOK;
+            throw new InvalidDataException(errorList[REPROG_HEX_NOK]);
+        }
     }
 
     protected bool LoadHexFile(string path2File)

@@ -105,7 +105,8 @@ public class hexreader
                                     datalenI = Convert.ToUInt32(datalen, 16);
                                     // The search stops at the first data record that ends past
                                     // address. A record wholly below address is skipped, and a
-                                    // record wholly above it is also taken.
+                                    // record wholly above it is also taken, which then fails the
+                                    // search below.
                                     if ((mem_ptr + datalenI) > address)
                                     {
                                         blockFound = true;
@@ -137,6 +138,12 @@ public class hexreader
 
             if (blockFound)
             {
+                // A record that starts above address means address falls in a gap, so the search
+                // fails.
+                if (address < mem_ptr)
+                {
+                    return false;
+                }
                 // Byte position of address inside the found record. Example: a record at 0x10100
                 // with length 0x10 and address 0x10108 gives 8, so 8 bytes, from data index 16
                 // onward, are kept.
@@ -170,9 +177,9 @@ public class hexreader
                 return true;
             }
         }
-        // Reached when the file is empty or no record covers address; it still reports success.
+        // Reached when the file is empty or no record covers address; it reports failure.
         isValid = true;
-        return true;
+        return false;
     }
     /// <summary>
     /// Copies any carried bytes and then whole data records into dataOut until at least pageSize

@@ -159,6 +159,8 @@ namespace RaceCon.Tests.Flash
         [InlineData("Application;BOOT", "Cannot load full.cnf: ")]
         // a title line before the page size is passed over
         [InlineData("Application;APPL", "The CAN box is not installed.", "MS25 update\nPageSize;100\nAPPL;00010000;0001FFFF")]
+        // the hex file does not hold the block
+        [InlineData("Application;APPL", "Error in hex file loading", "PageSize;100\nAPPL;00020000;0002FFFF")]
         public void Update_ms25_runs_the_update_program_on_the_archive_and_shows_its_answer(string reprogramming, string answer, string start = "PageSize;100\nAPPL;00010000;0001FFFF")
         {
             // the configuration: its start (page size, a block), the reprogramming, the CAN ids, the seed-and-key library
