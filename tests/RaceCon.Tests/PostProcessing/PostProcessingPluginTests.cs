@@ -85,7 +85,7 @@ namespace RaceCon.Tests.PostProcessing
         /// <summary>The example's build: GetRequiredPluginSupport, then PackAndEncrypt over the output folder.</summary>
         private static string Pack(string output, string title)
         {
-            var start = new ProcessStartInfo("xbuild", $"/nologo /v:minimal /p:PluginOutputPath={output} /p:AssemblyTitle={title} 013_RaceConConfigurationPostProcessi/example/PostProcessingExample.proj")
+            var start = new ProcessStartInfo("xbuild", $"/nologo /v:minimal /p:PluginOutputPath={output} /p:AssemblyTitle={title} PostProcessingExample/PostProcessingExample.proj")
             {
                 WorkingDirectory = Root,
                 UseShellExecute = false,

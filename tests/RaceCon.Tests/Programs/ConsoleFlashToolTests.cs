@@ -17,7 +17,7 @@ namespace RaceCon.Tests.Programs
             }
             ProcessStartInfo start = new ProcessStartInfo("mono", "ConsoleFlashTool.exe " + arguments)
             {
-                WorkingDirectory = Path.Combine(root, "007_ConsoleFlashTool", "bin", "Debug", "net48"),
+                WorkingDirectory = Path.Combine(root, "ConsoleFlashTool", "bin", "Debug", "net48"),
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             };
