@@ -132,7 +132,6 @@ namespace Common.GuiLayer.UserControls {
             Controls.Add(mLblCommandsCount);
             Controls.Add(mLbxCommands);
 
-            // Issue 784
             RibbonContentManager.SetSkin(mLbxCommands, "RaceCon Black Standard");
         }
 
