@@ -38,28 +38,27 @@ namespace RaceCon.GuiLayer
             paintParts = (paintParts & ~DataGridViewPaintParts.ContentForeground);
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
             string text = value?.ToString() ?? string.Empty;
-            bool flag = (cellState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected;
+            bool isSelected = (cellState & DataGridViewElementStates.Selected) == DataGridViewElementStates.Selected;
             // Every character advances by the width of 'M'; boxes line up with the text only for a
             // monospaced font.
             float characterWidth = FastColoredTextBox.GetCharSize(cellStyle.Font, 'M').Width;
             // Example: height 26 gives (8 >> 2) + 2 = 4 px below the top.
-            int num = cellBounds.Top + ((cellBounds.Height - 18) >> 2) + 2;
-            float num2 = cellBounds.X;
+            int textTop = cellBounds.Top + ((cellBounds.Height - 18) >> 2) + 2;
+            float x = cellBounds.X;
             using (StringFormat stringFormat = new StringFormat(StringFormatFlags.MeasureTrailingSpaces))
             {
-                string text2 = text;
-                foreach (char c in text2)
+                foreach (char c in text)
                 {
-                    graphics.DrawString(c.ToString(), cellStyle.Font, SystemBrushes.WindowText, num2, num, stringFormat);
+                    graphics.DrawString(c.ToString(), cellStyle.Font, SystemBrushes.WindowText, x, textTop, stringFormat);
                     // The check follows the draw, so one character past the right edge is still
                     // drawn before stopping.
-                    if (cellBounds.Right < num2)
+                    if (cellBounds.Right < x)
                     {
                         break;
                     }
-                    num2 += characterWidth;
+                    x += characterWidth;
                 }
-                DrawDeviceChannelGroups(graphics, text, characterWidth, flag, cellBounds, cellStyle.Font);
+                DrawDeviceChannelGroups(graphics, text, characterWidth, isSelected, cellBounds, cellStyle.Font);
             }
         }
 
@@ -75,22 +74,22 @@ namespace RaceCon.GuiLayer
             {
                 return;
             }
-            int num = cellBounds.Top + ((cellBounds.Height - 18) >> 2);
+            int boxTop = cellBounds.Top + ((cellBounds.Height - 18) >> 2);
             MatchCollection matchCollection = MathFormulaHiglighter.DeviceChannelMatch.Matches(value);
             foreach (Match item in matchCollection)
             {
                 // Example: match at index 4, length 10, char width 7: x = X + 30, width = 69 (69.5
                 // truncated).
-                Rectangle rect = new Rectangle(cellBounds.X + (int)(((float)value.Substring(0, item.Index).Length * characterWidth) + 2f), num + 1, (int)(((float)value.Substring(item.Index, item.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
-                string value2 = item.Groups[1].Value;
-                string value3 = item.Groups[2].Value;
+                Rectangle rect = new Rectangle(cellBounds.X + (int)(((float)value.Substring(0, item.Index).Length * characterWidth) + 2f), boxTop + 1, (int)(((float)value.Substring(item.Index, item.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
+                string prefix = item.Groups[1].Value;
+                string channel = item.Groups[2].Value;
                 // The prefix area spans the prefix plus its two padding spaces. Example: length 3,
                 // width 7 gives 35. The highlight is half a character narrower and the channel
                 // starts at +35.
-                int num2 = (int)(((float)value2.Length + 2f) * characterWidth);
+                int prefixWidth = (int)(((float)prefix.Length + 2f) * characterWidth);
                 using (GraphicsPath path = GraphicLib.RoundRectangle(rect, 3))
                 {
-                    if (((MathSourceCache)base.DataGridView.Tag).Contains(value2, (((BoxElement)pinLessMeasurementSource).Name, value3)))
+                    if (((MathSourceCache)base.DataGridView.Tag).Contains(prefix, (((BoxElement)pinLessMeasurementSource).Name, channel)))
                     {
                         graphics.FillPath(isSelected ? SystemBrushes.ControlDark : SystemBrushes.Control, path);
                     }
@@ -103,15 +102,15 @@ namespace RaceCon.GuiLayer
                     }
                     graphics.DrawPath(isSelected ? SystemPens.ControlDarkDark : SystemPens.ControlDark, path);
                 }
-                Rectangle rect2 = new Rectangle(rect.X, rect.Y, num2 - (int)(characterWidth / 2f), rect.Height);
-                using (GraphicsPath path2 = GraphicLib.RoundRectangle(rect2, 3))
+                Rectangle prefixRect = new Rectangle(rect.X, rect.Y, prefixWidth - (int)(characterWidth / 2f), rect.Height);
+                using (GraphicsPath prefixPath = GraphicLib.RoundRectangle(prefixRect, 3))
                 {
-                    graphics.FillPath(Brushes.LightBlue, path2);
+                    graphics.FillPath(Brushes.LightBlue, prefixPath);
                 }
                 using (StringFormat format = new StringFormat(StringFormatFlags.MeasureTrailingSpaces))
                 {
-                    graphics.DrawString(" " + value2 + " ", font, SystemBrushes.ControlDarkDark, new RectangleF(rect.X, rect.Top + 1, rect.Width, rect.Height), format);
-                    graphics.DrawString(value3, font, Brushes.Blue, new RectangleF(rect.X + num2, rect.Top + 1, rect.Width, rect.Height), format);
+                    graphics.DrawString(" " + prefix + " ", font, SystemBrushes.ControlDarkDark, new RectangleF(rect.X, rect.Top + 1, rect.Width, rect.Height), format);
+                    graphics.DrawString(channel, font, Brushes.Blue, new RectangleF(rect.X + prefixWidth, rect.Top + 1, rect.Width, rect.Height), format);
                 }
             }
         }
