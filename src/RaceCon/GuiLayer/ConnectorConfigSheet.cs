@@ -180,18 +180,18 @@ namespace RaceCon.GuiLayer
                 }
             }
             list = new List<ICmd>();
-            foreach (IConnectorReference item2 in hashSet)
+            foreach (IConnectorReference otherRef in hashSet)
             {
-                list.Add(new CmdValueChanged((BoxElement)item2, "IsDisabled", item2.IsDisabled, true));
+                list.Add(new CmdValueChanged((BoxElement)otherRef, "IsDisabled", otherRef.IsDisabled, true));
             }
             connectorRef = GetConnectorRef(connector);
             list.Add(new CmdValueChanged((BoxElement)connectorRef, "IsDisabled", connectorRef.IsDisabled, false));
             // If any affected element is invisible or protected, nothing is pushed. UpdateData
             // resets the combo to the still-enabled variant before the warning shows.
-            foreach (ICmd item3 in list)
+            foreach (ICmd cmd in list)
             {
-                BoxElement @object = ((CmdValueChanged)item3).Object;
-                if (!@object.isObjectVisible(true) || @object.IsProtected(true))
+                BoxElement element = ((CmdValueChanged)cmd).Object;
+                if (!element.isObjectVisible(true) || element.IsProtected(true))
                 {
                     updateData = true;
                     onIdle(0u);
@@ -241,14 +241,14 @@ namespace RaceCon.GuiLayer
                 tlpMain.Controls.Add(comboBoxImage);
                 tlpMain.SetCellPosition(comboBoxImage, new TableLayoutPanelCellPosition(1, iConfigurableConnectors));
                 text = ((activeConnectorIdx < 0) ? null : value[activeConnectorIdx].Description);
-                Label label2 = new Label
+                Label descriptionLabel = new Label
                 {
                     Text = text,
                     Padding = LeftPad,
                     AutoSize = true
                 };
-                tlpMain.Controls.Add(label2);
-                tlpMain.SetCellPosition(label2, new TableLayoutPanelCellPosition(2, iConfigurableConnectors));
+                tlpMain.Controls.Add(descriptionLabel);
+                tlpMain.SetCellPosition(descriptionLabel, new TableLayoutPanelCellPosition(2, iConfigurableConnectors));
             }
         }
 
@@ -295,16 +295,14 @@ namespace RaceCon.GuiLayer
                 IList<IConnector> value = ConfigurableConnectors[iConfigurableConnectors].Value;
                 int activeConnectorIdx = GetActiveConnectorIdx(value);
                 Label label = (Label)tlpMain.GetControlFromPosition(0, iConfigurableConnectors);
-                Label label2 = label;
-                string text2 = ((activeConnectorIdx < 0) ? ConfigurableConnectors[iConfigurableConnectors].Key : (Text = value[activeConnectorIdx].Additional));
-                label2.Text = text2;
+                label.Text = ((activeConnectorIdx < 0) ? ConfigurableConnectors[iConfigurableConnectors].Key : (Text = value[activeConnectorIdx].Additional));
                 ComboBox comboBox = (ComboBox)tlpMain.GetControlFromPosition(1, iConfigurableConnectors);
                 comboBox.SelectedIndex = activeConnectorIdx;
                 // Item colours depend on protection and license state, so the combo is repainted
                 // even when the index is unchanged.
                 comboBox.Invalidate();
-                Label label3 = (Label)tlpMain.GetControlFromPosition(2, iConfigurableConnectors);
-                label3.Text = ((activeConnectorIdx >= 0) ? value[activeConnectorIdx].Description : null);
+                Label descriptionLabel = (Label)tlpMain.GetControlFromPosition(2, iConfigurableConnectors);
+                descriptionLabel.Text = ((activeConnectorIdx >= 0) ? value[activeConnectorIdx].Description : null);
             }
         }
 
