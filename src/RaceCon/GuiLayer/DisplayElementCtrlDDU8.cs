@@ -707,7 +707,7 @@ namespace RaceCon.GuiLayer
 					 channel = ele.getValueChannel();
 				}
 
-				PaintEventArgs e2 = new PaintEventArgs(e.Graphics, ClientRectangle);
+				PaintEventArgs paintArgs = new PaintEventArgs(e.Graphics, ClientRectangle);
 
 				// While a picture is being sized it is drawn as solid black instead of the
 				// rendered image.
@@ -721,7 +721,7 @@ namespace RaceCon.GuiLayer
 				}
 				else
 				{
-					Element.OnPaint(e2, channel, XmlDisplayElementBase.DecoStyleType.Standard, mDisplayFactor);
+					Element.OnPaint(paintArgs, channel, XmlDisplayElementBase.DecoStyleType.Standard, mDisplayFactor);
 				}
 			}
 
