@@ -36,12 +36,12 @@ namespace RaceCon.GuiLayer
     {
       foreach (Control control in controls)
       {
-        var control2 = control.Tag as NORREFENBase;
-        if (control2 != null && control2.MeasurementElement != null)
+        var norrefenBase = control.Tag as NORREFENBase;
+        if (norrefenBase != null && norrefenBase.MeasurementElement != null)
         {
           // Controls inside a container list element are left out, but their children are still
           // searched below.
-          if (!(control2.MeasurementElement.Parent is MeasurementContainerListElement))
+          if (!(norrefenBase.MeasurementElement.Parent is MeasurementContainerListElement))
           {
             mSortedControls.Add(control);
           }
