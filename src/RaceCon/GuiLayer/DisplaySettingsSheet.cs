@@ -89,14 +89,14 @@ namespace RaceCon.GuiLayer
 
             pnlHeader.HeaderImage = platform.getImageSmall3D();
 
-            // #357742: hide channel based configuration when not supported
+            // hide channel based configuration when not supported
             if (!mGroupDisplay.SupportsChannelBasedDisplaySwitch)
             {
                 lblPageSwitchChannel.Visible = false;
                 cmbPageSwitchChannel.Visible = false;
             }
 
-            // #350690: hide channel based brightness settings when not supported
+            // hide channel based brightness settings when not supported
 
             if (!mGroupDisplay.SupportsChannelBasedBrightnessSwitch)
             {
@@ -212,7 +212,7 @@ namespace RaceCon.GuiLayer
                 var cl = new List<ICmd>();
                 cl.Add(new CmdValueChanged(mGroupDisplay, "DisplaySwitch", mGroupDisplay.DisplaySwitch, cmbDisplaySwitch.Text.GetValue<DisplaySwitches>()));
 
-                // #352405 avoid unnecessary change of config, for example :
+                // avoid unnecessary change of config, for example :
                 // - user changes to Threshold-based ; then to SE-based ; then back to Threshold-based (e.g. ERC)
                 // - affected config flags remain from the earlier Theshold-based mode, and are written out to the device anyway
                 // - setting PageSwitch to null before the switch code is run : protects config from clutter
@@ -275,7 +275,7 @@ namespace RaceCon.GuiLayer
         private void CmbEditButtonClicked(object sender, EventArgs e)
         {
             var p = sender as ComboBoxEdit;
-            //BUGTRACK/NCRISSUE000263176/INCIDENT462220: Clicking the Hardware Brows or Edit buttons throw exceptions as sender is null
+            // Clicking the Hardware Brows or Edit buttons throw exceptions as sender is null
             var p2 = p?.SelectedItem as BoxElement;
             // A missing sender or a selection that is not a BoxElement counts as no edit.
             var editingRequested = p2?.RequestEditing(sender) ?? false;
