@@ -276,9 +276,9 @@ namespace RaceCon.GuiLayer
         {
             var p = sender as ComboBoxEdit;
             // Clicking the Hardware Brows or Edit buttons throw exceptions as sender is null
-            var p2 = p?.SelectedItem as BoxElement;
+            var selectedElement = p?.SelectedItem as BoxElement;
             // A missing sender or a selection that is not a BoxElement counts as no edit.
-            var editingRequested = p2?.RequestEditing(sender) ?? false;
+            var editingRequested = selectedElement?.RequestEditing(sender) ?? false;
 
             // The edited element can appear in any of the channel combos, so all of them are
             // redrawn.
