@@ -328,7 +328,6 @@ namespace RaceCon.Common
             public string getNearestUnitGroupFromUnitName(ref string unitShortName)
             {
                 // special handling for twice handwritten ISO mistypes
-                // issue J1939-Error-example_Milestone 3.pos
                 StringBuilder sb = new StringBuilder(unitShortName.ToLower());
 
                 // A character above 255 right after "m/s" is treated as a mangled superscript two.
@@ -337,7 +336,6 @@ namespace RaceCon.Common
                     sb = new StringBuilder("m/s²");
                 }
 
-                // issue J1939-Error-example_Milestone 4.pos
                 if (unitShortName.EndsWith("/s") && unitShortName[0] > 255 && unitShortName.Length == 3)
                 {
                     sb = new StringBuilder("°/s");
