@@ -2747,7 +2747,7 @@ namespace RaceCon.GuiLayer
 				// process channels which have a new measuring rate and are webserver only
 				base.CheckAndProcessRateAvailability( dlg.ChangedChannels );
 
-				// Hack for update the associated MeasurementElements - need to be changed for instant applying (see bsc#6997 bsc#5205 for details)
+				// Hack for update the associated MeasurementElements - need to be changed for instant applying
 				foreach( var mes in base.BoxElement.getBoxElementList<MeasurementZGChartElement>() )
 				{
 					// Chart elements are pushed through ElementUpdate so new rates reach them, and
