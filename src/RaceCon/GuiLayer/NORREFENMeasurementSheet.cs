@@ -2139,10 +2139,10 @@ namespace RaceCon.GuiLayer
 				lookup[mb[i].ShortCut] = mb[i];
 			}
 
-			var mb2 = BoxElement.getBoxElementList<MeasurementLoggerMacro>();
-			for( int i = mb2.Count - 1; i >= 0; i-- )
+			var loggerMacros = BoxElement.getBoxElementList<MeasurementLoggerMacro>();
+			for( int i = loggerMacros.Count - 1; i >= 0; i-- )
 			{
-				lookup[mb2[i].ShortCut] = mb2[i];
+				lookup[loggerMacros[i].ShortCut] = loggerMacros[i];
 			}
 
 			foreach( var item in lookup )
