@@ -44,13 +44,13 @@ namespace RaceCon.GuiLayer
         {
             // The buffer sizes are queried first so the arrays are large enough for the
             // QueryDisplayConfig call.
-            Interop.GetDisplayConfigBufferSizes(Interop.QueryDisplayFlags.DatabaseCurrent, out var cnt1, out var cnt2);
+            Interop.GetDisplayConfigBufferSizes(Interop.QueryDisplayFlags.DatabaseCurrent, out var pathCount, out var modeCount);
 
-            var arr1 = new Interop.DisplayConfigPathInfo[cnt1];
-            var arr2 = new Interop.DisplayConfigModeInfo[cnt2];
-            Interop.QueryDisplayConfig(Interop.QueryDisplayFlags.DatabaseCurrent, out cnt1, arr1, out cnt2, arr2, out Interop.DisplayConfigTopologyId _);
+            var paths = new Interop.DisplayConfigPathInfo[pathCount];
+            var modes = new Interop.DisplayConfigModeInfo[modeCount];
+            Interop.QueryDisplayConfig(Interop.QueryDisplayFlags.DatabaseCurrent, out pathCount, paths, out modeCount, modes, out Interop.DisplayConfigTopologyId _);
             // Only Source mode entries carry desktop position and size; other entries are skipped.
-            foreach (var modeInfo in arr2)
+            foreach (var modeInfo in modes)
             {
                 if (modeInfo.infoType == Interop.DisplayConfigModeInfoType.Source)
                 {
