@@ -105,13 +105,13 @@ namespace RaceCon.Model
 		public bool removeLink(sId src, sId target)
 		{
 			var link = new Link(src, target);
-			bool removed1, removed2;
-			List<Link> linkList;
-			removed1 = Links.TryGetValue(src, out linkList) && linkList.Remove(link);
-			List<Link> linkList2;
-			removed2 = Links.TryGetValue(target, out linkList2) && linkList2.Remove(link);
+			bool removedAtSource, removedAtTarget;
+			List<Link> sourceLinks;
+			removedAtSource = Links.TryGetValue(src, out sourceLinks) && sourceLinks.Remove(link);
+			List<Link> targetLinks;
+			removedAtTarget = Links.TryGetValue(target, out targetLinks) && targetLinks.Remove(link);
 			// True if either end held the link; reversed arguments remove it as well.
-			return removed1 | removed2;
+			return removedAtSource | removedAtTarget;
 		}
 
 	    public bool Contains(Link link)
