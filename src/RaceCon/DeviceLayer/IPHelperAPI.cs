@@ -145,7 +145,7 @@ namespace RaceCon.DeviceLayer
 								{
 								byte[] subnetMaskBytes = ip.IPv4Mask.GetAddressBytes();
 								byte[] ReceivedIPBytes = ip.Address.GetAddressBytes();
-								bool found2 = true;
+								bool sameSubnet = true;
 
 								for (j = 0; j < refAdrBytes.Length; j++)
 									{
@@ -154,11 +154,11 @@ namespace RaceCon.DeviceLayer
 									byte SubnetCalc = (byte)(ReceivedIPBytes[j] & isSubnetBit);  // Get received subnet address
 									if (isSubnetCalc != SubnetCalc)
 										{            // Check if the subnets are equal, if a false occurs terminate for
-										found2 = false;
+										sameSubnet = false;
 										break;
 										}
 									}
-								if (found2)
+								if (sameSubnet)
 									return true;			// return true if subnet is available and found
 								}
 							}
