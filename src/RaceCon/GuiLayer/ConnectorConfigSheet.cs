@@ -147,8 +147,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private int GetActiveConnectorIdx(IList<IConnector> connectors)
         {
-            int num = connectors.FindIndex((IConnector x) => !ConnectorRefs.First((IConnectorReference y) => y.ConnectorId == x.ConnectorId).IsDisabled);
-            return num;
+            return connectors.FindIndex((IConnector x) => !ConnectorRefs.First((IConnectorReference y) => y.ConnectorId == x.ConnectorId).IsDisabled);
         }
 
         /// <summary>
@@ -162,8 +161,8 @@ namespace RaceCon.GuiLayer
                 return;
             }
             IConnector connector = (IConnector)((ImageEntry)((ComboBox)sender).SelectedItem).Tag;
-            List<ICmd> list = new List<ICmd>();
-            HashSet<IConnectorReference> hashSet = new HashSet<IConnectorReference>();
+            List<ICmd> cmds = new List<ICmd>();
+            HashSet<IConnectorReference> refsToDisable = new HashSet<IConnectorReference>();
             IConnectorReference connectorRef;
             // For every group the chosen variant uses, each other enabled variant gets a disable
             // command. The HashSet keeps a variant shared by several groups from being disabled
@@ -171,24 +170,24 @@ namespace RaceCon.GuiLayer
             string[] usedConnectors = connector.GetUsedConnectors();
             foreach (string _connector in usedConnectors)
             {
-                IEnumerable<IConnector> enumerable = from x in ConfigurableConnectors.First((KeyValuePair<string, IList<IConnector>> x) => x.Key == _connector).Value
+                IEnumerable<IConnector> otherVariants = from x in ConfigurableConnectors.First((KeyValuePair<string, IList<IConnector>> x) => x.Key == _connector).Value
                                                      where x.ConnectorId != connector.ConnectorId && !GetConnectorRef(x).IsDisabled
                                                      select x;
-                foreach (IConnector item in enumerable)
+                foreach (IConnector item in otherVariants)
                 {
-                    hashSet.Add(GetConnectorRef(item));
+                    refsToDisable.Add(GetConnectorRef(item));
                 }
             }
-            list = new List<ICmd>();
-            foreach (IConnectorReference otherRef in hashSet)
+            cmds = new List<ICmd>();
+            foreach (IConnectorReference otherRef in refsToDisable)
             {
-                list.Add(new CmdValueChanged((BoxElement)otherRef, "IsDisabled", otherRef.IsDisabled, true));
+                cmds.Add(new CmdValueChanged((BoxElement)otherRef, "IsDisabled", otherRef.IsDisabled, true));
             }
             connectorRef = GetConnectorRef(connector);
-            list.Add(new CmdValueChanged((BoxElement)connectorRef, "IsDisabled", connectorRef.IsDisabled, false));
+            cmds.Add(new CmdValueChanged((BoxElement)connectorRef, "IsDisabled", connectorRef.IsDisabled, false));
             // If any affected element is invisible or protected, nothing is pushed. UpdateData
             // resets the combo to the still-enabled variant before the warning shows.
-            foreach (ICmd cmd in list)
+            foreach (ICmd cmd in cmds)
             {
                 BoxElement element = ((CmdValueChanged)cmd).Object;
                 if (!element.isObjectVisible(true) || element.IsProtected(true))
@@ -201,7 +200,7 @@ namespace RaceCon.GuiLayer
             }
             // All commands go into one CmdActionList, so a single undo restores the previous
             // variant.
-            CmdStack.add(new CmdActionList(list, Resources.strConnectorConfigChanged));
+            CmdStack.add(new CmdActionList(cmds, Resources.strConnectorConfigChanged));
         }
 
         /// <summary>
@@ -212,14 +211,14 @@ namespace RaceCon.GuiLayer
         {
             for (int iConfigurableConnectors = 0; iConfigurableConnectors < ConfigurableConnectors.Count; iConfigurableConnectors++)
             {
-                IList<IConnector> value = ConfigurableConnectors[iConfigurableConnectors].Value;
-                List<ImageEntry> list = new List<ImageEntry>();
-                foreach (IConnector connector in value)
+                IList<IConnector> connectors = ConfigurableConnectors[iConfigurableConnectors].Value;
+                List<ImageEntry> entries = new List<ImageEntry>();
+                foreach (IConnector connector in connectors)
                 {
-                    list.Add(new ImageEntry(GetConnectorRef(connector), connector));
+                    entries.Add(new ImageEntry(GetConnectorRef(connector), connector));
                 }
-                int activeConnectorIdx = GetActiveConnectorIdx(value);
-                string text = ((activeConnectorIdx >= 0) ? (Text = value[activeConnectorIdx].Additional) : ConfigurableConnectors[iConfigurableConnectors].Key);
+                int activeConnectorIdx = GetActiveConnectorIdx(connectors);
+                string text = ((activeConnectorIdx >= 0) ? (Text = connectors[activeConnectorIdx].Additional) : ConfigurableConnectors[iConfigurableConnectors].Key);
                 Label label = new Label
                 {
                     Text = text,
@@ -233,14 +232,14 @@ namespace RaceCon.GuiLayer
                     DropDownStyle = ComboBoxStyle.DropDownList,
                     Dock = DockStyle.Top
                 };
-                comboBoxImage.Items.AddRange(list.Cast<object>().ToArray());
+                comboBoxImage.Items.AddRange(entries.Cast<object>().ToArray());
                 // The selection is set before the handler is attached, so the initial value
                 // records no command.
                 comboBoxImage.SelectedIndex = activeConnectorIdx;
                 comboBoxImage.SelectedIndexChanged += CmbConnector_SelectedIndexChanged;
                 tlpMain.Controls.Add(comboBoxImage);
                 tlpMain.SetCellPosition(comboBoxImage, new TableLayoutPanelCellPosition(1, iConfigurableConnectors));
-                text = ((activeConnectorIdx < 0) ? null : value[activeConnectorIdx].Description);
+                text = ((activeConnectorIdx < 0) ? null : connectors[activeConnectorIdx].Description);
                 Label descriptionLabel = new Label
                 {
                     Text = text,
@@ -292,17 +291,17 @@ namespace RaceCon.GuiLayer
         {
             for (int iConfigurableConnectors = 0; iConfigurableConnectors < ConfigurableConnectors.Count; iConfigurableConnectors++)
             {
-                IList<IConnector> value = ConfigurableConnectors[iConfigurableConnectors].Value;
-                int activeConnectorIdx = GetActiveConnectorIdx(value);
+                IList<IConnector> connectors = ConfigurableConnectors[iConfigurableConnectors].Value;
+                int activeConnectorIdx = GetActiveConnectorIdx(connectors);
                 Label label = (Label)tlpMain.GetControlFromPosition(0, iConfigurableConnectors);
-                label.Text = ((activeConnectorIdx < 0) ? ConfigurableConnectors[iConfigurableConnectors].Key : (Text = value[activeConnectorIdx].Additional));
+                label.Text = ((activeConnectorIdx < 0) ? ConfigurableConnectors[iConfigurableConnectors].Key : (Text = connectors[activeConnectorIdx].Additional));
                 ComboBox comboBox = (ComboBox)tlpMain.GetControlFromPosition(1, iConfigurableConnectors);
                 comboBox.SelectedIndex = activeConnectorIdx;
                 // Item colours depend on protection and license state, so the combo is repainted
                 // even when the index is unchanged.
                 comboBox.Invalidate();
                 Label descriptionLabel = (Label)tlpMain.GetControlFromPosition(2, iConfigurableConnectors);
-                descriptionLabel.Text = ((activeConnectorIdx >= 0) ? value[activeConnectorIdx].Description : null);
+                descriptionLabel.Text = ((activeConnectorIdx >= 0) ? connectors[activeConnectorIdx].Description : null);
             }
         }
 
