@@ -85,7 +85,7 @@ internal class EntryMapper
 	{
 		// The generic method has to be invoked through reflection, since the generated type is
 		// known only at run time.
-		var classObject = (object)ExtensionCopyToMethodInfo.Invoke(null, new object[]{ entryData, InvertEndianness });
+		var classObject = ExtensionCopyToMethodInfo.Invoke(null, new object[]{ entryData, InvertEndianness });
 		var entry = new FileIndexEntry();
 
         classObject.CopyAllPossibleFieldsTo<object>(entry);
