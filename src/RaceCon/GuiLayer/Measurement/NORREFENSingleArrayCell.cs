@@ -234,8 +234,8 @@ namespace RaceCon.GuiLayer.Measurement
       if (base.setPropertyMEAS (element, name, valueNew, ref valueOld))
         return true;
 
-      MeasurementSingleArrayCell num = mMeasurementElement as MeasurementSingleArrayCell;
-      if (num == null)
+      MeasurementSingleArrayCell sac = mMeasurementElement as MeasurementSingleArrayCell;
+      if (sac == null)
         return false;
 
       switch (name)
@@ -245,106 +245,106 @@ namespace RaceCon.GuiLayer.Measurement
         // Both the control's name and the model's name map to the same model property, so a change
         // coming from either side lands here.
         case "DecimalCount":
-          valueOld = num.DecimalPlaces;
+          valueOld = sac.DecimalPlaces;
           // Convert.ToUInt32 accepts the byte value that the control side uses as well as an int.
-          num.DecimalPlaces = Convert.ToUInt32(valueNew);
+          sac.DecimalPlaces = Convert.ToUInt32(valueNew);
           break;
         //  TextAuswahl
         case "DescriptionTextAlignment":
         // DescriptionTextAlignment on the control corresponds to TextAlign on the model.
         case "TextAlign":
-          valueOld = num.TextAlign;
-          num.TextAlign = (System.Drawing.ContentAlignment)valueNew;
+          valueOld = sac.TextAlign;
+          sac.TextAlign = (System.Drawing.ContentAlignment)valueNew;
           break;
         case "UnitTextAlignment":
-          valueOld = num.UnitTextAlignment;
-          num.UnitTextAlignment = (System.Drawing.ContentAlignment)valueNew;
+          valueOld = sac.UnitTextAlignment;
+          sac.UnitTextAlignment = (System.Drawing.ContentAlignment)valueNew;
           break;
         case "TextAlignment":
-          valueOld = num.TextAlignment;
-          num.TextAlignment = (System.Windows.Forms.HorizontalAlignment)valueNew;
+          valueOld = sac.TextAlignment;
+          sac.TextAlignment = (System.Windows.Forms.HorizontalAlignment)valueNew;
           break;
         //  Value-Format (gleich in allen MeasurementNumericElement ...)
         case "Format":
-          valueOld = num.Format;
-          num.Format = (ValueObjectType)valueNew;
+          valueOld = sac.Format;
+          sac.Format = (ValueObjectType)valueNew;
           break;
         //  Text in "Title"
         case "Description":
         // Description on the control corresponds to Title on the model.
         case "Title":
-          valueOld = num.Title;
-          num.Title = (string)valueNew;
+          valueOld = sac.Title;
+          sac.Title = (string)valueNew;
           break;
         //  Text in "Unit"
         case "Unit":
-          valueOld = num.Unit;
-          num.Unit = (string)valueNew;
+          valueOld = sac.Unit;
+          sac.Unit = (string)valueNew;
           break;
         //  Schriftart
         case "Font":
-          valueOld = num.Font;
-          num.Font = (System.Drawing.Font)valueNew;
+          valueOld = sac.Font;
+          sac.Font = (System.Drawing.Font)valueNew;
           break;
         //  Auto Fontsize
         case "FontAutoSize":
-          valueOld = num.FontAutoSize;
-          num.FontAutoSize = (bool)valueNew;
+          valueOld = sac.FontAutoSize;
+          sac.FontAutoSize = (bool)valueNew;
           break;
         //  Text: Unit
         case "UnitWidth":
         // UnitWidth on the control is stored as the second entry of AutoCellWidth on the model.
         case "AutoCellWidth[1]":
-          valueOld = num.AutoCellWidth [1];
+          valueOld = sac.AutoCellWidth [1];
           // A fresh two-element array is assigned rather than writing into the existing one, so
           // the AutoCellWidth setter runs. The description width at index 0 is carried over
           // unchanged.
-          num.AutoCellWidth = new int [] { num.AutoCellWidth [0], (int)valueNew };
+          sac.AutoCellWidth = new int [] { sac.AutoCellWidth [0], (int)valueNew };
           break;
         //  Text: Description
         case "DescriptionWidth":
         // DescriptionWidth on the control is stored as the first entry of AutoCellWidth on the
         // model.
         case "AutoCellWidth[0]":
-          valueOld = num.AutoCellWidth [0];
+          valueOld = sac.AutoCellWidth [0];
           // Mirrors the unit case: index 1 is kept and only index 0 is replaced, again through a
           // new array so the setter sees the change.
-          num.AutoCellWidth = new int [] { (int)valueNew, num.AutoCellWidth [1] };
+          sac.AutoCellWidth = new int [] { (int)valueNew, sac.AutoCellWidth [1] };
           break;
         //  Alarm-Blinking
         case "AlarmBlinking":
-          valueOld = num.AlarmBlinking;
-          num.AlarmBlinking = (bool)valueNew;
+          valueOld = sac.AlarmBlinking;
+          sac.AlarmBlinking = (bool)valueNew;
           break;
         //  Alarm-Low-Enabled
         case "AlarmLowEnabled":
-          valueOld = num.AlarmLowEnabled;
-          num.AlarmLowEnabled = (bool)valueNew;
+          valueOld = sac.AlarmLowEnabled;
+          sac.AlarmLowEnabled = (bool)valueNew;
           break;
         //  Alarm-High-Enabled
         case "AlarmHighEnabled":
-          valueOld = num.AlarmHighEnabled;
-          num.AlarmHighEnabled = (bool)valueNew;
+          valueOld = sac.AlarmHighEnabled;
+          sac.AlarmHighEnabled = (bool)valueNew;
           break;
         //  Alarm-Low
         case "AlarmLow":
-          valueOld = num.AlarmLow;
-          num.AlarmLow = (double)valueNew;
+          valueOld = sac.AlarmLow;
+          sac.AlarmLow = (double)valueNew;
           break;
         //  Alarm-High
         case "AlarmHigh":
-          valueOld = num.AlarmHigh;
-          num.AlarmHigh = (double)valueNew;
+          valueOld = sac.AlarmHigh;
+          sac.AlarmHigh = (double)valueNew;
           break;
         //  Alarm-High-Color
         case "AlarmHighColor":
-          valueOld = num.AlarmHighColor;
-          num.AlarmHighColor = (System.Drawing.Color)valueNew;
+          valueOld = sac.AlarmHighColor;
+          sac.AlarmHighColor = (System.Drawing.Color)valueNew;
           break;
         //  Alarm-Low-Color
         case "AlarmLowColor":
-          valueOld = num.AlarmLowColor;
-          num.AlarmLowColor = (System.Drawing.Color)valueNew;
+          valueOld = sac.AlarmLowColor;
+          sac.AlarmLowColor = (System.Drawing.Color)valueNew;
           break;
         default:
           // Returning false tells the caller the name was not handled here.
