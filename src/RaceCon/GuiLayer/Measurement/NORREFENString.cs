@@ -100,8 +100,8 @@ namespace RaceCon.GuiLayer.Measurement
                 return true;
             }
 
-            var element1 = this.mMeasurementElement as MeasurementStringElement;
-            if (element1 == null)
+            var stringElement = this.mMeasurementElement as MeasurementStringElement;
+            if (stringElement == null)
             {
                 return false;
             }
@@ -111,40 +111,40 @@ namespace RaceCon.GuiLayer.Measurement
                 // Each case stores the previous element value in valueOld before assigning, so the
                 // caller can restore it; the casts throw if valueNew has another type.
                 case "FontAutoSize":
-                    valueOld = element1.FontAutoSize;
-                    element1.FontAutoSize = (bool)valueNew;
+                    valueOld = stringElement.FontAutoSize;
+                    stringElement.FontAutoSize = (bool)valueNew;
                     return true;
 
                 // Description and Title are two names for the same element property, as are
                 // DescriptionTextAlignment/TextAlign and DescriptionWidth/AutoCellWidth[0].
                 case "Description":
                 case "Title":
-                    valueOld = element1.Title;
-                    element1.Title = (string)valueNew;
+                    valueOld = stringElement.Title;
+                    stringElement.Title = (string)valueNew;
                     return true;
 
                 case "TextAlignment":
-                    valueOld = element1.TextAlignment;
-                    element1.TextAlignment = (HorizontalAlignment)valueNew;
+                    valueOld = stringElement.TextAlignment;
+                    stringElement.TextAlignment = (HorizontalAlignment)valueNew;
                     return true;
 
                 case "DescriptionTextAlignment":
                 case "TextAlign":
-                    valueOld = element1.TextAlign;
-                    element1.TextAlign = (ContentAlignment)valueNew;
+                    valueOld = stringElement.TextAlign;
+                    stringElement.TextAlign = (ContentAlignment)valueNew;
                     return true;
 
                 case "Font":
-                    valueOld = element1.Font;
-                    element1.Font = (Font)valueNew;
+                    valueOld = stringElement.Font;
+                    stringElement.Font = (Font)valueNew;
                     return true;
 
                 case "DescriptionWidth":
                 case "AutoCellWidth[0]":
-                    valueOld = element1.AutoCellWidth[0];
+                    valueOld = stringElement.AutoCellWidth[0];
                     // The whole AutoCellWidth array is replaced by one holding only the new first
                     // width.
-                    element1.AutoCellWidth = new int[] { (int)valueNew };
+                    stringElement.AutoCellWidth = new int[] { (int)valueNew };
                     return true;
             }
 
@@ -158,8 +158,8 @@ namespace RaceCon.GuiLayer.Measurement
                 return true;
             }
 
-            var ctrl1 = this.mNORREFENControl as DescribedTextBox;
-            if (ctrl1 == null)
+            var textBox = this.mNORREFENControl as DescribedTextBox;
+            if (textBox == null)
             {
                 return false;
             }
@@ -167,43 +167,43 @@ namespace RaceCon.GuiLayer.Measurement
             switch (name)
             {
                 case "FontAutoSize":
-                    valueOld = ctrl1.FontAutoSize;
-                    ctrl1.FontAutoSize = (bool)valueNew;
+                    valueOld = textBox.FontAutoSize;
+                    textBox.FontAutoSize = (bool)valueNew;
                     return true;
 
                 case "Description":
                 case "Title":
-                    valueOld = ctrl1.Description;
-                    ctrl1.Description = (string)valueNew;
+                    valueOld = textBox.Description;
+                    textBox.Description = (string)valueNew;
                     return true;
 
                 case "TextAlignment":
-                    valueOld = ctrl1.TextAlignment;
-                    ctrl1.TextAlignment = (HorizontalAlignment)valueNew;
+                    valueOld = textBox.TextAlignment;
+                    textBox.TextAlignment = (HorizontalAlignment)valueNew;
                     return true;
 
                 case "DescriptionTextAlignment":
                 case "TextAlign":
-                    valueOld = ctrl1.DescriptionTextAlignment;
-                    ctrl1.DescriptionTextAlignment = (ContentAlignment)valueNew;
+                    valueOld = textBox.DescriptionTextAlignment;
+                    textBox.DescriptionTextAlignment = (ContentAlignment)valueNew;
                     return true;
 
                 case "Font":
-                    valueOld = ctrl1.Font;
-                    ctrl1.Font = (Font)valueNew;
+                    valueOld = textBox.Font;
+                    textBox.Font = (Font)valueNew;
                     return true;
 
                 case "DescriptionWidth":
                 case "AutoCellWidth[0]":
-                    valueOld = ctrl1.DescriptionWidth;
-                    ctrl1.DescriptionWidth = (int)valueNew;
+                    valueOld = textBox.DescriptionWidth;
+                    textBox.DescriptionWidth = (int)valueNew;
                     return true;
 
                 // MaxLength exists only on the control; on the element side it comes from the
                 // linked characteristic.
                 case "MaxLength":
-                    valueOld = ctrl1.MaxLength;
-                    ctrl1.MaxLength = (int)valueNew;
+                    valueOld = textBox.MaxLength;
+                    textBox.MaxLength = (int)valueNew;
                     return true;
             }
 
