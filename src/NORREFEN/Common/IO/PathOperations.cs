@@ -40,8 +40,7 @@ namespace NORREFEN.Common.IO
             var combinedPath = Path.Combine(relativeRoot, relativePath);
             // The Uri round trip and GetFullPath resolve ".." segments, so "C:\Dir" with
             // "..\x.txt" gives "C:\x.txt".
-            var fullPath = Path.GetFullPath(new Uri(combinedPath).LocalPath);
-            return fullPath;
+            return Path.GetFullPath(new Uri(combinedPath).LocalPath);
         }
         public static string AddTraiilingDirectorySeparator(string path)
         {
