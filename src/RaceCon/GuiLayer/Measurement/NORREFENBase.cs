@@ -648,8 +648,7 @@ namespace RaceCon.GuiLayer.Measurement
                     if (toChange != null)
                     {
                         toChange.Add(new MeasChannelAndRate((IMeasurement)currentlyReferencedElement, (int)mMeasurementElement.DesiredMeasurementRate));
-                        var ret = toChange.Count > 0;
-                        return ret;
+                        return toChange.Count > 0;
                     }
                 }
             }
