@@ -314,11 +314,11 @@ namespace NORREFEN.Ixdalin.Controls
                 foreach (var s in ScaleColorSegments)
                 {
                     if (!s.Visible || s.ValueEnd <= s.ValueStart) continue;
-                    var a = FillRectangle(scale, s.ValueEnd);
-                    var b0 = FillRectangle(scale, s.ValueStart);
+                    var endFill = FillRectangle(scale, s.ValueEnd);
+                    var startFill = FillRectangle(scale, s.ValueStart);
                     var r = Orientation == Orientation.Horizontal
-                        ? new RectangleF(b0.Right, scale.Y, a.Right - b0.Right, scale.Height)
-                        : new RectangleF(scale.X, a.Y, scale.Width, b0.Y - a.Y);
+                        ? new RectangleF(startFill.Right, scale.Y, endFill.Right - startFill.Right, scale.Height)
+                        : new RectangleF(scale.X, endFill.Y, scale.Width, startFill.Y - endFill.Y);
                     using (var br = new SolidBrush(WithAlpha(s.FillColor1, s.ColorAlpha))) g.FillRectangle(br, r);
                     if (ScaleColorSegmentsBorderVisible) g.DrawRectangle(Pens.Black, r.X, r.Y, r.Width, r.Height);
                 }
