@@ -1846,18 +1846,18 @@ namespace RaceCon.A2L
             List<KWPConfiguration.KWPSource> sources = new List<KWPConfiguration.KWPSource>();
             foreach (TagsType topLevelTag in tag.Tags)
             {
-                int t1 = 0;
+                int valueIndex = 0;
                 switch (topLevelTag.Name)
                 {
                     case "TP_BLOB":
                         // Only a blob whose first value is 0x0100 is parsed. Any other value skips
                         // this TP_BLOB, which leaves start unset and makes the method return null.
-                        if (Convert.ToUInt16(topLevelTag.Values[t1++].Value) != 0x0100)
+                        if (Convert.ToUInt16(topLevelTag.Values[valueIndex++].Value) != 0x0100)
                             continue;
-                        kwp.EcuAddress = Convert.ToByte(topLevelTag.Values[t1++].Value);
-                        kwp.TesterAddress = Convert.ToByte(topLevelTag.Values[t1++].Value);
-                        t1++; //Last Diag address
-                        kwp.ByteOrder = ((string)topLevelTag.Values[t1++].Value == "MSB_LAST") ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
+                        kwp.EcuAddress = Convert.ToByte(topLevelTag.Values[valueIndex++].Value);
+                        kwp.TesterAddress = Convert.ToByte(topLevelTag.Values[valueIndex++].Value);
+                        valueIndex++; //Last Diag address
+                        kwp.ByteOrder = ((string)topLevelTag.Values[valueIndex++].Value == "MSB_LAST") ? ByteOrders.LittleEndian : ByteOrders.BigEndian;
 
                         foreach (TagsType sub_tag in topLevelTag.Tags)
                         {
@@ -1870,12 +1870,12 @@ namespace RaceCon.A2L
                                     size = Convert.ToUInt32(sub_tag.Values[2].Value) - start + 1;
                                     break;
                                 case "FLASH_COPY":
-                                    t1 = 0;
-                                    fc.Back = Readers.ParseEnum<FlashBack>(sub_tag.Values[t1++].Value);
-                                    fc.Routine = Convert.ToUInt16(sub_tag.Values[t1++].Value);
-                                    fc.CopyRoutine = Readers.ParseEnum<FlashCopyRoutine>(sub_tag.Values[t1++].Value);
-                                    fc.Init = Readers.ParseEnum<RamInit>(sub_tag.Values[t1++].Value);
-                                    fc.DiagnosticMode = Convert.ToUInt16(sub_tag.Values[t1++].Value);
+                                    valueIndex = 0;
+                                    fc.Back = Readers.ParseEnum<FlashBack>(sub_tag.Values[valueIndex++].Value);
+                                    fc.Routine = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value);
+                                    fc.CopyRoutine = Readers.ParseEnum<FlashCopyRoutine>(sub_tag.Values[valueIndex++].Value);
+                                    fc.Init = Readers.ParseEnum<RamInit>(sub_tag.Values[valueIndex++].Value);
+                                    fc.DiagnosticMode = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value);
                                     kwp.DiagMode = (byte)fc.DiagnosticMode;
                                     foreach (var subsub_tag in sub_tag.Tags)
                                     {
@@ -1901,53 +1901,53 @@ namespace RaceCon.A2L
                                     }
                                     break;
                                 case "BAUD_DEF":
-                                    t1 = 0;
+                                    valueIndex = 0;
                                     var baudrates = new List<KWPConfiguration.BaudRateType>();
                                     // Values come in triples: baudrate, diagnostic mode, baud id.
                                     // A count that is not a multiple of three throws.
-                                    while (t1 < sub_tag.Values.Count)
+                                    while (valueIndex < sub_tag.Values.Count)
                                     {
                                         baudrates.Add(new KWPConfiguration.BaudRateType
                                         {
-                                            BaudRate = Convert.ToUInt32(sub_tag.Values[t1++].Value),
-                                            DiagMode = Convert.ToByte(sub_tag.Values[t1++].Value),
-                                            BaudId = Convert.ToByte(sub_tag.Values[t1++].Value)
+                                            BaudRate = Convert.ToUInt32(sub_tag.Values[valueIndex++].Value),
+                                            DiagMode = Convert.ToByte(sub_tag.Values[valueIndex++].Value),
+                                            BaudId = Convert.ToByte(sub_tag.Values[valueIndex++].Value)
                                         });
                                     }
                                     kwp.BaudRates = baudrates.ToArray();
                                     break;
                                 case "TIME_DEF":
-                                    t1 = 0;
+                                    valueIndex = 0;
                                     var timeDefs = new List<KWPConfiguration.TimeDefType>();
 
                                     // Values come in groups of six timing parameters, P1Max
                                     // through P4Min.
-                                    while (t1 < sub_tag.Values.Count)
+                                    while (valueIndex < sub_tag.Values.Count)
                                     {
                                         timeDefs.Add(new KWPConfiguration.TimeDefType
                                         {
-                                            P1Max = Convert.ToUInt16(sub_tag.Values[t1++].Value),
-                                            P2Min = Convert.ToUInt16(sub_tag.Values[t1++].Value),
-                                            P2Max = Convert.ToUInt16(sub_tag.Values[t1++].Value),
-                                            P3Min = Convert.ToUInt16(sub_tag.Values[t1++].Value),
-                                            P3Max = Convert.ToUInt16(sub_tag.Values[t1++].Value),
-                                            P4Min = Convert.ToUInt16(sub_tag.Values[t1++].Value)
+                                            P1Max = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value),
+                                            P2Min = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value),
+                                            P2Max = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value),
+                                            P3Min = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value),
+                                            P3Max = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value),
+                                            P4Min = Convert.ToUInt16(sub_tag.Values[valueIndex++].Value)
                                         });
                                     }
                                     kwp.TimeDefs = timeDefs.ToArray();
                                     break;
                                 case "SECURITY_ACCESS":
-                                    t1 = 0;
+                                    valueIndex = 0;
                                     var securAccess = new List<KWPConfiguration.SecurityAccessType>();
                                     // Values come in triples: access mode, seed-and-key method,
                                     // delay.
-                                    while (t1 < sub_tag.Values.Count)
+                                    while (valueIndex < sub_tag.Values.Count)
                                     {
                                         securAccess.Add(new KWPConfiguration.SecurityAccessType
                                         {
-                                            AccessMode = Convert.ToUInt32(sub_tag.Values[t1++].Value),
-                                            SeedAndKeyMethod = Convert.ToUInt32(sub_tag.Values[t1++].Value),
-                                            DelayTime = Convert.ToUInt32(sub_tag.Values[t1++].Value)
+                                            AccessMode = Convert.ToUInt32(sub_tag.Values[valueIndex++].Value),
+                                            SeedAndKeyMethod = Convert.ToUInt32(sub_tag.Values[valueIndex++].Value),
+                                            DelayTime = Convert.ToUInt32(sub_tag.Values[valueIndex++].Value)
                                         });
                                     }
                                     kwp.SecurityAccesses = securAccess.ToArray();
