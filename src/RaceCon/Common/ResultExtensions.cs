@@ -157,8 +157,7 @@ namespace RaceCon.Common
 
         public static async System.Threading.Tasks.Task<T> Get<T>(this System.Threading.Tasks.Task<Result<T, T>> m)
         {
-            var r1 = await m;
-            return r1.Get();
+            return (await m).Get();
         }
 
         public static System.Threading.Tasks.Task<T> DefaultWith<T, TError>(this System.Threading.Tasks.Task<Result<T, TError>> m, Func<TError, T> defaultWith)
