@@ -168,9 +168,9 @@ namespace RaceCon.GuiLayer
             // command. The HashSet keeps a variant shared by several groups from being disabled
             // twice. First throws if a used connector names no group.
             string[] usedConnectors = connector.GetUsedConnectors();
-            foreach (string _connector in usedConnectors)
+            foreach (string usedConnector in usedConnectors)
             {
-                IEnumerable<IConnector> otherVariants = from x in ConfigurableConnectors.First((KeyValuePair<string, IList<IConnector>> x) => x.Key == _connector).Value
+                IEnumerable<IConnector> otherVariants = from x in ConfigurableConnectors.First((KeyValuePair<string, IList<IConnector>> x) => x.Key == usedConnector).Value
                                                      where x.ConnectorId != connector.ConnectorId && !GetConnectorRef(x).IsDisabled
                                                      select x;
                 foreach (IConnector item in otherVariants)
