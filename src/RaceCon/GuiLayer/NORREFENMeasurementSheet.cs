@@ -118,8 +118,8 @@ namespace RaceCon.GuiLayer
 				item.Value.Tag = item.Key;
 			}
 
-			((Control)this).Dock = DockStyle.Fill;
-			((ScrollableControl)this).AutoScroll = true;
+			this.Dock = DockStyle.Fill;
+			this.AutoScroll = true;
 			RcSettings.Default.PropertyChanged += new PropertyChangedEventHandler( Default_PropertyChanged );
 			MeasuringDeviceController.RecordingStateChanged += new EventHandler( MeasuringDeviceController_RecordingStateChanged );
 			CmdStack.registerObserver( this );
@@ -520,7 +520,7 @@ namespace RaceCon.GuiLayer
 
 			// The same limit check is applied to keyboard drops. A data view set counts as its
 			// size, anything else as one element.
-			int oldCount = ((MeasurementFolderContainer)BoxElement.getParent<MeasurementFolderContainer>()).getBoxElementList<MeasurementElement>().Count;
+			int oldCount = BoxElement.getParent<MeasurementFolderContainer>().getBoxElementList<MeasurementElement>().Count;
 			int dropCount = 0;
 			if (IsFromDataView(dropObject))
 			{
@@ -542,7 +542,7 @@ namespace RaceCon.GuiLayer
 				// measuring running or stopped according to those settings, not according to the
 				// state it had before.
 				stopMeasurement();
-				((Control)this).SuspendLayout();
+				this.SuspendLayout();
 				if (IsFromDataView(dropObject))
 				{
 					BoxElementSet bs = dropObject.Data.GetData(typeof(BoxElementSet)) as BoxElementSet;
@@ -583,7 +583,7 @@ namespace RaceCon.GuiLayer
 			}
 			finally
 			{
-				((Control)this).ResumeLayout();
+				this.ResumeLayout();
 				if(mIsRaceMode || RcSettings.Default.AutoStartMeasuring)
 				{
 					startMeasurement();
@@ -953,7 +953,7 @@ namespace RaceCon.GuiLayer
 
 		protected override Point ScrollToControl(Control activeControl)
 		{
-			return ((ScrollableControl)this).AutoScrollPosition;
+			return this.AutoScrollPosition;
 		}
 
 		protected override void onUpdateTimer()
@@ -1757,7 +1757,7 @@ namespace RaceCon.GuiLayer
             Point locDesigner = mDesigner.GetAbsoluteLocation(mDesigner.PointToClient(new Point( dragArgs.X, dragArgs.Y )));
 			// The control limit is checked against every measurement element in the enclosing
 			// folder container, not just this page, plus the number of elements being dropped.
-			int oldCount = ((MeasurementFolderContainer)BoxElement.getParent<MeasurementFolderContainer>()).getBoxElementList<MeasurementElement>().Count;
+			int oldCount = BoxElement.getParent<MeasurementFolderContainer>().getBoxElementList<MeasurementElement>().Count;
 			int dropCount = 0;
 			BoxElementSet elementsToDrop = null;
 			if(IsFromDataView( dragArgs ))
@@ -2271,7 +2271,7 @@ namespace RaceCon.GuiLayer
 				// Lists that already contain a selected element are not offered as move targets.
 				if( !alreadyHave.Contains( current ) )
 				{
-					BarButtonItem link = (BarButtonItem )resources.createButton<BarButtonItem>( current.Title );
+					BarButtonItem link = resources.createButton<BarButtonItem>( current.Title );
 					link.Tag = current;
 					link.ItemClick += new ItemClickEventHandler( btnMLMoveTo_ItemClick );
 					resources.btnCMArrangementMLMoveTo.ItemLinks.Add( link );
@@ -2821,7 +2821,7 @@ namespace RaceCon.GuiLayer
         {
             foreach( IMeasurement measurement in MeasurementChannels.Measurements )
             {
-                RegisterMeasuringDevice(measurement.GetMeasuringDevice() as Device);
+                RegisterMeasuringDevice(measurement.GetMeasuringDevice());
             }
         }
 
@@ -2882,11 +2882,11 @@ namespace RaceCon.GuiLayer
 		/// </summary>
 		private void InitializeComponent()
 		{
-			((Control)this).SuspendLayout();
+			this.SuspendLayout();
 			components = new global::System.ComponentModel.Container();
 
-			((Control)this).Name = "NORREFENMeasurementSheet";
-			((Control)this).ResumeLayout( false );
+			this.Name = "NORREFENMeasurementSheet";
+			this.ResumeLayout( false );
 		}
 
 		#endregion Component Designer generated code
