@@ -385,7 +385,7 @@ namespace RaceCon.GuiLayer.Measurement
                 //combine ReadOnly
                 bool isReadOnly = characteristic.isReadOnly() ||
                                   (MeasurementElement != null &&
-                                  (MeasurementElement as MeasurementElement).IsProtected(false));
+                                  MeasurementElement.IsProtected(false));
 
                 cmb.ReadOnly = isReadOnly;
                 cmb.DescriptionReadOnly = isReadOnly;
@@ -550,9 +550,9 @@ namespace RaceCon.GuiLayer.Measurement
                 if(cm == null)
                     return;
                 DescribedComboBox norrefen = mNORREFENControl as DescribedComboBox;
-                if(norrefen != null && norrefen.SelectedIndex >= 0 && ((object[])norrefen.Items).Length > norrefen.SelectedIndex)
+                if(norrefen != null && norrefen.SelectedIndex >= 0 && norrefen.Items.Length > norrefen.SelectedIndex)
                 {
-                    string strVal = ((object[])norrefen.Items)[norrefen.SelectedIndex] as string;
+                    string strVal = norrefen.Items[norrefen.SelectedIndex] as string;
                     if(strVal != null)
                     {
                         ch.writeValue((double)cm.ToRaw(strVal), ValueObjectFormat.Raw);
