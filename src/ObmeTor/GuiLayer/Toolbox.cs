@@ -133,7 +133,7 @@ namespace ObmeTor.GuiLayer
                 mPrevCategoryName = null;
                 for (int i = 0; i < this.listBox.ToolDataRoot.ToolDataCategories.Count; i++)
                 {
-                    cat = this.listBox.ToolDataRoot.ToolDataCategories[i] as ToolDataCategory;
+                    cat = this.listBox.ToolDataRoot.ToolDataCategories[i];
                     if (cat != null && cat.Name.ToLower() == categoryName.ToLower())
                     {
                         mPrevCategory = cat;
@@ -148,7 +148,7 @@ namespace ObmeTor.GuiLayer
             {
                 for (int i = NextItem; i < mPrevCategory.ToolDataItems.Count; i++)
                 {
-                    ToolDataItem toolDataItem = mPrevCategory.ToolDataItems[i] as ToolDataItem;
+                    ToolDataItem toolDataItem = mPrevCategory.ToolDataItems[i];
 
                     if (toolDataItem != null)
                     {
@@ -215,7 +215,7 @@ namespace ObmeTor.GuiLayer
         {
             for (int i = 0; i < category.ToolDataItems.Count; i++)
             {
-                ToolDataItem item = category.ToolDataItems[i] as ToolDataItem;
+                ToolDataItem item = category.ToolDataItems[i];
 
                 if (item != null && string.Compare(item.Name, itemName, true) == 0)
                     return item;
