@@ -42,7 +42,7 @@ namespace RaceCon.GuiLayer
 				{
 					action.ValueCell = actionWriteCellDlg.ValueCell;
 					action.ValueType = actionWriteCellDlg.ValueType;
-					action.Operator = (ActionWriteCell.CellOperatorType) EnumDesc.GetValue<ActionWriteCell.CellOperatorType>(((string) actionWriteCellDlg.cmbOperator.SelectedItem));
+					action.Operator = EnumDesc.GetValue<ActionWriteCell.CellOperatorType>(((string) actionWriteCellDlg.cmbOperator.SelectedItem));
 					switch (action.ValueType)
 					{
 						case ActionWriteCell.VALUE_TYPE.VARIABLE:
