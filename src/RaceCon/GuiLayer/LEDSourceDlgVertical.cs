@@ -392,7 +392,7 @@ namespace RaceCon.GuiLayer
                 {
                     mDragDropCurrentIndex = -1;
                     mIsDragging = false;
-                    ((Control)this).Invalidate(true);
+                    this.Invalidate(true);
                 }
             });
         }
