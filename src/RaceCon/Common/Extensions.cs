@@ -227,7 +227,7 @@ namespace RaceCon.Common
             // GetAddressBytes returns network order; on a little-endian machine the read value is
             // byte-swapped so the result has the first octet in the high byte.
             uint ipAddr = BitConverter.ToUInt32(ip.GetAddressBytes(), 0);
-            return BitConverter.IsLittleEndian ? (uint)Conversion.changeEndianess(ipAddr) : ipAddr;
+            return BitConverter.IsLittleEndian ? Conversion.changeEndianess(ipAddr) : ipAddr;
         }
 
         /// <summary>
