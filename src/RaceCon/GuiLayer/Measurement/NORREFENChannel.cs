@@ -158,7 +158,7 @@ namespace RaceCon.GuiLayer.Measurement
                 numeric.DecimalPlaces = (byte)me.DecimalPlaces;
                 numeric.DescriptionTextAlignment = me.TextAlign;
                 numeric.UnitTextAlignment = me.UnitTextAlignment;
-                numeric.TextAlignment = (System.Windows.Forms.HorizontalAlignment)me.TextAlignment;
+                numeric.TextAlignment = me.TextAlignment;
                 numeric.Format = (ValueObjectTypes)me.Format;
                 numeric.Description = me.Title;
                 numeric.Unit = me.Unit;
