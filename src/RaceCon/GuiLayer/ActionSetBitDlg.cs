@@ -71,7 +71,7 @@ namespace RaceCon.GuiLayer
             // visited.
             for (int i = characteristics.Count - 1; i >= 0; i--)
             {
-                CharacteristicECU chr = (CharacteristicECU)characteristics[i];
+                CharacteristicECU chr = characteristics[i];
                 if (chr.Type != A2LCharacteristicType.VALUE)
                 {
                     characteristics.RemoveAt(i);
