@@ -44,7 +44,7 @@ namespace RaceCon.GuiLayer.Measurement
             pictureBox.SizeMode = measurementImageElement.SizeMode;
             // This cast assumes the element's border values line up with the Windows Forms
             // BorderStyle members.
-            pictureBox.BorderStyle = (BorderStyle)measurementImageElement.BorderStyle;
+            pictureBox.BorderStyle = measurementImageElement.BorderStyle;
         }
 
         /// <summary>
