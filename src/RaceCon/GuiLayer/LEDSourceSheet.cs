@@ -840,7 +840,7 @@ namespace RaceCon.GuiLayer
                       this.dgvLEDPatterns.SelectedRows[i].Index].IsShiftLED)
                 {
                     list.Add(
-                        (LEDSource.LEDPattern)this.LEDSource.LedPattern[
+                        this.LEDSource.LedPattern[
                             this.dgvLEDPatterns.SelectedRows[i].Index].Clone());
                 }
             }
