@@ -116,7 +116,6 @@ namespace RaceCon.GuiLayer
                 cmbYawRate.Visible = false;
             }
 
-            // #WEB-3715
             // Hide display switch settings for ESPos that do not support display switches.
             bool devicePageDependency = cmbDisplaySwitch.Items.Count > 0;
 
