@@ -367,30 +367,30 @@ namespace RaceCon.GuiLayer.Measurement
                             {
                                 CharacteristicValue val = characteristic.CurrentValue;
                                 double value = (double)val.getValues(ValueObjectFormat.Physical, default(ValueRequestType), true);
-                                double mValue;
-                                string mString;
-                                CharacteristicValue.toRoundedFormattedString(value, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out mValue, out mString);
-                                ctrl.DisplayValue = mString;
-                                ctrl.Value = mValue;
-                                this.mLastStringSet = mString;
+                                double roundedValue;
+                                string formattedValue;
+                                CharacteristicValue.toRoundedFormattedString(value, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out roundedValue, out formattedValue);
+                                ctrl.DisplayValue = formattedValue;
+                                ctrl.Value = roundedValue;
+                                this.mLastStringSet = formattedValue;
                                 ctrl.Increment = ((Characteristic)characteristic).StepSize;
 
                                 // referenz vergleich zum string. da die invalids schon vorab abgefangen sind.
-                                double mValue2;
-                                string mString2;
+                                double roundedRefValue;
+                                string formattedRefValue;
                                 CharacteristicValue refVal = characteristic.RefValue;
                                 double refValue = (double)refVal.getValues(ValueObjectFormat.Physical, default(ValueRequestType), true);
-                                CharacteristicValue.toRoundedFormattedString(refValue, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out mValue2, out mString2);
+                                CharacteristicValue.toRoundedFormattedString(refValue, characteristic.DataType, characteristic.getA2LCompuMethod(), NORREFENBase.getDisplayFormat(ctrl.Format), ctrl.DecimalPlaces, out roundedRefValue, out formattedRefValue);
                                 // The marker compares the rounded values, so a difference hidden
                                 // by the display precision shows no indicator. Down means the
                                 // reference is above the current value, Up means it is below.
-                                if (mValue2 == mValue)
+                                if (roundedRefValue == roundedValue)
                                 {
                                     ctrl.ReferenceIndicator = ReferenceIndicator.None;
                                 }
                                 else
                                 {
-                                    ctrl.ReferenceIndicator = mValue2 > mValue ? ReferenceIndicator.Down : ReferenceIndicator.Up;
+                                    ctrl.ReferenceIndicator = roundedRefValue > roundedValue ? ReferenceIndicator.Down : ReferenceIndicator.Up;
                                 }
                             }
                             else
