@@ -22,11 +22,11 @@ namespace RaceCon.GuiLayer
 
         public override object Clone()
         {
-            DataGridViewMathSourceCell dataGridViewMathSourceCell = base.Clone() as DataGridViewMathSourceCell;
-            if (dataGridViewMathSourceCell != null)
+            DataGridViewMathSourceCell clone = base.Clone() as DataGridViewMathSourceCell;
+            if (clone != null)
             {
-                dataGridViewMathSourceCell.ValueType = base.ValueType;
-                return dataGridViewMathSourceCell;
+                clone.ValueType = base.ValueType;
+                return clone;
             }
             return base.Clone();
         }
@@ -76,13 +76,13 @@ namespace RaceCon.GuiLayer
             }
             int boxTop = cellBounds.Top + ((cellBounds.Height - 18) >> 2);
             MatchCollection matchCollection = MathFormulaHiglighter.DeviceChannelMatch.Matches(value);
-            foreach (Match item in matchCollection)
+            foreach (Match match in matchCollection)
             {
                 // Example: match at index 4, length 10, char width 7: x = X + 30, width = 69 (69.5
                 // truncated).
-                Rectangle rect = new Rectangle(cellBounds.X + (int)(((float)value.Substring(0, item.Index).Length * characterWidth) + 2f), boxTop + 1, (int)(((float)value.Substring(item.Index, item.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
-                string prefix = item.Groups[1].Value;
-                string channel = item.Groups[2].Value;
+                Rectangle rect = new Rectangle(cellBounds.X + (int)(((float)value.Substring(0, match.Index).Length * characterWidth) + 2f), boxTop + 1, (int)(((float)value.Substring(match.Index, match.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
+                string prefix = match.Groups[1].Value;
+                string channel = match.Groups[2].Value;
                 // The prefix area spans the prefix plus its two padding spaces. Example: length 3,
                 // width 7 gives 35. The highlight is half a character narrower and the channel
                 // starts at +35.
