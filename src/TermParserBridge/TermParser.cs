@@ -9,51 +9,51 @@ namespace TermParserBridge
 
     public unsafe int Vars()
     {
-      return Module1.ek((void*) this.m_Parse_Expr);
+      return Module1.ek(this.m_Parse_Expr);
     }
 
     public unsafe string GetVar()
     {
-      return new string(Module1.ej((void*) this.m_Parse_Expr));
+      return new string(Module1.ej(this.m_Parse_Expr));
     }
 
     public unsafe int GetPosC()
     {
-      return Module1.ei((void*) this.m_Parse_Expr);
+      return Module1.ei(this.m_Parse_Expr);
     }
 
     public unsafe int GetPosL()
     {
-      return Module1.eh((void*) this.m_Parse_Expr);
+      return Module1.eh(this.m_Parse_Expr);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool containsEnh()
     {
-      return Module1.ec((void*) this.m_Parse_Expr);
+      return Module1.ec(this.m_Parse_Expr);
     }
 
     public unsafe ExprType getType()
     {
       // The cast does not check the value, so an undefined ExprType can come back.
-      return (ExprType) Module1.eb((void*) this.m_Parse_Expr);
+      return (ExprType) Module1.eb(this.m_Parse_Expr);
     }
 
     /// <summary>
-    /// Native cleanup through em runs only when A_0 is true; a false argument does nothing.
+    /// Native cleanup through FreeExpression runs only when disposing is true; a false argument does nothing.
     /// </summary>
-    protected void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-      if (A_0)
+      if (disposing)
       {
-        this.em();
+        this.FreeExpression();
       }
     }
 
     public void Dispose()
     {
       this.Dispose(true);
-      GC.SuppressFinalize((object) this);
+      GC.SuppressFinalize(this);
     }
   }
 }
