@@ -326,22 +326,22 @@ namespace NORREFEN.A2L.Design
                     // must have that type or the cast in the loop fails.
                     if (this.EditValue[0] is Double)
                     {
-                        Double[][] firstLine1 = new Double[1][];
-                        firstLine1[0] = new Double[this.EditValue.Length];
-                        Double[,] firstLine2 = new Double[this.EditValue.Length, 1];
-                        String[,] firstLine3 = new String[this.EditValue.Length, 1];
+                        Double[][] chartValues = new Double[1][];
+                        chartValues[0] = new Double[this.EditValue.Length];
+                        Double[,] gridValues = new Double[this.EditValue.Length, 1];
+                        String[,] displayValues = new String[this.EditValue.Length, 1];
 
                         for (Int32 i = 0; i < this.EditValue.Length; i++)
                         {
                             value = (Double)this.EditValue[i];
 
-                            firstLine1[0][i] = value;
-                            firstLine2[i, 0] = value;
-                            firstLine3[i, 0] = GetFormattedString(value, this.DecimalPlaces);
+                            chartValues[0][i] = value;
+                            gridValues[i, 0] = value;
+                            displayValues[i, 0] = GetFormattedString(value, this.DecimalPlaces);
                         }
-                        this.chartCurve.Value = firstLine1;
-                        this.gridView.Value = firstLine2;
-                        this.gridView.DisplayValue = firstLine3;
+                        this.chartCurve.Value = chartValues;
+                        this.gridView.Value = gridValues;
+                        this.gridView.DisplayValue = displayValues;
                         this.gridView.VerbalValue = null;
                     }
                     else if (this.EditValue[0] is String)
@@ -352,28 +352,28 @@ namespace NORREFEN.A2L.Design
                             this.CompuVTab = this.CompuMethod.GetConversionTable() as CompuVTab;
                             if (this.CompuVTab != null)
                             {
-                                String[] array1 = new String[this.CompuVTab.ValuePairs.Count];
+                                String[] verbalValues = new String[this.CompuVTab.ValuePairs.Count];
                                 for (Int32 i = 0; i < this.CompuVTab.ValuePairs.Count; i++)
                                 {
-                                    array1[i] = this.CompuVTab.ValuePairs[i].OutValue;
+                                    verbalValues[i] = this.CompuVTab.ValuePairs[i].OutValue;
                                 }
-                                Double[][] array2 = new Double[1][];
-                                array2[0] = new Double[this.EditValue.Length];
-                                Double[,] array3 = new Double[this.EditValue.Length, 1];
-                                String[,] array4 = new String[this.EditValue.Length, 1];
+                                Double[][] chartValues = new Double[1][];
+                                chartValues[0] = new Double[this.EditValue.Length];
+                                Double[,] gridValues = new Double[this.EditValue.Length, 1];
+                                String[,] displayValues = new String[this.EditValue.Length, 1];
 
                                 for (Int32 i = 0; i < this.EditValue.Length; i++)
                                 {
                                     value = this.CompuMethod.ToRaw((String)this.EditValue[i]);
 
-                                    array2[0][i] = value;
-                                    array3[i, 0] = value;
-                                    array4[i, 0] = (String)this.EditValue[i];
+                                    chartValues[0][i] = value;
+                                    gridValues[i, 0] = value;
+                                    displayValues[i, 0] = (String)this.EditValue[i];
                                 }
-                                this.chartCurve.Value = array2;
-                                this.gridView.Value = array3;
-                                this.gridView.DisplayValue = array4;
-                                this.gridView.VerbalValue = array1;
+                                this.chartCurve.Value = chartValues;
+                                this.gridView.Value = gridValues;
+                                this.gridView.DisplayValue = displayValues;
+                                this.gridView.VerbalValue = verbalValues;
                             }
                             else
                             {
