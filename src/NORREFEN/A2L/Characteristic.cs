@@ -3242,7 +3242,7 @@ namespace NORREFEN.A2L
       }
 
       // Here we go..
-      object value2 = null;
+      object copiedValue = null;
       Array destinationArray = destinationValue as Array;
       switch (mCharacteristicType)
       {
@@ -3266,13 +3266,13 @@ namespace NORREFEN.A2L
           {
             throw new ArgumentOutOfRangeException("z", "Z-index was out of range. Must be non-negative and less than the size of the value.");
           }
-          value2 = CopySingleValue(this, recordLayout.FunctionValues.DataType, compuMethod, compuMethod, value, IsDataTypeFloat(recordLayout.FunctionValues.DataType), copyMode, message, true);
-          if (value2 == null)
+          copiedValue = CopySingleValue(this, recordLayout.FunctionValues.DataType, compuMethod, compuMethod, value, IsDataTypeFloat(recordLayout.FunctionValues.DataType), copyMode, message, true);
+          if (copiedValue == null)
           {
             return false;
           }
-          destinationArray.SetValue(value2, x, y, z);
-          value2 = destinationArray;
+          destinationArray.SetValue(copiedValue, x, y, z);
+          copiedValue = destinationArray;
           break;
 
         case CharacteristicTypes.ValueBlock:
@@ -3285,20 +3285,20 @@ namespace NORREFEN.A2L
           {
             throw new ArgumentOutOfRangeException("x", "X-index was out of range. Must be non-negative and less than the size of the value.");
           }
-          value2 = CopySingleValue(this, recordLayout.FunctionValues.DataType, compuMethod, compuMethod, value, IsDataTypeFloat(recordLayout.FunctionValues.DataType), copyMode, message, true);
-          if (value2 == null)
+          copiedValue = CopySingleValue(this, recordLayout.FunctionValues.DataType, compuMethod, compuMethod, value, IsDataTypeFloat(recordLayout.FunctionValues.DataType), copyMode, message, true);
+          if (copiedValue == null)
           {
             return false;
           }
-          destinationArray.SetValue(value2, x);
-          value2 = destinationArray;
+          destinationArray.SetValue(copiedValue, x);
+          copiedValue = destinationArray;
           break;
 
         default:
           throw new NotSupportedException(String.Concat("The characteristic type '", mCharacteristicType.ToString(), "' is not supported."));
       }
 
-      if (value2 == null)
+      if (copiedValue == null)
       {
         if (message.Type != CopyMessageTypes.Error)
         {
@@ -3307,7 +3307,7 @@ namespace NORREFEN.A2L
         return false;
       }
 
-      destinationValue = value2;
+      destinationValue = copiedValue;
       return true;
     }
 
