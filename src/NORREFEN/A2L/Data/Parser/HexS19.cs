@@ -505,12 +505,12 @@ namespace NORREFEN.A2L.Data.Parser
 			double[] physValues = new double[((object[])axisPoints.Value).Length];
 			int iOffset = 0;
 			int sizeBytes;
-			bool isBoolean = false;
-			// isBoolean is set for floating-point storage and is passed on to ToRaw to choose how
+			bool isFloat = false;
+			// isFloat is set for floating-point storage and is passed on to ToRaw to choose how
 			// it converts.
 			if (axisLayout.DataType == DataTypes.Float32 || axisLayout.DataType == DataTypes.Float64)
 			{
-				isBoolean = true;
+				isFloat = true;
 			}
 			for (int i = 0; i < ((object[])axisPoints.Value).Length; i++)
 			{
@@ -523,7 +523,7 @@ namespace NORREFEN.A2L.Data.Parser
 					}
 					else
 					{
-						physValues[i] = conversion.ToRaw((double)((object[])axisPoints.Value)[i], isBoolean);
+						physValues[i] = conversion.ToRaw((double)((object[])axisPoints.Value)[i], isFloat);
 					}
 				}
 				else
@@ -607,10 +607,10 @@ namespace NORREFEN.A2L.Data.Parser
 					// and joined into one string.
 					int count = characteristic.Number;
 					int onestepbytes = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
-					double[] temp2 = new double[count];
+					double[] values = new double[count];
 					for (int i = 0; i < count; i++)
 					{
-						temp2[i] = GetSingleRawValue(rawValue, i * onestepbytes, deposit.FunctionValues.DataType, characteristic.ByteOrder);
+						values[i] = GetSingleRawValue(rawValue, i * onestepbytes, deposit.FunctionValues.DataType, characteristic.ByteOrder);
 
 					}
 					if (getPhysical)
@@ -618,33 +618,33 @@ namespace NORREFEN.A2L.Data.Parser
 						// check if conversion has axis converion and use verbal if so
 						if (conversion.ConversionType == ConversionTypes.TableVerbal)
 						{
-							string[] temp2verb = new string[count];
+							string[] verbalValues = new string[count];
 							for (int i = 0; i < count; i++)
 							{
-								temp2verb[i] = conversion.ToVerbal(temp2[i]);
+								verbalValues[i] = conversion.ToVerbal(values[i]);
 
 							}
-							return temp2verb;
+							return verbalValues;
 						}
 						else if (characteristic.CharacteristicType == CharacteristicTypes.ASCII)
 						{
-							for (int j = 0; j < temp2.Length; j++)
+							for (int j = 0; j < values.Length; j++)
 							{
-								temp2[j] = conversion.ToPhysical(temp2[j]);
+								values[j] = conversion.ToPhysical(values[j]);
 							}
-							return Conversion.GetStringFromDoubles(temp2);
+							return Conversion.GetStringFromDoubles(values);
 						}
 						else
 						{
 							for (int i = 0; i < count; i++)
 							{
-								temp2[i] = conversion.ToPhysical(temp2[i]);
-								temp2[i] = Globals.ContrainsValue(temp2[i], max, min, characteristic.LowerLimit, characteristic.UpperLimit,
+								values[i] = conversion.ToPhysical(values[i]);
+								values[i] = Globals.ContrainsValue(values[i], max, min, characteristic.LowerLimit, characteristic.UpperLimit,
 									characteristic.Name, characteristic.GetFormat(), parseResults);
 							}
 						}
 					}
-					return temp2;
+					return values;
 				case CharacteristicTypes.Curve:
 				case CharacteristicTypes.Map:
 					onestepbytes = 0;
@@ -992,12 +992,12 @@ namespace NORREFEN.A2L.Data.Parser
 							if (isPhysical)
 							{
 								DataTypes DataType = deposit.FunctionValues.DataType;
-								bool isBoolean = false;
+								bool isFloat = false;
 								if (DataType == DataTypes.Float32 || DataType == DataTypes.Float64)
 								{
-									isBoolean = true;
+									isFloat = true;
 								}
-								btemp = GetSingleRawValueBuffer(conversion.ToRaw((double)value, isBoolean), deposit.FunctionValues.DataType, characteristic.ByteOrder);
+								btemp = GetSingleRawValueBuffer(conversion.ToRaw((double)value, isFloat), deposit.FunctionValues.DataType, characteristic.ByteOrder);
 								dataFile.setDataBytes(searchAddress, btemp);
 								return true;
 
@@ -1025,10 +1025,10 @@ namespace NORREFEN.A2L.Data.Parser
 							}
 							onestepbytes = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 							offset = 0;
-							bool isBoolean = false;
+							bool isFloat = false;
 							if (deposit.FunctionValues.DataType == DataTypes.Float32 || deposit.FunctionValues.DataType == DataTypes.Float64)
 							{
-								isBoolean = true;
+								isFloat = true;
 							}
 							if (isPhysical == false
 									|| conversion.ConversionType != ConversionTypes.TableVerbal)
@@ -1039,7 +1039,7 @@ namespace NORREFEN.A2L.Data.Parser
 									double temp;
 									if (isPhysical)
 									{
-										temp = conversion.ToRaw(values[i], isBoolean);
+										temp = conversion.ToRaw(values[i], isFloat);
 									}
 									else
 									{
@@ -1124,10 +1124,10 @@ namespace NORREFEN.A2L.Data.Parser
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(xAxisLayout.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
-								bool isBoolean = false;
+								bool isFloat = false;
 								if (xAxisLayout.DataType == DataTypes.Float32 || xAxisLayout.DataType == DataTypes.Float64)
 								{
-									isBoolean = true;
+									isFloat = true;
 								}
 								if (req == ValueRequestType.XAxis)
 								{
@@ -1151,7 +1151,7 @@ namespace NORREFEN.A2L.Data.Parser
 											}
 											else
 											{
-												temp = conversionX.ToRaw((double)values[i2], isBoolean);
+												temp = conversionX.ToRaw((double)values[i2], isFloat);
 											}
 										}
 										else
@@ -1191,10 +1191,10 @@ namespace NORREFEN.A2L.Data.Parser
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(yAxisLayout.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
-								bool isBoolean = false;
+								bool isFloat = false;
 								if (yAxisLayout.DataType == DataTypes.Float32 || yAxisLayout.DataType == DataTypes.Float64)
 								{
-									isBoolean = true;
+									isFloat = true;
 								}
 								if (req == ValueRequestType.YAxis)
 								{
@@ -1215,7 +1215,7 @@ namespace NORREFEN.A2L.Data.Parser
 											}
 											else
 											{
-												temp = conversionY.ToRaw((double)values[i2], isBoolean);
+												temp = conversionY.ToRaw((double)values[i2], isFloat);
 											}
 										}
 										else
@@ -1247,10 +1247,10 @@ namespace NORREFEN.A2L.Data.Parser
 							{
 								onestepbytes = A2LObject.GetDataTypeSizeInBytes(deposit.FunctionValues.DataType);
 								offset = Conversion.AlignUp(offset, characteristic.Address, onestepbytes);
-								bool isBoolean = false;
+								bool isFloat = false;
 								if (deposit.FunctionValues.DataType == DataTypes.Float32 || deposit.FunctionValues.DataType == DataTypes.Float64)
 								{
-									isBoolean = true;
+									isFloat = true;
 								}
 								if (req == ValueRequestType.FncValues)
 								{
@@ -1298,7 +1298,7 @@ namespace NORREFEN.A2L.Data.Parser
 															}
 															else
 															{
-																temp = conversion.ToRaw(fncValues[x, y, 0], isBoolean);
+																temp = conversion.ToRaw(fncValues[x, y, 0], isFloat);
 															}
 														}
 														else
@@ -1327,7 +1327,7 @@ namespace NORREFEN.A2L.Data.Parser
 															}
 															else
 															{
-																temp = conversion.ToRaw(fncValues[y, x, 0], isBoolean);
+																temp = conversion.ToRaw(fncValues[y, x, 0], isFloat);
 															}
 
 														}
