@@ -61,7 +61,7 @@ namespace GardeVik
             {
                 return w;
             }
-            Rectangle rect2 = bounds;
+            Rectangle drawBounds = bounds;
             System.Drawing.SolidBrush foreColor = null;
             System.Drawing.SolidBrush backColor = null;
             try
@@ -73,16 +73,16 @@ namespace GardeVik
                 {
                     if (item is IImageListObject obj)
                     {
-                        Image img1 = obj.SourceSmallImage;
-                        Image img2 = obj.SmallImage;
-                        if (img1 != null)
+                        Image sourceImage = obj.SourceSmallImage;
+                        Image smallImage = obj.SmallImage;
+                        if (sourceImage != null)
                         {
                             // The source image is drawn first, then the small image.
-                            arr = img2 != null ? new Image[] { img1, img2 } : new Image[] { img1 };
+                            arr = smallImage != null ? new Image[] { sourceImage, smallImage } : new Image[] { sourceImage };
                         }
-                        else if (img2 != null)
+                        else if (smallImage != null)
                         {
-                            arr = new Image[] { img2 };
+                            arr = new Image[] { smallImage };
                         }
                         // Protected takes precedence over hidden: grey text rather than red.
                         if (obj.IsProtected)
@@ -94,43 +94,43 @@ namespace GardeVik
                             fore = System.Drawing.Brushes.Red;
                         }
                     }
-                    else if (item is IImageItem item2)
+                    else if (item is IImageItem imageItem)
                     {
-                        if (item2.Images.Length != 0)
+                        if (imageItem.Images.Length != 0)
                         {
-                            arr = item2.Images;
+                            arr = imageItem.Images;
                         }
-                        if (Color.Empty != item2.BackColor)
+                        if (Color.Empty != imageItem.BackColor)
                         {
                             // Selected rows darken the item's own background colour.
-                            System.Drawing.SolidBrush brush4 = new System.Drawing.SolidBrush(selected ? Forms.ControlPaint.Dark(item2.BackColor) : item2.BackColor);
-                            backColor = brush4;
-                            back = brush4;
+                            System.Drawing.SolidBrush backBrush = new System.Drawing.SolidBrush(selected ? Forms.ControlPaint.Dark(imageItem.BackColor) : imageItem.BackColor);
+                            backColor = backBrush;
+                            back = backBrush;
                         }
-                        if (Color.Empty != item2.ForeColor)
+                        if (Color.Empty != imageItem.ForeColor)
                         {
-                            System.Drawing.SolidBrush brush5 = new System.Drawing.SolidBrush(item2.ForeColor);
-                            foreColor = brush5;
-                            fore = brush5;
+                            System.Drawing.SolidBrush foreBrush = new System.Drawing.SolidBrush(imageItem.ForeColor);
+                            foreColor = foreBrush;
+                            fore = foreBrush;
                         }
                     }
                 }
-                graphics.FillRectangle(back, rect2);
+                graphics.FillRectangle(back, drawBounds);
                 if (arr != null && arr.Length > 0)
                 {
                     foreach (Image image in arr)
                     {
                         // Drawn at native pixel size and centred vertically; a 16-pixel icon in a
                         // 20-pixel row sits 2 pixels down.
-                        graphics.DrawImage(image, new Rectangle(rect2.X, rect2.Y + ((rect2.Height - image.Height) >> 1), image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
-                        rect2.X += image.Width + 2;
-                        rect2.Width -= image.Width + 2;
+                        graphics.DrawImage(image, new Rectangle(drawBounds.X, drawBounds.Y + ((drawBounds.Height - image.Height) >> 1), image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+                        drawBounds.X += image.Width + 2;
+                        drawBounds.Width -= image.Width + 2;
                     }
                 }
                 if (!string.IsNullOrEmpty(d))
                 {
-                    graphics.DrawString(d, font, fore, rect2, mSf);
-                    w = rect2.Width;
+                    graphics.DrawString(d, font, fore, drawBounds, mSf);
+                    w = drawBounds.Width;
                 }
             }
             finally
