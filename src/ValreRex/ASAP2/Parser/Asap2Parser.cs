@@ -37,7 +37,7 @@ namespace ValreRex.ASAP2.Parser
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        protected bool raise_OnErrorInternal(string value0, uint value1, uint value2, MessageSeverity value3, uint value4, string value5)
+        protected bool raise_OnErrorInternal(string pathname, uint lineNumber, uint column, MessageSeverity severity, uint errorNumber, string errorText)
         {
             // Copies the field into a local first, so a handler removed on another thread between
             // the null check and the call cannot cause a null invocation.
@@ -47,7 +47,7 @@ namespace ValreRex.ASAP2.Parser
             {
                 // When several handlers are subscribed, only the last handler's return value is
                 // kept.
-                result = errorDelegate(value0, value1, value2, value3, value4, value5);
+                result = errorDelegate(pathname, lineNumber, column, severity, errorNumber, errorText);
             }
             else
             {
@@ -71,13 +71,13 @@ namespace ValreRex.ASAP2.Parser
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        protected bool raise_OnProgressInternal(string value0, uint value1)
+        protected bool raise_OnProgressInternal(string pathname, uint lineNumber)
         {
             ProgressDelegate progressDelegate = this._onProgress;
             bool result;
             if (progressDelegate != null)
             {
-                result = progressDelegate(value0, value1);
+                result = progressDelegate(pathname, lineNumber);
             }
             else
             {
@@ -295,13 +295,13 @@ namespace ValreRex.ASAP2.Parser
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        protected bool raise_OnError(string value0, uint value1, uint value2, MessageSeverity value3, uint value4, string value5)
+        protected bool raise_OnError(string pathname, uint lineNumber, uint column, MessageSeverity severity, uint errorNumber, string errorText)
         {
             ErrorDelegate errorDelegate = this._onError;
             bool result;
             if (errorDelegate != null)
             {
-                result = errorDelegate(value0, value1, value2, value3, value4, value5);
+                result = errorDelegate(pathname, lineNumber, column, severity, errorNumber, errorText);
             }
             else
             {
@@ -323,13 +323,13 @@ namespace ValreRex.ASAP2.Parser
             }
         }
         [return: MarshalAs(UnmanagedType.U1)]
-        protected bool raise_OnProgress(string value0, uint value1)
+        protected bool raise_OnProgress(string pathname, uint lineNumber)
         {
             ProgressDelegate progressDelegate = this._onProgress;
             bool result;
             if (progressDelegate != null)
             {
-                result = progressDelegate(value0, value1);
+                result = progressDelegate(pathname, lineNumber);
             }
             else
             {
