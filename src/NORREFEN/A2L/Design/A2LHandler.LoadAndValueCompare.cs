@@ -651,16 +651,16 @@ namespace NORREFEN.A2L.Design
         /// <summary>
         /// Gets the values of the axis and compares it
         /// </summary>
-        /// <param name="obj1">Main characteristic</param>
-        /// <param name="obj2">Comparable</param>
+        /// <param name="master">Main characteristic</param>
+        /// <param name="slave">Comparable</param>
         /// <param name="withYAxis">Compare axis in the y direction too</param>
         /// <returns></returns>
-        private Compare CompareAxesValues(NORREFEN.A2L.Characteristic obj1, NORREFEN.A2L.Characteristic obj2, bool withYAxis, bool masterWithA2L, bool slaveWithA2L)
+        private Compare CompareAxesValues(NORREFEN.A2L.Characteristic master, NORREFEN.A2L.Characteristic slave, bool withYAxis, bool masterWithA2L, bool slaveWithA2L)
         {
             Compare comp = Compare.Equal;
             bool irr = false;
-            object[] valueMaster = obj1.GetXAxisValue();
-            object[] valueSlave = obj2.GetXAxisValue();
+            object[] valueMaster = master.GetXAxisValue();
+            object[] valueSlave = slave.GetXAxisValue();
             // If exactly one side has no axis values, the axes count as relevantly different. If
             // both are null, the X check is skipped and comp stays Equal.
             if ((valueMaster == null) != (valueSlave == null))
@@ -675,16 +675,16 @@ namespace NORREFEN.A2L.Design
                 }
                 else
                 {
-                    NORREFEN.A2L.RecordLayout rl = obj1.GetDeposit();
+                    NORREFEN.A2L.RecordLayout rl = master.GetDeposit();
                     int quantDigits;
                     bool quant;
                     if (rl != null && rl.AxisPointsX != null)
                     {
-                        quant = GetQuantisationDigits(obj1.XAxisDescription, obj1.Name, out quantDigits, rl.AxisPointsX.DataType);
+                        quant = GetQuantisationDigits(master.XAxisDescription, master.Name, out quantDigits, rl.AxisPointsX.DataType);
                     }
                     else
                     {
-                        quant = GetQuantisationDigits(obj1.XAxisDescription, obj1.Name, out quantDigits);
+                        quant = GetQuantisationDigits(master.XAxisDescription, master.Name, out quantDigits);
                     }
                     for (int i = 0; i < valueMaster.Length; i++)
                     {
@@ -701,7 +701,7 @@ namespace NORREFEN.A2L.Design
                                 // holds the raw intermediate here.
                                 if (!slaveWithA2L && masterWithA2L)
                                 {
-                                    NORREFEN.A2L.CompuMethod cmth = obj1.XAxisDescription.GetConversion();
+                                    NORREFEN.A2L.CompuMethod cmth = master.XAxisDescription.GetConversion();
                                     if (cmth != null && rl != null && rl.AxisPointsX != null)
                                     {
                                         // The float flag taken from the axis-point data type
@@ -713,7 +713,7 @@ namespace NORREFEN.A2L.Design
                                     }
                                 }
 
-                                comp = CheckDoubleValues((double)valueMaster[i], dblSlave_X, obj1.XAxisDescription.Format, obj2.XAxisDescription.Format, quant, quantDigits);
+                                comp = CheckDoubleValues((double)valueMaster[i], dblSlave_X, master.XAxisDescription.Format, slave.XAxisDescription.Format, quant, quantDigits);
                                 // The first relevant difference or undefined point ends the
                                 // comparison. An IrrelevantDifferent result is remembered, so a
                                 // later Equal point cannot hide it.
@@ -758,8 +758,8 @@ namespace NORREFEN.A2L.Design
             // carries through if the Y axis yields nothing stricter.
             if (withYAxis)
             {
-                valueMaster = obj1.GetYAxisValue();
-                valueSlave = obj2.GetYAxisValue();
+                valueMaster = master.GetYAxisValue();
+                valueSlave = slave.GetYAxisValue();
                 if ((valueMaster == null) != (valueSlave == null))
                 {
                     return Compare.RelevantDifferent;
@@ -772,16 +772,16 @@ namespace NORREFEN.A2L.Design
                     }
                     else
                     {
-                        NORREFEN.A2L.RecordLayout rl = obj1.GetDeposit();
+                        NORREFEN.A2L.RecordLayout rl = master.GetDeposit();
                         int quantDigits;
                         bool quant;
                         if (rl != null && rl.AxisPointsY != null)
                         {
-                            quant = GetQuantisationDigits(obj1.YAxisDescription, obj1.Name, out quantDigits, rl.AxisPointsY.DataType);
+                            quant = GetQuantisationDigits(master.YAxisDescription, master.Name, out quantDigits, rl.AxisPointsY.DataType);
                         }
                         else
                         {
-                            quant = GetQuantisationDigits(obj1.YAxisDescription, obj1.Name, out quantDigits);
+                            quant = GetQuantisationDigits(master.YAxisDescription, master.Name, out quantDigits);
                         }
                         for (int i = 0; i < valueMaster.Length; i++)
                         {
@@ -795,14 +795,14 @@ namespace NORREFEN.A2L.Design
                                     // the master's Y axis conversion and AxisPointsY data type.
                                     if (!slaveWithA2L && masterWithA2L)
                                     {
-                                        NORREFEN.A2L.CompuMethod cmth = obj1.YAxisDescription.GetConversion();
+                                        NORREFEN.A2L.CompuMethod cmth = master.YAxisDescription.GetConversion();
                                         if (cmth != null && rl != null && rl.AxisPointsY != null)
                                         {
                                             dblMaster_Y = cmth.ToRaw((double)valueSlave[i], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.AxisPointsY.DataType));
                                             dblSlave_Y = cmth.ToPhysical(dblMaster_Y);
                                         }
                                     }
-                                    comp = CheckDoubleValues((double)valueMaster[i], dblSlave_Y, obj1.YAxisDescription.Format, obj2.YAxisDescription.Format, quant, quantDigits);
+                                    comp = CheckDoubleValues((double)valueMaster[i], dblSlave_Y, master.YAxisDescription.Format, slave.YAxisDescription.Format, quant, quantDigits);
                                     if (comp == Compare.RelevantDifferent || comp == Compare.Undefined)
                                     {
                                         return comp;
@@ -840,18 +840,18 @@ namespace NORREFEN.A2L.Design
         /// <summary>
         /// Gets the value(s) of a characteristic depending on the type and compares it.
         /// </summary>
-        /// <param name="obj1">Main characteristic</param>
-        /// <param name="obj2">Comparable</param>
+        /// <param name="master">Main characteristic</param>
+        /// <param name="slave">Comparable</param>
         /// <returns><see cref="NORREFEN.A2L.Design.Compare"/></returns>
-        private Compare CompareCharacteristicValues(NORREFEN.A2L.Characteristic obj1, NORREFEN.A2L.Characteristic obj2, bool masterWithA2L, bool slaveWithA2L)
+        private Compare CompareCharacteristicValues(NORREFEN.A2L.Characteristic master, NORREFEN.A2L.Characteristic slave, bool masterWithA2L, bool slaveWithA2L)
         {
             // Only array values are compared here. Scalars, nulls and mismatched kinds return
             // Undefined.
-            if (obj1.Value != null && obj2.Value != null && obj1.Value.GetType().IsArray && obj2.Value.GetType().IsArray)
+            if (master.Value != null && slave.Value != null && master.Value.GetType().IsArray && slave.Value.GetType().IsArray)
             {
                 Compare comp = Compare.Equal;
-                double[,,] valueMaster = obj1.Value as double[,,];
-                double[,,] valueSlave = obj2.Value as double[,,];
+                double[,,] valueMaster = master.Value as double[,,];
+                double[,,] valueSlave = slave.Value as double[,,];
 
                 if (valueMaster != null && valueSlave != null)
                 {
@@ -864,16 +864,16 @@ namespace NORREFEN.A2L.Design
                     else
                     {
                         bool irr = false;
-                        NORREFEN.A2L.RecordLayout rl = obj1.GetDeposit();
+                        NORREFEN.A2L.RecordLayout rl = master.GetDeposit();
                         int quantDigits;
                         bool quant;
                         if (rl != null && rl.FunctionValues != null)
                         {
-                            quant = GetQuantisationDigits(obj1, out quantDigits, rl.FunctionValues.DataType);
+                            quant = GetQuantisationDigits(master, out quantDigits, rl.FunctionValues.DataType);
                         }
                         else
                         {
-                            quant = GetQuantisationDigits(obj1, out quantDigits);
+                            quant = GetQuantisationDigits(master, out quantDigits);
                         }
 
                         for (int i = 0; i < valueMaster.GetLength(0); i++)
@@ -889,14 +889,14 @@ namespace NORREFEN.A2L.Design
                                     // compared directly.
                                     if (!slaveWithA2L && masterWithA2L)
                                     {
-                                        NORREFEN.A2L.CompuMethod cmth = obj1.GetConversion();
+                                        NORREFEN.A2L.CompuMethod cmth = master.GetConversion();
                                         if (cmth != null && rl != null && rl.FunctionValues != null)
                                         {
                                             double valueRaw = cmth.ToRaw((double)valueSlave[i, j, k], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.FunctionValues.DataType));
                                             slave_valueA = cmth.ToPhysical(valueRaw);
                                         }
                                     }
-                                    comp = CheckDoubleValues(valueMaster[i, j, k], slave_valueA, obj1.Format, obj2.Format, quant, quantDigits);
+                                    comp = CheckDoubleValues(valueMaster[i, j, k], slave_valueA, master.Format, slave.Format, quant, quantDigits);
                                     if (comp == Compare.RelevantDifferent)
                                     {
                                         return comp;
@@ -931,8 +931,8 @@ namespace NORREFEN.A2L.Design
                 {
                     // This branch is reached when the value is not a 3-D double array, so it tries
                     // 3-D string arrays. Any other array shape returns Undefined.
-                    string[,,] valueMasterStr = obj1.Value as string[,,];
-                    string[,,] valueSlaveStr = obj2.Value as string[,,];
+                    string[,,] valueMasterStr = master.Value as string[,,];
+                    string[,,] valueSlaveStr = slave.Value as string[,,];
                     if (valueMasterStr != null && valueSlaveStr != null)
                     {
                         if (valueMasterStr.GetLength(0) != valueSlaveStr.GetLength(0) || valueMasterStr.GetLength(1) != valueSlaveStr.GetLength(1) || valueMasterStr.GetLength(2) != valueSlaveStr.GetLength(2))

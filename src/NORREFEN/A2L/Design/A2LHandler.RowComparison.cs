@@ -238,23 +238,23 @@ namespace NORREFEN.A2L.Design
       return this.FineComparison(masterCharacteristic, slaveCharacteristic, masterWithA2L, slaveWithA2L);
     }
 
-    private Compare FineComparison(Characteristic obj1, Characteristic obj2, Boolean masterWithA2L, Boolean slaveWithA2L)
+    private Compare FineComparison(Characteristic master, Characteristic slave, Boolean masterWithA2L, Boolean slaveWithA2L)
     {
       ///Used to verify 2 objects of characteristics of same file.
       ///Does the fine comparison 
-      if (obj1 == null || obj2 == null) { return Compare.Missing; }
+      if (master == null || slave == null) { return Compare.Missing; }
 
       // Check of the characteristics type
-      if (this.mSettings.CompareType && obj1.CharacteristicType != obj2.CharacteristicType) { return Compare.RelevantDifferent; }
+      if (this.mSettings.CompareType && master.CharacteristicType != slave.CharacteristicType) { return Compare.RelevantDifferent; }
 
       // Check the format
       if (this.mSettings.CompareFormat)
       {
         // A null format and an empty format count as the same, so only real text differences are
         // relevant.
-        if ((obj1.Format ?? string.Empty) != (obj2.Format ?? string.Empty))
+        if ((master.Format ?? string.Empty) != (slave.Format ?? string.Empty))
         {
-          if (obj1.Format != obj2.Format) { return Compare.RelevantDifferent; }
+          if (master.Format != slave.Format) { return Compare.RelevantDifferent; }
         }
       }
 
@@ -263,13 +263,13 @@ namespace NORREFEN.A2L.Design
       {
         // One side having a matrix dimension and the other not is a relevant difference. When both
         // have one, the value count and each axis size must match.
-        if (obj1.MatrixDimension == null && obj2.MatrixDimension != null || obj1.MatrixDimension != null && obj2.MatrixDimension == null) { return Compare.RelevantDifferent; }
-        if (obj1.MatrixDimension != null && obj2.MatrixDimension != null)
+        if (master.MatrixDimension == null && slave.MatrixDimension != null || master.MatrixDimension != null && slave.MatrixDimension == null) { return Compare.RelevantDifferent; }
+        if (master.MatrixDimension != null && slave.MatrixDimension != null)
         {
-          if (obj1.MatrixDimension.NumberOfValues != obj2.MatrixDimension.NumberOfValues) { return Compare.RelevantDifferent; }
-          if (obj1.MatrixDimension.XDimension != obj2.MatrixDimension.XDimension) { return Compare.RelevantDifferent; }
-          if (obj1.MatrixDimension.YDimension != obj2.MatrixDimension.YDimension) { return Compare.RelevantDifferent; }
-          if (obj1.MatrixDimension.ZDimension != obj2.MatrixDimension.ZDimension) { return Compare.RelevantDifferent; }
+          if (master.MatrixDimension.NumberOfValues != slave.MatrixDimension.NumberOfValues) { return Compare.RelevantDifferent; }
+          if (master.MatrixDimension.XDimension != slave.MatrixDimension.XDimension) { return Compare.RelevantDifferent; }
+          if (master.MatrixDimension.YDimension != slave.MatrixDimension.YDimension) { return Compare.RelevantDifferent; }
+          if (master.MatrixDimension.ZDimension != slave.MatrixDimension.ZDimension) { return Compare.RelevantDifferent; }
         }
       }
 
@@ -277,14 +277,14 @@ namespace NORREFEN.A2L.Design
 
       // The switch uses the second file's type. When CompareType is off, the two types may differ
       // and the master is read by the other file's rules.
-      switch (obj2.CharacteristicType)
+      switch (slave.CharacteristicType)
       {
         case CharacteristicTypes.ASCII:
           {
             foundIrrelevantDifferences = false;
 
             // Check of the channel number
-            if (this.mSettings.CompareNumber && obj1.Number != obj2.Number)
+            if (this.mSettings.CompareNumber && master.Number != slave.Number)
             {
               return Compare.RelevantDifferent;
             }
@@ -292,8 +292,8 @@ namespace NORREFEN.A2L.Design
             // Check of the ASCII characteristics unit
             if (this.mSettings.CompareUnit)
             {
-              String unit1 = obj1.GetUnit();
-              String unit2 = obj2.GetUnit();
+              String unit1 = master.GetUnit();
+              String unit2 = slave.GetUnit();
               // Units are compared only when both are non-empty. A missing unit on either side
               // never makes a difference.
               if (!string.IsNullOrEmpty(unit1) && !string.IsNullOrEmpty(unit2))
@@ -303,12 +303,12 @@ namespace NORREFEN.A2L.Design
             }
 
             // Check of the ASCII characteristics value
-            if ((obj1.Value is String) && (obj2.Value is String))
+            if ((master.Value is String) && (slave.Value is String))
             {
               // Embedded NUL characters are removed before strings are compared, so padding does
               // not count as a difference.
-              String masterValue = A2LHandler.GetValue((String)obj1.Value);
-              String slaveValue = A2LHandler.GetValue((String)obj2.Value);
+              String masterValue = A2LHandler.GetValue((String)master.Value);
+              String slaveValue = A2LHandler.GetValue((String)slave.Value);
               if (masterValue != slaveValue) { return Compare.RelevantDifferent; }
             }
             else
@@ -327,8 +327,8 @@ namespace NORREFEN.A2L.Design
             // Check of the unit
             if (this.mSettings.CompareUnit)
             {
-              String unit1 = obj1.GetUnit();
-              String unit2 = obj2.GetUnit();
+              String unit1 = master.GetUnit();
+              String unit2 = slave.GetUnit();
               if (!string.IsNullOrEmpty(unit1) && !string.IsNullOrEmpty(unit2))
               {
                 if (unit1 != unit2) { return Compare.RelevantDifferent; }
@@ -336,9 +336,9 @@ namespace NORREFEN.A2L.Design
             }
 
             // Check of the value
-            if (obj1.Value != null && obj2.Value != null)
+            if (master.Value != null && slave.Value != null)
             {
-              if (obj1.Value is Double && obj2.Value is Double)
+              if (master.Value is Double && slave.Value is Double)
               {
                 //Quantisation digits
                 Int32 masterDigits;
@@ -346,44 +346,44 @@ namespace NORREFEN.A2L.Design
                 // Quantisation digits come from the master's conversion. The overload that takes a
                 // data type returns false for floating-point storage, so no digit limit is applied
                 // then.
-                RecordLayout deposit1 = obj1.GetDeposit();
+                RecordLayout deposit1 = master.GetDeposit();
                 if (deposit1 != null && deposit1.FunctionValues != null)
                 {
-                  check1 = this.GetQuantisationDigits(obj1, out masterDigits, deposit1.FunctionValues.DataType);
+                  check1 = this.GetQuantisationDigits(master, out masterDigits, deposit1.FunctionValues.DataType);
                 }
                 else
                 {
-                  check1 = this.GetQuantisationDigits(obj1, out masterDigits);
+                  check1 = this.GetQuantisationDigits(master, out masterDigits);
                 }
 
                 Double physPValue;
-                Double physPSlaveValue = (Double)obj2.Value;
+                Double physPSlaveValue = (Double)slave.Value;
                 // The conversion runs only when the other file has no A2L structure and the master
                 // has one. The other file's physical value goes through the master's conversion to
                 // raw and back. This puts it on the same quantisation grid as the master before
                 // the two are compared.
                 if ((!slaveWithA2L) & (masterWithA2L))
                 {
-                  CompuMethod conversion1 = obj1.GetConversion();
+                  CompuMethod conversion1 = master.GetConversion();
                   if ((conversion1 != null) && (deposit1 != null && deposit1.FunctionValues != null))
                   {
-                    physPValue = conversion1.ToRaw((Double)obj2.Value, A2LObject.IsDataTypeFloat(deposit1.FunctionValues.DataType));
+                    physPValue = conversion1.ToRaw((Double)slave.Value, A2LObject.IsDataTypeFloat(deposit1.FunctionValues.DataType));
                     physPSlaveValue = conversion1.ToPhysical(physPValue);
                   }
                 }
 
                 // The master format, the other file's format and the quantisation digits are all
                 // handed on. Any result other than Equal ends the check.
-                Compare equal = this.CheckDoubleValues((Double)obj1.Value, physPSlaveValue, obj1.Format, obj2.Format, check1, masterDigits);
+                Compare equal = this.CheckDoubleValues((Double)master.Value, physPSlaveValue, master.Format, slave.Format, check1, masterDigits);
                 if (equal != Compare.Equal)
                 {
                   return equal;
                 }
               }
-              else if ((obj1.Value is String) && (obj2.Value is String))
+              else if ((master.Value is String) && (slave.Value is String))
               {
-                String masterValue = A2LHandler.GetValue((String)obj1.Value);
-                String slaveValue = A2LHandler.GetValue((String)obj2.Value);
+                String masterValue = A2LHandler.GetValue((String)master.Value);
+                String slaveValue = A2LHandler.GetValue((String)slave.Value);
                 // Here, unlike the ASCII case, an empty string on either side skips the value
                 // check.
                 if (!string.IsNullOrEmpty(masterValue) && !string.IsNullOrEmpty(slaveValue))
@@ -391,7 +391,7 @@ namespace NORREFEN.A2L.Design
                   if (masterValue != slaveValue) { return Compare.RelevantDifferent; }
                 }
               }
-              else if (obj1.Value?.GetType() != obj2.Value?.GetType())
+              else if (master.Value?.GetType() != slave.Value?.GetType())
               {
                 return Compare.RelevantDifferent;
               }
@@ -408,18 +408,18 @@ namespace NORREFEN.A2L.Design
             foundIrrelevantDifferences = false;
 
             // Check of the channel number
-            if (this.mSettings.CompareNumber && obj1.Number != obj2.Number)
+            if (this.mSettings.CompareNumber && master.Number != slave.Number)
             {
               return Compare.RelevantDifferent;
             }
 
             // Check of the values
-            if ((obj1.Value != null) && (obj2.Value != null))
+            if ((master.Value != null) && (slave.Value != null))
             {
-              if (obj1.Value.GetType().IsArray && obj2.Value.GetType().IsArray)
+              if (master.Value.GetType().IsArray && slave.Value.GetType().IsArray)
               {
-                Double[] vals1 = obj1.Value as Double[];
-                Double[] vals2 = obj2.Value as Double[];
+                Double[] vals1 = master.Value as Double[];
+                Double[] vals2 = slave.Value as Double[];
                 if (vals1 != null && vals2 != null)
                 {
                   // Arrays of different length are relevant before any element is looked at.
@@ -429,14 +429,14 @@ namespace NORREFEN.A2L.Design
                   Int32 derivativeDigits;
                   Boolean checkDerivative;
                   RecordLayout deposit;
-                  deposit = obj1.GetDeposit();
+                  deposit = master.GetDeposit();
                   if (deposit != null && deposit.FunctionValues != null)
                   {
-                    checkDerivative = this.GetQuantisationDigits(obj1, out derivativeDigits, deposit.FunctionValues.DataType);
+                    checkDerivative = this.GetQuantisationDigits(master, out derivativeDigits, deposit.FunctionValues.DataType);
                   }
                   else
                   {
-                    checkDerivative = this.GetQuantisationDigits(obj1, out derivativeDigits);
+                    checkDerivative = this.GetQuantisationDigits(master, out derivativeDigits);
                   }
 
                   Double physPValue;
@@ -449,14 +449,14 @@ namespace NORREFEN.A2L.Design
                     physPSlaveValue = vals2[index];
                     if ((!slaveWithA2L) & (masterWithA2L))
                     {
-                      CompuMethod conversion1 = obj1.GetConversion();
+                      CompuMethod conversion1 = master.GetConversion();
                       if ((conversion1 != null) && (deposit != null && deposit.FunctionValues != null))
                       {
                         physPValue = conversion1.ToRaw(vals2[index], A2LObject.IsDataTypeFloat(deposit.FunctionValues.DataType));
                         physPSlaveValue = conversion1.ToPhysical(physPValue);
                       }
                     }
-                    Compare equal = this.CheckDoubleValues(vals1[index], physPSlaveValue, obj1.Format, obj2.Format, checkDerivative, derivativeDigits);
+                    Compare equal = this.CheckDoubleValues(vals1[index], physPSlaveValue, master.Format, slave.Format, checkDerivative, derivativeDigits);
                     if (equal == Compare.RelevantDifferent || equal == Compare.Undefined)
                     {
                       return equal;
@@ -476,8 +476,8 @@ namespace NORREFEN.A2L.Design
                 {
                   // Arrays that are not double arrays are tried as string arrays. Any other array
                   // type gives Undefined.
-                  String[] vals3 = obj1.Value as String[];
-                  String[] vals4 = obj2.Value as String[];
+                  String[] vals3 = master.Value as String[];
+                  String[] vals4 = slave.Value as String[];
                   if (vals3 != null && vals4 != null)
                   {
                     if (vals3.Length != vals4.Length) { return Compare.RelevantDifferent; }
@@ -514,13 +514,13 @@ namespace NORREFEN.A2L.Design
             // when both sides have an axis and both axes have an input quantity.
             if (this.mSettings.CompareInputQuantity)
             {
-              if ((obj1.XAxisDescription == null) != (obj2.XAxisDescription == null))
+              if ((master.XAxisDescription == null) != (slave.XAxisDescription == null))
               {
                 return Compare.RelevantDifferent;
               }
-              else if ((obj1.XAxisDescription != null && obj2.XAxisDescription != null) &&
-                       (obj1.XAxisDescription.GetInputQuantity() != null && obj2.XAxisDescription.GetInputQuantity() != null) &&
-                       (obj1.XAxisDescription.GetInputQuantity().Name != obj2.XAxisDescription.GetInputQuantity().Name))
+              else if ((master.XAxisDescription != null && slave.XAxisDescription != null) &&
+                       (master.XAxisDescription.GetInputQuantity() != null && slave.XAxisDescription.GetInputQuantity() != null) &&
+                       (master.XAxisDescription.GetInputQuantity().Name != slave.XAxisDescription.GetInputQuantity().Name))
               {
                 return Compare.RelevantDifferent;
               }
@@ -529,8 +529,8 @@ namespace NORREFEN.A2L.Design
             // Check of the unit
             if (this.mSettings.CompareUnit)
             {
-              String unit1 = obj1.GetXAxisUnit();
-              String unit2 = obj2.GetXAxisUnit();
+              String unit1 = master.GetXAxisUnit();
+              String unit2 = slave.GetXAxisUnit();
               if (!string.IsNullOrEmpty(unit1) && !string.IsNullOrEmpty(unit2))
               {
                 if (unit1 != unit2) { return Compare.RelevantDifferent; }
@@ -540,7 +540,7 @@ namespace NORREFEN.A2L.Design
             // Axis values are checked before the curve or map values. A relevant or undefined axis
             // result hides any difference in the values. The false and true arguments select one
             // axis for curves and two axes for maps.
-            Compare checkAxesValues = this.CompareAxesValues(obj1, obj2, false, masterWithA2L, slaveWithA2L);
+            Compare checkAxesValues = this.CompareAxesValues(master, slave, false, masterWithA2L, slaveWithA2L);
             if (checkAxesValues == Compare.RelevantDifferent || checkAxesValues == Compare.Undefined)
             {
               return checkAxesValues;
@@ -550,7 +550,7 @@ namespace NORREFEN.A2L.Design
               foundIrrelevantDifferences = true;
             }
 
-            Compare checkCurveMapValues = this.CompareCharacteristicValues(obj1, obj2, masterWithA2L, slaveWithA2L);
+            Compare checkCurveMapValues = this.CompareCharacteristicValues(master, slave, masterWithA2L, slaveWithA2L);
             if (checkCurveMapValues == Compare.RelevantDifferent || checkCurveMapValues == Compare.Undefined)
             {
               return checkCurveMapValues;
@@ -575,24 +575,24 @@ namespace NORREFEN.A2L.Design
 
             if (this.mSettings.CompareInputQuantity)
             {
-              if ((obj1.XAxisDescription == null) != (obj2.XAxisDescription == null))
+              if ((master.XAxisDescription == null) != (slave.XAxisDescription == null))
               {
                 return Compare.RelevantDifferent;
               }
-              else if ((obj1.XAxisDescription != null && obj2.XAxisDescription != null) &&
-                       (obj1.XAxisDescription.GetInputQuantity() != null && obj2.XAxisDescription.GetInputQuantity() != null) &&
-                       (obj1.XAxisDescription.GetInputQuantity().Name != obj2.XAxisDescription.GetInputQuantity().Name))
+              else if ((master.XAxisDescription != null && slave.XAxisDescription != null) &&
+                       (master.XAxisDescription.GetInputQuantity() != null && slave.XAxisDescription.GetInputQuantity() != null) &&
+                       (master.XAxisDescription.GetInputQuantity().Name != slave.XAxisDescription.GetInputQuantity().Name))
               {
                 return Compare.RelevantDifferent;
               }
 
-              if ((obj1.YAxisDescription == null) != (obj2.YAxisDescription == null))
+              if ((master.YAxisDescription == null) != (slave.YAxisDescription == null))
               {
                 return Compare.RelevantDifferent;
               }
-              else if ((obj1.YAxisDescription != null && obj2.YAxisDescription != null) &&
-                       (obj1.YAxisDescription.GetInputQuantity() != null && obj2.YAxisDescription.GetInputQuantity() != null) &&
-                       (obj1.YAxisDescription.GetInputQuantity().Name != obj2.YAxisDescription.GetInputQuantity().Name))
+              else if ((master.YAxisDescription != null && slave.YAxisDescription != null) &&
+                       (master.YAxisDescription.GetInputQuantity() != null && slave.YAxisDescription.GetInputQuantity() != null) &&
+                       (master.YAxisDescription.GetInputQuantity().Name != slave.YAxisDescription.GetInputQuantity().Name))
               {
                 return Compare.RelevantDifferent;
               }
@@ -601,22 +601,22 @@ namespace NORREFEN.A2L.Design
             // Check of the unit
             if (this.mSettings.CompareUnit)
             {
-              String unit1 = obj1.GetXAxisUnit();
-              String unit2 = obj2.GetXAxisUnit();
+              String unit1 = master.GetXAxisUnit();
+              String unit2 = slave.GetXAxisUnit();
               if (!string.IsNullOrEmpty(unit1) && !string.IsNullOrEmpty(unit2))
               {
                 if (unit1 != unit2) { return Compare.RelevantDifferent; }
               }
 
-              unit1 = obj1.GetYAxisUnit();
-              unit2 = obj2.GetYAxisUnit();
+              unit1 = master.GetYAxisUnit();
+              unit2 = slave.GetYAxisUnit();
               if (!string.IsNullOrEmpty(unit1) && !string.IsNullOrEmpty(unit2))
               {
                 if (unit1 != unit2) { return Compare.RelevantDifferent; }
               }
             }
 
-            Compare checkAxesValues = this.CompareAxesValues(obj1, obj2, true, masterWithA2L, slaveWithA2L);
+            Compare checkAxesValues = this.CompareAxesValues(master, slave, true, masterWithA2L, slaveWithA2L);
             if (checkAxesValues == Compare.RelevantDifferent || checkAxesValues == Compare.Undefined)
             {
               return checkAxesValues;
@@ -626,7 +626,7 @@ namespace NORREFEN.A2L.Design
               foundIrrelevantDifferences = true;
             }
 
-            Compare compareMapValues = this.CompareCharacteristicValues(obj1, obj2, masterWithA2L, slaveWithA2L);
+            Compare compareMapValues = this.CompareCharacteristicValues(master, slave, masterWithA2L, slaveWithA2L);
             if (compareMapValues == Compare.RelevantDifferent || compareMapValues == Compare.Undefined)
             {
               return compareMapValues;
@@ -652,32 +652,32 @@ namespace NORREFEN.A2L.Design
       return Compare.Equal;
     }
 
-    private Boolean GetQuantisationDigits(Characteristic obj1, out Int32 quantDigits)
+    private Boolean GetQuantisationDigits(Characteristic characteristic, out Int32 quantDigits)
     {
       // When the method returns false, quantDigits stays Int32.MinValue. Callers must use it only
       // when the method returned true.
       quantDigits = Int32.MinValue;
-      if (obj1 == null) { return false; }
-      return this.GetQuantisationDigits(obj1.GetConversion(), obj1.Name, false, out quantDigits);
+      if (characteristic == null) { return false; }
+      return this.GetQuantisationDigits(characteristic.GetConversion(), characteristic.Name, false, out quantDigits);
     }
-    private Boolean GetQuantisationDigits(Characteristic obj1, out Int32 quantDigits, DataTypes dataType)
+    private Boolean GetQuantisationDigits(Characteristic characteristic, out Int32 quantDigits, DataTypes dataType)
     {
       quantDigits = Int32.MinValue;
-      if (obj1 == null) { return false; }
-      return this.GetQuantisationDigits(obj1.GetConversion(), obj1.Name, false, out quantDigits, dataType);
+      if (characteristic == null) { return false; }
+      return this.GetQuantisationDigits(characteristic.GetConversion(), characteristic.Name, false, out quantDigits, dataType);
     }
 
-    private Boolean GetQuantisationDigits(AxisDescription axis1, String charaName, out Int32 quantDigits)
+    private Boolean GetQuantisationDigits(AxisDescription axis, String charaName, out Int32 quantDigits)
     {
       quantDigits = Int32.MinValue;
-      if (axis1 == null) { return false; }
-      return this.GetQuantisationDigits(axis1.GetConversion(), charaName, true, out quantDigits);
+      if (axis == null) { return false; }
+      return this.GetQuantisationDigits(axis.GetConversion(), charaName, true, out quantDigits);
     }
-    private Boolean GetQuantisationDigits(AxisDescription axis1, String charaName, out Int32 quantDigits, DataTypes dataType)
+    private Boolean GetQuantisationDigits(AxisDescription axis, String charaName, out Int32 quantDigits, DataTypes dataType)
     {
       quantDigits = Int32.MinValue;
-      if (axis1 == null) { return false; }
-      return this.GetQuantisationDigits(axis1.GetConversion(), charaName, true, out quantDigits, dataType);
+      if (axis == null) { return false; }
+      return this.GetQuantisationDigits(axis.GetConversion(), charaName, true, out quantDigits, dataType);
     }
 
     private Boolean GetQuantisationDigits(CompuMethod conversion, String charaName, Boolean axis, out Int32 quantDigits)
