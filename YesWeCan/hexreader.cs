@@ -194,25 +194,25 @@ public class hexreader
         Regex re = new Regex(patternDBG);
         Match m;
         uint lenFrm;
-        UInt16 npbufferptr, ptrsizet2, pageSizet;
+        UInt16 npbufferptr, collected, pageSizet;
         string lenFrmStr;
         uint memPtrHex;
         string datFrmStr, trgtMemAdrStr, recTypeStr;
         int datanbp_i32;
-        uint mem_ptr_net_shift, init0, datanbp_uint, k;
+        uint mem_ptr_net_shift, i, datanbp_uint, k;
         String line = hexStream.ReadLine();
 
         // This page's start address is the address of its first carried byte, not the address of
         // the next record.
         addressOut = addressOutL;
-        init0 = 0;
+        i = 0;
         if (bufferPtr > ushrt0)
         {
             do
             {
-                dataOut[init0] = buffer[init0];
-                init0 = init0 + 1;
-            } while (init0 < bufferPtr);
+                dataOut[i] = buffer[i];
+                i = i + 1;
+            } while (i < bufferPtr);
         }
 
         if (line != null)
@@ -238,17 +238,17 @@ public class hexreader
                         // add offset
                         mem_ptr = Convert.ToUInt32(trgtMemAdrStr, 16) + mem_ptr_net_shift;
 
-                        init0 = 0;
+                        i = 0;
                         if (lenFrm > 0)
                         {
                             do
                             {
-                                ThirdByteData = datFrmStr.Substring((int)(init0 << 1), 2);
+                                ThirdByteData = datFrmStr.Substring((int)(i << 1), 2);
                                 // Records are copied end to end with no check of their addresses,
                                 // so any gap between records is closed up inside the page.
-                                dataOut[npbufferptr + init0] = Convert.ToByte(ThirdByteData, 16);
-                                init0++;
-                            } while (init0 < lenFrm);
+                                dataOut[npbufferptr + i] = Convert.ToByte(ThirdByteData, 16);
+                                i++;
+                            } while (i < lenFrm);
                         }
                         // Stops only after a whole record has been copied, so the total can go
                         // past pageSize by up to one record length.
@@ -276,35 +276,35 @@ public class hexreader
         }
 
         // in case the buffer isn't loaded enough when we reach the end of hex (few frames)
-        ptrsizet2 = bufferPtr;
+        collected = bufferPtr;
         pageSizet = pageSize;
-        if (ptrsizet2 > pageSizet)
+        if (collected > pageSizet)
         {
             // Moves the bytes past pageSize to the front of buffer, so the next page begins with
             // them.
-            datanbp_i32 = (Int32)(ptrsizet2 - pageSizet);
-            init0 = 0;
+            datanbp_i32 = (Int32)(collected - pageSizet);
+            i = 0;
             if (0 < datanbp_i32)
             {
                 do
                 {
-                    k = pageSize + init0;
-                    buffer[init0] = dataOut[k];
-                    init0 += 1;
-                } while (init0 < datanbp_i32);
+                    k = pageSize + i;
+                    buffer[i] = dataOut[k];
+                    i += 1;
+                } while (i < datanbp_i32);
             }
         }
 
         // A short page, at the end of the file, advances the address only by the bytes actually
         // read.
-        if (ptrsizet2 < pageSizet)
+        if (collected < pageSizet)
         {
-            addressOutL += ptrsizet2;
+            addressOutL += collected;
             bufferPtr = 0;
         }
         else
         {
-            bufferPtr = (UInt16)(ptrsizet2 - pageSizet);
+            bufferPtr = (UInt16)(collected - pageSizet);
             addressOutL += pageSizet;
         }
 
