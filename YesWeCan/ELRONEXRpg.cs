@@ -175,24 +175,24 @@ partial class ELRONEXRpg : ReprogHAL
 
     protected ushort SENDKEY_ServiceStart(ref byte[] outToBeSent, byte inputParameter)
     {
-        int init0;
-        byte[] valtoloop2;
+        int i;
+        byte[] key;
         // keyFromSeed must be set by the seed step first; a null value throws here.
         byte[] valTmp = new byte[keyFromSeed.Length + 2 ];
         outToBeSent = valTmp;
         valTmp[0] = 0x27;
         outToBeSent[1] = 0x8;
 
-        init0 = 0;
-        valtoloop2 = keyFromSeed; 
-        if (init0 < valtoloop2.Length)
+        i = 0;
+        key = keyFromSeed; 
+        if (i < key.Length)
         {
             do
             {
-                outToBeSent[init0 + 2] = valtoloop2[init0];
-                init0++;
-                valtoloop2 = keyFromSeed;
-            } while (init0 < valtoloop2.Length);
+                outToBeSent[i + 2] = key[i];
+                i++;
+                key = keyFromSeed;
+            } while (i < key.Length);
         }
         lstServices[4].idxNextService = 5;
         return (ushort)(keyFromSeed.Length + 2);
