@@ -101,7 +101,7 @@ class LogMngt
 
     public unsafe void LogWriteFile()
     {
-        int init0;
+        int i;
         string writeString;
         writeString = string.Empty;
         StreamWriter logStream = new StreamWriter(logfullpath, true);
@@ -110,14 +110,14 @@ class LogMngt
         Module1.WaitForSingleObject(logMutex, 0xFFFFFFFF);
         if (logs.Count > 0)
         {
-            init0 = 0;
-            if (init0 < logs.Count)
+            i = 0;
+            if (i < logs.Count)
             {
                 do
                 {
-                    writeString += (String)logs[init0];
-                    init0 += 1;
-                } while (init0 < logs.Count);
+                    writeString += (String)logs[i];
+                    i += 1;
+                } while (i < logs.Count);
             }
             logs.Clear();
         }
