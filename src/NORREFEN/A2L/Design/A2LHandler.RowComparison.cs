@@ -342,18 +342,18 @@ namespace NORREFEN.A2L.Design
               {
                 //Quantisation digits
                 Int32 masterDigits;
-                Boolean check1;
+                Boolean checkMasterDigits;
                 // Quantisation digits come from the master's conversion. The overload that takes a
                 // data type returns false for floating-point storage, so no digit limit is applied
                 // then.
-                RecordLayout deposit1 = master.GetDeposit();
-                if (deposit1 != null && deposit1.FunctionValues != null)
+                RecordLayout deposit = master.GetDeposit();
+                if (deposit != null && deposit.FunctionValues != null)
                 {
-                  check1 = this.GetQuantisationDigits(master, out masterDigits, deposit1.FunctionValues.DataType);
+                  checkMasterDigits = this.GetQuantisationDigits(master, out masterDigits, deposit.FunctionValues.DataType);
                 }
                 else
                 {
-                  check1 = this.GetQuantisationDigits(master, out masterDigits);
+                  checkMasterDigits = this.GetQuantisationDigits(master, out masterDigits);
                 }
 
                 Double physPValue;
@@ -364,17 +364,17 @@ namespace NORREFEN.A2L.Design
                 // the two are compared.
                 if ((!slaveWithA2L) & (masterWithA2L))
                 {
-                  CompuMethod conversion1 = master.GetConversion();
-                  if ((conversion1 != null) && (deposit1 != null && deposit1.FunctionValues != null))
+                  CompuMethod conversion = master.GetConversion();
+                  if ((conversion != null) && (deposit != null && deposit.FunctionValues != null))
                   {
-                    physPValue = conversion1.ToRaw((Double)slave.Value, A2LObject.IsDataTypeFloat(deposit1.FunctionValues.DataType));
-                    physPSlaveValue = conversion1.ToPhysical(physPValue);
+                    physPValue = conversion.ToRaw((Double)slave.Value, A2LObject.IsDataTypeFloat(deposit.FunctionValues.DataType));
+                    physPSlaveValue = conversion.ToPhysical(physPValue);
                   }
                 }
 
                 // The master format, the other file's format and the quantisation digits are all
                 // handed on. Any result other than Equal ends the check.
-                Compare equal = this.CheckDoubleValues((Double)master.Value, physPSlaveValue, master.Format, slave.Format, check1, masterDigits);
+                Compare equal = this.CheckDoubleValues((Double)master.Value, physPSlaveValue, master.Format, slave.Format, checkMasterDigits, masterDigits);
                 if (equal != Compare.Equal)
                 {
                   return equal;
@@ -418,12 +418,12 @@ namespace NORREFEN.A2L.Design
             {
               if (master.Value.GetType().IsArray && slave.Value.GetType().IsArray)
               {
-                Double[] vals1 = master.Value as Double[];
-                Double[] vals2 = slave.Value as Double[];
-                if (vals1 != null && vals2 != null)
+                Double[] masterValues = master.Value as Double[];
+                Double[] slaveValues = slave.Value as Double[];
+                if (masterValues != null && slaveValues != null)
                 {
                   // Arrays of different length are relevant before any element is looked at.
-                  if (vals1.Length != vals2.Length) { return Compare.RelevantDifferent; }
+                  if (masterValues.Length != slaveValues.Length) { return Compare.RelevantDifferent; }
 
                   //Quantisation digits
                   Int32 derivativeDigits;
@@ -444,19 +444,19 @@ namespace NORREFEN.A2L.Design
                   // Each element is converted in the same way as a single value. A relevant or
                   // undefined element stops the loop at once. An irrelevant difference is
                   // remembered, and the loop goes on in case a later element is relevant.
-                  for (Int32 index = 0; index < vals1.Length; index++)
+                  for (Int32 index = 0; index < masterValues.Length; index++)
                   {
-                    physPSlaveValue = vals2[index];
+                    physPSlaveValue = slaveValues[index];
                     if ((!slaveWithA2L) & (masterWithA2L))
                     {
-                      CompuMethod conversion1 = master.GetConversion();
-                      if ((conversion1 != null) && (deposit != null && deposit.FunctionValues != null))
+                      CompuMethod conversion = master.GetConversion();
+                      if ((conversion != null) && (deposit != null && deposit.FunctionValues != null))
                       {
-                        physPValue = conversion1.ToRaw(vals2[index], A2LObject.IsDataTypeFloat(deposit.FunctionValues.DataType));
-                        physPSlaveValue = conversion1.ToPhysical(physPValue);
+                        physPValue = conversion.ToRaw(slaveValues[index], A2LObject.IsDataTypeFloat(deposit.FunctionValues.DataType));
+                        physPSlaveValue = conversion.ToPhysical(physPValue);
                       }
                     }
-                    Compare equal = this.CheckDoubleValues(vals1[index], physPSlaveValue, master.Format, slave.Format, checkDerivative, derivativeDigits);
+                    Compare equal = this.CheckDoubleValues(masterValues[index], physPSlaveValue, master.Format, slave.Format, checkDerivative, derivativeDigits);
                     if (equal == Compare.RelevantDifferent || equal == Compare.Undefined)
                     {
                       return equal;
@@ -476,16 +476,16 @@ namespace NORREFEN.A2L.Design
                 {
                   // Arrays that are not double arrays are tried as string arrays. Any other array
                   // type gives Undefined.
-                  String[] vals3 = master.Value as String[];
-                  String[] vals4 = slave.Value as String[];
-                  if (vals3 != null && vals4 != null)
+                  String[] masterStrings = master.Value as String[];
+                  String[] slaveStrings = slave.Value as String[];
+                  if (masterStrings != null && slaveStrings != null)
                   {
-                    if (vals3.Length != vals4.Length) { return Compare.RelevantDifferent; }
+                    if (masterStrings.Length != slaveStrings.Length) { return Compare.RelevantDifferent; }
 
-                    for (Int32 index = 0; index < vals3.Length; index++)
+                    for (Int32 index = 0; index < masterStrings.Length; index++)
                     {
-                      String masterValue = A2LHandler.GetValue((String)vals3[index]);
-                      String slaveValue = A2LHandler.GetValue((String)vals4[index]);
+                      String masterValue = A2LHandler.GetValue(masterStrings[index]);
+                      String slaveValue = A2LHandler.GetValue(slaveStrings[index]);
                       if (!string.IsNullOrEmpty(masterValue) && !string.IsNullOrEmpty(slaveValue))
                       {
                         if (masterValue != slaveValue) { return Compare.RelevantDifferent; }
