@@ -75,13 +75,13 @@ namespace NORREFEN.A2L.Design
                                 dlg.Filter = "A2L Files (*.a2l)|*.a2l";
                                 if (dlg.ShowDialog() == DialogResult.OK)
                                 {
-                                    XDataSet dataSet3 = null;
+                                    XDataSet a2lSet = null;
 
                                     try
                                     {
                                         // The chosen A2L file is the structure for all the
                                         // selected data files.
-                                        LoadDataSet(dlg.FileName, true, false, out dataSet3, fileNames);
+                                        LoadDataSet(dlg.FileName, true, false, out a2lSet, fileNames);
                                     }
                                     catch (A2LHandlerException)
                                     {
@@ -128,11 +128,11 @@ namespace NORREFEN.A2L.Design
                         dlg.Filter = "A2L Files (*.a2l)|*.a2l";
                         if (dlg.ShowDialog() == DialogResult.OK)
                         {
-                            XDataSet dataSet3 = null;
+                            XDataSet a2lSet = null;
 
                             try
                             {
-                                LoadDataSet(dlg.FileName, true, false, out dataSet3, fileNames);
+                                LoadDataSet(dlg.FileName, true, false, out a2lSet, fileNames);
                             }
                             catch (A2LHandlerException)
                             {
