@@ -289,13 +289,13 @@ namespace NORREFEN.A2L.Design
                 this.listViewDepChars.EndUpdate();
 
                 // Initialize the value.
-                Double[] xAxis1 = new Double[this.EditValue.Length];
-                for (Int32 i = 0; i < xAxis1.Length; i++)
+                Double[] xAxis = new Double[this.EditValue.Length];
+                for (Int32 i = 0; i < xAxis.Length; i++)
                 {
-                    xAxis1[i] = i + 1;
+                    xAxis[i] = i + 1;
                 }
-                this.chartCurve.XAxisValue = xAxis1;
-                this.gridView.XAxisValue = xAxis1;
+                this.chartCurve.XAxisValue = xAxis;
+                this.gridView.XAxisValue = xAxis;
                 this.gridView.Increment = this.AxisPoints.Increment;
                 this.FillValue();
 
