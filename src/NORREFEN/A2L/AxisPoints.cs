@@ -562,15 +562,15 @@ namespace NORREFEN.A2L
 
             System.Collections.Generic.Dictionary<string, Function> functions = new System.Collections.Generic.Dictionary<string, Function>();
 
-            foreach (string function in mFunctions)
+            foreach (string functionName in mFunctions)
             {
-                Function function2;
-                // When the name is undefined, function2 stays null and is still added, so
+                Function function;
+                // When the name is undefined, function stays null and is still added, so
                 // dictionary values may be null. A duplicate name in mFunctions would make Add
                 // throw.
-                Module.Functions.TryGetValue(function, out function2);
+                Module.Functions.TryGetValue(functionName, out function);
                 // Caution: The control unit may refer to undefined functions.
-                functions.Add(function, function2);
+                functions.Add(functionName, function);
             }
 
             return functions;
@@ -983,11 +983,11 @@ namespace NORREFEN.A2L
                 }
 
                 // Write the axis points value into a clone first.
-                object[] destinationValue2 = ((object[])destinationValue.Clone());
-                destinationValue2[i] = cellValue;
+                object[] clonedValue = ((object[])destinationValue.Clone());
+                clonedValue[i] = cellValue;
 
                 // Validate the monotony of the cloned value.
-                if (!this.CheckMonotony(destinationValue2))
+                if (!this.CheckMonotony(clonedValue))
                 {
                     message.Merge("The monotony is violated.", CopyMessageTypes.Error);
                     return false;

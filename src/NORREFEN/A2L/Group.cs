@@ -102,11 +102,11 @@ namespace NORREFEN.A2L
     {
       if ((Module == null) || (mFunctions == null)) return null;
       Dictionary<string, Function> functions = new Dictionary<string, Function>();
-      foreach (string function in mFunctions)
+      foreach (string functionName in mFunctions)
       {
-        Function function2;
-        Module.Functions.TryGetValue(function, out function2);
-        functions.Add(function, function2);
+        Function function;
+        Module.Functions.TryGetValue(functionName, out function);
+        functions.Add(functionName, function);
       }
       return functions;
     }
