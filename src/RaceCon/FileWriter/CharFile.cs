@@ -560,41 +560,41 @@ namespace RaceCon.FileWriter
                                             case mParValueBlock:
                                                 CharValueBlock valueBlock = new CharValueBlock(name);
                                                 valueIndex = line.LastIndexOf(parKeyValueDelimiter[0]);
-                                                // The +3 skips ":=" and the opening quote. parts2[0]
+                                                // The +3 skips ":=" and the opening quote. valueBlockParts[0]
                                                 // is the row marker and is skipped by starting the
                                                 // loop at 1.
-                                                var parts2 = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
-                                                for (int part = 1; part < parts2.Length; part++)
+                                                var valueBlockParts = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
+                                                for (int part = 1; part < valueBlockParts.Length; part++)
                                                 {
-                                                    valueBlock.ValueList.Add(getObject(parts2[part]));
+                                                    valueBlock.ValueList.Add(getObject(valueBlockParts[part]));
                                                 }
                                                 file.Values[valueBlock.Name] = valueBlock;
                                                 break;
                                             case mParCurve:
                                                 valueIndex = line.LastIndexOf(parKeyValueDelimiter[0]);
-                                                var parts3 = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
+                                                var curveParts = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
                                                 // The first token is the "x" label written by
                                                 // CharCurve.toPARString, so it is not counted. For
                                                 // "x 0 10 20" the curve has 3 points.
-                                                int xCount = parts3.Length - 1;
+                                                int xCount = curveParts.Length - 1;
                                                 CharCurve curve = new CharCurve(name, xCount);
-                                                for (int i = 1; i < parts3.Length; i++)
+                                                for (int i = 1; i < curveParts.Length; i++)
                                                 {
-                                                    curve.XAxis[i - 1] = getObject(parts3[i]);
+                                                    curve.XAxis[i - 1] = getObject(curveParts[i]);
                                                 }
                                                 baseValue = curve;
                                                 break;
                                             case mParMap:
                                                 valueIndex = line.LastIndexOf(parKeyValueDelimiter[0]);
-                                                var parts4 = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
+                                                var mapParts = line.Substring(valueIndex + 3).Trim('"').Split(parValueDelimiter, StringSplitOptions.RemoveEmptyEntries);
                                                 // The first token is the "y\x" label written by
                                                 // CharMap.toPARString. The remaining tokens are the
                                                 // X axis.
-                                                int xCount2 = parts4.Length - 1;
-                                                CharMap map = new CharMap(name, xCount2);
-                                                for (int i = 1; i < parts4.Length; i++)
+                                                int mapXCount = mapParts.Length - 1;
+                                                CharMap map = new CharMap(name, mapXCount);
+                                                for (int i = 1; i < mapParts.Length; i++)
                                                 {
-                                                    map.XAxis[i - 1] = getObject(parts4[i]);
+                                                    map.XAxis[i - 1] = getObject(mapParts[i]);
                                                 }
                                                 baseValue = map;
                                                 // Clears rows left over from a previous map so they
