@@ -142,14 +142,14 @@ namespace GardeVik
                 if ((ClientRectangle.Width <= 0) || (ClientRectangle.Height <= 0))
                     return;
 
-                Rectangle rect2 = ClientRectangle;
+                Rectangle clientRect = ClientRectangle;
 
                 using (Brush brush = new SolidBrush(BackColor))
                 {
-                    e.Graphics.FillRectangle(brush, rect2);
+                    e.Graphics.FillRectangle(brush, clientRect);
                     // A 16-pixel band centred vertically and inset 2 pixels at each side; a
                     // 24-pixel-high label puts it at y = 4.
-                    DrawItemEventArgs ex = new DrawItemEventArgs(e.Graphics, Font, new Rectangle(2, (rect2.Height - 16) >> 1, rect2.Width - 4, 16), 0, DrawItemState.Default);
+                    DrawItemEventArgs ex = new DrawItemEventArgs(e.Graphics, Font, new Rectangle(2, (clientRect.Height - 16) >> 1, clientRect.Width - 4, 16), 0, DrawItemState.Default);
                     // Tag holds the raw value, so the closed control draws the item with the same
                     // icons and colours as the list.
                     ComboBoxImage.drawSingleItem(Tag, false, Font, ex.Bounds, ex.Graphics, Enabled ? SystemBrushes.WindowText : SystemBrushes.GrayText, brush);
@@ -157,8 +157,8 @@ namespace GardeVik
 
                 if (Focused && ShowFocusCues)
                 {
-                    rect2.Inflate(-1, -1);
-                    ControlPaint.DrawFocusRectangle(e.Graphics, rect2);
+                    clientRect.Inflate(-1, -1);
+                    ControlPaint.DrawFocusRectangle(e.Graphics, clientRect);
                 }
             }
 

@@ -179,13 +179,13 @@ namespace GardeVik
                     imgBounds.Offset(bounds.Width - imgBounds.Width, 0);
                     break;
             }
-            Rectangle bounds2 = imgBounds;
+            Rectangle iconBounds = imgBounds;
             // The icon is inset 2 pixels on each side, so a 20x20 square draws it at 16x16.
-            bounds2.Inflate(-2, -2);
+            iconBounds.Inflate(-2, -2);
             Image image = this.Focused ? (this.mState ? App.Properties.Resources.RoundArrowUpBlue : App.Properties.Resources.RoundArrowDownBlue) : (this.mState ? App.Properties.Resources.RoundArrowUp : App.Properties.Resources.RoundArrowDown);
             if (this.Enabled)
             {
-                e.Graphics.DrawImage(image, bounds2, new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
+                e.Graphics.DrawImage(image, iconBounds, new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
             }
             else
             {
@@ -196,7 +196,7 @@ namespace GardeVik
                 {
                     using (Graphics g = Graphics.FromImage(bitmap))
                     {
-                        g.DrawImage(image, new Rectangle(bounds2.X - imgBounds.X, bounds2.Y - imgBounds.Y, bounds2.Width, bounds2.Height), new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
+                        g.DrawImage(image, new Rectangle(iconBounds.X - imgBounds.X, iconBounds.Y - imgBounds.Y, iconBounds.Width, iconBounds.Height), new Rectangle(Point.Empty, image.Size), GraphicsUnit.Pixel);
                     }
                     ControlPaint.DrawImageDisabled(e.Graphics, bitmap, imgBounds.X, imgBounds.Y, this.BackColor); ;
                 }
