@@ -130,7 +130,7 @@ public abstract class ReprogHAL
         ecuConfigDct = new Dictionary<string, string[]>();
         reprogSm = 0;
         idxRpgLst = -1;
-        lasterror = 0;
+        lasterror = REPROG_OK;
     }
 
     public void FillReprogError()
