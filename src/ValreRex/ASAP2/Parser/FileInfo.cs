@@ -80,8 +80,7 @@ namespace ValreRex.ASAP2.Parser
         {
             // The include set is embedded at offset 20 inside this entry, not held as a separate
             // pointer.
-            FileSet result = new FileSet((TFileSet*)((byte*)this.m_pFileInfo + 20));
-            return result;
+            return new FileSet((TFileSet*)((byte*)this.m_pFileInfo + 20));
         }
 
         public unsafe FileInfo Parent
