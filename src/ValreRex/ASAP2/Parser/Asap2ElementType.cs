@@ -85,7 +85,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                return m_pScheme->DATATYPE == 3;
+                return m_pScheme->m_eDataType == TElementDataType.STRING;
             }
         }
 
@@ -95,7 +95,7 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 // True exactly when IsRef (2) or IsEnum (4) is true.
-                return m_pScheme->DATATYPE == 2 || m_pScheme->DATATYPE == 4;
+                return m_pScheme->m_eDataType == TElementDataType.REFERENCE || m_pScheme->m_eDataType == TElementDataType.ENUMERATOR;
             }
         }
         
@@ -104,7 +104,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                return m_pScheme->DATATYPE == 1;
+                return m_pScheme->m_eDataType == TElementDataType.EMBEDDEDBLOCK;
             }
         }
 
@@ -120,7 +120,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                return m_pScheme->DATATYPE == 2;
+                return m_pScheme->m_eDataType == TElementDataType.REFERENCE;
             }
         }
 
@@ -128,7 +128,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                return m_pScheme->DATATYPE == 4;
+                return m_pScheme->m_eDataType == TElementDataType.ENUMERATOR;
             }
         }
 
@@ -152,11 +152,11 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                int num = m_pScheme->DATATYPE;
+                int dataType = m_pScheme->DATATYPE;
                 // For numeric types, bit 0x10 holds the sign, so 0x54 and 0x58 are signed.
-                if ((num & 0x40) != 0)
+                if ((dataType & 0x40) != 0)
                 {
-                    return (int)(num >> 4 & 1) != 0;
+                    return (dataType >> 4 & 1) != 0;
                 }
                 throw new Asap2ParserException(ErrorCodes.A2PARSER_E_REQUEST_INVALID_ON_DATATYPE);
             }
@@ -168,10 +168,10 @@ namespace ValreRex.ASAP2.Parser
             {
                 // Embedded blocks (1) and references (2) keep their block record in DataRec;
                 // enumerations keep their enumeration record in the same field.
-                switch (m_pScheme->DATATYPE)
+                switch (m_pScheme->m_eDataType)
                 {
-                    case 1:
-                    case 2:
+                    case TElementDataType.EMBEDDEDBLOCK:
+                    case TElementDataType.REFERENCE:
                         return new Asap2BlockType(m_pScheme->DataRec);
                 }
                 throw new Asap2ParserException(ErrorCodes.A2PARSER_E_REQUEST_INVALID_ON_DATATYPE);
@@ -182,7 +182,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                if (m_pScheme->DATATYPE == 4)
+                if (m_pScheme->m_eDataType == TElementDataType.ENUMERATOR)
                 {
                     return new Asap2EnumType(m_pScheme->DataRec);
                 }
