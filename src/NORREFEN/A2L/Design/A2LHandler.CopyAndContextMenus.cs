@@ -507,7 +507,7 @@ namespace NORREFEN.A2L.Design
 
             // Edit mode is left before the data set is closed, so the cell being edited does not
             // stay open on a column that is about to go away.
-            if (((int) uGridA2LData.CurrentState & 16) == 16)
+            if ((uGridA2LData.CurrentState & UltraGridState.InEdit) == UltraGridState.InEdit)
                 uGridA2LData.PerformAction(UltraGridAction.ExitEditMode);
 
             var dataSet = GetDataSetByKey(groupHeader.Group.Key);
@@ -525,7 +525,7 @@ namespace NORREFEN.A2L.Design
 
             // Edit mode is left before saving, so the value being typed is committed to the data
             // set first.
-            if (((int) uGridA2LData.CurrentState & 16) == 16)
+            if ((uGridA2LData.CurrentState & UltraGridState.InEdit) == UltraGridState.InEdit)
                 uGridA2LData.PerformAction(UltraGridAction.ExitEditMode);
 
             uGridA2LData.Selected.Columns.Clear();
