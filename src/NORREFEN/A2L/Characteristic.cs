@@ -1030,7 +1030,7 @@ namespace NORREFEN.A2L
           double quantization = conversionMethod.Quantisation;
           if (!Double.IsNaN(quantization))
           {
-            return (double) quantization;
+            return quantization;
           }
         }
 
