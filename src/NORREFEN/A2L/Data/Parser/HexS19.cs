@@ -252,7 +252,7 @@ namespace NORREFEN.A2L.Data.Parser
 						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
-								ValueRequestType.XAxis, (object[])characteristicKeyValue.Value.XAxisDescription.Value))
+								ValueRequestType.XAxis, characteristicKeyValue.Value.XAxisDescription.Value))
 							{
 								Trace.TraceError("Error occured while setting x axis values for characteristic '" + characteristicKeyValue.Value.Name + "'.");
 							}
@@ -263,7 +263,7 @@ namespace NORREFEN.A2L.Data.Parser
 						if (characteristicKeyValue.Value.XAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
-								ValueRequestType.XAxis, (object[])characteristicKeyValue.Value.XAxisDescription.Value))
+								ValueRequestType.XAxis, characteristicKeyValue.Value.XAxisDescription.Value))
 							{
 								Trace.TraceError("Error occured while setting x axis values for characteristic '" + characteristicKeyValue.Value.Name + "'.");
 							}
@@ -271,7 +271,7 @@ namespace NORREFEN.A2L.Data.Parser
 						if (characteristicKeyValue.Value.YAxisDescription.Attribute == AxisDescriptionTypes.StandardAxis)
 						{
 							if (!SetCharacteristicValues(characteristicKeyValue.Value, dataFile, module, calculatePhysicalValue,
-								ValueRequestType.YAxis, (object[])characteristicKeyValue.Value.YAxisDescription.Value))
+								ValueRequestType.YAxis, characteristicKeyValue.Value.YAxisDescription.Value))
 							{
 								Trace.TraceError("Error occured while setting y axis values for characteristic '" + characteristicKeyValue.Value.Name + "'.");
 							}
@@ -473,7 +473,7 @@ namespace NORREFEN.A2L.Data.Parser
 				return false;
 			}
 			if (axisPoints.Value != null
-				&& axisPoints.MaximumAxisPoints != ((object[])axisPoints.Value).Length)
+				&& axisPoints.MaximumAxisPoints != axisPoints.Value.Length)
 			{
 				throw new ArgumentException("Value length o axispoints does not fit.");
 			}
@@ -502,7 +502,7 @@ namespace NORREFEN.A2L.Data.Parser
 				return false;
 			}
 			byte[] fileBuffer = new byte[bufferSize];
-			double[] physValues = new double[((object[])axisPoints.Value).Length];
+			double[] physValues = new double[axisPoints.Value.Length];
 			int iOffset = 0;
 			int sizeBytes;
 			bool isFloat = false;
@@ -512,23 +512,23 @@ namespace NORREFEN.A2L.Data.Parser
 			{
 				isFloat = true;
 			}
-			for (int i = 0; i < ((object[])axisPoints.Value).Length; i++)
+			for (int i = 0; i < axisPoints.Value.Length; i++)
 			{
 				if (isPhysical)
 				{
 					// check if conversion has axis converion and use verbal if so
 					if (conversion.ConversionType == ConversionTypes.TableVerbal)
 					{
-						physValues[i] = conversion.ToRaw((string)((object[])axisPoints.Value)[i]);
+						physValues[i] = conversion.ToRaw((string)axisPoints.Value[i]);
 					}
 					else
 					{
-						physValues[i] = conversion.ToRaw((double)((object[])axisPoints.Value)[i], isFloat);
+						physValues[i] = conversion.ToRaw((double)axisPoints.Value[i], isFloat);
 					}
 				}
 				else
 				{
-					physValues[i] = (double)((object[])axisPoints.Value)[i];
+					physValues[i] = (double)axisPoints.Value[i];
 				}
 			}
 			// Positions 1 to 3 are visited here, as in the read path.
@@ -665,12 +665,12 @@ namespace NORREFEN.A2L.Data.Parser
 					if (xDescription != null)
 					{
 						conversionX = xDescription.GetConversion();
-						characteristicXAxisCount = (short)xDescription.MaximumAxisPoints;
+						characteristicXAxisCount = xDescription.MaximumAxisPoints;
 					}
 					if (yDescription != null)
 					{
 						conversionY = yDescription.GetConversion();
-						characteristicYAxisCount = (short)yDescription.MaximumAxisPoints;
+						characteristicYAxisCount = yDescription.MaximumAxisPoints;
 					}
 					if (xAxisCountLayout == null && req == ValueRequestType.XAxisCount)
 					{
@@ -694,11 +694,11 @@ namespace NORREFEN.A2L.Data.Parser
 							characteristicXAxisCount = (short)GetSingleRawValue(rawValue, iOffset, xAxisCountLayout.DataType, characteristic.ByteOrder);
 							if (characteristicXAxisCount > xDescription.MaximumAxisPoints)
 							{
-								characteristicXAxisCount = (short)xDescription.MaximumAxisPoints;
+								characteristicXAxisCount = xDescription.MaximumAxisPoints;
 							}
 							if (characteristicXAxisCount == 0)
 							{
-								characteristicXAxisCount = (short)xDescription.MaximumAxisPoints;
+								characteristicXAxisCount = xDescription.MaximumAxisPoints;
 							}
 							if (req == ValueRequestType.XAxisCount)
 							{
@@ -716,11 +716,11 @@ namespace NORREFEN.A2L.Data.Parser
 							characteristicYAxisCount = (short)GetSingleRawValue(rawValue, iOffset, yAxisCountLayout.DataType, characteristic.ByteOrder);
 							if (characteristicYAxisCount > yDescription.MaximumAxisPoints)
 							{
-								characteristicYAxisCount = (short)yDescription.MaximumAxisPoints;
+								characteristicYAxisCount = yDescription.MaximumAxisPoints;
 							}
 							if (characteristicYAxisCount == 0)
 							{
-								characteristicYAxisCount = (short)yDescription.MaximumAxisPoints;
+								characteristicYAxisCount = yDescription.MaximumAxisPoints;
 							}
 							if (req == ValueRequestType.YAxisCount)
 							{
@@ -910,7 +910,7 @@ namespace NORREFEN.A2L.Data.Parser
 						switch (xDescription.Attribute)
 						{
 							case AxisDescriptionTypes.FixedAxis:
-								return (object[])characteristic.XAxisDescription.Value;
+								return characteristic.XAxisDescription.Value;
 							case AxisDescriptionTypes.GroupAxis:
 								// A shared axis lives in its own AxisPoints object and has to be
 								// read there.
@@ -924,7 +924,7 @@ namespace NORREFEN.A2L.Data.Parser
 						switch (yDescription.Attribute)
 						{
 							case AxisDescriptionTypes.FixedAxis:
-								return (object[])characteristic.YAxisDescription.Value;
+								return characteristic.YAxisDescription.Value;
 							case AxisDescriptionTypes.GroupAxis:
 								throw new ArgumentException("Wrong call! Y axis is group axis. Use GetAxisValues(...) instead.");
 							default:
@@ -1173,7 +1173,7 @@ namespace NORREFEN.A2L.Data.Parser
 									// increasing; then the maximum is used.
 									if (xAxisCountLayout == null || xAxisCountLayout.Position == 0 || xAxisLayout.IndexOrder != IndexOrders.IndexIncrease)
 									{
-										countX = (short)xDescription.MaximumAxisPoints;
+										countX = xDescription.MaximumAxisPoints;
 									}
 									else
 									{
@@ -1234,7 +1234,7 @@ namespace NORREFEN.A2L.Data.Parser
 									short countY = 0;
 									if (yAxisCountLayout == null || yAxisCountLayout.Position == 0 || yAxisLayout.IndexOrder != IndexOrders.IndexIncrease)
 									{
-										countY = (short)yDescription.MaximumAxisPoints;
+										countY = yDescription.MaximumAxisPoints;
 									}
 									else
 									{
@@ -1294,7 +1294,7 @@ namespace NORREFEN.A2L.Data.Parser
 															{
 																// For TAB_VERB the string array is used; a double
 																// array here would leave fncValuesString null.
-																temp = conversion.ToRaw(fncValuesString[x, y, 0] as string);
+																temp = conversion.ToRaw(fncValuesString[x, y, 0]);
 															}
 															else
 															{
@@ -1323,7 +1323,7 @@ namespace NORREFEN.A2L.Data.Parser
 															// check if conversion has axis converion and use verbal if so
 															if (conversion.ConversionType == ConversionTypes.TableVerbal)
 															{
-																temp = conversion.ToRaw(fncValuesString[y, x, 0] as string);
+																temp = conversion.ToRaw(fncValuesString[y, x, 0]);
 															}
 															else
 															{
@@ -1507,13 +1507,13 @@ namespace NORREFEN.A2L.Data.Parser
 					// MSB_LAST is read with BitConverter directly, so this assumes a little-endian
 					// host; any other byte order goes through InvertEndianness before the result is
 					// widened to double.
-					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt16(buffer, offset) : ((UInt16)BitConverter.ToUInt16(buffer, offset).InvertEndianness());
+					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt16(buffer, offset) : (BitConverter.ToUInt16(buffer, offset).InvertEndianness());
 				case DataTypes.SWord:
 					// The word is read unsigned and then cast to short, so 0xFFFF comes back as -1
 					// rather than 65535.
 					return byteOrder == ByteOrders.LittleEndian ? (short)BitConverter.ToUInt16(buffer, offset) : ((short)BitConverter.ToUInt16(buffer, offset).InvertEndianness());
 				case DataTypes.ULong:
-					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt32(buffer, offset) : ((UInt32)BitConverter.ToUInt32(buffer, offset).InvertEndianness());
+					return byteOrder == ByteOrders.LittleEndian ? BitConverter.ToUInt32(buffer, offset) : (BitConverter.ToUInt32(buffer, offset).InvertEndianness());
 				case DataTypes.SLong:
 					// The cast to int reinterprets the 32-bit pattern as signed, so 0xFFFFFFFF
 					// reads as -1.
