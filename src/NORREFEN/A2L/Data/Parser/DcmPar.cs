@@ -825,11 +825,11 @@ namespace NORREFEN.A2L.Data.Parser
                         // characteristic in the output.
                         if (!charFile.Values.ContainsKey(charAxisPoints.Name))
                         {
-                            charFile.Values.Add(charAxisPoints.Name, (BaseValue)charAxisPoints);
+                            charFile.Values.Add(charAxisPoints.Name, charAxisPoints);
                         }
                         else
                         {
-                            charFile.Values[charAxisPoints.Name] = (BaseValue)charAxisPoints;
+                            charFile.Values[charAxisPoints.Name] = charAxisPoints;
                         }
                     }
                 }
