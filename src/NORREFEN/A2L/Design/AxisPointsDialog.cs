@@ -100,7 +100,7 @@ namespace NORREFEN.A2L.Design
             {
                 // Edits go to a shallow copy of the array, so Cancel leaves the axis points
                 // unchanged.
-                this.EditValue = (this.AxisPoints.Value as Object[]).Clone() as Object[];
+                this.EditValue = this.AxisPoints.Value.Clone() as Object[];
             }
             // Runs before the public constructor sets AxisDesc and AxisType, so InitializeGUI must
             // not rely on those two fields.

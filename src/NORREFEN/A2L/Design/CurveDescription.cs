@@ -300,7 +300,7 @@ namespace NORREFEN.A2L.Design
 						if (curveAxis.XAxisDescription.Value == null)
 							this.lXAxisSizeValue.Text = "0/";
 						else
-							this.lXAxisSizeValue.Text = ((object[])curveAxis.XAxisDescription.Value).Length.ToString(System.Globalization.CultureInfo.CurrentCulture) + "/";
+							this.lXAxisSizeValue.Text = curveAxis.XAxisDescription.Value.Length.ToString(System.Globalization.CultureInfo.CurrentCulture) + "/";
 						this.lXAxisSizeValue.Text += curveAxis.XAxisDescription.MaximumAxisPoints.ToString(System.Globalization.CultureInfo.CurrentCulture);
 						break;
 					case AxisDescriptionTypes.StandardAxis:
