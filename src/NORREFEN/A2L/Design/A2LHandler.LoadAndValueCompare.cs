@@ -120,8 +120,8 @@ namespace NORREFEN.A2L.Design
                 // its own project and module.
                 if (LoadSimpleFile(a2lFile, fromFileSystem, readOnly, out newDataSet))
                 {
-                    (newDataSet as XDataSet).FullPath = loadFile;
-                    (newDataSet as XDataSet).DisplayName = Path.GetFileName(loadFile);
+                    newDataSet.FullPath = loadFile;
+                    newDataSet.DisplayName = Path.GetFileName(loadFile);
 
                     // Key is read after FullPath and DisplayName are set, so a duplicate of an
                     // already loaded data file throws instead of being added twice.
@@ -186,7 +186,7 @@ namespace NORREFEN.A2L.Design
                                     throw new A2LHandlerException(exceptionHelper, "Some modules couldn't be loaded. See the log monitor for further details.");
                                 }
                                 newDataSet.Project.Modules[newDataSet.ActiveModule] = loaded;
-                                (newDataSet as XDataSet).FullPath = loadFile;
+                                newDataSet.FullPath = loadFile;
 
                                 HexS19Parsers.Add(newDataSet.Key, tmpHexParser);
                             }
@@ -882,7 +882,7 @@ namespace NORREFEN.A2L.Design
                             {
                                 for (int k = 0; k < valueMaster.GetLength(2); k++)
                                 {
-                                    double slave_valueA = (double)valueSlave[i, j, k];
+                                    double slave_valueA = valueSlave[i, j, k];
                                     // Only a slave without an A2L structure is normalised, through
                                     // the master's conversion and the FunctionValues data type.
                                     // When both sides have the same kind of source, the values are
@@ -892,7 +892,7 @@ namespace NORREFEN.A2L.Design
                                         NORREFEN.A2L.CompuMethod cmth = master.GetConversion();
                                         if (cmth != null && rl != null && rl.FunctionValues != null)
                                         {
-                                            double valueRaw = cmth.ToRaw((double)valueSlave[i, j, k], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.FunctionValues.DataType));
+                                            double valueRaw = cmth.ToRaw(valueSlave[i, j, k], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.FunctionValues.DataType));
                                             slave_valueA = cmth.ToPhysical(valueRaw);
                                         }
                                     }
