@@ -221,7 +221,7 @@ namespace NORREFEN.A2L.Design
 					{
 						continue;
 					}
-					((A2LObject)(selectedRow.Cells[DragKey + "|Characteristic"].Value as Characteristic)).Deleted = true;
+					(selectedRow.Cells[DragKey + "|Characteristic"].Value as Characteristic).Deleted = true;
 					UpdateDetailView(null);
 					// With several data sets a row holds one column group per set, so only this
 					// set's cells are cleared; with a single set the whole row goes.
