@@ -605,7 +605,7 @@ namespace GardeVik
             var unitLoc = mBitsDrawRect.Location;
 
             //Start value for drawing depending of orientation
-            var mask = (ulong)(mBitMSBFirst ? 1UL << (mBitCount - 1) : 1UL);
+            var mask = mBitMSBFirst ? 1UL << (mBitCount - 1) : 1UL;
 
             for (var i = 0; i < mBitCount; i++)
             {
