@@ -162,7 +162,7 @@ namespace GardeVik
 					// next collapse.
 					if (!value && ControlState == ControlStatus.Collapsed && Parent != null)
 						foreach (Control child in Parent.Controls)
-							if (child != (Control)this) child.Visible = true;
+							if (child != this) child.Visible = true;
 				}
 			}
 		}
@@ -404,7 +404,7 @@ namespace GardeVik
 			// vanish even when no animation runs.
 			if (Parent != null && mHideControlsIfCollapsed)
 				foreach (Control child in Parent.Controls)
-					if (child != (Control)this) child.Visible = false;
+					if (child != this) child.Visible = false;
 
 			if (UseAnimation) 
 			{
@@ -414,7 +414,7 @@ namespace GardeVik
 				{
 					if (Parent != null && mHideControlsDuringAnimation)
 						foreach (Control child in Parent.Controls)
-							if (child != (Control)this) child.Visible = false;
+							if (child != this) child.Visible = false;
 
 					ControlState = ControlStatus.AnimateToCollapse;
 					// The timer changes the parent height step by step; the Tick handler raises
@@ -454,7 +454,7 @@ namespace GardeVik
 				{
 					if (Parent != null && mHideControlsDuringAnimation)
 						foreach (Control child in Parent.Controls)
-							if (child != (Control)this) child.Visible = false;
+							if (child != this) child.Visible = false;
 
 					ControlState = ControlStatus.AnimateToExpand;
 					mAnimationTimer.Enabled = true;
@@ -465,7 +465,7 @@ namespace GardeVik
 				ControlState = ControlStatus.Expanded;
 				if (Parent != null && mHideControlsIfCollapsed)
 					foreach(Control child in Parent.Controls)
-						if(child != (Control)this) child.Visible = true;
+						if(child != this) child.Visible = true;
 
 				{
 					if (Parent != null) Parent.Height = mExpandSize + imageSize;
@@ -554,7 +554,7 @@ namespace GardeVik
 								Parent.Height = mExpandSize + imageSize;
 								if (mHideControlsIfCollapsed)
 									foreach (Control child in Parent.Controls)
-										if (child != (Control)this) child.Visible = true;
+										if (child != this) child.Visible = true;
 							}
 
 							// The timer stops before Expanded is raised, so a handler that starts
@@ -564,7 +564,7 @@ namespace GardeVik
 
 							if (Parent != null && mHideControlsDuringAnimation)
 								foreach (Control child in Parent.Controls)
-									if (child != (Control)this) child.Visible = true;
+									if (child != this) child.Visible = true;
 
 							if (Expanded != null) Expanded();
 						}
@@ -588,7 +588,7 @@ namespace GardeVik
 
 							if (Parent != null && mHideControlsDuringAnimation && !mHideControlsIfCollapsed)
 								foreach (Control child in Parent.Controls)
-									if (child != (Control)this) child.Visible = true;
+									if (child != this) child.Visible = true;
 
 							if (Collapsed != null) Collapsed();
 						}
