@@ -64,7 +64,7 @@ namespace GardeVik
             {
                 Message m = new System.Windows.Forms.Message();
                 m.HWnd = this.Handle;
-                m.Msg = (Int32)0x0318;  // WM_PRINTCLIENT
+                m.Msg = 0x0318;  // WM_PRINTCLIENT
                 // The Graphics cannot be used between GetHdc and ReleaseHdc. The HDC must be
                 // released before base.OnPaint raises Paint.
                 m.WParam = e.Graphics.GetHdc();

@@ -5,7 +5,7 @@ namespace GardeVik {
 		/// <summary>
 		/// The template is set here, so Orientation can cast CellTemplate from the start.
 		/// </summary>
-		public DataGridViewLEDPatternColumn() : base((DataGridViewCell) new DataGridViewLEDPatternCell()) {}
+		public DataGridViewLEDPatternColumn() : base(new DataGridViewLEDPatternCell()) {}
 
 		public Orientation Orientation {
 			get { return ((DataGridViewLEDPatternCell)CellTemplate).Orientation; }

@@ -26,7 +26,7 @@ namespace GardeVik
             // Enumerates messages once, one line per item. A null sequence makes ToArray throw.
             rtbMsgs.Lines = messages.ToArray();
             // Esc closes the dialog through the Close button.
-            CancelButton = (IButtonControl) getButton(ButtonsType.Close);
+            CancelButton = getButton(ButtonsType.Close);
         }
 
         protected override void Dispose(bool disposing)
