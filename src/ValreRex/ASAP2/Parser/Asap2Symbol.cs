@@ -25,7 +25,7 @@ namespace ValreRex.ASAP2.Parser
             {
                 // The text is converted on first use and then cached. Because this is a struct, a
                 // copy made before the first call does not share the cache.
-                if (this.m_string == (string)null)
+                if (this.m_string == null)
                 {
                     this.m_string = NativeMethods.SymbolStringMarshalCpp(this.m_symbol);
                 }
@@ -59,7 +59,7 @@ namespace ValreRex.ASAP2.Parser
 
         public unsafe override string ToString()
         {
-            if (this.m_string == (string)null)
+            if (this.m_string == null)
             {
                 this.m_string = NativeMethods.SymbolStringMarshalCpp(this.m_symbol);
             }
