@@ -252,7 +252,7 @@ public class hexreader
                         }
                         // Stops only after a whole record has been copied, so the total can go
                         // past pageSize by up to one record length.
-                        datanbp_uint = (uint)bufferPtr + lenFrm;
+                        datanbp_uint = bufferPtr + lenFrm;
                         this.bufferPtr = (UInt16)datanbp_uint;
                         if (datanbp_uint >= pageSize)
                         {
@@ -282,7 +282,7 @@ public class hexreader
         {
             // Moves the bytes past pageSize to the front of buffer, so the next page begins with
             // them.
-            datanbp_i32 = (Int32)(collected - pageSizet);
+            datanbp_i32 = collected - pageSizet;
             i = 0;
             if (0 < datanbp_i32)
             {
