@@ -118,8 +118,8 @@ namespace NORREFEN.A2L.Design
 
 			// Drags started by this grid carry a SelectedRowsCollection; an UltraGridRow array is
 			// also accepted.
-			var cast = e.Data.GetData(typeof(UltraGridRow[])) as UltraGridRow[];
-			if (cast != null)
+			var draggedRows = e.Data.GetData(typeof(UltraGridRow[])) as UltraGridRow[];
+			if (draggedRows != null)
 			{
 				rows.AddRange((UltraGridRow[])e.Data.GetData(typeof(UltraGridRow[])));
 			}
