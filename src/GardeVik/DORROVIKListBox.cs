@@ -100,11 +100,11 @@ namespace GardeVik
 
             // DRAGGING OVER THE BOTTOM OF LISTBOX
             if (p.Y > (Height - n))
-                GardeVik.Win32.Interop.SendMessage(Handle, 277, 1, IntPtr.Zero);
+                GardeVik.Win32.Interop.SendMessage(Handle, GardeVik.Win32.Interop.WM_VSCROLL, GardeVik.Win32.Interop.SB_LINEDOWN, IntPtr.Zero);
 
             // DRAGGING OVER THE TOP OF LISTBOX
             else if (p.Y < n)
-                GardeVik.Win32.Interop.SendMessage(Handle, 277, 0, IntPtr.Zero);
+                GardeVik.Win32.Interop.SendMessage(Handle, GardeVik.Win32.Interop.WM_VSCROLL, GardeVik.Win32.Interop.SB_LINEUP, IntPtr.Zero);
 
             // IndexFromPoint returns -1 outside any row, and the range check then skips the
             // selection.
