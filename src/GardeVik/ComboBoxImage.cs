@@ -62,8 +62,8 @@ namespace GardeVik
                 return w;
             }
             Rectangle drawBounds = bounds;
-            System.Drawing.SolidBrush foreColor = null;
-            System.Drawing.SolidBrush backColor = null;
+            System.Drawing.SolidBrush createdForeBrush = null;
+            System.Drawing.SolidBrush createdBackBrush = null;
             try
             {
                 String d = item.ToString();
@@ -104,13 +104,13 @@ namespace GardeVik
                         {
                             // Selected rows darken the item's own background colour.
                             System.Drawing.SolidBrush backBrush = new System.Drawing.SolidBrush(selected ? Forms.ControlPaint.Dark(imageItem.BackColor) : imageItem.BackColor);
-                            backColor = backBrush;
+                            createdBackBrush = backBrush;
                             back = backBrush;
                         }
                         if (Color.Empty != imageItem.ForeColor)
                         {
                             System.Drawing.SolidBrush foreBrush = new System.Drawing.SolidBrush(imageItem.ForeColor);
-                            foreColor = foreBrush;
+                            createdForeBrush = foreBrush;
                             fore = foreBrush;
                         }
                     }
@@ -137,8 +137,8 @@ namespace GardeVik
             {
                 // Only brushes created here are disposed. The system brushes passed in are left
                 // alone.
-                foreColor?.Dispose();
-                backColor?.Dispose();
+                createdForeBrush?.Dispose();
+                createdBackBrush?.Dispose();
             }
             return w;
         }
