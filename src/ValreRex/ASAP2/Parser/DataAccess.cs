@@ -40,8 +40,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Block r = new Asap2Block(this.m_pSchemeRoot, this.m_pbyInstanceRoot);
-                return r;
+                return new Asap2Block(this.m_pSchemeRoot, this.m_pbyInstanceRoot);
             }
         }
 
@@ -53,8 +52,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2BlockType r = new Asap2BlockType(this.m_pSchemeRoot);
-                return r;
+                return new Asap2BlockType(this.m_pSchemeRoot);
             }
         }
 
@@ -65,8 +63,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                FileInfo r = new FileInfo(this.m_pFileInfoRoot);
-                return r;
+                return new FileInfo(this.m_pFileInfoRoot);
             }
         }
 
@@ -79,8 +76,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->A2ML);
-                return r;
+                return new Asap2Symbol(m_pSymbols->A2ML);
             }
         }
 
@@ -88,8 +84,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->A2ML_VERSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->A2ML_VERSION);
             }
         }
 
@@ -97,8 +92,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ADDR_EPK);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ADDR_EPK);
             }
         }
 
@@ -106,8 +100,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ADDRESS_MAPPING);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ADDRESS_MAPPING);
             }
         }
 
@@ -115,8 +108,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_BYTE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_BYTE);
             }
         }
 
@@ -124,8 +116,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_FLOAT32_IEEE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_FLOAT32_IEEE);
             }
         }
 
@@ -133,8 +124,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_FLOAT64_IEEE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_FLOAT64_IEEE);
             }
         }
 
@@ -142,8 +132,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_LONG);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_LONG);
             }
         }
 
@@ -151,8 +140,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_WORD);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_WORD);
             }
         }
 
@@ -160,8 +148,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ALIGNMENT_INT64);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ALIGNMENT_INT64);
             }
         }
 
@@ -169,8 +156,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ANNOTATION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ANNOTATION);
             }
         }
 
@@ -178,8 +164,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ANNOTATION_LABEL);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ANNOTATION_LABEL);
             }
         }
 
@@ -187,8 +172,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ANNOTATION_ORIGIN);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ANNOTATION_ORIGIN);
             }
         }
 
@@ -196,8 +180,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ANNOTATION_TEXT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ANNOTATION_TEXT);
             }
         }
 
@@ -205,8 +188,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ARRAY_SIZE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ARRAY_SIZE);
             }
         }
 
@@ -214,8 +196,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ASAP2_VERSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ASAP2_VERSION);
             }
         }
 
@@ -223,8 +204,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_DESCR);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_DESCR);
             }
         }
 
@@ -232,8 +212,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS);
             }
         }
 
@@ -241,8 +220,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_REF);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_REF);
             }
         }
 
@@ -250,8 +228,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_X);
             }
         }
 
@@ -259,8 +236,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_Y);
             }
         }
 
@@ -268,8 +244,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_Z);
             }
         }
 
@@ -277,8 +252,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_4);
             }
         }
 
@@ -286,8 +260,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_PTS_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_PTS_5);
             }
         }
 
@@ -302,11 +275,11 @@ namespace ValreRex.ASAP2.Parser
             {
                 // Capacity 5 matches the five axis entries added below, so the list never grows.
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_PTS_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_PTS_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_PTS_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_PTS_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_PTS_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_PTS_X));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_PTS_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_PTS_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_PTS_4));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_PTS_5));
                 return r;
             }
         }
@@ -315,8 +288,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_RESCALE_X);
             }
         }
 
@@ -324,8 +296,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Y);
             }
         }
 
@@ -333,8 +304,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Z);
             }
         }
 
@@ -342,8 +312,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_RESCALE_4);
             }
         }
 
@@ -351,8 +320,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AXIS_RESCALE_5);
             }
         }
 
@@ -364,11 +332,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->AXIS_RESCALE_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_RESCALE_X));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_RESCALE_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_RESCALE_4));
+                r.Add(new Asap2Symbol(m_pSymbols->AXIS_RESCALE_5));
                 return r;
             }
         }
@@ -377,8 +345,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->BIT_MASK);
-                return r;
+                return new Asap2Symbol(m_pSymbols->BIT_MASK);
             }
         }
 
@@ -386,8 +353,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->BIT_OPERATION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->BIT_OPERATION);
             }
         }
 
@@ -395,8 +361,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->BYTE_ORDER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->BYTE_ORDER);
             }
         }
 
@@ -404,8 +369,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CALIBRATION_ACCESS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CALIBRATION_ACCESS);
             }
         }
 
@@ -413,8 +377,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CALIBRATION_HANDLE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CALIBRATION_HANDLE);
             }
         }
 
@@ -422,8 +385,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CALIBRATION_HANDLE_TEXT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CALIBRATION_HANDLE_TEXT);
             }
         }
 
@@ -431,8 +393,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CALIBRATION_METHOD);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CALIBRATION_METHOD);
             }
         }
 
@@ -440,8 +401,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CHARACTERISTIC);
             }
         }
 
@@ -449,8 +409,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CHECKSUM);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CHECKSUM);
             }
         }
 
@@ -458,8 +417,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COEFFS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COEFFS);
             }
         }
 
@@ -467,8 +425,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COEFFS_LINEAR);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COEFFS_LINEAR);
             }
         }
 
@@ -476,8 +433,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPARISON_QUANTITY);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPARISON_QUANTITY);
             }
         }
 
@@ -485,8 +441,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPU_METHOD);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPU_METHOD);
             }
         }
 
@@ -494,8 +449,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPU_TAB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPU_TAB);
             }
         }
 
@@ -503,8 +457,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPU_TAB_REF);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPU_TAB_REF);
             }
         }
 
@@ -512,8 +465,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPU_VTAB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPU_VTAB);
             }
         }
 
@@ -521,8 +473,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->COMPU_VTAB_RANGE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->COMPU_VTAB_RANGE);
             }
         }
 
@@ -530,8 +481,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CPU_TYPE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CPU_TYPE);
             }
         }
 
@@ -539,8 +489,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CUSTOMER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CUSTOMER);
             }
         }
 
@@ -548,8 +497,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CUSTOMER_NO);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CUSTOMER_NO);
             }
         }
 
@@ -557,8 +505,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DATA_SIZE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DATA_SIZE);
             }
         }
 
@@ -566,8 +513,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DEF_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DEF_CHARACTERISTIC);
             }
         }
 
@@ -575,8 +521,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DEFAULT_VALUE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DEFAULT_VALUE);
             }
         }
 
@@ -584,8 +529,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DEFAULT_VALUE_NUMERIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DEFAULT_VALUE_NUMERIC);
             }
         }
 
@@ -593,8 +537,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DEPENDENT_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DEPENDENT_CHARACTERISTIC);
             }
         }
 
@@ -602,8 +545,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DEPOSIT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DEPOSIT);
             }
         }
 
@@ -611,8 +553,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DISCRETE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DISCRETE);
             }
         }
 
@@ -620,8 +561,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DISPLAY_IDENTIFIER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DISPLAY_IDENTIFIER);
             }
         }
 
@@ -629,8 +569,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DIST_OP_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DIST_OP_X);
             }
         }
 
@@ -638,8 +577,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DIST_OP_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DIST_OP_Y);
             }
         }
 
@@ -647,8 +585,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DIST_OP_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DIST_OP_Z);
             }
         }
 
@@ -656,8 +593,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DIST_OP_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DIST_OP_4);
             }
         }
 
@@ -665,8 +601,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DIST_OP_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DIST_OP_5);
             }
         }
 
@@ -678,11 +613,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->DIST_OP_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->DIST_OP_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->DIST_OP_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->DIST_OP_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->DIST_OP_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->DIST_OP_X));
+                r.Add(new Asap2Symbol(m_pSymbols->DIST_OP_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->DIST_OP_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->DIST_OP_4));
+                r.Add(new Asap2Symbol(m_pSymbols->DIST_OP_5));
                 return r;
             }
         }
@@ -691,8 +626,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ECU);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ECU);
             }
         }
 
@@ -700,8 +634,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ECU_ADDRESS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ECU_ADDRESS);
             }
         }
 
@@ -709,8 +642,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ECU_CALIBRATION_OFFSET);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ECU_CALIBRATION_OFFSET);
             }
         }
 
@@ -718,8 +650,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->EPK);
-                return r;
+                return new Asap2Symbol(m_pSymbols->EPK);
             }
         }
 
@@ -727,8 +658,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ERROR_MASK);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ERROR_MASK);
             }
         }
 
@@ -736,8 +666,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->EVENT_GROUP);
-                return r;
+                return new Asap2Symbol(m_pSymbols->EVENT_GROUP);
             }
         }
 
@@ -745,8 +674,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->EXTENDED_LIMITS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->EXTENDED_LIMITS);
             }
         }
 
@@ -754,8 +682,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR);
             }
         }
 
@@ -763,8 +690,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR_DIST);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR_DIST);
             }
         }
 
@@ -772,8 +698,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR_LIST);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_AXIS_PAR_LIST);
             }
         }
 
@@ -781,8 +706,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_X);
             }
         }
 
@@ -790,8 +714,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Y);
             }
         }
 
@@ -799,8 +722,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Z);
             }
         }
 
@@ -808,8 +730,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_4);
             }
         }
 
@@ -817,8 +738,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_5);
             }
         }
 
@@ -830,11 +750,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_X));
+                r.Add(new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_4));
+                r.Add(new Asap2Symbol(m_pSymbols->FIX_NO_AXIS_PTS_5));
                 return r;
             }
         }
@@ -843,8 +763,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FNC_VALUES);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FNC_VALUES);
             }
         }
 
@@ -852,8 +771,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FORMAT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FORMAT);
             }
         }
 
@@ -861,8 +779,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FORMULA);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FORMULA);
             }
         }
 
@@ -870,8 +787,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FORMULA_INV);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FORMULA_INV);
             }
         }
 
@@ -879,8 +795,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FRAME);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FRAME);
             }
         }
 
@@ -888,8 +803,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FRAME_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FRAME_MEASUREMENT);
             }
         }
 
@@ -897,8 +811,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FUNCTION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FUNCTION);
             }
         }
 
@@ -906,8 +819,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FUNCTION_LIST);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FUNCTION_LIST);
             }
         }
 
@@ -915,8 +827,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FUNCTION_VERSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FUNCTION_VERSION);
             }
         }
 
@@ -924,8 +835,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->GROUP);
-                return r;
+                return new Asap2Symbol(m_pSymbols->GROUP);
             }
         }
 
@@ -933,8 +843,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->GUARD_RAILS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->GUARD_RAILS);
             }
         }
 
@@ -942,8 +851,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->HEADER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->HEADER);
             }
         }
 
@@ -951,8 +859,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->IDENTIFICATION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->IDENTIFICATION);
             }
         }
 
@@ -960,8 +867,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->IF_DATA);
-                return r;
+                return new Asap2Symbol(m_pSymbols->IF_DATA);
             }
         }
 
@@ -969,8 +875,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->IN_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->IN_MEASUREMENT);
             }
         }
 
@@ -978,8 +883,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LAYOUT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LAYOUT);
             }
         }
 
@@ -987,8 +891,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LEFT_SHIFT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LEFT_SHIFT);
             }
         }
 
@@ -996,8 +899,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LOC_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LOC_MEASUREMENT);
             }
         }
 
@@ -1005,8 +907,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MAP_LIST);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MAP_LIST);
             }
         }
 
@@ -1014,8 +915,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MATRIX_DIM);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MATRIX_DIM);
             }
         }
 
@@ -1023,8 +923,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MAX_GRAD);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MAX_GRAD);
             }
         }
 
@@ -1032,8 +931,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MAX_REFRESH);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MAX_REFRESH);
             }
         }
 
@@ -1041,8 +939,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MEASUREMENT);
             }
         }
 
@@ -1050,8 +947,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MEMORY_LAYOUT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MEMORY_LAYOUT);
             }
         }
 
@@ -1059,8 +955,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MEMORY_SEGMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MEMORY_SEGMENT);
             }
         }
 
@@ -1068,8 +963,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MODULE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MODULE);
             }
         }
 
@@ -1077,8 +971,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MOD_COMMON);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MOD_COMMON);
             }
         }
 
@@ -1086,8 +979,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MOD_PAR);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MOD_PAR);
             }
         }
 
@@ -1095,8 +987,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MONOTONY);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MONOTONY);
             }
         }
 
@@ -1104,8 +995,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MULTIPLEX);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MULTIPLEX);
             }
         }
 
@@ -1113,8 +1003,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_X);
             }
         }
 
@@ -1122,8 +1011,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Y);
             }
         }
 
@@ -1131,8 +1019,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Z);
             }
         }
 
@@ -1140,8 +1027,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_4);
             }
         }
 
@@ -1149,8 +1035,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_5);
             }
         }
 
@@ -1162,11 +1047,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_X));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_4));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_AXIS_PTS_5));
                 return r;
             }
         }
@@ -1175,8 +1060,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_OF_INTERFACES);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_OF_INTERFACES);
             }
         }
 
@@ -1184,8 +1068,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_RESCALE_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_RESCALE_X);
             }
         }
 
@@ -1193,8 +1076,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_RESCALE_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_RESCALE_Y);
             }
         }
 
@@ -1202,8 +1084,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_RESCALE_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_RESCALE_Z);
             }
         }
 
@@ -1211,8 +1092,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_RESCALE_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_RESCALE_4);
             }
         }
 
@@ -1220,8 +1100,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NO_RESCALE_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NO_RESCALE_5);
             }
         }
 
@@ -1233,11 +1112,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_RESCALE_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_RESCALE_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_RESCALE_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_RESCALE_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->NO_RESCALE_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->NO_RESCALE_X));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_RESCALE_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_RESCALE_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_RESCALE_4));
+                r.Add(new Asap2Symbol(m_pSymbols->NO_RESCALE_5));
                 return r;
             }
         }
@@ -1246,8 +1125,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NUMBER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NUMBER);
             }
         }
 
@@ -1255,8 +1133,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OFFSET_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OFFSET_X);
             }
         }
 
@@ -1264,8 +1141,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OFFSET_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OFFSET_Y);
             }
         }
 
@@ -1273,8 +1149,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OFFSET_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OFFSET_Z);
             }
         }
 
@@ -1282,8 +1157,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OFFSET_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OFFSET_4);
             }
         }
 
@@ -1291,8 +1165,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OFFSET_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OFFSET_5);
             }
         }
 
@@ -1304,11 +1177,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->OFFSET_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->OFFSET_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->OFFSET_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->OFFSET_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->OFFSET_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->OFFSET_X));
+                r.Add(new Asap2Symbol(m_pSymbols->OFFSET_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->OFFSET_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->OFFSET_4));
+                r.Add(new Asap2Symbol(m_pSymbols->OFFSET_5));
                 return r;
             }
         }
@@ -1317,8 +1190,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OUT_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OUT_MEASUREMENT);
             }
         }
 
@@ -1326,8 +1198,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PHONE_NO);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PHONE_NO);
             }
         }
 
@@ -1335,8 +1206,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PHYS_UNIT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PHYS_UNIT);
             }
         }
 
@@ -1344,8 +1214,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PROJECT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PROJECT);
             }
         }
 
@@ -1353,8 +1222,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PROJECT_NO);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PROJECT_NO);
             }
         }
 
@@ -1362,8 +1230,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RASTER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RASTER);
             }
         }
 
@@ -1371,8 +1238,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->READ_ONLY);
-                return r;
+                return new Asap2Symbol(m_pSymbols->READ_ONLY);
             }
         }
 
@@ -1380,8 +1246,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->READ_WRITE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->READ_WRITE);
             }
         }
 
@@ -1389,8 +1254,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RECORD_LAYOUT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RECORD_LAYOUT);
             }
         }
 
@@ -1398,8 +1262,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->REF_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->REF_CHARACTERISTIC);
             }
         }
 
@@ -1407,8 +1270,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->REF_GROUP);
-                return r;
+                return new Asap2Symbol(m_pSymbols->REF_GROUP);
             }
         }
 
@@ -1416,8 +1278,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->REF_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->REF_MEASUREMENT);
             }
         }
 
@@ -1425,8 +1286,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->REF_MEMORY_SEGMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->REF_MEMORY_SEGMENT);
             }
         }
 
@@ -1434,8 +1294,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->REF_UNIT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->REF_UNIT);
             }
         }
 
@@ -1443,8 +1302,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RESERVED);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RESERVED);
             }
         }
 
@@ -1452,8 +1310,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIGHT_SHIFT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIGHT_SHIFT);
             }
         }
 
@@ -1461,8 +1318,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_X);
             }
         }
 
@@ -1470,8 +1326,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_Y);
             }
         }
 
@@ -1479,8 +1334,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_Z);
             }
         }
 
@@ -1488,8 +1342,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_4);
             }
         }
 
@@ -1497,8 +1350,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_5);
             }
         }
 
@@ -1511,11 +1363,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->RIP_ADDR_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->RIP_ADDR_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->RIP_ADDR_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->RIP_ADDR_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->RIP_ADDR_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->RIP_ADDR_X));
+                r.Add(new Asap2Symbol(m_pSymbols->RIP_ADDR_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->RIP_ADDR_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->RIP_ADDR_4));
+                r.Add(new Asap2Symbol(m_pSymbols->RIP_ADDR_5));
                 return r;
             }
         }
@@ -1527,8 +1379,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RIP_ADDR_W);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RIP_ADDR_W);
             }
         }
 
@@ -1536,8 +1387,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ROOT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ROOT);
             }
         }
 
@@ -1545,8 +1395,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SEED_KEY);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SEED_KEY);
             }
         }
 
@@ -1554,8 +1403,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SIGN_EXTEND);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SIGN_EXTEND);
             }
         }
 
@@ -1563,8 +1411,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SOURCE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SOURCE);
             }
         }
 
@@ -1572,8 +1419,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SHIFT_OP_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SHIFT_OP_X);
             }
         }
 
@@ -1581,8 +1427,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SHIFT_OP_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SHIFT_OP_Y);
             }
         }
 
@@ -1590,8 +1435,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SHIFT_OP_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SHIFT_OP_Z);
             }
         }
 
@@ -1599,8 +1443,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SHIFT_OP_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SHIFT_OP_4);
             }
         }
 
@@ -1608,8 +1451,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SHIFT_OP_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SHIFT_OP_5);
             }
         }
 
@@ -1621,11 +1463,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SHIFT_OP_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SHIFT_OP_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SHIFT_OP_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SHIFT_OP_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SHIFT_OP_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->SHIFT_OP_X));
+                r.Add(new Asap2Symbol(m_pSymbols->SHIFT_OP_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->SHIFT_OP_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->SHIFT_OP_4));
+                r.Add(new Asap2Symbol(m_pSymbols->SHIFT_OP_5));
                 return r;
             }
         }
@@ -1634,8 +1476,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SI_EXPONENTS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SI_EXPONENTS);
             }
         }
 
@@ -1643,8 +1484,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SRC_ADDR_X);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SRC_ADDR_X);
             }
         }
 
@@ -1652,8 +1492,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SRC_ADDR_Y);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SRC_ADDR_Y);
             }
         }
 
@@ -1661,8 +1500,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SRC_ADDR_Z);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SRC_ADDR_Z);
             }
         }
 
@@ -1670,8 +1508,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SRC_ADDR_4);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SRC_ADDR_4);
             }
         }
 
@@ -1679,8 +1516,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SRC_ADDR_5);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SRC_ADDR_5);
             }
         }
 
@@ -1692,11 +1528,11 @@ namespace ValreRex.ASAP2.Parser
             get
             {
                 IList<Asap2Symbol> r = new List<Asap2Symbol>(5);
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SRC_ADDR_X); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SRC_ADDR_Y); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SRC_ADDR_Z); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SRC_ADDR_4); r.Add(_); }
-                { Asap2Symbol _; _ = new Asap2Symbol(m_pSymbols->SRC_ADDR_5); r.Add(_); }
+                r.Add(new Asap2Symbol(m_pSymbols->SRC_ADDR_X));
+                r.Add(new Asap2Symbol(m_pSymbols->SRC_ADDR_Y));
+                r.Add(new Asap2Symbol(m_pSymbols->SRC_ADDR_Z));
+                r.Add(new Asap2Symbol(m_pSymbols->SRC_ADDR_4));
+                r.Add(new Asap2Symbol(m_pSymbols->SRC_ADDR_5));
                 return r;
             }
         }
@@ -1705,8 +1541,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->STATIC_RECORD_LAYOUT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->STATIC_RECORD_LAYOUT);
             }
         }
 
@@ -1714,8 +1549,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->STATUS_STRING_REF);
-                return r;
+                return new Asap2Symbol(m_pSymbols->STATUS_STRING_REF);
             }
         }
 
@@ -1723,8 +1557,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->STEP_SIZE);
-                return r;
+                return new Asap2Symbol(m_pSymbols->STEP_SIZE);
             }
         }
 
@@ -1732,8 +1565,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SUB_FUNCTION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SUB_FUNCTION);
             }
         }
 
@@ -1741,8 +1573,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SUB_GROUP);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SUB_GROUP);
             }
         }
 
@@ -1750,8 +1581,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SUPPLIER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SUPPLIER);
             }
         }
 
@@ -1759,8 +1589,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SYMBOL_LINK);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SYMBOL_LINK);
             }
         }
 
@@ -1768,8 +1597,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SYSTEM_CONSTANT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SYSTEM_CONSTANT);
             }
         }
 
@@ -1777,8 +1605,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->S_REC_LAYOUT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->S_REC_LAYOUT);
             }
         }
 
@@ -1786,8 +1613,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UNIT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UNIT);
             }
         }
 
@@ -1795,8 +1621,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UNIT_CONVERSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UNIT_CONVERSION);
             }
         }
 
@@ -1804,8 +1629,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->USER);
-                return r;
+                return new Asap2Symbol(m_pSymbols->USER);
             }
         }
 
@@ -1813,8 +1637,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->USER_RIGHTS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->USER_RIGHTS);
             }
         }
 
@@ -1822,8 +1645,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VARIANT_CODING);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VARIANT_CODING);
             }
         }
 
@@ -1831,8 +1653,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_ADDRESS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_ADDRESS);
             }
         }
 
@@ -1840,8 +1661,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_CHARACTERISTIC);
             }
         }
 
@@ -1849,8 +1669,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_CRITERION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_CRITERION);
             }
         }
 
@@ -1858,8 +1677,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_FORBIDDEN_COMB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_FORBIDDEN_COMB);
             }
         }
 
@@ -1867,8 +1685,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_SELECTION_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_SELECTION_CHARACTERISTIC);
             }
         }
 
@@ -1876,8 +1693,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_MEASUREMENT);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_MEASUREMENT);
             }
         }
 
@@ -1885,8 +1701,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_NAMING);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_NAMING);
             }
         }
 
@@ -1894,8 +1709,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VAR_SEPARATOR);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VAR_SEPARATOR);
             }
         }
 
@@ -1903,8 +1717,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VERSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VERSION);
             }
         }
 
@@ -1912,8 +1725,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VIRTUAL);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VIRTUAL);
             }
         }
 
@@ -1921,8 +1733,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VIRTUAL_CHARACTERISTIC);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VIRTUAL_CHARACTERISTIC);
             }
         }
 
@@ -1930,8 +1741,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ASAP1B_ADDRESS);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ASAP1B_ADDRESS);
             }
         }
 
@@ -1939,8 +1749,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ASAP1B_CAN);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ASAP1B_CAN);
             }
         }
 
@@ -1948,8 +1757,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->KP_BLOB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->KP_BLOB);
             }
         }
 
@@ -1957,8 +1765,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DP_BLOB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DP_BLOB);
             }
         }
 
@@ -1966,8 +1773,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PA_BLOB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PA_BLOB);
             }
         }
 
@@ -1975,8 +1781,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->QP_BLOB);
-                return r;
+                return new Asap2Symbol(m_pSymbols->QP_BLOB);
             }
         }
 
@@ -1984,8 +1789,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FormatSpecification);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FormatSpecification);
             }
         }
 
@@ -1993,8 +1797,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VersionNo);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VersionNo);
             }
         }
 
@@ -2002,8 +1805,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UpgradNo);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UpgradNo);
             }
         }
 
@@ -2011,8 +1813,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Address);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Address);
             }
         }
 
@@ -2020,8 +1821,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Orig_Address);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Orig_Address);
             }
         }
 
@@ -2029,8 +1829,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Mapping_Address);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Mapping_Address);
             }
         }
 
@@ -2038,8 +1837,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Length);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Length);
             }
         }
 
@@ -2047,8 +1845,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AlignmentBorder);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AlignmentBorder);
             }
         }
 
@@ -2056,8 +1853,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->label);
-                return r;
+                return new Asap2Symbol(m_pSymbols->label);
             }
         }
 
@@ -2065,8 +1861,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->origin);
-                return r;
+                return new Asap2Symbol(m_pSymbols->origin);
             }
         }
 
@@ -2074,8 +1869,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->annotation_text_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->annotation_text_);
             }
         }
 
@@ -2083,8 +1877,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Number_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Number_);
             }
         }
 
@@ -2092,8 +1885,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Attribute);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Attribute);
             }
         }
 
@@ -2101,8 +1893,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->InputQuantity);
-                return r;
+                return new Asap2Symbol(m_pSymbols->InputQuantity);
             }
         }
 
@@ -2110,8 +1901,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Conversion);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Conversion);
             }
         }
 
@@ -2119,8 +1909,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MaxAxisPoints);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MaxAxisPoints);
             }
         }
 
@@ -2128,8 +1917,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LowerLimit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LowerLimit);
             }
         }
 
@@ -2137,8 +1925,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UpperLimit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UpperLimit);
             }
         }
 
@@ -2146,8 +1933,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Name);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Name);
             }
         }
 
@@ -2155,8 +1941,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LongIdentifier);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LongIdentifier);
             }
         }
 
@@ -2164,8 +1949,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Deposit_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Deposit_);
             }
         }
 
@@ -2173,8 +1957,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MaxDiff);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MaxDiff);
             }
         }
 
@@ -2182,8 +1965,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AxisPoints);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AxisPoints);
             }
         }
 
@@ -2191,8 +1973,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Position);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Position);
             }
         }
 
@@ -2200,8 +1981,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Datatype);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Datatype);
             }
         }
 
@@ -2209,8 +1989,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->IndexIncr_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->IndexIncr_);
             }
         }
 
@@ -2218,8 +1997,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Addressing);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Addressing);
             }
         }
 
@@ -2227,8 +2005,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MaxNumberOfRescalePairs);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MaxNumberOfRescalePairs);
             }
         }
 
@@ -2236,8 +2013,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Mask);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Mask);
             }
         }
 
@@ -2245,8 +2021,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ByteOrder);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ByteOrder);
             }
         }
 
@@ -2254,8 +2029,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Type);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Type);
             }
         }
 
@@ -2263,8 +2037,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Handle);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Handle);
             }
         }
 
@@ -2272,8 +2045,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Method);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Method);
             }
         }
 
@@ -2281,8 +2053,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Version_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Version_);
             }
         }
 
@@ -2290,8 +2061,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Maxdiff_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Maxdiff_);
             }
         }
 
@@ -2299,8 +2069,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ChecksumDll);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ChecksumDll);
             }
         }
 
@@ -2308,8 +2077,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->a);
-                return r;
+                return new Asap2Symbol(m_pSymbols->a);
             }
         }
 
@@ -2317,8 +2085,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->b);
-                return r;
+                return new Asap2Symbol(m_pSymbols->b);
             }
         }
 
@@ -2326,8 +2093,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->c);
-                return r;
+                return new Asap2Symbol(m_pSymbols->c);
             }
         }
 
@@ -2335,8 +2101,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->d);
-                return r;
+                return new Asap2Symbol(m_pSymbols->d);
             }
         }
 
@@ -2344,8 +2109,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->e);
-                return r;
+                return new Asap2Symbol(m_pSymbols->e);
             }
         }
 
@@ -2353,8 +2117,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->f);
-                return r;
+                return new Asap2Symbol(m_pSymbols->f);
             }
         }
 
@@ -2362,8 +2125,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ConversionType);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ConversionType);
             }
         }
 
@@ -2371,8 +2133,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Format_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Format_);
             }
         }
 
@@ -2380,8 +2141,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Unit_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Unit_);
             }
         }
 
@@ -2389,8 +2149,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NumberValuePairs);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NumberValuePairs);
             }
         }
 
@@ -2398,8 +2157,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->InVal);
-                return r;
+                return new Asap2Symbol(m_pSymbols->InVal);
             }
         }
 
@@ -2407,8 +2165,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->OutVal);
-                return r;
+                return new Asap2Symbol(m_pSymbols->OutVal);
             }
         }
 
@@ -2416,8 +2173,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ConversionTable);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ConversionTable);
             }
         }
 
@@ -2425,8 +2181,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NumberValueTriples);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NumberValueTriples);
             }
         }
 
@@ -2434,8 +2189,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->InValMin);
-                return r;
+                return new Asap2Symbol(m_pSymbols->InValMin);
             }
         }
 
@@ -2443,8 +2197,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->InValMax);
-                return r;
+                return new Asap2Symbol(m_pSymbols->InValMax);
             }
         }
 
@@ -2452,8 +2205,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CPU);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CPU);
             }
         }
 
@@ -2461,8 +2213,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Customer_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Customer_);
             }
         }
 
@@ -2470,8 +2221,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Size);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Size);
             }
         }
 
@@ -2479,8 +2229,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->display_string);
-                return r;
+                return new Asap2Symbol(m_pSymbols->display_string);
             }
         }
 
@@ -2488,8 +2237,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Formula_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Formula_);
             }
         }
 
@@ -2497,8 +2245,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Characteristic_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Characteristic_);
             }
         }
 
@@ -2506,8 +2253,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Mode);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Mode);
             }
         }
 
@@ -2515,8 +2261,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->display_name);
-                return r;
+                return new Asap2Symbol(m_pSymbols->display_name);
             }
         }
 
@@ -2524,8 +2269,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ControlUnit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ControlUnit);
             }
         }
 
@@ -2533,8 +2277,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Offset);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Offset);
             }
         }
 
@@ -2542,8 +2285,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RasterGrpName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RasterGrpName);
             }
         }
 
@@ -2551,8 +2293,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ShortName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ShortName);
             }
         }
 
@@ -2560,8 +2301,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RasterID);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RasterID);
             }
         }
 
@@ -2569,8 +2309,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Shift);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Shift);
             }
         }
 
@@ -2578,8 +2317,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Numberapo);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Numberapo);
             }
         }
 
@@ -2587,8 +2325,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Distance);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Distance);
             }
         }
 
@@ -2596,8 +2333,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AxisPts_Value);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AxisPts_Value);
             }
         }
 
@@ -2605,8 +2341,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->NumberOfAxisPoints);
-                return r;
+                return new Asap2Symbol(m_pSymbols->NumberOfAxisPoints);
             }
         }
 
@@ -2614,8 +2349,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->IndexMode);
-                return r;
+                return new Asap2Symbol(m_pSymbols->IndexMode);
             }
         }
 
@@ -2623,8 +2357,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Addresstype);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Addresstype);
             }
         }
 
@@ -2632,8 +2365,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->FormatString);
-                return r;
+                return new Asap2Symbol(m_pSymbols->FormatString);
             }
         }
 
@@ -2641,8 +2373,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->f_x);
-                return r;
+                return new Asap2Symbol(m_pSymbols->f_x);
             }
         }
 
@@ -2650,8 +2381,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->g_x);
-                return r;
+                return new Asap2Symbol(m_pSymbols->g_x);
             }
         }
 
@@ -2659,8 +2389,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ScalingUnit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ScalingUnit);
             }
         }
 
@@ -2668,8 +2397,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Rate);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Rate);
             }
         }
 
@@ -2677,8 +2405,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->VersionIdentifier);
-                return r;
+                return new Asap2Symbol(m_pSymbols->VersionIdentifier);
             }
         }
 
@@ -2686,8 +2413,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->GroupName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->GroupName);
             }
         }
 
@@ -2695,8 +2421,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->GroupLongIdentifier);
-                return r;
+                return new Asap2Symbol(m_pSymbols->GroupLongIdentifier);
             }
         }
 
@@ -2704,8 +2429,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Comment);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Comment);
             }
         }
 
@@ -2713,8 +2437,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MessageName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MessageName);
             }
         }
 
@@ -2722,8 +2445,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MessageSize);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MessageSize);
             }
         }
 
@@ -2731,8 +2453,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MessageSource);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MessageSource);
             }
         }
 
@@ -2740,8 +2461,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Startbit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Startbit);
             }
         }
 
@@ -2749,8 +2469,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DataSize);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DataSize);
             }
         }
 
@@ -2758,8 +2477,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->bitcount);
-                return r;
+                return new Asap2Symbol(m_pSymbols->bitcount);
             }
         }
 
@@ -2767,8 +2485,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->xDim);
-                return r;
+                return new Asap2Symbol(m_pSymbols->xDim);
             }
         }
 
@@ -2776,8 +2493,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->yDim);
-                return r;
+                return new Asap2Symbol(m_pSymbols->yDim);
             }
         }
 
@@ -2785,8 +2501,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->zDim);
-                return r;
+                return new Asap2Symbol(m_pSymbols->zDim);
             }
         }
 
@@ -2798,8 +2513,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Dim);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Dim);
             }
         }
 
@@ -2807,8 +2521,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MaxGradient);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MaxGradient);
             }
         }
 
@@ -2816,8 +2529,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Resolution);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Resolution);
             }
         }
 
@@ -2825,8 +2537,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Accuracy);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Accuracy);
             }
         }
 
@@ -2834,8 +2545,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PrgType);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PrgType);
             }
         }
 
@@ -2843,8 +2553,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MemoryType);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MemoryType);
             }
         }
 
@@ -2852,8 +2561,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Monotony_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Monotony_);
             }
         }
 
@@ -2861,8 +2569,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Tag);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Tag);
             }
         }
 
@@ -2870,8 +2577,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Num);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Num);
             }
         }
 
@@ -2879,8 +2585,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Telnum);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Telnum);
             }
         }
 
@@ -2888,8 +2593,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ProjectNumber);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ProjectNumber);
             }
         }
 
@@ -2897,8 +2601,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->RasterName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->RasterName);
             }
         }
 
@@ -2906,8 +2609,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CalDll);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CalDll);
             }
         }
 
@@ -2915,8 +2617,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->DaqDll);
-                return r;
+                return new Asap2Symbol(m_pSymbols->DaqDll);
             }
         }
 
@@ -2924,8 +2625,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PgmDll);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PgmDll);
             }
         }
 
@@ -2933,8 +2633,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Mass);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Mass);
             }
         }
 
@@ -2942,8 +2641,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Time);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Time);
             }
         }
 
@@ -2951,8 +2649,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ElectricCurrent);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ElectricCurrent);
             }
         }
 
@@ -2960,8 +2657,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Temperature);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Temperature);
             }
         }
 
@@ -2969,8 +2665,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->AmountOfSubstance);
-                return r;
+                return new Asap2Symbol(m_pSymbols->AmountOfSubstance);
             }
         }
 
@@ -2978,8 +2673,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->LuminousIntensity);
-                return r;
+                return new Asap2Symbol(m_pSymbols->LuminousIntensity);
             }
         }
 
@@ -2987,8 +2681,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Manufacturer);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Manufacturer);
             }
         }
 
@@ -2996,8 +2689,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Value);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Value);
             }
         }
 
@@ -3005,8 +2697,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Display);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Display);
             }
         }
 
@@ -3014,8 +2705,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Gradient);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Gradient);
             }
         }
 
@@ -3023,8 +2713,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UserName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UserName);
             }
         }
 
@@ -3032,8 +2721,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->UserLevelId);
-                return r;
+                return new Asap2Symbol(m_pSymbols->UserLevelId);
             }
         }
 
@@ -3041,8 +2729,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CriterionName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CriterionName);
             }
         }
 
@@ -3050,8 +2737,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CriterionValue);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CriterionValue);
             }
         }
 
@@ -3059,8 +2745,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Separator);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Separator);
             }
         }
 
@@ -3068,8 +2753,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->MeasuringChannel);
-                return r;
+                return new Asap2Symbol(m_pSymbols->MeasuringChannel);
             }
         }
 
@@ -3077,8 +2761,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Identifier);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Identifier);
             }
         }
 
@@ -3086,8 +2769,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Project_);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Project_);
             }
         }
 
@@ -3095,8 +2777,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ASAP2Version);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ASAP2Version);
             }
         }
 
@@ -3104,8 +2785,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->TextString);
-                return r;
+                return new Asap2Symbol(m_pSymbols->TextString);
             }
         }
 
@@ -3113,8 +2793,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->display_value);
-                return r;
+                return new Asap2Symbol(m_pSymbols->display_value);
             }
         }
 
@@ -3122,8 +2801,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->PhysUnit);
-                return r;
+                return new Asap2Symbol(m_pSymbols->PhysUnit);
             }
         }
 
@@ -3131,8 +2809,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->StepSize);
-                return r;
+                return new Asap2Symbol(m_pSymbols->StepSize);
             }
         }
 
@@ -3140,8 +2817,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->SymbolName);
-                return r;
+                return new Asap2Symbol(m_pSymbols->SymbolName);
             }
         }
 
@@ -3149,8 +2825,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ValuePairs);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ValuePairs);
             }
         }
 
@@ -3158,8 +2833,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ValueTriples);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ValueTriples);
             }
         }
 
@@ -3167,8 +2841,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CURVE_AXIS_REF);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CURVE_AXIS_REF);
             }
         }
 
@@ -3176,8 +2849,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->CurveAxis);
-                return r;
+                return new Asap2Symbol(m_pSymbols->CurveAxis);
             }
         }
 
@@ -3185,8 +2857,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->ECU_ADDRESS_EXTENSION);
-                return r;
+                return new Asap2Symbol(m_pSymbols->ECU_ADDRESS_EXTENSION);
             }
         }
 
@@ -3194,8 +2865,7 @@ namespace ValreRex.ASAP2.Parser
         {
             get
             {
-                Asap2Symbol r = new Asap2Symbol(m_pSymbols->Extension);
-                return r;
+                return new Asap2Symbol(m_pSymbols->Extension);
             }
         }
 
