@@ -22,31 +22,31 @@ namespace TermParserBridge
       return (ExprParser)GCHandle.FromIntPtr((IntPtr)p).Target;
     }
 
-    internal static Parse_Expr* ea(string formula, bool allowEnh, string owner)
+    internal static Parse_Expr* Create(string formula, bool allowEnh, string owner)
     {
       var parser = new ExprParser(formula, allowEnh, owner);
       return (Parse_Expr*)GCHandle.ToIntPtr(GCHandle.Alloc(parser)).ToPointer();
     }
 
-    internal static int ek(void* p) { return Get(p).Variables.Count; }
+    internal static int VariableCount(void* p) { return Get(p).Variables.Count; }
 
-    internal static char* ej(void* p) { return Get(p).NextVariable(); }
+    internal static char* NextVariable(void* p) { return Get(p).NextVariable(); }
 
-    internal static int ei(void* p) { return Get(p).Column; }
+    internal static int Column(void* p) { return Get(p).Column; }
 
-    internal static int eh(void* p) { return Get(p).Line; }
+    internal static int Line(void* p) { return Get(p).Line; }
 
-    internal static bool ec(void* p) { return Get(p).ContainsEnh; }
+    internal static bool ContainsEnh(void* p) { return Get(p).ContainsEnh; }
 
-    internal static int eb(void* p) { return (int)Get(p).ResultType(); }
+    internal static int ResultType(void* p) { return (int)Get(p).ResultType(); }
 
-    internal static void ed(void* p, string name, int slot, ExprType type) { Get(p).Slots[name] = new KeyValuePair<int, ExprType>(slot, type); }
+    internal static void SetVariable(void* p, string name, int slot, ExprType type) { Get(p).Slots[name] = new KeyValuePair<int, ExprType>(slot, type); }
 
-    internal static void ee(void* p, string name, double value) { Get(p).Constants[name] = value; }
+    internal static void SetConstant(void* p, string name, double value) { Get(p).Constants[name] = value; }
 
-    internal static void ef(void* p, byte[] upn) { Get(p).Output(upn); }
+    internal static void Output(void* p, byte[] upn) { Get(p).Output(upn); }
 
-    internal static void el(void* p)
+    internal static void Free(void* p)
     {
       var handle = GCHandle.FromIntPtr((IntPtr)p);
       ((ExprParser)handle.Target).FreeName();

@@ -10,32 +10,32 @@ namespace TermParserBridge
     /// </summary>
     public unsafe TermParser(string formula, bool allowEnh, string owner)
     {
-      this.m_Parse_Expr = Module1.ea(formula, allowEnh, owner);
+      this.m_Parse_Expr = Module1.Create(formula, allowEnh, owner);
     }
 
     /// <summary> Binds a variable to the 1-based input slot that feeds it. </summary>
     public unsafe void SetVar(string name, int slot, ExprType type)
     {
-      Module1.ed(this.m_Parse_Expr, name, slot, type);
+      Module1.SetVariable(this.m_Parse_Expr, name, slot, type);
     }
 
     /// <summary> Binds a variable to a constant value. </summary>
     public unsafe void SetConst(string name, double value)
     {
-      Module1.ee(this.m_Parse_Expr, name, value);
+      Module1.SetConstant(this.m_Parse_Expr, name, value);
     }
 
     /// <summary> Writes the UPN program of the formula into the buffer. </summary>
     public unsafe void output(byte[] upn)
     {
-      Module1.ef(this.m_Parse_Expr, upn);
+      Module1.Output(this.m_Parse_Expr, upn);
     }
 
     private unsafe void FreeExpression()
     {
       if (this.m_Parse_Expr != null)
       {
-        Module1.el(this.m_Parse_Expr);
+        Module1.Free(this.m_Parse_Expr);
         this.m_Parse_Expr = null;
       }
     }

@@ -9,34 +9,34 @@ namespace TermParserBridge
 
     public unsafe int Vars()
     {
-      return Module1.ek(this.m_Parse_Expr);
+      return Module1.VariableCount(this.m_Parse_Expr);
     }
 
     public unsafe string GetVar()
     {
-      return new string(Module1.ej(this.m_Parse_Expr));
+      return new string(Module1.NextVariable(this.m_Parse_Expr));
     }
 
     public unsafe int GetPosC()
     {
-      return Module1.ei(this.m_Parse_Expr);
+      return Module1.Column(this.m_Parse_Expr);
     }
 
     public unsafe int GetPosL()
     {
-      return Module1.eh(this.m_Parse_Expr);
+      return Module1.Line(this.m_Parse_Expr);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool containsEnh()
     {
-      return Module1.ec(this.m_Parse_Expr);
+      return Module1.ContainsEnh(this.m_Parse_Expr);
     }
 
     public unsafe ExprType getType()
     {
       // The cast does not check the value, so an undefined ExprType can come back.
-      return (ExprType) Module1.eb(this.m_Parse_Expr);
+      return (ExprType) Module1.ResultType(this.m_Parse_Expr);
     }
 
     /// <summary>
