@@ -213,43 +213,43 @@ public sealed class LapTriggerChannelCtrl : UserChannelCtrlBase
             // measured alone.
             if (action == BoxElementAction.Removed && element is UserChannel item)
             {
-                bool flag = false;
+                bool anySlotCleared = false;
                 if (mSpeedChannel == element)
                 {
                     mSpeedChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mLapCounterChannel == element)
                 {
                     mLapCounterChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mLapDistanceChannel == element)
                 {
                     mLapDistanceChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mLapTimeBestChannel == element)
                 {
                     mLapTimeBestChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mOutCounterChannel == element)
                 {
                     mOutCounterChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mTriggerSignalChannel == element)
                 {
                     mTriggerSignalChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
                 if (mSegmentTriggerChannel == element)
                 {
                     mSegmentTriggerChannel = null;
-                    flag = true;
+                    anySlotCleared = true;
                 }
-                if (flag)
+                if (anySlotCleared)
                 {
                     removeMeasurements(new UserChannel[] { item });
                 }
