@@ -204,8 +204,8 @@ internal sealed class CANSendCfgDlg : DialogForm
 			cbVarType.SelectedIndex = (int)cANData.ValueAlgorithm;
 			nudFactor.Value = (decimal)cANData.ValueFactor;
 			nudOffset.Value = (decimal)cANData.ValueOffset;
-			bool flag2 = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
-			bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !flag2))))));
+			bool isFixed = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
+			bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed))))));
 			// Test sending is enabled only for messages that are not active.
 			SetButtonState(ButtonsType.Test, !cANData.Active);
 		}
@@ -350,8 +350,8 @@ internal sealed class CANSendCfgDlg : DialogForm
 		cANData.ValueFactor = (double)nudFactor.Value;
 		cANData.ValueOffset = (double)nudOffset.Value;
 		cANData.ValueTiming = (CANSendCfgData.Timing)cbTiming.SelectedIndex;
-		bool flag2 = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
-		bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !flag2))))));
+		bool isFixed = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
+		bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed))))));
 		// The list text is refreshed because it shows the message's current settings.
 		listViewItem.Text = cANData.ToString();
 		ctrlMsgView.Invalidate();
