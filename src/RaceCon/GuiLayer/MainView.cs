@@ -33,43 +33,43 @@ namespace RaceCon.GuiLayer {
       // Old entries are removed first so repeated calls do not stack duplicate items.
       DisposeFaultStateItems();
 
-      IList<BarButtonItem> list = new List<BarButtonItem>();
-      IList<BarButtonItem> list2 = new List<BarButtonItem>();
+      IList<BarButtonItem> clearItems = new List<BarButtonItem>();
+      IList<BarButtonItem> openItems = new List<BarButtonItem>();
       foreach (Ecu ecu in ecus) {
-        var barButtonItem = new BarButtonItem {
+        var clearItem = new BarButtonItem {
           Caption = $"{ecu} - {App.Properties.Resources.strClearFaultMem}",
           Glyph = ecu.getImageSmall2D(),
           Tag = ecu
         };
-        barButtonItem.ItemClick += OnClearFaultMemory;
-        list.Add(barButtonItem);
-        var barButtonItem2 = new BarButtonItem {
+        clearItem.ItemClick += OnClearFaultMemory;
+        clearItems.Add(clearItem);
+        var openItem = new BarButtonItem {
           Caption = $"{ecu} - {App.Properties.Resources.strOpenFaultMem}",
           Glyph = ecu.getImageSmall2D(),
           Tag = ecu
         };
-        barButtonItem2.ItemClick += OnOpenFaultMemorySheet;
-        list2.Add(barButtonItem2);
+        openItem.ItemClick += OnOpenFaultMemorySheet;
+        openItems.Add(openItem);
       }
       // With several units the entries are grouped into two submenus. For example, three units
       // give two submenus of three entries each, plus one clear-all entry.
       if (ecus.Count > 1) {
         var barSubItem = new BarSubItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strClearFaultMem);
-        barSubItem.AddItems(list.ToArray());
+        barSubItem.AddItems(clearItems.ToArray());
         bsiFaultMemoryStatus.ItemLinks.Add(barSubItem);
         barSubItem = new BarSubItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strOpenFaultMem);
-        barSubItem.AddItems(list2.ToArray());
+        barSubItem.AddItems(openItems.ToArray());
         bsiFaultMemoryStatus.ItemLinks.Add(barSubItem);
 
         // This entry shares the clear handler but sets no Tag, unlike the per-unit entries, which
         // carry their unit.
-        var barButtonItem3 = new BarButtonItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strClearAllFaults);
-        barButtonItem3.ItemClick += OnClearFaultMemory;
-        bsiFaultMemoryStatus.ItemLinks.Add(barButtonItem3, true);
+        var clearAllItem = new BarButtonItem(bsiFaultMemoryStatus.Manager, App.Properties.Resources.strClearAllFaults);
+        clearAllItem.ItemClick += OnClearFaultMemory;
+        bsiFaultMemoryStatus.ItemLinks.Add(clearAllItem, true);
       } else {
         // A single unit gets its clear entry before its open entry, directly in the menu.
-        bsiFaultMemoryStatus.ItemLinks.AddRange(list);
-        bsiFaultMemoryStatus.ItemLinks.AddRange(list2);
+        bsiFaultMemoryStatus.ItemLinks.AddRange(clearItems);
+        bsiFaultMemoryStatus.ItemLinks.AddRange(openItems);
       }
       bsiFaultMemoryStatus.Enabled = true;
       bsiFaultMemoryStatus.Caption = text;
