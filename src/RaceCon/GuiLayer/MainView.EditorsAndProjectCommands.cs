@@ -687,12 +687,12 @@ namespace RaceCon.GuiLayer
                 {
                     // Several selected elements show only a count; a single or empty selection
                     // shows the path and icon of the first element, or nothing.
-                    bv(string.Format(Resources.strMultiSelect, selectedElements.Count));
+                    ShowSelectionContext(string.Format(Resources.strMultiSelect, selectedElements.Count));
                 }
                 else
                 {
                     BoxElement node = selectedElements.getFirstKey();
-                    bv(node?.GetContextPath(), node?.getImageSmall2D());
+                    ShowSelectionContext(node?.GetContextPath(), node?.getImageSmall2D());
                 }
             }
         }

@@ -123,7 +123,7 @@ namespace RaceCon.GuiLayer
         /// <summary>
         /// Shows the selection's path and icon in the status bar.
         /// </summary>
-        private void bv(string text, Image image = null)
+        private void ShowSelectionContext(string text, Image image = null)
         {
             bsiSelectionContext.Caption = text ?? string.Empty;
             bsiSelectionContext.Glyph = image;
