@@ -420,7 +420,7 @@ namespace RaceCon.Model
                 // Sorting makes the indices stable. For example, names B, A, B give A=0 and B=1.
                 triggeredChannelNames.Sort();
 
-                uint num = 0;
+                uint a2lIndex = 0;
 
                 foreach (string triggeredChannelName in triggeredChannelNames)
                 {
@@ -444,14 +444,14 @@ namespace RaceCon.Model
                         commands.Add(new CmdValueChanged(triggeredChannel, nameof(ChannelECUMenu.BaseChannel), triggeredChannel.BaseChannel, displayMenuChannel));
                     }
 
-                    if (triggeredChannel.A2LIndex != num)
+                    if (triggeredChannel.A2LIndex != a2lIndex)
                     {
-                        commands.Add(new CmdValueChanged(triggeredChannel, nameof(ChannelECUMenu.A2LIndex), triggeredChannel.A2LIndex, num));
+                        commands.Add(new CmdValueChanged(triggeredChannel, nameof(ChannelECUMenu.A2LIndex), triggeredChannel.A2LIndex, a2lIndex));
                     }
 
                     // ggf. überschüssige Verweise auf den BaseChanel
-                    triggeredChannel.Init(displayMenuChannel, num);
-                    ++num;
+                    triggeredChannel.Init(displayMenuChannel, a2lIndex);
+                    ++a2lIndex;
                 }
             }
 
