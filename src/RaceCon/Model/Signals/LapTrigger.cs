@@ -579,20 +579,20 @@ namespace RaceCon.Model.Signals
     }
 
     /// <summary>
-    /// Upgrades older projects step by step by version; flag reports whether anything was added so
+    /// Upgrades older projects step by step by version; changed reports whether anything was added so
     /// the project is marked as changed.
     /// </summary>
     protected override bool checkProjectLoadState(ApplicationVersion versionLastWritten,
                                                   BoxElement parentElement, bool calledFromImport)
     {
-      bool flag = false;
+      bool changed = false;
 
       if (versionLastWritten <= mRCVersion1_5_0_0)
       {
-        flag |= ConvertDatabaseToVersion1_5_0_0();
+        changed |= ConvertDatabaseToVersion1_5_0_0();
       }
 
-      flag |= base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
+      changed |= base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
 
       if (versionLastWritten <= mRCVersion2_5_1_200)
       {
@@ -605,14 +605,14 @@ namespace RaceCon.Model.Signals
           {
             AddBoxElement(new GpsLaptrigger());
 
-            flag = true;
+            changed = true;
           }
 
           if (platform?.getA2LCharacteristic(prefix + StrLapTimeSegPred) != null)
           {
             AddBoxElement(new PredictedLaptime());
 
-            flag = true;
+            changed = true;
           }
         }
       }
@@ -631,32 +631,32 @@ namespace RaceCon.Model.Signals
         if (getDirectBoxElement<GpsLatitudeSource>() == null)
         {
           AddBoxElement(new GpsLatitudeSource());
-          flag = true;
+          changed = true;
         }
         if (getDirectBoxElement<GpsLongitudeSource>() == null)
         {
           AddBoxElement(new GpsLongitudeSource());
-          flag = true;
+          changed = true;
         }
         if (getDirectBoxElement<GpsDirectionSource>() == null)
         {
           AddBoxElement(new GpsDirectionSource());
-          flag = true;
+          changed = true;
         }
         if (getDirectBoxElement<GpsSpeedSource>() == null)
         {
           AddBoxElement(new GpsSpeedSource());
-          flag = true;
+          changed = true;
         }
       }
 
-      // An OutIncrSource is added regardless of version but does not set flag.
+      // An OutIncrSource is added regardless of version but does not set changed.
       if (getDirectBoxElement<OutIncrSource>() == null)
       {
         AddBoxElement(new OutIncrSource());
       }
 
-      return flag;
+      return changed;
     }
 
     #region public
