@@ -86,14 +86,14 @@ namespace RaceCon.Model.Devices
             // TurnOffDelay is scaled by ten for the new source, so a stored 5 becomes 50.
             var uint_TurnOffDelay = userDefCondition.TurnOffDelay * 10;
 
-            var obj = new ConditionSourceEvaluation(userDefCondition.Name, min, max, uint_TurnOffDelay);
-            obj.Parent = conditionSourceContainer;
-            conditionSourceContainer.ChildElements.Add(obj);
+            var evaluation = new ConditionSourceEvaluation(userDefCondition.Name, min, max, uint_TurnOffDelay);
+            evaluation.Parent = conditionSourceContainer;
+            conditionSourceContainer.ChildElements.Add(evaluation);
             // The new evaluation's channel reference takes over the link to the channel the old
             // condition watched.
-            mBox.LinkList.addLink(obj.getDirectBoxElement<ConditionChannelRef>().Id, channel.Id);
+            mBox.LinkList.addLink(evaluation.getDirectBoxElement<ConditionChannelRef>().Id, channel.Id);
 
-            return obj;
+            return evaluation;
         }
 
         private bool migrateToConditionSources(Platform iPlatformLogger)
