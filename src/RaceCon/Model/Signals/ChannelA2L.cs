@@ -113,7 +113,7 @@ namespace RaceCon.Model.Signals
             get
             {
                 A2LMeasurement a2lMeas = getA2LMeasurement();
-                if (!string.IsNullOrEmpty(a2lMeas?.Description)) // a2lMeas = null occurs if nothing is loaded (bug #5225)
+                if (!string.IsNullOrEmpty(a2lMeas?.Description)) // a2lMeas = null occurs if nothing is loaded
                 {
                     return a2lMeas.Description;
                 }
