@@ -241,9 +241,9 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 fixedTabPage.Controls.Add(CreateCtrlSheet(this, displayPage, null));
                 // Page tabs come first, so a page's index among its DisplayPage siblings is also
                 // its tab index.
-                int num = element.getParentIndex<DisplayPage>();
-                mTabCtrl.TabPages.Insert(num, fixedTabPage);
-                mTabCtrl.SelectedTabPageIndex = num;
+                int pageIndex = element.getParentIndex<DisplayPage>();
+                mTabCtrl.TabPages.Insert(pageIndex, fixedTabPage);
+                mTabCtrl.SelectedTabPageIndex = pageIndex;
                 ((BaseTabControl)mTabCtrl).SortPages();
             }
             else if (element is DisplayPageAll displayPageAll)
