@@ -62,12 +62,12 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             set
             {
                 int tabBackgroundColor = Page.TabBackgroundColor;
-                int num = value.ToArgb();
+                int newColor = value.ToArgb();
                 // No command is pushed when the colour is unchanged. The header itself changes
                 // only through the undoable command, not in this setter.
-                if (tabBackgroundColor != num)
+                if (tabBackgroundColor != newColor)
                 {
-                    CmdValueChanged cmd = new CmdValueChanged(Page, "TabBackgroundColor", tabBackgroundColor, num, App.Properties.Resources.strTabColorChanged)
+                    CmdValueChanged cmd = new CmdValueChanged(Page, "TabBackgroundColor", tabBackgroundColor, newColor, App.Properties.Resources.strTabColorChanged)
                     {
                         Group = $"{TabCommandGroup} {Page.Id}"
                     };
@@ -85,10 +85,10 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             set
             {
                 int tabForegroundColor = Page.TabForegroundColor;
-                int num = value.ToArgb();
-                if (tabForegroundColor != num)
+                int newColor = value.ToArgb();
+                if (tabForegroundColor != newColor)
                 {
-                    CmdValueChanged cmd = new CmdValueChanged(Page, "TabForegroundColor", tabForegroundColor, num, App.Properties.Resources.strTabColorChanged)
+                    CmdValueChanged cmd = new CmdValueChanged(Page, "TabForegroundColor", tabForegroundColor, newColor, App.Properties.Resources.strTabColorChanged)
                     {
                         Group = $"{TabCommandGroup} {Page.Id}"
                     };
