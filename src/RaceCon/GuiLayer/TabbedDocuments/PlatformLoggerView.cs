@@ -55,7 +55,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             {
                 MathSourceContainerSheet msContainerSheet = new MathSourceContainerSheet(this, mathSource);
                 ((Control)msContainerSheet).Dock = DockStyle.Fill;
-                page = new FixedTabPage(((BoxElement)mathSource).Name, mathSource);
+                page = new FixedTabPage(mathSource.Name, mathSource);
                 page.Controls.Add(msContainerSheet);
                 tabCtrl.TabPages.Add(page);
             }
@@ -65,7 +65,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             {
                 ConditionalSourceContainerSheet conditionalSheet = new ConditionalSourceContainerSheet(this, conSource);
                 ((Control)conditionalSheet).Dock = DockStyle.Fill;
-                page = new FixedTabPage(((BoxElement)conSource).Name, conSource);
+                page = new FixedTabPage(conSource.Name, conSource);
                 page.Controls.Add(conditionalSheet);
                 tabCtrl.TabPages.Add(page);
             }
@@ -74,7 +74,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (varSource != null)
             {
                 VariableContainerSheet variableSheet = new VariableContainerSheet(this, varSource) { Dock = DockStyle.Fill };
-                page = new FixedTabPage(((BoxElement)varSource).Name, varSource);
+                page = new FixedTabPage(varSource.Name, varSource);
                 page.Controls.Add(variableSheet);
                 tabCtrl.TabPages.Add(page);
             }
@@ -96,7 +96,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (macroCon != null)
             {
                 var macroSheet = new MacroContainerSheet(this, macroCon) { Dock = DockStyle.Fill };
-                page = new FixedTabPage(((BoxElement)macroCon).Name, macroCon);
+                page = new FixedTabPage(macroCon.Name, macroCon);
                 page.Controls.Add(macroSheet);
                 tabCtrl.TabPages.Add(page);
             }
@@ -106,7 +106,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (eventCon != null)
             {
                 var eventSheet = new EventContainerSheet(this, eventCon) { Dock = DockStyle.Fill };
-                page = new FixedTabPage(((BoxElement)eventCon).Name, eventCon);
+                page = new FixedTabPage(eventCon.Name, eventCon);
                 page.Controls.Add(eventSheet);
                 tabCtrl.TabPages.Add(page);
             }
@@ -224,7 +224,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (msContainer != null)
             {
                 var msChild = new MathSourceContainerSheet(this, msContainer) { Dock = DockStyle.Fill };
-                page = new FixedTabPage(((BoxElement)msContainer).Name, (IImageProvider)msContainer);
+                page = new FixedTabPage(msContainer.Name, (IImageProvider)msContainer);
                 page.Controls.Add(msChild);
                 tabCtrl.TabPages.Insert(1, page);
                 tabCtrl.SelectedTabPage = page;
@@ -235,7 +235,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 if (conChild != null)
                 {
                     var conditionalChild = new ConditionalSourceContainerSheet(this, conChild) { Dock = DockStyle.Fill };
-                    page = new FixedTabPage(((BoxElement)conChild).Name, (IImageProvider)conChild);
+                    page = new FixedTabPage(conChild.Name, (IImageProvider)conChild);
                     page.Controls.Add(conditionalChild);
 
                     // Conditions go after Math when a Math sheet sits at index 1; otherwise they
@@ -250,7 +250,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     if (macroCon != null)
                     {
                         var macroSheet = new MacroContainerSheet(this, macroCon) { Dock = DockStyle.Fill };
-                        page = new FixedTabPage(((BoxElement)macroCon).Name, macroCon);
+                        page = new FixedTabPage(macroCon.Name, macroCon);
                         page.Controls.Add(macroSheet);
 
                         // These fixed offsets assume the tab layout from
@@ -267,7 +267,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                         if (eventCon != null)
                         {
                             var eventSheet = new EventContainerSheet(this, eventCon) { Dock = DockStyle.Fill };
-                            page = new FixedTabPage(((BoxElement)eventCon).Name, eventCon);
+                            page = new FixedTabPage(eventCon.Name, eventCon);
                             page.Controls.Add(eventSheet);
 
                             // The event sheet goes one place after the slot the macro sheet would
