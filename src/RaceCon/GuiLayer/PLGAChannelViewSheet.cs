@@ -200,7 +200,7 @@ namespace RaceCon.GuiLayer
                 if (uiOscilloscope.ChannelsY.Count > 0)
                 {
                     var oChannel = uiOscilloscope.ChannelsY[0];
-                    oChannel.Name = ((BoxElement)channel).Name;
+                    oChannel.Name = channel.Name;
                     lblAdjOffsetUnit.Text = lblPhysicalUnit.Text = uiOscilloscope.ChannelsY[0].Unit = channel.Unit;
                     var decimalCount = (int)channel.getFormatValueDecimalCount();
                     oChannel.DecimalPlaces = decimalCount;
