@@ -371,7 +371,7 @@ namespace RaceCon.GuiLayer
 
 			nudTankCapacity.Value = (decimal)fuel.TankCapacity;
 			cmbInputMode.SelectedItem = EnumDesc.GetDescription(fuel.FuelInputMode);
-			cmbInput.SelectedItem = ((BoxElement)fuel).getDirectBoxElement<TriggerSpeedSource>().Channel;
+			cmbInput.SelectedItem = fuel.getDirectBoxElement<TriggerSpeedSource>().Channel;
 			tbAdaptionFactor.setValue(fuel.AdaptionFactor, 3);
 			tbCorrectionFactor.setValue(fuel.CorrectionFactor, 3);
 
@@ -382,7 +382,7 @@ namespace RaceCon.GuiLayer
 			UpdateLaptriggerPin();
 			// When the model has no reset channel, the lap-trigger pin stands in for it, if the
 			// device has one. Otherwise the selection is null.
-			cmbResetSignal.SelectedItem = (object)((BoxElement)fuel).getDirectBoxElement<TriggerSignalSource>().Channel ?? mPinDummy;
+			cmbResetSignal.SelectedItem = (object)fuel.getDirectBoxElement<TriggerSignalSource>().Channel ?? mPinDummy;
 			cmbResetLevel.SelectedItem = EnumDesc.GetDescription(fuel.ResetSourceThresholdLevel);
 			nudReleaseThreshold.Value = (decimal)fuel.ResetSourceReleaseThreshold;
 
