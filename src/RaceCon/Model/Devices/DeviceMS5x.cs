@@ -78,7 +78,7 @@ namespace RaceCon.Model.Devices
 
         public sealed override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
         {
-            List<System.Windows.Forms.ToolStripItem> cmList1 = base.getCMItems(ribbonView);
+            List<System.Windows.Forms.ToolStripItem> cmList = base.getCMItems(ribbonView);
 
             var taskFlags = BasicBoxElementTasks.Properties;
             // Paste is offered only while the device is not protected, so a locked unit never gets
@@ -87,9 +87,9 @@ namespace RaceCon.Model.Devices
             {
                 taskFlags |= BasicBoxElementTasks.Paste;
             }
-            getBasicCMItems(taskFlags, cmList1);
+            getBasicCMItems(taskFlags, cmList);
 
-            return cmList1;
+            return cmList;
         }
 
         public sealed override bool isDLSEcu()
