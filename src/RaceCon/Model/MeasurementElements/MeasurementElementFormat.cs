@@ -61,16 +61,16 @@ namespace RaceCon.Model.MeasurementElements
       // Channels with 64-bit integer types cannot use the Format choice, so the property is hidden
       // for them. Without a linked channel, Format stays visible.
       bool isTextChannel = ch != null && (ch.DataType == DataTypes.A_INT64 || ch.DataType == DataTypes.A_UINT64);
-      PropertyDescriptorCollection properties2 = new PropertyDescriptorCollection(null);
-      // Walks backwards, so properties2 holds the remaining properties in reverse order of the
+      PropertyDescriptorCollection shownProperties = new PropertyDescriptorCollection(null);
+      // Walks backwards, so shownProperties holds the remaining properties in reverse order of the
       // base collection.
       for (int i = properties.Count - 1; i >= 0; i--)
       {
         if (isTextChannel && properties[i].Name == "Format")
           continue;
-        properties2.Add(properties[i]);
+        shownProperties.Add(properties[i]);
       }
-      return properties2;
+      return shownProperties;
     }
 
     #endregion
