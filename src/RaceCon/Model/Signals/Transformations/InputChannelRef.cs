@@ -64,19 +64,19 @@ namespace RaceCon.Model.Signals.Transformations
             IReadOnlyList<Link> links = GetLinks(this);
             if (links.Count > 2)
             {
-                List<Channel> links2 = getLinkedElements<Channel>();
+                List<Channel> linkedChannels = getLinkedElements<Channel>();
 
-                while (links2.Count > 1)
+                while (linkedChannels.Count > 1)
                 {
-                    int lastIdx = links2.Count - 1;
+                    int lastIdx = linkedChannels.Count - 1;
 
                     // Each removed link is logged as a warning against the parent, so the user
                     // sees which channel was dropped.
-                    MessageModel.AddLogMessage(LogLevel.Warning, String.Format(App.Properties.Resources.strRemovedAmbigousLinkMsg, links2[lastIdx].Name), this.Parent);
+                    MessageModel.AddLogMessage(LogLevel.Warning, String.Format(App.Properties.Resources.strRemovedAmbigousLinkMsg, linkedChannels[lastIdx].Name), this.Parent);
 
-                    removeLink(this, links2[lastIdx]);
+                    removeLink(this, linkedChannels[lastIdx]);
                     // Removes the entry locally too so the loop count shrinks and the loop ends.
-                    links2.RemoveAt(lastIdx);
+                    linkedChannels.RemoveAt(lastIdx);
 
                     loadChanges = true;
                 }
