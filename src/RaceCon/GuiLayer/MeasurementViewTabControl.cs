@@ -51,15 +51,15 @@ namespace RaceCon.GuiLayer
         public override int Compare(BaseTabPage x, BaseTabPage y)
         {
 
-            BaseSheet sheet = x.GetSheet(true) as BaseSheet;
-            BaseSheet sheet2;
+            BaseSheet xSheet = x.GetSheet(true) as BaseSheet;
+            BaseSheet ySheet;
 
             // If either page has no sheet, the base ordering is used; otherwise tabs follow the
             // position of their elements within the parent.
-            if (sheet == null || (sheet2 = (y.GetSheet(true) as BaseSheet)) == null)
+            if (xSheet == null || (ySheet = (y.GetSheet(true) as BaseSheet)) == null)
                 return base.Compare(x, y);
 
-            return sheet.BoxElement.getParentIndex<MeasurementPage>().CompareTo(sheet2.BoxElement.getParentIndex<MeasurementPage>());
+            return xSheet.BoxElement.getParentIndex<MeasurementPage>().CompareTo(ySheet.BoxElement.getParentIndex<MeasurementPage>());
         }
 
         /// <summary>
