@@ -1753,8 +1753,8 @@ namespace RaceCon.GuiLayer
                             break;
                     }
 
-                    var repEdit1 = (RepositoryItemSpinEdit) this.mainView.btnDspFmtUprLimit.Edit;
-                    repEdit1.Mask.EditMask = decPlaces < places ? $"F{places}" : "F0";
+                    var uprRepEdit = (RepositoryItemSpinEdit) this.mainView.btnDspFmtUprLimit.Edit;
+                    uprRepEdit.Mask.EditMask = decPlaces < places ? $"F{places}" : "F0";
                     this.mainView.btnDspFmtUprLimit.EditValue = element.UpperLimitDeco?.Limit;
                 }
 
