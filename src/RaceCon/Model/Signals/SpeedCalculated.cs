@@ -257,14 +257,14 @@ namespace RaceCon.Model.Signals
         public override PropertyDescriptorCollection getPrintProperties()
         {
             PropertyDescriptorCollection descCollection = base.getPrintProperties();
-            SpeedInputSelect be1 = getDirectBoxElement<SpeedInputSelect>();
+            SpeedInputSelect inputSelect = getDirectBoxElement<SpeedInputSelect>();
             // Without an input-select element the collection is returned unfiltered.
-            if (be1 == null)
+            if (inputSelect == null)
             {
                 return descCollection;
             }
 
-            SpeedInputTypes speedInputType = be1.SpeedInputType;
+            SpeedInputTypes speedInputType = inputSelect.SpeedInputType;
             switch (speedInputType)
             {
                 case SpeedInputTypes.WheelSpeed:
