@@ -151,8 +151,8 @@ namespace RaceCon.Model.DisplayElements
 
             if (cmdList.Count > 0)
             {
-                var cmdList2 = new CmdActionList(cmdList, string.Format(App.Properties.Resources.strLinkChannel2DisplayElement, Name, newChannel.Name));
-                CmdStack.add(cmdList2);
+                var actionList = new CmdActionList(cmdList, string.Format(App.Properties.Resources.strLinkChannel2DisplayElement, Name, newChannel.Name));
+                CmdStack.add(actionList);
             }
         }
 
