@@ -48,14 +48,14 @@ namespace RaceCon.Model.Devices
 			bool result = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
 			if (versionLastWritten < mRCVersion2_5_0_0)
 			{
-				SamplingRate rate = SamplingRate.getRate(RateSlowType);
-				SamplingRate rate2 = SamplingRate.getRate(RateFastType);
-				if (rate.Mode != rate2.Mode)
+				SamplingRate slowRate = SamplingRate.getRate(RateSlowType);
+				SamplingRate fastRate = SamplingRate.getRate(RateFastType);
+				if (slowRate.Mode != fastRate.Mode)
 				{
 					RateSlowType = RateFastType;
 					result = true;
 				}
-				else if (rate.Freq > rate2.Freq)
+				else if (slowRate.Freq > fastRate.Freq)
 				{
 					RateSlowType = RateFastType;
 					result = true;
