@@ -228,9 +228,9 @@ namespace RaceCon.Model.Devices
       List<DeviceConfiguration> configurationList = new List<DeviceConfiguration>();
       // Connections without any measurement rate are dropped before the media check, so they never
       // appear in the selection list.
-      foreach (DeviceConfiguration deviceConfiguration1 in ((IEnumerable<DeviceConfiguration>) dp.DeviceConfigurations).Where<DeviceConfiguration>((Func<DeviceConfiguration, bool>) (x => x.GetMeasurementRates().Count > 0)))
+      foreach (DeviceConfiguration deviceConfiguration in dp.DeviceConfigurations.Where(x => x.GetMeasurementRates().Count > 0))
       {
-        switch (deviceConfiguration1.Media)
+        switch (deviceConfiguration.Media)
         {
           case MediaTypes.CCPonCAN:
             // Plain CAN connections are treated as CCP and are bounded by the remaining CCP device
@@ -240,7 +240,7 @@ namespace RaceCon.Model.Devices
               continue;
             }
 
-            configurationList.Add(deviceConfiguration1);
+            configurationList.Add(deviceConfiguration);
             continue;
           case MediaTypes.XCPonCAN:
             // XCP on CAN needs both platform support and a free XCP device slot. XCP over TCP/IP
@@ -252,14 +252,14 @@ namespace RaceCon.Model.Devices
 
             if (this.RemainingXCPDevices != 0)
             {
-              configurationList.Add(deviceConfiguration1);
+              configurationList.Add(deviceConfiguration);
             }
 
             continue;
           case MediaTypes.XCPonUDP:
             if (this.RemainingXCPDevices != 0)
             {
-              configurationList.Add(deviceConfiguration1);
+              configurationList.Add(deviceConfiguration);
               continue;
             }
 
