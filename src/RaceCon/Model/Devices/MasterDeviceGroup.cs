@@ -171,11 +171,11 @@ namespace RaceCon.Model.Devices
     {
       get
       {
-        int? nullable = (this.Parent as Platform)?.GetNumCCPMrDAQs();
+        int? maxDaqs = (this.Parent as Platform)?.GetNumCCPMrDAQs();
         // DAQ lists are counted as distinct non-negative rates across all nested CCP channels, so
         // channels sharing a rate share one DAQ. Example: a limit of 4 and rates 10, 10, 100 leave
         // 4 - 2 = 2.
-        return (nullable.HasValue ? new int?(nullable.GetValueOrDefault() - this.getBoxElementList<ChannelCCP>().Where(x => x.Rate >= 0).Select(x => x.Rate).Distinct().Count<int>()) : new int?()).GetValueOrDefault();
+        return (maxDaqs.HasValue ? new int?(maxDaqs.GetValueOrDefault() - this.getBoxElementList<ChannelCCP>().Where(x => x.Rate >= 0).Select(x => x.Rate).Distinct().Count()) : new int?()).GetValueOrDefault();
       }
     }
 
@@ -188,8 +188,8 @@ namespace RaceCon.Model.Devices
     {
       get
       {
-        int? nullable = (this.Parent as Platform)?.GetNumXCPMrDAQs();
-        return (nullable.HasValue ? new int?(nullable.GetValueOrDefault() - this.getBoxElementList<ChannelXCP>().Where(x => x.Rate >= 0).Select(x => x.Rate).Distinct().Count<int>()) : new int?()).GetValueOrDefault();
+        int? maxDaqs = (this.Parent as Platform)?.GetNumXCPMrDAQs();
+        return (maxDaqs.HasValue ? new int?(maxDaqs.GetValueOrDefault() - this.getBoxElementList<ChannelXCP>().Where(x => x.Rate >= 0).Select(x => x.Rate).Distinct().Count()) : new int?()).GetValueOrDefault();
       }
     }
 
@@ -202,10 +202,10 @@ namespace RaceCon.Model.Devices
     {
       get
       {
-        int? nullable = (this.Parent as Platform)?.GetNumCCPMrCHNs();
+        int? maxChannels = (this.Parent as Platform)?.GetNumCCPMrCHNs();
         // Every CCP channel with a non-negative rate uses one channel slot, whether or not its
         // rate repeats. Example: a limit of 50 and rates 10, 10, 100 leave 47.
-        return (nullable.HasValue ? new int?(nullable.GetValueOrDefault() - this.getBoxElementList<ChannelCCP>().Where(x => x.Rate >= 0).Count<ChannelCCP>()) : new int?()).GetValueOrDefault();
+        return (maxChannels.HasValue ? new int?(maxChannels.GetValueOrDefault() - this.getBoxElementList<ChannelCCP>().Where(x => x.Rate >= 0).Count()) : new int?()).GetValueOrDefault();
       }
     }
 
@@ -218,8 +218,8 @@ namespace RaceCon.Model.Devices
     {
       get
       {
-        int? nullable = (this.Parent as Platform)?.GetNumXCPMrCHNs();
-        return (nullable.HasValue ? new int?(nullable.GetValueOrDefault() - this.getBoxElementList<ChannelXCP>().Where(x => x.Rate >= 0).Count<ChannelXCP>()) : new int?()).GetValueOrDefault();
+        int? maxChannels = (this.Parent as Platform)?.GetNumXCPMrCHNs();
+        return (maxChannels.HasValue ? new int?(maxChannels.GetValueOrDefault() - this.getBoxElementList<ChannelXCP>().Where(x => x.Rate >= 0).Count()) : new int?()).GetValueOrDefault();
       }
     }
 
