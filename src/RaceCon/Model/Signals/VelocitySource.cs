@@ -160,24 +160,24 @@ namespace RaceCon.Model.Signals
         /// </summary>
         protected internal override AWM CreateAWM(Platform platform, Pin pin, int idx, System.Collections.Generic.IDictionary<Pin, hwConfig> configDict, System.Collections.Generic.IList<BoxElement> inputChannels)
         {
-            AWM aWM = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
-            aWM.parameter.Clear();
-            aWM.parameter.Add(new AWM.Parameter(VelocitySource.ParFreqOffs, 0d));
+            AWM awm = base.CreateAWM(platform, pin, idx, configDict, inputChannels);
+            awm.parameter.Clear();
+            awm.parameter.Add(new AWM.Parameter(VelocitySource.ParFreqOffs, 0d));
             int circ = getDirectBoxElement<WheelCircumference>().WheelCircumferenceValue;
-            AddVariableParameter(aWM, ParCircumference, (double)circ);
+            AddVariableParameter(awm, ParCircumference, (double)circ);
 
             // The coefficients start again from a copy of the standard set on each call, so the
             // division by 3.6 further down is applied only once and never to the shared array.
             mCoeffs = (double[])ECC.StandardCoeffs.Clone();
             InputDataTypes idt = getDirectBoxElement<OutputDataType>().ExOutputType;
-            CalcAndSetOutputCoeffs(aWM, idt, Min, Max);
+            CalcAndSetOutputCoeffs(awm, idt, Min, Max);
             // Runs after the output coefficients are computed and scales the linear coefficient
             // from m/s to km/h. For example, 10 m/s times 1/3.6 equals 36 km/h / 3.6 / 3.6 × 3.6,
             // that is, a factor of 3.6 between the two units. This step must stay the same as the
             // one in CreateCharacteristics.
             mCoeffs[1] /= 3.6;
 
-            return aWM;
+            return awm;
         }
 
         /// <summary>
