@@ -44,15 +44,15 @@ namespace RaceCon.GuiLayer
 
             // The edit value arrives as an object from the ribbon editor and is converted to the
             // float type the limit uses.
-            float oNL = Convert.ToSingle(((BarEditItem)sender).EditValue);
+            float newLimit = Convert.ToSingle(((BarEditItem)sender).EditValue);
             // Skipping an unchanged limit keeps a no-op entry off the undo stack.
-            if (v.Limit == oNL)
+            if (v.Limit == newLimit)
                 return;
 
             // The old value is cloned rather than edited in place so the command keeps both states
             // and undo can restore the previous limit.
             DecoULType nV =  (DecoULType)v.Clone();
-            nV.Limit = oNL;
+            nV.Limit = newLimit;
             CmdValueChanged c = isLowerLimit ? new CmdValueChanged(el, nameof(el.LowerLimitDeco), v, nV) : new CmdValueChanged(el, nameof(el.UpperLimitDeco), v, nV);
             CmdStack.add(c, true);
         }
