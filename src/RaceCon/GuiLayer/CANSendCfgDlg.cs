@@ -144,9 +144,9 @@ internal sealed class CANSendCfgDlg : DialogForm
 				SetButtonState(ButtonsType.Test, enabled: false);
 				return;
 			}
-			CANSendCfgData.CANData cANData = listViewItem.Tag as CANSendCfgData.CANData;
+			CANSendCfgData.CANData canData = listViewItem.Tag as CANSendCfgData.CANData;
 			CANMsgCtrl.SignalFlags signalFlags = CANMsgCtrl.SignalFlags.None;
-			if (cANData.Endianess == CANSendCfgData.Endianess.LittleEndian)
+			if (canData.Endianess == CANSendCfgData.Endianess.LittleEndian)
 			{
 				signalFlags |= CANMsgCtrl.SignalFlags.LittleEndian;
 			}
@@ -154,34 +154,34 @@ internal sealed class CANSendCfgDlg : DialogForm
 			// The layout view works in bits, so byte positions are multiplied by 8; e.g. Start 2
 			// with Length 4 becomes bit 16, 32 bits long. MuxValue -1 marks the value signal and
 			// -2 the row counter.
-			List<CANMsgCtrl.Signal> list = new List<CANMsgCtrl.Signal>(new CANMsgCtrl.Signal[1]
+			List<CANMsgCtrl.Signal> signals = new List<CANMsgCtrl.Signal>(new CANMsgCtrl.Signal[1]
 			{
-				new CANMsgCtrl.Signal(cANData.Name, (ushort)(cANData.Start * 8), (byte)(cANData.Length * 8), -1L, signalFlags)
+				new CANMsgCtrl.Signal(canData.Name, (ushort)(canData.Start * 8), (byte)(canData.Length * 8), -1L, signalFlags)
 			});
 			// A row counter is drawn only when RowCtr is below 255, the "none" marker.
-			if (cANData.RowCtr < byte.MaxValue)
+			if (canData.RowCtr < byte.MaxValue)
 			{
-				list.Add(new CANMsgCtrl.Signal(string.Empty, (ushort)(cANData.RowCtr * 8), 8, -2L));
+				signals.Add(new CANMsgCtrl.Signal(string.Empty, (ushort)(canData.RowCtr * 8), 8, -2L));
 			}
-			ctrlMsgView.AddSignals(list, removeExisting: true);
-			tbLabel.Text = cANData.Name;
-			cmbFrameType.SelectedItem = EnumDesc.GetDescription(cANData.FrameType);
+			ctrlMsgView.AddSignals(signals, removeExisting: true);
+			tbLabel.Text = canData.Name;
+			cmbFrameType.SelectedItem = EnumDesc.GetDescription(canData.FrameType);
 			// Classic CAN frames carry 8 data bytes and every other frame type is given 64, so the
 			// Start and RowCtr lists offer byte positions 0..7 or 0..63.
-			byte b = (byte)((cANData.FrameType == FrameType.CAN20 ? 8 : 64) & 0xFF);
-			items = Enumerable.Range(0, b).Cast<object>().ToArray();
+			byte frameBytes = (byte)((canData.FrameType == FrameType.CAN20 ? 8 : 64) & 0xFF);
+			items = Enumerable.Range(0, frameBytes).Cast<object>().ToArray();
 			initStart(cbStart, items);
-			// "none" is appended as the last entry, at index b (8 or 64), so the row counter can
+			// "none" is appended as the last entry, at index frameBytes (8 or 64), so the row counter can
 			// be switched off.
 			initStart(cbRowCtr, items, addNone: true);
 			// Bit 31 of Id marks an extended ID; the lower bits hold the ID itself.
-			cbExtendedId.Checked = (cANData.Id & 0x80000000u) != 0;
+			cbExtendedId.Checked = (canData.Id & 0x80000000u) != 0;
 			// Standard IDs are 11 bits (max 0x7FF), extended IDs 29 bits (max 0x1FFFFFFF).
 			nudId.Maximum = (decimal)(cbExtendedId.Checked ? 536870911 : 2047);
-			nudId.Value = cANData.Id & 0x7FFFFFFF;
-			nudConst.Value = (decimal)cANData.Value;
-			cbStart.SelectedIndex = cANData.Start;
-			switch (cANData.Length)
+			nudId.Value = canData.Id & 0x7FFFFFFF;
+			nudConst.Value = (decimal)canData.Value;
+			cbStart.SelectedIndex = canData.Start;
+			switch (canData.Length)
 			{
 			case 1:
 				cbLength.SelectedIndex = 0;
@@ -195,19 +195,19 @@ internal sealed class CANSendCfgDlg : DialogForm
 			}
 			// A stored RowCtr of 255 (or any value past the frame) means no counter, so it selects
 			// the trailing "none" entry.
-			cbRowCtr.SelectedIndex = ((cANData.RowCtr >= b) ? b : cANData.RowCtr);
-			cbCtrVal.SelectedIndex = cANData.CtrVal;
-			cbCtrVal.Enabled = cANData.RowCtr < byte.MaxValue;
-			cmbEndian.SelectedItem = EnumDesc.GetDescription(cANData.Endianess);
-			cbValue.SelectedIndex = (int)cANData.ValueType;
-			cbTiming.SelectedIndex = (int)cANData.ValueTiming;
-			cbVarType.SelectedIndex = (int)cANData.ValueAlgorithm;
-			nudFactor.Value = (decimal)cANData.ValueFactor;
-			nudOffset.Value = (decimal)cANData.ValueOffset;
-			bool isFixed = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
-			bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed))))));
+			cbRowCtr.SelectedIndex = ((canData.RowCtr >= frameBytes) ? frameBytes : canData.RowCtr);
+			cbCtrVal.SelectedIndex = canData.CtrVal;
+			cbCtrVal.Enabled = canData.RowCtr < byte.MaxValue;
+			cmbEndian.SelectedItem = EnumDesc.GetDescription(canData.Endianess);
+			cbValue.SelectedIndex = (int)canData.ValueType;
+			cbTiming.SelectedIndex = (int)canData.ValueTiming;
+			cbVarType.SelectedIndex = (int)canData.ValueAlgorithm;
+			nudFactor.Value = (decimal)canData.ValueFactor;
+			nudOffset.Value = (decimal)canData.ValueOffset;
+			bool isFixed = (lblConst.Visible = (nudConst.Visible = canData.ValueType == CANSendCfgData.ValueType.Fixed));
+			nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed)))));
 			// Test sending is enabled only for messages that are not active.
-			SetButtonState(ButtonsType.Test, !cANData.Active);
+			SetButtonState(ButtonsType.Test, !canData.Active);
 		}
 		finally
 		{
@@ -221,15 +221,15 @@ internal sealed class CANSendCfgDlg : DialogForm
 	{
 		if (mInitialized)
 		{
-			CANSendCfgData.CANData cANData = new CANSendCfgData.CANData(mData.CANChannelList.getNewCANChannelName());
+			CANSendCfgData.CANData canData = new CANSendCfgData.CANData(mData.CANChannelList.getNewCANChannelName());
 			lock (mData.CANChannelList)
 			{
-				mData.CANChannelList.Add(cANData);
+				mData.CANChannelList.Add(canData);
 			}
-			ListViewItem listViewItem = new ListViewItem(cANData.ToString())
+			ListViewItem listViewItem = new ListViewItem(canData.ToString())
 			{
-				Checked = cANData.Active,
-				Tag = cANData
+				Checked = canData.Active,
+				Tag = canData
 			};
 			lvMsgs.Items.Add(listViewItem);
 			lvMsgs.Columns[0].Width = -1;
@@ -243,14 +243,14 @@ internal sealed class CANSendCfgDlg : DialogForm
 		{
 			// Signal positions arrive in bits; the combo boxes hold byte positions, e.g. bit 24
 			// selects byte 3.
-			byte b = (byte)(e.Signal.Start / 8);
+			byte startByte = (byte)(e.Signal.Start / 8);
 			if (e.Signal.IsMultiplexer)
 			{
-				cbRowCtr.SelectedItem = (int)b;
+				cbRowCtr.SelectedItem = (int)startByte;
 			}
 			else
 			{
-				cbStart.SelectedItem = (int)b;
+				cbStart.SelectedItem = (int)startByte;
 			}
 		}
 	}
@@ -267,10 +267,10 @@ internal sealed class CANSendCfgDlg : DialogForm
 			return;
 		}
 		// The value signal is the only one whose MuxValue is above -2; the row counter uses -2.
-		CANMsgCtrl.Signal value = ctrlMsgView.Signals.First((CANMsgCtrl.Signal x) => x.MuxValue > -2);
+		CANMsgCtrl.Signal valueSignal = ctrlMsgView.Signals.First((CANMsgCtrl.Signal x) => x.MuxValue > -2);
 		if (sender == cbStart)
 		{
-			value.Start = (byte)((byte)cbStart.SelectedIndex * 8);
+			valueSignal.Start = (byte)((byte)cbStart.SelectedIndex * 8);
 		}
 		else if (sender == cbRowCtr)
 		{
@@ -294,35 +294,35 @@ internal sealed class CANSendCfgDlg : DialogForm
 		{
 			// Indices 0, 1 and 2 map to 1, 2 and 4 bytes; e.g. index 2 gives (1 << 2) * 8 = 32
 			// bits.
-			value.Len = (byte)((1 << cbLength.SelectedIndex) * 8);
+			valueSignal.Len = (byte)((1 << cbLength.SelectedIndex) * 8);
 		}
 		else if (sender == cmbEndian)
 		{
 			if (EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem) == CANSendCfgData.Endianess.LittleEndian)
 			{
-				value.Flags |= CANMsgCtrl.SignalFlags.LittleEndian;
+				valueSignal.Flags |= CANMsgCtrl.SignalFlags.LittleEndian;
 			}
 			else
 			{
-				value.Flags &= ~CANMsgCtrl.SignalFlags.LittleEndian;
+				valueSignal.Flags &= ~CANMsgCtrl.SignalFlags.LittleEndian;
 			}
 		}
 		// The active flag is read from the list item's check box, not from a separate control.
 		ListViewItem listViewItem = lvMsgs.SelectedItems[0];
-		CANSendCfgData.CANData cANData = listViewItem.Tag as CANSendCfgData.CANData;
-		cANData.Active = listViewItem.Checked;
-		cANData.Name = tbLabel.Text;
-		cANData.FrameType = EnumDesc.GetValue<FrameType>((string)cmbFrameType.SelectedItem);
+		CANSendCfgData.CANData canData = listViewItem.Tag as CANSendCfgData.CANData;
+		canData.Active = listViewItem.Checked;
+		canData.Name = tbLabel.Text;
+		canData.FrameType = EnumDesc.GetValue<FrameType>((string)cmbFrameType.SelectedItem);
 		nudId.Maximum = (decimal)(cbExtendedId.Checked ? 536870911 : 2047);
-		cANData.Id = (uint)nudId.Value | (cbExtendedId.Checked ? 0x80000000u : 0u);
-		cANData.Endianess = EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem);
-		cANData.Start = (byte)cbStart.SelectedIndex;
+		canData.Id = (uint)nudId.Value | (cbExtendedId.Checked ? 0x80000000u : 0u);
+		canData.Endianess = EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem);
+		canData.Start = (byte)cbStart.SelectedIndex;
 		byte length;
 		switch (cbLength.SelectedIndex)
 		{
 		// Any other index keeps the stored length.
 		default:
-			length = cANData.Length;
+			length = canData.Length;
 			break;
 		case 0:
 			length = 1;
@@ -334,26 +334,26 @@ internal sealed class CANSendCfgDlg : DialogForm
 			length = 4;
 			break;
 		}
-		cANData.Length = length;
-		cANData.RowCtr = (byte)cbRowCtr.SelectedIndex;
+		canData.Length = length;
+		canData.RowCtr = (byte)cbRowCtr.SelectedIndex;
 		// The "none" index equals the frame size (8 or 64), which is past the last byte, so it is
 		// stored as 255.
-		if (cANData.RowCtr > ((cANData.FrameType == FrameType.CAN20) ? 7 : 63))
+		if (canData.RowCtr > ((canData.FrameType == FrameType.CAN20) ? 7 : 63))
 		{
-			cANData.RowCtr = byte.MaxValue;
+			canData.RowCtr = byte.MaxValue;
 		}
-		cbCtrVal.Enabled = cANData.RowCtr < byte.MaxValue;
-		cANData.CtrVal = (byte)cbCtrVal.SelectedIndex;
-		cANData.ValueType = (CANSendCfgData.ValueType)cbValue.SelectedIndex;
-		cANData.Value = (double)nudConst.Value;
-		cANData.ValueAlgorithm = (CANSendCfgData.ValueAlgorithmType)cbVarType.SelectedIndex;
-		cANData.ValueFactor = (double)nudFactor.Value;
-		cANData.ValueOffset = (double)nudOffset.Value;
-		cANData.ValueTiming = (CANSendCfgData.Timing)cbTiming.SelectedIndex;
-		bool isFixed = (lblConst.Visible = (nudConst.Visible = cANData.ValueType == CANSendCfgData.ValueType.Fixed));
-		bool visible = (nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed))))));
+		cbCtrVal.Enabled = canData.RowCtr < byte.MaxValue;
+		canData.CtrVal = (byte)cbCtrVal.SelectedIndex;
+		canData.ValueType = (CANSendCfgData.ValueType)cbValue.SelectedIndex;
+		canData.Value = (double)nudConst.Value;
+		canData.ValueAlgorithm = (CANSendCfgData.ValueAlgorithmType)cbVarType.SelectedIndex;
+		canData.ValueFactor = (double)nudFactor.Value;
+		canData.ValueOffset = (double)nudOffset.Value;
+		canData.ValueTiming = (CANSendCfgData.Timing)cbTiming.SelectedIndex;
+		bool isFixed = (lblConst.Visible = (nudConst.Visible = canData.ValueType == CANSendCfgData.ValueType.Fixed));
+		nudOffset.Visible = (lblOffset.Visible = (nudFactor.Visible = (lblFactor.Visible = (cbVarType.Visible = (lblVarType.Visible = !isFixed)))));
 		// The list text is refreshed because it shows the message's current settings.
-		listViewItem.Text = cANData.ToString();
+		listViewItem.Text = canData.ToString();
 		ctrlMsgView.Invalidate();
 	}
 
