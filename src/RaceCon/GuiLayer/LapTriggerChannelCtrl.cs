@@ -300,9 +300,9 @@ public sealed class LapTriggerChannelCtrl : UserChannelCtrlBase
     protected override void initGraph()
     {
         // Only direct children of the lap trigger are bound. Deeper channels are ignored.
-        foreach (PinChannelMsi directBoxElement in lapTrigger.getDirectBoxElementList<PinChannelMsi>())
+        foreach (PinChannelMsi channel in lapTrigger.getDirectBoxElementList<PinChannelMsi>())
         {
-            SetChannelFromSuffix(directBoxElement);
+            SetChannelFromSuffix(channel);
         }
         updateProps();
     }
