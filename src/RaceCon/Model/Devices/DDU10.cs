@@ -35,7 +35,7 @@ namespace RaceCon.Model.Devices
     /// </summary>
     public class DDU10 : PlatformLoggerPPM2Discover, IDeviceGappSource, IDeviceDynConfig, IDevice
     {
-        //RACE-2146: Use constant representing the Gapp's display base directory.
+        //Use constant representing the Gapp's display base directory.
         private protected const string strDDU10Path = "";
 
         private string mToolBoxDefinitionFile;
