@@ -9,7 +9,7 @@ namespace RaceCon.Model.Devices
     public sealed class DevicePSU_F1 : DeviceMS5x
     {
         /// <summary>
-        /// PSU-F1 struggles with different PSU and PSUH test platform PSUA ecu-files, see EMIUITEMRDY-1713 (due to deviation form standard of what's supposed to be there)
+        /// PSU-F1 struggles with different PSU and PSUH test platform PSUA ecu-files (due to deviation form standard of what's supposed to be there)
         /// Hence, we can't validate A2L files until the DXF's are rebuilt and configured like Onboard 3.21.7 (Channels starting from 1).
         /// Meanwhile, until additional production PSU-F1 devices and PSU-F1 coding on PSU machine, there are A2L's that are accepted so far. We add a guard to suppress validation errors.
         /// </summary>
