@@ -289,8 +289,6 @@ namespace RaceCon.Model.MeasurementElements
         }
 
         /// <summary>
-        /// Related to Requirement SV-18 "Full Control over Control Elements"
-        /// <para/>
         /// The font used for the data text of the control
         /// </summary>
         [XmlIgnore]
