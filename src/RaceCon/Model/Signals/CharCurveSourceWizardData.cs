@@ -70,8 +70,8 @@ namespace RaceCon.Model.Signals
 			// If the pin exists we work with the existing pin, otherwise we'll use the pin that has been passed:
 			var pin = IsEditMode() ? charCurveSource.getParent<Pin>() : Pin;
 
-			//[MSTA-278]. When editing a CharCurveSource, we have to be able to distinguish if it was created as CharCurve or Frequency.
-			// [MSTA-2329] detect if it was created as frequency or as char curve with parent PWMOut
+			// When editing a CharCurveSource, we have to be able to distinguish if it was created as CharCurve or Frequency.
+			// Detect if it was created as frequency or as char curve with parent PWMOut
 			if (pin is PinFrequency || (charCurveSource.TypeSet & PinType.Frequency) > 0)
 			{
 				// a CharCurveSource can be added with a PWM out pin so this must also be taken into account
