@@ -26,7 +26,7 @@ namespace RaceCon.Model.Signals
 		internal Channel SpeedInput;
 
 		/// <summary>
-		/// MSTA-3349: depreciated, only added for compatibility with existing src files and own xml reader (only used in CC&DL)
+		/// Depreciated, only added for compatibility with existing src files and own xml reader (only used in CC&DL)
 		/// </summary>
 		internal bool UseGpsLaptrigger = false;
 
