@@ -405,7 +405,7 @@ namespace RaceCon.Model.Signals
             // replaced here by a PinPullUp with the same Id and bounds.
             if (versionLastWritten <= mRCVersion2_2_0_12)
             {
-                // PullUp changed to PinPullUp in #1124
+                // PullUp changed to PinPullUp
                 var pu = getDirectBoxElement<PullUp>();
                 if (pu != null)
                 {
