@@ -175,10 +175,10 @@ internal sealed class CANSendCfgDlg : DialogForm
 			// be switched off.
 			initStart(cbRowCtr, items, addNone: true);
 			// Bit 31 of Id marks an extended ID; the lower bits hold the ID itself.
-			cbExtendedId.Checked = (canData.Id & 0x80000000u) != 0;
+			cbExtendedId.Checked = (canData.Id & CanMessage.ExtFrameMask) != 0;
 			// Standard IDs are 11 bits (max 0x7FF), extended IDs 29 bits (max 0x1FFFFFFF).
-			nudId.Maximum = (decimal)(cbExtendedId.Checked ? 536870911 : 2047);
-			nudId.Value = canData.Id & 0x7FFFFFFF;
+			nudId.Maximum = (decimal)(cbExtendedId.Checked ? CanMessage.MaxExtendedId : CanMessage.MaxStandardId);
+			nudId.Value = canData.Id & ~CanMessage.ExtFrameMask;
 			nudConst.Value = (decimal)canData.Value;
 			cbStart.SelectedIndex = canData.Start;
 			switch (canData.Length)
@@ -313,8 +313,8 @@ internal sealed class CANSendCfgDlg : DialogForm
 		canData.Active = listViewItem.Checked;
 		canData.Name = tbLabel.Text;
 		canData.FrameType = EnumDesc.GetValue<FrameType>((string)cmbFrameType.SelectedItem);
-		nudId.Maximum = (decimal)(cbExtendedId.Checked ? 536870911 : 2047);
-		canData.Id = (uint)nudId.Value | (cbExtendedId.Checked ? 0x80000000u : 0u);
+		nudId.Maximum = (decimal)(cbExtendedId.Checked ? CanMessage.MaxExtendedId : CanMessage.MaxStandardId);
+		canData.Id = (uint)nudId.Value | (cbExtendedId.Checked ? CanMessage.ExtFrameMask : 0u);
 		canData.Endianess = EnumDesc.GetValue<CANSendCfgData.Endianess>((string)cmbEndian.SelectedItem);
 		canData.Start = (byte)cbStart.SelectedIndex;
 		byte length;
