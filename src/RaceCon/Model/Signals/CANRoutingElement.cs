@@ -113,10 +113,10 @@ namespace RaceCon.Model.Signals
             //config in acceptable range of values
             return mActive &&
                  (can.Count > 1) &&
-                 (mCanIdIn <= 0x1fffffff) &&
-                 (mCanInExt || mCanIdIn <= 0x7ff) &&
-                 (mCanIdOut <= 0x1fffffff) &&
-                 (mCanOutExt || mCanIdOut <= 0x7ff);
+                 (mCanIdIn <= CanMessage.MaxExtendedId) &&
+                 (mCanInExt || mCanIdIn <= CanMessage.MaxStandardId) &&
+                 (mCanIdOut <= CanMessage.MaxExtendedId) &&
+                 (mCanOutExt || mCanIdOut <= CanMessage.MaxStandardId);
         }
     }
 }
