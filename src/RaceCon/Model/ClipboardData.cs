@@ -86,7 +86,7 @@ namespace RaceCon.Model
                 BoxElement clonedClipboardElement = (BoxElement)served.Clone();
 
                 // store reference for Reference check during paste.
-                clonedClipboardElement.CopyDeviceId = (uint)(served.getDevice()?.Id.Id ?? 0);
+                clonedClipboardElement.CopyDeviceId = served.getDevice()?.Id.Id ?? 0;
                 elementList.Add(clonedClipboardElement);
 
                 //the hash of ptr types
