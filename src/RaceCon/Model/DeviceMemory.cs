@@ -357,7 +357,7 @@ namespace RaceCon.Model
         {
             // A file name ending in .s19 is written as S19; any other extension is written as
             // Intel hex.
-            IDataFile result = Path.GetExtension(filename.ToLower()).StartsWith(".s19") ? (IDataFile)new DataFileS19() : new DataFileHex();
+            IDataFile result = Path.GetExtension(filename.ToLower()).StartsWith(".s19") ? new DataFileS19() : new DataFileHex();
             foreach (DeviceMemorySegment segment in deviceMemory.Values)
             {
                 if (segment.IsDataValid)
