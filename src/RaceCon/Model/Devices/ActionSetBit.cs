@@ -113,7 +113,7 @@ namespace RaceCon.Model.Devices
             }
 
             // Set the bits
-            UInt64 iValueBits = (UInt64)iUint64Value;
+            UInt64 iValueBits = iUint64Value;
             UInt64 iBitMask = 1;
             // Only bits inside the data width are touched, so mask bits above it are ignored. With
             // 8 bits, mask 0x100 has no effect.
@@ -135,7 +135,7 @@ namespace RaceCon.Model.Devices
             }
 
             double modifiedValue = rawValue < 0
-                ? (double)(unchecked((Int64)iValueBits << (64 - bitLength)) >> (64 - bitLength))
+                ? (unchecked((Int64)iValueBits << (64 - bitLength)) >> (64 - bitLength))
                 : iValueBits;
             switch (type)
             {
