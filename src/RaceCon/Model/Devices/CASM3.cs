@@ -26,9 +26,9 @@ namespace RaceCon.Model.Devices
         public static PlatformLoggerPPM2 Create(MS6DeviceDescription devDesc, DevicePids pid, string srcPath, string targetPath, OutingCounterModes outingCtr)
         {
             MS6DeviceDescription.DLP ecu = devDesc.getLogger();
-            var ip = ((MS6DeviceDescription.ECU)ecu).Discover?.GetIP((byte)pid) ?? devDesc.HostIP;
+            var ip = ecu.Discover?.GetIP((byte)pid) ?? devDesc.HostIP;
             var ex = new PaExtractor();
-            ex.Extract(srcPath, ((MS6DeviceDescription.ECU)ecu).DataPath, targetPath, strCASM3Path, FileTypeCategory.Shared);
+            ex.Extract(srcPath, ecu.DataPath, targetPath, strCASM3Path, FileTypeCategory.Shared);
             return new CASM3(pid, ip, ex, ecu, outingCtr);
         }
 
@@ -75,7 +75,7 @@ namespace RaceCon.Model.Devices
         {
             // The description path nests the logger's data path under the CASM3 folder, e.g. data
             // path "X" gives "\DeviceDescriptions\CASM3\X".
-            return System.IO.Path.Combine("\\DeviceDescriptions\\CASM3", ((MS6DeviceDescription.ECU)DLP).DataPath);
+            return System.IO.Path.Combine("\\DeviceDescriptions\\CASM3", DLP.DataPath);
         }
 
         public override void CreateGroupDisplay(DisplaySwitches displaySwitch)
