@@ -135,8 +135,8 @@ namespace RaceCon.Model.Devices
             var condChn = LinkedConditionChannel;
             // Without a linked condition channel, address, size and operator all stay 0, which
             // turns the condition off.
-            cfgValues[Cond1Adr].Values[deviceIdx] = (uint)(condChn?.Address ?? 0u);
-            cfgValues[Cond1Size].Values[deviceIdx] = (uint)(condChn?.getDataWidthInBytes() ?? 0);
+            cfgValues[Cond1Adr].Values[deviceIdx] = condChn?.Address ?? 0u;
+            cfgValues[Cond1Size].Values[deviceIdx] = condChn?.getDataWidthInBytes() ?? 0;
             // Only Cond1 is used, always with the "!=" operator. Its compare value and all of
             // Cond2 are zeroed below.
             cfgValues[Cond1Op].Values[deviceIdx] = condChn != null ? 2u : 0u; //0:off(only Cond1),1:"==",2:"!="
@@ -220,7 +220,7 @@ namespace RaceCon.Model.Devices
                 // Channels listed in changedChannels are checked against the proposed newRate
                 // instead of their current rate. This lets a rate change be checked before it is
                 // applied.
-                if (null != changedChannels && -1 != changedChannels.IndexOf((ChannelMasterDevice)chn))
+                if (null != changedChannels && -1 != changedChannels.IndexOf(chn))
                 {
                     rateIndex = newIndex;
                 }
