@@ -45,11 +45,11 @@ namespace RaceCon.Model.Devices
         public static PlatformLoggerPPM2 Create(MS6DeviceDescription devDesc, DevicePids pid, string srcPath, string targetPath, OutingCounterModes outingCtr)
         {
             MS6DeviceDescription.DLP ecu = devDesc.getLogger();
-            var ip = ((MS6DeviceDescription.ECU)ecu).Discover?.GetIP((byte)pid) ?? devDesc.HostIP;
+            var ip = ecu.Discover?.GetIP((byte)pid) ?? devDesc.HostIP;
             var ex = new PaExtractor();
             // The extraction sub-path is empty, so archive files land at the display base
             // directory itself rather than in a device-named folder.
-            ex.Extract(srcPath, ((MS6DeviceDescription.ECU)ecu).DataPath, targetPath, strDDU10Path, FileTypeCategory.Shared);
+            ex.Extract(srcPath, ecu.DataPath, targetPath, strDDU10Path, FileTypeCategory.Shared);
             var ddu10 = new DDU10(pid, ip, ex, ecu, outingCtr);
             // Installed story board engine files are copied after construction because the plugin
             // target path depends on the new instance's DevicePath.
@@ -166,7 +166,7 @@ namespace RaceCon.Model.Devices
 
         public sealed override List<string> getReferencedFiles(string expandedFilesPath)
         {
-            var fileList = (List<string>)base.getReferencedFiles(expandedFilesPath) ??
+            var fileList = base.getReferencedFiles(expandedFilesPath) ??
                 new List<string>();
             // The toolbox path is made root-relative to match the other entries in the referenced
             // file list.
@@ -180,7 +180,7 @@ namespace RaceCon.Model.Devices
 
         protected internal sealed override string getDeviceDescriptionPath()
         {
-            return System.IO.Path.Combine("\\DeviceDescriptions", ((MS6DeviceDescription.ECU)DLP).DataPath);
+            return System.IO.Path.Combine("\\DeviceDescriptions", DLP.DataPath);
         }
 
         public Image GetDisplayBackground()
