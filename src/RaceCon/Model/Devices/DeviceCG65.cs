@@ -242,16 +242,16 @@ public class DeviceCG65 : PlatformLoggerPPM2Discover
 
 		// Array sizes come from the table lengths; if there are more supply elements than table
 		// entries, the index runs out of range.
-		double[] cond_address = new double[(int)cfgMatQsSupplyCondAddress.Number];
-		double[] cond_mask = new double[(int)cfgMatQsSupplyCondMask.Number];
-		double[] cond_datatype = new double[(int)cfgMatQsSupplyCondDataType.Number];
-		double[] cond_quant_a = new double[(int)cfgMatQsSupplyCondFormulaA.Number];
-		double[] cond_quant_b = new double[(int)cfgMatQsSupplyCondFormulaB.Number];
-		double[] cond_quant_c = new double[(int)cfgMatQsSupplyCondFormulaC.Number];
-		double[] cond_quant_d = new double[(int)cfgMatQsSupplyCondFormulaD.Number];
-		double[] cond_quant_e = new double[(int)cfgMatQsSupplyCondFormulaE.Number];
-		double[] cond_quant_f = new double[(int)cfgMatQsSupplyCondFormulaF.Number];
-		double[] cond_default = new double[(int)cfgMatQsSupplyCondDefault.Number];
+		double[] cond_address = new double[cfgMatQsSupplyCondAddress.Number];
+		double[] cond_mask = new double[cfgMatQsSupplyCondMask.Number];
+		double[] cond_datatype = new double[cfgMatQsSupplyCondDataType.Number];
+		double[] cond_quant_a = new double[cfgMatQsSupplyCondFormulaA.Number];
+		double[] cond_quant_b = new double[cfgMatQsSupplyCondFormulaB.Number];
+		double[] cond_quant_c = new double[cfgMatQsSupplyCondFormulaC.Number];
+		double[] cond_quant_d = new double[cfgMatQsSupplyCondFormulaD.Number];
+		double[] cond_quant_e = new double[cfgMatQsSupplyCondFormulaE.Number];
+		double[] cond_quant_f = new double[cfgMatQsSupplyCondFormulaF.Number];
+		double[] cond_default = new double[cfgMatQsSupplyCondDefault.Number];
 
 		// Elements are sorted by Id, so table slot i always belongs to the same supply.
 		var elements = GetDirectBoxElementListSorted<QuarterSuspensionPowerSupply>((qs1, qs2) => qs1.Id.CompareTo(qs2.Id));
@@ -306,11 +306,11 @@ public class DeviceCG65 : PlatformLoggerPPM2Discover
 			var currentCharacteristicCanInterfaceOut = characteristics.find<CharacteristicECU>(CFGMAT_CANROUTOUT_CANINDEX, false);
 
 			// Unused routing slots keep uint.MaxValue as the empty marker.
-			var valuesToWrite = Enumerable.Repeat<Double>(uint.MaxValue, (int)canRoutingCharacteristics.Number).ToArray();
-			var valuesToWriteOut = Enumerable.Repeat<Double>(uint.MaxValue, (int)canRoutingCharacteristicsOut.Number).ToArray();
+			var valuesToWrite = Enumerable.Repeat<Double>(uint.MaxValue, canRoutingCharacteristics.Number).ToArray();
+			var valuesToWriteOut = Enumerable.Repeat<Double>(uint.MaxValue, canRoutingCharacteristicsOut.Number).ToArray();
 
-			var valuesInterfaceIn = new Double[(int)currentCharacteristicCanInterface.Number];
-			var valuesInterfaceOut = new Double[(int)currentCharacteristicCanInterfaceOut.Number];
+			var valuesInterfaceIn = new Double[currentCharacteristicCanInterface.Number];
+			var valuesInterfaceOut = new Double[currentCharacteristicCanInterfaceOut.Number];
 
 			// If no routing element exists, this throws, and the error is wrapped below.
 			var elements = getDirectBoxElement<CanRouting>().getDirectBoxElementList<CanRoutingElement>();
