@@ -348,12 +348,12 @@ namespace RaceCon.Model.Devices
                     baudrate = 1000000;
                     var fdRate = rates?.FirstOrDefault(x => x.Rate == baudrate); 
                     samplepoint = fdRate?.SP ?? 75F;
-                    sjw = (uint)(fdRate?.SJW ?? 1);
+                    sjw = fdRate?.SJW ?? 1;
 
                     baudrateData = 2000000;
                     fdRate = rates?.FirstOrDefault(x => x.Rate == baudrateData);
                     samplepointData = fdRate?.SP ?? 75F;
-                    sjwData = (uint)(fdRate?.SJW ?? 1);
+                    sjwData = fdRate?.SJW ?? 1;
                 }
                 [System.Xml.Serialization.XmlAttribute] public int num;
                 [System.Xml.Serialization.XmlAttribute] public uint baudrate; // main bus speed in bits per second
