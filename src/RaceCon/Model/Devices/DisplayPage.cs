@@ -21,11 +21,11 @@ namespace RaceCon.Model.Devices
     public class DisplayPage : DisplayPageBase
     {
         // private fields required for backward compatiblity only!
-        private DisplayColor mForeground = new DisplayColor((byte)15);
+        private DisplayColor mForeground = new DisplayColor(15);
         /// <summary>
         /// Old color fields are still read from older files and converted in checkProjectLoadState.
         /// </summary>
-        private DisplayColor mBackground = new DisplayColor((byte)0);
+        private DisplayColor mBackground = new DisplayColor(0);
 
         public DisplayPage()
         {
