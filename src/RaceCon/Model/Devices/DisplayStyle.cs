@@ -219,7 +219,7 @@ namespace RaceCon.Model.Devices
 
         public override Image getImageSmall2D()
         {
-            return (Image)Resources.DisplayStyle;
+            return Resources.DisplayStyle;
         }
 
         public override bool canDelete()
