@@ -167,7 +167,7 @@ namespace RaceCon.Model.Devices
                     { "Location", location },
                     { "Type", kind },
                     { "Duration", duration },
-                    { "Text", FaultMemoryInformation?.getErrorText((int)fault.KindID, (int)fault.LocationID) ?? string.Empty },
+                    { "Text", FaultMemoryInformation?.getErrorText(fault.KindID, (int)fault.LocationID) ?? string.Empty },
                 });
             }
             return rows;
