@@ -352,7 +352,7 @@ namespace RaceCon.Model.Devices {
                 // Telnet is the default whenever ECU is null or the shell type is not SSH.
                 return ecu?.RemoteShell != MS6DeviceDescription.RemoteShellType.SSH ?
                     new TelnetClient(IPAddress) :
-                    (IRemoteShellService)new SshRemoteShellService(IPAddress);
+                    new SshRemoteShellService(IPAddress);
             }
         }
         #endregion Remote Methods
