@@ -137,7 +137,7 @@ namespace RaceCon.Model.Devices.Events
             {
                 // The link is only added when a channel was chosen, so an event without a channel
                 // is added with no link.
-                yield return new CmdAddLink(TargetEvent, (BoxElement)SelectedChannel);
+                yield return new CmdAddLink(TargetEvent, SelectedChannel);
             }
         }
 
@@ -161,7 +161,7 @@ namespace RaceCon.Model.Devices.Events
                 }
                 if (SelectedChannel != null)
                 {
-                    yield return new CmdAddLink(TargetEvent, (BoxElement)SelectedChannel);
+                    yield return new CmdAddLink(TargetEvent, SelectedChannel);
                 }
             }
         }
