@@ -83,7 +83,7 @@ namespace RaceCon.Model.Devices
 			}
 
 			//Add recording(s) automaticlly.
-			var target = dlp.Features.LoggingStream?.Targets?.FirstOrDefault() as LOGGINGSTREAM.TARGET;
+			var target = dlp.Features.LoggingStream?.Targets?.FirstOrDefault();
 
 			if (logger.Recordings != null)
 			{
