@@ -123,7 +123,7 @@ namespace RaceCon.Model.Devices
             // container and never onto itself.
             if (set.Count == 1 && set.contains<LoggingGroupC60>())
             {
-                LoggingGroupC60 lg = (LoggingGroupC60)set.getElements<LoggingGroupC60>()[0];
+                LoggingGroupC60 lg = set.getElements<LoggingGroupC60>()[0];
 
                 if (lg.getParent<LoggingContainer>() == this.getParent<LoggingContainer>() && lg != this)
                     return true;
@@ -173,7 +173,7 @@ namespace RaceCon.Model.Devices
             if (set.contains<LoggingGroupC60>() && set.Count == 1)
             {
                 LoggingContainer cont = this.getParent<LoggingContainer>();
-                LoggingGroupC60 lg = (LoggingGroupC60)set.getElements<LoggingGroupC60>()[0];
+                LoggingGroupC60 lg = set.getElements<LoggingGroupC60>()[0];
 
                 if (lg.getParent<LoggingContainer>() != cont || lg == this)
                     return;
@@ -877,7 +877,7 @@ namespace RaceCon.Model.Devices
                 return 0.0;
             // Each 7 bytes of data, plus 2 pseudo status bytes, add one transfer frame. For
             // example, 12 allocated bytes give 1 + 14/7 = 3.0.
-            double factorToBytesPerSecond = 1.0 + (double)(allocatedBytes + 2 /*Pseudo length of TP 16 status*/) / 7.0; // consider TP 16 conversion factor
+            double factorToBytesPerSecond = 1.0 + (allocatedBytes + 2 /*Pseudo length of TP 16 status*/) / 7.0; // consider TP 16 conversion factor
             // The result is frequency times the byte factor times 8 bits, divided by 160. For
             // example, 100 Hz with a factor of 3.0 gives 100 * 3 * 8 / 160 = 15.
             return (getFrequency(minimum) * factorToBytesPerSecond * 8 /*bits per byte*/) / 160;
