@@ -157,7 +157,7 @@ namespace RaceCon.Model.Devices
 					  , dlg.TrueRateString
 					  , dlg.Pretrigger
 					  , dlg.TeleMode
-					  , (dlg.Group as LoggingGroup)
+					  , dlg.Group
 					  , dlg.Logged
 					  , dlg.RateRedFactor
 				);
