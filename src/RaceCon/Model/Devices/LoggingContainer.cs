@@ -313,7 +313,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
 
         // ECU groups are dropped from older projects whose custom ECU has hex id 0, iterating
         // backwards so removal does not shift the next index.
-        if (versionLastWritten <= mRCVersion2_3_0_8 && GetEngineController() is CustomEcu customEcu && (ushort)customEcu.getHexId() == 0)
+        if (versionLastWritten <= mRCVersion2_3_0_8 && GetEngineController() is CustomEcu customEcu && customEcu.getHexId() == 0)
         {
             var removed = false;
 
@@ -461,7 +461,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
         var selection = BasicBoxElementTasks.Delete | BasicBoxElementTasks.Paste | BasicBoxElementTasks.Properties;
         // Cut and copy are offered only for the first recording type value (0) and only without
         // ECU groups.
-        if ((int)mDatFile == 0 && getDirectBoxElement<LoggingGroupC60ECU>() == null)
+        if (mDatFile == 0 && getDirectBoxElement<LoggingGroupC60ECU>() == null)
         {
             selection |= BasicBoxElementTasks.CutAndCopy;
         }
@@ -1385,7 +1385,7 @@ public sealed class LoggingContainer : BoxElement, IDependingOnNameChange, IMiss
                 break;
 
             case ConfigBase.AdrType.address:
-                input.adr = ConfigBase.ToHexString((ulong)(chn.Address & mAdrPIDMask));
+                input.adr = ConfigBase.ToHexString(chn.Address & mAdrPIDMask);
                 break;
         }
 
