@@ -475,7 +475,7 @@ namespace RaceCon.Model.Devices
         {
             // The channel is read from the base ActionCell property. A cell that is not a
             // Characteristic is seen as null here.
-            this.LinkedChannel = macroAction.ActionCell as Characteristic;
+            this.LinkedChannel = macroAction.ActionCell;
             this.Bitmask = ((ActionSetBit)macroAction).Bitmask;
         }
 
