@@ -597,7 +597,7 @@ namespace RaceCon.Model.Devices
         {
             var source = (T)Activator.CreateInstance(typeof(T));
             PinLessSourceContainer container = typeof(ConditionSourceBase).IsAssignableFrom(typeof(T))
-                ? (PinLessSourceContainer)getBoxElementList<ConditionSourceContainer>().FirstOrDefault()
+                ? getBoxElementList<ConditionSourceContainer>().FirstOrDefault()
                 : getBoxElementList<MathSourceContainer>().FirstOrDefault();
             if (container == null || !CanAddSensors(new BoxElement[] { source }, false, true))
             {
@@ -659,7 +659,7 @@ namespace RaceCon.Model.Devices
         private protected void resynchronizePinContainer(ECC currConfig, ECC newConfig, BoxElement container, List<int> pinNumbers)
         {
             PinTypes? pinType(ECC config, int pin) =>
-                config?.BaseCon.PinDict != null && config.BaseCon.PinDict.TryGetValue(pin, out IOPin ioPin) ? ioPin.PType : (PinTypes?)null;
+                config?.BaseCon.PinDict != null && config.BaseCon.PinDict.TryGetValue(pin, out IOPin ioPin) ? ioPin.PType : null;
             foreach (Pin pin in container.getBoxElementList<Pin>().Where(p => !pinNumbers.Contains(p.HwPin)
                          || pinType(currConfig, p.HwPin) != pinType(newConfig, p.HwPin)).ToList())
             {
