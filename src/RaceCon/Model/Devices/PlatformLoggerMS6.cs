@@ -263,7 +263,7 @@ namespace RaceCon.Model.Devices
         {
             RcLogger.InfoFormat(this, "Upload syslog...");
             // The dialog gets the ECU, not the logger; it may be null when the part has no ECU.
-            using (var dlg = new UploadSyslogDlg((Device)GetECU()))
+            using (var dlg = new UploadSyslogDlg(GetECU()))
             {
                 dlg.ShowDialog(TaskDialog.MainFormHandle);
             }
