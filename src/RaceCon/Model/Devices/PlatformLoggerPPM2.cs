@@ -711,7 +711,7 @@ namespace RaceCon.Model.Devices
         {
             // When the description gives no CAN_IO version, version 2 is assumed. Float values in
             // CAN out are supported only from version 3 on.
-            return (int)(ECU?.Features.CAN_IO?.Version ?? 2);
+            return ECU?.Features.CAN_IO?.Version ?? 2;
         }
 
         public sealed override string getCanBusTimingCharName() => ECU?.Features.CAN_IO?.CanBusTimingPar;
@@ -1028,7 +1028,7 @@ namespace RaceCon.Model.Devices
                     // Remove configuration slots
                     int countToRemove = logConts.Count - newDef.MaxRecordings;
                     if (countToRemove > 0)
-                        toRemove.AddRange(logConts.Skip((int)newDef.MaxRecordings).Take(countToRemove));
+                        toRemove.AddRange(logConts.Skip(newDef.MaxRecordings).Take(countToRemove));
                     else if (countToRemove < 0)
                     {
                         // Delta count configurations to add
