@@ -64,7 +64,7 @@ namespace RaceCon.Model.Devices
         protected internal sealed override DiscoverTypes GetDiscoverType()
         {
             // it can be only set defined by the dld name
-            return ((ECU)DLP).Discover?.groupname ?? DiscoverTypes.NONE;
+            return DLP.Discover?.groupname ?? DiscoverTypes.NONE;
         }
 
         public override T Accept<T>(IImportVisitor<T> visitor)
