@@ -25,7 +25,7 @@ namespace RaceCon.Model.Devices
         {
             PaExtractor paEx = new PaExtractor();
             
-            paEx.Extract(srcPath, ((ECU)dlpDef).DataPath, targetPath,
+            paEx.Extract(srcPath, dlpDef.DataPath, targetPath,
                                                             strVCULoggerPath, Licensing.FileTypeCategory.A2lMain);
 
 
@@ -44,7 +44,7 @@ namespace RaceCon.Model.Devices
         /// The device PID is taken from the ECU description, so dlpDef must be an ECU.
         /// </summary>
         private PlatformLoggerVCU(string ipAddress, PaExtractor ex, DLP dlpDef, OutingCounterModes outingCounterMode, Guid devicePartGuid)
-            : base((DevicePids)((ECU)dlpDef).PID, ipAddress, ex, dlpDef, outingCounterMode, devicePartGuid)
+            : base((DevicePids)dlpDef.PID, ipAddress, ex, dlpDef, outingCounterMode, devicePartGuid)
         {
         }
 
@@ -78,7 +78,7 @@ namespace RaceCon.Model.Devices
         {
             // The leading backslash keeps this a rooted relative path, so the result stays under
             // DeviceDescriptions\VCULogger.
-            return Path.Combine("\\DeviceDescriptions\\VCULogger", ((ECU)DLP).DataPath);
+            return Path.Combine("\\DeviceDescriptions\\VCULogger", DLP.DataPath);
         }
 
         public override Image getImageRibbonLarge()
