@@ -147,7 +147,7 @@ namespace RaceCon.Model.Devices
             var prEl = recordingParent.getParent<PlatformLoggerPPM2>();
             // Block limits apply only when the parent PPM2 logger is a measure-by-name sink;
             // otherwise every source uses MB addressing.
-            var rcLim = prEl?.IsMeasByNameSink() == true ? ((ECU)prEl.DLP).DataloggingLimits.MeasByNameLimits : null;
+            var rcLim = prEl?.IsMeasByNameSink() == true ? prEl.DLP.DataloggingLimits.MeasByNameLimits : null;
 
             var dictSrcToRecSrc = new Dictionary<LoggingChannel, RecordingSource>();
 
