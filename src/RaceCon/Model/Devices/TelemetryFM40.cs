@@ -1291,7 +1291,7 @@ namespace RaceCon.Model.Devices
       }
 
       // Formats above DAT are written as XML; DAT uses the writer's own binary output.
-      MemoryStream fileStrm = (MemoryStream)(fileFmt > LogCfgFormat.DAT ? XmlBuildCfg(fileWriter, isSink) : fileWriter.Write());
+      MemoryStream fileStrm = fileFmt > LogCfgFormat.DAT ? XmlBuildCfg(fileWriter, isSink) : fileWriter.Write();
 
       var nonUniqueChannels = fileWriter.GetNonUniqueChannels();
       var mustAppendDeviceName = MustAppendDevicName(onlyForChecksums, nonUniqueChannels);
@@ -1362,7 +1362,7 @@ namespace RaceCon.Model.Devices
           return result;
         }
 
-        fileStrm = (MemoryStream)(fileFmt > LogCfgFormat.DAT ? XmlBuildCfg(fileWriter, isSink) : fileWriter.Write());
+        fileStrm = fileFmt > LogCfgFormat.DAT ? XmlBuildCfg(fileWriter, isSink) : fileWriter.Write();
 
         logCfgChecksum = (fileFmt == LogCfgFormat.DAT) ? DatFileWriter.GetChecksum(fileStrm) : Crc32.getChecksumFromStream(fileStrm);
         result.Add(new IConfigurationFileBuilder.LocationInfo(checksumType, logCfgFileName, onlyForChecksums, fileStrm, logCfgChecksum));
