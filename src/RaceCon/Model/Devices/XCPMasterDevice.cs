@@ -255,8 +255,8 @@ namespace RaceCon.Model.Devices
             var condChannel = LinkedConditionChannel;
             // Without a linked condition channel, address, size and operator are all 0. With one,
             // operator 2 is used. The compare value is always 0.
-            cfgValues[Cond_Adr].Values[deviceIdx] = (uint)(condChannel != null ? condChannel.Address : 0);
-            cfgValues[Cond_size].Values[deviceIdx] = (uint)(condChannel != null ? condChannel.getDataWidthInBytes() : 0);
+            cfgValues[Cond_Adr].Values[deviceIdx] = condChannel != null ? condChannel.Address : 0;
+            cfgValues[Cond_size].Values[deviceIdx] = condChannel != null ? condChannel.getDataWidthInBytes() : 0;
             cfgValues[Cond_Op].Values[deviceIdx] = condChannel != null ? 2u : 0u;
             cfgValues[Cond_Val].Values[deviceIdx] = 0;
 
@@ -274,7 +274,7 @@ namespace RaceCon.Model.Devices
                 cfgValues[CHAN_ADEXTR].Values[chnIdx] = chn.GetAddressExtension();
                 // A timeout of 0 disables it; the default is then uint.MaxValue instead of a
                 // converted raw value.
-                cfgValues[CHAN_TIMEOUT].Values[chnIdx] = (uint)(chn.UseTimeout ? chn.Timeout : 0);
+                cfgValues[CHAN_TIMEOUT].Values[chnIdx] = chn.UseTimeout ? chn.Timeout : 0;
                 cfgValues[CHAN_DEFAULT].Values[chnIdx] = chn.UseTimeout ? chn.toRaw(chn.DefaultValue) : uint.MaxValue;
                 cfgValues[CHAN_SIZE].Values[chnIdx] = chn.getDataWidthInBytes();
 
