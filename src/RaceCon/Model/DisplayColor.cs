@@ -153,7 +153,7 @@ namespace RaceCon.Model
             {
                 return Color.Black;
             }
-            return mColors[(int)this.index];
+            return mColors[this.index];
         }
 
         /// <summary>
