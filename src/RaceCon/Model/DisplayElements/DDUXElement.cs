@@ -192,7 +192,7 @@ namespace RaceCon.Model.DisplayElements
             if (!IsProtected(false) && (mainView != null) && mainView.CurrentPageType == RibbonPageType.DisplayView)
             {
                 PlatformLoggerPPM2 platformLogger = this.getParent<PlatformLoggerPPM2>();
-                DISPLAY displayFeatures = (platformLogger != null) ? ((ECU)platformLogger.DLP).Features.Display : null;
+                DISPLAY displayFeatures = (platformLogger != null) ? platformLogger.DLP.Features.Display : null;
                 List<DDUXElement> selectedDisplayElements = SelectionController.SelectedElements.getElements<DDUXElement>();
 
                 if ((displayFeatures != null) && (displayFeatures.Version >= 2) && (displayFeatures.Subversion >= 1))
