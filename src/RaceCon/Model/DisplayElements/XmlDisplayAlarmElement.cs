@@ -304,9 +304,9 @@ namespace RaceCon.Model.DisplayElements
                 DDUXMLDisplay.BlinkModes tmpBlinkMode = mBlinkMode;
                 // Times that are not enabled are exported as 0. Enabled times are cast to ushort,
                 // so they must fit in 0..65535 ms.
-                ushort tmpAutoResetTime = mIsAutoResetTimeChecked ? (ushort)getTimeInMs(mAutoResetTime) : (ushort)0;
-                ushort tmpRetriggerTime = mIsRetriggterTimeChecked ? (ushort)getTimeInMs(mRetriggerTime) : (ushort)0;
-                ushort tmpMinDispTime = mIsMinDispChecked ? (ushort)getTimeInMs(mMinDispTime) : (ushort)0;
+                ushort tmpAutoResetTime = mIsAutoResetTimeChecked ? getTimeInMs(mAutoResetTime) : (ushort)0;
+                ushort tmpRetriggerTime = mIsRetriggterTimeChecked ? getTimeInMs(mRetriggerTime) : (ushort)0;
+                ushort tmpMinDispTime = mIsMinDispChecked ? getTimeInMs(mMinDispTime) : (ushort)0;
                 string tmpFormat = toXMLDisplayString(mFormat);
 
                 // Limit decorations are passed only when their limit is enabled; otherwise null is
