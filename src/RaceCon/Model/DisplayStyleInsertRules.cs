@@ -21,7 +21,7 @@ namespace RaceCon.Model
             int allowedPages = Target.getParent<GroupDisplay>()?.GetMaxPages() ?? 0;
 
             return ImportReturnType.FromBoolean(currentPageCount < allowedPages)
-                                   .WithPreProcessing(() => CanInsertRules.LocateAndSizeDisplayElements(this.Target, (DisplayPage)page));
+                                   .WithPreProcessing(() => CanInsertRules.LocateAndSizeDisplayElements(this.Target, page));
         }
     }
 }
