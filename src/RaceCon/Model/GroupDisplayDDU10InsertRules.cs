@@ -14,7 +14,7 @@ namespace RaceCon.Model
             int count = Data.GetDirectChildrenInFinalTree(Target).Where(be => be.GetType() == typeof(DisplayStyle)).Count();
 
             return ImportReturnType.FromBoolean(count < 4)
-                                   .WithPreProcessing(() => CanInsertRules.LocateAndSizeDisplayElements(this.Target, (DisplayStyle)element));
+                                   .WithPreProcessing(() => CanInsertRules.LocateAndSizeDisplayElements(this.Target, element));
         }
     }
 }
