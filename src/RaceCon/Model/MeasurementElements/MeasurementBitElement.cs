@@ -543,7 +543,7 @@ namespace RaceCon.Model.MeasurementElements
         private void initErrorDescriptions()
         {
             // Discards any existing descriptions and fills every bit with the placeholder text.
-            mBitDescriptionsArr = new BitDescription[(int)mBitCount];
+            mBitDescriptionsArr = new BitDescription[mBitCount];
             for (var index = 0; index < mBitCount; index++)
             {
                 mBitDescriptionsArr[index] = new BitDescription(Resources.strNoBitDescription, true);
