@@ -1523,7 +1523,7 @@ namespace RaceCon.Model.MeasurementElements
                 // Leftovers are created on the enclosing MeasurementPage with executeCommands
                 // false. Their commands join the same cmds list, so they end up in the one batch
                 // below.
-                MeasurementPage.createElements((BoxElement)getParent<MeasurementPage>(), Size.Empty, similarLabels, preferredPosition, preferredContainer, null, groupTag, cmds, false);
+                MeasurementPage.createElements(getParent<MeasurementPage>(), Size.Empty, similarLabels, preferredPosition, preferredContainer, null, groupTag, cmds, false);
             }
             // A non-short-circuit "&" is used, which evaluates both operands. The result is the
             // same as "&&" here because both sides are plain booleans. With one command, that
