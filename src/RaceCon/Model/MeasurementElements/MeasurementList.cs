@@ -155,7 +155,7 @@ namespace RaceCon.Model.MeasurementElements
         {
           case DragType.Channel:
             newElem = new MeasurementChannelElement(dragDrop.Name);
-            cmds.Add(new CmdAddNode(this, newElem as BoxElement));
+            cmds.Add(new CmdAddNode(this, newElem));
             break;
 
           case DragType.SingleValue:
@@ -163,12 +163,12 @@ namespace RaceCon.Model.MeasurementElements
             // null and reading IsVerbal throws.
             var charac = dragDrop as Characteristic;
             newElem = new MeasurementNumericUpDownElement(dragDrop.Name, charac.IsVerbal);
-            cmds.Add(new CmdAddNode(this, newElem as BoxElement));
+            cmds.Add(new CmdAddNode(this, newElem));
             break;
 
           case DragType.String:
             newElem = new MeasurementStringElement(dragDrop.Name);
-            cmds.Add(new CmdAddNode(this, newElem as BoxElement));
+            cmds.Add(new CmdAddNode(this, newElem));
             break;
 
           // Unsupported drag types are skipped entirely, so they get no node, no link and no user
