@@ -507,7 +507,7 @@ namespace RaceCon.Model
                     unit = string.Empty;
                 }
                 Rectangle rect = new Rectangle(location, size);
-                MeasurementChannelElement ntouters = new MeasurementChannelElement(chName,ch.Description, rect, unit,cellWidth,(uint)ch.getFormatValueDecimalCount(),ch.Min,ch.Max);
+                MeasurementChannelElement ntouters = new MeasurementChannelElement(chName,ch.Description, rect, unit,cellWidth,ch.getFormatValueDecimalCount(),ch.Min,ch.Max);
 
                 container.AddBoxElement(ntouters);
 
@@ -902,7 +902,7 @@ namespace RaceCon.Model
                             Characteristic c = item as Characteristic;
                             // For SingleValue the item must be a Characteristic; a String item
                             // needs no cast.
-                            createdControl = dragType == DragType.SingleValue ? (MeasurementElement)new MeasurementNumericUpDownElement(item.Name, c.IsVerbal) : new MeasurementStringElement(item.Name);
+                            createdControl = dragType == DragType.SingleValue ? new MeasurementNumericUpDownElement(item.Name, c.IsVerbal) : new MeasurementStringElement(item.Name);
                             createdControl.setUserDefaults();
                             if (null != globalParent && null == selectedControl) {
                                 createdControl.Parent = globalParent;
@@ -949,7 +949,7 @@ namespace RaceCon.Model
                         // At most MaxElemMap curves and maps go into the shared container;
                         // anything past that is skipped without notice.
                         if (curMeasTableCntrCount < MaxElemMap) {
-                            var cg = dragType == DragType.Map ? (MeasurementCharsContainer.CharCurve)MeasurementCharsContainer.CharMap.FromCharacteristic(item as Characteristic) : MeasurementCharsContainer.CharCurve.FromCharacteristic(item as Characteristic);
+                            var cg = dragType == DragType.Map ? MeasurementCharsContainer.CharMap.FromCharacteristic(item as Characteristic) : MeasurementCharsContainer.CharCurve.FromCharacteristic(item as Characteristic);
                             charCont.AddBoxElement(cg);
                             cmds.Add(new CmdAddLink(cg, item as BoxElement));
                             elementCount++;
@@ -1036,8 +1036,8 @@ namespace RaceCon.Model
                 (int)(cellSize.Width * RcSettings.Default.ShSensorsLabelWidth / 100.0),
                 (int)(cellSize.Width * RcSettings.Default.ShSensorsUnitWidth / 100.0)};
 
-            int numericBoxWidth = (int)((double)cellSize.Width*0.6);
-            int cellWidthMacroNmb = (int)((double)cellSize.Width * 0.2);
+            int numericBoxWidth = (int)(cellSize.Width*0.6);
+            int cellWidthMacroNmb = (int)(cellSize.Width * 0.2);
 
             int[] cellWidthBtn = new int[]{
                 (int)(cellSize.Width*RcSettings.Default.ShSensorsLabelWidth/100.0),
@@ -1183,7 +1183,7 @@ namespace RaceCon.Model
                 }
 
                 Rectangle loc = new Rectangle(curSensorLoc, size);
-                MeasurementChannelElement mv = new MeasurementChannelElement(chn.Name, chn.Description, loc,unit,cellWidth,(uint)chn.getFormatValueDecimalCount(),chn.Min,chn.Max);
+                MeasurementChannelElement mv = new MeasurementChannelElement(chn.Name, chn.Description, loc,unit,cellWidth,chn.getFormatValueDecimalCount(),chn.Min,chn.Max);
                 container.AddBoxElement(mv);
 
                 // Unlike the sensor path, this uses the instance addLink with the element and the
