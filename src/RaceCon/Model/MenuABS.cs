@@ -245,13 +245,13 @@ namespace RaceCon.Model
         {
             // The cast assumes every DLP passed in is an ECU; any other type throws an
             // InvalidCastException.
-            return ((ECU)dlp).Features.Display?.UIM?.ABS != null;
+            return dlp.Features.Display?.UIM?.ABS != null;
         }
 
         public static IEnumerable<uint> GetUsedCANIds(DLP dlp)
         {
             // Null, not an empty sequence, when the device has no display, UIM or ABS feature.
-            return ((ECU)dlp).Features.Display?.UIM?.ABS?.GetUsedCANIds();
+            return dlp.Features.Display?.UIM?.ABS?.GetUsedCANIds();
         }
 
         public override T Accept<T>(IImportVisitor<T> visitor)
