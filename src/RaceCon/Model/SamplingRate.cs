@@ -55,7 +55,7 @@ namespace RaceCon.Model
                     // Frequency in the largest unit that keeps the result at 1 or more: 1000000
                     // gives 1 MHz, 50000 gives 50 kHz, and 20 gives 20 Hz. All table values divide
                     // evenly.
-                    value = (uint)(sampledRate.Freq >= 1000 * 1000 ? sampledRate.Freq / (1000 * 1000) : sampledRate.Freq >= 1000 ? sampledRate.Freq / 1000 : sampledRate.Freq);
+                    value = sampledRate.Freq >= 1000 * 1000 ? sampledRate.Freq / (1000 * 1000) : sampledRate.Freq >= 1000 ? sampledRate.Freq / 1000 : sampledRate.Freq;
                     unit = sampledRate.Freq >= 1000 * 1000 ? "MHz" : sampledRate.Freq >= 1000 ? "kHz" : "Hz";
                     break;
                 default:
