@@ -57,7 +57,7 @@ namespace RaceCon.Model.Signals
         {
             // The element address is the base address plus the array index, e.g. base 0x1000 and
             // index 3 give 0x1003. This adds the index and does not scale it by element size.
-            get => (uint) (BaseChannel?.Address ?? 0) + A2LIndex;
+            get => (BaseChannel?.Address ?? 0) + A2LIndex;
             set { }
         }
 
