@@ -106,7 +106,7 @@ public abstract class AnalogInputSource : MeasurementSource
 
         CharacteristicDynamic param = parameter.find( prefix + "GRP_ADJ" );
 
-        GroupAdjustment ga = (GroupAdjustment)logger.getDirectBoxElement<GroupAdjustment>();
+        GroupAdjustment ga = logger.getDirectBoxElement<GroupAdjustment>();
         // The group adjustment flag is written as 1.0 only when this input opts in and the logger
         // has a GroupAdjustment element; otherwise it is 0.0.
         param.ValueWP.setValues( ValueObjectFormat.Raw, ValueRequestType.FncValues, mUseWithGroupAdjustment && ga != null ? 1.0 : 0.0, false);
