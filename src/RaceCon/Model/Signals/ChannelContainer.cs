@@ -313,7 +313,7 @@ namespace RaceCon.Model.Signals
                 var device = getParent<Devices.Platform>();
                 // The message limit is cast to short, and the result is clamped at 0 so that
                 // overuse shows 0. Example: limit 32 with 35 ids used gives 0, not -3.
-                return Math.Max(0, (short)(device?.getNumCanInMessages() ?? 0) - (device?.getCanInIdsCount() ?? 0));
+                return Math.Max(0, (device?.getNumCanInMessages() ?? 0) - (device?.getCanInIdsCount() ?? 0));
             }
         }
 
@@ -329,7 +329,7 @@ namespace RaceCon.Model.Signals
             {
                 var device = getParent<Devices.Platform>();
 
-                return Math.Max(0, (short)(device?.getNumCanInChannels() ?? 0) - (device?.getCanInChannelsCount() ?? 0));
+                return Math.Max(0, (device?.getNumCanInChannels() ?? 0) - (device?.getCanInChannelsCount() ?? 0));
             }
         }
         
