@@ -270,7 +270,7 @@ namespace RaceCon.Model.Signals
                     // Without a timeout both values return to the uint.MaxValue "unused" marker,
                     // matching the field defaults.
                     double defaultValue = useTimeout ? dlg.DefaultValue : uint.MaxValue;
-                    uint timeout = (uint)(useTimeout ? dlg.TimeOut : uint.MaxValue);
+                    uint timeout = useTimeout ? dlg.TimeOut : uint.MaxValue;
                     List<ICmd> commands = new List<ICmd>();
                     Platform logger = GetLoggerInstance();
                     // When the logger's master device limits reject the new rate for these
