@@ -285,8 +285,8 @@ namespace RaceCon.Model.Signals
             string pre = getPrefix(getEvaluationModule(logger, pin));
 
             CharacteristicDynamic characteristic = characteristicsBase.find(pre + ParCurve);
-            double[] axPts = new double[(int)characteristic.getA2LAxisDescription(0).MaxAxisPoints];
-            double[,,] values = new double[(int)characteristic.getA2LAxisDescription(0).MaxAxisPoints, 1, 1];
+            double[] axPts = new double[characteristic.getA2LAxisDescription(0).MaxAxisPoints];
+            double[,,] values = new double[characteristic.getA2LAxisDescription(0).MaxAxisPoints, 1, 1];
 
             var pts = BuildCurvePoints(pin, curveElement);
             for (int i = pts.Count - 1; i >= 0; i--)
