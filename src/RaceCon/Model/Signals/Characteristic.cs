@@ -368,7 +368,7 @@ namespace RaceCon.Model.Signals
         public object getValueObject(ValueObjectType valueType)
         {
             getValueObject(valueType, (int)getFormatValueDecimalCount(), out double doubleValue, out string stringValue);
-            return valueType == ValueObjectType.Physical ? (object)doubleValue : stringValue;
+            return valueType == ValueObjectType.Physical ? doubleValue : stringValue;
         }
 
         /// <summary>
