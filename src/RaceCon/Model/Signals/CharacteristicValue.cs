@@ -140,7 +140,7 @@ namespace RaceCon.Model.Signals
                     }
                     return cells;
                 }
-                return type == ValueRequestType.FncValues && (IsScalar || points?.Count == 1) && values.Length > 0 ? (object)values[0] : values;
+                return type == ValueRequestType.FncValues && (IsScalar || points?.Count == 1) && values.Length > 0 ? values[0] : values;
             }
 
             public double[] getAxisPtsX(ValueObjectFormat format) => (double[])getValues(format, ValueRequestType.XAxis);
