@@ -459,7 +459,7 @@ namespace RaceCon.Model.Signals
                         case Operators.BitAnd:
                             // The hex width is two digits per byte of the channel's data width,
                             // defaulting to 4 bytes, e.g. a 2-byte channel gives 4 hex digits.
-                            var bytes = (uint)((this.InputChannelRef?.getRefElement<Channel>()?.getDataWidthInBytes() ?? 4) * 2);
+                            var bytes = (this.InputChannelRef?.getRefElement<Channel>()?.getDataWidthInBytes() ?? 4) * 2;
                             strBuilder.Append($"{inputName} {EnumDesc.GetDescription(mCompareOperator)} {Conversion.toHex((long)constant, bytes, true)}");
                             break;
                         default:
