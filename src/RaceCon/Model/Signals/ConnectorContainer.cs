@@ -142,7 +142,7 @@ namespace RaceCon.Model.Signals
                 }
                 else
                 {
-                    return ((Ecu)logger.DLP).Features.IsConnectorConfigurable(ConnectorId);
+                    return logger.DLP.Features.IsConnectorConfigurable(ConnectorId);
                 }
             }
 
