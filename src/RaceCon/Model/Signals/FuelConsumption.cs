@@ -294,13 +294,13 @@ namespace RaceCon.Model.Signals
             chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, (double)mFuelInputMode, false);
 
             chardyn = ret.find(prefix + "ADAPTION_FACTOR");
-            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, (double)mAdaptionFactor, false);
+            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, mAdaptionFactor, false);
 
             chardyn = ret.find(prefix + "CORRECTION_FACTOR");
-            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, (double)mCorrectionFactor, false);
+            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, mCorrectionFactor, false);
 
             chardyn = ret.find(prefix + "TARGET_LAP_CONS");
-            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, (double)mTargetLapCons, false);
+            chardyn.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, mTargetLapCons, false);
 
             // Calc part need to get input variables from children blockelements.
             Channel resetChannel = InitInput<TriggerSignalSource>(ret, prefix, "RESET", false, true);
