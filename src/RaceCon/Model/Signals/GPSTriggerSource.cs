@@ -69,7 +69,7 @@ namespace RaceCon.Model.Signals {
                 get {
                     var inType = GetInType();
                     if (inType < InChannelType.IN_MACRO_0) {
-                        return ((InChannelType)inType).GetDescription();
+                        return inType.GetDescription();
                     }
                     // Only the first macro slot carries a label; later macro slots show no name.
                     if (inType > InChannelType.IN_MACRO_0) {
@@ -326,7 +326,7 @@ namespace RaceCon.Model.Signals {
             var detRangeMacroArray = list.find(prefix + ParMacroDetRange);
             // Arrays take the size the device defines; surplus parameters are dropped and missing
             // ones stay zero.
-            var detRangeMacroArrayData = new double[(int)detRangeMacroArray.Number];
+            var detRangeMacroArrayData = new double[detRangeMacroArray.Number];
             var length = Math.Min(detRangeMacroArrayData.Length, gpsTriggerMain.MacroDetRange.Length);
             Array.Copy(gpsTriggerMain.MacroDetRange, detRangeMacroArrayData, length); // unparsed entries stay at 0
             detRangeMacroArray.ValueWP.setValues(ValueObjectFormat.Raw, ValueRequestType.FncValues, detRangeMacroArrayData);
@@ -334,9 +334,9 @@ namespace RaceCon.Model.Signals {
             var detRangeArray = list.find(prefix + ParDetRange);
             var latArray = list.find(prefix + ParLat);
             var lonArray = list.find(prefix + ParLon);
-            var detRangeData = new double[(int)detRangeArray.Number];
-            var latData = new double[(int)latArray.Number];
-            var lonData = new double[(int)lonArray.Number];
+            var detRangeData = new double[detRangeArray.Number];
+            var latData = new double[latArray.Number];
+            var lonData = new double[lonArray.Number];
             // The length is taken from the detection range array only, so latitude and longitude
             // arrays are assumed to be at least that long.
             length = Math.Min(detRangeData.Length, gpsTriggerMain.Parameters.Length);
