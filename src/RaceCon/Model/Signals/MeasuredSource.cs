@@ -72,7 +72,7 @@ namespace RaceCon.Model.Signals
             if (pid > 0)
             {
                 // With a pid in use, the address bits outside mAdrPIDMask are cleared.
-                adr = adr & (uint)mAdrPIDMask;
+                adr = adr & mAdrPIDMask;
             }
         }
 
