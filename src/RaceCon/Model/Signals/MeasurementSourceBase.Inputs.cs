@@ -221,7 +221,7 @@ namespace RaceCon.Model.Signals
         protected void CalcAndSetOutputCoeffs(CharacteristicDynamicList list, string prefix, int type, double min, double max,
             bool forceQuantization = false, double qFactor = 1.0, double qOffset = 0.0)
         {
-            CalcAndSetOutputCoeffs((AWMConfig.AWM)null, (InputDataTypes)type, min, max, forceQuantization, qFactor, qOffset);
+            CalcAndSetOutputCoeffs(null, (InputDataTypes)type, min, max, forceQuantization, qFactor, qOffset);
             SetOutputCoeffs(list, prefix, type, mCoeffs);
         }
 
