@@ -194,7 +194,7 @@ namespace RaceCon.Model.Signals
             string prefix = getPrefix(getEvaluationModule(logger, getParent<Pin>()));
             var list = new CharacteristicDynamicList(logger.getA2LTemplates(prefix).Keys
                 .Select(name => new CharacteristicDynamic(this, name)).ToList());
-            sensorSizeInBytes = (uint)list.Values.Sum(c => (long)c.getDataWidthInBytes());
+            sensorSizeInBytes = (uint)list.Values.Sum(c => c.getDataWidthInBytes());
             return list;
         }
 
