@@ -60,7 +60,7 @@ namespace RaceCon.Model.Signals
             var input = getDirectBoxElement<InputDual>();
             if (input.SignalType == InputSignal.SingleEnded)
             {
-                ret |= (ushort)(1 << 2);
+                ret |= 1 << 2;
             }
 
             // The pull-up enum value is ORed in raw, so it has to fit in the low bits next to bit
