@@ -369,7 +369,7 @@ namespace RaceCon.Model.Signals
             {
                 if (getDirectBoxElement<SpeedInputSelect>() == null)
                 {
-                    mChildElements.Add((BoxElement)new SpeedInputSelect());
+                    mChildElements.Add(new SpeedInputSelect());
                     // Returning true reports that the loaded project was changed.
                     res = true;
                 }
