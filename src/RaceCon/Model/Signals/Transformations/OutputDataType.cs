@@ -37,7 +37,7 @@ namespace RaceCon.Model.Signals.Transformations
 
         public OutputDataType(InputDataTypes outputDataType, Rectangle bounds) : base(bounds)
         {
-            mDataType = (InputDataTypes)outputDataType;
+            mDataType = outputDataType;
         }
 
         #region Properties
