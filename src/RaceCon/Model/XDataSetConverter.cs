@@ -178,7 +178,7 @@ namespace RaceCon.Model
                 Format = a2lCharacteristic.Format,
                 LowerLimit = characteristic.Min,
                 UpperLimit = characteristic.Max,
-                Number = (int)a2lCharacteristic.Number,
+                Number = a2lCharacteristic.Number,
                 ReadOnly = a2lCharacteristic.Readonly,
                 Visibility = BlockVisibilitySetting() ? NORREFEN.A2L.VisibilityState.Visible : (NORREFEN.A2L.VisibilityState)characteristic.getVisibilityState(),
                 Protected = BlockProtectionSetting() ? false : characteristic.IsProtected()
@@ -422,7 +422,7 @@ namespace RaceCon.Model
             // The same rule applies to each axis element below.
             if (a2lRecordLayout.FncValues.Position > 0)
             {
-                norrefenRecordLayout.FunctionValues = new FunctionValuesLayout((short)a2lRecordLayout.FncValues.Position, 
+                norrefenRecordLayout.FunctionValues = new FunctionValuesLayout(a2lRecordLayout.FncValues.Position, 
                                                                           (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.FncValues), 
                                                                           ToIndexMode(a2lRecordLayout.FncValues.IndexMode), 
                                                                           ToAddrType(a2lRecordLayout.FncValues.AddrType)) { Module = norrefenModule };
@@ -439,11 +439,11 @@ namespace RaceCon.Model
                     {
                         if (a2lRecordLayout.NoAxisPts.Length > 1 && a2lRecordLayout.NoAxisPts[1].Position > 0)
                         {
-                            norrefenRecordLayout.NumberOfAxisPointsY = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[1].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsY)) { Module = norrefenModule };
+                            norrefenRecordLayout.NumberOfAxisPointsY = new NumberOfAxisPointsLayout(a2lRecordLayout.NoAxisPts[1].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsY)) { Module = norrefenModule };
                         }
                         if (a2lRecordLayout.AxisPts.Length > 1 && a2lRecordLayout.AxisPts[1].Position > 0)
                         {
-                            norrefenRecordLayout.AxisPointsY = new AxisPointsLayout((short)a2lRecordLayout.AxisPts[1].Position,
+                            norrefenRecordLayout.AxisPointsY = new AxisPointsLayout(a2lRecordLayout.AxisPts[1].Position,
                                                                                (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsY),
                                                                                (IndexOrders)a2lRecordLayout.AxisPts[1].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[1].AddrType)) { Module = norrefenModule };
                         }
@@ -451,12 +451,12 @@ namespace RaceCon.Model
 
                     if (a2lRecordLayout.NoAxisPts.Length > 0 && a2lRecordLayout.NoAxisPts[0].Position > 0)
                     {
-                        norrefenRecordLayout.NumberOfAxisPointsX = new NumberOfAxisPointsLayout((short)a2lRecordLayout.NoAxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsX)) { Module = norrefenModule };
+                        norrefenRecordLayout.NumberOfAxisPointsX = new NumberOfAxisPointsLayout(a2lRecordLayout.NoAxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.NoAxisPtsX)) { Module = norrefenModule };
                     }
 
                     if (a2lRecordLayout.AxisPts.Length > 0 && a2lRecordLayout.AxisPts[0].Position > 0)
                     {
-                        norrefenRecordLayout.AxisPointsX = new AxisPointsLayout((short)a2lRecordLayout.AxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsX), (IndexOrders)a2lRecordLayout.AxisPts[0].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[0].AddrType)) { Module = norrefenModule };
+                        norrefenRecordLayout.AxisPointsX = new AxisPointsLayout(a2lRecordLayout.AxisPts[0].Position, (NORREFEN.A2L.DataTypes)a2lRecordLayout.GetDataType(A2LRequestType.AxisPtsX), (IndexOrders)a2lRecordLayout.AxisPts[0].IndexOrder, ToAddrType(a2lRecordLayout.AxisPts[0].AddrType)) { Module = norrefenModule };
                     }
 
                     break;
@@ -646,7 +646,7 @@ namespace RaceCon.Model
             var compuMethodVerbal = compuMethod as A2LCompuMethodVerbal;
             // With a verbal conversion, each point is truncated to long and replaced by its text.
             // Otherwise the double is boxed unchanged.
-            return Array.ConvertAll<double, object>(axisPts, new Converter<double, object>(d => null != compuMethodVerbal ? compuMethodVerbal.ToPhysical((long)d) : (object)d));
+            return Array.ConvertAll<double, object>(axisPts, new Converter<double, object>(d => null != compuMethodVerbal ? compuMethodVerbal.ToPhysical((long)d) : d));
         }
 
         #endregion
