@@ -152,7 +152,7 @@ namespace RaceCon.GuiLayer
 
             // measurement of macro running
             Channel channelMacroDuration =
-                ((BoxElement) mDevice).ChildElements.find
+                mDevice.ChildElements.find
                     <Channel>
                     (strCableBreakageDetection, true);
 
