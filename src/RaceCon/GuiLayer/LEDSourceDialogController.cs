@@ -17,7 +17,7 @@ namespace RaceCon.GuiLayer
         {
             // The DDU10's LEDs form one row, so its patterns are shown as columns side by side.
             bool vertical = ledSource.getParent<GroupDisplayDDU10>() != null;
-            using (Form dlg = vertical ? new LEDSourceDlgVertical(ledSource) : (Form)new LEDSourceDlg(ledSource))
+            using (Form dlg = vertical ? new LEDSourceDlgVertical(ledSource) : new LEDSourceDlg(ledSource))
             {
                 if (dlg.ShowDialog(Application.OpenForms["MainView"]) != DialogResult.OK)
                 {
