@@ -39,13 +39,13 @@ namespace RaceCon.GuiLayer
                 // Sensor boxes open their specific sheet and return at once, so a CAN channel
                 // there never gets its edit dialog opened.
                 DocumentFactory.CreateOrOpenSpecificSheet<BaseViewController, TabbedDocuments.PlatformSensorBoxView, BaseSheet>(
-                    mModel, channelContainer as RaceCon.Model.BoxElement, DocumentView, null);
+                    mModel, channelContainer, DocumentView, null);
                 return;
             }
             else if (device is RaceCon.Model.Devices.Platform)
             {
                 DocumentFactory.CreateOrOpenSpecificSheet<BaseViewController, TabbedDocuments.PlatformLoggerView, BaseSheet>(
-                    mModel, channelContainer as RaceCon.Model.BoxElement, DocumentView, null);
+                    mModel, channelContainer, DocumentView, null);
             }
 
             // On a logger, after the sheet opens, a CAN channel signal gets its edit action
