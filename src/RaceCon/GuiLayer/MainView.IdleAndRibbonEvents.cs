@@ -121,7 +121,7 @@ namespace RaceCon.GuiLayer
                 var baseViews = documents.Where(x => !x.IsDisposing && x is BaseView).Cast<BaseView>().ToList();
                 foreach (var view in baseViews)
                 {
-                    view.OnIdle((uint)mIdleCounter);
+                    view.OnIdle(mIdleCounter);
                 }
             }
 
