@@ -419,12 +419,12 @@ namespace RaceCon.GuiLayer
             if (lower)
             {
                 if (f.LowerLimitDeco == null)
-                    f.LowerLimitDeco = ((DecoType)XmlDisplayAlphaNumericElement.mDefaultLowerDeco).Clone() as DecoULType;
+                    f.LowerLimitDeco = XmlDisplayAlphaNumericElement.mDefaultLowerDeco.Clone() as DecoULType;
             }
             else
             {
                 if (f.UpperLimitDeco == null)
-                    f.UpperLimitDeco = ((DecoType)XmlDisplayAlphaNumericElement.mDefaultUpperDeco).Clone() as DecoULType;
+                    f.UpperLimitDeco = XmlDisplayAlphaNumericElement.mDefaultUpperDeco.Clone() as DecoULType;
             }
         }
 
@@ -453,7 +453,7 @@ namespace RaceCon.GuiLayer
                 return;
             // The decoration is cloned and edited as a copy, so the old object stays untouched as
             // the undo value and the change goes through the command only.
-            var newType = (DecoULType)((DecoType)decoType).Clone( );
+            var newType = (DecoULType)decoType.Clone( );
             deco = (BaseDecoType)newType.AlphaNumDeco ?? newType.BarGraphDeco;
             var newColorType = new ColorType( newCol );
             if (back)
@@ -503,7 +503,7 @@ namespace RaceCon.GuiLayer
                 return;
             // The decoration is cloned for the same reason as in the colour handler: the original
             // stays as the undo state.
-            var newType = (DecoULType)((DecoType)decoType).Clone( );
+            var newType = (DecoULType)decoType.Clone( );
             deco = (BaseDecoType)newType.AlphaNumDeco ?? newType.BarGraphDeco;
             deco.style = newStyle;
             var cmd = lower ? new CmdValueChanged( f, "LowerLimitDeco", decoType, newType ) :
