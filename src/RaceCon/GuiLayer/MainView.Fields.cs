@@ -438,7 +438,7 @@ namespace RaceCon.GuiLayer
             nbGrpMeasurementSources.Controls.Add(mTbxMeasurementSources);
 
             mController = new MainViewController(model, this);
-            model.registerObserver((IBoxElementObserver)new DataViewController(mController, model, mCtrlDataView));
+            model.registerObserver(new DataViewController(mController, model, mCtrlDataView));
             new ProjectViewController(model, mCtrlProjectView);
             mCtrlProjectView.registerObserver(mController);
             model.registerObserver(new ProjectViewCtrlBoxElementObserver(mCtrlProjectView));
