@@ -518,7 +518,7 @@ namespace RaceCon.GuiLayer
             using (var wizard = new WizardNewDevice(devices))
             {
                 return wizard.ShowDialog(this) == DialogResult.OK && wizard.SelectedDevice?.Item is ToolBoxDevice selected &&
-                       mController.addDevice((RaceCon.Model.Vehicles.Vehicle)mBox.getVehicle(), selected, Point.Empty);
+                       mController.addDevice(mBox.getVehicle(), selected, Point.Empty);
             }
         }
 
