@@ -211,7 +211,7 @@ namespace RaceCon.GuiLayer
 
             cmbCondition.DropDown += FillConditionCombobox;
                 
-            ((NumericUpDownEx)nudStartDelayTime).Maximum = ushort.MaxValue;
+            nudStartDelayTime.Maximum = ushort.MaxValue;
 
             // The buses are read once here. Later changes to the buses only reselect among the
             // items already loaded.
