@@ -77,7 +77,7 @@ namespace RaceCon.GuiLayer
                 // The cast means every item in channels must be a Channel, otherwise this throws.
                 foreach (Channel channel in channels)
                 {
-                    Model.Devices.Device device = (Model.Devices.Device)channel.GetMeasuringDevice();
+                    Model.Devices.Device device = channel.GetMeasuringDevice();
                     if (device == null)
                     {
                         continue;
