@@ -1583,7 +1583,7 @@ namespace RaceCon.GuiLayer
                     {
                         case XmlDisplayBargraphElement _:
                         case XmlDisplayNumericElement _:
-                            recLink.EditValue = ((SingleRefChannel) selection).LinkedChannel;
+                            recLink.EditValue = selection.LinkedChannel;
                             break;
                         case XmlDisplayAlarmElement alarmElement:
                             recLink.EditValue = alarmElement.ValChannelRef.Channel;
@@ -1615,7 +1615,7 @@ namespace RaceCon.GuiLayer
                 {
                     this.ctrlChannels.fillChannelList(
                         ((IDeviceDynConfig) element.getDevice()).getAvailableInputChannels(AvailableChannelsMode.All,
-                            false, true, null).ToArray(), ((SingleRefChannel) element).LinkedChannel);
+                            false, true, null).ToArray(), element.LinkedChannel);
                 }
             }
 
@@ -2051,7 +2051,7 @@ namespace RaceCon.GuiLayer
                     var sheet = view.OpenSpecificSheet<BaseSheet>(selected);
                     if (sheet != null)
                     {
-                        ((DevExpress.XtraBars.Docking2010.Views.BaseView)this.mainView.DocumentsContainer).ActivateDocument(sheet);
+                        this.mainView.DocumentsContainer.ActivateDocument(sheet);
                     }
                 }
             }
@@ -2093,7 +2093,7 @@ namespace RaceCon.GuiLayer
                 // LinkCtrl_BeforePopup fills it each time it opens.
                 repository.PopupControl = this.ctrlChannels = new();
 
-                ((RepositoryItemPopupBase) repository).BeforePopup += LinkCtrl_BeforePopup;
+                repository.BeforePopup += LinkCtrl_BeforePopup;
             }
         }
 
