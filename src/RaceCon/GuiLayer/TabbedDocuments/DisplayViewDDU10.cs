@@ -61,7 +61,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     base.InitializeAndGetBaseControl();
                     // The host can only wrap the tab control after the base call has created
                     // mTabCtrl.
-                    DisplayHost.CreateTabCtrl((DragableTabControl)mTabCtrl);
+                    DisplayHost.CreateTabCtrl(mTabCtrl);
                     return DisplayHost;
                 }
             }
@@ -172,7 +172,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                     // have no tab here.
                     if (element is DisplayPage && element.isChild(ActivePageSet))
                     {
-                        ((BaseTabControl)mTabCtrl).SortPages();
+                        mTabCtrl.SortPages();
                     }
 
                     break;
@@ -182,7 +182,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                         {
                             if (element.isChild(ActivePageSet))
                             {
-                                ((BaseTabControl)mTabCtrl).SortPages();
+                                mTabCtrl.SortPages();
                             }
                         }
                         else if (base.BoxElement.isChild(element) || object.Equals(base.BoxElement, element))
@@ -244,7 +244,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 int pageIndex = element.getParentIndex<DisplayPage>();
                 mTabCtrl.TabPages.Insert(pageIndex, fixedTabPage);
                 mTabCtrl.SelectedTabPageIndex = pageIndex;
-                ((BaseTabControl)mTabCtrl).SortPages();
+                mTabCtrl.SortPages();
             }
             else if (element is DisplayPageAll displayPageAll)
             {
