@@ -24,7 +24,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             {
                 return;
             }
-            BaseTabPage page = new FixedTabPage(Resources.strConnectorConfigSheet, (IImageProvider)pl);
+            BaseTabPage page = new FixedTabPage(Resources.strConnectorConfigSheet, pl);
             page.Controls.Add(new ConnectorConfigSheet(this, pl) { Dock = DockStyle.Fill });
             tabCtrl.TabPages.Add(page);
         }
