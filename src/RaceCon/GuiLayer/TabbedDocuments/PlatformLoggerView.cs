@@ -41,7 +41,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             BaseTabControl tabCtrl = new BaseTabControl();
 
             mDeviceInfoCtrl = new PlatformLoggerSensorInfoSheet(this, BoxElement);
-            ((Control)mDeviceInfoCtrl).Dock = DockStyle.Fill;
+            mDeviceInfoCtrl.Dock = DockStyle.Fill;
 
             // The statistics tab is always first; CreateSheetForChild relies on this when it
             // inserts new sheets at index 1.
@@ -54,7 +54,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (mathSource != null)
             {
                 MathSourceContainerSheet msContainerSheet = new MathSourceContainerSheet(this, mathSource);
-                ((Control)msContainerSheet).Dock = DockStyle.Fill;
+                msContainerSheet.Dock = DockStyle.Fill;
                 page = new FixedTabPage(mathSource.Name, mathSource);
                 page.Controls.Add(msContainerSheet);
                 tabCtrl.TabPages.Add(page);
@@ -64,7 +64,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (conSource != null)
             {
                 ConditionalSourceContainerSheet conditionalSheet = new ConditionalSourceContainerSheet(this, conSource);
-                ((Control)conditionalSheet).Dock = DockStyle.Fill;
+                conditionalSheet.Dock = DockStyle.Fill;
                 page = new FixedTabPage(conSource.Name, conSource);
                 page.Controls.Add(conditionalSheet);
                 tabCtrl.TabPages.Add(page);
@@ -179,7 +179,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             var routing = BoxElement.getDirectBoxElement<CanRouting>();
             if (routing != null)
             {
-                page = new FixedTabPage(routing.Name, (IImageProvider)routing);
+                page = new FixedTabPage(routing.Name, routing);
                 page.Controls.Add(new CanRoutingSheet(this, routing) { Dock = DockStyle.Fill });
                 // When there is no CanBus, the routing tab still uses idx + 1, so it lands one
                 // place after the requested slot.
@@ -224,7 +224,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             if (msContainer != null)
             {
                 var msChild = new MathSourceContainerSheet(this, msContainer) { Dock = DockStyle.Fill };
-                page = new FixedTabPage(msContainer.Name, (IImageProvider)msContainer);
+                page = new FixedTabPage(msContainer.Name, msContainer);
                 page.Controls.Add(msChild);
                 tabCtrl.TabPages.Insert(1, page);
                 tabCtrl.SelectedTabPage = page;
@@ -235,7 +235,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
                 if (conChild != null)
                 {
                     var conditionalChild = new ConditionalSourceContainerSheet(this, conChild) { Dock = DockStyle.Fill };
-                    page = new FixedTabPage(conChild.Name, (IImageProvider)conChild);
+                    page = new FixedTabPage(conChild.Name, conChild);
                     page.Controls.Add(conditionalChild);
 
                     // Conditions go after Math when a Math sheet sits at index 1; otherwise they
