@@ -715,7 +715,7 @@ namespace RaceCon.GuiLayer
                 }
                 if (newValue)
                 {
-                    ((RaceCon.Model.Devices.Platform)plat).OnCopyWP2RP(null, EventArgs.Empty);
+                    plat.OnCopyWP2RP(null, EventArgs.Empty);
                 }
                 else
                 {
@@ -733,7 +733,7 @@ namespace RaceCon.GuiLayer
         /// </summary>
         private void lnkEditAdjustmentValues_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Form mainView = System.Windows.Forms.Application.OpenForms["MainView"] as System.Windows.Forms.Form;
+            Form mainView = System.Windows.Forms.Application.OpenForms["MainView"];
 
             using (MultipointAdjCalibrationDlg multipointDlg = new MultipointAdjCalibrationDlg(mainView, this.chartCtrl.PointValueFormat, this.mSensor as RaceCon.Model.Signals.MultipointAdjSource))
             {
