@@ -78,7 +78,7 @@ namespace RaceCon.GuiLayer
 		{
             // Only direct measurement sources of the element get a control, each stacked below the
             // previous one.
-            List<MeasurementSourceBase> directComputedMeasurementSourceList = (List<MeasurementSourceBase>)BoxElement.getDirectBoxElementList<MeasurementSourceBase>();
+            List<MeasurementSourceBase> directComputedMeasurementSourceList = BoxElement.getDirectBoxElementList<MeasurementSourceBase>();
 
             // Find according Controls
             foreach (MeasurementSourceBase measSource in directComputedMeasurementSourceList)
@@ -180,14 +180,14 @@ namespace RaceCon.GuiLayer
 			// is selected.
 			if ((element is Pin) || (element is MeasurementSourceBase))
 			{
-				childElement = (BoxElement) element;
+				childElement = element;
 			}
 			else
 			{
-				childElement = (BoxElement) element.getParent<MeasurementSourceBase>();
+				childElement = element.getParent<MeasurementSourceBase>();
 				if (childElement == null)
 				{
-					childElement = (BoxElement) element.getParent<Pin>();
+					childElement = element.getParent<Pin>();
 				}
 			}
 
