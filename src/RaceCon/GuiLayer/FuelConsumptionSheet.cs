@@ -260,7 +260,7 @@ namespace RaceCon.GuiLayer
 			{
 				// The input channel belongs to the child speed source, not to the fuel element, so
 				// the command targets that child.
-				var input = (fuel as BoxElement).getDirectBoxElement<TriggerSpeedSource>();
+				var input = fuel.getDirectBoxElement<TriggerSpeedSource>();
 				var chan = input.Channel;
 				if (!Equals(cmbInput.SelectedItem, chan))
 					CmdStack.add(new CmdValueChanged(input, nameof(input.Channel), chan, cmbInput.SelectedItem as Channel));
@@ -299,7 +299,7 @@ namespace RaceCon.GuiLayer
 				// The channel change and the forced threshold are collected into one undo step,
 				// labelled by the first command.
 				List<ICmd> cmdActionList = new List<ICmd>();
-				var source = (fuel as BoxElement).getDirectBoxElement<TriggerSignalSource>();
+				var source = fuel.getDirectBoxElement<TriggerSignalSource>();
 				var newChannel = cmbResetSignal.SelectedItem as Channel;
 				var ch = source.Channel;
 				if (!Equals(newChannel, ch))
@@ -401,7 +401,7 @@ namespace RaceCon.GuiLayer
 			cmbDevice.BeginUpdate();
 			cmbDevice.Items.Clear();
 
-			var vehicle = (fuel as BoxElement).getVehicle();
+			var vehicle = fuel.getVehicle();
 			if (vehicle != null)
 				cmbDevice.Items.AddRange(vehicle.GetLoggersSupporting<FuelConsumption>().ToArray());
 
