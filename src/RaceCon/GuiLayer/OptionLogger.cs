@@ -33,7 +33,7 @@ namespace RaceCon.GuiLayer
 			// The stored unit is used as the list index, and apply writes the index back, so the
 			// description order must follow the numeric RateUnitTypes values.
 			this.cmbSamplingRateUnit.Items.AddRange(EnumDesc.GetDescriptionArray(typeof(RateUnitTypes)));
-			this.cmbSamplingRateUnit.SelectedIndex = (int)RcSettings.Default.SamplingRateUnit;
+			this.cmbSamplingRateUnit.SelectedIndex = RcSettings.Default.SamplingRateUnit;
 			this.PromptBeforeOverwritingMeasurementData.Checked = RcSettings.Default.AskOverwriteMeasurements;
 			// Yes maps to index 1 and No to index 2. Any other stored value, None included,
 			// selects index 0, "Ask everytime". This order must match the items in
@@ -53,8 +53,8 @@ namespace RaceCon.GuiLayer
 			// Bounds go in before Value so stored limits from -5000 to 5000 mV are accepted.
 			this.nudDiagRangeMin.Minimum = (this.nudDiagRangeMax.Minimum = -5000);
 			this.nudDiagRangeMin.Maximum = (this.nudDiagRangeMax.Maximum = 5000);
-			this.nudDiagRangeMin.Value = (decimal)RcSettings.Default.DiagMonRangeMin;
-			this.nudDiagRangeMax.Value = (decimal)RcSettings.Default.DiagMonRangeMax;
+			this.nudDiagRangeMin.Value = RcSettings.Default.DiagMonRangeMin;
+			this.nudDiagRangeMax.Value = RcSettings.Default.DiagMonRangeMax;
 		}
 
 		bool IOptionView.canApply()
