@@ -36,7 +36,7 @@ namespace RaceCon.GuiLayer
 			this.ctrlDefaultBackColor.EditValue = RcSettings.Default.SheetDefaultBackColor;
 			// The spinner ranges set in InitializeComponent apply here: 0 to 65535 elements, and 2
 			// to 250 pixels for the grid, which starts at 8.
-			this.nudMaxSheetElements.Value = (decimal)RcSettings.Default.MeasurementSheetControlsLimit;
+			this.nudMaxSheetElements.Value = RcSettings.Default.MeasurementSheetControlsLimit;
 			this.nudGridSize.Value = RcSettings.Default.GridSize;
 		}
 
