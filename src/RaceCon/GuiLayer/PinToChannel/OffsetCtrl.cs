@@ -47,7 +47,7 @@ namespace RaceCon.GuiLayer.PinToChannel
             base.OnMouseEnter(e);
             // Sensor template, category and number appear only when the parent is an
             // AnalogInputSource; otherwise the sensor line reads "none".
-            AnalogInputSource ais = mSensOffsSrc as AnalogInputSource;
+            AnalogInputSource ais = mSensOffsSrc;
             // The tooltip is rebuilt on every hover so it reflects the current offset value and
             // unit.
             ToolTipText = string.Format("{0}:\n{1}{2}\n\nSensor:\n{3}{4}{5}",
