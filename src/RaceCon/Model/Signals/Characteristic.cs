@@ -295,9 +295,9 @@ namespace RaceCon.Model.Signals
         public void getMinMax(bool physical, ValueRequestType requestType, out double min, out double max)
         {
             object values = CurrentValue.getValues(physical ? ValueObjectFormat.Physical : ValueObjectFormat.Raw, requestType, true);
-            double[] array = CharacteristicValue.toFlat(values);
-            min = array.Length == 0 ? double.NaN : array.Min();
-            max = array.Length == 0 ? double.NaN : array.Max();
+            double[] flatValues = CharacteristicValue.toFlat(values);
+            min = flatValues.Length == 0 ? double.NaN : flatValues.Min();
+            max = flatValues.Length == 0 ? double.NaN : flatValues.Max();
         }
 
         /// <summary>Removes the links between the characteristic and the elements linked to it.</summary>
