@@ -188,13 +188,13 @@ namespace RaceCon.Model.Signals
                     AddVariableParameter(awm, "ADVANCE_TIME", mAdvanceTime);
                     AddVariableParameter(awm, "REDUCE_TIME", mReduceTime);
 
-                    var array1 = new AWM.ArrayType(parOPERAND_PARAM);
+                    var operandArray = new AWM.ArrayType(parOPERAND_PARAM);
                     var i = 0;
                     // Constants are stored as single precision floats with consecutive indexes
                     // starting at 0; i ends as the number of constants and becomes the array size.
-                    array1.value.AddRange(mMultiConst.Select(x => new AWM.ArrayType.ArrayValue { idx = i++, value = Convert.ToSingle(x) }));
-                    array1.num = i;
-                    awm.array = new AWM.ArrayType[] { array1 };
+                    operandArray.value.AddRange(mMultiConst.Select(x => new AWM.ArrayType.ArrayValue { idx = i++, value = Convert.ToSingle(x) }));
+                    operandArray.num = i;
+                    awm.array = new AWM.ArrayType[] { operandArray };
                     break;
             }
 
