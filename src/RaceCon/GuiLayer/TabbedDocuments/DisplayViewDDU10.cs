@@ -36,18 +36,18 @@ namespace RaceCon.GuiLayer.TabbedDocuments
         {
             // The device must implement IDeviceGappSource, otherwise the cast throws.
             IDeviceGappSource deviceGappSource = (IDeviceGappSource)base.BoxElement.getDevice();
-            string text = deviceGappSource?.GappDirectorySource;
+            string gappDirectory = deviceGappSource?.GappDirectorySource;
             try
             {
                 // The gapp directory must exist and the device must have a toolbox; otherwise no
                 // host is built and the method falls through to the error log.
-                if (deviceGappSource.GetToolbox() != null && !string.IsNullOrEmpty(text) && Directory.Exists(text))
+                if (deviceGappSource.GetToolbox() != null && !string.IsNullOrEmpty(gappDirectory) && Directory.Exists(gappDirectory))
                 {
                     // The host is kept across rebuilds and only reset, so a page-set switch reuses
                     // the same hosting control.
                     if (DisplayHost == null)
                     {
-                        string templateFile = Path.Combine(text, "display.gapp");
+                        string templateFile = Path.Combine(gappDirectory, "display.gapp");
                         DisplayHost = new DDU10DisplayHost(deviceGappSource, templateFile);
                     }
                     else
@@ -71,7 +71,7 @@ namespace RaceCon.GuiLayer.TabbedDocuments
             }
             // Reached on a missing directory or toolbox, and after a caught exception. Callers
             // then get null instead of a control.
-            MessageModel.AddLogMessage(LogLevel.Error, string.Format(App.Properties.Resources.strErrRenderer, text));
+            MessageModel.AddLogMessage(LogLevel.Error, string.Format(App.Properties.Resources.strErrRenderer, gappDirectory));
             return null;
         }
 
