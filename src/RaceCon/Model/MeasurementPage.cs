@@ -602,11 +602,11 @@ namespace RaceCon.Model
                 Characteristic chara = characteristics[j];
                 Characteristic macroChara = sensor.getMacroCharacteristic(chara);
                 if (macroChara != null) {
-                    string text = macroChara.Name;
+                    string macroName = macroChara.Name;
                     if (macroChara is CharacteristicDynamic) {
                         // Only dynamic macro characteristics carry the sensor-name prefix that is
                         // cut off.
-                        text = text.Substring(sensor.Name.Length + 1, text.Length - (sensor.Name.Length + 1));
+                        macroName = macroName.Substring(sensor.Name.Length + 1, macroName.Length - (sensor.Name.Length + 1));
                     }
                     int macroNumber = -1;
                     // The macro number is the last character of the A2L name. When it is not a
@@ -615,7 +615,7 @@ namespace RaceCon.Model
                         macroNumber = -1;
                     }
                     Rectangle r = new Rectangle(location, size);
-                    MeasurementLoggerMacro button = new MeasurementLoggerMacro(text, macroChara.Description, r, macroNumber - 1);
+                    MeasurementLoggerMacro button = new MeasurementLoggerMacro(macroName, macroChara.Description, r, macroNumber - 1);
                     container.AddBoxElement(button);
                     if (addGapBetweenMacroButtons) {
                         location.Y += size.Height;
