@@ -270,8 +270,8 @@ namespace RaceCon.Model.Signals
             }
 
             items.Insert(0, new ToolStripSeparator());
-            ToolStripItem item1 = new ToolStripMenuItem(Resources.strEditChannel, Resources.edit_canout_channel, onEditChannel) { Tag = TaskCapability.NotMultiSelect };
-            items.Insert(0, item1);
+            ToolStripItem editItem = new ToolStripMenuItem(Resources.strEditChannel, Resources.edit_canout_channel, onEditChannel) { Tag = TaskCapability.NotMultiSelect };
+            items.Insert(0, editItem);
             return items;
         }
 
