@@ -407,15 +407,15 @@ namespace RaceCon.GuiLayer
             }
             using (var dlg = new Form { Text = element.Name, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(300, 62), MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false })
             {
-                var text = new TextBox { Text = element.Name, Left = 8, Top = 8, Width = 284 };
+                var nameBox = new TextBox { Text = element.Name, Left = 8, Top = 8, Width = 284 };
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 136, Top = 34 };
                 var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Left = 216, Top = 34 };
-                dlg.Controls.AddRange(new Control[] { text, ok, cancel });
+                dlg.Controls.AddRange(new Control[] { nameBox, ok, cancel });
                 dlg.AcceptButton = ok;
                 dlg.CancelButton = cancel;
-                if (dlg.ShowDialog(this) == DialogResult.OK && !string.IsNullOrWhiteSpace(text.Text) && text.Text != element.Name)
+                if (dlg.ShowDialog(this) == DialogResult.OK && !string.IsNullOrWhiteSpace(nameBox.Text) && nameBox.Text != element.Name)
                 {
-                    CmdStack.add(new CmdValueChanged(element, nameof(BoxElement.Name), element.Name, text.Text.Trim()), true);
+                    CmdStack.add(new CmdValueChanged(element, nameof(BoxElement.Name), element.Name, nameBox.Text.Trim()), true);
                 }
             }
         }
