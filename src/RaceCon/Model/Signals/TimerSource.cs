@@ -245,7 +245,7 @@ namespace RaceCon.Model.Signals
 				else
 				{
 					// The first type passes true here, matching the trigger input being mandatory.
-					InitInput<ChannelRef>(ret, prefix, channelName, type == 0/*first*/, false, (int)type);
+					InitInput<ChannelRef>(ret, prefix, channelName, type == TimerInChannelType.IN_TRIG, false, (int)type);
 					useRisingEdge = inChannels[(int)type].UseRisingEdge ? 1 : 0;
 				}
 				string edgeParam = "EDGE" + channelName.Substring(2);
