@@ -76,7 +76,7 @@ namespace RaceCon.Model
                 // 0x31801000. This changes the caller's A2LMemorySegment objects in place.
                 if (pid > 0)
                 {
-                    memSeg.Address = (uint)(pid << 24) | 0xFFFFFF & memSeg.Address;
+                    memSeg.Address = (uint)(pid << 24) | BoxElement.mAdrPIDMask & memSeg.Address;
                 }
                 switch (memSeg.PrgType)
                 {
@@ -224,7 +224,7 @@ namespace RaceCon.Model
                             if (pid >= 0x31 && pid <= 0x3F &&
                                 targetSegment.PageKind != DevicePage.WorkPage)
                             {
-                                address = targetSegment.Address & 0xFFFFFF;  // convert to general ELF PPID (0x31-0x3F)
+                                address = targetSegment.Address & BoxElement.mAdrPIDMask;  // convert to general ELF PPID (0x31-0x3F)
                                 isValid = dataFile.getDataBytes(address, (uint)targetSegment.Data.Length, out data);
                             }
                             else if (pid >= 0x28 && pid <= 0x2F)
@@ -719,7 +719,7 @@ namespace RaceCon.Model
             for (int i = segments.Length - 1; i >= 0; i--)
             {
                 DeviceMemorySegment segment = segments[i];
-                segment.Address = (segment.Address & 0xFFFFFF) | ((uint)pid << 24);
+                segment.Address = (segment.Address & BoxElement.mAdrPIDMask) | ((uint)pid << 24);
             }
             for (int i = segments.Length - 1; i >= 0; i--)
             {
