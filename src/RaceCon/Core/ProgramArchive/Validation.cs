@@ -39,7 +39,7 @@ namespace RaceCon.Core.ProgramArchive
                     {
                         // No device is passed, so all entries in the archive are checked together
                         // as a single device, not per data path.
-                        ValidationResult entriesResult = Validation.CheckPstEntriesForDevice(options, (MS6DeviceDescription.ECU)null, zipFile.Entries);
+                        ValidationResult entriesResult = Validation.CheckPstEntriesForDevice(options, null, zipFile.Entries);
                         if (!entriesResult.IsValid)
                             return entriesResult;
                         if (checkForUniqueIPs)
@@ -86,12 +86,12 @@ namespace RaceCon.Core.ProgramArchive
                         // A device with no lock name passes for any lock. Otherwise its lock name
                         // must exactly match the one in options, and a null option only matches a
                         // null lock name.
-                        if (!string.IsNullOrEmpty(device.PstLockName) && !object.Equals((object)device.PstLockName, (object)pstLockName))
+                        if (!string.IsNullOrEmpty(device.PstLockName) && !object.Equals(device.PstLockName, pstLockName))
                         {
                             RcLogger.ErrorFormat(options.ObjectToUseAsErrorSource, Resources.strErrLockName, new object[] { device.PstLockName, pstLockName });
                             // The PBX suite lock gets its own message; every other mismatch names
                             // the device type from options.
-                            return ValidationResult.Error(object.Equals((object)device.PstLockName, (object)Resources.strPBXSuite) ? Resources.strPBXSuitePST : string.Format(Resources.strErrPstLock, (object)options.DeviceTypeName));
+                            return ValidationResult.Error(object.Equals(device.PstLockName, Resources.strPBXSuite) ? Resources.strPBXSuitePST : string.Format(Resources.strErrPstLock, options.DeviceTypeName));
                         }
                         if (checkForUniqueIPs)
                         {
@@ -107,7 +107,7 @@ namespace RaceCon.Core.ProgramArchive
             }
             catch (Exception ex)
             {
-                RcLogger.Error(options.ObjectToUseAsErrorSource, (object)Resources.strInvalidPST, ex);
+                RcLogger.Error(options.ObjectToUseAsErrorSource, Resources.strInvalidPST, ex);
                 return ValidationResult.Error(Resources.strValidationUnexpectedError);
             }
             finally
@@ -127,14 +127,14 @@ namespace RaceCon.Core.ProgramArchive
             // missing data folder must not pass.
             if (entries == null || entries.Count == 0)
                 return ValidationResult.Error(Resources.strValidationInvalid);
-            bool flag1 = false;
-            bool flag2 = false;
-            bool flag3 = false;
-            bool flag4 = false;
-            Ionic.Zip.ZipEntry zipEntry1 = (Ionic.Zip.ZipEntry)null;
-            Ionic.Zip.ZipEntry zipEntry2 = (Ionic.Zip.ZipEntry)null;
-            Ionic.Zip.ZipEntry zipEntry3 = (Ionic.Zip.ZipEntry)null;
-            foreach (Ionic.Zip.ZipEntry entry in (IEnumerable<Ionic.Zip.ZipEntry>)entries)
+            bool hasA2LFile = false;
+            bool hasTplFile = false;
+            bool hasHexFile = false;
+            bool hasEccFile = false;
+            Ionic.Zip.ZipEntry a2lEntry = null;
+            Ionic.Zip.ZipEntry tplEntry = null;
+            Ionic.Zip.ZipEntry eccEntry = null;
+            foreach (Ionic.Zip.ZipEntry entry in entries)
             {
                 if (!string.IsNullOrEmpty(entry.FileName))
                 {
@@ -142,20 +142,20 @@ namespace RaceCon.Core.ProgramArchive
                     {
                         case ".a2l":
                         case ".a2v":
-                            zipEntry1 = entry;
-                            flag1 = true;
+                            a2lEntry = entry;
+                            hasA2LFile = true;
                             break;
                         case ".tpl":
-                            zipEntry2 = entry;
-                            flag2 = true;
+                            tplEntry = entry;
+                            hasTplFile = true;
                             break;
                         case ".hex":
                         case ".s19":
-                            flag3 = true;
+                            hasHexFile = true;
                             break;
                         case ".ecc":
-                            zipEntry3 = entry;
-                            flag4 = true;
+                            eccEntry = entry;
+                            hasEccFile = true;
                             break;
                     }
                     // The filename is lowercased and also compared with OrdinalIgnoreCase, so any
@@ -166,22 +166,22 @@ namespace RaceCon.Core.ProgramArchive
                         return ValidationResult.Error(Resources.strValidationDeviceDescriptionNotAllowed);
                 }
             }
-            if (!flag1 && options.FailIfA2LFileIsMissing)
+            if (!hasA2LFile && options.FailIfA2LFileIsMissing)
                 return ValidationResult.Error(Resources.strValidationA2LFileMissing);
-            if (!flag3 && options.FailIfHexFileIsMissing)
+            if (!hasHexFile && options.FailIfHexFileIsMissing)
                 return ValidationResult.Error(Resources.strValidationHexFileMissing);
-            if (!flag4 && options.FailIfEccFileIsMissing)
+            if (!hasEccFile && options.FailIfEccFileIsMissing)
                 return ValidationResult.Error(Resources.strEccFileMissing);
-            if (flag4 && options.ValidateEccFile)
+            if (hasEccFile && options.ValidateEccFile)
             {
-                string str = string.Empty;
+                string eccFile = string.Empty;
                 try
                 {
                     // A fresh temp file is used for each ECC so concurrent validations do not
                     // collide; the finally removes it even when deserialising throws.
-                    str = Path.GetTempFileName();
-                    Validation.WriteZipEntryToFile(zipEntry3, str);
-                    ECC ecc = ECC.deserialize(str);
+                    eccFile = Path.GetTempFileName();
+                    Validation.WriteZipEntryToFile(eccEntry, eccFile);
+                    ECC ecc = ECC.deserialize(eccFile);
                     // An ECC without an entry for AWM 12 is reported as an out-of-date package
                     // rather than as a corrupt one.
                     if (ecc.GetAWM(12) == null)
@@ -189,26 +189,26 @@ namespace RaceCon.Core.ProgramArchive
                 }
                 catch (Exception ex)
                 {
-                    RcLogger.Error(options.ObjectToUseAsErrorSource, (object)"An error occurred while validating the ECC file within the program archive", ex);
+                    RcLogger.Error(options.ObjectToUseAsErrorSource, "An error occurred while validating the ECC file within the program archive", ex);
                     return ValidationResult.Error(Resources.strValidationUnexpectedError);
                 }
                 finally
                 {
-                    if (System.IO.File.Exists(str))
+                    if (System.IO.File.Exists(eccFile))
                     {
                         // The delete is tried 3 times; a failure is only logged, so leftover temp
                         // files never fail validation.
-                        IOOperationResult ioOperationResult = IOOperation.SaveFileDelete(str, 3);
+                        IOOperationResult ioOperationResult = IOOperation.SaveFileDelete(eccFile, 3);
                         if (!ioOperationResult.IsSuccess)
-                            RcLogger.Error(options.ObjectToUseAsErrorSource, (object)string.Format(Resources.strTempFileDelFailed, (object)str, (object)ioOperationResult.Message));
+                            RcLogger.Error(options.ObjectToUseAsErrorSource, string.Format(Resources.strTempFileDelFailed, eccFile, ioOperationResult.Message));
                     }
                 }
             }
-            if (flag2 && options.ValidateTpl)
+            if (hasTplFile && options.ValidateTpl)
             {
                 // The TPL entry is validated with the same A2L routine, so the same options
                 // (supported ECU types, XCP address check) apply to it.
-                ValidationResult validationResult = Validation.ExtractAndValidateA2L(options, zipEntry2);
+                ValidationResult validationResult = Validation.ExtractAndValidateA2L(options, tplEntry);
                 if (!validationResult.IsValid)
                     return validationResult;
             }
@@ -222,16 +222,16 @@ namespace RaceCon.Core.ProgramArchive
                 case MS6DeviceDescription.DEVICETYPE.EngECU:
                     if (options.ValidateA2L)
                     {
-                        // When ValidateA2L is set but no A2L entry was found, zipEntry1 is null
+                        // When ValidateA2L is set but no A2L entry was found, a2lEntry is null
                         // and the failure surfaces through the catch in ExtractAndValidateA2L as
                         // an unexpected error.
-                        ValidationResult validationResult1 = Validation.ExtractAndValidateA2L(options, zipEntry1);
-                        if (!validationResult1.IsValid)
-                            return validationResult1;
+                        ValidationResult a2lResult = Validation.ExtractAndValidateA2L(options, a2lEntry);
+                        if (!a2lResult.IsValid)
+                            return a2lResult;
                     }
                     break;
                 case MS6DeviceDescription.DEVICETYPE.DLP:
-                    if (!flag2 && options.FailIfTplFileIsMissing)
+                    if (!hasTplFile && options.FailIfTplFileIsMissing)
                         return ValidationResult.Error(Resources.strValidationTplFileMissing);
                     break;
             }
@@ -244,7 +244,7 @@ namespace RaceCon.Core.ProgramArchive
             if (!string.IsNullOrEmpty(directoryName) && !Directory.Exists(directoryName))
                 Directory.CreateDirectory(directoryName);
             using (FileStream destination = new FileStream(filePath, FileMode.Create, FileAccess.Write))
-                zipEntry.OpenReader().CopyTo((Stream)destination);
+                zipEntry.OpenReader().CopyTo(destination);
         }
 
         public static ValidationResult ValidateA2LFile(Validation.Options options, string a2lFile)
@@ -266,7 +266,7 @@ namespace RaceCon.Core.ProgramArchive
             {
                 // An unknown ECU type is accepted only with a master licence, an available owner
                 // window and a Yes answer; without a window there is no prompt and it fails.
-                if (!LicenseVerifier.LicenseProperties.IsMasterLicense || owner == null || DialogResult.Yes != TaskDialog.MessageBox(owner, Application.ProductName, string.Format(Resources.strAskUnknownECUMain, (object)ecu), Resources.strAskUnknownECUContent, TaskDialogButtons.YesNo, SysIcons.Question))
+                if (!LicenseVerifier.LicenseProperties.IsMasterLicense || owner == null || DialogResult.Yes != TaskDialog.MessageBox(owner, Application.ProductName, string.Format(Resources.strAskUnknownECUMain, ecu), Resources.strAskUnknownECUContent, TaskDialogButtons.YesNo, SysIcons.Question))
                     return ValidationResult.Error(Resources.strValidationInvalid);
             }
             return ValidationResult.Valid((MS6DeviceDescription)null);
@@ -276,7 +276,7 @@ namespace RaceCon.Core.ProgramArchive
         {
             using (FileStream file = System.IO.File.OpenRead(a2lFile))
             {
-                using (StreamReader streamReader = new StreamReader((Stream)file))
+                using (StreamReader streamReader = new StreamReader(file))
                 {
                     string input = streamReader.ReadToEnd();
                     // Lazy matching takes the first XCP_ON_UDP_IP block that has an ADDRESS.
@@ -302,7 +302,7 @@ namespace RaceCon.Core.ProgramArchive
             }
             catch (Exception ex)
             {
-                RcLogger.Error(options.ObjectToUseAsErrorSource, (object)"An error occurred while validating a A2L file.", ex);
+                RcLogger.Error(options.ObjectToUseAsErrorSource, "An error occurred while validating a A2L file.", ex);
                 return ValidationResult.Error(Resources.strValidationUnexpectedError);
             }
             finally
@@ -311,7 +311,7 @@ namespace RaceCon.Core.ProgramArchive
                 {
                     IOOperationResult ioOperationResult = IOOperation.SaveFileDelete(a2lFile, 3);
                     if (!ioOperationResult.IsSuccess)
-                        RcLogger.Error(options.ObjectToUseAsErrorSource, (object)string.Format(Resources.strTempFileDelFailed, (object)a2lFile, (object)ioOperationResult.Message));
+                        RcLogger.Error(options.ObjectToUseAsErrorSource, string.Format(Resources.strTempFileDelFailed, a2lFile, ioOperationResult.Message));
                 }
             }
         }
@@ -336,7 +336,7 @@ namespace RaceCon.Core.ProgramArchive
         {
             if (string.IsNullOrEmpty(dlpDef.Features.Logger?.DCP_Compat))
             {
-                RcLogger.Error(options.ObjectToUseAsErrorSource, (object)Resources.strDCPCompatMissing);
+                RcLogger.Error(options.ObjectToUseAsErrorSource, Resources.strDCPCompatMissing);
                 return ValidationResult.Error(Resources.strDCPCompatMissing);
             }
             MS6DeviceDescription.LOGGER logger = dlpDef.Features.Logger;
@@ -344,7 +344,7 @@ namespace RaceCon.Core.ProgramArchive
             // pre-trigger. An exact 0.0 is taken to mean the value was not set.
             if (logger.DcpCompat >= MS6DeviceDescription.LOGGER.SupportsPreTrigger && logger.PreTriggerMax == 0.0)
             {
-                RcLogger.Error(options.ObjectToUseAsErrorSource, (object)Resources.strPreTriggerMaxMissing);
+                RcLogger.Error(options.ObjectToUseAsErrorSource, Resources.strPreTriggerMaxMissing);
                 return ValidationResult.Error(Resources.strPreTriggerMaxMissing);
             }
             return ValidationResult.Valid((MS6DeviceDescription)null);
