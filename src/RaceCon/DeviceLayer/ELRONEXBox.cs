@@ -297,19 +297,19 @@ namespace RaceCon.DeviceLayer
                     return false;
                 }
                 ulong data = 0;
-                int i2 = 0;
+                int packedBytes = 0;
                 // Packs the payload little-endian: Data[0] ends up in the lowest byte. For bytes
                 // {0x11, 0x22, 0x33} the loop yields 0x332211. More than eight bytes would shift
                 // the first ones out of the 64-bit value.
                 for(int i=frame.Data.Length-1;i>=0;i-- )
                 {
                     byte b = frame.Data[i];
-                    if (i2 > 0)
+                    if (packedBytes > 0)
                     {
                         data <<= 8;
                     }
                     data |= b;
-                    i2++;
+                    packedBytes++;
                 }
 
                 var can_data = new T_CAN_DATA
