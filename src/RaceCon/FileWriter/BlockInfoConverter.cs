@@ -325,19 +325,19 @@ namespace RaceCon.FileWriter {
             }
 
             // Without a condition channel, both divisors equal the single-rate divisor.
-            PLRasters oneRaster = GetRasterFromRate(group.RateTypeLog, out ushort trueDivisor);
-            ushort trueDivisor2 = trueDivisor;
-            ushort falseDivisor = trueDivisor;
+            PLRasters oneRaster = GetRasterFromRate(group.RateTypeLog, out ushort singleRateDivisor);
+            ushort trueDivisor = singleRateDivisor;
+            ushort falseDivisor = singleRateDivisor;
 
-            var condChannel2 = group.getConditionChannel();
-            if (condChannel2 != null) {
-                oneRaster = GetRasterFromRates(group.RateTypeLog, group.TrueRateTypeLog, out trueDivisor2, out falseDivisor);
+            var condChannel = group.getConditionChannel();
+            if (condChannel != null) {
+                oneRaster = GetRasterFromRates(group.RateTypeLog, group.TrueRateTypeLog, out trueDivisor, out falseDivisor);
             }
 
             // Name
             BlockName = new PLStringType(string.Format(strBlockInfoFmt, blockId, Device.Name));
 
-            object[] parameters = { oneRaster, trueDivisor2, falseDivisor, blockId };
+            object[] parameters = { oneRaster, trueDivisor, falseDivisor, blockId };
             return (T)(typeof(T) == typeof(BlockInfoType)
                            ? Activator.CreateInstance(typeof(BlockInfoType), parameters)
                            : Activator.CreateInstance(typeof(BlockInfo64Type), parameters));
