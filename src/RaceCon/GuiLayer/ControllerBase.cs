@@ -804,7 +804,6 @@ namespace RaceCon.GuiLayer
                     logger.addCommandsOnEcuAdded(cmds, ecu);
                 }
             }
-            // #33024 [recon3][Recording] Unable to add several CG3's at the same time.
             if (vehicle.SystemLogger is Platform pl && !pl.SupportsTimeMaster)
             {
                 var alldevices = new List<Device> { device };
