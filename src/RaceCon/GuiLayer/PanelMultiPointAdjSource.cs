@@ -121,7 +121,7 @@ namespace RaceCon.GuiLayer
             // Work around for a small drawing bug on 120 dpi. When creating the dialog, it uses the design resolution
             // (96 dpi presumably), but the displayed size is calculated based on the current system dpi setting (120).
             // This it causes a divergence between the shown width of the column header and its size, clipping off part
-            // of the header text. See also ticket #25240.
+            // of the header text.
             this.dgvAdjustmentPoints.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             // Row header numbers are set again here because the grid's rows are not created until
             // the control has been loaded.
