@@ -35,11 +35,10 @@ namespace RaceCon.GuiLayer
                 this.cbForceQuantization.Visible = this.pnlForceQuantisationValues.Visible = false;
             }
             // Tags carry the model type each control edits.
-            this.cmbInputChannel.Tag = (object)typeof(InputChannelRef);
-            this.cmbOutputType.Tag = (object)typeof(OutputDataType);
-            var items = this.cmbOutputType.Items;
-            items.AddRange(EnumDesc.GetDescriptionArray(typeof(OutputDataTypeMath)));
-            this.nudAdjustValue.Tag = (object)typeof(AdjustmentOffset);
+            this.cmbInputChannel.Tag = typeof(InputChannelRef);
+            this.cmbOutputType.Tag = typeof(OutputDataType);
+            this.cmbOutputType.Items.AddRange(EnumDesc.GetDescriptionArray(typeof(OutputDataTypeMath)));
+            this.nudAdjustValue.Tag = typeof(AdjustmentOffset);
         }
 
         public override void InitPanel()
@@ -52,9 +51,9 @@ namespace RaceCon.GuiLayer
                 return true;
 
             if (this.cmbInputChannel.SelectedItem == null)
-                this.err.SetError((IMnemonicControl)this.cmbInputChannel, Resources.strPlsSelectInputChannel);
+                this.err.SetError(this.cmbInputChannel, Resources.strPlsSelectInputChannel);
             else
-                this.err.SetError((IMnemonicControl)this.cmbInputChannel, (string)null);
+                this.err.SetError(this.cmbInputChannel, null);
 
             // Only the input channel is required; every other field is accepted as entered.
             return this.cmbInputChannel.SelectedItem != null;
@@ -103,8 +102,7 @@ namespace RaceCon.GuiLayer
             // Null-conditional chain leaves the control empty when no adjust value is stored.
             nudAdjustValue.ItemValue = SourceWizardData?.AdjustValue?.GetExplicitValueOrChannelVariable();
             cmbOutputType.SelectedItem = EnumDesc.GetDescription(this.SourceWizardData.OutputDataType);
-            var items2 = cmbMeasurementSheet.Items;
-            items2.AddRange(this.SourceWizardData.Device.getParent<Vehicle>().GetMeasSheetNamesList().ToArray());
+            cmbMeasurementSheet.Items.AddRange(this.SourceWizardData.Device.getParent<Vehicle>().GetMeasSheetNamesList().ToArray());
             cmbMeasurementSheet.Text = SourceWizardData.MeasSheet;
             cbForceQuantization.Checked = SourceWizardData.ForceQuantization;
             // decimal cast throws OverflowException for values beyond decimal range; NumericUpDown
@@ -119,7 +117,7 @@ namespace RaceCon.GuiLayer
         {
             if (cmbInputChannel.SelectedItem is Channel selectedChannel)
             {
-                this.err.SetError((IMnemonicControl)this.cmbInputChannel, (string)null);
+                this.err.SetError(this.cmbInputChannel, null);
 
                 string unit = selectedChannel.Unit == RcSettings.Default.strDefUnitDefault ? string.Empty : selectedChannel.Unit;
                 lblUnit1.Text = lblUnit2.Text = unit;
