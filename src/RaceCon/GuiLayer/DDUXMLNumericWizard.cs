@@ -263,7 +263,7 @@ namespace RaceCon.GuiLayer
             // The format is rebuilt from the current value text, the element's display mode and
             // the new precision.
             var dispMode = mElement.getPrintfFormatType(mElement.DispMode, (int)nudDecimalPlaces.Value);
-            mElement.setNewFormatString((string)tbxValueText.Text, dispMode);
+            mElement.setNewFormatString(tbxValueText.Text, dispMode);
         }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace RaceCon.GuiLayer
                 // UpdatePropertiesFromElement then reads the new DispMode to decide whether
                 // decimal places are enabled.
                 var dispMode = mElement.getPrintfFormatType(displayMode, (int)nudDecimalPlaces.Value);
-                mElement.setNewFormatString((string)tbxValueText.Text, dispMode);
+                mElement.setNewFormatString(tbxValueText.Text, dispMode);
                 mElement.DispMode = displayMode;
                 UpdatePropertiesFromElement();
             }
@@ -382,7 +382,7 @@ namespace RaceCon.GuiLayer
             if (mElement.getFormatStringWithPlaceHolder() != tbxValueText.Text)
             {
                 var format = mElement.getPrintfFormatType(mElement.DispMode, (int)nudDecimalPlaces.Value);
-                mElement.setNewFormatString((string)tbxValueText.Text, format);
+                mElement.setNewFormatString(tbxValueText.Text, format);
             }
         }
 
