@@ -28,21 +28,21 @@ namespace RaceCon.Core.MathSourceModule
       {
         Name = boxElement.DisplayName,
         Description = boxElement.Description,
-        FormulaIf = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) boxElement, boxElement.FormulaIF, new List<Type>
+        FormulaIf = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(boxElement, boxElement.FormulaIF, new List<Type>
         {
           typeof (MathChannelRef),
           typeof (ConditionSourceFunctionIFChannelRef),
           typeof (ConditionSourceFunctionTHENChannelRef),
           typeof (ConditionSourceFunctionOTHERChannelRef)
         }),
-        FormulaThen = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) boxElement, boxElement.FormulaTHEN, new List<Type>
+        FormulaThen = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(boxElement, boxElement.FormulaTHEN, new List<Type>
         {
           typeof (MathChannelRef),
           typeof (ConditionSourceFunctionIFChannelRef),
           typeof (ConditionSourceFunctionTHENChannelRef),
           typeof (ConditionSourceFunctionOTHERChannelRef)
         }),
-        FormulaOther = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) boxElement, boxElement.FormulaOTHER, new List<Type>
+        FormulaOther = MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(boxElement, boxElement.FormulaOTHER, new List<Type>
         {
           typeof (MathChannelRef),
           typeof (ConditionSourceFunctionIFChannelRef),
@@ -70,64 +70,64 @@ namespace RaceCon.Core.MathSourceModule
       this ConditionalSourceFunctionModel conditionalSourceFunctionModel,
       MathSourceContainer mathSourceContainer)
     {
-      ConditionalSourceFunction boxElement1 = new ConditionalSourceFunction();
-      boxElement1.Name = conditionalSourceFunctionModel.Name;
-      boxElement1.Description = conditionalSourceFunctionModel.Description;
+      ConditionalSourceFunction sourceFunction = new ConditionalSourceFunction();
+      sourceFunction.Name = conditionalSourceFunctionModel.Name;
+      sourceFunction.Description = conditionalSourceFunctionModel.Description;
       Platform parent = mathSourceContainer.getParent<Platform>();
       // Both output channels below are requested for this module id, so the physical and the
       // boolean output come from the same evaluation module.
-      int moduleId = boxElement1.getEvaluationModule(parent, null);
-      RaceCon.Common.ECC.BCOutput outputChannel1 = parent.getOutputChannel(moduleId, ChannelType.Physical, string.Empty, string.Empty);
-      PinChannelMsi boxElement2 = new PinChannelMsi(ChannelType.Physical, outputChannel1);
-      boxElement1.AddBoxElement(new BoxElement[1] { (BoxElement) boxElement2 }, false, -1);
-      RaceCon.Common.ECC.BCOutput outputChannel2 = parent.getOutputChannel(moduleId, ChannelType.Other, "_boolean", string.Empty);
+      int moduleId = sourceFunction.getEvaluationModule(parent, null);
+      RaceCon.Common.ECC.BCOutput physicalOutput = parent.getOutputChannel(moduleId, ChannelType.Physical, string.Empty, string.Empty);
+      PinChannelMsi physicalPin = new PinChannelMsi(ChannelType.Physical, physicalOutput);
+      sourceFunction.AddBoxElement(new BoxElement[1] { physicalPin }, false, -1);
+      RaceCon.Common.ECC.BCOutput booleanOutput = parent.getOutputChannel(moduleId, ChannelType.Other, "_boolean", string.Empty);
       // Without a boolean output channel no function is created and null is returned, even though
       // the physical output pin was already added to the discarded object.
-      if (outputChannel2 == null)
+      if (booleanOutput == null)
         return null;
-      PinChannelMsi pinChannelMsi = new PinChannelMsi(ChannelType.Other, outputChannel2);
-      boxElement1.AddBoxElement(new BoxElement[1] { (BoxElement) pinChannelMsi }, false, -1);
+      PinChannelMsi booleanPin = new PinChannelMsi(ChannelType.Other, booleanOutput);
+      sourceFunction.AddBoxElement(new BoxElement[1] { booleanPin }, false, -1);
       // The same channel list is used both to resolve formula references and to bind the reference
       // slots, so the ids found by parsing match the elements that get bound.
       List<BoxElement> availableInputChannels = parent.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, true, true, null);
       List<string> vehicleSourceChannelNames = MathSourceModelConverter.getVehicleSourceChannelNames(mathSourceContainer);
       Box box = (Box) parent.getBox();
-      List<MathSourceChannelModel> channelRefs1;
-      List<MathSourceChannelModel> channelRefs2;
-      List<MathSourceChannelModel> channelRefs3;
+      List<MathSourceChannelModel> ifChannelRefs;
+      List<MathSourceChannelModel> thenChannelRefs;
+      List<MathSourceChannelModel> otherChannelRefs;
       string errorMessage;
       MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         conditionalSourceFunctionModel.FormulaIf
-      }, out channelRefs1, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
-      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionIFChannelRef), boxElement1, availableInputChannels, channelRefs1);
+      }, out ifChannelRefs, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
+      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionIFChannelRef), sourceFunction, availableInputChannels, ifChannelRefs);
       MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         conditionalSourceFunctionModel.FormulaThen
-      }, out channelRefs2, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
-      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionTHENChannelRef), boxElement1, availableInputChannels, channelRefs2);
+      }, out thenChannelRefs, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
+      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionTHENChannelRef), sourceFunction, availableInputChannels, thenChannelRefs);
       MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         conditionalSourceFunctionModel.FormulaOther
-      }, out channelRefs3, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
-      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionOTHERChannelRef), boxElement1, availableInputChannels, channelRefs3);
+      }, out otherChannelRefs, vehicleSourceChannelNames, out errorMessage, availableInputChannels, box.MathConstants, true);
+      ConditionalSourceFunctionConverter.InitializeChannelReferences(typeof (ConditionSourceFunctionOTHERChannelRef), sourceFunction, availableInputChannels, otherChannelRefs);
       // Runs only after all three InitializeChannelReferences calls, so the IF, THEN and OTHER
       // references of each type are already children of the function when its hashtag pattern is
       // turned back into channel references.
-      boxElement1.FormulaIF = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs((PinLessMeasurementSource) boxElement1, conditionalSourceFunctionModel.FormulaIf, typeof (ConditionSourceFunctionIFChannelRef));
-      boxElement1.FormulaOTHER = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs((PinLessMeasurementSource) boxElement1, conditionalSourceFunctionModel.FormulaOther, typeof (ConditionSourceFunctionOTHERChannelRef));
-      boxElement1.FormulaTHEN = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs((PinLessMeasurementSource) boxElement1, conditionalSourceFunctionModel.FormulaThen, typeof (ConditionSourceFunctionTHENChannelRef));
-      boxElement1.DefaultValue = conditionalSourceFunctionModel.DefaultValue;
-      boxElement1.Factor = conditionalSourceFunctionModel.Factor;
-      boxElement1.ForceQuantization = conditionalSourceFunctionModel.ForceQuantization;
-      boxElement1.MathOutputType = conditionalSourceFunctionModel.MathOutputType;
-      boxElement1.MathRaster = conditionalSourceFunctionModel.MathRaster;
-      boxElement1.Min = conditionalSourceFunctionModel.Min;
-      boxElement1.Max = conditionalSourceFunctionModel.Max;
-      boxElement1.Offset = conditionalSourceFunctionModel.Offset;
-      boxElement1.Unit = conditionalSourceFunctionModel.Unit;
-      boxElement1.UnitGroup = conditionalSourceFunctionModel.UnitGroup;
-      return boxElement1;
+      sourceFunction.FormulaIF = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs(sourceFunction, conditionalSourceFunctionModel.FormulaIf, typeof (ConditionSourceFunctionIFChannelRef));
+      sourceFunction.FormulaOTHER = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs(sourceFunction, conditionalSourceFunctionModel.FormulaOther, typeof (ConditionSourceFunctionOTHERChannelRef));
+      sourceFunction.FormulaTHEN = MathSourceModelConverter.ReplaceHashtagPatternToMathChannelRefs(sourceFunction, conditionalSourceFunctionModel.FormulaThen, typeof (ConditionSourceFunctionTHENChannelRef));
+      sourceFunction.DefaultValue = conditionalSourceFunctionModel.DefaultValue;
+      sourceFunction.Factor = conditionalSourceFunctionModel.Factor;
+      sourceFunction.ForceQuantization = conditionalSourceFunctionModel.ForceQuantization;
+      sourceFunction.MathOutputType = conditionalSourceFunctionModel.MathOutputType;
+      sourceFunction.MathRaster = conditionalSourceFunctionModel.MathRaster;
+      sourceFunction.Min = conditionalSourceFunctionModel.Min;
+      sourceFunction.Max = conditionalSourceFunctionModel.Max;
+      sourceFunction.Offset = conditionalSourceFunctionModel.Offset;
+      sourceFunction.Unit = conditionalSourceFunctionModel.Unit;
+      sourceFunction.UnitGroup = conditionalSourceFunctionModel.UnitGroup;
+      return sourceFunction;
     }
 
     public static void InitializeChannelReferences(
@@ -149,10 +149,10 @@ namespace RaceCon.Core.MathSourceModule
           -1
         }) as BaseChannelRef;
         boxElement.Id = BoxElement.getNewId();
-        boxElement.Parent = (BoxElement) src;
+        boxElement.Parent = src;
         if (channelRefs.Count > index)
-          boxElement.Channel = boxModelChannels.Find((Predicate<BoxElement>) (x => x.Id.Id == channelRefs[index].BoxModelId)) as Channel;
-        src.AddBoxElement(new BoxElement[1] { (BoxElement) boxElement }, false, -1);
+          boxElement.Channel = boxModelChannels.Find(x => x.Id.Id == channelRefs[index].BoxModelId) as Channel;
+        src.AddBoxElement(new BoxElement[1] { boxElement }, false, -1);
       }
     }
 
@@ -171,16 +171,16 @@ namespace RaceCon.Core.MathSourceModule
       // Only a differing name is recorded. Each command keeps the old and new value so it can be
       // undone.
       if (sourceModel.Name != conditionalSourceFunctionOld.Name)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "Name", (object) conditionalSourceFunctionOld.Name, (object) sourceModel.Name, (string) null));
-      Platform parent1 = conditionalSourceFunctionOld.getDevice() as Platform;
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "Name", conditionalSourceFunctionOld.Name, sourceModel.Name));
+      Platform platform = conditionalSourceFunctionOld.getDevice() as Platform;
       // The channel lookup here passes true as the second flag, the same as in creation, while the
       // dialog's channel list passes false.
-      List<BoxElement> availableInputChannels = parent1.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, true, true, null);
+      List<BoxElement> availableInputChannels = platform.getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, true, true, null);
       List<string> vehicleSourceChannelNames = MathSourceModelConverter.getVehicleSourceChannelNames(conditionalSourceFunctionOld.getParent<MathSourceContainer>());
-      List<ConditionSourceFunctionIFChannelRef> directBoxElementList1 = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionIFChannelRef>();
+      List<ConditionSourceFunctionIFChannelRef> ifRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionIFChannelRef>();
       // Normalises the indexes of the existing IF references before they are read by position, so
       // slot i lines up with the i-th channel in the parsed formula.
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) directBoxElementList1);
+      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) ifRefs);
       // If the new IF formula cannot be parsed, nothing is recorded for this branch: the formula
       // text and its channel slots keep their old values. The THEN and OTHER branches below follow
       // the same rule.
@@ -191,107 +191,107 @@ namespace RaceCon.Core.MathSourceModule
       {
         // Compares against the stored formula turned into hashtag form with only IF references
         // resolved. A text that reads the same after that conversion records no command.
-        if (sourceModel.FormulaIf != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaIF, typeof (ConditionSourceFunctionIFChannelRef)))
-          commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "FormulaIF", (object) conditionalSourceFunctionOld.FormulaIF, (object) sourceModel.FormulaIf, (string) null));
+        if (sourceModel.FormulaIf != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaIF, typeof (ConditionSourceFunctionIFChannelRef)))
+          commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "FormulaIF", conditionalSourceFunctionOld.FormulaIF, sourceModel.FormulaIf));
         // Walks the four fixed slots. A slot past the referenced count is cleared only if it
         // currently holds a channel, and a slot in range changes only when the resolved channel is
         // a different object.
         for (int i = 0; i < 4; ++i)
         {
-          ConditionSourceFunctionIFChannelRef refObj = directBoxElementList1[i];
+          ConditionSourceFunctionIFChannelRef refObj = ifRefs[i];
           if (i >= channelRefs.Count)
           {
             if (refObj.Channel != null)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) null, (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, null));
           }
           else
           {
             MathSourceChannelModel item = channelRefs[i];
             // If the id is not among the available input channels, Find yields null, so the slot
             // is set to no channel.
-            BoxElement boxElement = availableInputChannels.Find((Predicate<BoxElement>) (x => x.Id.Id == item.BoxModelId));
+            BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
             if ((object) refObj.Channel != (object) boxElement)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) (boxElement as Channel), (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
       }
-      List<ConditionSourceFunctionTHENChannelRef> directBoxElementList2 = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionTHENChannelRef>();
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) directBoxElementList2);
+      List<ConditionSourceFunctionTHENChannelRef> thenRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionTHENChannelRef>();
+      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) thenRefs);
       if (MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         sourceModel.FormulaThen
       }, out channelRefs, vehicleSourceChannelNames, out errorMessage, availableInputChannels, constants, true))
       {
-        if (sourceModel.FormulaThen != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaTHEN, typeof (ConditionSourceFunctionTHENChannelRef)))
-          commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "FormulaTHEN", (object) conditionalSourceFunctionOld.FormulaTHEN, (object) sourceModel.FormulaThen, (string) null));
+        if (sourceModel.FormulaThen != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaTHEN, typeof (ConditionSourceFunctionTHENChannelRef)))
+          commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "FormulaTHEN", conditionalSourceFunctionOld.FormulaTHEN, sourceModel.FormulaThen));
         for (int i = 0; i < 4; ++i)
         {
-          ConditionSourceFunctionTHENChannelRef refObj = directBoxElementList2[i];
+          ConditionSourceFunctionTHENChannelRef refObj = thenRefs[i];
           if (i >= channelRefs.Count)
           {
             if (refObj.Channel != null)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) null, (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, null));
           }
           else
           {
             MathSourceChannelModel item = channelRefs[i];
-            BoxElement boxElement = availableInputChannels.Find((Predicate<BoxElement>) (x => x.Id.Id == item.BoxModelId));
+            BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
             if ((object) refObj.Channel != (object) boxElement)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) (boxElement as Channel), (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
       }
-      List<ConditionSourceFunctionOTHERChannelRef> directBoxElementList3 = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionOTHERChannelRef>();
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) directBoxElementList3);
+      List<ConditionSourceFunctionOTHERChannelRef> otherRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionOTHERChannelRef>();
+      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) otherRefs);
       if (MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         sourceModel.FormulaOther
       }, out channelRefs, vehicleSourceChannelNames, out errorMessage, availableInputChannels, constants, true))
       {
-        if (sourceModel.FormulaOther != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern((PinLessMeasurementSource) conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaOTHER, typeof (ConditionSourceFunctionOTHERChannelRef)))
-          commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "FormulaOTHER", (object) conditionalSourceFunctionOld.FormulaOTHER, (object) sourceModel.FormulaOther, (string) null));
+        if (sourceModel.FormulaOther != MathSourceModelConverter.ReplaceMathChannelRefsToHashtagPattern(conditionalSourceFunctionOld, conditionalSourceFunctionOld.FormulaOTHER, typeof (ConditionSourceFunctionOTHERChannelRef)))
+          commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "FormulaOTHER", conditionalSourceFunctionOld.FormulaOTHER, sourceModel.FormulaOther));
         for (int i = 0; i < 4; ++i)
         {
-          ConditionSourceFunctionOTHERChannelRef refObj = directBoxElementList3[i];
+          ConditionSourceFunctionOTHERChannelRef refObj = otherRefs[i];
           if (i >= channelRefs.Count)
           {
             if (refObj.Channel != null)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) null, (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, null));
           }
           else
           {
             MathSourceChannelModel item = channelRefs[i];
-            BoxElement boxElement = availableInputChannels.Find((Predicate<BoxElement>) (x => x.Id.Id == item.BoxModelId));
+            BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
             if ((object) refObj.Channel != (object) boxElement)
-              commandList.Add((ICmd) new CmdValueChanged((BoxElement) refObj, "Channel", (object) refObj.Channel, (object) (boxElement as Channel), (string) null));
+              commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
       }
       // Doubles count as changed on any difference above double.Epsilon, so for example 1.0
       // against 1.0000001 records a command.
       if (Math.Abs(sourceModel.DefaultValue - conditionalSourceFunctionOld.DefaultValue) > double.Epsilon)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "DefaultValue", (object) conditionalSourceFunctionOld.DefaultValue, (object) sourceModel.DefaultValue, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "DefaultValue", conditionalSourceFunctionOld.DefaultValue, sourceModel.DefaultValue));
       if (Math.Abs(sourceModel.Min - conditionalSourceFunctionOld.Min) > double.Epsilon)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "Min", (object) conditionalSourceFunctionOld.Min, (object) sourceModel.Min, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "Min", conditionalSourceFunctionOld.Min, sourceModel.Min));
       if (Math.Abs(sourceModel.Max - conditionalSourceFunctionOld.Max) > double.Epsilon)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "Max", (object) conditionalSourceFunctionOld.Max, (object) sourceModel.Max, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "Max", conditionalSourceFunctionOld.Max, sourceModel.Max));
       if (sourceModel.ForceQuantization != conditionalSourceFunctionOld.ForceQuantization)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "ForceQuantization", (object) conditionalSourceFunctionOld.ForceQuantization, (object) sourceModel.ForceQuantization, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "ForceQuantization", conditionalSourceFunctionOld.ForceQuantization, sourceModel.ForceQuantization));
       if (Math.Abs(sourceModel.Factor - conditionalSourceFunctionOld.Factor) > double.Epsilon)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "Factor", (object) conditionalSourceFunctionOld.Factor, (object) sourceModel.Factor, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "Factor", conditionalSourceFunctionOld.Factor, sourceModel.Factor));
       if (Math.Abs(sourceModel.Offset - conditionalSourceFunctionOld.Offset) > double.Epsilon)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "Offset", (object) conditionalSourceFunctionOld.Offset, (object) sourceModel.Offset, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "Offset", conditionalSourceFunctionOld.Offset, sourceModel.Offset));
       if (sourceModel.MathOutputType != conditionalSourceFunctionOld.MathOutputType)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "MathOutputType", (object) conditionalSourceFunctionOld.MathOutputType, (object) sourceModel.MathOutputType, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "MathOutputType", conditionalSourceFunctionOld.MathOutputType, sourceModel.MathOutputType));
       if (sourceModel.MathRaster != conditionalSourceFunctionOld.MathRaster)
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "MathRaster", (object) conditionalSourceFunctionOld.MathRaster, (object) sourceModel.MathRaster, (string) null));
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "MathRaster", conditionalSourceFunctionOld.MathRaster, sourceModel.MathRaster));
       // object.Equals treats two null unit groups as equal and does not throw when one side is
       // null.
-      if (!object.Equals((object) conditionalSourceFunctionOld.UnitGroup, (object) sourceModel.UnitGroup))
-        commandList.Add((ICmd) new CmdValueChanged((BoxElement) conditionalSourceFunctionOld, "UnitGroup", (object) conditionalSourceFunctionOld.UnitGroup, (object) sourceModel.UnitGroup, (string) null));
+      if (!object.Equals(conditionalSourceFunctionOld.UnitGroup, sourceModel.UnitGroup))
+        commandList.Add(new CmdValueChanged(conditionalSourceFunctionOld, "UnitGroup", conditionalSourceFunctionOld.UnitGroup, sourceModel.UnitGroup));
       // Unit is handled last and only when it differs. HandleUnitChanged appends its own commands
       // to the same list.
-      if (object.Equals((object) conditionalSourceFunctionOld.Unit, (object) sourceModel.Unit))
+      if (object.Equals(conditionalSourceFunctionOld.Unit, sourceModel.Unit))
         return;
       MathSourceModelConverter.HandleUnitChanged(conditionalSourceFunctionOld, sourceModel.Unit, commandList);
     }
@@ -309,7 +309,7 @@ namespace RaceCon.Core.MathSourceModule
         dlg.HeaderImage = new ConditionalSourceFunction().getImageSmall3D();
         // Any result other than OK returns null and leaves commandList untouched.
         if (DialogUtils.RunDialog<ConditionalFunctionSourceDlg>((Func<ConditionalFunctionSourceDlg>) (() => dlg), (Action<DialogResult, ConditionalFunctionSourceDlg>) ((_1, _2) =>{}), TaskDialog.TopmostFormHandle) != DialogResult.OK)
-          return (ConditionalSourceFunction) null;
+          return null;
         ConditionalSourceFunction conditionalSourceFunction;
         // A new function is returned unattached, and the caller adds it. An existing function is
         // returned as the same instance, and its edits exist only as commands in commandList, not
