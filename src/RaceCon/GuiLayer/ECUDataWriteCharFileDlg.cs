@@ -52,15 +52,15 @@ namespace RaceCon.GuiLayer
       this.mEcu = ecu;
       this.mA2LAxisPtsDict = a2lAxisPtsDict;
       this.mExecutionFromMacro = executionFromMacro;
-      this.Text = string.Format(Resources.strWriteFileToECU, (object) ecu.Name);
+      this.Text = string.Format(Resources.strWriteFileToECU, ecu.Name);
       this.HeaderImage = ecu.getImageSmall3D();
-      this.HeaderText = string.Format(Resources.strWriteFileToECUHdr, (object) Path.GetFileName(fileName), (object) ecu.Name);
+      this.HeaderText = string.Format(Resources.strWriteFileToECUHdr, Path.GetFileName(fileName), ecu.Name);
       if (this.mEcu.ActivePage == DevicePage.Reference)
       {
         if (this.mEcu.SwitchToWorkPage().IsSuccess)
           this.mSwitchedToWorkpage = true;
         else
-          this.characteristics = (IEnumerable<BaseValue>) Array.Empty<BaseValue>();
+          this.characteristics = Array.Empty<BaseValue>();
       }
       if (executionFromMacro)
         return;
@@ -93,7 +93,7 @@ namespace RaceCon.GuiLayer
     /// </summary>
     internal void downloadSync(out List<string> messages)
     {
-      this.bgwDownload_DoWork((object) this, (DoWorkEventArgs) null);
+      this.bgwDownload_DoWork(this, null);
       messages = this.mMessages;
     }
 
@@ -101,7 +101,7 @@ namespace RaceCon.GuiLayer
     {
       if (this.mExecutionFromMacro)
         this.mMessages.Add(message);
-      MessageModel.AddLogMessage(LogLevel.Warning, message, (BoxElement) this.mEcu, false);
+      MessageModel.AddLogMessage(LogLevel.Warning, message, this.mEcu, false);
     }
 
     private void bgwDownload_DoWork(object sender, DoWorkEventArgs e)
@@ -117,14 +117,14 @@ namespace RaceCon.GuiLayer
           if (this.bgwDownload.CancellationPending)
             return;
           if (this.Visible)
-            this.bgwDownload.ReportProgress((int) ((double) index * 100.0 / (double) count), (object) index);
+            this.bgwDownload.ReportProgress((int) ((double) index * 100.0 / (double) count), index);
           ++index;
           Ecu.CharValueState state = value.FirstErrorState;
-          if (state == default (Ecu.CharValueState) && !value.IsValueValid)
+          if (state == Ecu.CharValueState.Valid && !value.IsValueValid)
             state = Ecu.CharValueState.InvalidValue;
           if ((int) state > 5 && state != Ecu.CharValueState.ValueNotFound)
           {
-            this.reportWarning(string.Format(Resources.strImportCharSkippedValue, (object) value.Name, (object) EnumDesc.GetDescription((Enum) state)));
+            this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription((Enum) state)));
             continue;
           }
           CharacteristicECUBase characteristic = this.mEcu.ChildElements.find<CharacteristicECUBase>(value.Name, true);
@@ -135,11 +135,11 @@ namespace RaceCon.GuiLayer
             {
               if (value.Type != CharFileValueType.AxisPts)
               {
-                this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, (object) value.Name));
+                this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, value.Name));
               }
               else if (axisPts.Readonly)
               {
-                MessageModel.AddLogMessage(LogLevel.Warning, string.Format(Resources.strErrorValueReadonlyMsg, (object) value.Name), (BoxElement) this.mEcu, false);
+                MessageModel.AddLogMessage(LogLevel.Warning, string.Format(Resources.strErrorValueReadonlyMsg, value.Name), this.mEcu, false);
               }
               else
               {
@@ -152,7 +152,7 @@ namespace RaceCon.GuiLayer
             }
             else if (state == Ecu.CharValueState.ValueNotFound)
             {
-              this.reportWarning(string.Format(Resources.strImportCharSkippedValue, (object) value.Name, (object) EnumDesc.GetDescription((Enum) state)));
+              this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription((Enum) state)));
             }
             continue;
           }
@@ -177,12 +177,12 @@ namespace RaceCon.GuiLayer
           }
           if (!typeMatches)
           {
-            this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, (object) value.Name));
+            this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, value.Name));
             continue;
           }
           if (characteristic.isReadOnly())
           {
-            this.reportWarning(string.Format(Resources.strErrorValueReadonlyMsg, (object) value.Name));
+            this.reportWarning(string.Format(Resources.strErrorValueReadonlyMsg, value.Name));
             continue;
           }
           A2LCompuMethod compuMethod = characteristic.getA2LCompuMethod();
@@ -215,10 +215,10 @@ namespace RaceCon.GuiLayer
               characteristic.ValueWP.setAxisPtsValue(ValueObjectFormat.Physical, ValueRequestType.YAxis, CharacteristicValue.convertToDouble(mapYAxis.RefCompuMethod, map.YAxis), map.YAxis.Length);
               break;
             default:
-              this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, (object) value.Name));
+              this.reportWarning(string.Format(Resources.strTypeDoesntFitMsg, value.Name));
               continue;
           }
-          characteristicsUpdated.AppendLine(string.Format("  • {0}", (object) characteristic));
+          characteristicsUpdated.AppendLine(string.Format("  • {0}", characteristic));
           ++this.mValuesWritten;
           if (this.mEcu.WriteCharacteristicsToECUAtParFileImport() && this.mEcu.ConnectionState == ConnectionState.Connected)
             characteristic.write2ECU(null);
@@ -226,15 +226,15 @@ namespace RaceCon.GuiLayer
       }
       catch (Exception ex)
       {
-        MessageModel.AddLogMessage(LogLevel.Error, Resources.strWriteCharErrorMsg, (BoxElement) this.mEcu, false);
-        RcLogger.Error((object) this, (object) Resources.strWriteCharErrorMsg, ex);
+        MessageModel.AddLogMessage(LogLevel.Error, Resources.strWriteCharErrorMsg, this.mEcu, false);
+        RcLogger.Error(this, Resources.strWriteCharErrorMsg, ex);
       }
       finally
       {
         this.CharacteristicsUpdated = characteristicsUpdated.ToString();
         this.AxisPointsUpdated = axisPointsUpdated.ToString();
         if (this.Visible)
-          this.bgwDownload.ReportProgress(100, (object) count);
+          this.bgwDownload.ReportProgress(100, count);
       }
     }
 
@@ -242,7 +242,7 @@ namespace RaceCon.GuiLayer
     {
       if (this.bgwDownload.CancellationPending)
         return;
-      this.lblCharacteristicCount.Text = string.Format("{0} of {1}", (object) this.mValuesWritten, (object) this.characteristics.Count<BaseValue>());
+      this.lblCharacteristicCount.Text = string.Format("{0} of {1}", this.mValuesWritten, this.characteristics.Count<BaseValue>());
       this.pgDownload.Value = e.ProgressPercentage;
     }
 
@@ -287,15 +287,15 @@ namespace RaceCon.GuiLayer
       this.AutoScaleDimensions = new SizeF(6f, 13f);
       this.Buttons = DialogForm.ButtonsType.Close;
       this.ClientSize = new Size(525, 197);
-      this.Controls.Add((Control) this.lblCharacteristicCount);
-      this.Controls.Add((Control) label1);
-      this.Controls.Add((Control) this.pgDownload);
+      this.Controls.Add(this.lblCharacteristicCount);
+      this.Controls.Add(label1);
+      this.Controls.Add(this.pgDownload);
       this.DescriptionText = "Please wait while characteristics are being sent.";
       this.MinimumSize = new Size(533, 231);
       this.Name = nameof (ECUDataWriteCharFileDlg);
-      this.Controls.SetChildIndex((Control) this.pgDownload, 0);
-      this.Controls.SetChildIndex((Control) label1, 0);
-      this.Controls.SetChildIndex((Control) this.lblCharacteristicCount, 0);
+      this.Controls.SetChildIndex(this.pgDownload, 0);
+      this.Controls.SetChildIndex(label1, 0);
+      this.Controls.SetChildIndex(this.lblCharacteristicCount, 0);
       this.ResumeLayout(false);
       this.PerformLayout();
     }
