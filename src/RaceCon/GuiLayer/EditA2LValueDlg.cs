@@ -245,25 +245,25 @@ namespace RaceCon.GuiLayer
             }
 
             // Modify an existing element
-            BoxElement e2 = (BoxElement)Element;
+            BoxElement boxElement = (BoxElement)Element;
             // Each changed property becomes one command, and all of them are pushed as a single
             // undo step.
             var cmds = new List<ICmd>();     // Command for undo/redo
 
             // general
-            if (Element.Address != Address) { cmds.Add(new CmdValueChanged(e2, "Address", Element.Address, Address)); } // update on model
-            if (Element.Name != Name) { cmds.Add(new CmdValueChanged(e2, "Name", Element.Name, Name)); }
-            if (Element.DataType != DataType) { cmds.Add(new CmdValueChanged(e2, "DataType", Element.DataType, DataType)); }
-            if (Element.Description != Description) { cmds.Add(new CmdValueChanged(e2, "Description", Element.Description, Description)); }
+            if (Element.Address != Address) { cmds.Add(new CmdValueChanged(boxElement, "Address", Element.Address, Address)); } // update on model
+            if (Element.Name != Name) { cmds.Add(new CmdValueChanged(boxElement, "Name", Element.Name, Name)); }
+            if (Element.DataType != DataType) { cmds.Add(new CmdValueChanged(boxElement, "DataType", Element.DataType, DataType)); }
+            if (Element.Description != Description) { cmds.Add(new CmdValueChanged(boxElement, "Description", Element.Description, Description)); }
 
             // conversion properties
-            if (Element.UnitGroup != UnitGroup) { cmds.Add(new CmdValueChanged(e2, "UnitGroup", Element.UnitGroup, UnitGroup)); }
-            if (Element.Unit != Unit) { cmds.Add(new CmdValueChanged(e2, "Unit", Element.Unit, Unit)); }
-            if (Element.Format != Format) { cmds.Add(new CmdValueChanged(e2, "Format", Element.Format, Format)); }
-            if (Element.Min != Min) { cmds.Add(new CmdValueChanged(e2, "Min", Element.Min, Min)); }
-            if (Element.Max != Max) { cmds.Add(new CmdValueChanged(e2, "Max", Element.Max, Max)); }
-            if (Element.Factor != Factor) { cmds.Add(new CmdValueChanged(e2, "Factor", Element.Factor, Factor)); }
-            if (Element.Offset != Offset) { cmds.Add(new CmdValueChanged(e2, "Offset", Element.Offset, Offset)); }
+            if (Element.UnitGroup != UnitGroup) { cmds.Add(new CmdValueChanged(boxElement, "UnitGroup", Element.UnitGroup, UnitGroup)); }
+            if (Element.Unit != Unit) { cmds.Add(new CmdValueChanged(boxElement, "Unit", Element.Unit, Unit)); }
+            if (Element.Format != Format) { cmds.Add(new CmdValueChanged(boxElement, "Format", Element.Format, Format)); }
+            if (Element.Min != Min) { cmds.Add(new CmdValueChanged(boxElement, "Min", Element.Min, Min)); }
+            if (Element.Max != Max) { cmds.Add(new CmdValueChanged(boxElement, "Max", Element.Max, Max)); }
+            if (Element.Factor != Factor) { cmds.Add(new CmdValueChanged(boxElement, "Factor", Element.Factor, Factor)); }
+            if (Element.Offset != Offset) { cmds.Add(new CmdValueChanged(boxElement, "Offset", Element.Offset, Offset)); }
 
             // Nothing is pushed when no property changed, so an unchanged OK leaves the undo stack
             // as it was.
