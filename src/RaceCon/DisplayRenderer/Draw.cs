@@ -921,18 +921,18 @@ namespace RaceCon.DisplayRenderer
             {
                 BarTick tick = tickList[z];
 
-                double value2 = display_factor * tick.Value + display_offset;
+                double tickPosition = display_factor * tick.Value + display_offset;
 
                 int iStepAndValue;
 
                 if(isHorizontal)
                 {
-                    Bound(ref value2,
+                    Bound(ref tickPosition,
                         clientRect.Left,
                         clientRect.Right);
 
                     int txtWidth = (int)Round(scaleFont.GetTextWidth(tick.ValueText, factor));
-                    iStepAndValue = (int)Round(value2);
+                    iStepAndValue = (int)Round(tickPosition);
 
                     // Horizontal labels are centred on their tick and sit at the top of the rect.
                     scalePos[z] = new Point(
@@ -941,11 +941,11 @@ namespace RaceCon.DisplayRenderer
                 }
                 else
                 {
-                    Bound(ref value2,
+                    Bound(ref tickPosition,
                         clientRect.Top,
                         clientRect.Bottom);
                     int txtHeight = (int)Round(scaleFont.GetTextHeight(tick.ValueText, factor));
-                    iStepAndValue = (int)Round(value2);
+                    iStepAndValue = (int)Round(tickPosition);
 
                     // Vertical labels sit right of the bar, centred on the tick height.
                     scalePos[z] = new Point(
