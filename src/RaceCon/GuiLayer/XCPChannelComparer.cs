@@ -49,16 +49,16 @@ namespace RaceCon.GuiLayer
                     comparisonBase = x.SortByElement(y);
                     break;
                 case (int)VarColumnsXCP.WORD_LENGTH:
-                    var length01 = x.getDataWidthInBytes();
-                    var length02 = y.getDataWidthInBytes();
+                    var xLength = x.getDataWidthInBytes();
+                    var yLength = y.getDataWidthInBytes();
                     // The sizes are compared directly instead of subtracted, so the result is
                     // always -1, 0 or 1.
-                    comparisonBase = (length01 < length02) ? -1 : ((length01 > length02) ? 1 : 0);
+                    comparisonBase = (xLength < yLength) ? -1 : ((xLength > yLength) ? 1 : 0);
                     break;
                 case (int)VarColumnsXCP.RASTER:
-                    var rater01 = x.Rate;
-                    var rater02 = y.Rate;
-                    comparisonBase = (rater01 < rater02) ? -1 : ((rater01 > rater02) ? 1 : 0);
+                    var xRate = x.Rate;
+                    var yRate = y.Rate;
+                    comparisonBase = (xRate < yRate) ? -1 : ((xRate > yRate) ? 1 : 0);
                     break;
                 case (int)VarColumnsXCP.TIMEOUT:
                     // The timeout is compared as text with an ordinal compare, not as a number, so
@@ -68,8 +68,8 @@ namespace RaceCon.GuiLayer
                 case (int)VarColumnsXCP.DEFAULT_VALUE:
                     // A data type not listed below leaves the value at 0, so such channels tie
                     // with each other and fall back to name order.
-                    UInt64 val01 = 0;
-                    UInt64 val02 = 0;
+                    UInt64 xValue = 0;
+                    UInt64 yValue = 0;
 
                     var channelDataType1 = x.DataType;
                     // Each default value is narrowed to the channel's width and then held as an
@@ -78,28 +78,28 @@ namespace RaceCon.GuiLayer
                     switch(channelDataType1)
                     {
                         case RaceCon.A2L.DataTypes.SBYTE:
-                            val01 = (byte)x.DefaultValue;
+                            xValue = (byte)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.BYTE:
-                            val01 = (byte)x.DefaultValue;
+                            xValue = (byte)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.SWORD:
-                            val01 = (UInt16)x.DefaultValue;
+                            xValue = (UInt16)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.WORD:
-                            val01 = (UInt16)x.DefaultValue;
+                            xValue = (UInt16)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.SLONG:
-                            val01 = (UInt32)x.DefaultValue;
+                            xValue = (UInt32)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.LONG:
-                            val01 = (UInt32)x.DefaultValue;
+                            xValue = (UInt32)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.FLOAT32:
-                            val01 = (UInt32)x.DefaultValue;
+                            xValue = (UInt32)x.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.FLOAT64:
-                            val01 = (UInt64)x.DefaultValue;
+                            xValue = (UInt64)x.DefaultValue;
                             break;
                     }
 
@@ -109,32 +109,32 @@ namespace RaceCon.GuiLayer
                     switch (channelDataType2)
                     {
                         case RaceCon.A2L.DataTypes.SBYTE:
-                            val02 = (byte)y.DefaultValue;
+                            yValue = (byte)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.BYTE:
-                            val02 = (byte)y.DefaultValue;
+                            yValue = (byte)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.SWORD:
-                            val02 = (UInt16)y.DefaultValue;
+                            yValue = (UInt16)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.WORD:
-                            val02 = (UInt16)y.DefaultValue;
+                            yValue = (UInt16)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.SLONG:
-                            val02 = (UInt32)y.DefaultValue;
+                            yValue = (UInt32)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.LONG:
-                            val02 = (UInt32)y.DefaultValue;
+                            yValue = (UInt32)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.FLOAT32:
-                            val02 = (UInt32)y.DefaultValue;
+                            yValue = (UInt32)y.DefaultValue;
                             break;
                         case RaceCon.A2L.DataTypes.FLOAT64:
-                            val02 = (UInt64)y.DefaultValue;
+                            yValue = (UInt64)y.DefaultValue;
                             break;
                     }
 
-                    comparisonBase = (val01 < val02) ? -1 : ((val01 > val02) ? 1 : 0);
+                    comparisonBase = (xValue < yValue) ? -1 : ((xValue > yValue) ? 1 : 0);
                     break;
                 case (int)VarColumnsXCP.DESCRIPTION:
                     comparisonBase = string.Compare(x.Description, y.Description, StringComparison.Ordinal);
