@@ -169,21 +169,21 @@ namespace RaceCon.GuiLayer
                 return;
 
             // Check upper limit changes.
-            bool changed = false;
+            bool upperChanged = false;
             // A later check runs only while no change has been found, so the first difference
             // decides.
             if(mElement.UseUpperLimit != mClonedElement.UseUpperLimit ||
                 mElement.UpperLimitDeco.Limit != mClonedElement.UpperLimitDeco.Limit)
-                changed = true;
+                upperChanged = true;
 
-            if(!changed && mElement.UpperLimitDeco.hyst != mClonedElement.UpperLimitDeco.hyst)
-                changed = true;
+            if(!upperChanged && mElement.UpperLimitDeco.hyst != mClonedElement.UpperLimitDeco.hyst)
+                upperChanged = true;
 
             // Colour edits are tracked by the colour control itself, not by the comparisons above.
-            if(!changed && upperColorCtrl.isElementChanged())
-                changed = true;
+            if(!upperChanged && upperColorCtrl.isElementChanged())
+                upperChanged = true;
 
-            if(changed)
+            if(upperChanged)
             {
                 if(revertChanges)
                 {
@@ -200,18 +200,18 @@ namespace RaceCon.GuiLayer
             }
 
             // Check lower limit changes.
-            bool changed1 = false;
+            bool lowerChanged = false;
             if(mElement.UseLowerLimit != mClonedElement.UseLowerLimit ||
                 mElement.LowerLimitDeco.Limit != mClonedElement.LowerLimitDeco.Limit)
-                changed1 = true;
+                lowerChanged = true;
 
-            if(!changed1 && mElement.LowerLimitDeco.hyst != mClonedElement.LowerLimitDeco.hyst)
-                changed1 = true;
+            if(!lowerChanged && mElement.LowerLimitDeco.hyst != mClonedElement.LowerLimitDeco.hyst)
+                lowerChanged = true;
 
-            if(!changed1 && lowerColorCtrl.isElementChanged())
-                changed1 = true;
+            if(!lowerChanged && lowerColorCtrl.isElementChanged())
+                lowerChanged = true;
 
-            if(changed1)
+            if(lowerChanged)
             {
                 if(revertChanges)
                 {
