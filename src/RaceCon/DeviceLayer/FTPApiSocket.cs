@@ -1347,10 +1347,10 @@ namespace RaceCon.DeviceLayer
         /// </summary>
         void IRemoteFileService.Connection.CloneExtract(SafeZipFile archive, Action<int, CloneStatus> progressReportCallback)
         {
-            var filesToDownload0 = GetFileCountRecursive("cfg:/");
-            var filesToDownload1 = GetFileCountRecursive("c:/psts/upload");
-            var filesToDownload2 = GetFileCountRecursive("apps:/");
-            var filesToDownload = filesToDownload0 + filesToDownload1 + filesToDownload2;
+            var cfgFileCount = GetFileCountRecursive("cfg:/");
+            var uploadFileCount = GetFileCountRecursive("c:/psts/upload");
+            var appsFileCount = GetFileCountRecursive("apps:/");
+            var filesToDownload = cfgFileCount + uploadFileCount + appsFileCount;
             var filesCountAlreadyDownloaded = 0;
             DownloadRecursive("cfg:/", "", archive, filesToDownload, ref filesCountAlreadyDownloaded);
             DownloadRecursive("c:/", "psts/upload", archive, filesToDownload, ref filesCountAlreadyDownloaded, true);
