@@ -107,7 +107,7 @@ namespace RaceCon.GuiLayer
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.BackColor = System.Drawing.SystemColors.Control;
-      this.Buttons = (DialogForm.ButtonsType)4099;
+      this.Buttons = DialogForm.ButtonsType.OkCancelHelp;
       this.ClientSize = new System.Drawing.Size(550, 407);
       this.DescriptionText = "Perform a firmware update of a device.";
       this.DisabledButtons = true;
