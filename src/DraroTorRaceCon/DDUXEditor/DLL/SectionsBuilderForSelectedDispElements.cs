@@ -254,8 +254,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL
                                         }
 
                                         removeEntry = e;
-                                        var entry1 = entry;
-                                        listOfEntry.Add(entry1);
+                                        listOfEntry.Add(entry);
                                         newRow.Entries = listOfEntry;
                                     }
 
