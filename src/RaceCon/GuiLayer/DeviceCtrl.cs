@@ -186,8 +186,8 @@ namespace RaceCon.GuiLayer
                         }
                     }
 
-                    Platform p2 = platform as Platform;
-                    if(p2 != null && p2.SupportsTimeMaster && Object.Equals(platform, vehicle.SystemLogger))
+                    Platform platformDevice = platform as Platform;
+                    if(platformDevice != null && platformDevice.SupportsTimeMaster && Object.Equals(platform, vehicle.SystemLogger))
                     {
                         sbText.AppendLine(App.Properties.Resources.strUsedAsTimeMaster);
                     }
@@ -324,19 +324,19 @@ namespace RaceCon.GuiLayer
             {
                 // The hatched area is inset by 1 px, or by 2 px when selected, so the selection
                 // rectangle drawn above stays visible around it.
-                var r2 = r;
+                var milRect = r;
                 if (mSelected)
                 {
-                    r2.Inflate(-1, -1);
+                    milRect.Inflate(-1, -1);
                 }
-                r2.Inflate(-1, -1);
+                milRect.Inflate(-1, -1);
                 using (Brush b = new HatchBrush(HatchStyle.BackwardDiagonal, Color.Orange, devStateColor))
                 {
-                    e.Graphics.FillRectangle(b, r2);
+                    e.Graphics.FillRectangle(b, milRect);
                 }
                 using (Pen p = new Pen(Color.Orange, 2))
                 {
-                    e.Graphics.DrawRectangle(p, r2);
+                    e.Graphics.DrawRectangle(p, milRect);
                 }
             }
 
