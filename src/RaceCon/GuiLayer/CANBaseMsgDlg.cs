@@ -477,10 +477,10 @@ namespace RaceCon.GuiLayer
 
          var iconRect = rect;
          iconRect.Width = rect.Height;
-         var rect2 = iconRect;
-         rect2.Inflate(-3, -3);
-         rect2.Offset(1, 1);
-         e.Graphics.FillEllipse(ctrlMsg.GetBrush(signal), rect2);
+         var dotRect = iconRect;
+         dotRect.Inflate(-3, -3);
+         dotRect.Offset(1, 1);
+         e.Graphics.FillEllipse(ctrlMsg.GetBrush(signal), dotRect);
 
          iconRect.Offset(rect.Height, 0);
          rect.Offset(rect.Height, 0);
