@@ -695,11 +695,11 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views.Dynamic
 			{
 				if (currentDisplayedElements[i].TryGetValue(entry.MxaParam, out ElementPropertyBase rect))
 				{
-					var rect2 = (RectangleType)rect.GetValue;
-					x = new Number(rect2.X.Value, x.IsValid && defaultRect.X.Equals(rect2.X));
-					y = new Number(rect2.Y.Value, y.IsValid && defaultRect.Y.Equals(rect2.Y));
-					width = new Number(rect2.Width.Value, width.IsValid && defaultRect.Width.Equals(rect2.Width));
-					height = new Number(rect2.Height.Value, height.IsValid && defaultRect.Height.Equals(rect2.Height));
+					var elementRect = (RectangleType)rect.GetValue;
+					x = new Number(elementRect.X.Value, x.IsValid && defaultRect.X.Equals(elementRect.X));
+					y = new Number(elementRect.Y.Value, y.IsValid && defaultRect.Y.Equals(elementRect.Y));
+					width = new Number(elementRect.Width.Value, width.IsValid && defaultRect.Width.Equals(elementRect.Width));
+					height = new Number(elementRect.Height.Value, height.IsValid && defaultRect.Height.Equals(elementRect.Height));
 				}
 			}
 
