@@ -101,13 +101,13 @@ namespace RaceCon.GuiLayer.DataView
                 case 2: // sort by description
 
                     // For example, "Oil temp\nsensor 2" sorts as "Oil temp".
-                    string xDesc = _dataViewController.GetPropertyString(x, DescriptionProperty);
-                    string[] strings = xDesc.Split(StringSplit);
-                    string xDesc1 = strings.Length > 0 ? strings[0] : string.Empty;
-                    xDesc = _dataViewController.GetPropertyString(y, DescriptionProperty);
-                    strings = xDesc.Split(StringSplit);
-                    string yDesc1 = strings.Length > 0 ? strings[0] : string.Empty;
-                    compare = _isDescending ? yDesc1.CompareTo(xDesc1) : xDesc1.CompareTo(yDesc1);
+                    string description = _dataViewController.GetPropertyString(x, DescriptionProperty);
+                    string[] strings = description.Split(StringSplit);
+                    string xFirstLine = strings.Length > 0 ? strings[0] : string.Empty;
+                    description = _dataViewController.GetPropertyString(y, DescriptionProperty);
+                    strings = description.Split(StringSplit);
+                    string yFirstLine = strings.Length > 0 ? strings[0] : string.Empty;
+                    compare = _isDescending ? yFirstLine.CompareTo(xFirstLine) : xFirstLine.CompareTo(yFirstLine);
                     break;
 
                 default: // sort by custom attributes
