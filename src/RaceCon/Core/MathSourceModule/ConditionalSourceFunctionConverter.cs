@@ -180,7 +180,7 @@ namespace RaceCon.Core.MathSourceModule
       List<ConditionSourceFunctionIFChannelRef> ifRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionIFChannelRef>();
       // Normalises the indexes of the existing IF references before they are read by position, so
       // slot i lines up with the i-th channel in the parsed formula.
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) ifRefs);
+      MathSourceModelConverter.FixRefIndexes(ifRefs);
       // If the new IF formula cannot be parsed, nothing is recorded for this branch: the formula
       // text and its channel slots keep their old values. The THEN and OTHER branches below follow
       // the same rule.
@@ -210,13 +210,13 @@ namespace RaceCon.Core.MathSourceModule
             // If the id is not among the available input channels, Find yields null, so the slot
             // is set to no channel.
             BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
-            if ((object) refObj.Channel != (object) boxElement)
+            if (refObj.Channel != boxElement)
               commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
       }
       List<ConditionSourceFunctionTHENChannelRef> thenRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionTHENChannelRef>();
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) thenRefs);
+      MathSourceModelConverter.FixRefIndexes(thenRefs);
       if (MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         sourceModel.FormulaThen
@@ -236,13 +236,13 @@ namespace RaceCon.Core.MathSourceModule
           {
             MathSourceChannelModel item = channelRefs[i];
             BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
-            if ((object) refObj.Channel != (object) boxElement)
+            if (refObj.Channel != boxElement)
               commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
       }
       List<ConditionSourceFunctionOTHERChannelRef> otherRefs = conditionalSourceFunctionOld.getDirectBoxElementList<ConditionSourceFunctionOTHERChannelRef>();
-      MathSourceModelConverter.FixRefIndexes((IEnumerable<ConditionSourceFunctionBaseChannelRef>) otherRefs);
+      MathSourceModelConverter.FixRefIndexes(otherRefs);
       if (MathSourceModule.getFormulaReferencedChannels(new string[1]
       {
         sourceModel.FormulaOther
@@ -262,7 +262,7 @@ namespace RaceCon.Core.MathSourceModule
           {
             MathSourceChannelModel item = channelRefs[i];
             BoxElement boxElement = availableInputChannels.Find(x => x.Id.Id == item.BoxModelId);
-            if ((object) refObj.Channel != (object) boxElement)
+            if (refObj.Channel != boxElement)
               commandList.Add(new CmdValueChanged(refObj, "Channel", refObj.Channel, boxElement as Channel));
           }
         }
@@ -302,13 +302,13 @@ namespace RaceCon.Core.MathSourceModule
       MathSourceContainer mathSrcContainer)
     {
       Box device = (Box) mathSrcContainer.getBox();
-      using (ConditionalFunctionSourceDlg dlg = new ConditionalFunctionSourceDlg(source.ConvertToConditionalSourceFunctionModel(), (IConstantsStorage) new Box.ConstantsStorage(device), (IEnumerable<MathSourceChannelModel>) mathSrcContainer.getParent<Platform>().getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true, null), MathSourceModelConverter.getVehicleSourceChannelNames(mathSrcContainer), (object) mathSrcContainer))
+      using (ConditionalFunctionSourceDlg dlg = new ConditionalFunctionSourceDlg(source.ConvertToConditionalSourceFunctionModel(), new Box.ConstantsStorage(device), mathSrcContainer.getParent<Platform>().getAvailableInputChannels(AvailableChannelsMode.AllButMasterDeviceChannels, false, true, null), MathSourceModelConverter.getVehicleSourceChannelNames(mathSrcContainer), mathSrcContainer))
       {
         // A throwaway instance is created only to supply the header image, so this also works when
         // source is null.
         dlg.HeaderImage = new ConditionalSourceFunction().getImageSmall3D();
         // Any result other than OK returns null and leaves commandList untouched.
-        if (DialogUtils.RunDialog<ConditionalFunctionSourceDlg>((Func<ConditionalFunctionSourceDlg>) (() => dlg), (Action<DialogResult, ConditionalFunctionSourceDlg>) ((_1, _2) =>{}), TaskDialog.TopmostFormHandle) != DialogResult.OK)
+        if (DialogUtils.RunDialog<ConditionalFunctionSourceDlg>(() => dlg, (_1, _2) =>{}, TaskDialog.TopmostFormHandle) != DialogResult.OK)
           return null;
         ConditionalSourceFunction conditionalSourceFunction;
         // A new function is returned unattached, and the caller adds it. An existing function is
