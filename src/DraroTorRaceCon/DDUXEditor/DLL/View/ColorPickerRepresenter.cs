@@ -134,7 +134,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.View
                         //Mechanismus der einheitlichen Click-Event-Aufrufe genutzt
                         var toc = (TagOfControl) Tag;
                         ColorChanged -= toc.DelegateValueChanged.Invoke;
-                        owner.OwnerEdit.EditValue = (object)form.SelectedColor;
+                        owner.OwnerEdit.EditValue = form.SelectedColor;
                         ColorChanged += toc.DelegateValueChanged.Invoke;
                       
                         // The chosen color goes to the front of the recent colors list.
