@@ -23,7 +23,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.Views
             tag.KeyStrId = Encoding.UTF8.GetString(currentDisplayElementProperties[0].Values.First().CtrId);
             // The handler is detached so that writing the loaded text does not fire it as an edit.
             TextChanged -= tag.DelegateValueChanged.Invoke;
-            Text = Convert.ToString((object)tag.GetValueHelper(tag.KeyStrId).GetValue);
+            Text = Convert.ToString(tag.GetValueHelper(tag.KeyStrId).GetValue);
             TextChanged += tag.DelegateValueChanged.Invoke;
         }
 

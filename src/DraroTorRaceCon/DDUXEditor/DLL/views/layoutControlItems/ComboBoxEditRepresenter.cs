@@ -32,7 +32,7 @@ namespace DraroTorRaceCon.DDUXEditor.DLL.views.layoutControlItems
             if (tag.DelegateEditValueChanged != null) EditValueChanging -= tag.DelegateEditValueChanged;
             try
             {
-                var key = System.Convert.ToString((object)tag.GetValueHelper(tag.KeyStrId).GetValue, System.Globalization.CultureInfo.InvariantCulture);
+                var key = System.Convert.ToString(tag.GetValueHelper(tag.KeyStrId).GetValue, System.Globalization.CultureInfo.InvariantCulture);
                 var item = Properties.Items.Cast<DropDownEntry>().FirstOrDefault(x => x.Key == key);
                 EditValue = (object)item ?? key;
             }
