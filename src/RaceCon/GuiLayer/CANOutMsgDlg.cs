@@ -422,9 +422,9 @@ namespace RaceCon.GuiLayer
                         //No overwrite necessary - new row
                         childRows.Add(new CanRow(kvp.Key));
 
-                        cmdList.Add(new CmdAddNode(msg, (CanRow)childRows.Last()));
+                        cmdList.Add(new CmdAddNode(msg, childRows.Last()));
 
-                        row = (CanRow)childRows.Last();
+                        row = childRows.Last();
                     }
                     else
                         rowsToDelete.Remove((CanRow)row);
