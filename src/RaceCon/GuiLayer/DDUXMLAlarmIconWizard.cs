@@ -114,8 +114,8 @@ namespace RaceCon.GuiLayer
 			this.cbxConditionChannel.SelectedItem = this.mElement.LimitChannel;
 
 			//Alarm representation
-			alarmRepresCtrl.cmbResetMode.SelectedItem = EnumDesc.GetDescription((Enum)this.mElement.VisMode);
-			alarmRepresCtrl.cmbBlinkMode.SelectedItem = EnumDesc.GetDescription((Enum)this.mElement.BlinkMode);
+			alarmRepresCtrl.cmbResetMode.SelectedItem = EnumDesc.GetDescription(this.mElement.VisMode);
+			alarmRepresCtrl.cmbBlinkMode.SelectedItem = EnumDesc.GetDescription(this.mElement.BlinkMode);
 
 			// The chained assignment keeps each checkbox and the enabled state of its numeric
 			// field in step. The checkbox handlers keep the same pairing.
