@@ -124,7 +124,7 @@ namespace RaceCon.GuiLayer
             state = Ecu.CharValueState.InvalidValue;
           if ((int) state > 5 && state != Ecu.CharValueState.ValueNotFound)
           {
-            this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription((Enum) state)));
+            this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription(state)));
             continue;
           }
           CharacteristicECUBase characteristic = this.mEcu.ChildElements.find<CharacteristicECUBase>(value.Name, true);
@@ -152,7 +152,7 @@ namespace RaceCon.GuiLayer
             }
             else if (state == Ecu.CharValueState.ValueNotFound)
             {
-              this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription((Enum) state)));
+              this.reportWarning(string.Format(Resources.strImportCharSkippedValue, value.Name, EnumDesc.GetDescription(state)));
             }
             continue;
           }
