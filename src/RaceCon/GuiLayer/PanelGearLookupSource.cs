@@ -211,7 +211,7 @@ namespace RaceCon.GuiLayer
             { return; }
 
             if (sender is IMnemonicControl)
-                this.mErrorProvider.SetError((IMnemonicControl)this.tbxDefaultOutput, string.Empty);
+                this.mErrorProvider.SetError(this.tbxDefaultOutput, string.Empty);
 
             ((TextBox)sender).Text = ((TextBox)sender).Text.ToUpper();
 
