@@ -103,7 +103,7 @@ namespace RaceCon.GuiLayer
 
             DynamicContextMenuStrip.CreateOrResetContextMenu(tvMain, this.cmsMain_Opening, this.cmsMain_Closed);
 
-            ((TreeView)tvMain).ImageList = RCImageList.Instance;
+            tvMain.ImageList = RCImageList.Instance;
 
             // State images are looked up by index, so the order of these additions fixes the
             // meaning of each state index. Index 0 and index 1 both show the no-state image, so
@@ -422,7 +422,7 @@ namespace RaceCon.GuiLayer
         {
             this.mController = controller;
 
-            ((TreeView)tvMain).TreeViewNodeSorter = new BoxElementSorter();
+            tvMain.TreeViewNodeSorter = new BoxElementSorter();
 
             this.mInitialized = true;
         }
@@ -770,7 +770,7 @@ namespace RaceCon.GuiLayer
             var foreColor = element.GetForegroundColor(true);
 
             var flagToEvaluate = e.Node.Bounds;
-            var font = ((TreeView)tvMain).ContextMenuStrip.Font;
+            var font = tvMain.ContextMenuStrip.Font;
             // One line, as the node's text is: without it Mono wraps the text at the node's bounds (measured in the tree's font).
             var flags = TextFormatFlags.LeftAndRightPadding | TextFormatFlags.SingleLine;
             var size = TextRenderer.MeasureText(e.Graphics, textToDraw, font, flagToEvaluate.Size, flags);
