@@ -74,7 +74,7 @@ namespace RaceCon.GuiLayer
         /// <param name="deviceEPK">The device's EPK.</param>
         /// <param name="allowPreserveDataset">Flag "preserve dataset" is visible if true.</param>
         public PstSelectionDlg(RaceCon.Model.Devices.EcuArchiveBased device, string a2lEPK, string deviceEPK, bool allowPreserveDataset)
-            : this(device.GetType(), device.Name, new PSTVRulesOverrideController((RaceCon.Model.Devices.Device)device).FileUsageWithOverride)
+            : this(device.GetType(), device.Name, new PSTVRulesOverrideController(device).FileUsageWithOverride)
         {
             this.Device = device;
             Text = string.Format(App.Properties.Resources.strChangeProgramArchiveDev, device.Name);
