@@ -100,7 +100,7 @@ namespace eu.torvirix.TorleTo.FileWriter
                         {
                             // Conditions are matched by address only, so the first condition
                             // sharing that address wins.
-                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == channel.Address)
+                            if (datFileWriter.ConditionInfoList[i].ConditionChannel.Address == channel.Address)
                             {
                                 xmlGlobStartCondition = i;
                                 break;
@@ -159,7 +159,7 @@ namespace eu.torvirix.TorleTo.FileWriter
                     {
                         for (int i = 0; i < datFileWriter.ConditionInfoList.Count; i++)
                         {
-                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.Condition.Address)
+                            if (datFileWriter.ConditionInfoList[i].ConditionChannel.Address == blockInfo.Condition.Address)
                             {
                                 xmlConditionId = i;
                                 break;
@@ -224,7 +224,7 @@ namespace eu.torvirix.TorleTo.FileWriter
 
                 foreach (ConditionInfoConverter conditionInfo in datFileWriter.ConditionInfoList)
                 {
-                    Channel channel = (Channel)conditionInfo.ConditionChannel;
+                    Channel channel = conditionInfo.ConditionChannel;
 
                     xmlTextWriter.WriteStartElement("Condition");
                     // This idx is the list position that cond_id and GlobStartCond refer to.

@@ -130,7 +130,7 @@ namespace eu.torvirix.TorleTo.FileWriter
                     {
                         for (int i = 0; i < datFileWriter.ConditionInfoList.Count; i++)
                         {
-                            if (((Channel)datFileWriter.ConditionInfoList[i].ConditionChannel).Address == blockInfo.Condition.Address)
+                            if (datFileWriter.ConditionInfoList[i].ConditionChannel.Address == blockInfo.Condition.Address)
                             {
                                 xmlConditionId = i;
                                 break;
