@@ -92,7 +92,7 @@ public class MeasurementServiceBackend : IMeasurementClient
                             measurements[deviceId] = e.DaqList.Select(x => new MeasurementsUpdate.Types.MeasurementListInfo
                             {
                                 DeviceId = deviceId,
-                                MeasurementListId = (uint)x.Number,
+                                MeasurementListId = x.Number,
                                 Channels = { x.Measurements.Select(c => new MeasurementService.Channel(new ChannelWrapper(c, deviceName))) },
                             }).ToList();
                                 
