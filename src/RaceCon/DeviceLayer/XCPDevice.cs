@@ -451,7 +451,7 @@ namespace RaceCon.DeviceLayer
 
         protected sealed override bool downloadMemorySegment(DevicePage page, DeviceMemorySegment memSeg, uint completeProgressValue, ref uint actualProgressValue)
         {
-            var address = (UInt32)memSeg.Address;
+            var address = memSeg.Address;
 
             int remainInSegment = memSeg.Data.Length;
             RcLogger.Info(logger, $"{mDevice}: Download Segment {address:X}, length {remainInSegment:X}");
@@ -468,7 +468,7 @@ namespace RaceCon.DeviceLayer
             // when a stop is requested.
             xcp.ReadWriteProgress += (o, e) =>
             {
-                notifyOnTransferProgress((uint)e.TransferMax, (uint)e.Transferred, "");
+                notifyOnTransferProgress(e.TransferMax, e.Transferred, "");
                 if (mStopTransferThread.WaitOne(0))
                     e.Cancel = true;
             };
@@ -518,7 +518,7 @@ namespace RaceCon.DeviceLayer
 
         protected sealed override bool uploadMemorySegment(DevicePage page, DeviceMemorySegment memSeg, uint completeProgressValue, ref uint actualProgressValue)
         {
-            var memAddress = (UInt32)memSeg.Address;
+            var memAddress = memSeg.Address;
 
             // set memory transfer address
             var cmdResult = xcp.SetMTA(0, memAddress);
@@ -529,7 +529,7 @@ namespace RaceCon.DeviceLayer
             }
             xcp.ReadWriteProgress += (o, e) =>
             {
-                notifyOnTransferProgress((uint)e.TransferMax, (uint)e.Transferred, "");
+                notifyOnTransferProgress(e.TransferMax, e.Transferred, "");
                 if (mStopTransferThread.WaitOne(0))
                     e.Cancel = true;
             };
@@ -1048,7 +1048,7 @@ namespace RaceCon.DeviceLayer
                 DateTime receivedTime = DateTime.Now;
                 // Only the first ODT of a DAQ list carries a timestamp; later ODTs start directly
                 // with data after the identification field.
-                int tsSize = odtNo == 0 ? (int)daq.TsSize : 0;
+                int tsSize = odtNo == 0 ? daq.TsSize : 0;
                 // On first ODT, we have a timestamp and can resolve the receive time
                 if (tsSize > 0)
                 {
