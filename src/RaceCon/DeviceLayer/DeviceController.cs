@@ -350,7 +350,7 @@ namespace RaceCon.DeviceLayer
             var status = IPStatus.Unknown;
             try
             {
-                var pingOptions = new PingOptions((int)RcSettings.Default.PingTTL, true);
+                var pingOptions = new PingOptions(RcSettings.Default.PingTTL, true);
                 status = new Ping().Send(mDevice.IPAddress, PingTimeout, new byte[] { }, pingOptions).Status;
 
                 // Remote shell detection only runs for an Opened device that has answered pings
