@@ -157,7 +157,7 @@ namespace RaceCon.DeviceLayer
             internal static PacketSetID CreateSetID(PhysicalPlatformSensorBox sensorBox)
             {
                 // The unit's IP address string must parse, and the PID is narrowed to 16 bits.
-                return new PacketSetID(new sHeader(TelegramIDs.SetID, sensorBox.DiscoverType, (ushort)sensorBox.PID, IPAddress.Parse(sensorBox.Location.IPAddress).GetAddressBytes()), new sFixData(sensorBox.FNumber, sensorBox.SNumber));
+                return new PacketSetID(new sHeader(TelegramIDs.SetID, sensorBox.DiscoverType, sensorBox.PID, IPAddress.Parse(sensorBox.Location.IPAddress).GetAddressBytes()), new sFixData(sensorBox.FNumber, sensorBox.SNumber));
             }
 
             /// <summary>
