@@ -690,7 +690,7 @@ namespace RaceCon.DisplayRenderer
                                 continue;
                             }
 
-                            byte bits = (byte)(pData[xpos++]);
+                            byte bits = pData[xpos++];
 
                             for(xOffset = 0; xOffset < bitmapWidth2; xOffset++)
                             {
@@ -698,7 +698,7 @@ namespace RaceCon.DisplayRenderer
                                 if(bitsMask == 0)
                                 {
                                     bitsMask = 128;
-                                    bits = (byte)(pData[xpos++]);
+                                    bits = pData[xpos++];
                                 }
 
                                 // if a bit is set we need to copy the color.
