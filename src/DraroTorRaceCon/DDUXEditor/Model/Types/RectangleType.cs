@@ -138,12 +138,12 @@ namespace DraroTorRaceCon.DDUXEditor.Model.Types
 
         public Rect ToRectangle()
         {
-            return new Rect((int)X.Value, (int)Y.Value, (int)Width.Value, (int)Height.Value);
+            return new Rect(X.Value, Y.Value, Width.Value, Height.Value);
         }
 
         private static Number EnsureValidRange(Number value, int min, int max)
         {
-            return EnsureValidRange((int)value.Value, min, max);
+            return EnsureValidRange(value.Value, min, max);
         }
 
         private static Number EnsureValidRange(int value, int min, int max)
