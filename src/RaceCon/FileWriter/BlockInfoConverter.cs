@@ -467,7 +467,7 @@ namespace RaceCon.FileWriter {
 
         internal void AddToCopySequences(ChannelStatus channel) {
             var loggingChannelCache = new LoggingChannelCache(null, channel, channel.Device);
-            var copySequence = CopySequenceList.FirstOrDefault(x => x.FitsInMBA(loggingChannelCache.ByteSize, (uint)channel.ArraySize));
+            var copySequence = CopySequenceList.FirstOrDefault(x => x.FitsInMBA(loggingChannelCache.ByteSize, channel.ArraySize));
             if (copySequence != null) {
                 copySequence.Add(loggingChannelCache);
             } else {
