@@ -726,7 +726,7 @@ namespace RaceCon.GuiLayer
             {
                 channelCan = new ChannelCan
                 {
-                    CanId = (uint)id,
+                    CanId = id,
                     Extended = extended,
                     FrameType = frameType,
                     BitOrByte = bitOrByte,
