@@ -177,7 +177,7 @@ namespace RaceCon.GuiLayer
             // The device's characteristic element count sets the upper bound on mapping rows.
             // OnLoad runs after InitPanel has filled the grid, so the row count checked below
             // already includes the stored mappings.
-            mMaxMappings = (int)lookupTableChar.Number;
+            mMaxMappings = lookupTableChar.Number;
 
             // The grid's blank new-row placeholder counts in Rows.Count, so the add row stays
             // enabled while the loaded rows are at or below the device limit.
