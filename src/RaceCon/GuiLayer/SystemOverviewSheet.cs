@@ -646,8 +646,8 @@ namespace RaceCon.GuiLayer
             {
                RaceCon.Common.CmdStack.add(
                   new CmdValueChanged(device as RaceCon.Model.BoxElement, "ScreenLocation",
-                     (object)device.ScreenLocation,
-                     (object)pos), true);
+                     device.ScreenLocation,
+                     pos), true);
             }
          }
          Refresh();
@@ -707,7 +707,7 @@ namespace RaceCon.GuiLayer
          if (e.Button == MouseButtons.Left && ctrl.Selected)
          {
             mOldCtrlPosition = ctrl.Location;
-            ((DeviceCtrl)ctrl).Capture = !(ctrl.Device as RaceCon.Model.BoxElement).IsProtected();
+            ctrl.Capture = !(ctrl.Device as RaceCon.Model.BoxElement).IsProtected();
             mMoveStartPosCtrl = e.Location;
             this.Refresh();
          }
