@@ -313,11 +313,10 @@ namespace RaceCon.Model.Devices
         else
         {
           string fileName = openFileDlg.FileName;
-          DeviceConfigurationType configurationType = DeviceConfigurationType.All;
-          DeviceConfigurationType interfaces = ValreRexFactory.GetInterfaces(fileName, configurationType);
+          DeviceConfigurationType interfaces = ValreRexFactory.GetInterfaces(fileName, DeviceConfigurationType.All);
           if (interfaces == DeviceConfigurationType.NONE)
           {
-            TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strCreateMasterDeviceFailed, string.Format(Resources.strMissingMasterDeviceConfiguration, (object) Path.GetFileName(fileName)), TaskDialogButtons.OK, SysIcons.Error, false);
+            TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strCreateMasterDeviceFailed, string.Format(Resources.strMissingMasterDeviceConfiguration, Path.GetFileName(fileName)), TaskDialogButtons.OK, SysIcons.Error, false);
           }
           else
           {
@@ -344,7 +343,7 @@ namespace RaceCon.Model.Devices
                     stringBuilder.Append(deviceConfiguration.ToMasterMediaString() + "|");
                   if (stringBuilder.Length > 0)
                     stringBuilder.Remove(stringBuilder.Length - 1, 1);
-                  if (DialogResult.Cancel == TaskDialog.ShowTaskDialogBox(TaskDialog.MainFormHandle, Application.ProductName, string.Format(Resources.strSelectChannelMain, (object) dp.Module.ModPar.Ecu), string.Empty, string.Empty, string.Empty, string.Empty, stringBuilder.ToString(), string.Empty, TaskDialogButtons.OK, SysIcons.Question, SysIcons.Information, false, false))
+                  if (DialogResult.Cancel == TaskDialog.ShowTaskDialogBox(TaskDialog.MainFormHandle, Application.ProductName, string.Format(Resources.strSelectChannelMain, dp.Module.ModPar.Ecu), string.Empty, string.Empty, string.Empty, string.Empty, stringBuilder.ToString(), string.Empty, TaskDialogButtons.OK, SysIcons.Question, SysIcons.Information, false, false))
                     return;
                   // TaskDialog.RadioButtonResult is read after the dialog closes, as the index of
                   // the selected radio button.
@@ -360,7 +359,7 @@ namespace RaceCon.Model.Devices
             }
             catch (A2LException)
             {
-              TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strCreateMasterDeviceFailed, string.Format(Resources.strFailed2ReadA2LFile, (object) Path.GetFileName(fileName)), TaskDialogButtons.OK, SysIcons.Error, false);
+              TaskDialog.MessageBox(TaskDialog.MainFormHandle, Application.ProductName, Resources.strCreateMasterDeviceFailed, string.Format(Resources.strFailed2ReadA2LFile, Path.GetFileName(fileName)), TaskDialogButtons.OK, SysIcons.Error, false);
             }
           }
         }
