@@ -203,8 +203,8 @@ namespace RaceCon.Model.DisplayElements
         /// </summary>
         private protected static ushort getTimeInMs(int timeInSec)
         {
-            var valueAsLong = timeInSec * 1000;
-            return (ushort)Math.Min(Math.Max(0, valueAsLong), ushort.MaxValue); //because that is what MSR expects
+            var timeInMs = timeInSec * 1000;
+            return (ushort)Math.Min(Math.Max(0, timeInMs), ushort.MaxValue); //because that is what MSR expects
         }
 
         private protected string mTitle;
@@ -390,21 +390,21 @@ namespace RaceCon.Model.DisplayElements
             // front, send to back, a separator, and then the base items.
             if (!IsProtected(false) && mainForm != null && mainForm.CurrentPageType == RibbonPageType.DisplayConfig)
             {
-                var paged = (getParent<DisplayPageAll>() != null);
+                var onAllPagesPage = (getParent<DisplayPageAll>() != null);
                 var tooltip = App.Properties.Resources.strAllPageHint;
                 toolStripItems.Insert(0, new ToolStripSeparator());
                 var item = new ToolStripMenuItem(App.Properties.Resources.strCmsSendToBack, App.Properties.Resources.SendToBack, onSendToBack);
                 toolStripItems.Insert(0, item);
                 // Layering is disabled for elements on the all-pages page, and the hint tooltip
                 // explains why.
-                if (paged)
+                if (onAllPagesPage)
                 {
                     item.ToolTipText = tooltip;
                     item.Enabled = false;
                 }
                 item = new ToolStripMenuItem(App.Properties.Resources.strCmsBringToFront, App.Properties.Resources.BringToFront, onBringToFront);
                 toolStripItems.Insert(0, item);
-                if (paged)
+                if (onAllPagesPage)
                 {
                     item.ToolTipText = tooltip;
                     item.Enabled = false;
@@ -454,8 +454,7 @@ namespace RaceCon.Model.DisplayElements
 			// cell.
 			var gridSize = GroupDisplay.mDisplayDefinition[4].sizeGrid;
 			var size = new Size(Size.Width / gridSize.Width, Size.Height / gridSize.Height);
-			var tip = string.Format("Size:\t\t{1}{0}", Environment.NewLine, string.Format("{0}x{1}", size.Width, size.Height));
-			return tip;
+			return string.Format("Size:\t\t{1}{0}", Environment.NewLine, string.Format("{0}x{1}", size.Width, size.Height));
 		}
 
 		string IToolboxItem.getToolTipTitle()
