@@ -91,7 +91,7 @@ namespace RaceCon.Model.Devices
 			// Map of source-channel id to channel for every channel already logged anywhere under
 			// the parent, not just in this group; ToDictionary throws if two logging channels link
 			// the same source id.
-			var read_i = Parent.getBoxElementList<LoggingChannelBase>()
+			var loggedChannelsById = Parent.getBoxElementList<LoggingChannelBase>()
 				.Where(lcb => lcb.getLinkedChannel() != null)
 				.ToDictionary(lcb => lcb.getLinkedChannel().Id, lcb => lcb.getLinkedChannel());
 			Channel chn = null;
@@ -112,7 +112,7 @@ namespace RaceCon.Model.Devices
 				// A pasted channel with no copy link resolves to sId.Empty, which only matches if
 				// some logged channel has that id.
 				var id = lc.CopyLinkList.FirstOrDefault()?.getLinkedId(lc.Id) ?? sId.Empty;
-				if (read_i.TryGetValue(id, out chn))
+				if (loggedChannelsById.TryGetValue(id, out chn))
 					notAddedChannels[lc] = chn;
 			}
 
