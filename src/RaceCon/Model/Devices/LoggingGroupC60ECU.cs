@@ -28,13 +28,13 @@ namespace RaceCon.Model.Devices
 
 		public override List<ToolStripItem> getCMItems(RibbonPageType ribbonView)
 		{
-			var aL = base.getCMItems(ribbonView);
+			var items = base.getCMItems(ribbonView);
 
 			var taskSet = BasicBoxElementTasks.Properties | BasicBoxElementTasks.MoveUpDown;
 			if (!IsProtected(false))
 				taskSet |= BasicBoxElementTasks.Delete | BasicBoxElementTasks.CutAndCopy | BasicBoxElementTasks.Paste;
-			getBasicCMItems(taskSet, aL);
-			return aL;
+			getBasicCMItems(taskSet, items);
+			return items;
 		}
 
 		private protected sealed override string getSortString()
@@ -112,7 +112,7 @@ namespace RaceCon.Model.Devices
 		protected override bool checkProjectLoadState(ApplicationVersion versionLastWritten, BoxElement parentElement,
 			bool calledFromImport)
 		{
-			bool m = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
+			bool updated = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
 			if (versionLastWritten <= mRCVersion2_1_0_0)
 			{
 				if (getParent<Platform>() != null)
@@ -126,7 +126,7 @@ namespace RaceCon.Model.Devices
 						// the child list.
 						mChildElements.Remove(oldBc);
 						mChildElements.Add(newBc);
-						m = true;
+						updated = true;
 					}
 				}
 			}
@@ -143,10 +143,10 @@ namespace RaceCon.Model.Devices
 					var newChn = new LoggingChannelC60Master(masterChannel);
 					mChildElements.Remove(masterChannel);
 					mChildElements.Add(newChn);
-					m = true;
+					updated = true;
 				}
 			}
-			return m;
+			return updated;
 		}
 
 		public double getKbPerSecAvg()
@@ -156,9 +156,9 @@ namespace RaceCon.Model.Devices
 			var map = new RecordingBlockMap(this);
 			foreach (var dev in map.getDevices())
 			{
-				map.getDataRate(out var t, out var l, RateRequestType.Both, true, dev);
-				total += t;
-				limit += l;
+				map.getDataRate(out var deviceTotal, out var deviceLimit, RateRequestType.Both, true, dev);
+				total += deviceTotal;
+				limit += deviceLimit;
 			}
 
 			// Average of total and limit summed over all devices: total 10 and limit 30 give 20
@@ -188,7 +188,7 @@ namespace RaceCon.Model.Devices
 			protected override bool checkProjectLoadState(ApplicationVersion versionLastWritten, BoxElement parentElement,
 				bool calledFromImport)
 			{
-				bool m = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
+				bool updated = base.checkProjectLoadState(versionLastWritten, parentElement, calledFromImport);
 				if (versionLastWritten < mRCVersion2_3_3_0)
 				{
 					var masterChannel = LinkedChannel as ChannelMasterDevice;
@@ -199,10 +199,10 @@ namespace RaceCon.Model.Devices
 							removeLink(this, sc);
 					}
 
-					m = true;
+					updated = true;
 				}
 
-				return m;
+				return updated;
 			}
 		}
 	}
