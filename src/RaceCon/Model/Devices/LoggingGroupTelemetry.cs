@@ -97,7 +97,7 @@ namespace RaceCon.Model.Devices
                         continue;
                     // Master-device channels with address 0 are skipped here. Because of this the
                     // later address-0 branch never runs.
-                    if (dropElement is ChannelMasterDevice mDevice && mDevice.Address == 0)
+                    if (dropElement is ChannelMasterDevice masterChannel && masterChannel.Address == 0)
                         continue;
                     else if (canAdd(dropElement) == false)
                     {
@@ -211,7 +211,7 @@ namespace RaceCon.Model.Devices
             // Special channels are keyed as group, device and name joined by underscores, so two
             // special channels with the same name on different devices get different keys. A
             // repeated key makes ToDictionary throw.
-            Dictionary<string, TelemetryChannel> existingTelemetries = existingReferences.ToDictionary((key) => key.Value.IsSpecialChannel ? key.Value.Parent.Name + "_" + key.Value.DeviceName + "_" + key.Value.Name : key.Value.Name, (value) => value.Value);
+            Dictionary<string, TelemetryChannel> existingTelemetries = existingReferences.ToDictionary((entry) => entry.Value.IsSpecialChannel ? entry.Value.Parent.Name + "_" + entry.Value.DeviceName + "_" + entry.Value.Name : entry.Value.Name, (entry) => entry.Value);
             void RemoveTheSameChannelType(Dictionary<Channel, TelemetryChannel> existingReferences, TelemetryChannel.ChannelTypes sourceChannelType, List<ICmd> commands)
             {
                 // Only special channels are matched by type. Regular channels of the same type are
