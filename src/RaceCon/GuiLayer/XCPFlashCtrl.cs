@@ -90,8 +90,8 @@ namespace RaceCon.GuiLayer
 					e.Cancel = cancelToken?.IsCancellationRequested ?? false;
 					// The byte count is shown only mid-transfer or when cancelling, e.g. "512 of
 					// 4096 bytes written".
-					string cancel = (e.Transferred > 0 && e.Transferred < e.TransferMax) || e.Cancel ? $"{e.Transferred} of {e.TransferMax} bytes written" : string.Empty;					
-					lblProgress.Text = string.Concat(e.Stage.GetDescription(), "...", cancel);
+					string bytesWrittenText = (e.Transferred > 0 && e.Transferred < e.TransferMax) || e.Cancel ? $"{e.Transferred} of {e.TransferMax} bytes written" : string.Empty;					
+					lblProgress.Text = string.Concat(e.Stage.GetDescription(), "...", bytesWrittenText);
 					pbProgress.Value = e.PercentTranferred;
 				}));
 		}
@@ -152,21 +152,21 @@ namespace RaceCon.GuiLayer
 					
 				break;
 			case DialogForm.ButtonsType.Other: // ECU identification
-				var strOkText = Dlg.getButton(DialogForm.ButtonsType.Other).Text.Replace("&", string.Empty);
+				var identCaption = Dlg.getButton(DialogForm.ButtonsType.Other).Text.Replace("&", string.Empty);
 				// The unit's name is shown only when both connect and identification succeed.
 				if (xcp.Connect(out var _, 0)  == CMDResult.OK && xcp.GetID(out var _, out var name, GetIDMode.FilenameWithoutPathExt) == CMDResult.OK) {
 					xcp.Disconnect();
 
 					MessageBox.Show(this,
 						string.Format(App.Properties.Resources.strConnected, name),
-						strOkText,
+						identCaption,
 						MessageBoxButtons.OK, MessageBoxIcon.Information);
 				} else {
 					// Falls back to the device name when the archive gave no description.
-					string d = devDesc?.Devices.First().Description ?? DeviceName;
+					string deviceDescription = devDesc?.Devices.First().Description ?? DeviceName;
 					MessageBox.Show(this,
-						string.Format(App.Properties.Resources.strConnErr + App.Properties.Resources.strConnErrDesc, d),
-						strOkText,
+						string.Format(App.Properties.Resources.strConnErr + App.Properties.Resources.strConnErrDesc, deviceDescription),
+						identCaption,
 						MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				}
 				break;
@@ -276,11 +276,11 @@ namespace RaceCon.GuiLayer
 			Dlg.SetButtonState(DialogForm.ButtonsType.Cancel, true);
 			// Programming and identification both need a loaded archive, shown by xcp being
 			// non-null.
-			bool btnOK = xcp != null;
+			bool archiveLoaded = xcp != null;
 			Dlg.Buttons |= DialogForm.ButtonsType.Ok;
-			Dlg.SetButtonState(DialogForm.ButtonsType.Ok, btnOK);
+			Dlg.SetButtonState(DialogForm.ButtonsType.Ok, archiveLoaded);
 			Dlg.SetButtonText(DialogForm.ButtonsType.Other, App.Properties.Resources.strECUIdent);
-			Dlg.SetButtonState(DialogForm.ButtonsType.Other, btnOK);
+			Dlg.SetButtonState(DialogForm.ButtonsType.Other, archiveLoaded);
 		}
 
 		/// <summary>
