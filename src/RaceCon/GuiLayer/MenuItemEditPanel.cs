@@ -221,7 +221,7 @@ namespace RaceCon.GuiLayer
 			// After a new source is created, the list is refilled and the channel of the new
 			// source is selected.
 			e.Control.fillItemList(new List<object>());
-			e.Control.SelectedItem = (src as BoxElement).getDirectBoxElement<Channel>();
+			e.Control.SelectedItem = src.getDirectBoxElement<Channel>();
 		}
 
 		#endregion Overrides
