@@ -61,7 +61,7 @@ namespace GardeVik {
                 offset = 0;
                 // GetBlock returns (-1,-1) outside the grid, giving index -9, which no signal with
                 // Start >= 0 contains.
-                if (Contains(p.Y * 8 + p.X, out int o)) {
+                if (Contains(p.Y * ColCount + p.X, out int o)) {
                     // A negative value on either side means no multiplex filter, so plain signals
                     // and the multiplexer match whatever mux value is shown.
                     if (muxValue < 0 || MuxValue < 0 || MuxValue == muxValue) {
@@ -327,7 +327,7 @@ namespace GardeVik {
         public event EventHandler<SignalEventArgs> SignalSelected;
         public event EventHandler<TooltipEventArgs> TooltipTextNeeded;
         public event EventHandler<EventArgs> OverlappedChanged;
-        private int CountLines => Count / 8;
+        private int CountLines => Count / ColCount;
 
         private Point GetBlock(Point p) {
             var pf = new PointF(p.X - (HdrSize.Width + mGapSize), p.Y - (HdrSize.Height + mGapSize));
@@ -358,14 +358,13 @@ namespace GardeVik {
                 HdrSize = new SizeF(idxSize.Width * 2 / 3f + mGapSize * 2, idxSize.Height + mGapSize * 2);
                 // Eight columns share the width left after the header, two outer gaps and seven
                 // inner gaps.
-                BlockRect.Width = (Width - (HdrSize.Width + 2 * mGapSize + 7 * mGapSize)) / 8;
+                BlockRect.Width = (Width - (HdrSize.Width + 2 * mGapSize + 7 * mGapSize)) / ColCount;
                 int ht = (int)(idxSize.Height * 2.2f);
                 // The inner Max makes this always ht; the block height never depends on the width.
                 BlockRect.Height = Math.Min(ht, Math.Max(ht, BlockRect.Width / 2));
 
                 int hDivider = CountLines;
-                int height = (int)(HdrSize.Height + 2 * mGapSize + (hDivider - 1) * mGapSize + hDivider * BlockRect.Height);
-                Height = height;
+                Height = (int)(HdrSize.Height + 2 * mGapSize + (hDivider - 1) * mGapSize + hDivider * BlockRect.Height);
             }
         }
 
@@ -469,12 +468,12 @@ namespace GardeVik {
                 using (var selPen = new SolidBrush(mSelectedTextColor))
                 using (var fmt1 = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Near })
                 using (var fmt2 = new StringFormat(StringFormatFlags.NoWrap) { Alignment = StringAlignment.Near, LineAlignment = StringAlignment.Far }) {
-                    int num = 0;
+                    int byteIdx = 0;
                     // Bit numbers run 0..7 left to right unless the dragged or selected signal is
                     // little-endian; then each row is labelled 7..0 and cell numbers are mirrored.
-                    bool input = !(dragElement?.Signal?.IsLittleEndian).GetValueOrDefault() && !(Signals.FirstOrDefault(x => x.IsSelected)?.IsLittleEndian ?? false);
-                    int bitIdx = input ? 0 : 7;
-                    e.Graphics.DrawString((num++).ToString(), Font, hdrPen, idxR, fmt1);
+                    bool bitsAscending = !(dragElement?.Signal?.IsLittleEndian).GetValueOrDefault() && !(Signals.FirstOrDefault(x => x.IsSelected)?.IsLittleEndian ?? false);
+                    int bitIdx = bitsAscending ? 0 : 7;
+                    e.Graphics.DrawString((byteIdx++).ToString(), Font, hdrPen, idxR, fmt1);
                     e.Graphics.DrawString(bitIdx.ToString(), Font, hdrPen, br, fmt1);
                     var foreBrush = new SolidBrush(ForeColor);
                     int i = 0;
@@ -524,7 +523,7 @@ namespace GardeVik {
                             ovRect.Offset(rect.Width / 2 - ovRect.Width / 2, 0);
                             e.Graphics.DrawImage(OverlapIcon, ovRect);
                         }
-                        if (!input) {
+                        if (!bitsAscending) {
                             // Only the label is mirrored; the cell position and signal lookup
                             // above use the unmirrored index.
                             idx = Signal.ToLittleEndian(idx);
@@ -546,14 +545,14 @@ namespace GardeVik {
                             idxRow.Y++;
                             if (i < Count) {
                                 idxR.Y += mGapSize + rect.Height;
-                                e.Graphics.DrawString((num++).ToString(), Font, hdrPen, idxR, fmt1);
+                                e.Graphics.DrawString((byteIdx++).ToString(), Font, hdrPen, idxR, fmt1);
                             }
                         } else {
                             idxRow.X++;
                             rect.Offset(mGapSize + rect.Width, 0);
                             if (i < ColCount) {
                                 br.X += mGapSize + rect.Width;
-                                bitIdx += input ? 1 : -1;
+                                bitIdx += bitsAscending ? 1 : -1;
                                 e.Graphics.DrawString(bitIdx.ToString(), Font, hdrPen, br, fmt1);
                             }
                         }
@@ -621,7 +620,7 @@ namespace GardeVik {
 
         protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e) {
             base.OnQueryContinueDrag(e);
-            if ((Parent as ScrollableControl) is ScrollableControl scrollCtrl
+            if (Parent is ScrollableControl scrollCtrl
                 && scrollCtrl.VerticalScroll.Visible) {
                 var pos = MousePosition;
                 // Moves the test point down by the header height before comparing it with the
