@@ -704,7 +704,7 @@ namespace GardeVik
             {
                 // Each LED gets an equal share of the width. Example: width 508 with 16 entries
                 // gives 8 cells of 63.5 px. Each cell is 63 px wide, and cell 3 starts at x = 190.
-                float _frameWidth = (float)_rect.Width / (float)_halfLEDCount;
+                float _frameWidth = (float)_rect.Width / _halfLEDCount;
                 Rectangle _ledRect = _rect;
                 _ledRect.Width = (int)_frameWidth;
 
@@ -731,7 +731,7 @@ namespace GardeVik
             // Vertical LEDs
             else
             {
-                float _frameHeight = (float)_rect.Height / (float)_halfLEDCount;
+                float _frameHeight = (float)_rect.Height / _halfLEDCount;
                 Rectangle _ledRect = _rect;
                 _ledRect.Height = (int)_frameHeight;
 
