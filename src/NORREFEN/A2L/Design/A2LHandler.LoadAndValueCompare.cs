@@ -50,21 +50,21 @@ namespace NORREFEN.A2L.Design
             UnloadModules = false;
 
             this.Cursor = Cursors.WaitCursor;
-            List<XDataSet> tmpNewDataSets = new List<XDataSet>();
+            List<XDataSet> loadedDataSets = new List<XDataSet>();
             int countModulesBeforeImport = DataSets.Count;
             exceptionHelper.ClearMessages();
 
             foreach (string aFile in files)
             {
-                XDataSet tmp = new XDataSet();
+                XDataSet dataSet = new XDataSet();
                 // Each file is loaded on its own. A failing file is logged and skipped, and the
                 // remaining files are still tried.
-                if (LoadSimpleFile(aFile, fromFileSystem, readOnly, out tmp))
+                if (LoadSimpleFile(aFile, fromFileSystem, readOnly, out dataSet))
                 {
-                    DataSets.Add(tmp);
-                    tmp.PropertyChanged += new PropertyChangedEventHandler(dataSet_PropertyChanged);
-                    ReadOutDataAdressArea(tmp);
-                    tmpNewDataSets.Add(tmp);
+                    DataSets.Add(dataSet);
+                    dataSet.PropertyChanged += new PropertyChangedEventHandler(dataSet_PropertyChanged);
+                    ReadOutDataAdressArea(dataSet);
+                    loadedDataSets.Add(dataSet);
 
                     WriteLogLine($"File {aFile} was successfully loaded.", PrioLevel.Info);
                 }
@@ -90,7 +90,7 @@ namespace NORREFEN.A2L.Design
 
             // The grid is rebound once, after all files have been added.
             SetDataSource();
-            newDataSets = tmpNewDataSets.ToArray();
+            newDataSets = loadedDataSets.ToArray();
             this.Cursor = Cursors.Default;
             return true;
         }
@@ -692,12 +692,12 @@ namespace NORREFEN.A2L.Design
                         {
                             if (valueMaster[i] is double && valueSlave[i] is double)
                             {
-                                double dblMaster_X;
+                                double rawSlave_X;
                                 double dblSlave_X = (double)valueSlave[i];
                                 // This runs only when the master has an A2L structure and the
                                 // slave does not. The slave value is converted to raw with the
                                 // master's conversion method and back to physical, so it gets the
-                                // master's quantisation before the comparison. dblMaster_X only
+                                // master's quantisation before the comparison. rawSlave_X only
                                 // holds the raw intermediate here.
                                 if (!slaveWithA2L && masterWithA2L)
                                 {
@@ -708,8 +708,8 @@ namespace NORREFEN.A2L.Design
                                         // decides how ToRaw treats the value. If the record layout
                                         // or the conversion is missing, the slave value is
                                         // compared unconverted.
-                                        dblMaster_X = cmth.ToRaw((double)valueSlave[i], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.AxisPointsX.DataType));
-                                        dblSlave_X = cmth.ToPhysical(dblMaster_X);
+                                        rawSlave_X = cmth.ToRaw((double)valueSlave[i], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.AxisPointsX.DataType));
+                                        dblSlave_X = cmth.ToPhysical(rawSlave_X);
                                     }
                                 }
 
@@ -729,11 +729,11 @@ namespace NORREFEN.A2L.Design
                             }
                             else if (valueMaster[i] is string && valueSlave[i] is string)
                             {
-                                string s1 = GetValue((string)valueMaster[i]);
-                                string s2 = GetValue((string)valueSlave[i]);
+                                string masterText = GetValue((string)valueMaster[i]);
+                                string slaveText = GetValue((string)valueSlave[i]);
                                 // An empty or null formatted string on either side counts as a
                                 // match, so only two non-empty differing texts mark a difference.
-                                if (!string.IsNullOrEmpty(s1) && !string.IsNullOrEmpty(s2) && s1 != s2)
+                                if (!string.IsNullOrEmpty(masterText) && !string.IsNullOrEmpty(slaveText) && masterText != slaveText)
                                 {
                                     return Compare.RelevantDifferent;
                                 }
@@ -789,7 +789,7 @@ namespace NORREFEN.A2L.Design
                             {
                                 if (valueMaster[i] is double && valueSlave[i] is double)
                                 {
-                                    double dblMaster_Y;
+                                    double rawSlave_Y;
                                     double dblSlave_Y = (double)valueSlave[i];
                                     // This is the same raw round trip as on the X axis, driven by
                                     // the master's Y axis conversion and AxisPointsY data type.
@@ -798,8 +798,8 @@ namespace NORREFEN.A2L.Design
                                         NORREFEN.A2L.CompuMethod cmth = master.YAxisDescription.GetConversion();
                                         if (cmth != null && rl != null && rl.AxisPointsY != null)
                                         {
-                                            dblMaster_Y = cmth.ToRaw((double)valueSlave[i], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.AxisPointsY.DataType));
-                                            dblSlave_Y = cmth.ToPhysical(dblMaster_Y);
+                                            rawSlave_Y = cmth.ToRaw((double)valueSlave[i], NORREFEN.A2L.A2LObject.IsDataTypeFloat(rl.AxisPointsY.DataType));
+                                            dblSlave_Y = cmth.ToPhysical(rawSlave_Y);
                                         }
                                     }
                                     comp = CheckDoubleValues((double)valueMaster[i], dblSlave_Y, master.YAxisDescription.Format, slave.YAxisDescription.Format, quant, quantDigits);
@@ -815,9 +815,9 @@ namespace NORREFEN.A2L.Design
                                 }
                                 else if (valueMaster[i] is string && valueSlave[i] is string)
                                 {
-                                    string s1 = GetValue((string)valueMaster[i]);
-                                    string s2 = GetValue((string)valueSlave[i]);
-                                    if (!string.IsNullOrEmpty(s1) && !string.IsNullOrEmpty(s2) && s1 != s2)
+                                    string masterText = GetValue((string)valueMaster[i]);
+                                    string slaveText = GetValue((string)valueSlave[i]);
+                                    if (!string.IsNullOrEmpty(masterText) && !string.IsNullOrEmpty(slaveText) && masterText != slaveText)
                                     {
                                         return Compare.RelevantDifferent;
                                     }
@@ -947,9 +947,9 @@ namespace NORREFEN.A2L.Design
                                 {
                                     for (int k = 0; k < valueMasterStr.GetLength(2); k++)
                                     {
-                                        string s1 = GetValue(valueMasterStr[i, j, k]);
-                                        string s2 = GetValue(valueSlaveStr[i, j, k]);
-                                        if (!string.IsNullOrEmpty(s1) && !string.IsNullOrEmpty(s2) && s1 != s2)
+                                        string masterText = GetValue(valueMasterStr[i, j, k]);
+                                        string slaveText = GetValue(valueSlaveStr[i, j, k]);
+                                        if (!string.IsNullOrEmpty(masterText) && !string.IsNullOrEmpty(slaveText) && masterText != slaveText)
                                         {
                                             return Compare.RelevantDifferent;
                                         }
