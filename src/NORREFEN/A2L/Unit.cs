@@ -123,9 +123,9 @@ namespace NORREFEN.A2L
 			// The lookup returns null when the unit is detached from any module or names no
 			// reference unit. Otherwise it returns null when that name is missing from Units.
 			if (Module == null || String.IsNullOrEmpty(mReferenceUnit)) return null;
-			Unit temp;
-			Module.Units.TryGetValue(mReferenceUnit, out temp);
-			return temp;
+			Unit referenceUnit;
+			Module.Units.TryGetValue(mReferenceUnit, out referenceUnit);
+			return referenceUnit;
 		}
 
 		#endregion
