@@ -173,19 +173,19 @@ namespace RaceCon.A2L
           {
             switch (TimeUnit)
             {
-              case TimeUnit.UNIT_1PS: frequency = ((double)(1E+12)) / (1d * timeCycle); break;
-              case TimeUnit.UNIT_10PS: frequency = ((double)(1E+12)) / (10d * timeCycle); break;
-              case TimeUnit.UNIT_100PS: frequency = ((double)(1E+12)) / (100d * timeCycle); break;
-              case TimeUnit.UNIT_1NS: frequency = ((double)(1E+09)) / (1d * timeCycle); break;
-              case TimeUnit.UNIT_10NS: frequency = ((double)(1E+09)) / (10d * timeCycle); break;
-              case TimeUnit.UNIT_100NS: frequency = ((double)(1E+09)) / (100d * timeCycle); break;
-              case TimeUnit.UNIT_1US: frequency = ((double)(1E+06)) / (1d * timeCycle); break;
-              case TimeUnit.UNIT_10US: frequency = ((double)(1E+06)) / (10d * timeCycle); break;
-              case TimeUnit.UNIT_100US: frequency = ((double)(1E+06)) / (100d * timeCycle); break;
-              case TimeUnit.UNIT_1MS: frequency = ((double)1E+03) / (1d * timeCycle); break;
-              case TimeUnit.UNIT_10MS: frequency = ((double)1E+03) / (10d * timeCycle); break;
-              case TimeUnit.UNIT_100MS: frequency = ((double)1E+03) / (100d * timeCycle); break;
-              case TimeUnit.UNIT_1S: frequency = ((double)1) / ((double)timeCycle); break;
+              case TimeUnit.UNIT_1PS: frequency = 1E+12 / (1d * timeCycle); break;
+              case TimeUnit.UNIT_10PS: frequency = 1E+12 / (10d * timeCycle); break;
+              case TimeUnit.UNIT_100PS: frequency = 1E+12 / (100d * timeCycle); break;
+              case TimeUnit.UNIT_1NS: frequency = 1E+09 / (1d * timeCycle); break;
+              case TimeUnit.UNIT_10NS: frequency = 1E+09 / (10d * timeCycle); break;
+              case TimeUnit.UNIT_100NS: frequency = 1E+09 / (100d * timeCycle); break;
+              case TimeUnit.UNIT_1US: frequency = 1E+06 / (1d * timeCycle); break;
+              case TimeUnit.UNIT_10US: frequency = 1E+06 / (10d * timeCycle); break;
+              case TimeUnit.UNIT_100US: frequency = 1E+06 / (100d * timeCycle); break;
+              case TimeUnit.UNIT_1MS: frequency = 1E+03 / (1d * timeCycle); break;
+              case TimeUnit.UNIT_10MS: frequency = 1E+03 / (10d * timeCycle); break;
+              case TimeUnit.UNIT_100MS: frequency = 1E+03 / (100d * timeCycle); break;
+              case TimeUnit.UNIT_1S: frequency = 1d / timeCycle; break;
             }
           }
           // Convert.ToUInt32 rounds, so cycles slower than 2 seconds (below 0.5 Hz) report 0 and
