@@ -30,19 +30,19 @@ namespace RaceCon.Common
             {
                 // The dialog is marshalled to the thread of the main form, since Windows Forms
                 // controls must only be touched on their own thread.
-                var frm = Application.OpenForms["MainView"];
-                var res = DialogResult.OK;
+                var mainView = Application.OpenForms["MainView"];
+                var dialogResult = DialogResult.OK;
 
-                if (frm != null && frm.InvokeRequired)
+                if (mainView != null && mainView.InvokeRequired)
                 {
-                    frm.Invoke(new MethodInvoker(() => { res = ShowMessageToUser(buttons); }));
+                    mainView.Invoke(new MethodInvoker(() => { dialogResult = ShowMessageToUser(buttons); }));
                 }
                 else
                 {
-                    res = ShowMessageToUser(buttons);
+                    dialogResult = ShowMessageToUser(buttons);
                 }
                 
-                return mDialogResultRegEx.IsMatch(res.ToString());
+                return mDialogResultRegEx.IsMatch(dialogResult.ToString());
             }
             // Unparsable options skip the prompt and let the sequence go on.
             RcLogger.ErrorFormat(this, "Parameter {0} could not be parsed to possible message box options! The defined message node has been ignored!", mOptions);
