@@ -461,15 +461,15 @@ namespace RaceCon.A2L
 
     public override string ToMasterMediaString()
     {
-      string text = string.IsNullOrEmpty(TransportLayerInstance) ? string.Empty : string.Format(" ({0})", TransportLayerInstance);
+      string instanceSuffix = string.IsNullOrEmpty(TransportLayerInstance) ? string.Empty : string.Format(" ({0})", TransportLayerInstance);
       switch (Media)
       {
-        case MediaTypes.XCPonUDP: return string.Format(Resources.strMasterXCPUDP, text, IPAddress, Port);
+        case MediaTypes.XCPonUDP: return string.Format(Resources.strMasterXCPUDP, instanceSuffix, IPAddress, Port);
         case MediaTypes.XCPonCAN:
           {
             // Baud rates of at least 1000000 are shown in M, others in k, e.g. 500000 shows as 500
             // k; the extended flag is stripped from the identifiers and shown as a suffix instead.
-            return string.Format(Resources.strMasterXCPCAN, text, Baudrate >= 1000000d ? Baudrate / 1000000d : Baudrate / 1000d, Baudrate >= 1000000d ? 'M' : 'k', CANIdCmd & ~ExCANIdFlag, (CANIdCmd & ExCANIdFlag) > 0 ? ExStr : string.Empty, CANIdRsp & ~ExCANIdFlag, (CANIdRsp & ExCANIdFlag) > 0 ? ExStr : string.Empty);
+            return string.Format(Resources.strMasterXCPCAN, instanceSuffix, Baudrate >= 1000000d ? Baudrate / 1000000d : Baudrate / 1000d, Baudrate >= 1000000d ? 'M' : 'k', CANIdCmd & ~ExCANIdFlag, (CANIdCmd & ExCANIdFlag) > 0 ? ExStr : string.Empty, CANIdRsp & ~ExCANIdFlag, (CANIdRsp & ExCANIdFlag) > 0 ? ExStr : string.Empty);
           }
         default: throw new NotImplementedException(Media.ToString());
       }
