@@ -286,20 +286,20 @@ namespace RaceCon.DisplayRenderer
                 }
                 else // horizontal
                 {
-                    int diff = (int)Round(DISP_GRID_Y / factor.Y);
+                    int gridHeight = (int)Round(DISP_GRID_Y / factor.Y);
                     if(drawTicks)
                     {
                         // Horizontal bars with ticks drop by half a grid cell, and by three
                         // quarters without ticks; with factor 1 that is 8 or 12 pixels.
-                        int diff2 = diff >> 1;
-                        clientRect.Offset(0, diff2);
-                        clientRect.Height -= diff2;
+                        int barDrop = gridHeight >> 1;
+                        clientRect.Offset(0, barDrop);
+                        clientRect.Height -= barDrop;
                     }
                     else
                     {
-                        int diff2 = 3 * (diff >> 2);
-                        clientRect.Offset(0, diff2);
-                        clientRect.Height -= diff2;
+                        int barDrop = 3 * (gridHeight >> 2);
+                        clientRect.Offset(0, barDrop);
+                        clientRect.Height -= barDrop;
                     }
                 }
             
@@ -669,7 +669,7 @@ namespace RaceCon.DisplayRenderer
                     ushort bitsStart = font.FontOffsets[c];
                     // A glyph's width in bits is the gap between its offset and the next; the bit
                     // rows for all glyphs follow each other in one strip.
-                    int bitmapWidth2 = font.FontOffsets[c+1] - bitsStart;
+                    int glyphWidth = font.FontOffsets[c+1] - bitsStart;
 
                     // Start bit offset
                     int x = bitsStart >> 3;
@@ -692,7 +692,7 @@ namespace RaceCon.DisplayRenderer
 
                             byte bits = pData[xpos++];
 
-                            for(xOffset = 0; xOffset < bitmapWidth2; xOffset++)
+                            for(xOffset = 0; xOffset < glyphWidth; xOffset++)
                             {
 
                                 if(bitsMask == 0)
@@ -715,10 +715,10 @@ namespace RaceCon.DisplayRenderer
                             // Go to the next bit row, one FontBytesPerLine further into the strip,
                             // and back to this glyph's left edge.
                             x += font.FontBytesPerLine;
-                            dstLeft -= bitmapWidth2; // align to left
+                            dstLeft -= glyphWidth; // align to left
 
                         } // dstTop
-                        dstLeft += bitmapWidth2; // go to next char.
+                        dstLeft += glyphWidth; // go to next char.
                     } //pdata
                 } // for each letter
                                
@@ -734,34 +734,34 @@ namespace RaceCon.DisplayRenderer
 
                 // Centring uses half sizes; with a 100 wide rectangle and 30 wide text, X = Left +
                 // 50 - 15.
-                int drw2 = drawWidth >> 1, drh2 = drawHeight >> 1;
+                int halfDrawWidth = drawWidth >> 1, halfDrawHeight = drawHeight >> 1;
 
                 switch(alignment)
                 {
                 case ContentAlignment.TopLeft:
                     break;
                 case ContentAlignment.TopCenter:
-                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - drw2);
+                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - halfDrawWidth);
                     break;
                 case ContentAlignment.TopRight:
                     pt.X = clientRect.Right - drawWidth;
                     break;
                 case ContentAlignment.MiddleLeft:
-                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - drh2);
+                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - halfDrawHeight);
                     break;
                 case ContentAlignment.MiddleCenter:
-                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - drw2);
-                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - drh2);
+                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - halfDrawWidth);
+                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - halfDrawHeight);
                     break;
                 case ContentAlignment.MiddleRight:
                     pt.X = clientRect.Right - drawWidth;
-                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - drh2);
+                    pt.Y = clientRect.Top + ((clientRect.Height >> 1) - halfDrawHeight);
                     break;
                 case ContentAlignment.BottomLeft:
                     pt.Y = clientRect.Bottom - drawHeight;
                     break;
                 case ContentAlignment.BottomCenter:
-                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - drw2);
+                    pt.X = clientRect.Left + ((clientRect.Width >> 1) - halfDrawWidth);
                     pt.Y = clientRect.Bottom - drawHeight;
                     break;
                 case ContentAlignment.BottomRight:
@@ -875,11 +875,11 @@ namespace RaceCon.DisplayRenderer
             double dlimit = display_factor * limitLow + display_offset;
             // Clamping to the short range first keeps the ±double.MaxValue defaults finite before
             // rounding.
-            Bound(ref dlimit, (int)short.MinValue, (int)short.MaxValue);
+            Bound(ref dlimit, short.MinValue, short.MaxValue);
             limitLow = Round(dlimit);
 
             dlimit = display_factor * limitHigh + display_offset;
-            Bound(ref dlimit, (int)short.MinValue, (int)short.MaxValue);
+            Bound(ref dlimit, short.MinValue, short.MaxValue);
             limitHigh = Round(dlimit);
 
 
@@ -905,10 +905,10 @@ namespace RaceCon.DisplayRenderer
                     clientRect.Bottom);
             }
 
-            double dlimit2 = Round(display_factor * value + display_offset);
+            double valuePosition = Round(display_factor * value + display_offset);
             if(!drawTicks)
             {
-                return dlimit2;
+                return valuePosition;
             }
 
 
@@ -955,7 +955,7 @@ namespace RaceCon.DisplayRenderer
                 steps[z] = iStepAndValue;
 
             } // for ( z < tickCount)
-            return dlimit2;
+            return valuePosition;
 
         } // Calcbargraphgeometry
         private static void Bound(ref double v, int mn, int mx)
