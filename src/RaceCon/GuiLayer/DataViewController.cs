@@ -554,8 +554,8 @@ namespace RaceCon.GuiLayer
                 return string.Empty;
             }
 
-            object obj = GetPropertyObject(element, property);
-            if (obj == null)
+            object propertyValue = GetPropertyObject(element, property);
+            if (propertyValue == null)
             {
                 return string.Empty;
             }
@@ -563,18 +563,18 @@ namespace RaceCon.GuiLayer
             // Any exception while formatting is swallowed, and an empty string is returned.
             try
             {
-                if (obj is Enum)
+                if (propertyValue is Enum)
                 {
-                    return EnumDesc.GetDescription((Enum)obj);
+                    return EnumDesc.GetDescription((Enum)propertyValue);
                 }
-                else if (obj is string)
+                else if (propertyValue is string)
                 {
-                    return obj as string;
+                    return propertyValue as string;
                 }
-                else if (obj is IEnumerable)
+                else if (propertyValue is IEnumerable)
                 {
                     var result = new StringBuilder();
-                    var enumerable = obj as IEnumerable;
+                    var enumerable = propertyValue as IEnumerable;
                     foreach (var entry in enumerable)
                     {
                         result.Append(entry);
@@ -587,7 +587,7 @@ namespace RaceCon.GuiLayer
                     return result.ToString();
                 }
 
-                return obj.ToString();
+                return propertyValue.ToString();
             }
             catch
             {
