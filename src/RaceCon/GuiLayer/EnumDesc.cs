@@ -136,7 +136,7 @@ namespace RaceCon.GuiLayer
         {
             var fis = value.GetFields(BindingFlags.Public | BindingFlags.Static);
 
-            object obj = null;
+            object fieldValue = null;
             foreach (var fi in fis)
             {
                 var attributes =
@@ -144,12 +144,12 @@ namespace RaceCon.GuiLayer
 
                 if ((fi.Name == description) || (attributes.Length > 0 && (attributes[0].Description == description)))
                 {
-                    obj = fi.GetValue(fi.Name);
+                    fieldValue = fi.GetValue(fi.Name);
                     break;
                 }
             }
 
-            if (obj == null)
+            if (fieldValue == null)
                 throw new ArgumentException(string.Format("Description {0} in value {1} not found", description, value));
 
             var values = Enum.GetValues(value);
@@ -157,7 +157,7 @@ namespace RaceCon.GuiLayer
             // Searching from the end returns the highest index when several names share a value.
             for (var index = values.Length - 1; index >= 0; index--)
             {
-                if (values.GetValue(index).Equals(obj))
+                if (values.GetValue(index).Equals(fieldValue))
                     return index;
             }
 
