@@ -255,13 +255,13 @@ namespace RaceCon.GuiLayer
         {
             // The active sheet gets the keyboard drop first; the active document is asked only
             // when the sheet does not support it.
-            if (DocumentsContainer.GetActiveSheet() is ISupportsKeyboardDrop supportsKeyboardDrop)
+            if (DocumentsContainer.GetActiveSheet() is ISupportsKeyboardDrop sheetKeyboardDrop)
             {
-                supportsKeyboardDrop.performKeyboardBasedDropOperationToView(sender, dropObject);
+                sheetKeyboardDrop.performKeyboardBasedDropOperationToView(sender, dropObject);
             }
-            else if (DocumentsContainer.ActiveDocument is ISupportsKeyboardDrop supportsKeyboardDrop2)
+            else if (DocumentsContainer.ActiveDocument is ISupportsKeyboardDrop documentKeyboardDrop)
             {
-                supportsKeyboardDrop2.performKeyboardBasedDropOperationToView(sender, dropObject);
+                documentKeyboardDrop.performKeyboardBasedDropOperationToView(sender, dropObject);
             }
         }
 
