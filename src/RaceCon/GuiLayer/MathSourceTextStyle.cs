@@ -131,8 +131,8 @@ namespace RaceCon.GuiLayer
             // The device label covers the name plus one space each side; half a character is cut
             // off so the channel part of the outer tag shows past its right end.
             int devNameWidth = (dev.Name.Length + 2) * charWidth;
-            using (var path2 = GraphicLib.RoundRectangle(new Rectangle(deviceRect.X, deviceRect.Y, devNameWidth - (charWidth >> 1), deviceRect.Height), 3))
-                gr.FillPath(Brushes.LightBlue, path2);
+            using (var deviceNamePath = GraphicLib.RoundRectangle(new Rectangle(deviceRect.X, deviceRect.Y, devNameWidth - (charWidth >> 1), deviceRect.Height), 3))
+                gr.FillPath(Brushes.LightBlue, deviceNamePath);
             var y = position.Y + tb.LineInterval / 2;
             // The text is nudged a third of a character left to centre the glyphs within the tag.
             var x = position.X + offset - charWidth / 3;
