@@ -41,11 +41,11 @@ namespace RaceCon.GuiLayer
                 tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 35));
                 tableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 35));
 
-                // The loops use columnWidth_4 as the column count, matching ColumnCount. Header
+                // The loops run over columnCount columns, matching ColumnCount. Header
                 // rows are 26 px high, data rows 22 px.
-                const int columnWidth_4 = 4;
-                const int rowHeight_22 = 22;
-                const int rowHeight_26 = 26;
+                const int columnCount = 4;
+                const int dataRowHeight = 22;
+                const int headerRowHeight = 26;
 
                 int col = 0;
                 int row = 0;
@@ -56,7 +56,7 @@ namespace RaceCon.GuiLayer
                 tableLayoutPanel.Controls.Add(new ExLabel("Channel (selected)", f), col++, row);
                 tableLayoutPanel.Controls.Add(new ExLabel("Yes", f), col++, row);
                 tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", f), col++, row);
-                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, rowHeight_26));
+                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
 
                 foreach (AvailabilityResult result in results)
@@ -64,7 +64,7 @@ namespace RaceCon.GuiLayer
                     col = 0;
                     // The column index picks the cell text. The default branch is unreachable
                     // while the loop bound matches the four cases.
-                    for (int i = 0; i < columnWidth_4; i++)
+                    for (int i = 0; i < columnCount; i++)
                     {
                         string text;
                         switch (i)
@@ -87,19 +87,19 @@ namespace RaceCon.GuiLayer
 
                         tableLayoutPanel.Controls.Add(new ExLabel(text), i, row);
                     }
-                    tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, rowHeight_22));
+                    tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, dataRowHeight));
                     row++;
                 }
                 // The row index already points past the last data row. This style plus the
                 // increment leave an empty 26 px separator row before the second header.
-                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, rowHeight_26));
+                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
                 col = 0;
                 tableLayoutPanel.Controls.Add(new ExLabel("Device", f), col++, row);
                 tableLayoutPanel.Controls.Add(new ExLabel("Channel (other)", f), col++, row);
                 tableLayoutPanel.Controls.Add(new ExLabel("Yes", f), col++, row);
                 tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", f), col++, row);
-                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, rowHeight_26));
+                tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
 
                 foreach (AvailabilityResult result in results)
@@ -107,7 +107,7 @@ namespace RaceCon.GuiLayer
                     foreach (Channel chan in result.ReplacedChannels)
                     {
                         col = 0;
-                        for (int i = 0; i < columnWidth_4; i++)
+                        for (int i = 0; i < columnCount; i++)
                         {
                             string text;
                             switch (i)
@@ -132,7 +132,7 @@ namespace RaceCon.GuiLayer
 
                             tableLayoutPanel.Controls.Add(new ExLabel(text), i, row);
                         }
-                        tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, rowHeight_22));
+                        tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, dataRowHeight));
                         row++;
                     }
                 }
