@@ -622,22 +622,22 @@ namespace RaceCon.Core.MathSourceModule
             offset = 0;
             var tb = range.tb;
             text = range.Text;
-            Match module = null;
+            Match match = null;
 
             if (text.StartsWith("#"))
             {
                 // Read to the end of the line so that the whole channel name after the device is
                 // available for matching.
                 text = tb.GetRange(range.Start, new Place(int.MaxValue, range.Start.iLine)).Text;
-                module = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
-                if (IsValid(module, devices, deviceChannelMap, out dev, out chn))
+                match = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
+                if (IsValid(match, devices, deviceChannelMap, out dev, out chn))
                 {
-                    text = module.Groups[0].Value;
+                    text = match.Groups[0].Value;
                     return true;
                 }
             }
 
-            if (!IsValid(module, devices, deviceChannelMap, out dev, out chn))
+            if (!IsValid(match, devices, deviceChannelMap, out dev, out chn))
             {
                 var bufferStart = tb.GetRange(new Place(0, range.Start.iLine), new Place(range.Start.iChar, range.Start.iLine)).Text;
                 var start = bufferStart.LastIndexOf('#');
@@ -646,8 +646,8 @@ namespace RaceCon.Core.MathSourceModule
                     return false;
 
                 text = tb.GetRange(new Place(start, range.Start.iLine), new Place(int.MaxValue, range.Start.iLine)).Text;
-                module = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
-                if (!IsValid(module, devices, deviceChannelMap, out dev, out chn))
+                match = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
+                if (!IsValid(match, devices, deviceChannelMap, out dev, out chn))
                 {
                     // There is no earlier '#' to try when the first one is at column 0.
                     if (start < 1)
@@ -660,8 +660,8 @@ namespace RaceCon.Core.MathSourceModule
 
                     // This third attempt ends at the range end, not at the end of the line.
                     text = tb.GetRange(new Place(start, range.Start.iLine), new Place(range.End.iChar, range.Start.iLine)).Text;
-                    module = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
-                    if (!IsValid(module, devices, deviceChannelMap, out dev, out chn))
+                    match = MathFormulaHiglighter.DeviceChannelMatch.Match(text);
+                    if (!IsValid(match, devices, deviceChannelMap, out dev, out chn))
                         return false;
                 }
 
@@ -671,7 +671,7 @@ namespace RaceCon.Core.MathSourceModule
                 offset -= tb.CharWidth * (range.Start.iChar - start);
             }
 
-            text = module.Groups[0].Value;
+            text = match.Groups[0].Value;
             return true;
         }
 
