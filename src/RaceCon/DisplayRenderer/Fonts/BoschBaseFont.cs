@@ -55,7 +55,7 @@ namespace RaceCon.DisplayRenderer.Fonts
             // Null or empty text has width 0.
             if(string.IsNullOrEmpty(text))
                 return 0;
-            int res = 0;
+            int width = 0;
 
             // loop
             for(int i=0;i<text.Length;i++)
@@ -65,12 +65,12 @@ namespace RaceCon.DisplayRenderer.Fonts
                 ushort offset_index = (ushort)(c - FontFirstChar);
                 if(offset_index < FontOffsets.Length-1)
                 {
-                    res += FontOffsets[offset_index+1] - FontOffsets[offset_index];
+                    width += FontOffsets[offset_index+1] - FontOffsets[offset_index];
                 }
             }
 
             // Sum of glyph widths in font pixels, scaled down by factor.X.
-            return res / factor.X;
+            return width / factor.X;
         }
         /// <summary>
         /// Width of text.
@@ -82,7 +82,7 @@ namespace RaceCon.DisplayRenderer.Fonts
             // Unlike the string overload this throws on a null builder.
             if(text.Length == 0)
                 return 0;
-            int res = 0;
+            int width = 0;
 
             // loop
             for(int i=0;i<text.Length;i++)
@@ -91,11 +91,11 @@ namespace RaceCon.DisplayRenderer.Fonts
                 ushort offset_index = (ushort)(c - FontFirstChar);
                 if(offset_index < FontOffsets.Length-1)
                 {
-                    res += FontOffsets[offset_index+1] - FontOffsets[offset_index];
+                    width += FontOffsets[offset_index+1] - FontOffsets[offset_index];
                 }
             }
 
-            return res / factor.X;
+            return width / factor.X;
         }
 
         #endregion
