@@ -241,11 +241,11 @@ namespace RaceCon.GuiLayer
          // If the next free position would run past the message end (CountBytes * 8 bits), fall
          // back to 0 rather than fail; e.g. 8 bytes, start 60, len 8 gives 68 > 64, so 0 is
          // returned and the new signal overlaps.
-         var ret = (ushort)((start + len > ctrlMsg.CountBytes * 8) ? 0 : start);
+         var newStart = (ushort)((start + len > ctrlMsg.CountBytes * 8) ? 0 : start);
          // ByteAligned is only added here, never cleared, so the caller decides the flags'
          // starting state.
-         if (ret % 8 == 0 && len % 8 == 0) flags |= CANMsgCtrl.SignalFlags.ByteAligned;
-         return ret;
+         if (newStart % 8 == 0 && len % 8 == 0) flags |= CANMsgCtrl.SignalFlags.ByteAligned;
+         return newStart;
          }
 
       private protected void SetError(Control ctrl, string text)
