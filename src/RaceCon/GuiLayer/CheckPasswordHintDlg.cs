@@ -50,29 +50,29 @@ namespace RaceCon.GuiLayer
 
             string prompt = App.Properties.Resources.strPWHintPrt;
             var padding = new Padding(3, 5, 3, 0);
-            int n = 0;
-            foreach (LoggingContainer c in recordings)
+            int row = 0;
+            foreach (LoggingContainer recording in recordings)
             {
                 var label = new Label
                 {
-                    Text = c.Name,
+                    Text = recording.Name,
                     Margin = padding
                 };
-                this.tlp.Controls.Add(label, 0, n);
+                this.tlp.Controls.Add(label, 0, row);
                 // The box carries its recording in Tag so the OK handler can build the change
                 // command without a separate lookup.
                 var textBox = new MSRTextBox
                 {
-                    Tag = c,
+                    Tag = recording,
                     PromptText = prompt,
                     MaxLength = maxLength,
-                    Text = c.PasswordHint,
+                    Text = recording.PasswordHint,
                     Width = 200
                 };
-                this.tlp.Controls.Add(textBox, 1, n);
+                this.tlp.Controls.Add(textBox, 1, row);
                 // Typing clears any error mark left by an earlier failed OK on this box.
                 textBox.TextChanged += (o, e) => this.errorProvider.SetError((Control)o, null);
-                n++;
+                row++;
             }
 
             panel.Controls.Add(this.tlp);
@@ -93,10 +93,10 @@ namespace RaceCon.GuiLayer
             for (int idx = 0; idx < this.tlp.RowCount; idx++)
             {
                 var textBox = (TextBox)this.tlp.GetControlFromPosition(1, idx);
-                string text = textBox.Text;
+                string hint = textBox.Text;
                 // The first empty hint stops validation, marks that box and sets DialogResult to
                 // None so the dialog stays open; no commands are pushed until every row has text.
-                if (string.IsNullOrEmpty(text))
+                if (string.IsNullOrEmpty(hint))
                 {
                     var control = this.tlp.GetControlFromPosition(1, idx);
                     this.errorProvider.SetIconAlignment(control, ErrorIconAlignment.MiddleLeft);
@@ -107,7 +107,7 @@ namespace RaceCon.GuiLayer
 
                 var loggingContainer = (LoggingContainer)textBox.Tag;
                 // Every row gets a command, even when the text equals the current hint.
-                cmds.Add(new CmdValueChanged(loggingContainer, "PasswordHint", loggingContainer.PasswordHint, text, null));
+                cmds.Add(new CmdValueChanged(loggingContainer, "PasswordHint", loggingContainer.PasswordHint, hint, null));
             }
 
             if (cmds.Count > 0)
