@@ -137,9 +137,9 @@ namespace RaceCon.GuiLayer
             int width = TextRenderer.MeasureText(mLblCommandsCount.Text,
                     mLblCommandsCount.Font).Width + SystemInformation.VerticalScrollBarWidth;
 
-            foreach (object o in this.mLbxCommands.Items)
+            foreach (object command in this.mLbxCommands.Items)
             {
-                Size boxSize = TextRenderer.MeasureText(o.ToString(),
+                Size boxSize = TextRenderer.MeasureText(command.ToString(),
                     this.mLbxCommands.Font);
                 boxSize.Width += SystemInformation.VerticalScrollBarWidth;
                 if (boxSize.Width > width)
