@@ -80,16 +80,16 @@ namespace RaceCon.GuiLayer
             {
                 // Example: match at index 4, length 10, char width 7: x = X + 30, width = 69 (69.5
                 // truncated).
-                Rectangle rect = new Rectangle(cellBounds.X + (int)(((float)value.Substring(0, match.Index).Length * characterWidth) + 2f), boxTop + 1, (int)(((float)value.Substring(match.Index, match.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
+                Rectangle rect = new Rectangle(cellBounds.X + (int)((value.Substring(0, match.Index).Length * characterWidth) + 2f), boxTop + 1, (int)((value.Substring(match.Index, match.Length).Length * characterWidth) - 0.5f), cellBounds.Height - 4);
                 string prefix = match.Groups[1].Value;
                 string channel = match.Groups[2].Value;
                 // The prefix area spans the prefix plus its two padding spaces. Example: length 3,
                 // width 7 gives 35. The highlight is half a character narrower and the channel
                 // starts at +35.
-                int prefixWidth = (int)(((float)prefix.Length + 2f) * characterWidth);
+                int prefixWidth = (int)((prefix.Length + 2f) * characterWidth);
                 using (GraphicsPath path = GraphicLib.RoundRectangle(rect, 3))
                 {
-                    if (((MathSourceCache)base.DataGridView.Tag).Contains(prefix, (((BoxElement)pinLessMeasurementSource).Name, channel)))
+                    if (((MathSourceCache)base.DataGridView.Tag).Contains(prefix, (pinLessMeasurementSource.Name, channel)))
                     {
                         graphics.FillPath(isSelected ? SystemBrushes.ControlDark : SystemBrushes.Control, path);
                     }
