@@ -250,8 +250,8 @@ namespace RaceCon.GuiLayer
             foreach (var dev in DbcFile.Devices)
             {
                 // The placeholder device name from the DBC file is shown as undefined.
-                string text = dev.Key == Vector_XXX ? Properties.Resources.strUndefined : dev.Key;
-                TreeListNode devNode = tlImport.AppendNode(new object[] { text, null, null, null, null }, null);
+                string deviceCaption = dev.Key == Vector_XXX ? Properties.Resources.strUndefined : dev.Key;
+                TreeListNode devNode = tlImport.AppendNode(new object[] { deviceCaption, null, null, null, null }, null);
                 foreach (DBCFile.DBCMessage msg in dev.Value)
                 {
                     string state = usedRawIDs.Contains(msg.RawId) ? States[0] : States[1];
