@@ -170,10 +170,10 @@ namespace RaceCon.GuiLayer
         /// </summary>
         public static StandardValuesCollection GetStandardValues(Type type)
         {
-            var fi = new List<FieldInfo>(type.GetFields(BindingFlags.Public | BindingFlags.Static));
+            var fields = new List<FieldInfo>(type.GetFields(BindingFlags.Public | BindingFlags.Static));
 
             var values = new ArrayList();
-            foreach (var fieldInfo in fi)
+            foreach (var fieldInfo in fields)
             {
                 var attributes =
                     (DescriptionAttribute[])fieldInfo.GetCustomAttributes(typeof(DescriptionAttribute), false);
