@@ -59,9 +59,9 @@ namespace RaceCon.GuiLayer
                 // Only the first element is used to find the vehicle; the whole visible tree of
                 // that vehicle is built and the requested elements are then checked in it. An
                 // empty list makes this null, and the next line then throws.
-                var rootNode = mElementsToExport.FirstOrDefault();
+                var firstElement = mElementsToExport.FirstOrDefault();
 
-                addDependencyElement(rootNode.getVehicle());
+                addDependencyElement(firstElement.getVehicle());
 
                 RCImageList.updateImages(tvExport.Nodes);
 
@@ -125,22 +125,22 @@ namespace RaceCon.GuiLayer
         
         private void addChildElements(TreeNode node, BoxElement element)
         {
-            foreach (var ch in element.ChildElements)
+            foreach (var childElement in element.ChildElements)
             {
                 
                 // The same three visibility rules as the root; a filtered child drops its whole
                 // subtree from the tree.
-                if (ch.getVisibilityType() == VisibilityType.None
-                    || !ch.showInImportGui()
-                    || !ch.isObjectVisible(true))
+                if (childElement.getVisibilityType() == VisibilityType.None
+                    || !childElement.showInImportGui()
+                    || !childElement.isObjectVisible(true))
                     continue;
-                var childNode = new TreeNode(ch.DisplayName)
+                var childNode = new TreeNode(childElement.DisplayName)
                                {
-                                   Tag = ch,
+                                   Tag = childElement,
                                    Name = element.Id.ToString()
                                };
                 node.Nodes.Add(childNode);
-                addChildElements(childNode, ch);
+                addChildElements(childNode, childElement);
             }
         }
 
@@ -256,15 +256,15 @@ namespace RaceCon.GuiLayer
                 // drawing on our self so the TEXT draws how we like it
 
 
-                BoxElement db = e.Node.Tag as BoxElement;
+                BoxElement element = e.Node.Tag as BoxElement;
                 string text = e.Node.Text;
                 TextFormatFlags textFormat = TextFormatFlags.VerticalCenter;
 
-                // Assumes each node's Tag is a BoxElement; db is used only when the node is
+                // Assumes each node's Tag is a BoxElement; element is used only when the node is
                 // checked or checkboxes are off.
                 Color textColor = CheckBoxes && (!e.Node.Checked) 
                                                      ? SystemColors.GrayText 
-                                                     : db.GetForegroundColor(true);
+                                                     : element.GetForegroundColor(true);
 
                 Rectangle drawRectangle = e.Node.Bounds;
 
