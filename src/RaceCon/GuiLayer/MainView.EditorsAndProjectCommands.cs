@@ -392,7 +392,7 @@ namespace RaceCon.GuiLayer
 
         private bool checkAndLoadEmergencyProject()
         {
-            bool ret = false;
+            bool projectLoaded = false;
             string emergencyFile = ApplicationPaths.GetEmergencyProjectPath();
             if (File.Exists(emergencyFile))
             {
@@ -400,18 +400,18 @@ namespace RaceCon.GuiLayer
                 if (appStartQu == AppStartQuestionOnEmergency.Ask)
                 {
                     Splash.Fadeout();
-                    int res;
-                    switch ((res = TaskDialog.ShowCommandBox(this, Application.ProductName, App.Properties.Resources.strEPrjMain, App.Properties.Resources.strEPrjDesc,
+                    int commandIndex;
+                    switch ((commandIndex = TaskDialog.ShowCommandBox(this, Application.ProductName, App.Properties.Resources.strEPrjMain, App.Properties.Resources.strEPrjDesc,
                                  string.Empty, App.Properties.Resources.strOptFooter,
                                  App.Properties.Resources.strDontAsk, App.Properties.Resources.strEPrjOptions, true, SysIcons.Warning, SysIcons.None, true)))
                     {
                         case -1: // Dialog cancelled
-                            return ret;
+                            return projectLoaded;
                         default:
                             // Command box results are zero-based while the enum's Ask value sits
                             // before Open and Delete, so result 0 maps to the member after Ask; -1
                             // was handled above as cancel.
-                            appStartQu = (AppStartQuestionOnEmergency)res + 1;
+                            appStartQu = (AppStartQuestionOnEmergency)commandIndex + 1;
                             // The choice is stored as the new startup action only when the "don't
                             // ask" box was ticked, so the next start skips the question.
                             if (TaskDialog.VerificationChecked)
@@ -431,7 +431,7 @@ namespace RaceCon.GuiLayer
                         // under a real name, and it is not added to the recently used list.
                         if (openProject(emergencyFile, false))
                         {
-                            ret = true;
+                            projectLoaded = true;
                             mModel.IsDirty = true;
                         }
                         break;
@@ -440,7 +440,7 @@ namespace RaceCon.GuiLayer
                         break;
                 }
             }
-            return ret;
+            return projectLoaded;
         }
         #endregion
 
@@ -501,8 +501,8 @@ namespace RaceCon.GuiLayer
                 }
             }
 
-            bool res = mController.open(fileName);
-            if (res)
+            bool opened = mController.open(fileName);
+            if (opened)
             {
                 if (add2MRU)
                 {
@@ -512,7 +512,7 @@ namespace RaceCon.GuiLayer
                 // model.
                 this.RibbonManager.Reset();
             }
-            return res;
+            return opened;
         }
 
 
@@ -520,7 +520,7 @@ namespace RaceCon.GuiLayer
         {
             // The dirty flag is kept because choosing "No" clears it; if the file dialog is then
             // cancelled, the current project stays open and must still count as changed.
-            bool DirtyState = mModel.IsDirty;
+            bool wasDirty = mModel.IsDirty;
             if (mModel.IsDirty)
             {
                 DialogResult result = TaskDialog.MessageBox(App.Properties.Resources.strProjectChanged,
@@ -556,7 +556,7 @@ namespace RaceCon.GuiLayer
 
             if (DialogResult.OK != ofdProject.ShowDialog(this))
             {
-                mModel.IsDirty = DirtyState;
+                mModel.IsDirty = wasDirty;
                 return;
             }
             openProject(ofdProject.FileName);
@@ -691,8 +691,8 @@ namespace RaceCon.GuiLayer
                 }
                 else
                 {
-                    BoxElement node = selectedElements.getFirstKey();
-                    ShowSelectionContext(node?.GetContextPath(), node?.getImageSmall2D());
+                    BoxElement element = selectedElements.getFirstKey();
+                    ShowSelectionContext(element?.GetContextPath(), element?.getImageSmall2D());
                 }
             }
         }
@@ -814,14 +814,14 @@ namespace RaceCon.GuiLayer
                 Cursor = Cursors.WaitCursor;
 
                 BoxElement element = SelectionController.SelectedElements.getFirstKey();
-                var res = element?.GetClipboardPastePossibleAsImportReturnType();
+                var pasteResult = element?.GetClipboardPastePossibleAsImportReturnType();
                 // When the selected element refuses the paste, its message is shown and the paste
                 // is retried on its parent.
-                if (res?.IsSuccess == false)
+                if (pasteResult?.IsSuccess == false)
                 {
-                    if (!string.IsNullOrWhiteSpace(res.Message))
+                    if (!string.IsNullOrWhiteSpace(pasteResult.Message))
                     {
-                        TaskDialog.MessageBox(App.Properties.Resources.strErrClpPaste, res.Message, TaskDialogButtons.Close, SysIcons.Error);
+                        TaskDialog.MessageBox(App.Properties.Resources.strErrClpPaste, pasteResult.Message, TaskDialogButtons.Close, SysIcons.Error);
                     }
 
                     element = element.Parent;
