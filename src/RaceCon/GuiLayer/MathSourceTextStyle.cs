@@ -136,12 +136,12 @@ namespace RaceCon.GuiLayer
             var y = position.Y + tb.LineInterval / 2;
             // The text is nudged a third of a character left to centre the glyphs within the tag.
             var x = position.X + offset - charWidth / 3;
-            var colon = " " + dev.Name + " ";
+            var deviceLabel = " " + dev.Name + " ";
             // Characters are drawn one at a time at fixed steps so they line up with the editor's
             // monospaced grid.
-            for (int index = 0; index < colon.Length; ++index)
+            for (int index = 0; index < deviceLabel.Length; ++index)
             {
-                gr.DrawString(colon[index].ToString(), tb.Font, SystemBrushes.ControlDarkDark, x, y, stringFormat);
+                gr.DrawString(deviceLabel[index].ToString(), tb.Font, SystemBrushes.ControlDarkDark, x, y, stringFormat);
                 x += charWidth;
             }
             var chanName = chn.Name;
