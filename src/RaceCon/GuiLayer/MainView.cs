@@ -18,9 +18,9 @@ namespace RaceCon.GuiLayer {
     #region Users->UI
     /// <summary>
     /// Rebuilds the fault-memory status menu with a clear and an open entry per control unit, then
-    /// lights the fault indicator and shows the given text.
+    /// lights the fault indicator and shows the given caption.
     /// </summary>
-    private void CreateFaultStateMenu(IList<Ecu> ecus, string text) {
+    private void CreateFaultStateMenu(IList<Ecu> ecus, string caption) {
       // While the status item's Tag holds true, the menu is left exactly as it is.
       if ((bool)bsiFaultMemoryStatus.Tag) {
         return;
@@ -72,7 +72,7 @@ namespace RaceCon.GuiLayer {
         bsiFaultMemoryStatus.ItemLinks.AddRange(openItems);
       }
       bsiFaultMemoryStatus.Enabled = true;
-      bsiFaultMemoryStatus.Caption = text;
+      bsiFaultMemoryStatus.Caption = caption;
       bsiFaultMemoryStatus.Glyph = App.Properties.Resources.mil_on;
     }
     #endregion
