@@ -50,12 +50,12 @@ namespace RaceCon.GuiLayer
                 int col = 0;
                 int row = 0;
                 // One bold font is shared by all header labels.
-                Font f = new Font(Font, FontStyle.Bold);
+                Font boldFont = new Font(Font, FontStyle.Bold);
 
-                tableLayoutPanel.Controls.Add(new ExLabel("Device", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("Channel (selected)", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("Yes", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", f), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Device", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Channel (selected)", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Yes", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", boldFont), col++, row);
                 tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
 
@@ -95,10 +95,10 @@ namespace RaceCon.GuiLayer
                 tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
                 col = 0;
-                tableLayoutPanel.Controls.Add(new ExLabel("Device", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("Channel (other)", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("Yes", f), col++, row);
-                tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", f), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Device", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Channel (other)", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("Yes", boldFont), col++, row);
+                tableLayoutPanel.Controls.Add(new ExLabel("No (fallback)", boldFont), col++, row);
                 tableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Absolute, headerRowHeight));
                 row++;
 
@@ -175,18 +175,18 @@ namespace RaceCon.GuiLayer
         private sealed class ExLabel : Label
         {
             /// <summary>
-            /// With f null the label keeps the inherited font. Data cells use that font, headers
+            /// With font null the label keeps the inherited font. Data cells use that font, headers
             /// pass bold.
             /// </summary>
-            public ExLabel(string text, Font f = null)
+            public ExLabel(string text, Font font = null)
             {
                 Dock = DockStyle.Top;
                 TextAlign = ContentAlignment.MiddleLeft;
                 // Long device or channel names are cut with an ellipsis to fit the cell.
                 AutoEllipsis = true;
                 Text = text;
-                if (f != null)
-                    Font = f;
+                if (font != null)
+                    Font = font;
             }
         }
 
