@@ -308,7 +308,7 @@ namespace RaceCon.DisplayRenderer
 
                 // On return limitLow and limitHigh are pixel positions, not values; the stacked
                 // code below compares them with pixel coordinates.
-                double dlimit = CalcBargraphGeometry(
+                double valuePosition = CalcBargraphGeometry(
                     clientRect,
                     factor,
                     orientation,
@@ -342,11 +342,11 @@ namespace RaceCon.DisplayRenderer
                 {
                     // The value position is clamped to the bar so a value outside min..max fills
                     // the bar exactly and no further.
-                    Bound(ref dlimit, barRect.Left, barRect.Right);
+                    Bound(ref valuePosition, barRect.Left, barRect.Right);
                 }
                 else
                 {
-                    Bound(ref dlimit, barRect.Top, barRect.Bottom);
+                    Bound(ref valuePosition, barRect.Top, barRect.Bottom);
                 }
             
                 #region Draw colored background
@@ -395,39 +395,39 @@ namespace RaceCon.DisplayRenderer
                 {
                 case OrientationType.hori_lr:
                     // Left-to-right fill: width runs from the left edge to the value position.
-                    barFGRect.Width = (int)dlimit - barRect.Left;
+                    barFGRect.Width = (int)valuePosition - barRect.Left;
 
                     if( bgStyle == BarGraphStyle.stacked)
                     {
                         barFGStackedLow             = barFGRect;
                         // Low band covers from the left edge up to limitLow, or the whole fill
                         // when the value has not passed it.
-                        barFGStackedLow.Width       = dlimit > limitLow ?
+                        barFGStackedLow.Width       = valuePosition > limitLow ?
                             (int)(limitLow - barRect.Left) : barFGRect.Width;
 
                         // High band exists only when the value passes limitHigh and covers
                         // limitHigh up to the value.
-                        barFGStackedHigh            = dlimit > limitHigh ?
+                        barFGStackedHigh            = valuePosition > limitHigh ?
                             new Rectangle(
                                 (int)limitHigh,
                                 barRect.Top,
-                                (int)(dlimit - limitHigh),
+                                (int)(valuePosition - limitHigh),
                                 barRect.Height) : Rectangle.Empty;
                     }
                     break;
                 case OrientationType.hori_rl:
                     // Right-to-left fill: the bar grows from the right edge toward smaller x.
                     barFGRect = new Rectangle(
-                        (int)dlimit,
+                        (int)valuePosition,
                         barRect.Top,
-                        barRect.Right - (int)dlimit,
+                        barRect.Right - (int)valuePosition,
                         barRect.Height);
                 
                     if( bgStyle == BarGraphStyle.stacked )
                     {
                         // Pixel axes run the other way here, so "value past the limit" is a
                         // smaller coordinate.
-                        barFGStackedLow         = dlimit < limitLow ?
+                        barFGStackedLow         = valuePosition < limitLow ?
                             new Rectangle(
                                 (int)limitLow,
                                 barRect.Top,
@@ -435,31 +435,31 @@ namespace RaceCon.DisplayRenderer
                                 barRect.Height
                             ) : barFGRect;
 
-                        barFGStackedHigh        = dlimit < limitHigh ?
+                        barFGStackedHigh        = valuePosition < limitHigh ?
                             new Rectangle(
-                                (int)dlimit,
+                                (int)valuePosition,
                                 barRect.Top,
-                                (int)(limitHigh - dlimit),
+                                (int)(limitHigh - valuePosition),
                                 barRect.Height
                             ) : Rectangle.Empty;
                     }
                     break;
                 case OrientationType.vert_tb:
                     // Top-to-bottom fill: height runs from the top edge to the value position.
-                    barFGRect.Height     = (int)dlimit - barRect.Top;
+                    barFGRect.Height     = (int)valuePosition - barRect.Top;
                 
                     if( bgStyle == BarGraphStyle.stacked )
                     {
                         barFGStackedLow      = barFGRect;
-                        barFGStackedLow.Height = dlimit > limitLow ?
+                        barFGStackedLow.Height = valuePosition > limitLow ?
                             (int)(limitLow - barRect.Top) : barFGRect.Height;
 
-                        barFGStackedHigh     =  dlimit > limitHigh ?
+                        barFGStackedHigh     =  valuePosition > limitHigh ?
                             new Rectangle(
                                 barRect.Left,
                                 (int)limitHigh,
                                 barRect.Width,
-                                (int)(dlimit - limitHigh)
+                                (int)(valuePosition - limitHigh)
                             ) : Rectangle.Empty;
                     }
                     break;
@@ -467,13 +467,13 @@ namespace RaceCon.DisplayRenderer
                     // Bottom-to-top fill: the bar grows from the bottom edge toward smaller y.
                     barFGRect = new Rectangle(
                         barRect.Left,
-                        (int)dlimit,
+                        (int)valuePosition,
                         barRect.Width,
-                        barRect.Bottom - (int)dlimit);
+                        barRect.Bottom - (int)valuePosition);
                 
                     if( bgStyle == BarGraphStyle.stacked )
                     {
-                        barFGStackedLow = dlimit < limitLow ?
+                        barFGStackedLow = valuePosition < limitLow ?
                             new Rectangle(
                                 barRect.Left,
                                 (int)limitLow,
@@ -481,12 +481,12 @@ namespace RaceCon.DisplayRenderer
                                 (int)(barRect.Bottom - limitLow)
                             ) : barFGRect;
 
-                        barFGStackedHigh = dlimit < limitHigh ?
+                        barFGStackedHigh = valuePosition < limitHigh ?
                             new Rectangle(
                                 barRect.Left,
-                                (int)dlimit,
+                                (int)valuePosition,
                                 barRect.Width,
-                                (int)(limitHigh - dlimit)
+                                (int)(limitHigh - valuePosition)
                             ) : Rectangle.Empty;
                     }
                     break;
