@@ -200,18 +200,18 @@ namespace RaceCon.GuiLayer
                 {
                     var linkedDevices = new List<BoxElement>();
                     var linkedElements = element.getLinkedElements();
-                    foreach (var e in linkedElements)
+                    foreach (var linkedElement in linkedElements)
                     {
                         // Linked elements that share this element's parent are skipped, so only
                         // users elsewhere in the tree are counted.
-                        if (!ReferenceEquals(e.Parent, element.Parent))
+                        if (!ReferenceEquals(linkedElement.Parent, element.Parent))
                         {
-                            BoxElement device = e.getDevice();
+                            BoxElement device = linkedElement.getDevice();
                             if (device == null)
                             {
                                 // Elements that have no device are attributed to their enclosing
                                 // MeasurementPage.
-                                device = e.getParent<MeasurementPage>();
+                                device = linkedElement.getParent<MeasurementPage>();
                             }
                             // Each device or page appears once, even when several linked elements
                             // sit under it.
@@ -735,21 +735,21 @@ namespace RaceCon.GuiLayer
             {
                 return false;
             }
-            BoxElement boxModel = GetBoxElement(source);
-            if (boxModel == null)
+            BoxElement sourceElement = GetBoxElement(source);
+            if (sourceElement == null)
             {
                 return false;
             }
 
             BoxElement targetBox = GetBoxElement(target);
-            if (Equals(boxModel.Parent, targetBox))
+            if (Equals(sourceElement.Parent, targetBox))
             {
                 return true;
             }
 
-            if (boxModel.Parent != null)
+            if (sourceElement.Parent != null)
             {
-                return boxModel.Parent.isChild(targetBox);
+                return sourceElement.Parent.isChild(targetBox);
             }
 
             return false;
