@@ -112,7 +112,7 @@ namespace NORREFEN.Common.Hardware
                         throw new NotSupportedException(ResourceStrings.NotSupportedOperatingSystem);
                 }
 
-                var result = CommonProcessAssistant.RunShellScriptAndGetResult("/bin/sh", args);
+                var result = CommonProcessAssistant.RunShellScriptAndGetResult(@"GetTotalPhysicalMemory", args);
                 TotalPhysicalMemory = long.Parse(result);
             }
             catch (Exception e)
