@@ -22,7 +22,7 @@ namespace NORREFEN.A2L
 		public const short AlignmentWordDefault = 2;
 		public const short AlignmentLongDefault = 4;
 		public const short AlignmentFloat32Default = 4;
-		public const short AlignmentFloat64Default = 4;
+		public const short AlignmentFloat64Default = 8;
 
 		string mComment;
 		string mStandardRecordLayout;
@@ -31,7 +31,7 @@ namespace NORREFEN.A2L
 		short mDataSize;
 		/// <summary>
 		/// Alignments start at the defaults, so a module that never states them still has 1, 2, 4,
-		/// 4 and 4.
+		/// 4 and 8.
 		/// </summary>
 		short mAlignmentByte = ModuleCommon.AlignmentByteDefault;
 		short mAlignmentWord = ModuleCommon.AlignmentWordDefault;
