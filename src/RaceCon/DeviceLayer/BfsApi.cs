@@ -230,8 +230,8 @@ namespace RaceCon.DeviceLayer
         }
 
         /// <summary>
-        /// Pack = 1 gives the byte-exact FAT directory entry layout. Without it the ushort fields
-        /// after odd byte offsets would be padded and shift every later field.
+        /// Pack = 1 gives the byte-exact 32-byte FAT directory entry layout with no padding. The
+        /// fields stand in on-disk order, CreateTimeTenth at offset 13 right after NTRes.
         /// </summary>
         [StructLayout(
              LayoutKind.Sequential,
@@ -245,10 +245,10 @@ namespace RaceCon.DeviceLayer
             internal byte[] Name;
             internal byte Attr;
             internal byte NTRes;
+            internal byte CreateTimeTenth;
             internal ushort CreateTime;
             internal ushort CreateDate;
             internal ushort LastAccessDate;
-            internal byte CreateTimeTenth;
             internal ushort FirstClusterHi;
             internal ushort WriteTime;
             internal ushort WriteDate;
