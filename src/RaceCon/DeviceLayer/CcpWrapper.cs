@@ -368,11 +368,11 @@ namespace RaceCon.DeviceLayer
         PEP_PIN_READ = 0x8086,
         PEP_PIN_WRITE = 0x8087,
         /// <summary>
-        /// Description texts are shown as they stand. The wire value alone selects the service.
+        /// Each description names the service its wire value selects.
         /// </summary>
-        [Description("Lock")]
-        PEP_PIN_UNLOCK_WRITE = 0x8088,
         [Description("Unlock")]
+        PEP_PIN_UNLOCK_WRITE = 0x8088,
+        [Description("Lock")]
         PEP_PIN_LOCK_WRITE = 0x8089,
 
         PEP_VERSION_READ = 0x808a,
