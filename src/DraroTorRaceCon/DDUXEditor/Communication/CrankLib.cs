@@ -261,13 +261,12 @@ namespace DraroTorRaceCon.DDUXEditor.Communication
     }
 
     /// <summary>
-    /// Mirrors the native serialized buffer. Buffer is marshalled as an ANSI string, so the
-    /// marshaller copies it and stops at the first zero byte; that limits it to text-only content.
+    /// Mirrors the native serialized buffer. Buffer is the pointer to the native-owned binary
+    /// buffer; it is passed as is, neither copied nor freed by the marshaller.
     /// </summary>
     public struct GreIoSerializedData
     {
-      [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)]
-      public string Buffer;
+      public System.IntPtr Buffer;
       public int BufferCapacity;
       public int bufferSize;
     }
