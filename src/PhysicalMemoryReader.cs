@@ -6,9 +6,9 @@ internal abstract class PhysicalMemoryReader
     #region Public members
 
     /// <summary>
-    /// Shell used to run the memory scripts.
+    /// Name of the temporary file the free memory script is written to.
     /// </summary>
-    protected static readonly string ShellExecutable = "";
+    protected static readonly string ScriptName = "GetFreePhysicalMemory";
 
     /// <summary>
     /// Creates a new helper instance.

@@ -6,9 +6,9 @@ internal abstract class TemperatureReader
     #region Public members
 
     /// <summary>
-    /// Shell used to run the temperature scripts.
+    /// Name of the temporary file the temperature script is written to.
     /// </summary>
-    protected static readonly string ShellExecutable = "";
+    protected static readonly string ScriptName = "GetProcessorTemperature";
 
     /// <summary>
     /// Creates a new helper instance.

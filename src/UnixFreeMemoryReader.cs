@@ -29,7 +29,7 @@ sealed class UnixFreeMemoryReader : PhysicalMemoryReader
         try
         {
             // Trim strips the line break from the script output before parsing.
-            output = CommonProcessAssistant.RunShellScriptAndGetResult(ShellExecutable, ResourceStrings.MemoryInfoFreePhysicalMemoryUnix).Trim();
+            output = CommonProcessAssistant.RunShellScriptAndGetResult(ScriptName, ResourceStrings.MemoryInfoFreePhysicalMemoryUnix).Trim();
 
             // The value is used as bytes with no scaling.
             value = long.Parse(output);

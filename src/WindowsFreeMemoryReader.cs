@@ -27,7 +27,7 @@ sealed class WindowsFreeMemoryReader : PhysicalMemoryReader
 
         try
         {
-            string output = CommonProcessAssistant.RunShellScriptAndGetResult(ShellExecutable, ResourceStrings.MemoryInfoFreePhysicalMemoryWindows).Trim();
+            string output = CommonProcessAssistant.RunShellScriptAndGetResult(ScriptName, ResourceStrings.MemoryInfoFreePhysicalMemoryWindows).Trim();
             // The output is scaled by 1024 to give bytes, matching TotalPhysicalMemory. Example:
             // 2,097,152 becomes 2,147,483,648.
             value = long.Parse(output) * 1024;

@@ -20,7 +20,7 @@ sealed class WindowsTemperatureReader : TemperatureReader
 
         try
         {
-            outputString = CommonProcessAssistant.RunShellScriptAndGetResult(ShellExecutable, ResourceStrings.ProcessorInfoTemperatureWindows);
+            outputString = CommonProcessAssistant.RunShellScriptAndGetResult(ScriptName, ResourceStrings.ProcessorInfoTemperatureWindows);
             // Example: an output of "3182" gives 318.2 - 273.15 = 45.05.
             value = (float.Parse(outputString) / 10) - 273.15f;
         }
