@@ -287,6 +287,7 @@ namespace RaceCon.GuiLayer
                     break;
             }
 
+            this.CharCurveSourceWizardData.XAxisUnit = EnumDesc.GetDescription(this.CurrentXAxisUnit);
             this.formatColumn(0);
 
             // ResetBindings is needed after replacing the DataSource list so the grid rereads

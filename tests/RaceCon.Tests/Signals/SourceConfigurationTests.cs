@@ -343,6 +343,42 @@ namespace RaceCon.Tests.Signals
         }
 
         /// <summary>
+        /// The curve page of the wizard: after the x axis is switched from ohm to millivolts, pasted
+        /// points join the millivolt points shown, not the ohm points.
+        /// </summary>
+        [Fact]
+        public void Points_pasted_after_switching_the_curves_x_axis_unit_join_the_points_of_the_unit_shown()
+        {
+            var pins = new InputChannelsContainer();
+            var pin = new PinAnalog(1);
+            mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
+            pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
+            pin.createTransformations(mLogger);
+            using (var wizard = new CharCurveSource(PinType.Analog, "Curve", string.Empty).getWizard(pin))
+            {
+                var controller = (global::GardeVik.WizardController)wizard.GetType().GetProperty("Controller", Any).GetValue(wizard);
+                Set(controller.WizardData, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 150), new SamplingPoint(4990, 20) }));
+                Set(controller.WizardData, "XAxisUnit", RcSettings.Default.strDefUnitOhm);
+                wizard.Show();
+                Application.DoEvents();
+                object panel = wizard.GetType().GetField("mPanel2", Any).GetValue(wizard);
+                // The pin's page comes first.
+                controller.Wizard_NavigateNext(wizard, EventArgs.Empty);
+                var unit = (ComboBox)panel.GetType().GetField("cmbXAxisUnit", Any).GetValue(panel);
+                var points = (BindingSource)panel.GetType().GetField("bsSamplingPoints", Any).GetValue(panel);
+
+                unit.SelectedItem = GuiLayer.EnumDesc.GetDescription(XAxisUnits.mV);
+                var shown = ((SamplingPointListType)points.DataSource).Select(p => p.XValue).ToList();
+                Assert.DoesNotContain(4990, shown);
+                panel.GetType().GetMethod("dgvSamplingPoints_OnPasteFromClipboard", Any)
+                    .Invoke(panel, new object[] { null, Activator.CreateInstance(typeof(global::GardeVik.PasteFromClipboardEventArgs), Any, null, new object[] { "100\t7" }, null) });
+
+                Assert.Equal(shown.Concat(new[] { 100.0 }).OrderBy(x => x), ((SamplingPointListType)points.DataSource).Select(p => p.XValue));
+                wizard.Close();
+            }
+        }
+
+        /// <summary>
         /// Deleting an item inside a pin's source control closes no gap on the pin's sheet: the
         /// item's position is inside its source, not on the sheet.
         /// </summary>
