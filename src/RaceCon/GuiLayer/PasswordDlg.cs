@@ -79,6 +79,7 @@ namespace RaceCon.GuiLayer {
             // A changed password needs the current one unless a master licence is present.
             // Removing protection counts as a change: an empty new password with a non-empty old
             // one still passes through here.
+            string newPassword = Password;
             if (txtPwdNew.Text != Password)
             {
                 if (!RaceCon.Common.LicenseVerifier.LicenseProperties.IsMasterLicense && txtPwdExisting.Text != Password)
@@ -100,15 +101,14 @@ namespace RaceCon.GuiLayer {
                     return;
                 }
 
-                // Password is updated before the hint checks, so they see the new value. If a
-                // later hint check fails, Password keeps the new value while the dialog stays
-                // open.
-                Password = txtPwdNew.Text;
+                // The hint checks see the new value, but Password takes it only once they pass,
+                // so a failed hint check leaves Password as it was while the dialog stays open.
+                newPassword = txtPwdNew.Text;
                 DialogResult = System.Windows.Forms.DialogResult.OK;
             }
             // A hint is required whenever a password will be set, and a hint without a password is
             // rejected; e.g. clearing the password means clearing the hint too.
-            if (string.IsNullOrEmpty(txtPwdHint.Text) && !string.IsNullOrEmpty(Password))
+            if (string.IsNullOrEmpty(txtPwdHint.Text) && !string.IsNullOrEmpty(newPassword))
             {
                 errorProvider.SetError(txtPwdHint, App.Properties.Resources.strPWHintEmpty);
                 DialogResult = System.Windows.Forms.DialogResult.None;
@@ -120,13 +120,14 @@ namespace RaceCon.GuiLayer {
                 DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
-            if (!string.IsNullOrEmpty(txtPwdHint.Text) && string.IsNullOrEmpty(Password))
+            if (!string.IsNullOrEmpty(txtPwdHint.Text) && string.IsNullOrEmpty(newPassword))
             {
                 errorProvider.SetError(txtPwdHint, App.Properties.Resources.strPWHintNotEmpty);
                 DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
 
+            Password = newPassword;
             if (Hint != txtPwdHint.Text)
             {
                 Hint = txtPwdHint.Text;

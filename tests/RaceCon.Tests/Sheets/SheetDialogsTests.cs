@@ -82,6 +82,38 @@ namespace RaceCon.Tests.Sheets
             }
         }
 
+        /// <summary>
+        /// The recording password dialog of the LC settings sheet: a new password refused for its
+        /// empty hint is still checked against the current one when it is typed again.
+        /// </summary>
+        [Fact]
+        public void The_password_dialog_takes_a_password_typed_again_after_its_hint_was_refused()
+        {
+            Type dialogType = typeof(CANInMsgDlg).Assembly.GetType("RaceCon.GuiLayer.PasswordDlg", true);
+            using (var dialog = (global::GardeVik.DialogForm)Activator.CreateInstance(dialogType, "abc", "hint", true))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                void Type(string box, string text) => dialog.Controls.Find(box, true)[0].Text = text;
+                Button ok = dialog.getButton(global::GardeVik.DialogForm.ButtonsType.Ok);
+
+                Type("txtPwdExisting", "abc");
+                Type("txtPwdNew", "xyz");
+                Type("txtPwdRetype", "xyz");
+                Type("txtPwdHint", string.Empty);
+                ok.PerformClick();
+                Assert.Equal(DialogResult.None, dialog.DialogResult);
+
+                Type("txtPwdNew", "xyz2");
+                Type("txtPwdRetype", "xyz2");
+                Type("txtPwdHint", "hint2");
+                ok.PerformClick();
+                Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                Assert.Equal("xyz2", dialogType.GetProperty("Password").GetValue(dialog));
+                dialog.Close();
+            }
+        }
+
         [Fact]
         public void The_save_work_page_action_dialog_opens_with_a_remembered_counter_above_100()
         {
