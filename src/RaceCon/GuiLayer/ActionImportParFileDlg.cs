@@ -135,9 +135,10 @@ namespace RaceCon.GuiLayer
                 saveFileDlg.InitialDirectory = ApplicationPaths.AppLastExportFilePath;
                 saveFileDlg.CheckFileExists = true;
 
-                // The device's runtime type selects the file usage. That usage drives both the
-                // filter list and the license check below.
-                FileUsageType fut = Model.Devices.PaExtractor.GetFileUsageForDevice(mParentDevice.GetType());
+                // The device's runtime type selects the file usage; with no device the standard
+                // archive category's usage applies. That usage drives both the filter list and the
+                // license check below.
+                FileUsageType fut = Model.Devices.PaExtractor.GetFileUsageForDevice(mParentDevice?.GetType());
                 int index;
                 
                 saveFileDlg.Filter = LicenseVerifier.computeAllowedDataFileFilter(false, LicenseVerifier.LicenseProperties.ParFileUsage, out index, RaceCon.Common.FilterIncludes.DataSets, fut);

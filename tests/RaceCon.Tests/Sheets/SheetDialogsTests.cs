@@ -114,6 +114,26 @@ namespace RaceCon.Tests.Sheets
             }
         }
 
+        /// <summary>
+        /// The import action dialog as a macro's editor opens it for a macro container that is not
+        /// under a device: its File browse button opens the file dialog.
+        /// </summary>
+        [Fact]
+        public void The_import_action_dialog_without_a_device_opens_its_file_dialog()
+        {
+            var action = new MacroActionRepresentationImportParFile(new ActionImportParFile());
+            Type dialogType = typeof(CANInMsgDlg).Assembly.GetType("RaceCon.GuiLayer.ActionImportParFileDlg", true);
+            using (var answers = new Start.ModalAnswers(form => false))
+            using (var dialog = (Form)Activator.CreateInstance(dialogType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new Macro("Import"), action, null }, null))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                ((ToolStripItem)dialogType.GetField("fileToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                Assert.Single(answers.Seen);
+                dialog.Close();
+            }
+        }
+
         [Fact]
         public void The_save_work_page_action_dialog_opens_with_a_remembered_counter_above_100()
         {
