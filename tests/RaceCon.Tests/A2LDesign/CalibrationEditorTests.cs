@@ -151,6 +151,32 @@ namespace RaceCon.Tests.A2LDesign
         }
 
         [Fact]
+        public void AxisPointsEditedAfterARefusedOkAreDiscardedOnCancel()
+        {
+            var module = NewModule();
+            var axis = new AxisPoints { Name = "X", Module = module, Conversion = "NO_COMPU_METHOD", Deposit = "RL_UBYTE", LowerLimit = 0, UpperLimit = 255, MaximumAxisPoints = 3, Value = new object[] { 10d, 20d, 30d } };
+            module.AxisPoints.Add(axis.Name, axis);
+            var description = new AxisDescription { Module = module, Attribute = AxisDescriptionTypes.FixedAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3 };
+            using (var dialog = new AxisPointsDialog(axis, description, AxisTypes.X, false, CopyModes.Exact, false))
+            {
+                dialog.Show();
+                // Not monotonic: OK shows the error and the dialog stays open with the stored values.
+                Assert.True(Find<Chart2D>(dialog).EditPoint(1, 0, 35d));
+                dialog.DialogResult = DialogResult.OK;
+                using (Answer(DialogResult.OK))
+                {
+                    dialog.Close();
+                }
+                Assert.True(dialog.Visible);
+
+                Assert.True(Find<Chart2D>(dialog).EditPoint(1, 0, 25d));
+                dialog.DialogResult = DialogResult.Cancel;
+                dialog.Close();
+                Assert.Equal(20d, Convert.ToDouble(axis.Value[1]));
+            }
+        }
+
+        [Fact]
         public void TwoDatasetsAreComparedCellByCell()
         {
             var baseCurve = NewCurve(NewModule(), "Boost", new[] { 1d, 2d, 3d });

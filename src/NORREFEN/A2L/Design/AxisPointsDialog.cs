@@ -193,9 +193,9 @@ namespace NORREFEN.A2L.Design
                     if (!this.AxisPoints.MonotonyCheck(this.EditValue, this.CopyMode, out message))
                     {                        
                         MessageBox.Show("The value can't be set to the axis points!" + Environment.NewLine + message.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        // This assigns the stored array itself, not a copy, so further edits act
-                        // directly on AxisPoints.Value.
-                        this.EditValue = this.AxisPoints.Value;
+                        // A fresh copy of the stored values, so further edits still leave
+                        // AxisPoints.Value unchanged until OK.
+                        this.EditValue = this.AxisPoints.Value.Clone() as Object[];
                         this.FillValue();
                         e.Cancel = true;
                         return;
