@@ -95,11 +95,12 @@ namespace RaceCon.GuiLayer
                 }
                 // With AllowUserToAddRows on, a grid holding only the placeholder has one row and
                 // no real mappings. Rows[0] is the placeholder in that case and takes the error
-                // text.
+                // text; an empty grid has no row to take it and fails all the same.
                 if ((dgvMapping.Rows.Count == 0 && !dgvMapping.AllowUserToAddRows) || (dgvMapping.Rows.Count == 1 && dgvMapping.AllowUserToAddRows))
                 {
                     dgvMapping.ShowRowErrors = true;
-                    dgvMapping.Rows[0].ErrorText = "Enter mappings for the gear lookup table.";
+                    if (dgvMapping.Rows.Count > 0)
+                    { dgvMapping.Rows[0].ErrorText = "Enter mappings for the gear lookup table."; }
                     isValid = false;
                 }
 

@@ -123,6 +123,21 @@ namespace RaceCon.Tests.Sheets
             Assert.Empty(computed.getDirectBoxElementList<GearLookupSource>());
         }
 
+        /// <summary>
+        /// The gear lookup wizard's page with no mapping left and adding turned off (its limit
+        /// reached): Next is refused.
+        /// </summary>
+        [Fact]
+        public void The_gear_lookup_page_refuses_next_with_an_empty_mapping_grid_closed_to_new_rows()
+        {
+            Type panelType = typeof(MeasurementSourceBase).Assembly.GetType("RaceCon.GuiLayer.PanelGearLookupSource", true);
+            using (var panel = (Control)Activator.CreateInstance(panelType))
+            {
+                ((DataGridView)Field(panel, "dgvMapping")).AllowUserToAddRows = false;
+                Assert.False((bool)panelType.GetMethod("IsInputValid").Invoke(panel, new object[] { LeaveAction.Next }));
+            }
+        }
+
         private static Control FindPanel(Form wizard, string name)
         {
             IEnumerable<Control> all(Control c) => new[] { c }.Concat(c.Controls.Cast<Control>().SelectMany(all));
