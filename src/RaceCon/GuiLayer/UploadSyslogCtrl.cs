@@ -53,11 +53,11 @@ namespace RaceCon.GuiLayer
                                          devices.First();
 
             // A device passed in from outside overrides the saved selection, and the chooser is
-            // locked only when its type is found past the first entry.
+            // locked when its type is found in the list.
             if (selectedEcu != null)
             {
                 cmbDatalogger.SelectedIndex = Array.FindIndex(devices, x => x.Type == selectedEcu.GetType());
-                if (cmbDatalogger.SelectedIndex > 0)
+                if (cmbDatalogger.SelectedIndex >= 0)
                 {
                     lblLocation.Enabled = btnSelectDevice.Enabled = cmbDatalogger.Enabled = false;
                     lblLocation.Visible = false;

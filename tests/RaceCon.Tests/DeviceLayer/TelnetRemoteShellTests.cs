@@ -197,6 +197,21 @@ namespace RaceCon.Tests.DeviceLayer
         }
 
         [Fact]
+        public void TheSyslogUploadDialogForTheFirstListedUnitLocksItsChooser()
+        {
+            ProfetEcu first = ProfetFile.Instance.EcuIpAddresses.Select(ProfetEcu.FromEcuIpAddress).Where(x => x.SyslogUpload).OrderBy(x => x.Name).First();
+            using (var dialog = new UploadSyslogDlg((global::RaceCon.Model.Devices.Device)Activator.CreateInstance(first.Type)))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var device = (ComboBox)dialog.Controls.Find("cmbDatalogger", true).Single();
+                Assert.Same(first.Type, ((ProfetEcu)device.SelectedItem).Type);
+                Assert.False(device.Enabled);
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void TheFailsafeQueryReadsTheUnitsState()
         {
             IRemoteShellService service = Ecu("CG3").MakeRemoteShellService("127.0.0.1");
