@@ -464,7 +464,7 @@ namespace RaceCon.GuiLayer
                 ? IOOperation.GetDirectoryName(txtParameterDefinition.Text)
                 : ApplicationPaths.AppLastActionExportParFilePath;
             int maxFilter;
-            FileUsageType usage = PaExtractor.GetFileUsageForDevice(mParentDevice.GetType());
+            FileUsageType usage = PaExtractor.GetFileUsageForDevice(mParentDevice?.GetType());
             // The license usage value is shifted by one before it is cast to ParFileUsageType, and
             // maxFilter comes back with the largest allowed filter index.
             objOpenFileDialog.Filter = LicenseVerifier.computeAllowedDataFileFilter(
