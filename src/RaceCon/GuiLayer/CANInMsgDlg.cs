@@ -399,7 +399,10 @@ namespace RaceCon.GuiLayer
             canIn.Max = (Double)nudMax.Value;
             canIn.MeasSheet = cmbSheet.Text;
 
+            // A refused name that is not edited again keeps its error past the clear.
+            String nameError = signal.Name == tbName.Text ? epr.GetError(tbName) : null;
             epr.Clear();
+            SetError(tbName, nameError);
             if (signal.Name != tbName.Text)
             {
                 signal.Name = tbName.Text;

@@ -333,6 +333,9 @@ namespace RaceCon.Tests.CanMessages
                 var name = (TextBox)Get(dialog, "tbName");
                 name.Text = "Speed";
                 Assert.False(ok.Enabled);
+                // Another edit of the signal leaves the refused name refused.
+                ((TextBox)Get(dialog, "tbDescription")).Text = "Wheel speed";
+                Assert.False(ok.Enabled);
                 name.Text = "Speed2";
                 Assert.True(ok.Enabled);
                 dialog.Close();
