@@ -62,7 +62,8 @@ namespace RaceCon.Tests.Api
         [Fact]
         public void AGetOfTheListedCharacteristicsThatFailsKeepsThemOnTheSheet()
         {
-            // No main window, so RaceCon's API is off and loading fails.
+            // No main window, so RaceCon's API is off and loading fails; the command still runs on this thread's messages.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             var excel = new Microsoft.Office.Interop.Excel.Application { ActiveWorkbook = new Workbook() };
             ExcelDnaUtil.Application = excel;
             try
