@@ -141,6 +141,76 @@ namespace RaceCon.Tests.Flash
         }
 
         [Fact]
+        public void Ftp_flash_with_a_flashing_description_stops_when_the_download_state_is_cancelled()
+        {
+            // a unit whose shell reports free space and whose FTP server takes any folder but lists nothing
+            string pst = Archive(("gpst_info.xml", "<?xml version=\"1.0\"?><IXDALIN_ECU_FLASH_CONTROL_FILE />"),
+                ("DeviceDescription.xml", "<DeviceDescription HostIP=\"127.0.0.1\"><Flashing MaxPST=\"1\" FreeSpace=\"1\" /></DeviceDescription>"));
+            var ftp = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 21);
+            ftp.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        using (var client = ftp.AcceptTcpClient())
+                        using (var stream = client.GetStream())
+                        {
+                            var reader = new StreamReader(stream);
+                            var writer = new StreamWriter(stream) { AutoFlush = true, NewLine = "\r\n" };
+                            writer.WriteLine("220 ready");
+                            string line;
+                            while ((line = reader.ReadLine()) != null)
+                            {
+                                string verb = line.Split(' ')[0];
+                                writer.WriteLine(verb == "USER" ? "230 logged in" : verb == "CWD" ? "250 ok" : verb == "PWD" ? "257 \"/\" is the folder" : "502 not implemented");
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // the listener was stopped
+                }
+            }) { IsBackground = true }.Start();
+            int port = RaceCon.Common.RcSettings.Default.TelnetPortNumber;
+            using (var shell = new RaceCon.Tests.DeviceLayer.TelnetClientTests.LocalShell(new Dictionary<string, string> { ["df"] = "123456 bytes free\r\n>" }))
+            {
+                RaceCon.Common.RcSettings.Default.TelnetPortNumber = shell.Port;
+                try
+                {
+                    // FTPFlashProgressCtrl's Cancel, pressed while the content is downloaded: the request stays set
+                    var flash = new FlashFTPFirmware("MS6");
+                    var events = new List<FlashFTPFirmware.FlashEventArgs>();
+                    bool cancel = false;
+                    flash.Events += (s, e) =>
+                    {
+                        cancel |= e.UpdateStatus && e.Status == FlashFTPFirmware.StatusId.DOWNLOADING_PST_CONTENT;
+                        e.CancelWanted = cancel;
+                        lock (events) events.Add(e);
+                    };
+                    Run<FlashFTPFirmware.FlashEventArgs>(h => flash.Events += h,
+                        () => flash.StartFlash(new FlashFTPFirmware.FlashData(pst, "127.0.0.1")), e => e.Finished);
+                    Thread.Sleep(2000);
+
+                    // the run ends with the cancelled download state (its args raised again, finished), and nothing follows it
+                    lock (events)
+                    {
+                        Assert.Single(events.Distinct(), e => e.Finished);
+                        Assert.Equal(FlashFTPFirmware.StatusId.DOWNLOADING_PST_CONTENT, events.Last().Status);
+                        Assert.True(events.Last().Finished);
+                    }
+                }
+                finally
+                {
+                    RaceCon.Common.RcSettings.Default.TelnetPortNumber = port;
+                    ftp.Stop();
+                }
+            }
+        }
+
+        [Fact]
         public void Rauc_update_ends_with_its_error_when_no_shell_answers()
         {
             string bundle = Path.Combine(mDir, "system.raucb");

@@ -205,7 +205,7 @@ namespace RaceCon.DeviceLayer.FlashEcu {
 		}
 
 		private void RunFlashPPM2(FTPCommPPM2 ftpECU, UnpackPST pst) {
-			SendStatusAndCheckCancel(StatusId.DOWNLOADING_PST_CONTENT);
+			if (SendStatusAndCheckCancel(StatusId.DOWNLOADING_PST_CONTENT)) return;
 
 			bool result;
 			try {
