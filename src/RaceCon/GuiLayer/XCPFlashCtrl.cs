@@ -84,10 +84,11 @@ namespace RaceCon.GuiLayer
 		}
 
 		private void OnProgress(object sender, XCPLayer.PrgProgressEventArgs e) {
+			// The cancel request reaches the programming loop through e.Cancel, set before the
+			// event returns; only the display is marshalled to the UI thread.
+			e.Cancel = cancelToken?.IsCancellationRequested ?? false;
 			this.BeginInvoke(new Action(() =>
 				{
-					// The cancel request reaches the programming loop through e.Cancel.
-					e.Cancel = cancelToken?.IsCancellationRequested ?? false;
 					// The byte count is shown only mid-transfer or when cancelling, e.g. "512 of
 					// 4096 bytes written".
 					string bytesWrittenText = (e.Transferred > 0 && e.Transferred < e.TransferMax) || e.Cancel ? $"{e.Transferred} of {e.TransferMax} bytes written" : string.Empty;					

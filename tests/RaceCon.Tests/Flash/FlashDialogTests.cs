@@ -121,6 +121,42 @@ namespace RaceCon.Tests.Flash
         }
 
         [Fact]
+        public void Update_xcp_hands_a_confirmed_cancel_to_the_programming_loop_before_its_progress_event_returns()
+        {
+            bool? cancelSeen = null;
+            var dialogs = new ModalAnswers(form =>
+            {
+                if (form is DialogForm && form.GetType().Name == "XCPFlashDlg")
+                {
+                    // the user answered Yes to cancel while programming runs; the loop raises its
+                    // progress on its own thread and reads Cancel as soon as the event returns
+                    var flashCtrl = (XCPFlashCtrl)form.GetType().GetField("flashCtrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    var cancelToken = new System.Threading.CancellationTokenSource();
+                    cancelToken.Cancel();
+                    typeof(XCPFlashCtrl).GetField("cancelToken", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(flashCtrl, cancelToken);
+                    var onProgress = (EventHandler<RaceCon.DeviceLayer.XCP.XCPLayer.PrgProgressEventArgs>)Delegate.CreateDelegate(
+                        typeof(EventHandler<RaceCon.DeviceLayer.XCP.XCPLayer.PrgProgressEventArgs>), flashCtrl, "OnProgress");
+                    var progress = new RaceCon.DeviceLayer.XCP.XCPLayer.PrgProgressEventArgs(4096, RaceCon.DeviceLayer.XCP.XCPLayer.PrgStage.Program) { Transferred = 512 };
+                    System.Threading.Tasks.Task.Run(() => onProgress(null, progress)).Wait();
+                    cancelSeen = progress.Cancel;
+                }
+                return false;
+            });
+            Form view = MainWindowTests.StartMainWindow();
+            try
+            {
+                ((BarItem)MainWindowTests.Get(view, "btnUpdateXCP")).PerformClick();
+
+                Assert.True(cancelSeen);
+            }
+            finally
+            {
+                dialogs.Dispose();
+                MainWindowTests.Close(view);
+            }
+        }
+
+        [Fact]
         public void Update_ms4_takes_a_cnf_whose_baud_rates_lack_the_preferred_ones()
         {
             // a CNF whose one high baud rate is 115200 (neither 83200 nor 105600)
