@@ -181,12 +181,11 @@ namespace RaceCon.GuiLayer
 
         private void OnProgress(object sender, XCPLayer.PrgProgressEventArgs e)
         {
+            // Cancellation is handed to the programmer through the progress event's Cancel flag;
+            // it is set here, before the event returns, and only the label update is deferred.
+            e.Cancel = this.cancelToken?.IsCancellationRequested ?? false;
             this.BeginInvoke((Action)delegate
             {
-                // Cancellation is handed to the programmer through the progress event's Cancel
-                // flag; since this runs via BeginInvoke, the flag is set after the event has
-                // already returned.
-                e.Cancel = this.cancelToken?.IsCancellationRequested ?? false;
                 // Byte counts are shown only mid-transfer or when cancelling; at 0 or at the
                 // maximum just the stage name appears.
                 string str = (e.Transferred > 0 && e.Transferred < e.TransferMax) || e.Cancel
