@@ -132,14 +132,24 @@ namespace RaceCon.Tests.A2LDesign
             }
         }
 
-        [Fact]
-        public void AnAxisPointChangedInTheDialogIsStoredOnOk()
+        /// <summary>Axis points 10, 20 and 30 of a fixed axis.</summary>
+        private static AxisPoints NewAxisPoints()
         {
             var module = NewModule();
             var axis = new AxisPoints { Name = "X", Module = module, Conversion = "NO_COMPU_METHOD", Deposit = "RL_UBYTE", LowerLimit = 0, UpperLimit = 255, MaximumAxisPoints = 3, Value = new object[] { 10d, 20d, 30d } };
             module.AxisPoints.Add(axis.Name, axis);
-            var description = new AxisDescription { Module = module, Attribute = AxisDescriptionTypes.FixedAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3 };
-            using (var dialog = new AxisPointsDialog(axis, description, AxisTypes.X, false, CopyModes.Exact, false))
+            return axis;
+        }
+
+        private static AxisPointsDialog NewAxisPointsDialog(AxisPoints axis) =>
+            new AxisPointsDialog(axis, new AxisDescription { Module = axis.Module, Attribute = AxisDescriptionTypes.FixedAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3 },
+                AxisTypes.X, false, CopyModes.Exact, false);
+
+        [Fact]
+        public void AnAxisPointChangedInTheDialogIsStoredOnOk()
+        {
+            AxisPoints axis = NewAxisPoints();
+            using (var dialog = NewAxisPointsDialog(axis))
             {
                 dialog.Show();
                 Assert.True(Find<Chart2D>(dialog).EditPoint(1, 0, 25d));
@@ -153,11 +163,8 @@ namespace RaceCon.Tests.A2LDesign
         [Fact]
         public void AxisPointsEditedAfterARefusedOkAreDiscardedOnCancel()
         {
-            var module = NewModule();
-            var axis = new AxisPoints { Name = "X", Module = module, Conversion = "NO_COMPU_METHOD", Deposit = "RL_UBYTE", LowerLimit = 0, UpperLimit = 255, MaximumAxisPoints = 3, Value = new object[] { 10d, 20d, 30d } };
-            module.AxisPoints.Add(axis.Name, axis);
-            var description = new AxisDescription { Module = module, Attribute = AxisDescriptionTypes.FixedAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3 };
-            using (var dialog = new AxisPointsDialog(axis, description, AxisTypes.X, false, CopyModes.Exact, false))
+            AxisPoints axis = NewAxisPoints();
+            using (var dialog = NewAxisPointsDialog(axis))
             {
                 dialog.Show();
                 // Not monotonic: OK shows the error and the dialog stays open with the stored values.

@@ -317,14 +317,21 @@ namespace RaceCon.Tests.Signals
             }
         }
 
-        [Fact]
-        public void A_characteristic_curve_in_ohm_is_written_in_millivolts_through_the_pins_pull_up()
+        /// <summary>The logger's first analog pin, in its input channels, with its transformations.</summary>
+        private PinAnalog AnalogPin()
         {
             var pins = new InputChannelsContainer();
             var pin = new PinAnalog(1);
             mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
             pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
             pin.createTransformations(mLogger);
+            return pin;
+        }
+
+        [Fact]
+        public void A_characteristic_curve_in_ohm_is_written_in_millivolts_through_the_pins_pull_up()
+        {
+            PinAnalog pin = AnalogPin();
             var template = new CharCurveSource(PinType.Analog, "Curve", string.Empty);
             var curve = FromWizard<CharCurveSource>(template, pin, "Oil", data =>
             {
@@ -349,11 +356,7 @@ namespace RaceCon.Tests.Signals
         [Fact]
         public void Points_pasted_after_switching_the_curves_x_axis_unit_join_the_points_of_the_unit_shown()
         {
-            var pins = new InputChannelsContainer();
-            var pin = new PinAnalog(1);
-            mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
-            pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
-            pin.createTransformations(mLogger);
+            PinAnalog pin = AnalogPin();
             using (var wizard = new CharCurveSource(PinType.Analog, "Curve", string.Empty).getWizard(pin))
             {
                 var controller = (global::GardeVik.WizardController)wizard.GetType().GetProperty("Controller", Any).GetValue(wizard);
@@ -385,11 +388,7 @@ namespace RaceCon.Tests.Signals
         [Fact]
         public void Deleting_an_item_of_a_pins_first_source_leaves_the_second_source_in_place()
         {
-            var pins = new InputChannelsContainer();
-            var pin = new PinAnalog(1);
-            mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
-            pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
-            pin.createTransformations(mLogger);
+            PinAnalog pin = AnalogPin();
             foreach (string name in new[] { "Oil", "Water" })
             {
                 FromWizard<CharCurveSource>(new CharCurveSource(PinType.Analog, "Curve", string.Empty), pin, name, data =>
