@@ -100,7 +100,9 @@ namespace RaceCon.GuiLayer
                 {
                     dgvMapping.ShowRowErrors = true;
                     if (dgvMapping.Rows.Count > 0)
-                    { dgvMapping.Rows[0].ErrorText = "Enter mappings for the gear lookup table."; }
+                    {
+                        dgvMapping.Rows[0].ErrorText = "Enter mappings for the gear lookup table.";
+                    }
                     isValid = false;
                 }
 
