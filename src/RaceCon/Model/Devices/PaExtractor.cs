@@ -195,9 +195,9 @@ namespace RaceCon.Model.Devices
                             {
                                 if (currentRaceConVersion < suggVersion)
                                 {
-                                    // A lower suggested version still returns Valid, but this
-                                    // result has a warning and no device description.
-                                    return ValidationResult.Valid(deviceDescription.SuggestedRaceConVersionWarningMessage);
+                                    // A lower suggested version still returns Valid, with the
+                                    // warning beside the device description.
+                                    return ValidationResult.Valid(deviceDescription.SuggestedRaceConVersionWarningMessage, deviceDescription);
                                 }
                             }
                             else
