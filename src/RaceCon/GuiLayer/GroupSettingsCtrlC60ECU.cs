@@ -178,7 +178,7 @@ namespace RaceCon.GuiLayer
             SamplingRate oldTrueRate = SamplingRate.getRate(group.TrueRateTypeLog);
             if (compatibleRates.Contains(oldTrueRate))
             {
-                cmbTrueRate.SelectedItem = oldTrueRate.Name;
+                cmbTrueRate.SelectedItem = oldTrueRate;
             }
             else
             {
