@@ -25,7 +25,8 @@ namespace RaceCon.Model
         }
 
         /// <summary>
-        /// Any ImportExport attribute counts as importable, whatever arguments it was given.
+        /// Reads the Importable flag of the ImportExport attribute on the element's runtime type.
+        /// Types without the attribute are not importable.
         /// </summary>
         internal static bool isImportable(BoxElement element)
         {
@@ -34,7 +35,7 @@ namespace RaceCon.Model
             {
                 if (tstAtts[i] is ImportExportAttribute)
                 {
-                    return true;
+                    return ((ImportExportAttribute)tstAtts[i]).Importable;
                 }
             }
             return false;
