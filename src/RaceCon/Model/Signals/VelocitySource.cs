@@ -129,9 +129,8 @@ namespace RaceCon.Model.Signals
             return 5;
         }
         /// <summary>
-        /// Whatever signed output type is chosen, the channel is declared with the unsigned type of
-        /// the same width. Without an OutputDataType element the default is A_UWORD, and any other
-        /// output type throws.
+        /// The channel is declared with the signed type of the chosen output width. Without an
+        /// OutputDataType element the default is A_UWORD, and any other output type throws.
         /// </summary>
         internal override DataTypes getDataType(UserChannel channel)
         {
@@ -142,9 +141,9 @@ namespace RaceCon.Model.Signals
             }
             switch (outputDataType.OutputType)
             {
-                case OutputDataTypes.SBYTE: return DataTypes.BYTE;
-                case OutputDataTypes.SSHORT: return DataTypes.WORD;
-                case OutputDataTypes.SLONG: return DataTypes.LONG;
+                case OutputDataTypes.SBYTE: return DataTypes.SBYTE;
+                case OutputDataTypes.SSHORT: return DataTypes.SWORD;
+                case OutputDataTypes.SLONG: return DataTypes.SLONG;
                 default: throw new System.NotSupportedException(outputDataType.OutputType.ToString());
             }
         }
