@@ -350,7 +350,7 @@ namespace RaceCon.GuiLayer
             }
 
             // sampling point values must be unique
-            for (int i = 0; i < this.dgvSamplingPoints.Rows.Count - 1; i++)     // exclude entered row in checking
+            for (int i = 0; i < this.bsSamplingPoints.Count; i++)     // only the stored points, not the grid's new row
             {
                 if (i != e.RowIndex)
                 {
