@@ -209,7 +209,15 @@ namespace NORREFEN.A2L.Design
                     {
                         foreach (Characteristic characteristic in this.DependingCharacteristics)
                         {
-                            (this.AxisType == AxisTypes.XAxis ? characteristic.XAxisDescription : characteristic.YAxisDescription).Value = this.EditValue;
+                            // Each axis that refers to these axis points takes the values, whichever
+                            // axis the dialog was opened for.
+                            foreach (AxisDescription axis in new[] { characteristic.XAxisDescription, characteristic.YAxisDescription })
+                            {
+                                if (axis != null && axis.AxisPointsReference == this.AxisPoints.Name)
+                                {
+                                    axis.Value = this.EditValue;
+                                }
+                            }
                         }
                     }
                 }
