@@ -130,15 +130,15 @@ namespace RaceCon.Model.Devices
                         return OperatorValue.ToString("f2", CultureInfo.InvariantCulture);
                     case VALUE_TYPE.PHYSICAL:
                         // OperatorValue is held in raw units and converted to physical only for
-                        // display.
-                        return Conversion.toRoundedFormattedString(compuMethod.ToPhysical(OperatorValue), compuMethod.Format);
+                        // display; without a target cell there is no conversion to show.
+                        return compuMethod == null ? string.Empty : Conversion.toRoundedFormattedString(compuMethod.ToPhysical(OperatorValue), compuMethod.Format);
                     case VALUE_TYPE.INTEGER:
                         return OperatorValue.ToString("G0");
                     case VALUE_TYPE.HEX:
-                        // Width follows the data type: up to SBYTE gives two hex digits (0x0A), up
-                        // to SWORD four, anything wider eight.
-                        return "0x" + iValue.ToString(ValueCell.DataType <= DataTypes.SBYTE ? "X02"
-                                                    : (ValueCell.DataType <= DataTypes.SWORD ? "X04"
+                        // Width follows the target cell's data type: up to SBYTE gives two hex
+                        // digits (0x0A), up to SWORD four, anything wider or no cell eight.
+                        return "0x" + iValue.ToString(ActionCell?.DataType <= DataTypes.SBYTE ? "X02"
+                                                    : (ActionCell?.DataType <= DataTypes.SWORD ? "X04"
                                                                                               : "X08"));
                     case VALUE_TYPE.VARIABLE:
                         if (OperatorVariable == null)
