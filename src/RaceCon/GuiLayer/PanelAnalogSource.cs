@@ -265,7 +265,8 @@ namespace RaceCon.GuiLayer
             // The increment is the difference between the physical values of raw steps 2 and 1
             // under the same scale and offset, i.e. one quantization step. The offset terms
             // cancel, so it reduces to outputValues[5] / outputValues[1], rounded to 4 decimals.
-            var diff = Math.Round((outputValues[5] * 2 - outputValues[2]) / outputValues[1] - ((outputValues[5] * 1 - outputValues[2]) / outputValues[1]), 4);
+            // A step below that, as a 32-bit output gives, spins by the smallest 4-decimal step.
+            var diff = Math.Max(Math.Round((outputValues[5] * 2 - outputValues[2]) / outputValues[1] - ((outputValues[5] * 1 - outputValues[2]) / outputValues[1]), 4), 0.0001);
             this.nudAdjustmentValue.Increment = (Decimal)diff;
             // Byte 2 of the decimal's flags word is its scale, the number of digits after the
             // point, so the spin box shows exactly as many decimals as the increment has. For
