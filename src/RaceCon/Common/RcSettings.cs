@@ -81,6 +81,11 @@ namespace RaceCon.Common
                 // use them without null checks.
                 Default.MRUFiles = Default.MRUFiles ?? new System.Collections.Specialized.StringCollection();
                 Default.LicenseNameMap = Default.LicenseNameMap ?? new LicenseNameMapper[] { };
+                // Errors ignored only until restart are shown again from this start on.
+                if (Default.NCIgnoreTemp)
+                {
+                    Default.NCIgnore = false;
+                }
                 return true;
             }
             catch (System.Configuration.ConfigurationException ex)
