@@ -184,6 +184,25 @@ namespace RaceCon.Tests.A2LDesign
         }
 
         [Fact]
+        public void AxisPointsChangedInTheDialogReachTheYAxisThatRefersToThem()
+        {
+            AxisPoints axis = NewAxisPoints();
+            // A map whose own X axis holds 10, 20, 30; only its Y axis refers to the axis points.
+            var map = NewCurve(axis.Module, "Ignition", new[] { 1d, 2d, 3d });
+            map.CharacteristicType = CharacteristicTypes.Map;
+            map.YAxisDescription = new AxisDescription { Module = axis.Module, Attribute = AxisDescriptionTypes.StandardAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3, AxisPointsReference = axis.Name, Value = axis.Value };
+            using (var dialog = NewAxisPointsDialog(axis))
+            {
+                dialog.Show();
+                Assert.True(Find<Chart2D>(dialog).EditPoint(1, 0, 25d));
+                dialog.DialogResult = DialogResult.OK;
+                dialog.Close();
+                Assert.Equal(25d, Convert.ToDouble(map.YAxisDescription.Value[1]));
+                Assert.Equal(20d, Convert.ToDouble(map.XAxisDescription.Value[1]));
+            }
+        }
+
+        [Fact]
         public void TwoDatasetsAreComparedCellByCell()
         {
             var baseCurve = NewCurve(NewModule(), "Boost", new[] { 1d, 2d, 3d });
