@@ -350,6 +350,20 @@ namespace RaceCon.Tests.Signals
         }
 
         /// <summary>
+        /// Shows a curve wizard filled by the given action and goes on from the pin's page, which
+        /// comes first, to the curve page; returns the wizard's controller.
+        /// </summary>
+        private static global::GardeVik.WizardController ShowCurvePage(Form wizard, Action<object> fill)
+        {
+            var controller = (global::GardeVik.WizardController)wizard.GetType().GetProperty("Controller", Any).GetValue(wizard);
+            fill(controller.WizardData);
+            wizard.Show();
+            Application.DoEvents();
+            controller.Wizard_NavigateNext(wizard, EventArgs.Empty);
+            return controller;
+        }
+
+        /// <summary>
         /// The curve page of the wizard: after the x axis is switched from ohm to millivolts, pasted
         /// points join the millivolt points shown, not the ohm points.
         /// </summary>
@@ -359,14 +373,12 @@ namespace RaceCon.Tests.Signals
             PinAnalog pin = AnalogPin();
             using (var wizard = new CharCurveSource(PinType.Analog, "Curve", string.Empty).getWizard(pin))
             {
-                var controller = (global::GardeVik.WizardController)wizard.GetType().GetProperty("Controller", Any).GetValue(wizard);
-                Set(controller.WizardData, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 150), new SamplingPoint(4990, 20) }));
-                Set(controller.WizardData, "XAxisUnit", RcSettings.Default.strDefUnitOhm);
-                wizard.Show();
-                Application.DoEvents();
+                ShowCurvePage(wizard, data =>
+                {
+                    Set(data, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 150), new SamplingPoint(4990, 20) }));
+                    Set(data, "XAxisUnit", RcSettings.Default.strDefUnitOhm);
+                });
                 object panel = wizard.GetType().GetField("mPanel2", Any).GetValue(wizard);
-                // The pin's page comes first.
-                controller.Wizard_NavigateNext(wizard, EventArgs.Empty);
                 var unit = (ComboBox)panel.GetType().GetField("cmbXAxisUnit", Any).GetValue(panel);
                 var points = (BindingSource)panel.GetType().GetField("bsSamplingPoints", Any).GetValue(panel);
 
@@ -377,6 +389,32 @@ namespace RaceCon.Tests.Signals
                     .Invoke(panel, new object[] { null, Activator.CreateInstance(typeof(global::GardeVik.PasteFromClipboardEventArgs), Any, null, new object[] { "100\t7" }, null) });
 
                 Assert.Equal(shown.Concat(new[] { 100.0 }).OrderBy(x => x), ((SamplingPointListType)points.DataSource).Select(p => p.XValue));
+                wizard.Close();
+            }
+        }
+
+        /// <summary>
+        /// The curve page holding its sixteen points offers no new row; an x value repeating the
+        /// last point's is refused as any repeated x value is.
+        /// </summary>
+        [Fact]
+        public void A_full_curve_refuses_an_x_value_repeating_the_last_points()
+        {
+            using (var wizard = new CharCurveSource(PinType.Analog, "Curve", string.Empty).getWizard(AnalogPin()))
+            {
+                ShowCurvePage(wizard, data => Set(data, "SamplingPointList",
+                    new SamplingPointListType(Enumerable.Range(0, 16).Select(i => new SamplingPoint(i * 100, i)).ToArray())));
+                object panel = wizard.GetType().GetField("mPanel2", Any).GetValue(wizard);
+                var grid = (DataGridView)panel.GetType().GetField("dgvSamplingPoints", Any).GetValue(panel);
+                var points = (BindingSource)panel.GetType().GetField("bsSamplingPoints", Any).GetValue(panel);
+                Assert.False(grid.AllowUserToAddRows);
+
+                grid.CurrentCell = grid[0, 0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "1500";
+                grid.EndEdit();
+
+                Assert.Equal(Enumerable.Range(0, 16).Select(i => i * 100.0), ((SamplingPointListType)points.DataSource).Select(p => p.XValue));
                 wizard.Close();
             }
         }
