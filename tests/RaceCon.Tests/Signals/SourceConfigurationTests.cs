@@ -420,6 +420,28 @@ namespace RaceCon.Tests.Signals
         }
 
         /// <summary>
+        /// The curve wizard's output page: the output type chosen is taken when the page is left;
+        /// shown again with 32 bits, the adjustment value still spins in a step above zero.
+        /// </summary>
+        [Fact]
+        public void The_adjustment_value_of_a_32_bit_curve_output_spins_in_a_step_above_zero()
+        {
+            using (var wizard = new CharCurveSource(PinType.Analog, "Curve", string.Empty).getWizard(AnalogPin()))
+            {
+                var controller = ShowCurvePage(wizard, data => Set(data, "SamplingPointList", new SamplingPointListType(new[] { new SamplingPoint(0, 0), new SamplingPoint(5000, 100) })));
+                controller.Wizard_NavigateNext(wizard, EventArgs.Empty);
+                object panel = controller.Panels.Single(p => p.GetType().Name == "PanelAnalogSource");
+                ((ComboBox)panel.GetType().GetField("cmbOutput", Any).GetValue(panel)).SelectedItem = GuiLayer.EnumDesc.GetDescription(OutputDataTypes.SLONG);
+                controller.Wizard_NavigatePrevious(wizard, EventArgs.Empty);
+                controller.Wizard_NavigateNext(wizard, EventArgs.Empty);
+
+                var adjustment = (global::GardeVik.ComboNumericUpDown)panel.GetType().GetField("nudAdjustmentValue", Any).GetValue(panel);
+                Assert.True(adjustment.Increment > 0m);
+                wizard.Close();
+            }
+        }
+
+        /// <summary>
         /// Deleting an item inside a pin's source control closes no gap on the pin's sheet: the
         /// item's position is inside its source, not on the sheet.
         /// </summary>
