@@ -36,9 +36,12 @@ namespace RaceCon.Tests.Signals
             "<BCOutput Name_ENG=\"phys\" /><BCOutput Name_ENG=\"bool\" Suffix=\"_boolean\" OutputSignalTypeEnum=\"boolean\" /><BCOutput Name_ENG=\"fi\" Suffix=\"_fi\" />" +
             "<BCOutput Name_ENG=\"raw\" Prefix=\"raw_\" /><BCOutput Name_ENG=\"rawfi\" Prefix=\"raw_\" Suffix=\"_fi\" /></Outputs></EvaluationModules>";
 
+        /// <summary>The frequency sources' module, whose raw outputs are named freq_.</summary>
+        private static string FrequencyModule(int type) => Module(type).Replace("Prefix=\"raw_\"", "Prefix=\"freq_\"");
+
         internal static readonly string Ecc =
             "<?xml version=\"1.0\" encoding=\"utf-8\"?><DLSDeskBaseConfig Description=\"test\"><Version Major=\"1\" Minor=\"0\" />" +
-            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + Module(11) + Module(12) + Module(13) + Module(15) + Module(16) + "</EvaluationModules>" +
+            "<BaseConfiguration PCode=\"1\"><EvaluationModules>" + Module(2) + FrequencyModule(5) + Module(11) + Module(12) + Module(13) + Module(15) + Module(16) + "</EvaluationModules>" +
             "<Pins><Pin Name=\"ANA01\" ID=\"1\" ChNum=\"0\" Num=\"1\" Type=\"1\" /></Pins></BaseConfiguration></DLSDeskBaseConfig>";
 
         private readonly BoxModel mModel = new BoxModel();
@@ -318,10 +321,12 @@ namespace RaceCon.Tests.Signals
         }
 
         /// <summary>The logger's first analog pin, in its input channels, with its transformations.</summary>
-        private PinAnalog AnalogPin()
+        private PinAnalog AnalogPin() => LoggerPin(new PinAnalog(1));
+
+        /// <summary>The given pin of the logger, in its input channels, with its transformations.</summary>
+        private T LoggerPin<T>(T pin) where T : Pin
         {
             var pins = new InputChannelsContainer();
-            var pin = new PinAnalog(1);
             mLogger.AddBoxElement(new BoxElement[] { pins }, false, -1);
             pins.AddBoxElement(new BoxElement[] { pin }, false, -1);
             pin.createTransformations(mLogger);
@@ -439,6 +444,17 @@ namespace RaceCon.Tests.Signals
                 Assert.True(adjustment.Increment > 0m);
                 wizard.Close();
             }
+        }
+
+        [Fact]
+        public void A_velocity_sources_channel_is_declared_with_the_signed_type_of_its_output()
+        {
+            var pin = LoggerPin(new PinFrequency(2));
+            var velocity = FromWizard<VelocitySource>(new VelocitySource(PinType.Frequency, "Velocity", string.Empty), pin, "Speed",
+                data => Set(data, "OutputType", OutputDataTypes.SSHORT));
+
+            PinChannelMsi physical = velocity.getDirectBoxElementList<PinChannelMsi>().Single(c => c.Type == ChannelType.Physical);
+            Assert.Equal(RaceCon.A2L.DataTypes.SWORD, physical.DataType);
         }
 
         /// <summary>
