@@ -82,6 +82,34 @@ namespace RaceCon.Tests.Start
         }
 
         [Fact]
+        public void GeneralPageIgnoresErrorsOnlyUntilTheNextStartWhenChosenTemporary()
+        {
+            bool ignore = RcSettings.Default.NCIgnore;
+            bool temporary = RcSettings.Default.NCIgnoreTemp;
+            try
+            {
+                foreach (var (radio, ignoredAfterStart) in new[] { ("rdbIgnoreTemp", false), ("rdbIgnorePerm", true) })
+                {
+                    using (var page = CreatePage("OptionGeneral"))
+                    {
+                        Find<CheckBox>(page, "chkIgnore").Checked = true;
+                        Find<RadioButton>(page, radio).Checked = true;
+                        ((IOptionView)page).apply();
+                    }
+                    Assert.True(RcSettings.Default.NCIgnore);
+                    // the next start loads the settings as Program.Main does
+                    Assert.True(RcSettings.LoadUserSettings());
+                    Assert.Equal(ignoredAfterStart, RcSettings.Default.NCIgnore);
+                }
+            }
+            finally
+            {
+                RcSettings.Default.NCIgnore = ignore;
+                RcSettings.Default.NCIgnoreTemp = temporary;
+            }
+        }
+
+        [Fact]
         public void CanPageStoresTheChosenFdDataRateWhileThePageIsNotShown()
         {
             CANConfiguration[] saved = RcSettings.Default.CANCfg;
