@@ -205,6 +205,48 @@ namespace RaceCon.Tests.DeviceSheets
 
         private static T Field<T>(object owner, string field) => (T)Get(owner, field);
 
+        /// <summary>
+        /// An ECU group of a C60's recording, with a condition, chosen in the recording sheet's group
+        /// list: a new rate that its true rate still fits keeps that true rate chosen in the
+        /// settings' true rate list.
+        /// </summary>
+        [Fact]
+        public void A_new_rate_of_an_ecu_group_keeps_its_true_rate_chosen_in_the_recording_sheet()
+        {
+            Form mainView = StartMainWindow();
+            var model = (IBoxModel)Get(mainView, "mModel");
+            try
+            {
+                var recording = (LoggingContainer)Activator.CreateInstance(typeof(LoggingContainer), Members, null, new object[] { 0, null, RecType.DatFile_m01, "Recording" }, null);
+                var ecuGroup = (LoggingGroupC60ECU)Activator.CreateInstance(typeof(LoggingGroupC60ECU), Members, null, new object[] { 0 }, null);
+                var revving = new ConditionSourceEvaluation("Revving", 5000, ConditionSourceEvaluation.Operators.Greater, 0u);
+                var logger = With(new PlatformLoggerC60(), With(new GroupLogger(), With(recording, ecuGroup)), With(new ConditionSourceContainer(), revving));
+                CmdStack.add(new CmdAddNode(model.Box.getDirectBoxElement<Vehicle>(), logger), true);
+                // the group's condition, as its settings' condition list links it
+                CmdStack.add(new CmdAddLink(ecuGroup, revving.getDirectBoxElement<Channel>()), true);
+                BaseView view = Open(mainView, "CreateOrOpenDataLoggerDocument", logger);
+                ShowTabs(view);
+                var sheet = Descendants(view.Control).OfType<LoggingSheet>().Single();
+                var groups = Field<ListBox>(sheet, "mGlbGroups");
+                groups.SelectedItem = groups.Items.Cast<object>().Single(item => Get(item, "Tag") == ecuGroup);
+                Application.DoEvents();
+                Assert.Same(ecuGroup, sheet.SelectedGroup);
+                object settings = Get(sheet, "mGroupSettingsCtrl");
+                SamplingRate trueRate = SamplingRate.getRate(SamplingRateTypesLog.Rate_10_ms);
+                Assert.Same(trueRate, Field<ComboBox>(settings, "cmbTrueRate").SelectedItem);
+
+                Field<ComboBox>(settings, "cmbRate").SelectedItem = SamplingRate.getRate(SamplingRateTypesLog.Rate_20_ms);
+                Assert.Equal(SamplingRateTypesLog.Rate_20_ms, ecuGroup.RateTypeLog);
+                Assert.Equal(SamplingRateTypesLog.Rate_10_ms, ecuGroup.TrueRateTypeLog);
+                Assert.Same(trueRate, Field<ComboBox>(settings, "cmbTrueRate").SelectedItem);
+            }
+            finally
+            {
+                Start.MainWindowTests.Close(mainView);
+                CmdStack.clear();
+            }
+        }
+
         /// <summary>A display of <paramref name="device"/> added to the vehicle (one undo step), its view opened on every tab.</summary>
         private static (GroupDisplay, BaseView) OpenNewDisplay(Form mainView, Platform device, DisplayTypes type)
         {
