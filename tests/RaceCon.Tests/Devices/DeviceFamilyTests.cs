@@ -460,6 +460,36 @@ namespace RaceCon.Tests.Devices
             Assert.Contains(MessageModel.Messages, m => m.LogLevel == LogLevel.Error && m.Message == string.Format(App.Properties.Resources.strErrCreateDevice, nameof(BoxElements.C65)));
         }
 
+        /// <summary>
+        /// A ppm2 logger's archive whose description suggests a newer version than the running one:
+        /// the device wizard's archive check takes the archive with its description and shows the
+        /// description's warning.
+        /// </summary>
+        [Fact]
+        public void A_ppm2_archive_that_suggests_a_newer_version_is_taken_by_the_device_wizard_with_its_warning()
+        {
+            MakeArchive(("C65/Logger.a2l", Description), ("C65/Logger.hex", System.Text.Encoding.ASCII.GetBytes(":00000001FF\n")));
+            using (var zip = ZipFile.Open(mArchive, ZipArchiveMode.Update))
+            using (var w = new StreamWriter(zip.CreateEntry("DeviceDescription.xml").Open()))
+                w.Write("<DeviceDescription HostIP=\"127.0.0.1\" SuggestedRaceConVersion=\"99.0\"><SuggestedRaceConVersionWarningMessage>Use a newer version</SuggestedRaceConVersionWarningMessage>"
+                    + "<DLP PID=\"65\" DeviceType=\"DLP\" Description=\"Logger\" DataPath=\"C65\"><Features><Logger DCP_Compat=\"2_4\" /></Features></DLP></DeviceDescription>");
+
+            string info = null, warning = null;
+            object host = null;
+            Drop<Form>(BoxElements.C65, new PlatformLoggerC65(), wizard =>
+            {
+                Control Box(string name) => (Control)wizard.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(wizard);
+                Box("txtPst").Text = mArchive;
+                info = Box("pnlInfo").Text;
+                warning = Box("pnlWarning").Text;
+                host = ((System.Collections.IList)wizard.GetType().GetField("Hosts").GetValue(wizard))[0];
+                wizard.DialogResult = DialogResult.Cancel;
+            });
+
+            Assert.True(host != null, info);
+            Assert.Equal("Use a newer version", warning);
+        }
+
         [Fact]
         public void A_bt60_joins_the_vehicles_system_logger()
         {
