@@ -145,10 +145,17 @@ namespace RaceCon.Tests.A2LDesign
             new AxisPointsDialog(axis, new AxisDescription { Module = axis.Module, Attribute = AxisDescriptionTypes.FixedAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3 },
                 AxisTypes.X, false, CopyModes.Exact, false);
 
+        /// <summary>
+        /// OK stores the edited points, also in a map that refers to them only by its Y axis while
+        /// the dialog was opened for an X axis; the map's own X axis keeps its values.
+        /// </summary>
         [Fact]
         public void AnAxisPointChangedInTheDialogIsStoredOnOk()
         {
             AxisPoints axis = NewAxisPoints();
+            var map = NewCurve(axis.Module, "Ignition", new[] { 1d, 2d, 3d });
+            map.CharacteristicType = CharacteristicTypes.Map;
+            map.YAxisDescription = new AxisDescription { Module = axis.Module, Attribute = AxisDescriptionTypes.StandardAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3, AxisPointsReference = axis.Name, Value = axis.Value };
             using (var dialog = NewAxisPointsDialog(axis))
             {
                 dialog.Show();
@@ -157,6 +164,8 @@ namespace RaceCon.Tests.A2LDesign
                 dialog.DialogResult = DialogResult.OK;
                 dialog.Close();
                 Assert.Equal(25d, Convert.ToDouble(axis.Value[1]));
+                Assert.Equal(25d, Convert.ToDouble(map.YAxisDescription.Value[1]));
+                Assert.Equal(20d, Convert.ToDouble(map.XAxisDescription.Value[1]));
             }
         }
 
@@ -180,25 +189,6 @@ namespace RaceCon.Tests.A2LDesign
                 dialog.DialogResult = DialogResult.Cancel;
                 dialog.Close();
                 Assert.Equal(20d, Convert.ToDouble(axis.Value[1]));
-            }
-        }
-
-        [Fact]
-        public void AxisPointsChangedInTheDialogReachTheYAxisThatRefersToThem()
-        {
-            AxisPoints axis = NewAxisPoints();
-            // A map whose own X axis holds 10, 20, 30; only its Y axis refers to the axis points.
-            var map = NewCurve(axis.Module, "Ignition", new[] { 1d, 2d, 3d });
-            map.CharacteristicType = CharacteristicTypes.Map;
-            map.YAxisDescription = new AxisDescription { Module = axis.Module, Attribute = AxisDescriptionTypes.StandardAxis, Conversion = "NO_COMPU_METHOD", MaximumAxisPoints = 3, AxisPointsReference = axis.Name, Value = axis.Value };
-            using (var dialog = NewAxisPointsDialog(axis))
-            {
-                dialog.Show();
-                Assert.True(Find<Chart2D>(dialog).EditPoint(1, 0, 25d));
-                dialog.DialogResult = DialogResult.OK;
-                dialog.Close();
-                Assert.Equal(25d, Convert.ToDouble(map.YAxisDescription.Value[1]));
-                Assert.Equal(20d, Convert.ToDouble(map.XAxisDescription.Value[1]));
             }
         }
 
