@@ -47,10 +47,10 @@ namespace RaceCon.GuiLayer
                 .OrderBy(x => x.Name).ToArray();
 
             cmbDatalogger.Items.AddRange(devices);
-            // If the last used device name is not in the list, the first entry is taken; this
-            // throws when no device supports syslog upload.
+            // If the last used device name is not in the list, the first entry is taken; when no
+            // device supports syslog upload, nothing is chosen.
             cmbDatalogger.SelectedItem = devices.FirstOrDefault(x => x.Name == RcSettings.Default.LastCFDevice) ??
-                                         devices.First();
+                                         devices.FirstOrDefault();
 
             // A device passed in from outside overrides the saved selection, and the chooser is
             // locked when its type is found in the list.

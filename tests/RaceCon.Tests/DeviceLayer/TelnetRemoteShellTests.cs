@@ -197,7 +197,7 @@ namespace RaceCon.Tests.DeviceLayer
         }
 
         [Fact]
-        public void TheSyslogUploadDialogForTheFirstListedUnitLocksItsChooser()
+        public void TheSyslogUploadDialogLocksItsChooserOnTheFirstListedUnitAndOpensWhenNoUnitIsListed()
         {
             ProfetEcu first = ProfetFile.Instance.EcuIpAddresses.Select(ProfetEcu.FromEcuIpAddress).Where(x => x.SyslogUpload).OrderBy(x => x.Name).First();
             using (var dialog = new UploadSyslogDlg((global::RaceCon.Model.Devices.Device)Activator.CreateInstance(first.Type)))
@@ -208,6 +208,27 @@ namespace RaceCon.Tests.DeviceLayer
                 Assert.Same(first.Type, ((ProfetEcu)device.SelectedItem).Type);
                 Assert.False(device.Enabled);
                 dialog.Close();
+            }
+
+            // A PROFET file that lists no unit with syslog upload opens the dialog with nothing chosen.
+            FieldInfo profet = typeof(ProfetFile).GetField("mProfet", BindingFlags.Static | BindingFlags.NonPublic);
+            object shipped = profet.GetValue(null);
+            profet.SetValue(null, PROFET.deserialize(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(
+                "<PROFET><ECU-IP-Addresses><ECU-IP-Address Name='CG3' IP-Address='127.0.0.1' DeviceType='DeviceCG3' SyslogUpload='false'/></ECU-IP-Addresses></PROFET>"))));
+            try
+            {
+                using (var dialog = new UploadSyslogDlg())
+                {
+                    dialog.Show();
+                    Application.DoEvents();
+                    Assert.Null(((ComboBox)dialog.Controls.Find("cmbDatalogger", true).Single()).SelectedItem);
+                    Assert.Equal(ApplicationPaths.AppLastSyslogPath, dialog.Controls.Find("tbLocalPath", true).Single().Text);
+                    dialog.Close();
+                }
+            }
+            finally
+            {
+                profet.SetValue(null, shipped);
             }
         }
 
