@@ -452,7 +452,9 @@ namespace RaceCon.GuiLayer
                     }
                     var tagOfControl = new TagOfControl(new EventHandler(delegate (object sender, EventArgs e)
                     {
-                        if (sender is ComboBox cbe)
+                        // A combo filled from the channel source has no mode numbers, so
+                        // choosing in it changes no mode.
+                        if (sender is ComboBox cbe && dictItems.Count > 0)
                         {
                             regExOfDataTableValues.Clear();
                             // The mode number is found as the first item whose display text
