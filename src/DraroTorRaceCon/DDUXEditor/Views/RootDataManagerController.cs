@@ -152,10 +152,16 @@ namespace DraroTorRaceCon.DDUXEditor.Views {
                 var acc = (AccordionControl) cc.Controls[0];
                 // The layout groups are Unity singletons; clearing the children before Dispose
                 // keeps them from being disposed with the accordion, so they can be resolved and
-                // shown again.
+                // shown again. The removed content containers are disposed once their layouts
+                // let go of the groups.
+                var containers = acc.Controls.OfType<AccordionContentContainer>().ToList();
                 acc.Controls.Clear();
                 acc.BeginUpdate();
                 acc.Dispose();
+                foreach (var container in containers) {
+                    foreach (var layout in container.Controls.OfType<LayoutControl>()) layout.Root.Clear();
+                    container.Dispose();
+                }
             }
         }
 
