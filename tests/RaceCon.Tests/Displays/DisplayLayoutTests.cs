@@ -5,11 +5,16 @@ using System.Linq;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Linq;
+using System.Windows.Forms;
 using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Navigation;
 using DraroTorRaceCon.DDUXEditor;
 using DraroTorRaceCon.DDUXEditor.DLL.Commands;
 using DraroTorRaceCon.DDUXEditor.Model;
 using DraroTorRaceCon.DDUXEditor.Views;
+using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
+using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag;
+using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag.MxaEntryEditType;
 using RaceCon.Common;
 using RaceCon.Core.RemoteFileConfiguration;
 using RaceCon.Model;
@@ -57,6 +62,11 @@ namespace RaceCon.Tests.Displays
             File.Delete(mFile);
         }
 
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+        private static Control TextEditor(Control panel) => Descendants(panel).Single(c => c.GetType().Name == "TextBoxRepresenter");
+
         private static void Run(params ICmd[] cmds) => CmdStack.add(new CmdActionList(new List<ICmd>(cmds), "test"), true);
 
         /// <summary>A DDU10 in a new vehicle, with the toolbox folder its program archive brings into the project.</summary>
@@ -73,7 +83,7 @@ namespace RaceCon.Tests.Displays
         }
 
         [Fact]
-        public void An_alarm_made_from_the_toolbox_and_edited_is_saved_and_read_back()
+        public void An_alarm_made_from_the_toolbox_shown_in_the_property_panel_and_edited_is_saved_and_read_back()
         {
             DDU10 ddu = AddDdu10();
             Directory.CreateDirectory(ddu.GappDirectorySource);
@@ -85,13 +95,27 @@ namespace RaceCon.Tests.Displays
             Run(new CmdAddNode(display, style));
             DisplayAlarmArea area = style.getBoxElementList<DisplayAlarmArea>().Single();
 
-            var editor = new RootDataManagerController(new DockPanel(true, DockingStyle.Float, null), new DockPanel(true, DockingStyle.Float, null), ddu.GetToolbox(), ddu);
+            var properties = new DockPanel(true, DockingStyle.Float, null);
+            var editor = new RootDataManagerController(new DockPanel(true, DockingStyle.Float, null), properties, ddu.GetToolbox(), ddu);
             try
             {
                 var template = ddu.GetToolbox().MxeAlarms.Templates.Single();
                 var settings = new DefaultSettingsEventArgs(template.MxeSize, template.MxaTemplate);
                 editor.CreateElementInstance(template.MxaAlias, settings);
                 Run(new CmdAddNode(area, new DDUXAlarmElement(settings.CurrentDisplayedElement, area)));
+
+                // Selecting it shows its properties; a selection without it lets go of that panel, and
+                // selecting it once more shows its editors again.
+                BoxElement[] alarm = area.getBoxElementList<DDUXAlarmElement>().ToArray();
+                // The alarm sheet names the renderer's control in each property (DisplayDDU10AlarmSheet.AlarmAdd).
+                foreach (ElementPropertyBase property in ((DDUXElement)alarm[0]).Properties.Values) property.CtrId = System.Text.Encoding.UTF8.GetBytes(alarm[0].Name + "\0");
+                editor.Reselect(area, alarm);
+                var shown = properties.ControlContainer.Controls[0].Controls.OfType<AccordionContentContainer>().ToList();
+                Assert.Equal("Oil", TextEditor(shown.Single()).Text);
+                editor.Reselect(area, new BoxElement[0]);
+                Assert.All(shown, container => Assert.True(container.IsDisposed));
+                editor.Reselect(area, alarm);
+                Assert.False(TextEditor(properties.ControlContainer).IsDisposed);
             }
             finally
             {
@@ -122,6 +146,35 @@ namespace RaceCon.Tests.Displays
                 File.Delete(file);
                 Assert.Equal("warning.lua", (string)control.Attribute("template"));
                 Assert.Equal("Fuel", (string)control.Elements("Var").Single(v => (string)v.Attribute("name") == "text").Attribute("value"));
+            }
+        }
+
+        [Fact]
+        public void Choosing_in_a_tick_mode_chooser_filled_from_channels_changes_no_mode()
+        {
+            var toolbox = new XmlDomToolBox();
+            toolbox.Init(XElement.Parse(
+                "<toolbox version='1.2'><display width='800' height='480'/><categories><category alias='Gauges'>" +
+                " <element alias='Gauge' template='gauge.lua'><sections><section alias='Scale'><group><row>" +
+                "  <entry param='ticks' alias='Ticks' type='ticks'><edit type='TickDialogButton'><sections><section alias='Ticks'><group><row>" +
+                "   <entry param='mode' alias='Mode' type='uint8'><edit type='DropDown' source='channel'><filter>rpm</filter></edit><func/></entry>" +
+                "   <entry param='tics' alias='Tics' type='grid'><edit type='Grid' min='0' max='8'>" +
+                "    <column id='pos' alias='Position' type='float' visibility='1'><validation type='regex'>.*</validation></column>" +
+                "   </edit><func/></entry>" +
+                "  </row></group></section></sections></edit><func/></entry>" +
+                " </row></group></section></sections></element>" +
+                "</category></categories></toolbox>"));
+            var button = (MxaEditTypeTicDialogButton)toolbox.MxeCategories["Gauges"].Single().MxeSections["Scale"].Groups.Values.Single().Rows.Single().Entries.Single().MxeEdit.MxaType;
+            List<MxeEntry> entries = button.InnerTicksSection["Ticks"].Groups.Values.Single().Rows.Single().Entries;
+            Type dialogType = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.FrmTickMarks", true);
+            using (var dialog = (Form)Activator.CreateInstance(dialogType, button))
+            {
+                // The mode chooser as the dialog fills it, beside the tick list it rebuilds on a change of mode.
+                dialogType.GetMethod("InitControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { entries[0] });
+                dialogType.GetProperty("GetTickList").SetValue(dialog, entries[1]);
+                dialogType.GetMethod("InitTicksType", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
+                var mode = (ComboBox)dialog.Controls.Find("cmbTickMarkMode", true).Single();
+                Assert.Null(Record.Exception(() => mode.SelectedIndex = 0));
             }
         }
 
