@@ -620,7 +620,7 @@ namespace RaceCon.GuiLayer
 
             // Detaches the previous table first so the grid generates its columns again from the
             // new schema.
-            dgvTickMarks.DataSource = typeof(DataTable);
+            dgvTickMarks.DataSource = null;
             dgvTickMarks.DataSource = dtTicks;
             // Column 0 is TicId, which is internal and never edited.
             dgvTickMarks.Columns[0].Visible = false;
