@@ -13,7 +13,6 @@ using DraroTorRaceCon.DDUXEditor.DLL.Commands;
 using DraroTorRaceCon.DDUXEditor.Model;
 using DraroTorRaceCon.DDUXEditor.Views;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile;
-using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag;
 using eu.torvirix.DraroTorRaceCon.Repository.XmlFile.ToolBox.XeControls.EntryTag.MxaEntryEditType;
 using RaceCon.Common;
 using RaceCon.Core.RemoteFileConfiguration;
@@ -159,22 +158,21 @@ namespace RaceCon.Tests.Displays
                 "  <entry param='ticks' alias='Ticks' type='ticks'><edit type='TickDialogButton'><sections><section alias='Ticks'><group><row>" +
                 "   <entry param='mode' alias='Mode' type='uint8'><edit type='DropDown' source='channel'><filter>rpm</filter></edit><func/></entry>" +
                 "   <entry param='tics' alias='Tics' type='grid'><edit type='Grid' min='0' max='8'>" +
-                "    <column id='pos' alias='Position' type='float' visibility='1'><validation type='regex'>.*</validation></column>" +
+                "    <column id='pos' alias='Position' type='float' visibility='1'><items><item id='1' value='0'/></items><validation type='regex'>.*</validation></column>" +
                 "   </edit><func/></entry>" +
                 "  </row></group></section></sections></edit><func/></entry>" +
                 " </row></group></section></sections></element>" +
                 "</category></categories></toolbox>"));
             var button = (MxaEditTypeTicDialogButton)toolbox.MxeCategories["Gauges"].Single().MxeSections["Scale"].Groups.Values.Single().Rows.Single().Entries.Single().MxeEdit.MxaType;
-            List<MxeEntry> entries = button.InnerTicksSection["Ticks"].Groups.Values.Single().Rows.Single().Entries;
             Type dialogType = typeof(BoxModel).Assembly.GetType("RaceCon.GuiLayer.FrmTickMarks", true);
             using (var dialog = (Form)Activator.CreateInstance(dialogType, button))
             {
-                // The mode chooser as the dialog fills it, beside the tick list it rebuilds on a change of mode.
-                dialogType.GetMethod("InitControl", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { entries[0] });
-                dialogType.GetProperty("GetTickList").SetValue(dialog, entries[1]);
-                dialogType.GetMethod("InitTicksType", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
-                var mode = (ComboBox)dialog.Controls.Find("cmbTickMarkMode", true).Single();
-                Assert.Null(Record.Exception(() => mode.SelectedIndex = 0));
+                Assert.True((bool)dialogType.GetMethod("Init").Invoke(dialog, null));
+                dialog.Show();
+                var grid = (DataGridView)dialog.Controls.Find("dgvTickMarks", true).Single();
+                ((ComboBox)dialog.Controls.Find("cmbTickMarkMode", true).Single()).SelectedIndex = 0;
+                Assert.Equal(new object[] { "1", 0f }, ((System.Data.DataTable)grid.DataSource).Rows[0].ItemArray);
+                dialog.Close();
             }
         }
 
